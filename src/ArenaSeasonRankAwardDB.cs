@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using TDT_IDSystem;
+using XTable;
+/// <summary>
+/// 竞技场赛季段位排行奖励表
+/// </summary>
+ public class ArenaSeasonRankAwardDB  : IDB
+{
+	public int id{ get;  set;} // 编号
+	public string ranks{ get;  set;} // 名次
+	public Dictionary<int, BigInt>  PRIZE_CurrencyStruct{ get;  set;} // 奖励-货币
+	public Dictionary<int, int>  PRIZE_ItemStruct{ get;  set;} // 奖励-道具
+	public int Read(ByteBuf buf)
+	{
+		id = buf.ReadInt();
+		ranks = buf.ReadUTFString();
+		// Currency block: int key then long and int per BigInt; none leaves it null.
+		var count1 = buf.ReadShort();
+		if( count1 > 0)
+		{
+			PRIZE_CurrencyStruct = new Dictionary<int, BigInt> ();
+			for(var i = 0; i < count1;i++) 
+			{
+				int k;
+				BigInt v;
+				k = buf.ReadInt();
+				{
+					{
+						var n2 = buf.ReadLong();
+						var n3 = buf.ReadInt();
+						v = new BigInt (n2, n3);
+					}
+				}
+				PRIZE_CurrencyStruct.Add(k, v);
+			}
+		}
+		// Item block: int pairs; none leaves it null, and a repeated key throws from Add.
+		var count2 = buf.ReadShort();
+		if( count2 > 0)
+		{
+			PRIZE_ItemStruct = new Dictionary<int, int> ();
+			for(var i = 0; i < count2;i++) 
+			{
+				int k;
+				int v;
+				k = buf.ReadInt();
+				v = buf.ReadInt();
+				PRIZE_ItemStruct.Add(k, v);
+			}
+		}
+		return id;
+	}
+}

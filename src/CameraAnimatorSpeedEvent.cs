@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+/// <summary>
+/// Carries a speed for the camera animator; 1 is normal speed.
+/// </summary>
+public class CameraAnimatorSpeedEvent
+{
+    public float Speed = 1f;
+}

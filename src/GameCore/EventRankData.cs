@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace GameCore
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class EventRankData
+    {
+
+    }
+}

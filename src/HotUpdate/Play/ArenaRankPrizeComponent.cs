@@ -1,0 +1,98 @@
+namespace HotUpdate.Play
+{
+    public class ArenaRankPrizeComponent : ComponentBase
+    {
+		[UnityEngine.HideInInspector] public HotUpdate.UIExtern.S3Button help_Btn;
+		[UnityEngine.HideInInspector] public HotUpdate.UIExtern.S3Button prizeItem;
+		[UnityEngine.HideInInspector] public HotUpdate.UIExtern.S3Button quiBtn;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image bg;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image bot_Bg;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image slider_Ima;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image bg_di_Ima;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image bg_Ima;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image bot;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image prizeIcon;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image rankIcon;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image diwen;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image di;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image colorBg;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image selfPrizeItem;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image selfRank;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image icon;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image line;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image top_Ima;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Image TimerLineI;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text openTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text prizeTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text tipsTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text txt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text group_Txt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text rankTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text countDownTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text timeTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text emptyTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text rankNum;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text selfRankTxt;
+		[UnityEngine.HideInInspector] public UnityEngine.UI.Text ToggleEXTxtT;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject toggleEX;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject topContainer;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject content;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject timer;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject botContainer;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject timeIma;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject prizeGroup;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject rankPrizeGroup;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject viewport;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject tab;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject selfRankInfo;
+		[UnityEngine.HideInInspector] public UnityEngine.GameObject LabelBtn_ToggleGroupToggleEX;
+		[UnityEngine.HideInInspector] public HotUpdate.UIExtern.ToggleGroupEX labelBtn_ToggleGroup;
+        public ArenaRankPrizeComponent(UnityEngine.Transform transform) : base(transform) {
+			help_Btn = mTransform.Find("TopContainer/Help_Btn").GetComponent<HotUpdate.UIExtern.S3Button>();
+			prizeItem = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/PrizeGroup/PrizeItem").GetComponent<HotUpdate.UIExtern.S3Button>();
+			quiBtn = mTransform.Find("BotContainer/Bot_Bg/QuiBtn").GetComponent<HotUpdate.UIExtern.S3Button>();
+			bg = mTransform.Find("Bg").GetComponent<UnityEngine.UI.Image>();
+			bot_Bg = mTransform.Find("BotContainer/Bot_Bg").GetComponent<UnityEngine.UI.Image>();
+			slider_Ima = mTransform.Find("BotContainer/Bot/Tab/Slider_Ima").GetComponent<UnityEngine.UI.Image>();
+			bg_di_Ima = mTransform.Find("BotContainer/Bot/Tab/Bg_Ima/Bg_di_Ima").GetComponent<UnityEngine.UI.Image>();
+			bg_Ima = mTransform.Find("BotContainer/Bot/Tab/Bg_Ima").GetComponent<UnityEngine.UI.Image>();
+			bot = mTransform.Find("BotContainer/Bot").GetComponent<UnityEngine.UI.Image>();
+			prizeIcon = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/PrizeGroup/PrizeItem/PrizeIcon").GetComponent<UnityEngine.UI.Image>();
+			rankIcon = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/RankIcon").GetComponent<UnityEngine.UI.Image>();
+			diwen = mTransform.Find("SelfRank/SelfPrizeItem/Diwen").GetComponent<UnityEngine.UI.Image>();
+			di = mTransform.Find("SelfRank/SelfPrizeItem/Di").GetComponent<UnityEngine.UI.Image>();
+			colorBg = mTransform.Find("SelfRank/SelfPrizeItem/ColorBg").GetComponent<UnityEngine.UI.Image>();
+			selfPrizeItem = mTransform.Find("SelfRank/SelfPrizeItem").GetComponent<UnityEngine.UI.Image>();
+			selfRank = mTransform.Find("SelfRank").GetComponent<UnityEngine.UI.Image>();
+			icon = mTransform.Find("BotContainer/Bot_Bg/QuiBtn/Icon").GetComponent<UnityEngine.UI.Image>();
+			line = mTransform.Find("TopContainer/Line").GetComponent<UnityEngine.UI.Image>();
+			top_Ima = mTransform.Find("TopContainer/Top_Ima").GetComponent<UnityEngine.UI.Image>();
+			TimerLineI = mTransform.Find("Timer/Line").GetComponent<UnityEngine.UI.Image>();
+			openTxt = mTransform.Find("OpenTxt").GetComponent<UnityEngine.UI.Text>();
+			prizeTxt = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/PrizeGroup/PrizeItem/PrizeTxt").GetComponent<UnityEngine.UI.Text>();
+			tipsTxt = mTransform.Find("Timer/TimeIma/TipsTxt").GetComponent<UnityEngine.UI.Text>();
+			txt = mTransform.Find("BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX/Txt").GetComponent<UnityEngine.UI.Text>();
+			group_Txt = mTransform.Find("TopContainer/Group_Txt").GetComponent<UnityEngine.UI.Text>();
+			rankTxt = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/RankTxt").GetComponent<UnityEngine.UI.Text>();
+			countDownTxt = mTransform.Find("Timer/TimeIma/CountDownTxt").GetComponent<UnityEngine.UI.Text>();
+			timeTxt = mTransform.Find("Timer/TimeIma/CountDownTxt/TimeTxt").GetComponent<UnityEngine.UI.Text>();
+			emptyTxt = mTransform.Find("SelfRank/SelfPrizeItem/EmptyTxt").GetComponent<UnityEngine.UI.Text>();
+			rankNum = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/RankIcon/RankNum").GetComponent<UnityEngine.UI.Text>();
+			selfRankTxt = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/SelfRankTxt").GetComponent<UnityEngine.UI.Text>();
+			ToggleEXTxtT = mTransform.Find("BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX/Txt").GetComponent<UnityEngine.UI.Text>();
+			toggleEX = mTransform.Find("BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX").gameObject;
+			topContainer = mTransform.Find("TopContainer").gameObject;
+			content = mTransform.Find("RankPrizeGroup/Viewport/Content").gameObject;
+			timer = mTransform.Find("Timer").gameObject;
+			botContainer = mTransform.Find("BotContainer").gameObject;
+			timeIma = mTransform.Find("Timer/TimeIma").gameObject;
+			prizeGroup = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo/PrizeGroup").gameObject;
+			rankPrizeGroup = mTransform.Find("RankPrizeGroup").gameObject;
+			viewport = mTransform.Find("RankPrizeGroup/Viewport").gameObject;
+			tab = mTransform.Find("BotContainer/Bot/Tab").gameObject;
+			selfRankInfo = mTransform.Find("SelfRank/SelfPrizeItem/SelfRankInfo").gameObject;
+			LabelBtn_ToggleGroupToggleEX = mTransform.Find("BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX").gameObject;
+			labelBtn_ToggleGroup = mTransform.Find("BotContainer/Bot/Tab/LabelBtn_ToggleGroup").GetComponent<HotUpdate.UIExtern.ToggleGroupEX>();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 开始准备释放技能
+    /// 可覆盖行为: 无
+    /// </summary>
+    public class CastReadyStartState : IUnitState
+    {
+        public bool Accrued => false;
+        public int Type => Type_CastReadyStart;
+
+        /// <summary>
+        /// 能否切换这种状态
+        /// </summary>
+        /// <param name="data">占据状态(可能没有执行)</param>
+        public bool CanExecute(UnitBase unit, IBehaviorData data)
+        {
+            //打断前摇
+            return data.Type == Type_Dead || data.Type == Type_BeatBack  ||
+                   data.Type == Type_Idling || data.State == Nu;
+        }
+
+        /// <summary>
+        /// 状态生效执行
+        /// </summary>
+        public void Effective(UnitBase unit)
+        {
+
+        }
+
+        /// <summary>
+        /// 消除状态执行
+        /// </summary>
+        public void Ineffective(UnitBase unit)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 准备释放技能中
+    /// 可覆盖行为: 无
+    /// </summary>
+    public class CastReadyingState : IUnitState
+    {
+        public bool Accrued => false;
+        public int Type => Type_CastReady;
+
+        /// <summary>
+        /// 能否切换这种状态
+        /// </summary>
+        /// <param name="data">占据状态(可能没有执行)</param>
+        public bool CanExecute(UnitBase unit, IBehaviorData data)
+        {
+            // Only death, knockback, idle or an empty state may interrupt readying.
+            return data.Type == Type_Dead || data.Type == Type_BeatBack  ||
+                   data.Type == Type_Idling || data.State == Nu;
+        }
+
+        /// <summary>
+        /// 状态生效执行
+        /// </summary>
+        public void Effective(UnitBase unit)
+        {
+
+        }
+
+        /// <summary>
+        /// 消除状态执行
+        /// </summary>
+        public void Ineffective(UnitBase unit)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+using GoogleProtoBuf;
+using GoogleProtoBuf.cmd;
+namespace HotUpdate.Play
+{
+/// <summary>
+/// Only one member exists, so any value other than 0 has no name here.
+/// </summary>
+public enum CastType
+{
+
+    RMB = 0,
+}
+}

@@ -1,0 +1,16 @@
+using System;
+using GoogleProtoBuf;
+using GoogleProtoBuf.cmd;
+namespace HotUpdate.Play
+{
+/// <summary>
+/// Chat display type as a small int; appending keeps the stored values stable.
+/// </summary>
+public enum ChatType
+{
+
+    Head = 0,
+    Single = 1,
+    Modle = 2,
+}
+}

@@ -1,0 +1,12 @@
+using GoogleProtoBuf;
+using GoogleProtoBuf.cmd;
+namespace HotUpdate.Play
+{
+/// <summary>
+/// Holds only a module id; the editor monster codes themselves are listed under DebugCMD.
+/// </summary>
+public static class EditorMonsterCMD
+{
+	public const int MOD_ID = 30;
+}
+}

@@ -1,0 +1,39 @@
+using System;
+
+
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 静止状态
+    /// </summary>
+    public class IdlingState : IUnitState
+    {
+        public bool Accrued => false;
+        public int Type => Type_Idling;
+
+        /// <summary>
+        /// 能否切换这种状态
+        /// </summary>
+        /// <param name="data">占据状态(可能没有执行)</param>
+        public bool CanExecute(UnitBase unit, IBehaviorData data)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 状态生效执行
+        /// </summary>
+        public void Effective(UnitBase unit)
+        {
+        }
+
+        /// <summary>
+        /// 消除状态执行
+        /// </summary>
+        public void Ineffective(UnitBase unit)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 移动
+    /// </summary>
+    public class MovingState : IUnitState
+    {
+        public bool Accrued => false;
+        public int Type => Type_Moving;
+
+        /// <summary>
+        /// 能否切换这种状态
+        /// </summary>
+        /// <param name="data">占据状态(可能没有执行)</param>
+        public bool CanExecute(UnitBase unit, IBehaviorData data)
+        {
+            // Moving never blocks a new behaviour; states like FixedBody and Rushing refuse moving
+            // on their side instead.
+            return true;
+        }
+
+        /// <summary>
+        /// 状态生效执行
+        /// </summary>
+        public void Effective(UnitBase unit)
+        {
+        }
+
+        /// <summary>
+        /// 消除状态执行
+        /// </summary>
+        public void Ineffective(UnitBase unit)
+        {
+        }
+
+    }
+}

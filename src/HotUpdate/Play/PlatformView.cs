@@ -1,0 +1,11 @@
+using HotUpdate.Play.UI;
+
+namespace HotUpdate.Play
+{
+    public class PlatformView : UIView
+    {
+        public PlatformView()
+        {
+        }
+    }
+}

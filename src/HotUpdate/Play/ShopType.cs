@@ -1,0 +1,25 @@
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// Shop tabs start at 1, and 10 is not used. No member has the value 0, so a default ShopType
+    /// matches no tab.
+    /// </summary>
+    public enum ShopType
+    {
+        Recommend = 1,
+        Step = 2,
+        GiftPack = 3,
+        LimitTime = 4,
+        Daily = 5,
+        Currency = 6,
+        Guild = 7,
+        Ring = 8,
+        Arena = 9,
+        TeamDungeon = 11,
+        HighArena = 12,
+        Panacea = 13,
+        Voucher = 14,
+        GoldBound = 15,
+        Material = 16,
+    }
+}

@@ -1,0 +1,51 @@
+namespace HotUpdate.Play
+{
+    using Google.Protobuf.Google.Rpc;
+    using Google.Protobuf.Protocol;
+    using HotUpdate.Socket;
+    using HotUpdate.UI;
+    using Pb;
+
+    /// <summary>
+    /// Module for system 40; same load, register, request order as the other dungeon modules.
+    /// </summary>
+    public class SilverDungeonModule : SystemSingleton<SilverDungeonModule>
+    {
+        public override void Initialize()
+        {
+            base.Initialize();
+            // The system id must be set before InitSystem, which works from it.
+            systemId = 40;
+            InitSystem();
+        }
+
+        public override void Clean()
+        {
+            RemoveEventOnSystemFunctionOpen();
+            base.Clean();
+        }
+
+        protected override void LoadDB()
+        {
+            LoadGroupDB<MapBaseDB, SilverMountainDB>("Db/silverMountain.bytes");
+        }
+
+        /// <summary>
+        /// The tables are ready here; the responser is added before the request so the reply is
+        /// handled.
+        /// </summary>
+        protected override void FinishDBLoaded()
+        {
+            // 10 is the dungeon type key this module's info is stored under.
+            DungeonData.Ins.CreateDungeonInfo<SilverDungeonInfo>(10);
+            SocketModule.Ins.AddResponser<SilverMountainResponser>();
+            BaseRequester<SilverDungeonRequester>.Ins.GetDungeonInfo();
+        }
+
+        protected override void OnInitSystem()
+        {
+            base.OnInitSystem();
+            LoadDB();
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System.Linq;
+using HotUpdate.Socket;
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// Handles replies for module 54, the spell dungeon, with the same sub-id layout as pet and
+    /// rune.
+    /// </summary>
+    public class SpellDungeonResponser : BaseResponser
+    {
+        public override int ModId => 54;
+
+        protected override void OnInit()
+        {
+            handlers.Add(0, DungeonGetOk);
+            handlers.Add(1, DungeonGetErr);
+            handlers.Add(4, OnDungeonEnd);
+            handlers.Add(3, DungeonSweepOk);
+            handlers.Add(2, DungeonSweepErr);
+        }
+
+        /// <summary>
+        /// Sweep failure. Codes 101 to 106 map to tips, and any other code goes to the shared
+        /// dungeon tip.
+        /// </summary>
+        private void DungeonSweepErr(ByteBuf buf)
+        {
+            var errCode = SocketByteUtil.ReadInt32(buf);
+            switch (errCode)
+            {
+                case 101: TipsUtils.ServerErrorCodeOpenTips("等级非法", errCode); break;
+                case 102: TipsUtils.ServerErrorCodeOpenTips("没有挑战次数", errCode); break;
+                case 103: TipsUtils.ServerErrorCodeOpenTips("消耗不足", errCode); break;
+                case 104: TipsUtils.ServerErrorCodeOpenTips("达到最大挑战次数", errCode); break;
+                case 105: TipsUtils.ServerErrorCodeOpenTips("背包已满", errCode); break;
+                case 106: TipsUtils.ServerErrorCodeOpenTips("无权限", errCode); break;
+                default: TipsUtils.DungeonErrTips(errCode); break;
+            }
+        }
+
+        private void DungeonSweepOk(ByteBuf buf)
+        {
+            var lv = SocketByteUtil.ReadInt32(buf);
+            Event.EventModule.Ins.TriggerEvent(EventId.Dungeon_Sweep_Ok, null, lv);
+        }
+
+        /// <summary>
+        /// The table row and VIP times are applied before the three server ints, then the get event
+        /// is raised.
+        /// </summary>
+        protected void DungeonGetOk(ByteBuf buf)
+        {
+            // Uses the first row of the spell table, and throws if it is empty.
+            var db = DB.GetAll<SpellMountainDB>().First().Value;
+            var info = DungeonData.Ins.GetDungeonInfo<SpellDungeonInfo>(DungeonId.Spell);
+            info.Set(db, VipAttType.AddSpellTimes);
+            info.Set(SocketByteUtil.ReadInt32(buf), SocketByteUtil.ReadInt32(buf), SocketByteUtil.ReadInt32(buf));
+            Event.EventModule.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.DungeonGetEventKey, DungeonId.Spell), null, null);
+            SpellDungeonModule.Ins.OnInitialize();
+        }
+
+        /// <summary>
+        /// Only codes 101 to 103 are mapped. Others use the shared tip.
+        /// </summary>
+        protected void DungeonGetErr(ByteBuf buf)
+        {
+            var errCode = SocketByteUtil.ReadInt32(buf);
+            switch (errCode)
+            {
+                case 101: TipsUtils.ServerErrorCodeOpenTips("副本可升级", errCode); break;
+                case 102: TipsUtils.ServerErrorCodeOpenTips("今日挑战次数已用完", errCode); break;
+                case 103: TipsUtils.ServerErrorCodeOpenTips("条件不足", errCode); break;
+                default: TipsUtils.DungeonErrTips(errCode); break;
+            }
+        }
+
+        /// <summary>
+        /// The damage is a long and is forwarded in the battle-end event.
+        /// </summary>
+        protected void OnDungeonEnd(ByteBuf buf)
+        {
+            var hurt = SocketByteUtil.ReadInt64(buf);
+            Event.EventModule.Ins.TriggerEvent(EventId.Dungeon_Battle_End, null, hurt);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using HotUpdate.UI;
+
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// Base type for views opened through ViewManager.
+    /// </summary>
+    public class UIView : BaseView
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace HotUpdate.UIExtern
+{
+    public static class ClickSoundUtil
+    {
+        public static void Play(ClickSound sound)
+        {
+            // None plays nothing; any other value is passed to the audio module through its enum
+            // member string.
+            if (sound == ClickSound.None)
+                return;
+
+            AudioModule.Ins.PlayFixedSound(sound.GetEnumMember());
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using asap.core;
+using PelneFen.GameArchitecture.Net;
+using GameCore;
+
+/// <summary>
+/// Event payload carrying only an integer type.
+/// </summary>
+public class InGradeAquariumEvent
+{
+    public int type;
+}

@@ -1,0 +1,64 @@
+namespace cfg
+{
+/// <summary>
+/// vip等级
+/// </summary>
+public sealed class VipLevel :  Bright.Config.BeanBase 
+{
+    /// <summary>
+    /// Holds the source row only when the JSON constructor ran. The value constructor leaves it
+    /// null.
+    /// </summary>
+    public SimpleJSON.JSONNode json;
+
+    /// <summary>
+    /// Throws SerializationException unless both ID and LevelScore are JSON numbers. The (int) cast
+    /// truncates fractions, so 12.7 becomes 12.
+    /// </summary>
+    public VipLevel(SimpleJSON.JSONNode _json)
+    {
+        if (!_json["ID"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ID = (int)_json["ID"];
+        if (!_json["LevelScore"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  LevelScore = (int)_json["LevelScore"];
+        this.json = _json;
+    }
+
+    public VipLevel(int ID, int LevelScore ) 
+    {
+        this.ID = ID;
+        this.LevelScore = LevelScore;
+    }
+
+    public static VipLevel DeserializeVipLevel(SimpleJSON.JSONNode _json)
+    {
+        return new VipLevel(_json);
+    }
+
+    /// <summary>
+    /// 等级ID
+    /// </summary>
+    public int ID { get; private set; }
+    /// <summary>
+    /// 所需积分
+    /// </summary>
+    public int LevelScore { get; private set; }
+
+    public const int __ID__ = 1536217479;
+    public override int GetTypeId() => __ID__;
+
+    public  void Resolve(System.Collections.Generic.Dictionary<string, object> _tables)
+    {
+    }
+
+    public  void TranslateText(System.Func<string, string, string> translator)
+    {
+    }
+
+    public override string ToString()
+    {
+        return "{ "
+        + "ID:" + ID + ","
+        + "LevelScore:" + LevelScore + ","
+        + "}";
+    }
+}
+}

@@ -1,0 +1,18 @@
+namespace game
+{
+    /// <summary>
+    /// Paged request, where PageNo starts at 0.
+    /// </summary>
+    public class GetHomePageReq
+    {
+        /// <summary>
+        /// 玩家 PlayFabId
+        /// </summary>
+        public string PlayFabId { get; set; }
+
+        /// <summary>
+        /// 页码，从 0 开始
+        /// </summary>
+        public int PageNo { get; set; }
+    }
+}

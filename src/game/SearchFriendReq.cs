@@ -1,0 +1,10 @@
+namespace game
+{
+    public class SearchFriendReq
+    {
+        /// <summary>
+        /// 要查找的 playFabId
+        /// </summary>
+        public string PlayFabId { get; set; }
+    }
+}
