@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // LimitPrizeProto
-  public sealed class LimitPrizeProto : pb::IMessage
+  public sealed class LimitPrizeProto : ProtoMessage<LimitPrizeProto>, pb::IMessage<LimitPrizeProto>
   {
     /// <summary>
     /// One shared parser for every call; it builds an empty message and then merges the input bytes
@@ -80,7 +80,7 @@ namespace Proto {
   }
 
   // LimitPrizeSignInProto
-  public sealed class LimitPrizeSignInProto : pb::IMessage
+  public sealed class LimitPrizeSignInProto : ProtoMessage<LimitPrizeSignInProto>, pb::IMessage<LimitPrizeSignInProto>
   {
     /// <summary>
     /// Each instance holds one sign-in entry of the list above. A field left at 0 or false is not

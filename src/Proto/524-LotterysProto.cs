@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // LotterysProto
-  public sealed class LotterysProto : pb::IMessage
+  public sealed class LotterysProto : ProtoMessage<LotterysProto>, pb::IMessage<LotterysProto>
   {
     /// <summary>
     /// Each instance is a wrapper holding every lottery entry as field 1.
@@ -66,7 +66,7 @@ namespace Proto {
   }
 
   // LotteryProto
-  public sealed class LotteryProto : pb::IMessage
+  public sealed class LotteryProto : ProtoMessage<LotteryProto>, pb::IMessage<LotteryProto>
   {
     /// <summary>
     /// The two index lists are read-only and never null. The scalar fields are not sent when they

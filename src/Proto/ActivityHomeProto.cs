@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
 #region Messages
-public sealed class EntranceIconProto : pb::IMessage
+public sealed class EntranceIconProto : ProtoMessage<EntranceIconProto>, pb::IMessage<EntranceIconProto>
 {
   /// <summary>
   /// This parser is shared and static. Each parse creates a fresh instance through the factory, so
@@ -186,7 +186,7 @@ public sealed class EntranceIconProto : pb::IMessage
 
 }
 
-public sealed class EquipsProto : pb::IMessage
+public sealed class EquipsProto : ProtoMessage<EquipsProto>, pb::IMessage<EquipsProto>
 {
   private static readonly pb::MessageParser<EquipsProto> _parser = new pb::MessageParser<EquipsProto>(() => new EquipsProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -444,7 +444,7 @@ public sealed class EquipsProto : pb::IMessage
 
 }
 
-public sealed class EquipTargetProto : pb::IMessage
+public sealed class EquipTargetProto : ProtoMessage<EquipTargetProto>, pb::IMessage<EquipTargetProto>
 {
   private static readonly pb::MessageParser<EquipTargetProto> _parser = new pb::MessageParser<EquipTargetProto>(() => new EquipTargetProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -530,7 +530,7 @@ public sealed class EquipTargetProto : pb::IMessage
 /// <summary>
 /// 每日兑换任务
 /// </summary>
-public sealed class ExchangesProto : pb::IMessage
+public sealed class ExchangesProto : ProtoMessage<ExchangesProto>, pb::IMessage<ExchangesProto>
 {
   private static readonly pb::MessageParser<ExchangesProto> _parser = new pb::MessageParser<ExchangesProto>(() => new ExchangesProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -581,7 +581,7 @@ public sealed class ExchangesProto : pb::IMessage
 
 }
 
-public sealed class ExchangeProto : pb::IMessage
+public sealed class ExchangeProto : ProtoMessage<ExchangeProto>, pb::IMessage<ExchangeProto>
 {
   private static readonly pb::MessageParser<ExchangeProto> _parser = new pb::MessageParser<ExchangeProto>(() => new ExchangeProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -660,7 +660,7 @@ public sealed class ExchangeProto : pb::IMessage
 
 }
 
-public sealed class FestivalSigninsProto : pb::IMessage
+public sealed class FestivalSigninsProto : ProtoMessage<FestivalSigninsProto>, pb::IMessage<FestivalSigninsProto>
 {
   private static readonly pb::MessageParser<FestivalSigninsProto> _parser = new pb::MessageParser<FestivalSigninsProto>(() => new FestivalSigninsProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -710,7 +710,7 @@ public sealed class FestivalSigninsProto : pb::IMessage
 
 }
 
-public sealed class FestivalSigninProto : pb::IMessage
+public sealed class FestivalSigninProto : ProtoMessage<FestivalSigninProto>, pb::IMessage<FestivalSigninProto>
 {
   private static readonly pb::MessageParser<FestivalSigninProto> _parser = new pb::MessageParser<FestivalSigninProto>(() => new FestivalSigninProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -846,7 +846,7 @@ public sealed class FestivalSigninProto : pb::IMessage
 
 }
 
-public sealed class FestivalTasksProto : pb::IMessage
+public sealed class FestivalTasksProto : ProtoMessage<FestivalTasksProto>, pb::IMessage<FestivalTasksProto>
 {
   private static readonly pb::MessageParser<FestivalTasksProto> _parser = new pb::MessageParser<FestivalTasksProto>(() => new FestivalTasksProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

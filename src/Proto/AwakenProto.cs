@@ -8,7 +8,7 @@ namespace Proto {
   /// <summary>
   ///序章数据
   /// </summary>
-  public sealed class AwakenProto : pb::IMessage {
+  public sealed class AwakenProto : ProtoMessage<AwakenProto>, pb::IMessage<AwakenProto> {
     /// <summary>
     /// Wire tag 8 is field number 1 shifted left by three with varint wire type 0, so renumbering
     /// this field means changing the tags in WriteTo and MergeFrom too.

@@ -8,7 +8,7 @@ namespace Proto {
   /// <summary>
   /// Large-number value held as a long A and an int B. Zero parts are left off the wire.
   /// </summary>
-  public sealed class BigIntProto : pb::IMessage {
+  public sealed class BigIntProto : ProtoMessage<BigIntProto>, pb::IMessage<BigIntProto> {
     private static readonly pb::MessageParser<BigIntProto> _parser = new pb::MessageParser<BigIntProto>(() => new BigIntProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<BigIntProto> Parser { get { return _parser; } }

@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   ///数据
   /// </summary>
-  public sealed class BoonProto : pb::IMessage {
+  public sealed class BoonProto : ProtoMessage<BoonProto>, pb::IMessage<BoonProto> {
     public const int LevelsFieldNumber = 1;
     private pb::ByteString levels_ = pb::ByteString.Empty;
     /// <summary>

@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// Same layout as HeadProto and FrameProto: a packed int list as field 1 and a Use int as field 2.
 /// </summary>
-public sealed class BubbleProto : pb::IMessage
+public sealed class BubbleProto : ProtoMessage<BubbleProto>, pb::IMessage<BubbleProto>
 {
   private static readonly pb::MessageParser<BubbleProto> _parser = new pb::MessageParser<BubbleProto>(() => new BubbleProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

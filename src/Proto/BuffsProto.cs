@@ -8,7 +8,7 @@ namespace Proto {
   /// <summary>
   ///buff数据
   /// </summary>
-  public sealed class BuffsProto : pb::IMessage {
+  public sealed class BuffsProto : ProtoMessage<BuffsProto>, pb::IMessage<BuffsProto> {
     /// <summary>
     /// Each buff is written as its own length-delimited record under tag 10, so the list keeps the
     /// order it was added in and duplicates are kept.
@@ -61,7 +61,7 @@ namespace Proto {
 
   }
 
-  public sealed class BuffProto : pb::IMessage {
+  public sealed class BuffProto : ProtoMessage<BuffProto>, pb::IMessage<BuffProto> {
     public const int IdFieldNumber = 1;
     private int id_;
     /// <summary>

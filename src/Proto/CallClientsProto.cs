@@ -8,7 +8,7 @@ namespace Proto {
   /// <summary>
   ///共享办牌数据
   /// </summary>
-  public sealed class CallClientsProto : pb::IMessage {
+  public sealed class CallClientsProto : ProtoMessage<CallClientsProto>, pb::IMessage<CallClientsProto> {
     public const int CallFieldNumber = 1;
     private readonly pbc::RepeatedField<global::Proto.CallClientProto> call_ = new pbc::RepeatedField<global::Proto.CallClientProto>();
     /// <summary>
@@ -58,7 +58,7 @@ namespace Proto {
   /// <summary>
   /// An absent Cost stays null, while all repeated fields start empty and are never null.
   /// </summary>
-  public sealed class CallClientProto : pb::IMessage {
+  public sealed class CallClientProto : ProtoMessage<CallClientProto>, pb::IMessage<CallClientProto> {
     public const int IdFieldNumber = 1;
     private int id_;
     /// <summary>
@@ -426,7 +426,7 @@ namespace Proto {
   /// <summary>
   ///信誉
   /// </summary>
-  public sealed class CallGroupProto : pb::IMessage {
+  public sealed class CallGroupProto : ProtoMessage<CallGroupProto>, pb::IMessage<CallGroupProto> {
     public const int WeightFieldNumber = 1;
     private int weight_;
     /// <summary>

@@ -11,7 +11,7 @@ namespace Proto {
 /// Message holding a player's conquest state; WriteTo, CalculateSize and MergeFrom must list the
 /// same fields with the same tags, or a written message will not read back.
 /// </summary>
-public sealed class ConquerProto : pb::IMessage
+public sealed class ConquerProto : ProtoMessage<ConquerProto>, pb::IMessage<ConquerProto>
 {
   private static readonly pb::MessageParser<ConquerProto> _parser = new pb::MessageParser<ConquerProto>(() => new ConquerProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

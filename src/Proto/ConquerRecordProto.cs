@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// One attack or defence record kept in ConquerProto.Defends.
 /// </summary>
-public sealed class ConquerRecordProto : pb::IMessage
+public sealed class ConquerRecordProto : ProtoMessage<ConquerRecordProto>, pb::IMessage<ConquerRecordProto>
 {
   private static readonly pb::MessageParser<ConquerRecordProto> _parser = new pb::MessageParser<ConquerRecordProto>(() => new ConquerRecordProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// Wrapper that holds a list of rebate entries as field 1.
 /// </summary>
-public sealed class ConsumeRebatesProto : pb::IMessage
+public sealed class ConsumeRebatesProto : ProtoMessage<ConsumeRebatesProto>, pb::IMessage<ConsumeRebatesProto>
 {
   private static readonly pb::MessageParser<ConsumeRebatesProto> _parser = new pb::MessageParser<ConsumeRebatesProto>(() => new ConsumeRebatesProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -75,7 +75,7 @@ public sealed class ConsumeRebatesProto : pb::IMessage
 /// <summary>
 /// 充值返利数据
 /// </summary>
-public sealed class ConsumeRebateProto : pb::IMessage
+public sealed class ConsumeRebateProto : ProtoMessage<ConsumeRebateProto>, pb::IMessage<ConsumeRebateProto>
 {
   private static readonly pb::MessageParser<ConsumeRebateProto> _parser = new pb::MessageParser<ConsumeRebateProto>(() => new ConsumeRebateProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// 装扮
 /// </summary>
-public sealed class CosmeticProto : pb::IMessage
+public sealed class CosmeticProto : ProtoMessage<CosmeticProto>, pb::IMessage<CosmeticProto>
 {
   private static readonly pb::MessageParser<CosmeticProto> _parser = new pb::MessageParser<CosmeticProto>(() => new CosmeticProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -8,7 +8,7 @@ namespace Proto {
   /// State of a daily task round: the current loop, the extra prize flag, task group and index,
   /// per-target progress, and the prize group and index.
   /// </summary>
-  public sealed class DailyTaskProto : pb::IMessage {
+  public sealed class DailyTaskProto : ProtoMessage<DailyTaskProto>, pb::IMessage<DailyTaskProto> {
     private static readonly pb::MessageParser<DailyTaskProto> _parser = new pb::MessageParser<DailyTaskProto>(() => new DailyTaskProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<DailyTaskProto> Parser { get { return _parser; } }
@@ -214,7 +214,7 @@ namespace Proto {
   /// One target within a daily task: a target ID and the count reached or needed. Both are omitted
   /// from the wire when zero.
   /// </summary>
-  public sealed class DailyTaskTargetProto : pb::IMessage {
+  public sealed class DailyTaskTargetProto : ProtoMessage<DailyTaskTargetProto>, pb::IMessage<DailyTaskTargetProto> {
     private static readonly pb::MessageParser<DailyTaskTargetProto> _parser = new pb::MessageParser<DailyTaskTargetProto>(() => new DailyTaskTargetProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<DailyTaskTargetProto> Parser { get { return _parser; } }

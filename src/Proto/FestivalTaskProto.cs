@@ -11,7 +11,7 @@ namespace Proto {
   /// 活动任务
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FestivalTaskProto : pb::IMessage {
+  public sealed class FestivalTaskProto : ProtoMessage<FestivalTaskProto>, pb::IMessage<FestivalTaskProto> {
     /// <summary>
     /// One shared parser creates an empty instance and fills it through MergeFrom; every parse
     /// yields a new message.

@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// 头像框
 /// </summary>
-public sealed class FrameProto : pb::IMessage
+public sealed class FrameProto : ProtoMessage<FrameProto>, pb::IMessage<FrameProto>
 {
   private static readonly pb::MessageParser<FrameProto> _parser = new pb::MessageParser<FrameProto>(() => new FrameProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -11,7 +11,7 @@ namespace Proto {
   /// 季节礼包相关
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FreeGiftDatasProto : pb::IMessage {
+  public sealed class FreeGiftDatasProto : ProtoMessage<FreeGiftDatasProto>, pb::IMessage<FreeGiftDatasProto> {
     private static readonly pb::MessageParser<FreeGiftDatasProto> _parser = new pb::MessageParser<FreeGiftDatasProto>(() => new FreeGiftDatasProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<FreeGiftDatasProto> Parser { get { return _parser; } }

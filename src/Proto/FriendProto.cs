@@ -11,7 +11,7 @@ namespace Proto {
   ///好友相关
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FriendsProto : pb::IMessage {
+  public sealed class FriendsProto : ProtoMessage<FriendsProto>, pb::IMessage<FriendsProto> {
     private static readonly pb::MessageParser<FriendsProto> _parser = new pb::MessageParser<FriendsProto>(() => new FriendsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<FriendsProto> Parser { get { return _parser; } }
@@ -87,7 +87,7 @@ namespace Proto {
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FriendProto : pb::IMessage {
+  public sealed class FriendProto : ProtoMessage<FriendProto>, pb::IMessage<FriendProto> {
     private static readonly pb::MessageParser<FriendProto> _parser = new pb::MessageParser<FriendProto>(() => new FriendProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<FriendProto> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
   ///基金
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FundProto : pb::IMessage {
+  public sealed class FundProto : ProtoMessage<FundProto>, pb::IMessage<FundProto> {
     /// <summary>
     /// The class here is FundProto, while FundsProto is the container that holds a list of these.
     /// </summary>

@@ -11,7 +11,7 @@ namespace Proto {
   ///基金
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class FundsProto : pb::IMessage {
+  public sealed class FundsProto : ProtoMessage<FundsProto>, pb::IMessage<FundsProto> {
     private static readonly pb::MessageParser<FundsProto> _parser = new pb::MessageParser<FundsProto>(() => new FundsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<FundsProto> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
   ///单个礼包数据
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class GitDataProto : pb::IMessage {
+  public sealed class GitDataProto : ProtoMessage<GitDataProto>, pb::IMessage<GitDataProto> {
     private static readonly pb::MessageParser<GitDataProto> _parser = new pb::MessageParser<GitDataProto>(() => new GitDataProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<GitDataProto> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
 	/// One cultivation attribute entry, nested inside guardian data under tag 34; all three fields
 	/// are omitted when zero.
 	/// </summary>
-	public sealed class GodProtectDataAttrProtoClient : pb::IMessage {
+	public sealed class GodProtectDataAttrProtoClient : ProtoMessage<GodProtectDataAttrProtoClient>, pb::IMessage<GodProtectDataAttrProtoClient> {
 		private static readonly pb::MessageParser<global::Proto.GodProtectDataAttrProtoClient> _parser = new pb::MessageParser<global::Proto.GodProtectDataAttrProtoClient>(() => new global::Proto.GodProtectDataAttrProtoClient());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GodProtectDataAttrProtoClient> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
 	/// One guardian's data; scalar fields equal to zero or empty are not written and read back as
 	/// their defaults.
 	/// </summary>
-	public sealed class GodProtectDataProtoClient : pb::IMessage {
+	public sealed class GodProtectDataProtoClient : ProtoMessage<GodProtectDataProtoClient>, pb::IMessage<GodProtectDataProtoClient> {
 		private static readonly pb::MessageParser<global::Proto.GodProtectDataProtoClient> _parser = new pb::MessageParser<global::Proto.GodProtectDataProtoClient>(() => new global::Proto.GodProtectDataProtoClient());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GodProtectDataProtoClient> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
 	/// Message holding two repeated sub-message lists; each entry is written as its own
 	/// length-delimited record, and an empty list writes nothing.
 	/// </summary>
-	public sealed class GodProtectDatasProtoClient : pb::IMessage {
+	public sealed class GodProtectDatasProtoClient : ProtoMessage<GodProtectDatasProtoClient>, pb::IMessage<GodProtectDatasProtoClient> {
 		private static readonly pb::MessageParser<global::Proto.GodProtectDatasProtoClient> _parser = new pb::MessageParser<global::Proto.GodProtectDatasProtoClient>(() => new global::Proto.GodProtectDatasProtoClient());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GodProtectDatasProtoClient> Parser { get { return _parser; } }

@@ -10,7 +10,7 @@ namespace Proto {
 	/// <summary>
 	/// Team data; each field is written only when non-zero.
 	/// </summary>
-	public sealed class GodProtectTeamDataProtoClient : pb::IMessage {
+	public sealed class GodProtectTeamDataProtoClient : ProtoMessage<GodProtectTeamDataProtoClient>, pb::IMessage<GodProtectTeamDataProtoClient> {
 		private static readonly pb::MessageParser<global::Proto.GodProtectTeamDataProtoClient> _parser = new pb::MessageParser<global::Proto.GodProtectTeamDataProtoClient>(() => new global::Proto.GodProtectTeamDataProtoClient());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GodProtectTeamDataProtoClient> Parser { get { return _parser; } }

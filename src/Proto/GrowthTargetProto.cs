@@ -11,7 +11,7 @@ namespace Proto {
 	/// Growth target progress: open time, score, per-task progress and two prize-state byte
 	/// strings.
 	/// </summary>
-	public sealed class GrowthTargetProto : pb::IMessage {
+	public sealed class GrowthTargetProto : ProtoMessage<GrowthTargetProto>, pb::IMessage<GrowthTargetProto> {
 		private static readonly pb::MessageParser<global::Proto.GrowthTargetProto> _parser = new pb::MessageParser<global::Proto.GrowthTargetProto>(() => new global::Proto.GrowthTargetProto());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GrowthTargetProto> Parser { get { return _parser; } }

@@ -10,7 +10,7 @@ namespace Proto {
 	/// <summary>
 	/// Wrapper holding an optional growth target; a null target writes nothing.
 	/// </summary>
-	public sealed class GrowthTargetsProto : pb::IMessage {
+	public sealed class GrowthTargetsProto : ProtoMessage<GrowthTargetsProto>, pb::IMessage<GrowthTargetsProto> {
 		private static readonly pb::MessageParser<global::Proto.GrowthTargetsProto> _parser = new pb::MessageParser<global::Proto.GrowthTargetsProto>(() => new global::Proto.GrowthTargetsProto());
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute]
 		public static pb::MessageParser<global::Proto.GrowthTargetsProto> Parser { get { return _parser; } }

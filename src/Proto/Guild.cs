@@ -3,7 +3,7 @@ namespace Proto {
 /// Guild state as exchanged with the server. Field numbers 9, 14, 16 and 17 have no field here; on
 /// input their tags fall to the default branch and are skipped.
 /// </summary>
-public sealed class GuildProto : Google.Protobuf.IMessage {
+public sealed class GuildProto : ProtoMessage<GuildProto>, Google.Protobuf.IMessage<GuildProto> {
 public const int IdFieldNumber = 1;
 private GuildIdProto id_;
 public const int NameFieldNumber = 2;
@@ -578,7 +578,7 @@ private static readonly Google.Protobuf.FieldCodec<ChatInfoRecordProto> _repeate
 /// <summary>
 /// One guild pet entry; all three fields are plain int32 varints with one-byte tags 8, 16 and 24.
 /// </summary>
-public sealed class GuildPetProto : Google.Protobuf.IMessage {
+public sealed class GuildPetProto : ProtoMessage<GuildPetProto>, Google.Protobuf.IMessage<GuildPetProto> {
 public const int TypeFieldNumber = 1;
 private int type_;
 public const int LevelFieldNumber = 2;
@@ -671,7 +671,7 @@ public GuildPetProto() {
 /// Training-room damage for one hero; Hurt is a BigIntProto message, not a number, and is written
 /// only when set.
 /// </summary>
-public sealed class GuildTrainRoomRecordProto : Google.Protobuf.IMessage {
+public sealed class GuildTrainRoomRecordProto : ProtoMessage<GuildTrainRoomRecordProto>, Google.Protobuf.IMessage<GuildTrainRoomRecordProto> {
 public const int DayFieldNumber = 1;
 private int day_;
 public const int HeroProfileFieldNumber = 2;

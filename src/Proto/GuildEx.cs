@@ -11,7 +11,7 @@ namespace Proto {
   /// <summary>
   /// 公会成员
   /// </summary>
-  public sealed class GuildMemberProto : pb::IMessage {
+  public sealed class GuildMemberProto : ProtoMessage<GuildMemberProto>, pb::IMessage<GuildMemberProto> {
     /// <summary>
     /// The parser creates a fresh instance for each parse, so parsed messages never share state.
     /// </summary>
@@ -530,7 +530,7 @@ namespace Proto {
     }
   }
 
-  public sealed class GuildDungeonProto : pb::IMessage {
+  public sealed class GuildDungeonProto : ProtoMessage<GuildDungeonProto>, pb::IMessage<GuildDungeonProto> {
     /// <summary>
     /// The parser creates a fresh instance for each parse.
     /// </summary>

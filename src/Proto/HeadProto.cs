@@ -10,7 +10,7 @@ namespace Proto {
 /// <summary>
 /// 头像
 /// </summary>
-public sealed class HeadProto : pb::IMessage
+public sealed class HeadProto : ProtoMessage<HeadProto>, pb::IMessage<HeadProto>
 {
   private static readonly pb::MessageParser<HeadProto> _parser = new pb::MessageParser<HeadProto>(() => new HeadProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

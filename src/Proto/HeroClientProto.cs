@@ -12,7 +12,7 @@ namespace Proto {
   /// A character's profile as the client receives it. Field numbers 4 and 10–13 are not used here,
   /// and tags for them are skipped while reading.
   /// </summary>
-  public sealed class HeroClientProto : pb::IMessage {
+  public sealed class HeroClientProto : ProtoMessage<HeroClientProto>, pb::IMessage<HeroClientProto> {
     private HeroIDProto heroID_;
     /// <summary>英雄id</summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -456,7 +456,7 @@ namespace Proto {
   /// The character's top-up totals. Amounts are plain integers: the daily and monthly totals are
   /// int32, and the lifetime total is int64.
   /// </summary>
-  public sealed class HeroUserClientProto : pb::IMessage {
+  public sealed class HeroUserClientProto : ProtoMessage<HeroUserClientProto>, pb::IMessage<HeroUserClientProto> {
     private int gold_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int Gold {
@@ -627,7 +627,7 @@ namespace Proto {
   /// <summary>
   /// One summoned companion and the talents it has gained.
   /// </summary>
-  public sealed class HeroUserPetCallClientProto : pb::IMessage {
+  public sealed class HeroUserPetCallClientProto : ProtoMessage<HeroUserPetCallClientProto>, pb::IMessage<HeroUserPetCallClientProto> {
     private int id_;
     /// <summary>已经召唤的伙伴id</summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -703,7 +703,7 @@ namespace Proto {
   /// Equipped stones. Idx and Stone are separate lists; nothing here enforces that they have the
   /// same length or pair up by position.
   /// </summary>
-  public sealed class ImmortalStonesProto : pb::IMessage {
+  public sealed class ImmortalStonesProto : ProtoMessage<ImmortalStonesProto>, pb::IMessage<ImmortalStonesProto> {
     private readonly pbc::RepeatedField<int> idx_ = new pbc::RepeatedField<int>();
     /// <summary>仙石索引</summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -827,7 +827,7 @@ namespace Proto {
   /// The bag: its capacity, slot indices and items. Size is not checked against the number of items
   /// here.
   /// </summary>
-  public sealed class InventoryProto : pb::IMessage {
+  public sealed class InventoryProto : ProtoMessage<InventoryProto>, pb::IMessage<InventoryProto> {
     private int size_;
     /// <summary>背包大小</summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

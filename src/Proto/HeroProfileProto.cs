@@ -7,7 +7,7 @@ namespace Proto {
   /// Wire form of a hero profile. Every field is optional on the wire: zero numbers, empty byte
   /// strings and null sub-messages are left out when writing and read back as those same defaults.
   /// </summary>
-  public sealed class HeroProfileProto : pb::IMessage {
+  public sealed class HeroProfileProto : ProtoMessage<HeroProfileProto>, pb::IMessage<HeroProfileProto> {
     private static readonly pb::MessageParser<HeroProfileProto> _parser = new pb::MessageParser<HeroProfileProto>(() => new HeroProfileProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<HeroProfileProto> Parser { get { return _parser; } }

@@ -7,7 +7,7 @@ namespace Proto {
   /// A skin slot: Idx picks the slot and Id the skin in it. Zero values are not written and read
   /// back as zero.
   /// </summary>
-  public sealed class HeroProfileSkinProto : pb::IMessage {
+  public sealed class HeroProfileSkinProto : ProtoMessage<HeroProfileSkinProto>, pb::IMessage<HeroProfileSkinProto> {
     private static readonly pb::MessageParser<HeroProfileSkinProto> _parser = new pb::MessageParser<HeroProfileSkinProto>(() => new HeroProfileSkinProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<HeroProfileSkinProto> Parser { get { return _parser; } }

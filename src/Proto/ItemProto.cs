@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   ///物品
   /// </summary>
-  public sealed class ItemProto : pb::IMessage {
+  public sealed class ItemProto : ProtoMessage<ItemProto>, pb::IMessage<ItemProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ItemProto> Parser { get { return _parser; } }
 
@@ -229,7 +229,7 @@ namespace Proto {
   /// <summary>
   ///卡牌
   /// </summary>
-  public sealed class PokerProto : pb::IMessage {
+  public sealed class PokerProto : ProtoMessage<PokerProto>, pb::IMessage<PokerProto> {
     /// <summary>
     /// The parser creates a fresh instance per parse, so parsed messages share no state.
     /// </summary>
@@ -357,7 +357,7 @@ namespace Proto {
   /// <summary>
   ///装备
   /// </summary>
-  public sealed class EquipProto : pb::IMessage {
+  public sealed class EquipProto : ProtoMessage<EquipProto>, pb::IMessage<EquipProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<EquipProto> Parser { get { return _parser; } }
 
@@ -537,7 +537,7 @@ namespace Proto {
   /// <summary>
   ///武魂
   /// </summary>
-  public sealed class WeaponSoulProto : pb::IMessage {
+  public sealed class WeaponSoulProto : ProtoMessage<WeaponSoulProto>, pb::IMessage<WeaponSoulProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<WeaponSoulProto> Parser { get { return _parser; } }
 
@@ -657,7 +657,7 @@ namespace Proto {
   /// <summary>
   ///仙石
   /// </summary>
-  public sealed class ImmortalStoneProto : pb::IMessage {
+  public sealed class ImmortalStoneProto : ProtoMessage<ImmortalStoneProto>, pb::IMessage<ImmortalStoneProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ImmortalStoneProto> Parser { get { return _parser; } }
 
@@ -737,7 +737,7 @@ namespace Proto {
   /// <summary>
   ///等级
   /// </summary>
-  public sealed class LevelProto : pb::IMessage {
+  public sealed class LevelProto : ProtoMessage<LevelProto>, pb::IMessage<LevelProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<LevelProto> Parser { get { return _parser; } }
 
@@ -818,7 +818,7 @@ namespace Proto {
   /// <summary>
   /// A list of limited-time exchange offers, written as repeated field 1.
   /// </summary>
-  public sealed class LimitExchangesProto : pb::IMessage {
+  public sealed class LimitExchangesProto : ProtoMessage<LimitExchangesProto>, pb::IMessage<LimitExchangesProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<LimitExchangesProto> Parser { get { return _parser; } }
 
@@ -871,7 +871,7 @@ namespace Proto {
   /// <summary>
   /// One exchange offer: its Id, a 64-bit LastTime and the items it holds.
   /// </summary>
-  public sealed class LimitExchangeProto : pb::IMessage {
+  public sealed class LimitExchangeProto : ProtoMessage<LimitExchangeProto>, pb::IMessage<LimitExchangeProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<LimitExchangeProto> Parser { get { return _parser; } }
 
@@ -962,7 +962,7 @@ namespace Proto {
   /// <summary>
   /// One item within an exchange offer: an item Id and a count, both omitted when 0.
   /// </summary>
-  public sealed class LimitExchangeItemProto : pb::IMessage {
+  public sealed class LimitExchangeItemProto : ProtoMessage<LimitExchangeItemProto>, pb::IMessage<LimitExchangeItemProto> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<LimitExchangeItemProto> Parser { get { return _parser; } }
 

@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // LivenessDataProto
-  public sealed class LivenessDataProto : pb::IMessage
+  public sealed class LivenessDataProto : ProtoMessage<LivenessDataProto>, pb::IMessage<LivenessDataProto>
   {
     /// <summary>
     /// One task group, holding its progress entries and a byte string of claim flags.

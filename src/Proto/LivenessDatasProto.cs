@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // LivenessDatasProto
-  public sealed class LivenessDatasProto : pb::IMessage
+  public sealed class LivenessDatasProto : ProtoMessage<LivenessDatasProto>, pb::IMessage<LivenessDatasProto>
   {
     /// <summary>
     /// Each instance is the top-level activity state. Task entries are written between fields 5 and

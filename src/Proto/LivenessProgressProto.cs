@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // LivenessProgressProto
-  public sealed class LivenessProgressProto : pb::IMessage
+  public sealed class LivenessProgressProto : ProtoMessage<LivenessProgressProto>, pb::IMessage<LivenessProgressProto>
   {
     /// <summary>
     /// One progress entry. Zero progress or a zero Id is not sent and reads back as 0.

@@ -8,7 +8,7 @@ namespace Proto {
   /// Player's state for one magic weapon; every field is a scalar that is left off the wire when it
   /// holds its default (0 or false).
   /// </summary>
-  public sealed class MagicWeaponDataProto : pb::IMessage {
+  public sealed class MagicWeaponDataProto : ProtoMessage<MagicWeaponDataProto>, pb::IMessage<MagicWeaponDataProto> {
     /// <summary>
     /// One shared parser builds a fresh instance per parse, so parsed messages never share state.
     /// </summary>

@@ -8,7 +8,7 @@ using scg = global::System.Collections.Generic;
 namespace Proto {
 
   // MagicWeaponDatasProto
-  public sealed class MagicWeaponDatasProto : pb::IMessage
+  public sealed class MagicWeaponDatasProto : ProtoMessage<MagicWeaponDatasProto>, pb::IMessage<MagicWeaponDatasProto>
   {
     /// <summary>
     /// Each instance holds two independent lists, weapon data as field 1 and set-bonus data as

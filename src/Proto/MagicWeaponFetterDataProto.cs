@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   /// Bond data for magic weapons, carried as two opaque byte blobs.
   /// </summary>
-  public sealed class MagicWeaponFetterDataProto : pb::IMessage {
+  public sealed class MagicWeaponFetterDataProto : ProtoMessage<MagicWeaponFetterDataProto>, pb::IMessage<MagicWeaponFetterDataProto> {
     private static readonly pb::MessageParser<MagicWeaponFetterDataProto> _parser = new pb::MessageParser<MagicWeaponFetterDataProto>(() => new MagicWeaponFetterDataProto());
 
     [sys::Diagnostics.DebuggerNonUserCodeAttribute]

@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   /// The mailbox: a list of letters, each sent as its own length-delimited entry under field 1.
   /// </summary>
-  public sealed class MailsProto : pb::IMessage {
+  public sealed class MailsProto : ProtoMessage<MailsProto>, pb::IMessage<MailsProto> {
     private static readonly pb::MessageParser<MailsProto> _parser = new pb::MessageParser<MailsProto>(() => new MailsProto());
     /// <summary>
     /// The list is readonly and exposed without a setter; callers change its contents, never swap
@@ -69,7 +69,7 @@ namespace Proto {
   /// <summary>
   /// One letter: its id, type, text arguments, optional reward, time and read/claimed flags.
   /// </summary>
-  public sealed class MailProto : pb::IMessage {
+  public sealed class MailProto : ProtoMessage<MailProto>, pb::IMessage<MailProto> {
     private static readonly pb::MessageParser<MailProto> _parser = new pb::MessageParser<MailProto>(() => new MailProto());
     private readonly pbc::RepeatedField<string> arg_ = new pbc::RepeatedField<string>();
 

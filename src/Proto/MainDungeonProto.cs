@@ -8,7 +8,7 @@ namespace Proto {
   /// Main-dungeon progress: current and highest layer and task, the previous day's layer and prize
   /// state, and a privilege flag.
   /// </summary>
-  public sealed class MainDungeonProto : pb::IMessage {
+  public sealed class MainDungeonProto : ProtoMessage<MainDungeonProto>, pb::IMessage<MainDungeonProto> {
     private static readonly pb::MessageParser<MainDungeonProto> _parser = new pb::MessageParser<MainDungeonProto>(() => new MainDungeonProto());
 
     [sys::Diagnostics.DebuggerNonUserCodeAttribute]

@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   /// Meridian training: a stage number and a list of level values.
   /// </summary>
-  public sealed class MeridianProto : pb::IMessage {
+  public sealed class MeridianProto : ProtoMessage<MeridianProto>, pb::IMessage<MeridianProto> {
     private static readonly pb::MessageParser<MeridianProto> _parser = new pb::MessageParser<MeridianProto>(() => new MeridianProto());
     private readonly pbc::RepeatedField<int> level_ = new pbc::RepeatedField<int>();
 

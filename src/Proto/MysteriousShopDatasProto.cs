@@ -7,7 +7,7 @@ namespace Proto {
   /// <summary>
   /// Mystery-shop stock: one entry per shop, each length-delimited under field 1.
   /// </summary>
-  public sealed class MysteriousShopDatasProto : pb::IMessage {
+  public sealed class MysteriousShopDatasProto : ProtoMessage<MysteriousShopDatasProto>, pb::IMessage<MysteriousShopDatasProto> {
     private static readonly pb::MessageParser<MysteriousShopDatasProto> _parser = new pb::MessageParser<MysteriousShopDatasProto>(() => new MysteriousShopDatasProto());
     private readonly pbc::RepeatedField<global::Proto.MysteriousShopDataProto> data_ = new pbc::RepeatedField<global::Proto.MysteriousShopDataProto>();
 
@@ -61,7 +61,7 @@ namespace Proto {
   /// <summary>
   /// One shop: its type, refresh count, items on offer and next refresh time.
   /// </summary>
-  public sealed class MysteriousShopDataProto : pb::IMessage {
+  public sealed class MysteriousShopDataProto : ProtoMessage<MysteriousShopDataProto>, pb::IMessage<MysteriousShopDataProto> {
     private static readonly pb::MessageParser<MysteriousShopDataProto> _parser = new pb::MessageParser<MysteriousShopDataProto>(() => new MysteriousShopDataProto());
     private readonly pbc::RepeatedField<global::Proto.ShopItemProto> shopItems_ = new pbc::RepeatedField<global::Proto.ShopItemProto>();
 
@@ -185,7 +185,7 @@ namespace Proto {
   /// <summary>
   /// One shop item: an id and a buy count; both are omitted when zero.
   /// </summary>
-  public sealed class ShopItemProto : pb::IMessage {
+  public sealed class ShopItemProto : ProtoMessage<ShopItemProto>, pb::IMessage<ShopItemProto> {
     private static readonly pb::MessageParser<ShopItemProto> _parser = new pb::MessageParser<ShopItemProto>(() => new ShopItemProto());
 
     [sys::Diagnostics.DebuggerNonUserCodeAttribute]

@@ -4,7 +4,7 @@ using System;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PetCallPromiseProto : IMessage {
+    public sealed class PetCallPromiseProto : ProtoMessage<PetCallPromiseProto>, IMessage<PetCallPromiseProto> {
         private static readonly MessageParser<PetCallPromiseProto> _parser = new MessageParser<PetCallPromiseProto>(() => new PetCallPromiseProto());
         [DebuggerNonUserCode]
         public static MessageParser<PetCallPromiseProto> Parser {

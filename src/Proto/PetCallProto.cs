@@ -12,7 +12,7 @@ namespace Proto {
   /// the same zero-omission rule applies as in PetCardProto.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class PetCallProto : pb::IMessage {
+  public sealed class PetCallProto : ProtoMessage<PetCallProto>, pb::IMessage<PetCallProto> {
     private static readonly pb::MessageParser<PetCallProto> _parser = new pb::MessageParser<PetCallProto>(() => new PetCallProto());
     private readonly pbc::RepeatedField<int> promise_ = new pbc::RepeatedField<int>();
     private readonly pbc::RepeatedField<global::Proto.PetCallRecordProto> record_ = new pbc::RepeatedField<global::Proto.PetCallRecordProto>();

@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PetCallQualityTargetProto : IMessage {
+    public sealed class PetCallQualityTargetProto : ProtoMessage<PetCallQualityTargetProto>, IMessage<PetCallQualityTargetProto> {
         /// <summary>
         /// One parser instance is shared by every caller; its factory makes a fresh empty message
         /// for each parse.

@@ -12,7 +12,7 @@ namespace Proto {
   /// player, as given in its doc comment; the shown code does not check this range.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class PetCallRecordProto : pb::IMessage {
+  public sealed class PetCallRecordProto : ProtoMessage<PetCallRecordProto>, pb::IMessage<PetCallRecordProto> {
     private static readonly pb::MessageParser<PetCallRecordProto> _parser = new pb::MessageParser<PetCallRecordProto>(() => new PetCallRecordProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public PetCallRecordProto() {

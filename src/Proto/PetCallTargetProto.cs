@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PetCallTargetProto : IMessage {
+    public sealed class PetCallTargetProto : ProtoMessage<PetCallTargetProto>, IMessage<PetCallTargetProto> {
         private static readonly MessageParser<PetCallTargetProto> _parser = new MessageParser<PetCallTargetProto>(() => new PetCallTargetProto());
         [DebuggerNonUserCode]
         public static MessageParser<PetCallTargetProto> Parser {

@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PetCallWeightProto : IMessage {
+    public sealed class PetCallWeightProto : ProtoMessage<PetCallWeightProto>, IMessage<PetCallWeightProto> {
         private static readonly MessageParser<PetCallWeightProto> _parser = new MessageParser<PetCallWeightProto>(() => new PetCallWeightProto());
         [DebuggerNonUserCode]
         public static MessageParser<PetCallWeightProto> Parser {

@@ -12,7 +12,7 @@ namespace Proto {
   /// a reader cannot tell "unset" from zero; repeated fields are written as one record per element.
   /// </summary>
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public sealed class PetCardProto : pb::IMessage {
+  public sealed class PetCardProto : ProtoMessage<PetCardProto>, pb::IMessage<PetCardProto> {
     private static readonly pb::MessageParser<PetCardProto> _parser = new pb::MessageParser<PetCardProto>(() => new PetCardProto());
     private pb::ByteString name_ = pb::ByteString.Empty;
     private readonly pbc::RepeatedField<int> attrPct1_ = new pbc::RepeatedField<int>();

@@ -12,7 +12,7 @@ namespace Proto {
   /// reader cannot tell "unset" from "zero". Field numbers 16 to 20 are not used here; field 21 is
   /// the first one that would need a two-byte tag.
   /// </summary>
-  public sealed class PetCardPrizeProto : pb::IMessage {
+  public sealed class PetCardPrizeProto : ProtoMessage<PetCardPrizeProto>, pb::IMessage<PetCardPrizeProto> {
     private static readonly pb::MessageParser<PetCardPrizeProto> _parser = new pb::MessageParser<PetCardPrizeProto>(() => new PetCardPrizeProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -413,7 +413,7 @@ namespace Proto {
   /// One equipment slot on a pet card. Both field numbers are 21 or higher, so every tag costs two
   /// bytes.
   /// </summary>
-  public sealed class PetEquipsProto : pb::IMessage {
+  public sealed class PetEquipsProto : ProtoMessage<PetEquipsProto>, pb::IMessage<PetEquipsProto> {
     private static readonly pb::MessageParser<PetEquipsProto> _parser = new pb::MessageParser<PetEquipsProto>(() => new PetEquipsProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -502,7 +502,7 @@ namespace Proto {
   /// <summary>
   /// Wrapper that carries the list of summon events. An empty list encodes to zero bytes.
   /// </summary>
-  public sealed class PetCallClientsProto : pb::IMessage {
+  public sealed class PetCallClientsProto : ProtoMessage<PetCallClientsProto>, pb::IMessage<PetCallClientsProto> {
     private static readonly pb::MessageParser<PetCallClientsProto> _parser = new pb::MessageParser<PetCallClientsProto>(() => new PetCallClientsProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -550,7 +550,7 @@ namespace Proto {
   /// One summon event. StartTime, EndTime and Cost are kept as given; nothing here checks that
   /// StartTime is less than or equal to EndTime.
   /// </summary>
-  public sealed class PetCallClientProto : pb::IMessage {
+  public sealed class PetCallClientProto : ProtoMessage<PetCallClientProto>, pb::IMessage<PetCallClientProto> {
     private static readonly pb::MessageParser<PetCallClientProto> _parser = new pb::MessageParser<PetCallClientProto>(() => new PetCallClientProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -736,7 +736,7 @@ namespace Proto {
   /// because zero is never written. Nothing here checks for negative weights or a zero weight
   /// total.
   /// </summary>
-  public sealed class PetCallGroupProto : pb::IMessage {
+  public sealed class PetCallGroupProto : ProtoMessage<PetCallGroupProto>, pb::IMessage<PetCallGroupProto> {
     private static readonly pb::MessageParser<PetCallGroupProto> _parser = new pb::MessageParser<PetCallGroupProto>(() => new PetCallGroupProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -847,7 +847,7 @@ namespace Proto {
   /// Reward entry in a group's pool: an id, a count and a relative weight. All three are plain
   /// int32 values with no range check, so negative values round-trip unchanged as 10-byte varints.
   /// </summary>
-  public sealed class PetCallPoolProto : pb::IMessage {
+  public sealed class PetCallPoolProto : ProtoMessage<PetCallPoolProto>, pb::IMessage<PetCallPoolProto> {
     private static readonly pb::MessageParser<PetCallPoolProto> _parser = new pb::MessageParser<PetCallPoolProto>(() => new PetCallPoolProto());
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

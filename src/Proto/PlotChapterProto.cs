@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PlotChapterProto : IMessage {
+    public sealed class PlotChapterProto : ProtoMessage<PlotChapterProto>, IMessage<PlotChapterProto> {
         private static readonly MessageParser<PlotChapterProto> _parser = new MessageParser<PlotChapterProto>(() => new PlotChapterProto());
         [DebuggerNonUserCode]
         public static MessageParser<PlotChapterProto> Parser {

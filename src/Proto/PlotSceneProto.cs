@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PlotSceneProto : IMessage {
+    public sealed class PlotSceneProto : ProtoMessage<PlotSceneProto>, IMessage<PlotSceneProto> {
         private static readonly MessageParser<PlotSceneProto> _parser = new MessageParser<PlotSceneProto>(() => new PlotSceneProto());
         [DebuggerNonUserCode]
         public static MessageParser<PlotSceneProto> Parser {

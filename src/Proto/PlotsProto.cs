@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PlotsProto : IMessage {
+    public sealed class PlotsProto : ProtoMessage<PlotsProto>, IMessage<PlotsProto> {
         private static readonly MessageParser<PlotsProto> _parser = new MessageParser<PlotsProto>(() => new PlotsProto());
         [DebuggerNonUserCode]
         public static MessageParser<PlotsProto> Parser {

@@ -4,7 +4,7 @@ using System;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class PrizeProto : IMessage {
+    public sealed class PrizeProto : ProtoMessage<PrizeProto>, IMessage<PrizeProto> {
         private static readonly MessageParser<PrizeProto> _parser = new MessageParser<PrizeProto>(() => new PrizeProto());
         [DebuggerNonUserCode]
         public static MessageParser<PrizeProto> Parser {

@@ -6,7 +6,7 @@ namespace Proto {
 /// <summary>
 /// 皮肤套装
 /// </summary>
-public sealed class SkinsProto : pb::IMessage {
+public sealed class SkinsProto : ProtoMessage<SkinsProto>, pb::IMessage<SkinsProto> {
   /// <summary>
   /// The parser builds each new instance through this factory and then fills it with MergeFrom, so
   /// an instance parsed from empty input has all lists empty.
@@ -157,7 +157,7 @@ public sealed class SkinsProto : pb::IMessage {
 /// Idx and Item are separate lists. Nothing here ties their lengths together or checks that one
 /// index lines up with one item.
 /// </summary>
-public sealed class StashProto : pb::IMessage {
+public sealed class StashProto : ProtoMessage<StashProto>, pb::IMessage<StashProto> {
   private static readonly pb::MessageParser<StashProto> _parser = new pb::MessageParser<StashProto>(() => new StashProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<StashProto> Parser { get { return _parser; } }
@@ -255,7 +255,7 @@ public sealed class StashProto : pb::IMessage {
   }
 }
 
-public sealed class StoragesProto : pb::IMessage {
+public sealed class StoragesProto : ProtoMessage<StoragesProto>, pb::IMessage<StoragesProto> {
   private static readonly pb::MessageParser<StoragesProto> _parser = new pb::MessageParser<StoragesProto>(() => new StoragesProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<StoragesProto> Parser { get { return _parser; } }
@@ -305,7 +305,7 @@ public sealed class StoragesProto : pb::IMessage {
   }
 }
 
-public sealed class StorageProto : pb::IMessage {
+public sealed class StorageProto : ProtoMessage<StorageProto>, pb::IMessage<StorageProto> {
   private static readonly pb::MessageParser<StorageProto> _parser = new pb::MessageParser<StorageProto>(() => new StorageProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<StorageProto> Parser { get { return _parser; } }
@@ -443,7 +443,7 @@ public sealed class StorageProto : pb::IMessage {
 /// All four fields are scalars with zero defaults. A zero timestamp is not sent and reads back as
 /// 0.
 /// </summary>
-public sealed class StrongpointInjuredActorProto : pb::IMessage {
+public sealed class StrongpointInjuredActorProto : ProtoMessage<StrongpointInjuredActorProto>, pb::IMessage<StrongpointInjuredActorProto> {
   private static readonly pb::MessageParser<StrongpointInjuredActorProto> _parser = new pb::MessageParser<StrongpointInjuredActorProto>(() => new StrongpointInjuredActorProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<StrongpointInjuredActorProto> Parser { get { return _parser; } }
@@ -572,7 +572,7 @@ public sealed class StrongpointInjuredActorProto : pb::IMessage {
 
 }
 
-public sealed class StrongpointTeamActorProto : pb::IMessage {
+public sealed class StrongpointTeamActorProto : ProtoMessage<StrongpointTeamActorProto>, pb::IMessage<StrongpointTeamActorProto> {
   private static readonly pb::MessageParser<StrongpointTeamActorProto> _parser = new pb::MessageParser<StrongpointTeamActorProto>(() => new StrongpointTeamActorProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<StrongpointTeamActorProto> Parser { get { return _parser; } }
@@ -688,7 +688,7 @@ public sealed class StrongpointTeamActorProto : pb::IMessage {
 
 }
 
-public sealed class TargetDailiesProto : pb::IMessage {
+public sealed class TargetDailiesProto : ProtoMessage<TargetDailiesProto>, pb::IMessage<TargetDailiesProto> {
   private static readonly pb::MessageParser<TargetDailiesProto> _parser = new pb::MessageParser<TargetDailiesProto>(() => new TargetDailiesProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<TargetDailiesProto> Parser { get { return _parser; } }
@@ -816,7 +816,7 @@ public sealed class TargetDailiesProto : pb::IMessage {
 
 }
 
-public sealed class TargetDailyProto : pb::IMessage {
+public sealed class TargetDailyProto : ProtoMessage<TargetDailyProto>, pb::IMessage<TargetDailyProto> {
   private static readonly pb::MessageParser<TargetDailyProto> _parser = new pb::MessageParser<TargetDailyProto>(() => new TargetDailyProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<TargetDailyProto> Parser { get { return _parser; } }
@@ -946,7 +946,7 @@ public sealed class TargetDailyProto : pb::IMessage {
 
 }
 
-public sealed class TargetLoopProto : pb::IMessage {
+public sealed class TargetLoopProto : ProtoMessage<TargetLoopProto>, pb::IMessage<TargetLoopProto> {
   private static readonly pb::MessageParser<TargetLoopProto> _parser = new pb::MessageParser<TargetLoopProto>(() => new TargetLoopProto());
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::MessageParser<TargetLoopProto> Parser { get { return _parser; } }

@@ -11,7 +11,7 @@ namespace Proto {
 /// Wire-format message for the prize wheel; zero scalars and empty lists are left out when written
 /// and read back as defaults.
 /// </summary>
-public sealed class WheelProto : pb::IMessage
+public sealed class WheelProto : ProtoMessage<WheelProto>, pb::IMessage<WheelProto>
 {
   private readonly pbc::RepeatedField<global::Proto.ItemProto> prizeCache_ = new pbc::RepeatedField<global::Proto.ItemProto>();
 
@@ -175,7 +175,7 @@ public sealed class WheelProto : pb::IMessage
 /// One draw-history entry: ItemId and Count are parallel lists, and Time is only written when
 /// non-zero.
 /// </summary>
-public sealed class WheelRecordProto : pb::IMessage
+public sealed class WheelRecordProto : ProtoMessage<WheelRecordProto>, pb::IMessage<WheelRecordProto>
 {
   private readonly pbc::RepeatedField<int> itemId_ = new pbc::RepeatedField<int>();
   private readonly pbc::RepeatedField<int> count_ = new pbc::RepeatedField<int>();

@@ -7,7 +7,7 @@ namespace Proto {
   /// Holds the online-time gift state. A field equal to its default (0 or empty bytes) is never
   /// written, so a receiver cannot tell "unset" from "zero".
   /// </summary>
-  public sealed class OnlineGiftDataProto : pb::IMessage {
+  public sealed class OnlineGiftDataProto : ProtoMessage<OnlineGiftDataProto>, pb::IMessage<OnlineGiftDataProto> {
     private static readonly pb::MessageParser<OnlineGiftDataProto> _parser = new pb::MessageParser<OnlineGiftDataProto>(() => new OnlineGiftDataProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<OnlineGiftDataProto> Parser { get { return _parser; } }
@@ -95,7 +95,7 @@ namespace Proto {
   /// Wraps a list of PassDataProto entries under field 1. Each entry is written as its own
   /// length-prefixed submessage with tag 10.
   /// </summary>
-  public sealed class PassDatasProto : pb::IMessage {
+  public sealed class PassDatasProto : ProtoMessage<PassDatasProto>, pb::IMessage<PassDatasProto> {
     private static readonly pb::MessageParser<PassDatasProto> _parser = new pb::MessageParser<PassDatasProto>(() => new PassDatasProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<PassDatasProto> Parser { get { return _parser; } }
@@ -143,7 +143,7 @@ namespace Proto {
   /// Holds one pass's reward and progress state. The two status fields are opaque byte blobs whose
   /// layout is not interpreted here.
   /// </summary>
-  public sealed class PassDataProto : pb::IMessage {
+  public sealed class PassDataProto : ProtoMessage<PassDataProto>, pb::IMessage<PassDataProto> {
     private static readonly pb::MessageParser<PassDataProto> _parser = new pb::MessageParser<PassDataProto>(() => new PassDataProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<PassDataProto> Parser { get { return _parser; } }
@@ -239,7 +239,7 @@ namespace Proto {
   /// <summary>
   /// Both lists are packed on write and accept packed or unpacked input when read.
   /// </summary>
-  public sealed class PassBuyProto : pb::IMessage {
+  public sealed class PassBuyProto : ProtoMessage<PassBuyProto>, pb::IMessage<PassBuyProto> {
     private static readonly pb::MessageParser<PassBuyProto> _parser = new pb::MessageParser<PassBuyProto>(() => new PassBuyProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<PassBuyProto> Parser { get { return _parser; } }
@@ -313,7 +313,7 @@ namespace Proto {
   /// Holds pet state. Singular scalars equal to their default are omitted, and repeated fields
   /// write one element per tag.
   /// </summary>
-  public sealed class PetsProto : pb::IMessage {
+  public sealed class PetsProto : ProtoMessage<PetsProto>, pb::IMessage<PetsProto> {
     private static readonly pb::MessageParser<PetsProto> _parser = new pb::MessageParser<PetsProto>(() => new PetsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<PetsProto> Parser { get { return _parser; } }

@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class RushRankProto : IMessage {
+    public sealed class RushRankProto : ProtoMessage<RushRankProto>, IMessage<RushRankProto> {
         private static readonly MessageParser<RushRankProto> _parser = new MessageParser<RushRankProto>(() => new RushRankProto());
         [DebuggerNonUserCode]
         public static MessageParser<RushRankProto> Parser {

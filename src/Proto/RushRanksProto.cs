@@ -3,7 +3,7 @@ using Google.Protobuf.Collections;
 using System.Diagnostics;
 namespace Proto {
     ///<summary>自动生成</summary>
-    public sealed class RushRanksProto : IMessage {
+    public sealed class RushRanksProto : ProtoMessage<RushRanksProto>, IMessage<RushRanksProto> {
         private static readonly MessageParser<RushRanksProto> _parser = new MessageParser<RushRanksProto>(() => new RushRanksProto());
         [DebuggerNonUserCode]
         public static MessageParser<RushRanksProto> Parser {

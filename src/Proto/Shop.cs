@@ -11,7 +11,7 @@ namespace Proto {
 /// A shop catalogue entry covering 30 fields. Integers are sent as int32, the open-time bounds as
 /// int64, and most display and rule data as strings. Prize is an optional nested message.
 /// </summary>
-public sealed class ShopClientProto : pb::IMessage {
+public sealed class ShopClientProto : ProtoMessage<ShopClientProto>, pb::IMessage<ShopClientProto> {
   /// <summary>
   /// A shared parser that builds a fresh instance for every parse, so parsed messages start from
   /// all-default fields.
@@ -647,7 +647,7 @@ public sealed class ShopClientProto : pb::IMessage {
 /// <summary>
 /// A wrapper that holds only the repeated list of single top-up rebate records under field 1.
 /// </summary>
-public sealed class SingleChargeRebatesProto : pb::IMessage {
+public sealed class SingleChargeRebatesProto : ProtoMessage<SingleChargeRebatesProto>, pb::IMessage<SingleChargeRebatesProto> {
   private static readonly pb::MessageParser<SingleChargeRebatesProto> _parser = new pb::MessageParser<SingleChargeRebatesProto>(() => new SingleChargeRebatesProto());
   public static pb::MessageParser<SingleChargeRebatesProto> Parser { get { return _parser; } }
 
@@ -692,7 +692,7 @@ public sealed class SingleChargeRebatesProto : pb::IMessage {
 /// A single top-up rebate record. Times and Got are repeated int32 lists, and the remaining scalars
 /// are omitted from the wire when they hold their default.
 /// </summary>
-public sealed class SingleChargeRebateProto : pb::IMessage {
+public sealed class SingleChargeRebateProto : ProtoMessage<SingleChargeRebateProto>, pb::IMessage<SingleChargeRebateProto> {
   private static readonly pb::MessageParser<SingleChargeRebateProto> _parser = new pb::MessageParser<SingleChargeRebateProto>(() => new SingleChargeRebateProto());
   public static pb::MessageParser<SingleChargeRebateProto> Parser { get { return _parser; } }
 

@@ -6,7 +6,7 @@ namespace Proto {
   /// <summary>
   /// Wrapper for the repeated SaleProto list; its only field is Sale, field number 1.
   /// </summary>
-  public sealed class SalesProto : pb::IMessage {
+  public sealed class SalesProto : ProtoMessage<SalesProto>, pb::IMessage<SalesProto> {
     private static readonly pb::MessageParser<SalesProto> _parser = new pb::MessageParser<SalesProto>(() => new SalesProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<SalesProto> Parser { get { return _parser; } }
@@ -71,7 +71,7 @@ namespace Proto {
   /// <summary>
   /// 闲侠sale的节点
   /// </summary>
-  public sealed class SaleProto : pb::IMessage {
+  public sealed class SaleProto : ProtoMessage<SaleProto>, pb::IMessage<SaleProto> {
     private static readonly pb::MessageParser<SaleProto> _parser = new pb::MessageParser<SaleProto>(() => new SaleProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<SaleProto> Parser { get { return _parser; } }
@@ -163,7 +163,7 @@ namespace Proto {
   /// <summary>
   /// 蛮荒伏妖
   /// </summary>
-  public sealed class SavageLandTasksProto : pb::IMessage {
+  public sealed class SavageLandTasksProto : ProtoMessage<SavageLandTasksProto>, pb::IMessage<SavageLandTasksProto> {
     private static readonly pb::MessageParser<SavageLandTasksProto> _parser = new pb::MessageParser<SavageLandTasksProto>(() => new SavageLandTasksProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<SavageLandTasksProto> Parser { get { return _parser; } }
@@ -248,7 +248,7 @@ namespace Proto {
   /// <summary>
   /// 服务器端商店数据的集合
   /// </summary>
-  public sealed class ShopDataProto : pb::IMessage {
+  public sealed class ShopDataProto : ProtoMessage<ShopDataProto>, pb::IMessage<ShopDataProto> {
     private static readonly pb::MessageParser<ShopDataProto> _parser = new pb::MessageParser<ShopDataProto>(() => new ShopDataProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ShopDataProto> Parser { get { return _parser; } }
@@ -482,7 +482,7 @@ namespace Proto {
   /// <summary>
   /// 保存server端购买历史的数组数据
   /// </summary>
-  public sealed class BuyHistoryProto : pb::IMessage {
+  public sealed class BuyHistoryProto : ProtoMessage<BuyHistoryProto>, pb::IMessage<BuyHistoryProto> {
     private static readonly pb::MessageParser<BuyHistoryProto> _parser = new pb::MessageParser<BuyHistoryProto>(() => new BuyHistoryProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<BuyHistoryProto> Parser { get { return _parser; } }
@@ -621,7 +621,7 @@ namespace Proto {
   /// <summary>
   /// 限时道具（勾玉礼包）
   /// </summary>
-  public sealed class ShopLimitTimeProto : pb::IMessage {
+  public sealed class ShopLimitTimeProto : ProtoMessage<ShopLimitTimeProto>, pb::IMessage<ShopLimitTimeProto> {
     private static readonly pb::MessageParser<ShopLimitTimeProto> _parser = new pb::MessageParser<ShopLimitTimeProto>(() => new ShopLimitTimeProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ShopLimitTimeProto> Parser { get { return _parser; } }
@@ -733,7 +733,7 @@ namespace Proto {
   /// <summary>
   /// Ad view count for one ad id; both fields are left off when zero.
   /// </summary>
-  public sealed class ShopAdcCountProto : pb::IMessage {
+  public sealed class ShopAdcCountProto : ProtoMessage<ShopAdcCountProto>, pb::IMessage<ShopAdcCountProto> {
     private static readonly pb::MessageParser<ShopAdcCountProto> _parser = new pb::MessageParser<ShopAdcCountProto>(() => new ShopAdcCountProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ShopAdcCountProto> Parser { get { return _parser; } }
@@ -818,7 +818,7 @@ namespace Proto {
   /// <summary>
   /// List of ShopClientProto entries under field 1, tag 10, as nested messages.
   /// </summary>
-  public sealed class ShopClientsProto : pb::IMessage {
+  public sealed class ShopClientsProto : ProtoMessage<ShopClientsProto>, pb::IMessage<ShopClientsProto> {
     private static readonly pb::MessageParser<ShopClientsProto> _parser = new pb::MessageParser<ShopClientsProto>(() => new ShopClientsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<ShopClientsProto> Parser { get { return _parser; } }

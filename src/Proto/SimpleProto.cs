@@ -3,7 +3,7 @@ namespace Proto
     /// <summary>
     /// 客户端简单数据结构
     /// </summary>
-    public sealed class ClientsimpleProto : Google.Protobuf.IMessage
+    public sealed class ClientsimpleProto : ProtoMessage<ClientsimpleProto>, Google.Protobuf.IMessage<ClientsimpleProto>
     {
         /// <summary>Field number for the "IntValue" field.</summary>
         public const int IntValueFieldNumber = 1;
@@ -323,7 +323,7 @@ namespace Proto
     /// The hero is identified by all three IDs together. Matching on HeroID alone can mix up heroes
     /// from other servers or platforms.
     /// </summary>
-    public sealed class HeroIDProto : Google.Protobuf.IMessage
+    public sealed class HeroIDProto : ProtoMessage<HeroIDProto>, Google.Protobuf.IMessage<HeroIDProto>
     {
 
         /// <summary>Field number for the "PlatformID" field.</summary>
@@ -458,7 +458,7 @@ namespace Proto
     /// <summary>
     /// 类似伙伴ID的结构
     /// </summary>
-    public sealed class SceneIDProto : Google.Protobuf.IMessage
+    public sealed class SceneIDProto : ProtoMessage<SceneIDProto>, Google.Protobuf.IMessage<SceneIDProto>
     {
 
         /// <summary>Field number for the "CfgID" field.</summary>
@@ -560,7 +560,7 @@ namespace Proto
     /// This has the same layout and tags as HeroIDProto, and the bytes can be read as either type.
     /// The two are told apart only by where they are used.
     /// </summary>
-    public sealed class GuildIdProto : Google.Protobuf.IMessage
+    public sealed class GuildIdProto : ProtoMessage<GuildIdProto>, Google.Protobuf.IMessage<GuildIdProto>
     {
 
         /// <summary>Field number for the "PlatformID" field.</summary>
@@ -688,7 +688,7 @@ namespace Proto
     /// The layout is the same triple as well, but the members are spelled with "Id" rather than
     /// "ID". Use the names as they stand.
     /// </summary>
-    public sealed class ChatGroupIDProto : Google.Protobuf.IMessage
+    public sealed class ChatGroupIDProto : ProtoMessage<ChatGroupIDProto>, Google.Protobuf.IMessage<ChatGroupIDProto>
     {
 
         /// <summary>Field number for the "PlatformId" field.</summary>

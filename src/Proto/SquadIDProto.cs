@@ -7,7 +7,7 @@ namespace Proto {
   /// Identifies a squad by platform, server and squad number. A zero part is not written, so an
   /// all-zero id serialises to no bytes.
   /// </summary>
-  public sealed class SquadIDProto : pb::IMessage {
+  public sealed class SquadIDProto : ProtoMessage<SquadIDProto>, pb::IMessage<SquadIDProto> {
     private static readonly pb::MessageParser<SquadIDProto> _parser = new pb::MessageParser<SquadIDProto>(() => new SquadIDProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<SquadIDProto> Parser { get { return _parser; } }

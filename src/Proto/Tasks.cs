@@ -8,7 +8,7 @@ namespace Proto {
   /// Message with one task ID and one target count, both int32. Fields left at zero are never
   /// written, so a parsed message cannot tell an explicit zero from an absent field.
   /// </summary>
-  public sealed class TasksProto : pb::IMessage {
+  public sealed class TasksProto : ProtoMessage<TasksProto>, pb::IMessage<TasksProto> {
     private static readonly pb::MessageParser<TasksProto> _parser = new pb::MessageParser<TasksProto>(() => new TasksProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TasksProto> Parser { get { return _parser; } }
@@ -98,7 +98,7 @@ namespace Proto {
   /// <summary>
   /// Message with a task ID and a list of nested TaskTargetProto messages.
   /// </summary>
-  public sealed class TaskProto : pb::IMessage {
+  public sealed class TaskProto : ProtoMessage<TaskProto>, pb::IMessage<TaskProto> {
     private static readonly pb::MessageParser<TaskProto> _parser = new pb::MessageParser<TaskProto>(() => new TaskProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TaskProto> Parser { get { return _parser; } }
@@ -184,7 +184,7 @@ namespace Proto {
   /// Holds two independent int lists. Nothing in this class keeps TargetID and TargetCount the same
   /// length, so callers that pair them by index must check lengths themselves.
   /// </summary>
-  public sealed class TaskTargetProto : pb::IMessage {
+  public sealed class TaskTargetProto : ProtoMessage<TaskTargetProto>, pb::IMessage<TaskTargetProto> {
     private static readonly pb::MessageParser<TaskTargetProto> _parser = new pb::MessageParser<TaskTargetProto>(() => new TaskTargetProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TaskTargetProto> Parser { get { return _parser; } }

@@ -8,7 +8,7 @@ namespace Proto {
   /// Team listing: the team and scene IDs, entry requirements, a slot index list, members,
   /// per-entry online flags, a privacy flag and a layer.
   /// </summary>
-  public sealed class TeamClientProto : pb::IMessage {
+  public sealed class TeamClientProto : ProtoMessage<TeamClientProto>, pb::IMessage<TeamClientProto> {
     private static readonly pb::MessageParser<TeamClientProto> _parser = new pb::MessageParser<TeamClientProto>(() => new TeamClientProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TeamClientProto> Parser { get { return _parser; } }
@@ -250,7 +250,7 @@ namespace Proto {
   /// One team member: an optional HeroProfileProto, an arena section ID and an optional climbing
   /// progress message.
   /// </summary>
-  public sealed class TeamMemberClientProto : pb::IMessage {
+  public sealed class TeamMemberClientProto : ProtoMessage<TeamMemberClientProto>, pb::IMessage<TeamMemberClientProto> {
     private static readonly pb::MessageParser<TeamMemberClientProto> _parser = new pb::MessageParser<TeamMemberClientProto>(() => new TeamMemberClientProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TeamMemberClientProto> Parser { get { return _parser; } }
@@ -369,7 +369,7 @@ namespace Proto {
   /// Climbing progress of a member: the current stage and layer, plus a list of per-layer entries
   /// for today.
   /// </summary>
-  public sealed class TeamUpClientProto : pb::IMessage {
+  public sealed class TeamUpClientProto : ProtoMessage<TeamUpClientProto>, pb::IMessage<TeamUpClientProto> {
     private static readonly pb::MessageParser<TeamUpClientProto> _parser = new pb::MessageParser<TeamUpClientProto>(() => new TeamUpClientProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<TeamUpClientProto> Parser { get { return _parser; } }

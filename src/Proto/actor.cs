@@ -10,7 +10,7 @@ namespace Proto
     /// <summary>
     /// Protobuf message: the team in use and an actor id, fields 1 and 2.
     /// </summary>
-    public sealed class ActorsProto : pb::IMessage
+    public sealed class ActorsProto : ProtoMessage<ActorsProto>, pb::IMessage<ActorsProto>
     {
         private static readonly pb::MessageParser<ActorsProto> _parser = new pb::MessageParser<ActorsProto>(() => new ActorsProto());
 
@@ -107,7 +107,7 @@ namespace Proto
     /// <summary>
     /// Protobuf message for a character card: id, star, level and two nested team messages.
     /// </summary>
-    public sealed class ActorCardProto : pb::IMessage
+    public sealed class ActorCardProto : ProtoMessage<ActorCardProto>, pb::IMessage<ActorCardProto>
     {
         private static readonly pb::MessageParser<ActorCardProto> _parser = new pb::MessageParser<ActorCardProto>(() => new ActorCardProto());
 
@@ -295,7 +295,7 @@ namespace Proto
     /// <summary>
     /// Protobuf message for a team entry: team id, cell and leaders, fields 1 to 3, all varint.
     /// </summary>
-    public sealed class ActorTeamProto : pb::IMessage
+    public sealed class ActorTeamProto : ProtoMessage<ActorTeamProto>, pb::IMessage<ActorTeamProto>
     {
         private static readonly pb::MessageParser<ActorTeamProto> _parser = new pb::MessageParser<ActorTeamProto>(() => new ActorTeamProto());
 
@@ -413,7 +413,7 @@ namespace Proto
     /// <summary>
     /// Protobuf message holding a repeated list of ActorCallClientProto under field 1.
     /// </summary>
-    public sealed class ActorCallClientsProto : pb::IMessage
+    public sealed class ActorCallClientsProto : ProtoMessage<ActorCallClientsProto>, pb::IMessage<ActorCallClientsProto>
     {
         private static readonly pb::MessageParser<ActorCallClientsProto> _parser = new pb::MessageParser<ActorCallClientsProto>(() => new ActorCallClientsProto());
 

@@ -7,7 +7,7 @@ namespace Proto {
   /// The three repeated fields are parallel only if the sender keeps them so; nothing here checks
   /// that Item, Type and Value have matching counts.
   /// </summary>
-  public sealed class CostProto : pb::IMessage {
+  public sealed class CostProto : ProtoMessage<CostProto>, pb::IMessage<CostProto> {
     /// <summary>
     /// The parser builds a fresh empty instance for each parse, so parsed messages never share
     /// their lists.
@@ -111,7 +111,7 @@ namespace Proto {
   /// An entry with both Id and Count at 0 serializes to zero bytes but still takes up a
   /// length-prefixed slot in its parent's list.
   /// </summary>
-  public sealed class CostItemProto : pb::IMessage {
+  public sealed class CostItemProto : ProtoMessage<CostItemProto>, pb::IMessage<CostItemProto> {
     private static readonly pb::MessageParser<CostItemProto> _parser = new pb::MessageParser<CostItemProto>(() => new CostItemProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<CostItemProto> Parser { get { return _parser; } }
@@ -191,7 +191,7 @@ namespace Proto {
     }
   }
 
-  public sealed class DailyChargesProto : pb::IMessage {
+  public sealed class DailyChargesProto : ProtoMessage<DailyChargesProto>, pb::IMessage<DailyChargesProto> {
     /// <summary>
     /// Parser creates a new DailyChargesProto and merges the input into it.
     /// </summary>
@@ -247,7 +247,7 @@ namespace Proto {
   /// <summary>
   /// Id is written as a plain varint field, and States as a packed run under tag 18.
   /// </summary>
-  public sealed class DailyChargeProto : pb::IMessage {
+  public sealed class DailyChargeProto : ProtoMessage<DailyChargeProto>, pb::IMessage<DailyChargeProto> {
     private static readonly pb::MessageParser<DailyChargeProto> _parser = new pb::MessageParser<DailyChargeProto>(() => new DailyChargeProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<DailyChargeProto> Parser { get { return _parser; } }
@@ -318,7 +318,7 @@ namespace Proto {
     }
   }
 
-  public sealed class DiscountsProto : pb::IMessage {
+  public sealed class DiscountsProto : ProtoMessage<DiscountsProto>, pb::IMessage<DiscountsProto> {
     private static readonly pb::MessageParser<DiscountsProto> _parser = new pb::MessageParser<DiscountsProto>(() => new DiscountsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<DiscountsProto> Parser { get { return _parser; } }
@@ -367,7 +367,7 @@ namespace Proto {
   /// Count here is a list, unlike the single Count on CostItemProto. Both use field number 2, but
   /// the wire types differ: packed here, varint there.
   /// </summary>
-  public sealed class DiscountProto : pb::IMessage {
+  public sealed class DiscountProto : ProtoMessage<DiscountProto>, pb::IMessage<DiscountProto> {
     private static readonly pb::MessageParser<DiscountProto> _parser = new pb::MessageParser<DiscountProto>(() => new DiscountProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<DiscountProto> Parser { get { return _parser; } }
@@ -441,7 +441,7 @@ namespace Proto {
   /// The property EntranceProto holds EntranceProto messages. The name is shared with the element
   /// type, so inside this class the type itself has to be written with its full namespace.
   /// </summary>
-  public sealed class EntrancesProto : pb::IMessage {
+  public sealed class EntrancesProto : ProtoMessage<EntrancesProto>, pb::IMessage<EntrancesProto> {
     private static readonly pb::MessageParser<EntrancesProto> _parser = new pb::MessageParser<EntrancesProto>(() => new EntrancesProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<EntrancesProto> Parser { get { return _parser; } }
@@ -494,7 +494,7 @@ namespace Proto {
   /// The string properties never hold null. Their setters reject null, and their fields start as
   /// empty strings, so the Length checks in WriteTo and CalculateSize cannot dereference null.
   /// </summary>
-  public sealed class EntranceProto : pb::IMessage {
+  public sealed class EntranceProto : ProtoMessage<EntranceProto>, pb::IMessage<EntranceProto> {
     private static readonly pb::MessageParser<EntranceProto> _parser = new pb::MessageParser<EntranceProto>(() => new EntranceProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<EntranceProto> Parser { get { return _parser; } }
@@ -709,7 +709,7 @@ namespace Proto {
   /// All six fields are strings, with field numbers 1 to 6 and tags 10, 18, 26, 34, 42 and 50. Each
   /// is omitted when empty.
   /// </summary>
-  public sealed class EntranceItemProto : pb::IMessage {
+  public sealed class EntranceItemProto : ProtoMessage<EntranceItemProto>, pb::IMessage<EntranceItemProto> {
     private static readonly pb::MessageParser<EntranceItemProto> _parser = new pb::MessageParser<EntranceItemProto>(() => new EntranceItemProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<EntranceItemProto> Parser { get { return _parser; } }
@@ -873,7 +873,7 @@ namespace Proto {
   /// same field number 1. The two lists cannot be parsed as each other without the element contents
   /// being misread.
   /// </summary>
-  public sealed class EntranceIconsProto : pb::IMessage {
+  public sealed class EntranceIconsProto : ProtoMessage<EntranceIconsProto>, pb::IMessage<EntranceIconsProto> {
     private static readonly pb::MessageParser<EntranceIconsProto> _parser = new pb::MessageParser<EntranceIconsProto>(() => new EntranceIconsProto());
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<EntranceIconsProto> Parser { get { return _parser; } }

@@ -10,7 +10,7 @@ namespace Proto {
   /// Tower progress: the current stage and the highest floor reached, each written as field 1 and
   /// field 2 varints.
   /// </summary>
-  public sealed class TeamUpClientLayerProto : pb::IMessage
+  public sealed class TeamUpClientLayerProto : ProtoMessage<TeamUpClientLayerProto>, pb::IMessage<TeamUpClientLayerProto>
   {
     private static readonly pb::MessageParser<TeamUpClientLayerProto> _parser = new pb::MessageParser<TeamUpClientLayerProto>(() => new TeamUpClientLayerProto());
 
@@ -96,7 +96,7 @@ namespace Proto {
   /// Title state: the worn title, a raw status byte string, earned titles and title levels, written
   /// in field order 6 to 9.
   /// </summary>
-  public sealed class TitlesProto : pb::IMessage
+  public sealed class TitlesProto : ProtoMessage<TitlesProto>, pb::IMessage<TitlesProto>
   {
     private static readonly pb::MessageParser<TitlesProto> _parser = new pb::MessageParser<TitlesProto>(() => new TitlesProto());
     /// <summary>
@@ -218,7 +218,7 @@ namespace Proto {
   /// <summary>
   /// One earned title: its id and a 64-bit expiry value.
   /// </summary>
-  public sealed class TitleProto : pb::IMessage
+  public sealed class TitleProto : ProtoMessage<TitleProto>, pb::IMessage<TitleProto>
   {
     private static readonly pb::MessageParser<TitleProto> _parser = new pb::MessageParser<TitleProto>(() => new TitleProto());
 
@@ -300,7 +300,7 @@ namespace Proto {
   /// <summary>
   /// One title level: a title id and its level.
   /// </summary>
-  public sealed class TitleLevelProto : pb::IMessage
+  public sealed class TitleLevelProto : ProtoMessage<TitleLevelProto>, pb::IMessage<TitleLevelProto>
   {
     private static readonly pb::MessageParser<TitleLevelProto> _parser = new pb::MessageParser<TitleLevelProto>(() => new TitleLevelProto());
 
@@ -378,7 +378,7 @@ namespace Proto {
   /// <summary>
   /// Typed values: a packed list of ints and a list of big-integer messages.
   /// </summary>
-  public sealed class ValuesProto : pb::IMessage
+  public sealed class ValuesProto : ProtoMessage<ValuesProto>, pb::IMessage<ValuesProto>
   {
     private static readonly pb::MessageParser<ValuesProto> _parser = new pb::MessageParser<ValuesProto>(() => new ValuesProto());
     /// <summary>
@@ -455,7 +455,7 @@ namespace Proto {
   /// <summary>
   /// VIP data: an optional level block, an optional daily task block and a list of main tasks.
   /// </summary>
-  public sealed class VipDataProto : pb::IMessage
+  public sealed class VipDataProto : ProtoMessage<VipDataProto>, pb::IMessage<VipDataProto>
   {
     private static readonly pb::MessageParser<VipDataProto> _parser = new pb::MessageParser<VipDataProto>(() => new VipDataProto());
     /// <summary>
@@ -565,7 +565,7 @@ namespace Proto {
   /// <summary>
   /// VIP level, experience and a raw prize status byte string.
   /// </summary>
-  public sealed class VipLevelProto : pb::IMessage
+  public sealed class VipLevelProto : ProtoMessage<VipLevelProto>, pb::IMessage<VipLevelProto>
   {
     private static readonly pb::MessageParser<VipLevelProto> _parser = new pb::MessageParser<VipLevelProto>(() => new VipLevelProto());
     private pb::ByteString prizeStatus_ = pb::ByteString.Empty;
@@ -666,7 +666,7 @@ namespace Proto {
   /// <summary>
   /// Daily VIP tasks: a prize status byte string and a list of task progress entries.
   /// </summary>
-  public sealed class VipDailyTaskProto : pb::IMessage
+  public sealed class VipDailyTaskProto : ProtoMessage<VipDailyTaskProto>, pb::IMessage<VipDailyTaskProto>
   {
     private static readonly pb::MessageParser<VipDailyTaskProto> _parser = new pb::MessageParser<VipDailyTaskProto>(() => new VipDailyTaskProto());
     /// <summary>
@@ -741,7 +741,7 @@ namespace Proto {
   /// <summary>
   /// One main VIP task: a prize flag and an optional progress entry.
   /// </summary>
-  public sealed class VipMainTaskProto : pb::IMessage
+  public sealed class VipMainTaskProto : ProtoMessage<VipMainTaskProto>, pb::IMessage<VipMainTaskProto>
   {
     private static readonly pb::MessageParser<VipMainTaskProto> _parser = new pb::MessageParser<VipMainTaskProto>(() => new VipMainTaskProto());
 
@@ -827,7 +827,7 @@ namespace Proto {
   /// <summary>
   /// Progress count for one task id; note that progress is field 1 and the task id is field 2.
   /// </summary>
-  public sealed class VipTaskProgressProto : pb::IMessage
+  public sealed class VipTaskProgressProto : ProtoMessage<VipTaskProgressProto>, pb::IMessage<VipTaskProgressProto>
   {
     private static readonly pb::MessageParser<VipTaskProgressProto> _parser = new pb::MessageParser<VipTaskProgressProto>(() => new VipTaskProgressProto());
 
@@ -905,7 +905,7 @@ namespace Proto {
   /// <summary>
   /// A list of wheel messages, each written under tag 10 as its own length-prefixed entry.
   /// </summary>
-  public sealed class WheelsProto : pb::IMessage
+  public sealed class WheelsProto : ProtoMessage<WheelsProto>, pb::IMessage<WheelsProto>
   {
     private static readonly pb::MessageParser<WheelsProto> _parser = new pb::MessageParser<WheelsProto>(() => new WheelsProto());
     /// <summary>

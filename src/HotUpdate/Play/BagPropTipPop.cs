@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using GoogleProtoBuf;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -1,6 +1,4 @@
 using System;
-using GoogleProtoBuf;
-using GoogleProtoBuf.cmd;
 namespace HotUpdate.Play
 {
 /// <summary>

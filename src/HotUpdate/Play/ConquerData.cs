@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GoogleProtoBuf;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using HotUpdate.UIExtern;

@@ -1,5 +1,3 @@
-using GoogleProtoBuf;
-using GoogleProtoBuf.cmd;
 namespace HotUpdate.Play
 {
 /// <summary>

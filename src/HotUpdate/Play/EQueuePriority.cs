@@ -1,5 +1,3 @@
-using GoogleProtoBuf;
-using GoogleProtoBuf.cmd;
 namespace HotUpdate.Play
 {
 //弹窗队列枚举优先级
