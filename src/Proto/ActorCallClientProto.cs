@@ -1,0 +1,38 @@
+using pb = global::Google.Protobuf;
+using pbc = global::Google.Protobuf.Collections;
+
+namespace Proto {
+
+  /// <summary>
+  /// One entry of ActorCallClientsProto. No field of it is read by the client, so it holds
+  /// none and skips whatever the server sends in it.
+  /// </summary>
+  public sealed class ActorCallClientProto : ProtoMessage<ActorCallClientProto>, pb::IMessage<ActorCallClientProto> {
+    private static readonly pb::MessageParser<ActorCallClientProto> _parser = new pb::MessageParser<ActorCallClientProto>(() => new ActorCallClientProto());
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public static pb::MessageParser<ActorCallClientProto> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public void WriteTo(pb::CodedOutputStream output) {
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public int CalculateSize() {
+      int size = 0;
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public void MergeFrom(pb::CodedInputStream input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            input.SkipLastField();
+            break;
+        }
+      }
+    }
+  }
+
+}
