@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using SuperScrollView;
-using GameProto;
 using AOT;
 using Cysharp.Threading.Tasks;
 

@@ -6,7 +6,6 @@ using Dratetec.Script.Config.DB;
 using Dratetec.Script.UI;
 using Dratetec.Script.UI.View.Items;
 using HotUpdate.Event;
-using HotUpdate.Scripts.Network.Protocol;
 using HotUpdate.Scripts.UI;
 using HotUpdate.Scripts.UI.ConfigUtils;
 using HotUpdate.UI;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Player.Proto;
 using HotUpdate.UI;
 using HotUpdate.UI.Const;
 using Proto;

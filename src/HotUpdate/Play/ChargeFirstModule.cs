@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Player.Proto;
 using HotUpdate.Socket;
 using HotUpdate.Task.Condition.CondParam;
 using HotUpdate.UI;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using UnityEngine.EventSystems;
-using Google.Protobuf.Protocol;
 using UnityEngine.Playables;
 using HotUpdate.Event;
 using static UI_DrawEff;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Proto;
 using HotUpdate.Socket;
 using ObviLia;
-using ObviLia.Network.API.Protocol;
 using SimpleJson;
 using HotUpdate.Event;
 

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
-using RequestProto;
 using SuperText;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using HotUpdate.UI;
-using HotUpdate.Protocol;
 using Spine.Unity;
 using DG.Tweening;
-using ResponseProto;
 
 namespace HotUpdate.Play
 {

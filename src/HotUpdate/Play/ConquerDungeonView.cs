@@ -1,7 +1,6 @@
 using System;
 using AOT;
 using DG.Tweening;
-using Google.Protobuf.ArtConfig;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;

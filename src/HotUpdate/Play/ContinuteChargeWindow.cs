@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using Google.Protobuf.Protocol;
 using LitJson;
 using UnityEngine.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using AOT;
-using CMClientProto;
 using DG.Tweening;
 using Google.Protobuf;
 using HotUpdate.Event;

@@ -1,7 +1,6 @@
 using AOT;
 using Google.Protobuf.Collections;
 using HotUpdate.Socket;
-using ProtoEnc;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,7 +1,7 @@
 using AOT;
 using Google.Protobuf.Collections;
 using HotUpdate.Socket;
-using ProtoEnc;
+using Proto;
 
 namespace HotUpdate.Play
 {

@@ -5,7 +5,6 @@ using Proto;
 using AOT;
 
 using UnityEngine;
-using DataProto;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

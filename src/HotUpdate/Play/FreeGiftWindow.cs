@@ -4,7 +4,6 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using Proto.Player;
 using UnityEngine;
 
 namespace HotUpdate.Play

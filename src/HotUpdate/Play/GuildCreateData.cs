@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HotUpdate.Script.Network.Protocol.Proto;
 
 namespace HotUpdate.Play
 {

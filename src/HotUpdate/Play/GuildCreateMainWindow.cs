@@ -5,7 +5,6 @@ using Google.Protobuf.Collections;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using AOT;
-using HotUpdate.Script.Network.Protocol.Proto;
 using UnityEngine;
 using UnityEngine.UI;
 

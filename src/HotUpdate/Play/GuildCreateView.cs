@@ -4,7 +4,6 @@ using System.Linq;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using AOT;
-using HotUpdate.Script.Network.Protocol.Proto;
 using UnityEngine;
 using UnityEngine.UI;
 

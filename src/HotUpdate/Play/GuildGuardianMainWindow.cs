@@ -7,7 +7,6 @@ using HotUpdate.Event;
 using HotUpdate.Scripts.Config.ArrayConfig;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using protocol;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using LitJson;
-using protocol;
 using Proto;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using AOT;
 using HotUpdate.Network;
-using HotUpdate.Script.Network.Protocol.Proto;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -4,7 +4,6 @@ using HotUpdate.Scene;
 using HotUpdate.Socket;
 using LitJson;
 using Proto;
-using CommonProto;
 using System;
 using System.Collections.Generic;
 using System.Linq;

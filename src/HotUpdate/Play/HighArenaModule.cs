@@ -3,7 +3,6 @@ using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;
 using UnityEngine;
-using CommonProto;
 using ET;
 using HotUpdate.Battle.Sys;
 using HotUpdate.Player;

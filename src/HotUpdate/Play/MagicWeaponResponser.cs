@@ -6,7 +6,6 @@ using GameplayKit.StateMachine;
 using Google.Protobuf.Collections;
 using HotUpdate.Data;
 using HotUpdate.Event;
-using HotUpdate.Msg;
 using HotUpdate.Prize;
 using HotUpdate.Redpoint;
 using HotUpdate.Socket;

@@ -1,4 +1,3 @@
-using Google.Protobuf.Excel.SuperHero;
 using Hotfix_UI;
 using HotUpdate;
 using HotUpdate.Event;

@@ -1,6 +1,5 @@
 using Proto;
 using AOT;
-using Google.ProtocolBuffers;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

@@ -1,5 +1,4 @@
 using AOT;
-using Google.ProtocolBuffers;
 using HotUpdate.Event;
 using Proto;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Framework;
 using Anima2D;
-using MSGPacket;
 using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;

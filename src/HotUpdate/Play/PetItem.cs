@@ -1,7 +1,6 @@
 using UnityEngine;
 using Framework;
 using Anima2D;
-using MSGPacket;
 using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;

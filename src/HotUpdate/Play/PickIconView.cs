@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Framework;
-using MSGPacket;
 using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using Google.ProtocolBuffers;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

@@ -4,7 +4,6 @@ using AOT;
 using UnityEngine;
 using UnityEngine.UI;
 using Proto;
-using cmd;
 using Google.Protobuf;
 using LitJson;
 using HotUpdate.UIExtern;

@@ -4,7 +4,6 @@ using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;
-using GameProto;
 
 namespace HotUpdate.Play
 {

@@ -5,7 +5,6 @@ using HotUpdate.UI;
 using TMPro;
 using HotUpdate.UIExtern;
 using AOT;
-using GameProto;
 using System;
 using Random = UnityEngine.Random;
 

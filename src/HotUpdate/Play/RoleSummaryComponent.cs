@@ -1,7 +1,6 @@
 using DG.Tweening;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using ServerCommunication.Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 

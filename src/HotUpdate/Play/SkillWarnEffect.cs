@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Google.Protobuf.Protocol;
 using HotUpdate.Asset;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using Google.Protobuf.Collections;
 using GamePlay;
 using Proto;
-using Proto.BS;
 using UnityEngine;
 using RES;
 using Deploys;

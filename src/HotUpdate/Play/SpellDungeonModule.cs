@@ -1,7 +1,5 @@
 namespace HotUpdate.Play
 {
-    using Google.Protobuf.Google.Rpc;
-    using Google.Protobuf.Protocol;
     using HotUpdate.Socket;
     using HotUpdate.UI;
     using Pb;

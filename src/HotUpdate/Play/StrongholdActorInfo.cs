@@ -1,4 +1,3 @@
-using Google.Protobuf.Proto;
 using UnityEngine;
 using HotUpdate.Event;
 

@@ -1,6 +1,6 @@
 using System.Linq;
 using HotUpdate.Event;
-using HotUpdate.Play.Proto;
+using Proto;
 
 namespace HotUpdate.Play
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
 using HotUpdate.Event;
-using HotUpdate.Play.Proto;
+using Proto;
 using LitJson;
 
 namespace HotUpdate.Play

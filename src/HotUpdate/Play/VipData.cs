@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Proto.PokerData;
+using Proto;
 using AOT;
 using Google.Protobuf.Collections;
 using HotUpdate.Event;
