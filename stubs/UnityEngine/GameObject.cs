@@ -1,43 +1,351 @@
-// Stand-in for Unity: GameObject, Object and the component base classes.
+// Stand-in for Unity: GameObject (components, active state, tag and layer, Find), with the placeholder rule for prefabs loaded as blanks.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public class Object
+    public enum SendMessageOptions
     {
-        public string name { get; set; }
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
     }
 
-    public class Component : Object
+    public sealed class GameObject : Object
     {
-        public GameObject gameObject { get; internal set; }
-    }
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform transformRef;
+        private bool activeSelfValue = true;
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+        /// <summary>A blank stood in for a prefab the stand-in could not load: it grows the children and components its scripts ask for.</summary>
+        internal bool placeholder;
+        /// <summary>How many placeholder children lie between this one and the loaded blank (bounds the growth of self-referring scripts).</summary>
+        internal int placeholderDepth;
+        /// <summary>A loaded asset (a prefab), not in any scene: its scripts get no messages.</summary>
+        internal bool isAsset;
+        internal bool dontDestroyOnLoad;
+        internal int sceneHandle;
 
-    public class MonoBehaviour : Behaviour
-    {
-    }
-
-    public class GameObject : Object
-    {
-        private readonly List<Component> components = new List<Component>();
-
-        public GameObject(string name)
+        public GameObject() : this("New Game Object")
         {
-            this.name = name;
         }
 
-        public Component AddComponent(Type type)
+        public GameObject(string name) : this(name, false)
         {
-            var component = (Component)Activator.CreateInstance(type);
-            component.gameObject = this;
-            components.Add(component);
-            return component;
+        }
+
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            foreach (var t in components)
+                AddComponent(t);
+        }
+
+        internal GameObject(string name, bool asAsset, bool rect = false)
+        {
+            EngineLoop.EnsureContext();
+            this.name = name;
+            isAsset = asAsset;
+            transformRef = rect ? new RectTransform() : new Transform();
+            transformRef.gameObjectRef = this;
+            components.Add(transformRef);
+            if (!asAsset)
+                EngineLoop.Register(this);
+        }
+
+        public Transform transform => transformRef;
+        public GameObject gameObject => this;
+
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+
+        public Scene scene => new Scene(SceneManager.HandleOf(this));
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        // ---- active state ----
+
+        public bool activeSelf => activeSelfValue;
+
+        /// <summary>Sets activeSelf without messages (Instantiate builds the clone inactive, then activates it).</summary>
+        internal void SetActiveSilently(bool value) => activeSelfValue = value;
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!activeSelfValue || isAsset || destroyed)
+                    return false;
+                var p = transformRef.parentRef;
+                return p == null || p.gameObjectRef.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfValue == value)
+                return;
+            bool was = activeInHierarchy;
+            activeSelfValue = value;
+            bool now = activeInHierarchy;
+            if (was != now)
+                EngineLoop.ActiveChanged(this, now);
+        }
+
+        // ---- components ----
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type componentType) => EngineLoop.AddComponent(this, componentType, true);
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components)
+                if (IsAlive(c) && type.IsInstanceOfType(c))
+                    return c;
+            return Grow(type);
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components)
+                if (IsAlive(c) && c.GetType().Name == type)
+                    return c;
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = default;
+            foreach (var c in components)
+                if (IsAlive(c) && c is T t)
+                {
+                    component = t;
+                    return true;
+                }
+            return false;
+        }
+
+        public bool TryGetComponent(Type type, out Component component)
+        {
+            foreach (var c in components)
+                if (IsAlive(c) && type.IsInstanceOfType(c))
+                {
+                    component = c;
+                    return true;
+                }
+            component = null;
+            return false;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (var c in components)
+                if (IsAlive(c) && c is T t)
+                    results.Add(t);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            var list = new List<Component>();
+            foreach (var c in components)
+                if (IsAlive(c) && type.IsInstanceOfType(c))
+                    list.Add(c);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+
+        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+
+        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            var found = FindInChildren(type, includeInactive);
+            return found ?? Grow(type);
+        }
+
+        private Component FindInChildren(Type type, bool includeInactive)
+        {
+            if (includeInactive || activeInHierarchy || isAsset)
+            {
+                foreach (var c in components)
+                    if (IsAlive(c) && type.IsInstanceOfType(c))
+                        return c;
+            }
+            foreach (var child in transformRef.children)
+            {
+                if (!IsAlive(child))
+                    continue;
+                var found = child.gameObjectRef.FindInChildren(type, includeInactive);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            GetComponentsInChildren(includeInactive, list);
+            return list.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            CollectInChildren(includeInactive, results);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            var list = new List<Component>();
+            CollectInChildren(includeInactive, list);
+            return list.FindAll(type.IsInstanceOfType).ToArray();
+        }
+
+        private void CollectInChildren<T>(bool includeInactive, List<T> results)
+        {
+            if (!includeInactive && !activeInHierarchy && !isAsset)
+                return;
+            foreach (var c in components)
+                if (IsAlive(c) && c is T t)
+                    results.Add(t);
+            foreach (var child in transformRef.children)
+                if (IsAlive(child))
+                    child.gameObjectRef.CollectInChildren(includeInactive, results);
+        }
+
+        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
+
+        public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
+
+        public Component GetComponentInParent(Type type, bool includeInactive = false)
+        {
+            for (var t = transformRef; t != null; t = t.parentRef)
+            {
+                var go = t.gameObjectRef;
+                if (!includeInactive && !go.activeInHierarchy && !go.isAsset)
+                    continue;
+                foreach (var c in go.components)
+                    if (IsAlive(c) && type.IsInstanceOfType(c))
+                        return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            for (var t = transformRef; t != null; t = t.parentRef)
+            {
+                var go = t.gameObjectRef;
+                if (!includeInactive && !go.activeInHierarchy && !go.isAsset)
+                    continue;
+                foreach (var c in go.components)
+                    if (IsAlive(c) && c is T x)
+                        list.Add(x);
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>The placeholder rule: a blank prefab adds the component its scripts ask for.</summary>
+        private Component Grow(Type type)
+        {
+            if (!placeholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
+                || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
+                return null;
+            return AddComponent(type);
+        }
+
+        // ---- messages ----
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour mb && IsAlive(mb))
+                    received |= EngineLoop.SendMessageTo(mb, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError($"SendMessage {methodName} has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+            foreach (var child in transformRef.children.ToArray())
+                if (IsAlive(child))
+                    child.gameObjectRef.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // ---- find ----
+
+        /// <summary>Finds an active GameObject by name, or by path ("a/b/c", "/root/child").</summary>
+        public static GameObject Find(string name)
+        {
+            if (name == null)
+                return null;
+            if (name.Contains("/"))
+            {
+                string path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string rootName = slash < 0 ? path : path.Substring(0, slash);
+                foreach (var go in EngineLoop.LiveGameObjects())
+                {
+                    if (go.transformRef.parentRef != null || go.name != rootName || !go.activeInHierarchy)
+                        continue;
+                    var t = slash < 0 ? go.transformRef : go.transformRef.FindPath(path.Substring(slash + 1), false);
+                    if (t != null && t.gameObjectRef.activeInHierarchy)
+                        return t.gameObjectRef;
+                }
+                return null;
+            }
+            foreach (var go in EngineLoop.LiveGameObjects())
+                if (go.name == name && go.activeInHierarchy)
+                    return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in EngineLoop.LiveGameObjects())
+                if (go.tag == tag && go.activeInHierarchy)
+                    return go;
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in EngineLoop.LiveGameObjects())
+                if (go.tag == tag && go.activeInHierarchy)
+                    list.Add(go);
+            return list.ToArray();
         }
     }
 }

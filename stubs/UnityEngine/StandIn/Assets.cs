@@ -1,0 +1,120 @@
+// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it, any other key a blank placeholder of the asked type.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.StandIn
+{
+    public static class Assets
+    {
+        private static Dictionary<string, string> byPath;
+        private static Dictionary<string, string> byName;
+
+        /// <summary>
+        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
+        /// with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
+        /// </summary>
+        public static Object Load(Type type, string key)
+        {
+            type ??= typeof(Object);
+            if ((type == typeof(TextAsset) || type == typeof(Object)) && FindFile(key) is string file)
+                return TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
+            if (type == typeof(Object))
+                type = typeof(GameObject);
+            return Blank(type, NameOf(key));
+        }
+
+        public static T Load<T>(string key) where T : Object => Load(typeof(T), key) as T;
+
+        /// <summary>The full path of the file under Assets/ the key names, or null.</summary>
+        public static string FindFile(string key)
+        {
+            if (string.IsNullOrEmpty(key))
+                return null;
+            if (Path.IsPathRooted(key) && File.Exists(key))
+                return key;
+            Index();
+            string k = Normalize(key);
+            if (k.StartsWith("assets/"))
+                k = k.Substring(7);
+            if (byPath.TryGetValue(k, out var f))
+                return f;
+            string noExt = StripExtension(k);
+            if (byPath.TryGetValue(noExt, out f))
+                return f;
+            string name = StripExtension(Path.GetFileName(k));
+            return byName.TryGetValue(name, out f) ? f : null;
+        }
+
+        private static string Normalize(string key) => key.Replace('\\', '/').TrimStart('/').ToLowerInvariant();
+
+        private static string StripExtension(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            int dot = path.LastIndexOf('.');
+            return dot > slash + 1 ? path.Substring(0, dot) : path;
+        }
+
+        private static string NameOf(string key)
+        {
+            if (string.IsNullOrEmpty(key))
+                return "";
+            return Path.GetFileNameWithoutExtension(key.Replace('\\', '/').TrimEnd('/'));
+        }
+
+        private static void Index()
+        {
+            if (byPath != null)
+                return;
+            var paths = new Dictionary<string, string>();
+            var names = new Dictionary<string, string>();
+            var root = EngineLoop.AssetsRoot;
+            if (Directory.Exists(root))
+                foreach (var file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
+                {
+                    string rel = Normalize(Path.GetRelativePath(root, file));
+                    paths[rel] = file;
+                    paths.TryAdd(StripExtension(rel), file);
+                    string name = StripExtension(Path.GetFileName(rel));
+                    if (names.ContainsKey(name) && names[name] != file)
+                        names[name] = null;
+                    else
+                        names[name] = file;
+                }
+            foreach (var kv in new List<KeyValuePair<string, string>>(names))
+                if (kv.Value == null)
+                    names.Remove(kv.Key);
+            byName = names;
+            byPath = paths;
+        }
+
+        /// <summary>
+        /// A blank asset of the type: a placeholder prefab (GameObject) that grows what its scripts ask for, a placeholder
+        /// prefab holding the component for a component type, a new ScriptableObject, or an empty engine object.
+        /// </summary>
+        public static Object Blank(Type type, string name)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+                return new GameObject(name ?? "", true) { placeholder = true };
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(name ?? "", true, type == typeof(RectTransform)) { placeholder = true };
+                return type.IsAbstract ? null : go.GetComponent(type);
+            }
+            if (type.IsAbstract || type.IsInterface)
+                return null;
+            Object o;
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+                o = ScriptableObject.CreateInstance(type);
+            else
+            {
+                var ctor = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+                    null, Type.EmptyTypes, null);
+                o = ctor != null ? (Object)ctor.Invoke(null) : ((Object)RuntimeHelpers.GetUninitializedObject(type)).ShallowClone();
+            }
+            o.name = name ?? "";
+            return o;
+        }
+    }
+}
