@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+
+namespace asap.core
+{
+    public interface IEventAggregator
+    {
+        IObservable<T> GetEvent<T>();
+        void Publish<T>(T evt);
+    }
+
+    /// <summary>
+    /// An event bus: Publish hands the event at once to every observer subscribed to its type
+    /// through GetEvent, in the order they subscribed.
+    /// </summary>
+    public class EventAggregator : IEventAggregator
+    {
+        private readonly Dictionary<Type, object> subjects = new Dictionary<Type, object>();
+
+        public IObservable<T> GetEvent<T>()
+        {
+            return GetSubject<T>();
+        }
+
+        public void Publish<T>(T evt)
+        {
+            if (subjects.TryGetValue(typeof(T), out var s))
+                ((EventSubject<T>)s).OnNext(evt);
+        }
+
+        private EventSubject<T> GetSubject<T>()
+        {
+            if (!subjects.TryGetValue(typeof(T), out var s))
+            {
+                s = new EventSubject<T>();
+                subjects.Add(typeof(T), s);
+            }
+            return (EventSubject<T>)s;
+        }
+
+        private sealed class EventSubject<T> : IObservable<T>
+        {
+            private readonly List<IObserver<T>> observers = new List<IObserver<T>>();
+
+            public IDisposable Subscribe(IObserver<T> observer)
+            {
+                observers.Add(observer);
+                return new Subscription(this, observer);
+            }
+
+            public void OnNext(T value)
+            {
+                // A copy, so observers may subscribe or unsubscribe while the event is handed out.
+                foreach (var o in observers.ToArray())
+                    o.OnNext(value);
+            }
+
+            private sealed class Subscription : IDisposable
+            {
+                private EventSubject<T> subject;
+                private readonly IObserver<T> observer;
+
+                public Subscription(EventSubject<T> subject, IObserver<T> observer)
+                {
+                    this.subject = subject;
+                    this.observer = observer;
+                }
+
+                public void Dispose()
+                {
+                    subject?.observers.Remove(observer);
+                    subject = null;
+                }
+            }
+        }
+    }
+}
