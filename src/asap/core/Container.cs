@@ -64,7 +64,7 @@ namespace asap.core
     /// its [Inject] fields and properties filled. Resolving a type that is not registered gives
     /// null.
     /// </summary>
-    public class Container : IContainer
+    public class ServiceContainer : IContainer
     {
         private readonly Dictionary<Type, Registration> registrations = new Dictionary<Type, Registration>();
         private readonly List<object> pendingInjections = new List<object>();
@@ -202,9 +202,9 @@ namespace asap.core
 
         private sealed class Scope : IDisposable
         {
-            private Container container;
+            private ServiceContainer container;
 
-            public Scope(Container container)
+            public Scope(ServiceContainer container)
             {
                 this.container = container;
             }

@@ -10,7 +10,7 @@ namespace asap.core
     /// </summary>
     public class GContext : MonoBehaviour
     {
-        public static readonly IContainer container = new Container();
+        public static readonly IContainer container = new ServiceContainer();
 
         private static readonly IEventAggregator eventAggregator = new EventAggregator();
 
