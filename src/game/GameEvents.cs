@@ -1,0 +1,34 @@
+using cfg;
+
+namespace game
+{
+    /// <summary>Progress toward a task or achievement condition: count more of type.</summary>
+    public class ConditionTypeEvent
+    {
+        public ConditionType type;
+        public int count;
+
+        public ConditionTypeEvent() { }
+
+        public ConditionTypeEvent(ConditionType type, int count)
+        {
+            this.type = type;
+            this.count = count;
+        }
+    }
+
+    /// <summary>The reward popup has closed.</summary>
+    public class RewardPanelClose
+    {
+    }
+
+    /// <summary>The loaded act is ready; the transition screen may close.</summary>
+    public class EndTransition
+    {
+    }
+
+    /// <summary>The server refused the player's session.</summary>
+    public class UnauthorizedEvt
+    {
+    }
+}
