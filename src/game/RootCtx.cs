@@ -15,7 +15,7 @@ namespace game
     public class RootCtx : GContext
     {
         /// <summary>Address of the settings (a JSON object, one property a key).</summary>
-        public const string ConfigAddress = "config";
+        public const string ConfigAddress = "Fishing/config";
 
         public static bool showFPS;
         public static float fps;
