@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using asap.core;
-using MyLib;
 using UniRx;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using GameCore;
 using cfg;
 using game;
-using MyLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using asap.core;
 using System.Linq;
 using cfg;
 using UniRx;
-using MyLib;
 
 public class LocalNotificationService : ILocalNotificationService
 {

@@ -1,5 +1,4 @@
 using cfg;
-using MyLib;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

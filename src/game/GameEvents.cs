@@ -32,3 +32,28 @@ namespace game
     {
     }
 }
+
+namespace game
+{
+    /// <summary>The player's level has changed to lvl.</summary>
+    public class OnLvChangeEvent
+    {
+        public int lvl;
+
+        public OnLvChangeEvent(int lvl)
+        {
+            this.lvl = lvl;
+        }
+    }
+
+    /// <summary>How many fish the player has caught so far.</summary>
+    public class ExchangeFishCount
+    {
+        public int FishCount;
+
+        public ExchangeFishCount(int fishCount)
+        {
+            FishCount = fishCount;
+        }
+    }
+}

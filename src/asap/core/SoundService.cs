@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using com.finalik;
 using UniRx;
 using UnityEngine.Audio;
 using UnityEngine.ResourceManagement.AsyncOperations;
