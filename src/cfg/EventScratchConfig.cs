@@ -1,13 +1,8 @@
-using Server.Att;
 using System.Collections.Generic;
 using UnityEngine;
 using asap.core;
 using SimpleJSON;
-using DG.DemiEditor;
 using Cysharp.Threading.Tasks;
-using Server;
-using Server.Data;
-using Server.Feature;
 
 namespace cfg {
 

@@ -5,7 +5,7 @@ using SimpleJSON;
 
 
 /// <summary>
-/// Holds the ItemShow rows, both in file order and keyed by ID.
+/// Holds the ItemShow rows, both in file order and keyed by Id.
 /// </summary>
 public sealed class TbItemShow
 {
@@ -21,7 +21,7 @@ public sealed class TbItemShow
         {
             var _v = ItemShow.DeserializeItemShow(_row);
             _dataList.Add(_v);
-            _dataMap.Add(_v.ID, _v);
+            _dataMap.Add(_v.Id, _v);
         }
     }
 
