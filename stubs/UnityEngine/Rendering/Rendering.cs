@@ -72,6 +72,14 @@ namespace UnityEngine.Rendering
     public static class GraphicsSettings
     {
         public static RenderPipelineAsset currentRenderPipeline => QualitySettings.renderPipeline ?? defaultRenderPipeline;
-        public static RenderPipelineAsset defaultRenderPipeline { get; set; }
+        /// <summary>The project's pipeline: a URP asset (blank).</summary>
+        public static RenderPipelineAsset defaultRenderPipeline { get; set; } = CreateDefault();
+
+        private static RenderPipelineAsset CreateDefault()
+        {
+            var asset = ScriptableObject.CreateInstance<Universal.UniversalRenderPipelineAsset>();
+            asset.name = "UniversalRenderPipelineAsset";
+            return asset;
+        }
     }
 }
