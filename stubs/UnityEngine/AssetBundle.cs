@@ -57,5 +57,10 @@ namespace UnityEngine
         }
 
         public string[] GetAllDependencies(string assetBundleName) => new string[0];
+
+        public string[] GetDirectDependencies(string assetBundleName) => new string[0];
+
+        /// <summary>A bundle's content hash: here the hash of its name.</summary>
+        public Hash128 GetAssetBundleHash(string assetBundleName) => Hash128.Compute(assetBundleName ?? "");
     }
 }

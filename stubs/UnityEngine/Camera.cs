@@ -15,6 +15,16 @@ namespace UnityEngine
         Nothing = 4
     }
 
+    [Flags]
+    public enum CameraType
+    {
+        Game = 1,
+        SceneView = 2,
+        Preview = 4,
+        VR = 8,
+        Reflection = 16
+    }
+
     public enum DepthTextureMode
     {
         None = 0,
@@ -57,6 +67,16 @@ namespace UnityEngine
         public float[] layerCullDistances { get; set; } = new float[32];
         public bool layerCullSpherical { get; set; }
         public DepthTextureMode depthTextureMode { get; set; }
+        public CameraType cameraType { get; set; } = CameraType.Game;
+        public bool allowDynamicResolution { get; set; }
+        internal Shader replacementShader;
+        internal string replacementTag;
+
+        public void SetReplacementShader(Shader shader, string replacementTag)
+        {
+            replacementShader = shader;
+            this.replacementTag = replacementTag;
+        }
 
         private float? aspectValue;
 

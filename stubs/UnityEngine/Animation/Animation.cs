@@ -26,6 +26,9 @@ namespace UnityEngine
         public bool legacy { get; set; }
         public bool isLooping => wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
 
+        /// <summary>A blank clip holds no curves.</summary>
+        public bool empty => length <= 0f;
+
         public void SampleAnimation(GameObject go, float time)
         {
         }
@@ -48,6 +51,8 @@ namespace UnityEngine
         public float length => clip != null ? clip.length : 0f;
         public bool enabled { get; set; }
         public float weight { get; set; } = 1f;
+
+        public static implicit operator bool(AnimationState state) => !ReferenceEquals(state, null);
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -123,6 +128,12 @@ namespace UnityEngine
         public bool isPlaying => playing != null && Time.time < playEnd;
 
         public bool IsPlaying(string name) => isPlaying && playing.name == name;
+
+        public void Rewind()
+        {
+            if (playing != null)
+                Play(playing.name);
+        }
 
         public void Sample()
         {

@@ -21,6 +21,7 @@ namespace UnityEngine
         public int fullPathHash => nameHash;
         public float normalizedTime => normalized;
         public float length => lengthValue;
+        public bool loop => false;
     }
 
     public struct AnimatorClipInfo
@@ -29,6 +30,10 @@ namespace UnityEngine
 
         public AnimationClip clip => clipValue;
         public float weight => 1f;
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
     }
 
     public class RuntimeAnimatorController : Object
@@ -131,6 +136,9 @@ namespace UnityEngine
         public int GetInteger(int id) => Get(id, 0);
 
         private T Get<T>(int id, T fallback) => parameters.TryGetValue(id, out var v) && v is T t ? t : fallback;
+
+        /// <summary>The controller's state machine behaviour of that kind; a blank controller has none.</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour => null;
 
         /// <summary>Advances the animator by hand; the state's time runs with game time here, so nothing more is to do.</summary>
         public void Update(float deltaTime)

@@ -11,6 +11,35 @@ namespace UnityEngine
         public int samples { get; set; }
         public int channels { get; set; } = 2;
         public int frequency { get; set; } = 44100;
+
+        private float[] data = new float[0];
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip
+            {
+                name = name,
+                samples = lengthSamples,
+                channels = channels,
+                frequency = frequency,
+                length = frequency > 0 ? (float)lengthSamples / frequency : 0f,
+                data = new float[System.Math.Max(0, lengthSamples * channels)]
+            };
+
+        public bool SetData(float[] source, int offsetSamples)
+        {
+            int start = offsetSamples * channels;
+            for (int i = 0; i < source.Length && start + i < data.Length; i++)
+                data[start + i] = source[i];
+            return true;
+        }
+
+        public bool GetData(float[] target, int offsetSamples)
+        {
+            int start = offsetSamples * channels;
+            for (int i = 0; i < target.Length; i++)
+                target[i] = start + i < data.Length ? data[start + i] : 0f;
+            return true;
+        }
     }
 
     public sealed class AudioSource : Behaviour

@@ -28,6 +28,22 @@ namespace UnityEngine
             }
         }
 
+        public bool isSupported => true;
+        public static void SetGlobalFloat(string name, float value) => globals.Set(name, value);
+        public static void SetGlobalFloat(int nameID, float value) => globals.Set(NameOf(nameID), value);
+        public static void SetGlobalVector(string name, Vector4 value) => globals.Set(name, value);
+        public static void SetGlobalVector(int nameID, Vector4 value) => globals.Set(NameOf(nameID), value);
+        public static void SetGlobalMatrix(string name, Matrix4x4 value) => globals.Set(name, value);
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) => globals.Set(NameOf(nameID), value);
+        public static void SetGlobalMatrixArray(string name, Matrix4x4[] values) => globals.Set(name, values);
+        public static void SetGlobalMatrixArray(int nameID, Matrix4x4[] values) => globals.Set(NameOf(nameID), values);
+        public static void SetGlobalMatrixArray(int nameID, List<Matrix4x4> values) => globals.Set(NameOf(nameID), values.ToArray());
+        public static void SetGlobalTexture(string name, Texture value) => globals.Set(name, value);
+        public static void SetGlobalTexture(int nameID, Texture value) => globals.Set(NameOf(nameID), value);
+        public static void EnableKeyword(string keyword) => globals.keywords.Add(keyword);
+        public static void DisableKeyword(string keyword) => globals.keywords.Remove(keyword);
+        public static bool IsKeywordEnabled(string keyword) => globals.keywords.Contains(keyword);
+
         internal static string NameOf(int id)
         {
             lock (ids)
@@ -81,6 +97,7 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
+        public bool enableInstancing { get; set; }
 
         public Color color
         {
@@ -116,6 +133,10 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value) => SetTexture(Shader.NameOf(nameID), value);
         public Texture GetTexture(string name) => properties.Get<Texture>(name, null);
         public Texture GetTexture(int nameID) => GetTexture(Shader.NameOf(nameID));
+
+        public void SetTextureScale(string name, Vector2 value) => properties.Set(name + "_ST.scale", value);
+        public void SetTextureOffset(string name, Vector2 value) => properties.Set(name + "_ST.offset", value);
+        public void SetBuffer(int nameID, ComputeBuffer value) => properties.Set(Shader.NameOf(nameID), value);
 
         public void EnableKeyword(string keyword) => properties.keywords.Add(keyword);
         public void DisableKeyword(string keyword) => properties.keywords.Remove(keyword);
@@ -157,5 +178,11 @@ namespace UnityEngine
         public void SetVector(int nameID, Vector4 value) => SetVector(Shader.NameOf(nameID), value);
         public void SetTexture(string name, Texture value) => properties.Set(name, value);
         public void SetTexture(int nameID, Texture value) => SetTexture(Shader.NameOf(nameID), value);
+        public void SetFloatArray(int nameID, float[] values) => properties.Set(Shader.NameOf(nameID), values);
+        public void SetFloatArray(int nameID, List<float> values) => properties.Set(Shader.NameOf(nameID), values.ToArray());
+        public void SetMatrixArray(int nameID, Matrix4x4[] values) => properties.Set(Shader.NameOf(nameID), values);
+        public void SetMatrixArray(int nameID, List<Matrix4x4> values) => properties.Set(Shader.NameOf(nameID), values.ToArray());
+        public void SetVectorArray(int nameID, Vector4[] values) => properties.Set(Shader.NameOf(nameID), values);
+        public void SetVectorArray(int nameID, List<Vector4> values) => properties.Set(Shader.NameOf(nameID), values.ToArray());
     }
 }

@@ -13,6 +13,12 @@ namespace UnityEngine
         public Color[] colors { get; set; } = new Color[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public int vertexCount => vertices.Length;
+        public int subMeshCount { get; set; } = 1;
+        public bool isReadable => true;
+
+        public uint GetIndexCount(int submesh) => (uint)triangles.Length;
+        public uint GetIndexStart(int submesh) => 0;
+        public uint GetBaseVertex(int submesh) => 0;
 
         public Bounds bounds
         {

@@ -16,6 +16,14 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
+        public int lightmapIndex { get; set; } = -1;
+        public Vector4 lightmapScaleOffset { get; set; } = new Vector4(1f, 1f, 0f, 0f);
+        public int realtimeLightmapIndex { get; set; } = -1;
+        public Vector4 realtimeLightmapScaleOffset { get; set; } = new Vector4(1f, 1f, 0f, 0f);
+        public uint renderingLayerMask { get; set; } = 1;
+        public Matrix4x4 localToWorldMatrix => transform.localToWorldMatrix;
+
+        public bool HasPropertyBlock() => !propertyBlock.isEmpty;
 
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 

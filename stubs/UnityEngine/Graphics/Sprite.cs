@@ -22,6 +22,23 @@ namespace UnityEngine
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Vector4 border { get; private set; }
+
+        /// <summary>The texture coordinates of the sprite's rect corners (bottom-left, top-left, top-right, bottom-right).</summary>
+        public Vector2[] uv
+        {
+            get
+            {
+                float w = texture != null && texture.width > 0 ? texture.width : rect.width;
+                float h = texture != null && texture.height > 0 ? texture.height : rect.height;
+                if (w == 0f || h == 0f)
+                    return new Vector2[4];
+                return new[]
+                {
+                    new Vector2(rect.xMin / w, rect.yMin / h), new Vector2(rect.xMin / w, rect.yMax / h),
+                    new Vector2(rect.xMax / w, rect.yMax / h), new Vector2(rect.xMax / w, rect.yMin / h)
+                };
+            }
+        }
         public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f),
             new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
 

@@ -9,7 +9,8 @@ namespace UnityEngine
         RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5,
-        RGB565 = 7
+        RGB565 = 7,
+        R16 = 9
     }
 
     public enum RenderTextureFormat
@@ -60,6 +61,10 @@ namespace UnityEngine
         {
         }
 
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain)
+        {
+        }
+
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             this.width = width;
@@ -88,6 +93,21 @@ namespace UnityEngine
             if (InRange(x, y))
                 pixels[y * width + x] = color;
         }
+
+        public Color GetPixelBilinear(float u, float v)
+        {
+            if (width == 0 || height == 0)
+                return Color.clear;
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
+            float fx = x - x0, fy = y - y0;
+            Color At(int px, int py) => pixels[Mod(py, height) * width + Mod(px, width)];
+            var bottom = Color.LerpUnclamped(At(x0, y0), At(x0 + 1, y0), fx);
+            var top = Color.LerpUnclamped(At(x0, y0 + 1), At(x0 + 1, y0 + 1), fx);
+            return Color.LerpUnclamped(bottom, top, fy);
+        }
+
+        private static int Mod(int a, int n) => ((a % n) + n) % n;
 
         public Color[] GetPixels()
         {

@@ -91,6 +91,14 @@ namespace UnityEngine
             set => m_Height = value - m_YMin;
         }
 
+        public void Set(float x, float y, float width, float height)
+        {
+            m_XMin = x;
+            m_YMin = y;
+            m_Width = width;
+            m_Height = height;
+        }
+
         public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 
         public bool Contains(Vector3 point) => Contains((Vector2)point);

@@ -20,6 +20,14 @@ namespace UnityEngine
             this.w = w;
         }
 
+        public Vector4(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+            z = 0f;
+            w = 0f;
+        }
+
         public Vector4(float x, float y, float z)
         {
             this.x = x;

@@ -8,6 +8,20 @@ namespace UnityEngine
         Static = 2
     }
 
+    public enum CollisionDetectionMode2D
+    {
+        Discrete = 0,
+        Continuous = 1
+    }
+
+    public enum JointBreakAction2D
+    {
+        Ignore = 0,
+        CallbackOnly = 1,
+        Disable = 2,
+        Destroy = 3
+    }
+
     public enum ForceMode2D
     {
         Force = 0,
@@ -40,6 +54,17 @@ namespace UnityEngine
         public bool simulated { get; set; } = true;
         public PhysicsMaterial2D sharedMaterial { get; set; }
         public Vector2 position { get => transform.position; set => transform.position = value; }
+        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0f, 0f, value); }
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public CollisionDetectionMode2D collisionDetectionMode { get; set; }
+        private bool sleeping;
+
+        public void Sleep() => sleeping = true;
+
+        public void WakeUp() => sleeping = false;
+
+        public void MovePosition(Vector2 position) => this.position = position;
 
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 
@@ -61,6 +86,11 @@ namespace UnityEngine
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 
+    public sealed class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
@@ -69,6 +99,8 @@ namespace UnityEngine
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }
+        public float breakForce { get; set; } = float.PositiveInfinity;
+        public JointBreakAction2D breakAction { get; set; } = JointBreakAction2D.CallbackOnly;
     }
 
     public class AnchoredJoint2D : Joint2D
@@ -91,6 +123,7 @@ namespace UnityEngine
         public Vector2 normal { get; internal set; }
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
+        public Vector2 relativeVelocity { get; internal set; }
     }
 
     public class Collision2D
@@ -104,6 +137,20 @@ namespace UnityEngine
         public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
         public int contactCount => contacts.Length;
         public ContactPoint2D GetContact(int index) => contacts[index];
+
+        public int GetContacts(ContactPoint2D[] results)
+        {
+            int n = System.Math.Min(results.Length, contacts.Length);
+            System.Array.Copy(contacts, results, n);
+            return n;
+        }
+
+        public int GetContacts(System.Collections.Generic.List<ContactPoint2D> results)
+        {
+            results.Clear();
+            results.AddRange(contacts);
+            return contacts.Length;
+        }
     }
 
     public struct RaycastHit2D

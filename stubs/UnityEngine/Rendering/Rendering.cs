@@ -71,6 +71,9 @@ namespace UnityEngine.Rendering
 
     public static class GraphicsSettings
     {
+        /// <summary>The built-in defines set for a tier: none on this device.</summary>
+        public static bool HasShaderDefine(GraphicsTier tier, BuiltinShaderDefine defineHash) => false;
+
         public static RenderPipelineAsset currentRenderPipeline => QualitySettings.renderPipeline ?? defaultRenderPipeline;
         /// <summary>The project's pipeline: a URP asset (blank).</summary>
         public static RenderPipelineAsset defaultRenderPipeline { get; set; } = CreateDefault();
@@ -81,5 +84,21 @@ namespace UnityEngine.Rendering
             asset.name = "UniversalRenderPipelineAsset";
             return asset;
         }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum GraphicsTier
+    {
+        Tier1 = 0,
+        Tier2 = 1,
+        Tier3 = 2
+    }
+
+    public enum BuiltinShaderDefine
+    {
+        UNITY_NO_DXT5nm = 0,
+        UNITY_METAL_SHADOWS_USE_POINT_FILTERING = 21
     }
 }

@@ -9,6 +9,18 @@ namespace UnityEngine.Rendering.Universal
         public int msaaSampleCount { get; set; } = 1;
     }
 
+    public abstract class ScriptableRendererFeature : ScriptableObject
+    {
+        public bool isActive { get; private set; } = true;
+
+        public void SetActive(bool active) => isActive = active;
+    }
+
+    public class FullScreenPassRendererFeature : ScriptableRendererFeature
+    {
+        public Material passMaterial;
+    }
+
     public enum CameraRenderType
     {
         Base = 0,

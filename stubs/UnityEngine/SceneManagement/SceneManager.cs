@@ -5,6 +5,13 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine.SceneManagement
 {
+    public enum LocalPhysicsMode
+    {
+        None = 0,
+        Physics2D = 1,
+        Physics3D = 2
+    }
+
     public enum LoadSceneMode
     {
         Single = 0,

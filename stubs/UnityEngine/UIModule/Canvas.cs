@@ -8,6 +8,17 @@ namespace UnityEngine
         WorldSpace = 2
     }
 
+    [System.Flags]
+    public enum AdditionalCanvasShaderChannels
+    {
+        None = 0,
+        TexCoord1 = 1,
+        TexCoord2 = 2,
+        TexCoord3 = 4,
+        Normal = 8,
+        Tangent = 16
+    }
+
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
@@ -28,6 +39,7 @@ namespace UnityEngine
         public bool pixelPerfect { get; set; }
         public float scaleFactor { get; set; } = 1f;
         public float referencePixelsPerUnit { get; set; } = 100f;
+        public AdditionalCanvasShaderChannels additionalShaderChannels { get; set; }
 
         public bool isRootCanvas
         {
