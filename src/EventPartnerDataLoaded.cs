@@ -8,7 +8,6 @@ using GridMatch.Core;
 using Semi.Utility.UI;
 using TMPro;
 using UniRx;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.UI;
 using Vector3 = UnityEngine.Vector3;

@@ -10,7 +10,6 @@ using Tymski;
 using tysdk;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 

@@ -15,7 +15,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static UnityEngine.Rendering.VirtualTexturing.Debugging;
 using Image = UnityEngine.UI.Image;
 using Random = UnityEngine.Random;
 

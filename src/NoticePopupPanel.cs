@@ -11,7 +11,6 @@ using System;
 using cfg;
 using Random = UnityEngine.Random;
 using game;
-using UnityEngine.Networking;
 using Tymski;
 
 

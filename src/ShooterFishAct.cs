@@ -7,7 +7,6 @@ using UnityEngine;
 using cfg;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;
-using UnityEngine.Networking;
 using GameCore;
 using DG.Tweening;
 using System.Threading.Tasks;

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using asap;
 using ACTk;
 using UnityEngine.EventSystems;
-using static UnityEngine.GraphicsBuffer;
 using asap.playfab;
 using PlayFab.Diagnostics;
 using Coffee.UIParticle;

@@ -2,7 +2,6 @@ using cfg;
 using CW.Common.Extensions;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Windows;
 using UniRx;
 using UnityEngine.UI;
 using DG.Tweening.Plugins;

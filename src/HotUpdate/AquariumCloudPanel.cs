@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Windows;
 using UniRx;
 using UnityEngine.UI;
 using DG.Tweening.Plugins;

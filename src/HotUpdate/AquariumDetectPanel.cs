@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Windows;
 using UniRx;
 using UnityEngine.UI;
 using DG.Tweening.Plugins;

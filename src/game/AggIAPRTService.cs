@@ -8,7 +8,6 @@ using tysdk;
 using asap.core;
 using UnityEngine;
 using System.Threading;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using GameCore;
 using Newtonsoft.Json;

@@ -15,7 +15,6 @@ using PlayFab.DataModels;
 using PlayFab.ProfilesModels;
 using tysdk;
 using UnityEngine;
-using UnityEngine.Networking;
 using Task = System.Threading.Tasks.Task;
 using Debug = UnityEngine.Debug;
 using CharacterInfo = PlayFab.ClientModels.CharacterInfo;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Assertions.Must;
 using cfg;
 using asap.core;
 using Cinemachine;

@@ -3,7 +3,6 @@ namespace HotUpdate.Play
 	using UnityEngine;
 	using UnityEngine.UI;
 	using UnityEngine.U2D;
-	using UnityEngine.Video;
 
 	public class ArenaMainComponent : ComponentBase
 	{

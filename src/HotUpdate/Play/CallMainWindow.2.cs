@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions.Must;
 using UnityEngine.Rendering;
 
 namespace HotUpdate.Play

@@ -5,7 +5,6 @@ using LitJson;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.TextCore;
 using HotUpdate.Text;
 using HotUpdate.UIExtern;
 using HotUpdate;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using HotUpdate.UIExtern;
 using UnityEngine.UI;
-using UnityEngine.TextCore;
 using AOT;
 using HotUpdate.Event;
 namespace HotUpdate.Play

@@ -4,7 +4,6 @@ using HotUpdate.Asset;
 using HotUpdate.Base.Asset;
 using HotUpdate.Event;
 using UnityEngine;
-using UEvent = UnityEngine.Event;
 namespace HotUpdate.Play
 {
     /// <summary>

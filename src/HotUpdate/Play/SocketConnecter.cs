@@ -5,7 +5,6 @@ using HotUpdate.Event;
 using HotUpdate.Play;
 using HotUpdate.Socket;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace HotUpdate.Play
 {

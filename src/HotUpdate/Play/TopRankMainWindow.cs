@@ -6,7 +6,6 @@ using System.Linq;
 using HotUpdate.UI;
 using Google.Protobuf.Collections;
 using UnityEngine;
-using UnityEngine.Ext;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Sirenix.OdinInspector;
