@@ -56,8 +56,6 @@ namespace UnityEngine
         {
         }
 
-        public string[] GetAllDependencies(string assetBundleName) => new string[0];
-
         public string[] GetDirectDependencies(string assetBundleName) => new string[0];
 
         /// <summary>A bundle's content hash: here the hash of its name.</summary>

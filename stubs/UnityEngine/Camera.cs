@@ -56,7 +56,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public RenderTexture targetTexture { get; set; }
@@ -65,8 +64,6 @@ namespace UnityEngine
         public bool allowMSAA { get; set; } = true;
         public bool useOcclusionCulling { get; set; } = true;
         public float[] layerCullDistances { get; set; } = new float[32];
-        public bool layerCullSpherical { get; set; }
-        public DepthTextureMode depthTextureMode { get; set; }
         public CameraType cameraType { get; set; } = CameraType.Game;
         public bool allowDynamicResolution { get; set; }
         internal Shader replacementShader;
@@ -85,8 +82,6 @@ namespace UnityEngine
             get => aspectValue ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f);
             set => aspectValue = value;
         }
-
-        public void ResetAspect() => aspectValue = null;
 
         private float TargetWidth => targetTexture != null ? targetTexture.width : Screen.width;
         private float TargetHeight => targetTexture != null ? targetTexture.height : Screen.height;
@@ -118,8 +113,6 @@ namespace UnityEngine
                 return list.ToArray();
             }
         }
-
-        public static int allCamerasCount => allCameras.Length;
 
         // Camera space looks down -z (as in Unity).
         public Matrix4x4 worldToCameraMatrix => Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix;

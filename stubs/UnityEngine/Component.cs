@@ -51,13 +51,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
         public T GetComponentInParent<T>(bool includeInactive) => gameObjectRef.GetComponentInParent<T>(includeInactive);
         public Component GetComponentInParent(Type type, bool includeInactive = false) => gameObjectRef.GetComponentInParent(type, includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInParent<T>(includeInactive);
 
-        public void SendMessage(string methodName) => gameObjectRef.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObjectRef.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectRef.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObjectRef.BroadcastMessage(methodName, parameter, options);
     }
 
     public class Behaviour : Component

@@ -7,12 +7,6 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -251,21 +245,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transformRef; t != null; t = t.parentRef)
-            {
-                var go = t.gameObjectRef;
-                if (!includeInactive && !go.activeInHierarchy && !go.isAsset)
-                    continue;
-                foreach (var c in go.components)
-                    if (IsAlive(c) && c is T x)
-                        list.Add(x);
-            }
-            return list.ToArray();
-        }
-
         /// <summary>The placeholder rule: a blank prefab adds the component its scripts ask for.</summary>
         private Component Grow(Type type)
         {
@@ -273,32 +252,6 @@ namespace UnityEngine
                 || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
                 return null;
             return AddComponent(type);
-        }
-
-        // ---- messages ----
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (var c in components.ToArray())
-                if (c is MonoBehaviour mb && IsAlive(mb))
-                    received |= EngineLoop.SendMessageTo(mb, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError($"SendMessage {methodName} has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in transformRef.children.ToArray())
-                if (IsAlive(child))
-                    child.gameObjectRef.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
 
         // ---- find ----
@@ -329,23 +282,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in EngineLoop.LiveGameObjects())
-                if (go.tag == tag && go.activeInHierarchy)
-                    return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in EngineLoop.LiveGameObjects())
-                if (go.tag == tag && go.activeInHierarchy)
-                    list.Add(go);
-            return list.ToArray();
-        }
     }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
             this.u64_1 = u64_1;
         }
 
-        public bool isValid => u64_0 != 0 || u64_1 != 0;
-
         public static Hash128 Compute(string data)
         {
             var b = MD5.HashData(Encoding.UTF8.GetBytes(data));

@@ -33,12 +33,6 @@ namespace UnityEngine
                 values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            lock (values)
-                values.Clear();
-        }
-
         /// <summary>Writes the prefs to playerprefs.txt in the data folder (one "type key value" a line, escaped).</summary>
         public static void Save()
         {

@@ -166,10 +166,6 @@ namespace UnityEngine
                 fourCornersArray[i] = m.MultiplyPoint3x4(fourCornersArray[i]);
         }
 
-        public void ForceUpdateRectTransforms()
-        {
-        }
-
         internal override void CopyLocalFrom(Transform source)
         {
             base.CopyLocalFrom(source);

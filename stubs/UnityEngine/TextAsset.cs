@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public byte[] bytes => data;
 
-        public long dataSize => data.Length;
-
         public override string ToString() => text;
 
         // UTF-8, with or without its byte-order mark (Unity drops it).

@@ -15,18 +15,12 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float fixedTime { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
 
         /// <summary>Game time as the loop counts it (frames times the step): the program's clock.</summary>
         public static float realtimeSinceStartup => unscaledTime;
-        public static double realtimeSinceStartupAsDouble => unscaledTime;
 
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float unscaledDeltaTime => unscaledFrameDelta;
-        public static float smoothDeltaTime => frameDelta;
-        public static bool inFixedTimeStep => inFixed;
-
-        private static float levelLoadTime;
 
         internal static void BeginFrame(float step)
         {
@@ -44,7 +38,5 @@ namespace UnityEngine
         }
 
         internal static void EndFixedStep() => inFixed = false;
-
-        internal static void LevelLoaded() => levelLoadTime = time;
     }
 }

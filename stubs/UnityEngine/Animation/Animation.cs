@@ -23,15 +23,11 @@ namespace UnityEngine
         public float length { get; set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
         public bool isLooping => wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
 
         /// <summary>A blank clip holds no curves.</summary>
         public bool empty => length <= 0f;
 
-        public void SampleAnimation(GameObject go, float time)
-        {
-        }
     }
 
     public sealed class AnimationState
@@ -62,7 +58,6 @@ namespace UnityEngine
         private float playEnd;
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -76,17 +71,7 @@ namespace UnityEngine
             }
         }
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            var existing = this[newName];
-            if (existing != null)
-                states.Remove(existing);
-            states.Add(new AnimationState(clip, newName));
-        }
-
         public AnimationClip GetClip(string name) => this[name]?.clip;
-
-        public int GetClipCount() => states.Count;
 
         public bool Play() => clip != null ? Play(clip.name) : false;
 

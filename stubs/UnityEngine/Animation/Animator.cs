@@ -17,8 +17,6 @@ namespace UnityEngine
         internal float normalized;
 
         public bool IsName(string name) => Animator.StringToHash(name) == nameHash;
-        public int shortNameHash => nameHash;
-        public int fullPathHash => nameHash;
         public float normalizedTime => normalized;
         public float length => lengthValue;
         public bool loop => false;
@@ -120,8 +118,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
         public void SetTrigger(int id) => parameters[id] = true;
-        public void ResetTrigger(string name) => parameters[StringToHash(name)] = false;
-        public void ResetTrigger(int id) => parameters[id] = false;
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
         public void SetBool(int id, bool value) => parameters[id] = value;
         public bool GetBool(string name) => Get(StringToHash(name), false);
@@ -132,8 +128,6 @@ namespace UnityEngine
         public float GetFloat(int id) => Get(id, 0f);
         public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
         public void SetInteger(int id, int value) => parameters[id] = value;
-        public int GetInteger(string name) => Get(StringToHash(name), 0);
-        public int GetInteger(int id) => Get(id, 0);
 
         private T Get<T>(int id, T fallback) => parameters.TryGetValue(id, out var v) && v is T t ? t : fallback;
 

@@ -21,8 +21,6 @@ namespace UnityEngine.Audio
 
         public bool GetFloat(string name, out float value) => exposed.TryGetValue(name, out value);
 
-        public bool ClearFloat(string name) => exposed.Remove(name);
-
         public AudioMixerSnapshot FindSnapshot(string name) => new AudioMixerSnapshot { name = name, audioMixer = this };
 
         public AudioMixerGroup[] FindMatchingGroups(string subPath) => new[] { new AudioMixerGroup { name = subPath, audioMixer = this } };

@@ -53,7 +53,6 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -52,6 +51,5 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => 0f;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
     }
 }

@@ -22,9 +22,8 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
 
-        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
+        public override string ToString() => $"{width} x {height}";
     }
 
     public static class Screen
@@ -37,17 +36,12 @@ namespace UnityEngine
         public static float dpi => 440f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static Resolution currentResolution => new Resolution { width = screenWidth, height = screenHeight, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = screenWidth, height = screenHeight };
         public static Rect safeArea => new Rect(0f, 0f, screenWidth, screenHeight);
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
 
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            screenWidth = width;
-            screenHeight = height;
-        }
     }
 }

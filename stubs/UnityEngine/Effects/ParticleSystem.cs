@@ -52,9 +52,6 @@ namespace UnityEngine
         public ShapeModule shape => new ShapeModule(settings);
 
         public bool isPlaying => playing && !paused;
-        public bool isPaused => paused;
-        public bool isStopped => !playing;
-        public int particleCount => 0;
 
         public void Play() => Play(true);
 
@@ -90,9 +87,6 @@ namespace UnityEngine
         {
         }
 
-        public void Simulate(float t)
-        {
-        }
     }
 
     public sealed class ParticleSystemRenderer : Renderer

@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public LOD[] GetLODs() => (LOD[])lods.Clone();
 
-        public void SetLODs(LOD[] scriptingLODs) => lods = (LOD[])scriptingLODs.Clone();
     }
 
     public struct SortingLayer
@@ -63,8 +62,9 @@ namespace UnityEngine
         {
         }
 
-        public bool isWarmedUp { get; private set; }
-
-        public void WarmUp() => isWarmedUp = true;
+        /// <summary>Nothing to compile here.</summary>
+        public void WarmUp()
+        {
+        }
     }
 }

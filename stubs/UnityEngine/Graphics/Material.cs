@@ -153,10 +153,6 @@ namespace UnityEngine
             }
         }
 
-        public void CopyPropertiesFromMaterial(Material mat) => properties.CopyFrom(mat.properties);
-
-        /// <summary>Nothing is drawn here.</summary>
-        public bool SetPass(int pass) => true;
     }
 
     public sealed class MaterialPropertyBlock

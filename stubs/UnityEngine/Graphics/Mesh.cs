@@ -11,7 +11,6 @@ namespace UnityEngine
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
         public int vertexCount => vertices.Length;
         public int subMeshCount { get; set; } = 1;
         public bool isReadable => true;
@@ -39,15 +38,7 @@ namespace UnityEngine
             triangles = new int[0];
             uv = new Vector2[0];
             colors = new Color[0];
-            normals = new Vector3[0];
         }
 
-        public void RecalculateNormals()
-        {
-        }
-
-        public void RecalculateBounds()
-        {
-        }
     }
 }

@@ -84,11 +84,6 @@ namespace UnityEngine
                 propertyBlock.properties.CopyFrom(properties.properties);
         }
 
-        public void GetSharedMaterials(List<Material> m)
-        {
-            m.Clear();
-            m.AddRange(sharedMaterialsValue);
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -104,8 +99,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
     }
 
@@ -119,7 +112,6 @@ namespace UnityEngine
             set => System.Array.Resize(ref points, value);
         }
 
-        public bool useWorldSpace { get; set; } = true;
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;

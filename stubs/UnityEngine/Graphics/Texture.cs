@@ -46,7 +46,6 @@ namespace UnityEngine
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     public sealed class Texture2D : Texture
@@ -74,9 +73,6 @@ namespace UnityEngine
         }
 
         public TextureFormat format { get; private set; }
-
-        public static Texture2D whiteTexture => Filled(Color.white);
-        public static Texture2D blackTexture => Filled(Color.black);
 
         private static Texture2D Filled(Color c)
         {
@@ -109,27 +105,7 @@ namespace UnityEngine
 
         private static int Mod(int a, int n) => ((a % n) + n) % n;
 
-        public Color[] GetPixels()
-        {
-            var r = new Color[pixels.Length];
-            for (int i = 0; i < r.Length; i++)
-                r[i] = pixels[i];
-            return r;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            for (int i = 0; i < colors.Length && i < pixels.Length; i++)
-                pixels[i] = colors[i];
-        }
-
         public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-
-        public void SetPixels32(Color32[] colors)
-        {
-            for (int i = 0; i < colors.Length && i < pixels.Length; i++)
-                pixels[i] = colors[i];
-        }
 
         public bool Reinitialize(int width, int height)
         {
@@ -180,7 +156,6 @@ namespace UnityEngine
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
 
         public static RenderTexture active { get; set; }
 
@@ -197,6 +172,5 @@ namespace UnityEngine
         {
         }
 
-        public bool IsCreated() => true;
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random(0x5EED);
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
-
         /// <summary>A float in [min, max] (both ends included, as Unity does).</summary>
         public static float Range(float minInclusive, float maxInclusive) =>
             minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);

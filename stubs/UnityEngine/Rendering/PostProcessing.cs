@@ -7,7 +7,6 @@ namespace UnityEngine.Rendering.PostProcessing
     [Serializable]
     public class ParameterOverride<T>
     {
-        public bool overrideState;
         public T value;
     }
 
@@ -54,7 +53,6 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class PostProcessVolume : MonoBehaviour
     {
         public PostProcessProfile profile { get; set; }
-        public bool isGlobal;
         public float weight = 1f;
         public float priority;
     }

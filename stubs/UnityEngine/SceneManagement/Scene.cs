@@ -16,9 +16,7 @@ namespace UnityEngine.SceneManagement
 
         public string name => SceneManager.Info(handle)?.name;
         public string path => SceneManager.Info(handle)?.path;
-        public int buildIndex => SceneManager.Info(handle)?.buildIndex ?? -1;
         public bool isLoaded => SceneManager.Info(handle)?.loaded ?? false;
-        public int rootCount => GetRootGameObjects().Length;
 
         public bool IsValid() => SceneManager.Info(handle) != null;
 

@@ -70,10 +70,6 @@ namespace UnityEngine.SceneManagement
             return root.dontDestroyOnLoad ? DontDestroyOnLoadHandle : root.sceneHandle;
         }
 
-        public static int sceneCount => scenes.Count;
-
-        public static Scene GetSceneAt(int index) => new Scene(scenes[index].handle);
-
         public static Scene GetActiveScene() => new Scene(active.handle);
 
         public static bool SetActiveScene(Scene scene)
@@ -146,7 +142,6 @@ namespace UnityEngine.SceneManagement
             {
                 var previous = active;
                 active = info;
-                Time.LevelLoaded();
                 activeSceneChanged?.Invoke(new Scene(previous.handle), new Scene(info.handle));
             }
         }

@@ -456,17 +456,6 @@ namespace UnityEngine.StandIn
             return Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
         }
 
-        internal static bool SendMessageTo(MonoBehaviour mb, string methodName, object value)
-        {
-            var m = value == null
-                ? Messages.Find(mb.GetType(), methodName, 0) ?? Messages.Find(mb.GetType(), methodName, 1)
-                : Messages.Find(mb.GetType(), methodName, 1) ?? Messages.Find(mb.GetType(), methodName, 0);
-            if (m == null)
-                return false;
-            Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            return true;
-        }
-
         // ---- destroy ----
 
         internal static void QueueDestroy(Object obj, float delay)
