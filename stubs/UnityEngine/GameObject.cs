@@ -20,6 +20,7 @@ namespace UnityEngine
         /// <summary>A loaded asset (a prefab), not in any scene: its scripts get no messages.</summary>
         internal bool isAsset;
         internal bool dontDestroyOnLoad;
+        internal bool registered;
         internal int sceneHandle;
 
         public GameObject() : this("New Game Object")

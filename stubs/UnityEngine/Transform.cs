@@ -78,7 +78,8 @@ namespace UnityEngine
             if (p != null)
             {
                 p.children.Add(this);
-                go.isAsset = p.gameObjectRef.isAsset;
+                if (go.isAsset != p.gameObjectRef.isAsset)
+                    EngineLoop.SetAsset(go, p.gameObjectRef.isAsset);
             }
             if (worldPositionStays)
             {
@@ -154,7 +155,11 @@ namespace UnityEngine
                 {
                     if (!grow || !t.gameObjectRef.placeholder)
                         return null;
-                    var child = new GameObject(part, t.gameObjectRef.isAsset, t is RectTransform) { placeholder = true };
+                    var child = new GameObject(part, t.gameObjectRef.isAsset, true)
+                    {
+                        placeholder = true,
+                        placeholderDepth = t.gameObjectRef.placeholderDepth
+                    };
                     child.transformRef.SetParent(t, false);
                     next = child.transformRef;
                 }

@@ -92,14 +92,15 @@ namespace UnityEngine.StandIn
         /// <summary>
         /// A blank asset of the type: a placeholder prefab (GameObject) that grows what its scripts ask for, a placeholder
         /// prefab holding the component for a component type, a new ScriptableObject, or an empty engine object.
+        /// A placeholder prefab has a RectTransform (a Transform to 3D code), so UI code finds one too.
         /// </summary>
         public static Object Blank(Type type, string name)
         {
             if (type == typeof(GameObject) || type == typeof(Object))
-                return new GameObject(name ?? "", true) { placeholder = true };
+                return new GameObject(name ?? "", true, true) { placeholder = true };
             if (typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name ?? "", true, type == typeof(RectTransform)) { placeholder = true };
+                var go = new GameObject(name ?? "", true, true) { placeholder = true };
                 return type.IsAbstract ? null : go.GetComponent(type);
             }
             if (type.IsAbstract || type.IsInterface)

@@ -166,8 +166,21 @@ namespace UnityEngine.StandIn
 
         internal static void Register(GameObject go)
         {
+            if (go.registered)
+                return;
+            go.registered = true;
             go.sceneHandle = SceneManagement.SceneManager.ActiveHandle;
             gameObjects.Add(go);
+        }
+
+        /// <summary>A hierarchy moved under an asset becomes part of it; one moved out of an asset into a scene joins the scene.</summary>
+        internal static void SetAsset(GameObject go, bool asset)
+        {
+            go.isAsset = asset;
+            if (!asset)
+                Register(go);
+            foreach (var child in go.transformRef.children)
+                SetAsset(child.gameObjectRef, asset);
         }
 
         internal static IEnumerable<GameObject> LiveGameObjects()

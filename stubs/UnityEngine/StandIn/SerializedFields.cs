@@ -149,7 +149,7 @@ namespace UnityEngine.StandIn
                     string childName = f.Name.TrimStart('_');
                     if (childName.StartsWith("m_"))
                         childName = childName.Substring(2);
-                    var child = new GameObject(childName, go.isAsset, go.transformRef is RectTransform || t == typeof(RectTransform))
+                    var child = new GameObject(childName, go.isAsset, true)
                     {
                         placeholder = true,
                         placeholderDepth = go.placeholderDepth + 1
