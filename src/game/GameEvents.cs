@@ -1,0 +1,59 @@
+using cfg;
+
+namespace game
+{
+    /// <summary>Progress toward a task or achievement condition: count more of type.</summary>
+    public class ConditionTypeEvent
+    {
+        public ConditionType type;
+        public int count;
+
+        public ConditionTypeEvent() { }
+
+        public ConditionTypeEvent(ConditionType type, int count)
+        {
+            this.type = type;
+            this.count = count;
+        }
+    }
+
+    /// <summary>The reward popup has closed.</summary>
+    public class RewardPanelClose
+    {
+    }
+
+    /// <summary>The loaded act is ready; the transition screen may close.</summary>
+    public class EndTransition
+    {
+    }
+
+    /// <summary>The server refused the player's session.</summary>
+    public class UnauthorizedEvt
+    {
+    }
+}
+
+namespace game
+{
+    /// <summary>The player's level has changed to lvl.</summary>
+    public class OnLvChangeEvent
+    {
+        public int lvl;
+
+        public OnLvChangeEvent(int lvl)
+        {
+            this.lvl = lvl;
+        }
+    }
+
+    /// <summary>How many fish the player has caught so far.</summary>
+    public class ExchangeFishCount
+    {
+        public int FishCount;
+
+        public ExchangeFishCount(int fishCount)
+        {
+            FishCount = fishCount;
+        }
+    }
+}
