@@ -1,20 +1,25 @@
 // Stand-in for Nice Vibrations (MoreMountains' haptics plug-in, as this project extended it): this machine has no vibration motor, so the calls keep their settings and do nothing.
+
+/// <summary>
+/// The haptic kinds. The project's copy of the plug-in has them in the global namespace (its
+/// callers name them without a using) and adds SoftVibration, a plain vibration.
+/// </summary>
+public enum HapticTypes
+{
+    Selection,
+    Success,
+    Warning,
+    Failure,
+    LightImpact,
+    MediumImpact,
+    HeavyImpact,
+    RigidImpact,
+    SoftImpact,
+    SoftVibration,
+}
+
 namespace MoreMountains.NiceVibrations
 {
-    public enum HapticTypes
-    {
-        Selection,
-        Success,
-        Warning,
-        Failure,
-        LightImpact,
-        MediumImpact,
-        HeavyImpact,
-        RigidImpact,
-        SoftImpact,
-        SoftVibration,
-    }
-
     public static class MMVibrationManager
     {
         // Android vibration length (ms) and strength (1-255) of each impact kind.
