@@ -22,6 +22,9 @@ namespace DG.Tweening
 
         static partial void EnsureDriver();
 
+        /// <summary>True when the tween's target is an engine object that has been destroyed.</summary>
+        static partial void TargetGone(Tween t, ref bool gone);
+
         internal static T Add<T>(T t) where T : Tween
         {
             EnsureDriver();
@@ -42,6 +45,11 @@ namespace DG.Tweening
         public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
             return Add(new TweenerCore<int, int, NoOptions>(new IntPlugin(), getter, setter, endValue, duration));
+        }
+
+        public static TweenerCore<long, long, NoOptions> To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)
+        {
+            return Add(new TweenerCore<long, long, NoOptions>(new LongPlugin(), getter, setter, endValue, duration));
         }
 
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin,
@@ -99,15 +107,23 @@ namespace DG.Tweening
             foreach (var t in stepping)
             {
                 if (!t.active || t.IsSequenced || t.updateType != type) continue;
+                bool gone = false;
+                TargetGone(t, ref gone);
+                if (gone)
+                {
+                    // As DOTween's safe mode does, a tween whose target was destroyed is dropped.
+                    KillTween(t, false);
+                    continue;
+                }
                 try
                 {
                     t.Advance((t.isIndependentUpdate ? unscaledDeltaTime : deltaTime) * t.timeScale * timeScale);
                 }
                 catch (Exception e)
                 {
-                    // As DOTween's safe mode does, a tween whose target went away is dropped.
                     logException(e);
                     t.active = false;
+                    t.Done();
                 }
             }
             stepping.Clear();

@@ -91,4 +91,12 @@ namespace DG.Tweening.Plugins
         protected override int Scale(int a, float k) => (int)System.Math.Round(a * (double)k);
         protected override float Magnitude(int a) => System.Math.Abs(a);
     }
+
+    public class LongPlugin : SimplePlugin<long, NoOptions>
+    {
+        protected override long Add(long a, long b) => a + b;
+        protected override long Sub(long a, long b) => a - b;
+        protected override long Scale(long a, float k) => (long)System.Math.Round(a * (double)k);
+        protected override float Magnitude(long a) => System.Math.Abs(a);
+    }
 }

@@ -1,0 +1,77 @@
+// Stand-in for UniRx: the engine side: the dispatcher object that drives the timers each frame, AddTo a GameObject, and the UI observables.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UniRx
+{
+    /// <summary>Lives on the hidden "MainThreadDispatcher" object; each frame it brings the due timers round.</summary>
+    public sealed class MainThreadDispatcher : MonoBehaviour
+    {
+        internal static MainThreadDispatcher instance;
+
+        void Update() => FrameScheduler.Tick(Time.deltaTime, Time.unscaledDeltaTime);
+    }
+
+    internal static partial class FrameScheduler
+    {
+        static partial void EnsureDriver()
+        {
+            if (MainThreadDispatcher.instance != null) return;
+            var go = new GameObject("MainThreadDispatcher");
+            UnityEngine.Object.DontDestroyOnLoad(go);
+            MainThreadDispatcher.instance = go.AddComponent<MainThreadDispatcher>();
+            LogException = Debug.LogException;
+        }
+
+        static partial void ReadClock(ref float time, ref float unscaledTime, ref int frame)
+        {
+            time = Time.time;
+            unscaledTime = Time.unscaledTime;
+            frame = Time.frameCount;
+        }
+    }
+
+    /// <summary>Disposes what was added to it when its GameObject is destroyed.</summary>
+    public sealed class ObservableDestroyTrigger : MonoBehaviour
+    {
+        readonly List<IDisposable> disposeOnDestroy = new List<IDisposable>();
+        bool destroyed;
+
+        public bool IsActivated => !destroyed;
+
+        public void AddDisposableOnDestroy(IDisposable disposable)
+        {
+            if (destroyed) { disposable.Dispose(); return; }
+            disposeOnDestroy.Add(disposable);
+        }
+
+        void OnDestroy()
+        {
+            if (destroyed) return;
+            destroyed = true;
+            var all = disposeOnDestroy.ToArray();
+            disposeOnDestroy.Clear();
+            foreach (var d in all) d.Dispose();
+        }
+    }
+
+    public static partial class DisposableExtensions
+    {
+        /// <summary>Disposes the subscription when the GameObject is destroyed.</summary>
+        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        {
+            if (gameObject == null) { disposable.Dispose(); return disposable; }
+            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
+            if (trigger == null) trigger = gameObject.AddComponent<ObservableDestroyTrigger>();
+            trigger.AddDisposableOnDestroy(disposable);
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, Component gameObjectComponent) where T : IDisposable
+        {
+            if (gameObjectComponent == null) { disposable.Dispose(); return disposable; }
+            return AddTo(disposable, gameObjectComponent.gameObject);
+        }
+    }
+}
