@@ -1,7 +1,6 @@
 using System;
 using cfg;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

@@ -19,8 +19,6 @@ using GameCore;
 using game.dto;
 using DG.Tweening.Plugins;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
-using Cysharp.Threading.Tasks.Linq.Grouping;
 
 /// <summary>
 /// Main album screen: season title, time left, overall progress and rewards, and one item per album

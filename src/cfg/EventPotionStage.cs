@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using asap.core;
 using SimpleJSON;
-using DG.DemiEditor;
 using Cysharp.Threading.Tasks;
 using Server;
 using Server.Data;
