@@ -34,7 +34,7 @@ namespace DG.Tweening
         internal float easeOvershootOrAmplitude = 1.70158f;
         internal float easePeriod;
 
-        internal bool active = true;
+        public bool active { get; internal set; } = true;
         internal bool isPlaying = true;
         internal bool isComplete;
         internal bool startupDone;
