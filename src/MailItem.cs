@@ -1,4 +1,3 @@
-using Code.DOTweenPro.Scripts;
 using GameCore;
 using TMPro;
 using UnityEngine;
