@@ -15,7 +15,6 @@ using HotUpdate.UIExtern;
 using Bag;
 using Mail;
 using DunGeon;
-using Tween;
 using Vector2 = UnityEngine.Vector2;
 using static MarketData;
 using static QueueWindowModule;
