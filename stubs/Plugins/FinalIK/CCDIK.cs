@@ -8,6 +8,7 @@ namespace RootMotion.FinalIK
         public IKSolverCCD solver = new IKSolverCCD();
     }
 
+    [System.Serializable]
     public class IKSolverCCD
     {
         public Transform target;

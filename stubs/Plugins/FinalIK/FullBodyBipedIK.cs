@@ -8,6 +8,7 @@ namespace RootMotion.FinalIK
         public IKSolverFullBodyBiped solver = new IKSolverFullBodyBiped();
     }
 
+    [System.Serializable]
     public class IKSolverFullBodyBiped
     {
         public FBIKChain leftArmChain = new FBIKChain();
@@ -16,17 +17,20 @@ namespace RootMotion.FinalIK
         public IKEffector rightHandEffector = new IKEffector();
     }
 
+    [System.Serializable]
     public class FBIKChain
     {
         public IKConstraintBend bendConstraint = new IKConstraintBend();
     }
 
+    [System.Serializable]
     public class IKConstraintBend
     {
         /// <summary>The transform the limb bends towards.</summary>
         public Transform bendGoal;
     }
 
+    [System.Serializable]
     public class IKEffector
     {
         public Transform target;

@@ -31,6 +31,7 @@ namespace PaintCore
     }
 
     /// <summary>How a brush mixes its colour into the texture, and which channels it touches.</summary>
+    [System.Serializable]
     public struct CwBlendMode
     {
         public const int ADDITIVE_SOFT = 4;
