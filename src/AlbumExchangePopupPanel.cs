@@ -15,6 +15,7 @@ using asap.playfab.async;
 using System.Threading;
 using playfab.dto;
 using Random = UnityEngine.Random;
+using Timer = GameCore.Timer;
 using game;
 using Google.Protobuf.Collections;
 using GameCore;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
 using CodeStage.AntiCheat.ObscuredTypes;

@@ -10,6 +10,7 @@ using TMPro;
 using UnityEngine;
 using Coffee.UIExtensions;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
 using UniRx;

@@ -6,6 +6,7 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 using asap.core;
 using cfg;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 public class BlockManager : MonoBehaviour
 {

@@ -6,6 +6,7 @@ using cfg;
 using UnityEngine.Events;
 using asap.core;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 /// <summary>
 /// One row of the daily task list. It shows one of three states: 0 in progress, 1 ready to claim, 2

@@ -3,6 +3,7 @@ using cfg;
 using GameCore;
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -19,6 +19,7 @@ using Spine.Unity;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.playfab.async;
 
 

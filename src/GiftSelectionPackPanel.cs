@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 /// <summary>
 /// Pack screen where the player fills 3 or 4 slots, one reward each, then buys the pack with real

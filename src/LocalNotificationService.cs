@@ -2,6 +2,7 @@ using GameCore;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using Unity.Notifications;
 using Unity.Notifications.Android;
 using UnityEngine;

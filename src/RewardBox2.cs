@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using asap.core;
 using DG.Tweening;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using game;
 using UnityEngine;
 using System;

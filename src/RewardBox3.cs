@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using asap.core;
 using DG.Tweening;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap;
 using cfg;
 using game;

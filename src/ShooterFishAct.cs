@@ -10,6 +10,7 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 using GameCore;
 using DG.Tweening;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 public class ShooterFishAct : asap.core.AGameAct
 {

@@ -3,6 +3,7 @@ using cfg;
 using GameCore;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using cfg;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using System.Linq;
 using asap.core;
 

@@ -102,7 +102,7 @@ namespace cfg
             
             // Every task is already complete by this point, so this only rethrows any fault. It
             // does not add parallelism.
-            await Task.WhenAll(opMap.Values.Select(a => a.Task));
+            await System.Threading.Tasks.Task.WhenAll(opMap.Values.Select(a => a.Task));
             
             // Same build step as the progress variant. The loader keys must match the lowercased
             // property names used to fill opMap.

@@ -3,6 +3,7 @@ using cfg;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using UniRx;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;

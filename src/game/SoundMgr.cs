@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using UniRx;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using System.Linq;
 
 namespace Game

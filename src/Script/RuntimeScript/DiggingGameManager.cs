@@ -17,6 +17,7 @@ using game.log;
 using asap.core;
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UniRx;
