@@ -85,3 +85,18 @@ public enum RodPerkType
 }
 
 }
+
+/// <summary>
+/// Kinds of packs in the pack tables (EventPackManager, the shop's pack rows): which offer logic a
+/// row's PackType column selects.
+/// </summary>
+public enum PackType
+{
+    ThreeChoseOne = 1,
+    PiggyBank = 2,
+    Barrgin = 3,
+    RodSelection = 4,
+    CustomSelection = 5,
+    Pack1A1 = 6,
+    Chain = 7,
+}

@@ -1,0 +1,90 @@
+namespace GameCore
+{
+    /// <summary>
+    /// The kinds of the FishingEvent table's rows: Type is an EventType and SubType one of the
+    /// sub-type enums below, chosen by Type. The numbers are those of the table's Type and SubType
+    /// columns.
+    /// </summary>
+    public static class TriggerEvent
+    {
+        public enum EventType
+        {
+            Game = 1,
+            GiftPopup = 2,
+            Activity = 3,
+            FishingGame = 4,
+            PVP = 5,
+            BossEvent = 6,
+            MergeGame = 7,
+        }
+
+        /// <summary>Features that unlock (Game events).</summary>
+        public enum GameSubType
+        {
+            UnlockCamp = 1,
+            UnlockRodFish = 2,
+            UnlockVip = 3,
+            UnlockShop = 4,
+            UnlockClub = 5,
+            UnlockMap = 6,
+            UnlockRod = 7,
+            UnlockLeadboard = 8,
+            UnlockShopTop = 9,
+            UnlockAd = 10,
+            UnlockFishingEvent = 11,
+            UnlockClean = 12,
+            UnlockMail = 13,
+            UnlockBattlePass = 14,
+            UnlockAdj = 15,
+            UnlockJoinUsCard = 16,
+            OpenAquarium = 17,
+        }
+
+        public enum GiftPopupSubType
+        {
+            UnlockDailySign = 1,
+            PromotionProbability = 2,
+        }
+
+        public enum ActivitySubStype
+        {
+            CollectingTarget = 1,
+            Rank = 2,
+            WheelOfFortune = 3,
+            NewUsersSignIn = 4,
+            BattlePass = 5,
+            EventPackage = 6,
+            BlackFriday = 7,
+            Album = 8,
+        }
+
+        public enum FishingGameSubType
+        {
+            DrillModeActivity = 1,
+            DigGame = 2,
+            EventPartner = 3,
+            EventWashing = 4,
+            EventPotion = 5,
+            EventPinball = 6,
+        }
+
+        public enum PVPSubType
+        {
+            FindRival = 1,
+        }
+
+        public enum BossEventSubType
+        {
+            Pack1A2 = 1,
+            ThanksGiving = 2,
+        }
+    }
+
+    /// <summary>The merged mini games of a MergeGame event (its SubType).</summary>
+    public enum MergeGameSubType
+    {
+        NewYearShootingRange = 1,
+        NewYrearFishBreak = 2,
+        NewYearFishCan = 3,
+    }
+}
