@@ -1,5 +1,6 @@
 using asap.core;
 using cfg;
+using game;
 using GameCore;
 using Newtonsoft.Json.Linq;
 using System;

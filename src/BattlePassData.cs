@@ -1,5 +1,6 @@
 using asap.core;
 using cfg;
+using game;
 using Newtonsoft.Json;
 using UnityEngine;
 

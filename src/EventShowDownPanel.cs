@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
+using game;
 using DG.Tweening;
 using GameCore;
 using Spine.Unity;

@@ -15,6 +15,7 @@ using UnityEngine.UI;
 using asap.core;
 using PlayFab;
 using cfg;
+using game;
 using Spine.Unity;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;

@@ -223,7 +223,7 @@ public class PiggyBankPackData
 
     public void UpdateData(FishingEvent e) //每次礼包时效更新时运行
     {
-        if (_epm[_tables.TbFishingEvent[e.ID].RedirectID].PackType != (int)SpecialPackType.PiggyBank) //检查id是否对应存钱罐
+        if (_epm[_tables.TbFishingEvent[e.ID].RedirectID].PackType != (int)PackType.PiggyBank) //检查id是否对应存钱罐
         {
             Debug.LogError($"Fishing event ID {e.ID} is not a piggyBank event.");
             return;
@@ -232,7 +232,7 @@ public class PiggyBankPackData
         // level.
         if (_data.currentEventID != e.ID) //是新的一轮
         {
-            this._data = new Data(e.ID,GContext.Resolve<PlayerData>().PriceLv,true,e.RedirectID);
+            this._data = new Data(e.ID,GContext.Resolve<GameCore.PlayerData>().PriceLv,true,e.RedirectID);
         }
         if (_data.redirectID != e.RedirectID)
         {

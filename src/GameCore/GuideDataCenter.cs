@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using asap.core;
 using cfg;
+using game;
 using Cysharp.Threading.Tasks;
 using Funny.Tools;
 using LitJson;

@@ -38,6 +38,9 @@ namespace GameCore
         public int shopTipforUnlocked;
         public int vipTipforUnlocked;
 
+        /// <summary>The VIP level and points before the last purchase's points (the reward popup animates from them).</summary>
+        public VipChangeData vipChangeData;
+
         public cfg.ShopPackManager chainPackM;
         public bool IsShopTopOpen;
         public bool IsVIPOpen;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using cfg;
+using game;
 using LitJson;
 using Newtonsoft.Json;
 using UniRx;

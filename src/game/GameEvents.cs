@@ -2,7 +2,7 @@ using cfg;
 
 namespace game
 {
-    /// <summary>Progress toward a task or achievement condition: count more of type.</summary>
+    /// <summary>Progress toward a task or achievement condition: count more of type (one when not given).</summary>
     public class ConditionTypeEvent
     {
         public ConditionType type;
@@ -10,7 +10,7 @@ namespace game
 
         public ConditionTypeEvent() { }
 
-        public ConditionTypeEvent(ConditionType type, int count)
+        public ConditionTypeEvent(ConditionType type, int count = 1)
         {
             this.type = type;
             this.count = count;
