@@ -60,6 +60,32 @@ namespace TMPro
             }
         }
 
+        private Material fontSharedMaterialValue;
+        private Material fontMaterialInstance;
+
+        /// <summary>The material of the font, shared by the texts using it.</summary>
+        public Material fontSharedMaterial
+        {
+            get => fontSharedMaterialValue ??= material;
+            set
+            {
+                fontSharedMaterialValue = value;
+                fontMaterialInstance = null;
+                SetMaterialDirty();
+            }
+        }
+
+        /// <summary>This text's own copy of its font material (made on first use), so changes to it touch no other text.</summary>
+        public Material fontMaterial
+        {
+            get => fontMaterialInstance ??= new Material(fontSharedMaterial) { name = fontSharedMaterial.name + " (Instance)" };
+            set
+            {
+                fontMaterialInstance = value;
+                SetMaterialDirty();
+            }
+        }
+
         public void SetText(string sourceText) => text = sourceText;
 
         public void SetText(string sourceText, bool syncTextInputBox) => text = sourceText;

@@ -88,6 +88,18 @@ namespace UnityEngine.UI
         }
 
         [Serializable]
+        public class OptionDataList
+        {
+            private List<OptionData> optionList = new List<OptionData>();
+
+            public List<OptionData> options
+            {
+                get => optionList;
+                set => optionList = value;
+            }
+        }
+
+        [Serializable]
         public class DropdownEvent : UnityEvent<int>
         {
         }

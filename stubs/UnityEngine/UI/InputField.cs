@@ -124,6 +124,9 @@ namespace UnityEngine.UI
 
         public bool readOnly { get; set; }
 
+        /// <summary>Whether the on-screen keyboard hides its own input line (there is no on-screen keyboard here).</summary>
+        public bool shouldHideMobileInput { get; set; }
+
         public bool isFocused => focused;
 
         public int characterLimit
