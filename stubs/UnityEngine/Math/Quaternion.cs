@@ -68,6 +68,9 @@ namespace UnityEngine
             set => this = Euler(value);
         }
 
+        /// <summary>Unity's old setter, taking radians.</summary>
+        public void SetEulerAngles(Vector3 euler) => this = Euler(euler * Mathf.Rad2Deg);
+
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
