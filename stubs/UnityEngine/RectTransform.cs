@@ -45,7 +45,15 @@ namespace UnityEngine
         {
             get
             {
-                var size = Vector2.Scale(ParentRect.size, anchorMaxValue - anchorMinValue) + sizeDeltaValue;
+                Vector2 size;
+                if (!(parentRef is RectTransform) && gameObjectRef.TryGetComponent(out Canvas canvas) && canvas.renderMode != RenderMode.WorldSpace)
+                {
+                    // A root screen-space canvas covers the screen, in its own (scaled) units.
+                    float scale = canvas.scaleFactor > 0f ? canvas.scaleFactor : 1f;
+                    size = new Vector2(Screen.width / scale, Screen.height / scale);
+                }
+                else
+                    size = Vector2.Scale(ParentRect.size, anchorMaxValue - anchorMinValue) + sizeDeltaValue;
                 return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
         }

@@ -22,13 +22,6 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
-        public Canvas()
-        {
-            // A root canvas covers the screen.
-            if (transform is RectTransform rt && rt.parent == null)
-                rt.sizeDelta = new Vector2(Screen.width, Screen.height);
-        }
-
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
