@@ -45,7 +45,15 @@ namespace UnityEngine
         {
             get
             {
-                var size = Vector2.Scale(ParentRect.size, anchorMaxValue - anchorMinValue) + sizeDeltaValue;
+                Vector2 size;
+                if (!(parentRef is RectTransform) && gameObjectRef.TryGetComponent(out Canvas canvas) && canvas.renderMode != RenderMode.WorldSpace)
+                {
+                    // A root screen-space canvas covers the screen, in its own (scaled) units.
+                    float scale = canvas.scaleFactor > 0f ? canvas.scaleFactor : 1f;
+                    size = new Vector2(Screen.width / scale, Screen.height / scale);
+                }
+                else
+                    size = Vector2.Scale(ParentRect.size, anchorMaxValue - anchorMinValue) + sizeDeltaValue;
                 return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
         }
@@ -164,10 +172,6 @@ namespace UnityEngine
             var m = localToWorldMatrix;
             for (int i = 0; i < 4; i++)
                 fourCornersArray[i] = m.MultiplyPoint3x4(fourCornersArray[i]);
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
         }
 
         internal override void CopyLocalFrom(Transform source)

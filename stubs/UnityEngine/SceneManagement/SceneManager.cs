@@ -5,6 +5,13 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine.SceneManagement
 {
+    public enum LocalPhysicsMode
+    {
+        None = 0,
+        Physics2D = 1,
+        Physics3D = 2
+    }
+
     public enum LoadSceneMode
     {
         Single = 0,
@@ -62,10 +69,6 @@ namespace UnityEngine.SceneManagement
             var root = go.transform.root.gameObject;
             return root.dontDestroyOnLoad ? DontDestroyOnLoadHandle : root.sceneHandle;
         }
-
-        public static int sceneCount => scenes.Count;
-
-        public static Scene GetSceneAt(int index) => new Scene(scenes[index].handle);
 
         public static Scene GetActiveScene() => new Scene(active.handle);
 
@@ -139,7 +142,6 @@ namespace UnityEngine.SceneManagement
             {
                 var previous = active;
                 active = info;
-                Time.LevelLoaded();
                 activeSceneChanged?.Invoke(new Scene(previous.handle), new Scene(info.handle));
             }
         }
