@@ -50,6 +50,18 @@ namespace TMPro
             }
         }
 
+        /// <summary>The alpha of the text's colour.</summary>
+        public float alpha
+        {
+            get => color.a;
+            set
+            {
+                var c = color;
+                c.a = value;
+                color = c;
+            }
+        }
+
         public bool richText
         {
             get => richTextValue;

@@ -65,7 +65,7 @@ namespace UnityEngine.UI
                 if (c != null)
                     for (int i = 0; i < 4; i++)
                         corners[i] = c.transform.InverseTransformPoint(corners[i]);
-                return Rect.MinMaxRect(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
+                return new Rect(corners[0].x, corners[0].y, corners[2].x - corners[0].x, corners[2].y - corners[0].y);
             }
         }
 
