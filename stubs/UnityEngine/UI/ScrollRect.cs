@@ -44,7 +44,11 @@ namespace UnityEngine.UI
         public RectTransform content
         {
             get => contentValue ??= Placeholders.Grow<RectTransform>(this, "Viewport/Content");
-            set => contentValue = value;
+            set
+            {
+                contentValue = value;
+                RecordPosition();
+            }
         }
 
         public RectTransform viewport
@@ -396,9 +400,18 @@ namespace UnityEngine.UI
             scrolling = false;
         }
 
+        // The position onValueChanged compares with.
+        private void RecordPosition()
+        {
+            hasPrev = contentValue != null;
+            if (hasPrev)
+                prevPosition = contentValue.anchoredPosition;
+        }
+
         protected override void OnEnable()
         {
             base.OnEnable();
+            RecordPosition();
             if (horizontalBar != null)
                 horizontalBar.onValueChanged.AddListener(SetHorizontalNormalizedPosition);
             if (verticalBar != null)
