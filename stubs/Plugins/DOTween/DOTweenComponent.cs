@@ -46,6 +46,19 @@ namespace DG.Tweening
         }
     }
 
+    public static partial class TweenSettingsExtensions
+    {
+        /// <summary>Eases by the curve: its value at the part of the duration that has passed.</summary>
+        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween
+        {
+            if (t == null || !t.active) return t;
+            if (animCurve == null) return SetEase(t, Ease.Linear);
+            t.easeType = Ease.INTERNAL_Custom;
+            t.customEase = (time, duration, a, p) => duration > 0f ? animCurve.Evaluate(time / duration) : 1f;
+            return t;
+        }
+    }
+
     public static partial class TweenExtensions
     {
         /// <summary>For a coroutine: waits until the tween completes or is killed.</summary>

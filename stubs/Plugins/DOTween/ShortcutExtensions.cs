@@ -145,5 +145,15 @@ namespace DG.Tweening
         }
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+
+        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
+
+        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, float duration)
+        {
+            var t = DOTween.To(() => target.color, x => target.color = x, new Color(0f, 0f, 0f, endValue), duration);
+            t.plugOptions.alphaOnly = true;
+            t.SetTarget(target);
+            return t;
+        }
     }
 }
