@@ -2,7 +2,6 @@ using System;
 using Cinemachine;
 using UnityEngine;
 using asap.core;
-using QuickEye.UIToolkit;
 using UniRx;
 using UnityEngine.Playables;
 using DG.Tweening;

@@ -4,7 +4,6 @@ using UnityEngine.Playables;
 using UnityEngine.UIElements;
 using UnityEngine.Timeline;
 using asap.core;
-using QuickEye.UIToolkit;
 using DG.Tweening;
 using UI;
 using Object = UnityEngine.Object;

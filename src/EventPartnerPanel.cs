@@ -6,7 +6,6 @@ using cfg;
 using cfg.EventPartner;
 using DG.Tweening;
 using Castle.Core.Internal;
-using Coffee.UIEffects.Tools;
 using game;
 using GameCore;
 using UniRx;

@@ -15,7 +15,6 @@ using DG.Tweening;
 using UniRx;
 using DG.Tweening.Plugins.Core.PathCore;
 using asap.logic.data;
-using AssetKits.ParticleImage;
 using asap.services;
 using ServerEnum;
 using DG.Tweening.Core;

@@ -7,7 +7,6 @@ using asap.core;
 using cfg;
 using game;
 using DG.Tweening;
-using ArabicSupport;
 using System;
 
 /// <summary>

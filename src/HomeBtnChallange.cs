@@ -9,7 +9,6 @@ using FishingGame;
 using FishingGame.MainUI.Laboratory;
 using GameCore;
 using Spine.Unity;
-using Spine.Unity.Examples;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -6,7 +6,6 @@ using asap.core;
 using cfg;
 using game;
 using GameCore;
-using I2.Loc;
 using UniRx;
 using UnityEngine;
 using Random = UnityEngine.Random;

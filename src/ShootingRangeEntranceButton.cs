@@ -1,11 +1,9 @@
 using System;
 using asap.core;
 using cfg;
-using Coffee.UIParticle;
 using DG.Tweening;
 using game;
 using GameCore;
-using I2.Loc;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -8,7 +8,6 @@ using ACTk;
 using UnityEngine.EventSystems;
 using asap.playfab;
 using PlayFab.Diagnostics;
-using Coffee.UIParticle;
 
 /// <summary>
 /// Message carrying a FishingBehaviorB instance.

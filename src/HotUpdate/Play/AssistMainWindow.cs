@@ -4,7 +4,6 @@ using AOT;
 
 using DG.Tweening;
 
-using DigitalRubyShared;
 
 using HotUpdate.Event;
 

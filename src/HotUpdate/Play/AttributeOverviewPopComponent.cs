@@ -2,7 +2,6 @@ using HotUpdate.UIExtern;
 using HotUpdate.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using SuperText;
 using UnityEngine.Timeline;
 
 namespace HotUpdate.Play

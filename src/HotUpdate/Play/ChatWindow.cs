@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
-using SuperText;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;

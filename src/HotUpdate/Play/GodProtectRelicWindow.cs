@@ -6,7 +6,6 @@ using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using SuperScrollView;
-using SuperText;
 using UnityEngine;
 
 namespace HotUpdate.Play

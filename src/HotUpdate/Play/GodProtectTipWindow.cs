@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using SuperScrollView;
-using SuperScrollView.Extern;
-using Spine.Timeline;
 using Spine;
 using AOT;
 using HotUpdate.Event;

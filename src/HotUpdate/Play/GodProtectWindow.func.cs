@@ -8,7 +8,6 @@ using AOT;
 using HotUpdate.UIExtern;
 using HotUpdate.HTools.ShieldWord;
 using SuperScrollView;
-using SuperScrollView.Extern;
 
 namespace HotUpdate.Play
 {

@@ -9,7 +9,6 @@ using HotUpdate.Sound;
 using Spine;
 using Spine.Unity;
 using UnityEngine.UI;
-using SuperText;
 using DG.Tweening;
 using UnityEngine.Playables;
 using HotUpdate.Event;

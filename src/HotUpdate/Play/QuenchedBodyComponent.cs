@@ -2,7 +2,6 @@ using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using SuperText;
 
 namespace HotUpdate.Play
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using frame8.Logic.Misc.Other.Extensions;
 
 namespace HotUpdate.Play
 {

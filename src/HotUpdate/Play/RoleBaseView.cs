@@ -1,5 +1,4 @@
 using HotUpdate.Event;
-using frame8.Logic.Misc.Other.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;

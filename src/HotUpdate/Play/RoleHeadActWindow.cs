@@ -1,4 +1,3 @@
-using frame8.Logic.Misc.Other.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;

@@ -9,7 +9,6 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine.EventSystems;
 using Google.Protobuf.Collections;
-using SuperText;
 using UnityEngine.Playables;
 using HotUpdate;
 using HotUpdate.UIExtern;

@@ -10,7 +10,6 @@ using TMPro;
 using UnityEngine.EventSystems;
 using Google.Protobuf.Collections;
 using System;
-using SuperText;
 using UnityEngine.Playables;
 using HotUpdate;
 using HotUpdate.UIExtern;

@@ -3,7 +3,6 @@ using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using LitJson;
 using Proto;
-using SuperText;
 using System.Collections.Generic;
 using AOT;
 using DG.Tweening;

@@ -3,7 +3,6 @@ using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using LitJson;
 using Proto;
-using SuperText;
 using AOT;
 using System.Collections.Generic;
 using DG.Tweening;

@@ -5,7 +5,6 @@ using LocalConfig.Table;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine;
-using SuperText;
 
 namespace HotUpdate.Play
 {

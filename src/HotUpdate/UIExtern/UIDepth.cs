@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using AOT;
-using SuperScrollView;
+using Coffee.UIExtensions;
 
 namespace HotUpdate.UIExtern
 {
