@@ -7,6 +7,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace EnhancedUI.EnhancedScroller
 {
@@ -38,6 +39,7 @@ namespace EnhancedUI.EnhancedScroller
         private float scrollPosition;
         private Coroutine tween;
         private Transform container;
+        private ScrollRect scrollRect;
 
         /// <summary>The delegate that gives the cells; setting it reloads the cells on the next frame.</summary>
         public IEnhancedScrollerDelegate Delegate
@@ -50,16 +52,24 @@ namespace EnhancedUI.EnhancedScroller
             }
         }
 
-        /// <summary>The cells' parent.</summary>
+        /// <summary>The scroll rect on this object that the cells scroll in.</summary>
+        public ScrollRect ScrollRect => scrollRect != null ? scrollRect : scrollRect = GetComponent<ScrollRect>();
+
+        /// <summary>The cells' parent: the scroll rect's content, or a "Container" child made for them.</summary>
         public Transform Container
         {
             get
             {
                 if (container == null)
                 {
-                    var go = new GameObject("Container", typeof(RectTransform));
-                    go.transform.SetParent(transform, false);
-                    container = go.transform;
+                    if (ScrollRect != null && ScrollRect.content != null)
+                        container = ScrollRect.content;
+                    else
+                    {
+                        var go = new GameObject("Container", typeof(RectTransform));
+                        go.transform.SetParent(transform, false);
+                        container = go.transform;
+                    }
                 }
                 return container;
             }
@@ -87,7 +97,15 @@ namespace EnhancedUI.EnhancedScroller
             }
         }
 
-        private float ViewSize => transform is RectTransform rt ? rt.rect.height : 0f;
+        /// <summary>The height of the view: the scroll rect's viewport, or this object.</summary>
+        private float ViewSize
+        {
+            get
+            {
+                var view = ScrollRect != null && ScrollRect.viewport != null ? ScrollRect.viewport : transform as RectTransform;
+                return view != null ? view.rect.height : 0f;
+            }
+        }
 
         private void Update()
         {

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SuperScrollView
 {
@@ -29,7 +30,10 @@ namespace SuperScrollView
             get
             {
                 if (container == null)
-                    container = transform.Find("Viewport/Content") ?? transform;
+                {
+                    var scrollRect = GetComponent<ScrollRect>();
+                    container = scrollRect != null && scrollRect.content != null ? scrollRect.content : transform;
+                }
                 return container;
             }
         }
