@@ -1,6 +1,7 @@
 // Stand-in for Spine (spine-unity): SkeletonGraphic, the skeleton drawn as a UI graphic. Nothing is drawn; its AnimationState
 // advances on the engine's frame loop (in Update, by Time.deltaTime times timeScale) and raises its events.
 // Without an asset set it uses a placeholder SkeletonDataAsset (no animations: see AnimationState).
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +25,9 @@ namespace Spine.Unity
         public Skeleton Skeleton => skeleton ??= new Skeleton(SkeletonData);
 
         public AnimationState AnimationState => state ??= new AnimationState(SkeletonData);
+
+        /// <summary>Materials to draw with in place of the atlas page's for a texture (held; nothing is drawn).</summary>
+        public Dictionary<Texture, Material> CustomMaterialOverride { get; } = new Dictionary<Texture, Material>();
 
         private void Update()
         {

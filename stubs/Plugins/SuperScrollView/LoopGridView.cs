@@ -51,6 +51,12 @@ namespace SuperScrollView
             ShowItems();
         }
 
+        /// <summary>Hides the items given back and not handed out again.</summary>
+        public void ClearAllTmpRecycledItem()
+        {
+            pool.Flush();
+        }
+
         /// <summary>An item made from the named prefab (a free one if there is one), for the item delegate to fill.</summary>
         public LoopGridViewItem NewListViewItem(string itemPrefabName)
         {
