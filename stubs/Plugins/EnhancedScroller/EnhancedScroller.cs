@@ -25,7 +25,7 @@ namespace EnhancedUI.EnhancedScroller
         }
 
         /// <summary>The most cells shown at once.</summary>
-        public const int ShownCellLimit = 20;
+        private const int ShownCellLimit = 20;
 
         public CellViewVisibilityChangedDelegate cellViewVisibilityChanged;
         public CellViewWillRecycleDelegate cellViewWillRecycle;

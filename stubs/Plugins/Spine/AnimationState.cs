@@ -10,7 +10,7 @@ namespace Spine
     public class AnimationState
     {
         /// <summary>The duration, in seconds, of an animation the skeleton data lacks.</summary>
-        public const float DefaultDuration = 1f;
+        internal const float DefaultDuration = 1f;
 
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
 
@@ -47,7 +47,7 @@ namespace Spine
         }
 
         /// <summary>Advances every track by delta seconds, raising Complete for each end reached.</summary>
-        public void Update(float delta)
+        internal void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
             {

@@ -59,7 +59,7 @@ namespace Spine
 
     public class Skin
     {
-        public Skin(string name)
+        internal Skin(string name)
         {
             Name = name ?? throw new ArgumentNullException(nameof(name));
         }
@@ -78,7 +78,7 @@ namespace Spine
         public string Name { get; }
 
         /// <summary>The length of the animation in seconds.</summary>
-        public float Duration { get; set; }
+        public float Duration { get; }
     }
 
     /// <summary>A list whose backing array is open to the reader (here exactly as long as the list).</summary>

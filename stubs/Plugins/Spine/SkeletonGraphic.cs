@@ -9,7 +9,7 @@ namespace Spine.Unity
 {
     public class SkeletonGraphic : MaskableGraphic
     {
-        public SkeletonDataAsset skeletonDataAsset;
+        [SerializeField] private SkeletonDataAsset skeletonDataAsset;
 
         /// <summary>How fast the animations play (1 is normal speed).</summary>
         public float timeScale = 1f;

@@ -6,7 +6,7 @@ namespace Spine.Unity
 {
     public class SkeletonMecanim : MonoBehaviour
     {
-        public SkeletonDataAsset skeletonDataAsset;
+        [SerializeField] private SkeletonDataAsset skeletonDataAsset;
 
         /// <summary>Materials to draw with in place of the original ones (held; nothing is drawn).</summary>
         public Dictionary<Material, Material> CustomMaterialOverride { get; } = new Dictionary<Material, Material>();

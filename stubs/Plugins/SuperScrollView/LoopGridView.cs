@@ -11,7 +11,7 @@ namespace SuperScrollView
     public class LoopGridView : MonoBehaviour
     {
         /// <summary>How many items a row holds.</summary>
-        public const int FixedColumnCount = 4;
+        private const int FixedColumnCount = 4;
 
         private readonly List<LoopGridViewItem> shownItems = new List<LoopGridViewItem>();
         private readonly ItemPool<LoopGridViewItem> pool = new ItemPool<LoopGridViewItem>();

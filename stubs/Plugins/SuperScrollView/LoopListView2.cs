@@ -11,7 +11,7 @@ namespace SuperScrollView
     public class LoopListView2 : MonoBehaviour
     {
         /// <summary>How many items the list shows at once.</summary>
-        public const int ShownItemLimit = 20;
+        internal const int ShownItemLimit = 20;
 
         private readonly List<LoopListViewItem2> shownItems = new List<LoopListViewItem2>();
         private readonly ItemPool<LoopListViewItem2> pool = new ItemPool<LoopListViewItem2>();
