@@ -6,7 +6,7 @@ namespace HotUpdate.UIExtern
         {
             // None plays nothing; any other value is passed to the audio module through its enum
             // member string.
-            if (sound == ClickSound.None)
+            if (sound == ClickSound.NONE)
                 return;
 
             AudioModule.Ins.PlayFixedSound(sound.GetEnumMember());
