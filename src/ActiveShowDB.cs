@@ -1,5 +1,4 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 活动入口配置
 /// </summary>

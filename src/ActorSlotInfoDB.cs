@@ -1,5 +1,4 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 战斗陪战槽数量表
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 角色星级属性配置
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 竞技场挑战场次奖励表
 /// </summary>

@@ -1,5 +1,4 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 3V3竞技场地图配置
 /// </summary>

@@ -1,4 +1,4 @@
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 3V3对战镜头
 /// </summary>

@@ -1,5 +1,4 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 竞技场配置
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
 /// <summary>
 /// 竞技场赛季段位排行奖励表
 /// </summary>
