@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AOT;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.Events;
