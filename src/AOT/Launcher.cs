@@ -1,10 +1,12 @@
+using System;
 using LitJson;
 using UnityEngine;
 
 namespace AOT
 {
     /// <summary>
-    /// 场景入口：读取运行参数后挂上热更启动器 HotUpdate.Bootstraps
+    /// 场景入口：读取运行参数后挂上热更启动器 HotUpdate.Bootstraps。AOT 层不直接引用热更代码，
+    /// 启动器按类型名从热更程序集里找（这里热更代码与 AOT 编在同一个程序集里）。
     /// </summary>
     public class Launcher : MonoBehaviour
     {
@@ -12,6 +14,11 @@ namespace AOT
         /// 运行参数文件（Resources 下的 TextAsset，json）
         /// </summary>
         public const string RUN_SETTING = "AppsRunSetting";
+
+        /// <summary>
+        /// 热更启动器类型名
+        /// </summary>
+        public const string BOOTSTRAPS = "HotUpdate.Bootstraps";
 
         public static Launcher Ins { get; private set; }
 
@@ -25,7 +32,13 @@ namespace AOT
             Ins = this;
             DontDestroyOnLoad(gameObject);
             runSetting = LoadRunSetting();
-            gameObject.AddComponent<HotUpdate.Bootstraps>();
+            Type bootstraps = typeof(Launcher).Assembly.GetType(BOOTSTRAPS);
+            if (bootstraps == null)
+            {
+                LogUtil.LogError("热更程序集里没有启动器：" + BOOTSTRAPS);
+                return;
+            }
+            gameObject.AddComponent(bootstraps);
         }
 
         private static AppsRunSetting LoadRunSetting()
