@@ -1,3 +1,5 @@
+using HotUpdate;
+
 /// <summary>
 /// Adds nothing to ManagedSingleton; it only gives data singletons a separate name.
 /// </summary>

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using Framework.Data;
+using AOT;
+using HotUpdate;
 using HotUpdate.Event;
 using HotUpdate.Play;
-using HotUpdate.Player;
-using HotUpdate.Pop.Tip;
-using HotUpdate.Solo;
-using HotUpdate.Solo.View;
+using HotUpdate.Socket;
 using HotUpdate.UI;
-using HotUpdate.Welfare;
 using UnityEngine;
 
 public class DungeonModule : SystemSingleton<DungeonModule>

@@ -1,4 +1,6 @@
+using HotUpdate;
 using HotUpdate.Event;
+using HotUpdate.Play;
 using UnityEngine;
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 namespace HotUpdate
 {
-	using UIExtern;
 	
 	/// <summary>
 	/// UI层级

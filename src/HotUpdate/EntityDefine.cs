@@ -1,4 +1,3 @@
-using art;
 using UnityEngine;
 
 namespace HotUpdate

@@ -1,6 +1,5 @@
 using HotUpdate.Asset;
 using UnityEngine;
-using HotUpdate.Enum;
 
 namespace HotUpdate
 {

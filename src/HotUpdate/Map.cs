@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using RenneFen;
 using AOT;
 using HotUpdate.Asset;
 using HotUpdate.Event;
 using HotUpdate.Render;
-using HotUpdate.Utils;
 using UnityEngine;
 using UnityEngine.Rendering;
 

@@ -1,6 +1,4 @@
 using System;
-using HotUpdate.DreamTable;
-using SolvaNia;
 using UnityEngine;
 
 namespace HotUpdate

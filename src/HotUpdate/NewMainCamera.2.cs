@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Play.AnimationCurveUtil;
+using static HotUpdate.Play.AnimationCurveUtil;
 using UnityEngine;
 
 namespace HotUpdate;

@@ -1,4 +1,3 @@
-using HotUpdate.Script;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
 using AOT;
-using HotUpdate.Game;
 
 namespace HotUpdate.Render
 {
