@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using AOT;
+using HotUpdate;
+using HotUpdate.Play;
 using LitJson;
 
 //SDK基类

@@ -1,5 +1,7 @@
 using System;
 using AOT;
+using HotUpdate;
+using HotUpdate.Play;
 
 /// <summary>
 /// Static facade over the active channel kit. When the kit is not running most calls become no-ops

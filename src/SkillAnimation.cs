@@ -1,5 +1,6 @@
 using System;
 using AOT;
+using HotUpdate;
 using HotUpdate.Event;
 using UnityEngine;
 

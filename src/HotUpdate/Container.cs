@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using AOT;
 using UnityEngine;
+using HotUpdate.UIExtern;
 using UnityEngine.UI;
 
 namespace HotUpdate

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using AOT;
+using HotUpdate.Asset;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,3 +1,4 @@
+using AOT;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
