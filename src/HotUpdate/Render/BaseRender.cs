@@ -18,6 +18,11 @@ namespace HotUpdate.Render
 
         [NonSerialized] protected int RunningEnableState = -1;
 
+        /// <summary>
+        /// 序列化（资源上配置）的开关
+        /// </summary>
+        protected abstract bool SerializedEnable { get; }
+
         public virtual void OnDestroy()
         {
         }
