@@ -1,3 +1,4 @@
+using HotUpdate.Play;
 using HotUpdate.UIExtern;
 
 namespace HotUpdate

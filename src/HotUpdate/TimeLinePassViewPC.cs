@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using AOT;
+using HotUpdate.Play;
 using HotUpdate.UI;
 namespace HotUpdate
 {

@@ -1,6 +1,7 @@
 using AOT;
 using HotUpdate.Asset;
 using HotUpdate.Event;
+using HotUpdate.Play;
 using HotUpdate.UI;
 using System;
 using System.Collections.Generic;
