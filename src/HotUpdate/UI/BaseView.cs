@@ -91,6 +91,14 @@ namespace HotUpdate.UI
         public Action CloseAC { get; set; }
 
         /// <summary>
+        /// 事件模块
+        /// </summary>
+        protected EventModule Evt
+        {
+            get { return Singleton<EventModule>.Ins; }
+        }
+
+        /// <summary>
         /// 本次打开的回调，打开动画结束时调用
         /// </summary>
         protected Action<BaseView> openCallback;
