@@ -76,6 +76,11 @@ namespace HotUpdate.UI
         public bool Disposable { get; set; }
 
         /// <summary>
+        /// 关闭所有窗口时一起关闭
+        /// </summary>
+        public bool CrossClose { get; set; } = true;
+
+        /// <summary>
         /// 不参与置顶
         /// </summary>
         public bool IgnoreLayer { get; set; }

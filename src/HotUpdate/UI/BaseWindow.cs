@@ -14,10 +14,5 @@ namespace HotUpdate.UI
         /// 可以被快捷键（返回键）关闭
         /// </summary>
         public bool ShortcutCloseEnabled { get; set; } = true;
-
-        /// <summary>
-        /// 关闭所有窗口时一起关闭
-        /// </summary>
-        public bool CrossClose { get; set; } = true;
     }
 }
