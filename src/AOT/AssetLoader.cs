@@ -19,21 +19,17 @@ namespace AOT
     public static class AssetLoader
     {
         /// <summary>
-        /// 加载本地资源包，完成后回调；失败时记录错误并回调 null
+        /// 加载本地资源包（包在本地，读文件头即完成），完成后回调；失败时记录错误并回调 null
         /// </summary>
         public static void LoadAssetBundleAsync(string abName, AssetTotalType type, Action<AssetBundle> callback)
         {
             string path = AssetHelper.GetLocalPath(abName);
-            AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(path);
-            request.completed += op =>
+            AssetBundle ab = AssetBundle.LoadFromFile(path);
+            if (ab == null)
             {
-                AssetBundle ab = request.assetBundle;
-                if (ab == null)
-                {
-                    LogUtil.LogError("资源包加载失败：" + path);
-                }
-                callback?.Invoke(ab);
-            };
+                LogUtil.LogError("资源包加载失败：" + path);
+            }
+            callback?.Invoke(ab);
         }
     }
 }
