@@ -18,7 +18,7 @@ namespace AOT
         /// </summary>
         WeChat,
         /// <summary>
-        /// 其他手机浏览器
+        /// 手机浏览器
         /// </summary>
         MobilePlayer,
     }
@@ -44,7 +44,7 @@ namespace AOT
                     case RuntimePlatform.IPhonePlayer:
                         return DevicePlatform.IOS;
                     case RuntimePlatform.WebGLPlayer:
-                        return Application.isMobilePlatform ? DevicePlatform.MobilePlayer : DevicePlatform.WeChat;
+                        return DevicePlatform.WeChat;
                     default:
                         return DevicePlatform.PC;
                 }
