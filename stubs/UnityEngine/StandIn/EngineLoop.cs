@@ -166,8 +166,21 @@ namespace UnityEngine.StandIn
 
         internal static void Register(GameObject go)
         {
+            if (go.registered)
+                return;
+            go.registered = true;
             go.sceneHandle = SceneManagement.SceneManager.ActiveHandle;
             gameObjects.Add(go);
+        }
+
+        /// <summary>A hierarchy moved under an asset becomes part of it; one moved out of an asset into a scene joins the scene.</summary>
+        internal static void SetAsset(GameObject go, bool asset)
+        {
+            go.isAsset = asset;
+            if (!asset)
+                Register(go);
+            foreach (var child in go.transformRef.children)
+                SetAsset(child.gameObjectRef, asset);
         }
 
         internal static IEnumerable<GameObject> LiveGameObjects()
@@ -454,17 +467,6 @@ namespace UnityEngine.StandIn
                 return null;
             }
             return Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
-        }
-
-        internal static bool SendMessageTo(MonoBehaviour mb, string methodName, object value)
-        {
-            var m = value == null
-                ? Messages.Find(mb.GetType(), methodName, 0) ?? Messages.Find(mb.GetType(), methodName, 1)
-                : Messages.Find(mb.GetType(), methodName, 1) ?? Messages.Find(mb.GetType(), methodName, 0);
-            if (m == null)
-                return false;
-            Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            return true;
         }
 
         // ---- destroy ----
