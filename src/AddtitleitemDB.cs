@@ -1,4 +1,5 @@
 using HotUpdate;
+using HotUpdate.Play;
 /// <summary>
 /// 添加称号的物品
 /// </summary>

@@ -1,4 +1,5 @@
 using HotUpdate;
+using HotUpdate.Play;
 /// <summary>
 /// 3V3竞技场地图配置
 /// </summary>

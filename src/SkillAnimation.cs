@@ -1,6 +1,7 @@
 using System;
 using AOT;
 using HotUpdate;
+using HotUpdate.Play;
 using HotUpdate.Event;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Thread = System.Threading.Thread;
 using AOT;
 using UnityEngine;
 
