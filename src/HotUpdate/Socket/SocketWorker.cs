@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Thread = System.Threading.Thread;
 using AOT;
 using UnityEngine;
 
@@ -16,8 +15,8 @@ namespace HotUpdate.Socket
         /// </summary>
         private const int MAX_RECEIVE_BYTES = 30 * 1024;
         private System.Net.Sockets.Socket socket;
-        private Thread connectThread;
-        private Thread sendThread;
+        private System.Threading.Thread connectThread;
+        private System.Threading.Thread sendThread;
         private readonly byte[] receiveBytes;
         private string url;
         private int port;
@@ -95,7 +94,7 @@ namespace HotUpdate.Socket
             Status = SocketStatus.Connecting;
             // The watchdog thread starts before DNS lookup and BeginConnect, so the three second
             // timeout also covers a slow lookup.
-            connectThread = new Thread(ThreadConnect) { IsBackground = true };
+            connectThread = new System.Threading.Thread(ThreadConnect) { IsBackground = true };
             connectThread.Start();
             // Only the first resolved address decides the address family; BeginConnect then gets
             // the host name again.
@@ -146,7 +145,7 @@ namespace HotUpdate.Socket
                     Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.ConnectError);
                     return;
                 }
-                Thread.Sleep(400);
+                System.Threading.Thread.Sleep(400);
             }
         }
         /// <summary>
@@ -158,7 +157,7 @@ namespace HotUpdate.Socket
             byte[] bytes;
             while (Status == SocketStatus.Connected)
             {
-                Thread.Sleep(20);
+                System.Threading.Thread.Sleep(20);
                 if (Paused) { continue; }
                 while (sendQueue.Count > 0 && sendQueue.TryDequeue(out bytes))
                 {
@@ -211,7 +210,7 @@ namespace HotUpdate.Socket
             }
 
             Status = SocketStatus.Connected;
-            sendThread = new Thread(ThreadSend) { IsBackground = true };
+            sendThread = new System.Threading.Thread(ThreadSend) { IsBackground = true };
             sendThread.Start();
             // Receiving starts only after the send thread is running and Status is Connected,
             // because ReceiveCallback drops anything that arrives otherwise.
