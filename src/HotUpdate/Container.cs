@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using AOT;
 using UnityEngine;
+using HotUpdate.UIExtern;
 using UnityEngine.UI;
 
 namespace HotUpdate
 {
-	using UIExtern;
 	
 	/// <summary>
 	/// UI层级
