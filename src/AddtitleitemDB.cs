@@ -1,5 +1,5 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
+using HotUpdate.Play;
 /// <summary>
 /// 添加称号的物品
 /// </summary>

@@ -1,5 +1,5 @@
-using TDT_IDSystem;
-using XTable;
+using HotUpdate;
+using HotUpdate.Play;
 /// <summary>
 /// 3V3竞技场地图配置
 /// </summary>
