@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using cfg;
 using GameCore;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,6 +7,7 @@ using cfg;
 using GameCore;
 using asap.core;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 /// <summary>
 /// Entry panel that starts a mini game by id: 12 shows the bomb art, 11 shows hunting and loads

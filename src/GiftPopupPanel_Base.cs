@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using Object = UnityEngine.Object;
 using TMPro;

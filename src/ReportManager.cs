@@ -1,11 +1,5 @@
-public enum ReportDataType
-{
-    Scene,
-    NPC,
-}
-
 /// <summary>
-/// One report entry, either about a scene or about an NPC, chosen by type; id identifies the
+/// One report entry of the given type (ReportDataType in GameCore/Constants.cs); id identifies the
 /// reported item.
 /// </summary>
 public class ReportData

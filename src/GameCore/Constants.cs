@@ -340,26 +340,6 @@ public enum EInfiniteBuildingState
     Failure,
 }
 
-/// <summary>
-/// None is 1 rather than 0, so it acts as its own bit and is set together with the others, not as
-/// an empty value.
-/// </summary>
-[Flags]
-public enum EMailState
-{
-    None = 1,
-    HasRead = 2,
-    RewardTaken = 4,
-    HasDeleted = 8,
-}
-
-public enum EMailType
-{
-    Global,
-    Personal,
-    AutoDelivery,
-}
-
 public enum EPanel
 {
     Main,

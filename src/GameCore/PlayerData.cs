@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using cfg;
-using CodeStage.AntiCheat.ObscuredTypes;
 using game;
 using LitJson;
 using Newtonsoft.Json;
@@ -47,20 +46,20 @@ namespace GameCore
         /// <summary>Every saved value by its key; a copy is what goes to the server.</summary>
         public Dictionary<string, string> PlayerDataDic { get; private set; } = new Dictionary<string, string>();
 
-        public ObscuredInt Energy { get; private set; }
-        public ObscuredULong gold { get; private set; }
-        public ObscuredInt diamond { get; private set; }
-        public ObscuredInt pearl { get; private set; }
-        public ObscuredInt lv { get; private set; } = 1;
-        public ObscuredInt vip { get; private set; }
+        public int Energy { get; private set; }
+        public ulong gold { get; private set; }
+        public int diamond { get; private set; }
+        public int pearl { get; private set; }
+        public int lv { get; private set; } = 1;
+        public int vip { get; private set; }
         public int vipScore { get; private set; }
-        public ObscuredInt weightScore { get; private set; }
-        public ObscuredInt equipRodID { get; private set; }
+        public int weightScore { get; private set; }
+        public int equipRodID { get; private set; }
 
         /// <summary>Index of the chosen row of TbEnergyDef (the cast multiplier).</summary>
         public int magnification;
 
-        private ObscuredInt _currentMapId;
+        private int _currentMapId;
 
         /// <summary>Rods the player has got and not looked at yet.</summary>
         public List<int> newRodList = new List<int>();
@@ -188,8 +187,9 @@ namespace GameCore
                     club.SetLureDonateData(lure);
                 if (datas.TryGetValue("ClubSignin", out var clubSign) && !string.IsNullOrEmpty(clubSign))
                     club.SetClubSignin(clubSign);
-                if (datas.TryGetValue("IsOpenClubRed", out var clubRed) && bool.TryParse(clubRed, out var red))
-                    club.IsOpenClubRed = red;
+                // Saved as "1" once the player has opened the club screen.
+                if (datas.TryGetValue("IsOpenClubRed", out var clubRed) && clubRed == "1")
+                    club.IsOpenClubRed = false;
             }
             var smallGame = container.Resolve<SmallGameData>();
             if (smallGame != null && datas.TryGetValue("BetPlusIndex", out var bet))
@@ -213,17 +213,17 @@ namespace GameCore
 
         private void Save()
         {
-            SetValue(EnergyKey, ((int)Energy).ToString(), false);
+            SetValue(EnergyKey, Energy.ToString(), false);
             SetValue(EnergyTimeKey, energyTime.Ticks.ToString(), false);
-            SetValue(GoldKey, ((ulong)gold).ToString(), false);
-            SetValue(DiamondKey, ((int)diamond).ToString(), false);
-            SetValue(PearlKey, ((int)pearl).ToString(), false);
-            SetValue(LvKey, ((int)lv).ToString(), false);
-            SetValue(VipKey, ((int)vip).ToString(), false);
+            SetValue(GoldKey, gold.ToString(), false);
+            SetValue(DiamondKey, diamond.ToString(), false);
+            SetValue(PearlKey, pearl.ToString(), false);
+            SetValue(LvKey, lv.ToString(), false);
+            SetValue(VipKey, vip.ToString(), false);
             SetValue(VipScoreKey, vipScore.ToString(), false);
-            SetValue(WeightScoreKey, ((int)weightScore).ToString(), false);
-            SetValue(EquipRodKey, ((int)equipRodID).ToString(), false);
-            SetValue(CurrentMapKey, ((int)_currentMapId).ToString(), false);
+            SetValue(WeightScoreKey, weightScore.ToString(), false);
+            SetValue(EquipRodKey, equipRodID.ToString(), false);
+            SetValue(CurrentMapKey, _currentMapId.ToString(), false);
             SetValue(MagnificationKey, magnification.ToString(), false);
             SetValue(NewMapKey, JsonConvert.SerializeObject(newMapList), false);
             PlayFabMgr.Instance?.UpdateUserDataValue(PlayerDataKey, JsonConvert.SerializeObject(PlayerDataDic));
@@ -281,7 +281,7 @@ namespace GameCore
             if (sync)
                 Save();
             else
-                SetValue(EnergyKey, ((int)Energy).ToString(), false);
+                SetValue(EnergyKey, Energy.ToString(), false);
             GContext.Publish(new ConditionTypeEvent(ConditionType.ConsumeEnergy, count));
             RecoveryEnergy();
         }
@@ -438,7 +438,7 @@ namespace GameCore
         public int benefitsAquariumLimit => (int)BenefitValue(7);
         public float benefitsAquariumCashMag => BenefitValue(8);
 
-        public ObscuredInt MaxEnergy => _tables.TbGlobalConfig.InitEnergyLimit + (int)BenefitValue(3);
+        public int MaxEnergy => _tables.TbGlobalConfig.InitEnergyLimit + (int)BenefitValue(3);
 
         /// <summary>Hooks given back on each recovery.</summary>
         public int EnergyRecover => _tables.TbGlobalConfig.InitEnergyRestorationCount + (int)BenefitValue(4);
@@ -573,7 +573,7 @@ namespace GameCore
         #region Maps and rods
 
         /// <summary>The map unlocked last: the current camp.</summary>
-        public ObscuredInt lastMapId
+        public int lastMapId
         {
             get
             {
@@ -583,7 +583,7 @@ namespace GameCore
         }
 
         /// <summary>The map being fished.</summary>
-        public ObscuredInt currentMapId
+        public int currentMapId
         {
             get => _currentMapId > 0 ? _currentMapId : lastMapId;
             set => _currentMapId = value;

@@ -8,6 +8,9 @@ public sealed class Invite :  Bright.Config.BeanBase
     public Invite(SimpleJSON.JSONNode _json)
     {
         if(!_json["ID"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ID = (int)_json["ID"];
+        if(!_json["NumInvite"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  NumInvite = (int)_json["NumInvite"];
+        if(!_json["DropID"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  DropID = (int)_json["DropID"];
+        if(!_json["GiftIcon"].IsString) { throw new Bright.Serialization.SerializationException(); }  GiftIcon = (string)_json["GiftIcon"];
     }
 
     public static Invite DeserializeInvite(SimpleJSON.JSONNode _json)
@@ -16,6 +19,15 @@ public sealed class Invite :  Bright.Config.BeanBase
     }
 
     public int ID { get; private set; }
+    /// <summary>
+    /// Link invites needed for this tier's reward
+    /// </summary>
+    public int NumInvite { get; private set; }
+    public int DropID { get; private set; }
+    /// <summary>
+    /// Icon of the tier's gift; empty to show the drop's item
+    /// </summary>
+    public string GiftIcon { get; private set; }
 
     public const int __ID__ = 1854883432;
     public override int GetTypeId() => __ID__;
@@ -33,6 +45,9 @@ public sealed class Invite :  Bright.Config.BeanBase
     {
         return "{ "
         + "ID:" + ID + ","
+        + "NumInvite:" + NumInvite + ","
+        + "DropID:" + DropID + ","
+        + "GiftIcon:" + GiftIcon + ","
         + "}";
     }
 }

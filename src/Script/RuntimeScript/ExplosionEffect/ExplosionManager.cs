@@ -8,14 +8,6 @@ using UniRx;
 
 namespace Script.RuntimeScript.ExplosionEffect
 {
-    public enum ExplosionEnum
-    {
-        
-        Row,
-        Col,
-        Bomb
-    }
-
     /// <summary>
     /// Routes ExplosionClick events to the matching row, column or bomb effect.
     /// </summary>
