@@ -1,6 +1,5 @@
 using cfg;
 using System.Collections.Generic;
-using asap.core.Extensions.Notification;
 using asap.core;
 using game;
 using UnityEngine;

@@ -8,7 +8,6 @@ using DG.Tweening;
 using game;
 using Game;
 using GameCore;
-using Luban;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 

@@ -1,5 +1,4 @@
 using asap.core;
-using LitJSON;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using EventEvent = game.EventEvent;
 
 public class BenefitUpgrade : MonoBehaviour {
     public Button btnClose;

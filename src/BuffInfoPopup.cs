@@ -1,11 +1,8 @@
 using cfg;
 using GameCore;
-using LubanLib;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Logic;
-using dalmelin.action;
 
 /// <summary>
 /// Fills in one buff's title, description and icon. Buffs with a parameter get the value formatted

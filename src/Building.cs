@@ -1,7 +1,5 @@
 using System;
 using GameCore;
-using UI.Home.Building;
-using UI.Window;
 using UnityEngine;
 using UnityEngine.Playables;
 

@@ -15,8 +15,6 @@ using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Events;
-using ZZUtils;
-using ZZUtils.Extension;
 
 public class EventPartnerData
 {

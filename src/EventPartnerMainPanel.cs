@@ -5,8 +5,6 @@ using Task = System.Threading.Tasks.Task;
 using asap.core;
 using Castle.Core.Internal;
 using cfg;
-using cfg.common;
-using cfg.item;
 using game;
 using GameCore;
 using Newtonsoft.Json.Linq;

@@ -1,5 +1,4 @@
 using asap.core;
-using cfg.common;
 using GameCore;
 using TMPro;
 using UnityEngine;

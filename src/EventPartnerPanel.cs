@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using cfg;
-using cfg.EventPartner;
 using DG.Tweening;
 using Castle.Core.Internal;
 using game;

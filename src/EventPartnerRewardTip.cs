@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using asap.core;
-using cfg.EventPartner;
 using GameCore;
 using TMPro;
 using UnityEngine;

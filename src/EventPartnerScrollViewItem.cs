@@ -4,7 +4,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using ZZExtend;
 
 /// <summary>
 /// A row in the invite or accept list. Cells are reused by EnhancedScroller, so Init runs many

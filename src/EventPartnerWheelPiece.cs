@@ -1,9 +1,7 @@
 using System.Threading.Tasks;
-using cfg.EventPartner;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using ZZPayment;
 
 /// <summary>
 /// A wheel slot with a normal layer and an animated show layer. Both always carry the same sprite

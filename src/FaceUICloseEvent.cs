@@ -5,8 +5,6 @@ using UniRx;
 using cfg;
 using TMPro;
 using LitJson;
-using static asap.LubanConfig;
-using static asap.ResourceManager.Extension;
 using asap.core;
 using asap;
 

@@ -4,7 +4,6 @@ using asap.core;
 using DG.Tweening;
 using Game;
 using GameCore;
-using GameCore.UIAnimation;
 using UniRx;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

@@ -4,8 +4,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Logic;
-using dalmelin.action;
 
 public class FishingBuffInfoPopupPanel : MonoBehaviour
 {

@@ -8,7 +8,6 @@ using Game;
 using GameCore;
 using UnityEngine;
 using UnityEngine.UI;
-using VibrationPlugin.Core;
 
 /// <summary>
 /// Draws the bite-timing bar from a zone config and moves the needle (zhizhen) through its zones;
@@ -51,10 +50,10 @@ public class FishingStart : MonoBehaviour
     /// </summary>
     public void SetBar(int waitingZoneID, List<float> StrengthToScale)
     {
-        var uiMan = Context.container.Resolve<IUIService>();
+        var uiMan = GContext.container.Resolve<IUIService>();
 
-        App.Context.Publish(new VibrationData(HapticTypes.LightImpact));
-        var tbs = App.Context.container.Resolve<cfg.Tables>();
+        GContext.Publish(new VibrationData(HapticTypes.LightImpact));
+        var tbs = GContext.container.Resolve<cfg.Tables>();
         waitingZone = tbs.TbRodWaitingZone.GetOrDefault(waitingZoneID);
         ZoneScale = new List<float>();
         for (int i = 0; i < waitingZone.ZoneScale.Count; i++)
@@ -196,7 +195,7 @@ public class FishingStart : MonoBehaviour
     {
         ShowLight(false);
         int rndIndex = UnityEngine.Random.Range(0, waitingSequenceIDList.Count);
-        var tbs = App.Context.container.Resolve<cfg.Tables>();
+        var tbs = GContext.container.Resolve<cfg.Tables>();
 
         var waitingSequenceID = waitingSequenceIDList[rndIndex];
         zhizhen.DOKill();
@@ -255,16 +254,16 @@ public class FishingStart : MonoBehaviour
 
                 }
                 var guidance = new IsShowGuidance();
-                App.Context.Publish(guidance);
+                GContext.Publish(guidance);
                 // While guidance is shown, the run stops with the needle parked in zone 3, and
                 // curIndex stays 3.
                 if (guidance.isShow && curIndex == 3)
                 {
                     yield break;
                 }
-                App.Context.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
+                GContext.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
 
-                App.Context.Publish(new VibrationData(HapticTypes.Error));
+                GContext.Publish(new VibrationData(HapticTypes.Error));
                 yield return StartCoroutine(StayTime(stayTime[i], startPos, middle, endPos, (int)waitingSequence.StayMoveCount[i]));
 
             }
@@ -298,7 +297,7 @@ public class FishingStart : MonoBehaviour
             zhizhen.DOAnchorPosY(pos * height, time / count).SetEase(Ease.Linear);
 
             yield return new WaitForSeconds(time / count);
-            App.Context.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
+            GContext.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
         }
     }
 }

@@ -9,9 +9,7 @@ using GameCore;
 using UnityEngine.U2D;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.AddressableAssets;
-using UI;
 using PlayFab;
-using cfg.item;
 using Newtonsoft.Json;
 using Random = UnityEngine.Random;
 

@@ -1,5 +1,4 @@
 using asap.core;
-using PelneFen.GameArchitecture.Net;
 using GameCore;
 
 /// <summary>

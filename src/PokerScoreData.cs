@@ -1,6 +1,5 @@
 using cfg;
 using asap.core;
-using Asap.View.Event;
 using game;
 using UnityEngine;
 

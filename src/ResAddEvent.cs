@@ -1,6 +1,5 @@
 using System;
 using asap;
-using asap.Core;
 using cfg;
 using DG.Tweening;
 using UnityEngine;

@@ -3,7 +3,6 @@ using asap.core;
 using DG.Tweening;
 using game;
 using GameCore;
-using GameTable;
 using UnityEngine;
 using UnityEngine.UI;
 

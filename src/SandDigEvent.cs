@@ -1,5 +1,3 @@
-using asap.core.Logger;
-using asap.core.System;
 using GameCore;
 using Script.RuntimeScript.Interface;
 using UnityEngine;

@@ -4,10 +4,8 @@ using DG.Tweening;
 using System.Reflection.Emit;
 using UnityEngine.UI;
 using asap;
-using ACTk;
 using UnityEngine.EventSystems;
 using asap.playfab;
-using PlayFab.Diagnostics;
 
 /// <summary>
 /// Message carrying a FishingBehaviorB instance.

@@ -5,7 +5,6 @@ using Castle.Core.Internal;
 using cfg;
 using GameCore;
 using UnityEngine;
-using UnityEngine.AddressableAssets.ResourceLocators;
 
 /// <summary>
 /// Holds the saved chain pack progress and reads event, pack, drop and milestone tables by

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using GameCore;
 using asap.core;
-using Luban;
 using UnityEngine;
 
 public class ZZTimeHelper

@@ -354,6 +354,7 @@ public enum FingerType
     None,
     Hold,
     Slid,
+    Left,
 }
 
 public enum FishingChangeState

@@ -6,7 +6,6 @@ using asap.core;
 using cfg;
 using game;
 using Cysharp.Threading.Tasks;
-using Funny.Tools;
 using LitJson;
 using UniRx;
 using UnityEngine;

@@ -435,7 +435,7 @@ namespace GameCore
         }
 
         /// <summary>
-        /// This sets the box count to count rather than adding to it. The popup shows only when
+        /// Adds count boxes to open (SetFishingBoxCount takes a change). The popup shows only when
         /// count is positive.
         /// </summary>
         void OnGetFishingBox(int itemID, int count, bool stash)

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices.ComTypes;
 using Cysharp.Threading.Tasks;
-using MoreMountains.Tools;
 using PlayFab;
-using PlayFab.AuthenticationModels;
 using PlayFab.ClientModels;
 using UnityEngine;
 

@@ -3,7 +3,8 @@ namespace GameCore
     /// <summary>
     /// The kinds of the FishingEvent table's rows: Type is an EventType and SubType one of the
     /// sub-type enums below, chosen by Type. The numbers are those of the table's Type and SubType
-    /// columns.
+    /// columns (several callers ask FishingEventData for them by number: 3/3 the rank event, 4/1
+    /// the digging game, 4/4 boat washing, 4/5 the potion game, 4/6 pinball, 5/1 the duel).
     /// </summary>
     public static class TriggerEvent
     {
@@ -49,8 +50,8 @@ namespace GameCore
         public enum ActivitySubStype
         {
             CollectingTarget = 1,
-            Rank = 2,
-            WheelOfFortune = 3,
+            WheelOfFortune = 2,
+            Rank = 3,
             NewUsersSignIn = 4,
             BattlePass = 5,
             EventPackage = 6,
@@ -60,8 +61,8 @@ namespace GameCore
 
         public enum FishingGameSubType
         {
-            DrillModeActivity = 1,
-            DigGame = 2,
+            DigGame = 1,
+            DrillModeActivity = 2,
             EventPartner = 3,
             EventWashing = 4,
             EventPotion = 5,

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using DG.Tweening;
-using GameCore.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -29,7 +29,7 @@ public abstract class FishBuffType : Bright.Config.BeanBase
     /// </summary>
     public static FishBuffType DeserializeFishBuffType(SimpleJSON.JSONNode _json)
     {
-        switch(_json["$type"])
+        switch((string)_json["$type"])
         {
             case "ExtraGold": return new cfg.ExtraGold(_json);
             case "SuperEnergyMag": return new cfg.SuperEnergyMag(_json);

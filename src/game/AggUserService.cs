@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using tysdk;
 using UnityEngine;
-using EventHelper;
 
 namespace game
 {

@@ -7,7 +7,6 @@ using UnityEngine;
 using UniRx;
 using System.Net.Http;
 using System.Threading.Tasks;
-using asap.cfg;
 using IngameDebugConsole;
 using Random = UnityEngine.Random;
 

@@ -7,9 +7,7 @@ using game;
 using GameCore;
 using asap.core;
 using Newtonsoft.Json;
-using GameCore.Queue;
 using System.Linq;
-using ZZConst;
 using Castle.Core.Internal;
 
 namespace game

@@ -1,6 +1,5 @@
 using UnityEngine;
 using asap.core;
-using core;
 
 namespace Game
 {

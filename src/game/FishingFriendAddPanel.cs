@@ -1,7 +1,6 @@
 using asap.core;
 using DG.Tweening;
 using cfg;
-using cfg.Friend;
 using EnhancedUI.EnhancedScroller;
 using Newtonsoft.Json;
 using PlayFab;

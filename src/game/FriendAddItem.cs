@@ -1,7 +1,6 @@
 using cfg;
 using DG.Tweening;
 using EnhancedUI.EnhancedScroller;
-using GameContext;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,5 @@
 using cfg;
 using EnhancedUI.EnhancedScroller;
-using PB;
-using Sdk;
 using UnityEngine;
 
 namespace game
