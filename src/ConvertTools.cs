@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using cfg;
-using DailyReward;
 using GameCore;
 using UniRx;
 using UnityEngine;

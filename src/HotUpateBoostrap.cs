@@ -212,7 +212,7 @@ public class HotUpateBoostrap
         }
         
         // load addressable asset: LoadingScreen
-        var uiRoot =await GameCore.UIManager.Init(UITypes.UIRoot,ScreenType.PORTRAIT, () =>
+        await GameCore.UIManager.Init(UITypes.UIRoot,ScreenType.PORTRAIT, () =>
         {
             MessageDialog.ShowErrorDialog((int)ErrorCode.INIT_UIROOT_FAIL, "Default Waiting Timeout");
         });

@@ -5,12 +5,8 @@ using asap;
 using UnityEngine;
 using asap.core;
 using asap.playfab.async;
-using asap.typeex;
-using Company.Core;
-using cfg.Event;
 using Cysharp.Threading.Tasks;
 using game;
-using Game.Event;
 using Newtonsoft.Json;
 using PlayFab.ClientModels;
 
@@ -174,7 +170,7 @@ namespace GameCore
                 getLeaderboardsResp = JsonConvert.DeserializeObject<GetLeaderboardsResp>(json);
             }
 
-            if (getLeaderboardsResp != null && getLeaderboardsResp.state == ServerResultState.OK)
+            if (getLeaderboardsResp != null && getLeaderboardsResp.state == ELeaderboardState.Success)
             {
                 curEventRank = getLeaderboardsResp;
                 GetRankPlayInfo(curEventRank.data);
@@ -355,7 +351,7 @@ namespace GameCore
                 data = JsonConvert.DeserializeObject<UpdateScoreResp>(json);
             }
 
-            if (data != null && data.state == ServerResultState.OK)
+            if (data != null && data.state == ELeaderboardState.Success)
             {
                 MeRank = data.rank;
             }

@@ -191,6 +191,12 @@ namespace GameCore
                 if (datas.TryGetValue("IsOpenClubRed", out var clubRed) && clubRed == "1")
                     club.IsOpenClubRed = false;
             }
+            if (datas.TryGetValue(EventPackData.EventPackDataKey, out var eventPack))
+                container.Resolve<EventPackData>()?.LoadData(eventPack);
+            if (datas.TryGetValue(RodSelectionPackData.RodSelectionPackDataKey, out var rodPack))
+                container.Resolve<RodSelectionPackData>()?.LoadData(rodPack);
+            if (datas.TryGetValue(SelectionPackData.SelectionPackDataKey, out var selectionPack))
+                container.Resolve<SelectionPackData>()?.LoadData(selectionPack);
             var smallGame = container.Resolve<SmallGameData>();
             if (smallGame != null && datas.TryGetValue("BetPlusIndex", out var bet))
                 smallGame.betPlusIndex = GlobalUtils.TryParseInt(bet);

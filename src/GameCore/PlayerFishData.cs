@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using cfg;
 using game;
 using GameCore;
-using GameCore.Chat;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine.SceneManagement;

@@ -3,7 +3,6 @@ using System.Linq;
 using asap.core;
 using cfg;
 using game;
-using game.script;
 using Script.RuntimeScript;
 using TMPro;
 using UnityEngine;

@@ -6,5 +6,12 @@ namespace GameCore
         public int id;
         public int type;
         public int subType;
+
+        public TargetEvent(int id, int type, int subType)
+        {
+            this.id = id;
+            this.type = type;
+            this.subType = subType;
+        }
     }
 }

@@ -9,14 +9,11 @@ using cfg;
 using GameCore;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SettingMgr = Game.SettingMgr;
 using TMPro;
 using tysdk;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using DestroyUtility = GameCore.DestroyUtility;
-using EventSystem = GameCore.EventSystem;
 using UIManager = GameCore.UIManager;
 
 namespace game

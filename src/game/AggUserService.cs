@@ -149,7 +149,7 @@ namespace game
                     }
 
 
-                    var json = new Dictionary<String, Object>
+                    var json = new Dictionary<String, object>
                     {
                         {"refererPid", referrer_pid},
                         {"refererUid" , referrer_uid},

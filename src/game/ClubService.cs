@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using asap.core;
 using cfg;
-using cfg.VisitNPC;
 using CW.Common;
 using GameCore;
 using Newtonsoft.Json;

@@ -1,5 +1,13 @@
 using cfg;
 
+/// <summary>
+/// The loaded act is ready; the transition screen may close. Global: its callers name it from
+/// game, GameCore, HotUpdate and the global namespace.
+/// </summary>
+public class EndTransition
+{
+}
+
 namespace game
 {
     /// <summary>Progress toward a task or achievement condition: count more of type (one when not given).</summary>
@@ -19,11 +27,6 @@ namespace game
 
     /// <summary>The reward popup has closed.</summary>
     public class RewardPanelClose
-    {
-    }
-
-    /// <summary>The loaded act is ready; the transition screen may close.</summary>
-    public class EndTransition
     {
     }
 

@@ -1,8 +1,8 @@
 using System.Threading.Tasks;
 using asap.core;
-using asap.core.async;
 using game;
 using GameCore;
+using Script.RuntimeScript;
 
 namespace game
 {

@@ -10,10 +10,8 @@ using DG.Tweening.Plugins.Core.PathCore;
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using DG.Tweening;
-using ZenviTroSDK;
 using Script.RuntimeScript.ExplosionEffect;
 using Random = UnityEngine.Random;
-using game.log;
 using asap.core;
 using System;
 using System.Threading.Tasks;
@@ -21,7 +19,6 @@ using Task = System.Threading.Tasks.Task;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UniRx;
-using game.utils;
 
 namespace Script.RuntimeScript
 {

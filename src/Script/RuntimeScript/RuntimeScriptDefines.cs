@@ -4,6 +4,7 @@ namespace Script.RuntimeScript
     {
         Smail,
         Big,
+        Normal = Smail,
     }
 
     public enum ClientDataHandleEnum
@@ -21,6 +22,7 @@ namespace Script.RuntimeScript
         PassiveBomb,
         PassiveClear,
         PassClamp,
+        Normal = ClickDig,
     }
 
     public enum GridMeshType
@@ -52,6 +54,7 @@ namespace Script.RuntimeScript
         WaitPassLoading,
         Loading,
         LoadingOver,
+        Finish,
     }
 
     public enum UrlType
