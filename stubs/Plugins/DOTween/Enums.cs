@@ -11,7 +11,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum UpdateType { Normal, Late, Fixed, Manual }
+    internal enum UpdateType { Normal, Late, Fixed, Manual }
 
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 

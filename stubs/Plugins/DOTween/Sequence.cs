@@ -52,13 +52,6 @@ namespace DG.Tweening
             if (at > duration) duration = at;
         }
 
-        internal void Shift(float by)
-        {
-            foreach (var i in items) i.start += by;
-            lastTweenInsertTime += by;
-            duration += by;
-        }
-
         internal override bool Startup()
         {
             lastPos = -1f;

@@ -7,18 +7,13 @@ namespace DG.Tweening
     public abstract class Tween
     {
         public float timeScale = 1f;
-        public bool isBackwards;
         public object id;
         public object target;
         public bool isRelative;
-        public TweenCallback onPlay;
-        public TweenCallback onPause;
-        public TweenCallback onRewind;
         public TweenCallback onUpdate;
-        public TweenCallback onStepComplete;
         public TweenCallback onComplete;
         public TweenCallback onKill;
-        public TweenCallback<int> onWaypointChange;
+        internal TweenCallback<int> onWaypointChange;
 
         internal TweenCallback onStart;
         internal float delay;
@@ -93,7 +88,6 @@ namespace DG.Tweening
             {
                 playedOnce = true;
                 onStart?.Invoke();
-                onPlay?.Invoke();
                 if (!active) return;
             }
 
@@ -133,9 +127,6 @@ namespace DG.Tweening
 
             if (fireCallbacks)
             {
-                int steps = completedLoops - prevLoops;
-                for (int i = 0; i < steps && i < 8 && active; i++) onStepComplete?.Invoke();
-                if (!active) return;
                 onUpdate?.Invoke();
                 if (!active) return;
             }

@@ -25,7 +25,7 @@ namespace DG.Tweening
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t == null || !t.active || t.IsSequenced) return t;
-            if (t.isPlaying) { t.isPlaying = false; t.onPause?.Invoke(); }
+            t.isPlaying = false;
             return t;
         }
 
@@ -36,12 +36,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void TogglePause(this Tween t)
-        {
-            if (t == null || !t.active) return;
-            if (t.isPlaying) t.Pause(); else t.Play();
-        }
-
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
         {
             if (t == null || !t.active || t.IsSequenced) return;
@@ -50,43 +44,9 @@ namespace DG.Tweening
             t.isPlaying = true;
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
-        {
-            if (t == null || !t.active || t.IsSequenced) return;
-            t.RewindTo0(includeDelay);
-            t.isPlaying = false;
-            t.onRewind?.Invoke();
-        }
-
-        /// <summary>Sends the tween to a time (seconds over all loops, delay excluded).</summary>
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t == null || !t.active || t.IsSequenced) return;
-            t.elapsedDelay = t.delay;
-            t.GotoFull(to, false);
-            if (t.active) t.isPlaying = andPlay && !t.isComplete;
-        }
-
         public static bool IsActive(this Tween t) => t != null && t.active;
 
-        public static bool IsPlaying(this Tween t) => t != null && t.active && t.isPlaying;
-
         public static bool IsComplete(this Tween t) => t != null && t.active && t.isComplete;
-
-        public static float Duration(this Tween t, bool includeLoops = true)
-        {
-            if (t == null || !t.active) return 0f;
-            if (!includeLoops) return t.duration;
-            return t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops;
-        }
-
-        public static float Elapsed(this Tween t, bool includeLoops = true)
-        {
-            if (t == null || !t.active) return 0f;
-            return includeLoops ? t.fullPosition : t.position;
-        }
-
-        public static int CompletedLoops(this Tween t) => t != null && t.active ? t.completedLoops : 0;
 
         /// <summary>A task that ends when the tween completes or is killed.</summary>
         public static Task AsyncWaitForCompletion(this Tween t)

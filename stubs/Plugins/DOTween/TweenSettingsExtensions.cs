@@ -46,24 +46,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween
-        {
-            if (t != null && t.active) { t.easeType = ease; t.customEase = null; t.easeOvershootOrAmplitude = overshoot; }
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween
-        {
-            if (t != null && t.active) { t.easeType = ease; t.customEase = null; t.easeOvershootOrAmplitude = amplitude; t.easePeriod = period; }
-            return t;
-        }
-
-        public static T SetEase<T>(this T t, EaseFunction customEase) where T : Tween
-        {
-            if (t != null && t.active) { t.easeType = Ease.INTERNAL_Custom; t.customEase = customEase; }
-            return t;
-        }
-
         public static T SetRecyclable<T>(this T t) where T : Tween => SetRecyclable(t, true);
 
         public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween
@@ -74,9 +56,7 @@ namespace DG.Tweening
 
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => SetUpdate(t, UpdateType.Normal, isIndependentUpdate);
 
-        public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween => SetUpdate(t, updateType, false);
-
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween
+        static T SetUpdate<T>(T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween
         {
             if (t != null && t.active) { t.updateType = updateType; t.isIndependentUpdate = isIndependentUpdate; }
             return t;
@@ -110,21 +90,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active) t.onPlay = action;
-            return t;
-        }
-
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null && t.active) t.onUpdate = action;
-            return t;
-        }
-
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active) t.onStepComplete = action;
             return t;
         }
 
@@ -152,15 +120,6 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Sequence Prepend(this Sequence s, Tween t)
-        {
-            if (s == null || !s.active || s.startupDone || t == null || t.IsSequenced) return s;
-            float len = t.loops < 0 ? t.duration : t.FullDuration;
-            s.Shift(len + t.delay);
-            s.InsertTween(0f, t);
-            return s;
-        }
-
         public static Sequence Join(this Sequence s, Tween t)
         {
             if (s != null && s.active && !s.startupDone) s.InsertTween(s.lastTweenInsertTime, t);
@@ -179,21 +138,9 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Sequence PrependInterval(this Sequence s, float interval)
-        {
-            if (s != null && s.active && !s.startupDone && interval > 0f) s.Shift(interval);
-            return s;
-        }
-
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
         {
             if (s != null && s.active && !s.startupDone && callback != null) s.InsertCallback(s.duration, callback);
-            return s;
-        }
-
-        public static Sequence PrependCallback(this Sequence s, TweenCallback callback)
-        {
-            if (s != null && s.active && !s.startupDone && callback != null) s.InsertCallback(0f, callback);
             return s;
         }
 

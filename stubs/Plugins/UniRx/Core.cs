@@ -1,4 +1,4 @@
-// Stand-in for UniRx: Unit, Subject, the disposables and the Subscribe/AddTo extensions.
+// Stand-in for UniRx: Unit, the disposables and the Subscribe/AddTo extensions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,67 +17,7 @@ namespace UniRx
         public static bool operator !=(Unit a, Unit b) => false;
     }
 
-    public interface ISubject<T> : IObserver<T>, IObservable<T>
-    {
-    }
-
-    /// <summary>Passes each value it is given to everyone subscribed at that moment.</summary>
-    public class Subject<T> : ISubject<T>, IDisposable
-    {
-        readonly List<IObserver<T>> observers = new List<IObserver<T>>();
-        bool stopped;
-        bool disposed;
-        Exception error;
-
-        public bool HasObservers => observers.Count > 0;
-
-        public void OnNext(T value)
-        {
-            if (stopped) return;
-            foreach (var o in observers.ToArray()) o.OnNext(value);
-        }
-
-        public void OnError(Exception e)
-        {
-            if (stopped) return;
-            stopped = true;
-            error = e;
-            var all = observers.ToArray();
-            observers.Clear();
-            foreach (var o in all) o.OnError(e);
-        }
-
-        public void OnCompleted()
-        {
-            if (stopped) return;
-            stopped = true;
-            var all = observers.ToArray();
-            observers.Clear();
-            foreach (var o in all) o.OnCompleted();
-        }
-
-        public IDisposable Subscribe(IObserver<T> observer)
-        {
-            if (observer == null) throw new ArgumentNullException(nameof(observer));
-            if (disposed) throw new ObjectDisposedException(nameof(Subject<T>));
-            if (stopped)
-            {
-                if (error != null) observer.OnError(error); else observer.OnCompleted();
-                return Disposable.Empty;
-            }
-            observers.Add(observer);
-            return Disposable.Create(() => observers.Remove(observer));
-        }
-
-        public void Dispose()
-        {
-            disposed = true;
-            stopped = true;
-            observers.Clear();
-        }
-    }
-
-    public static class Disposable
+    internal static class Disposable
     {
         public static readonly IDisposable Empty = new ActionDisposable(null);
 
@@ -154,7 +94,7 @@ namespace UniRx
         }
     }
 
-    public static class Observer
+    internal static class Observer
     {
         public static IObserver<T> Create<T>(Action<T> onNext, Action<Exception> onError, Action onCompleted)
             => new AnonymousObserver<T>(onNext, onError, onCompleted);
@@ -184,9 +124,6 @@ namespace UniRx
 
     public static class ObservableExtensions
     {
-        public static IDisposable Subscribe<T>(this IObservable<T> source)
-            => source.Subscribe(Observer.Create<T>(null, null, null));
-
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
             => source.Subscribe(Observer.Create(onNext, null, null));
 
@@ -195,8 +132,5 @@ namespace UniRx
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
             => source.Subscribe(Observer.Create(onNext, null, onCompleted));
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-            => source.Subscribe(Observer.Create(onNext, onError, onCompleted));
     }
 }

@@ -31,16 +31,6 @@ namespace UniRx
             ReadClock(ref t, ref ut, ref f);
         }
 
-        /// <summary>Runs action once delay seconds (scaled, or real time) have passed on the frame loop.</summary>
-        public static IDisposable After(TimeSpan delay, bool ignoreTimeScale, Action action)
-        {
-            EnsureDriver();
-            Now(out float t, out float ut, out _);
-            var e = new Entry { due = (ignoreTimeScale ? ut : t) + (float)delay.TotalSeconds, ignoreTimeScale = ignoreTimeScale, action = action };
-            entries.Add(e);
-            return Disposable.Create(() => e.cancelled = true);
-        }
-
         /// <summary>Runs action once frames frames have begun after this one.</summary>
         public static IDisposable AfterFrames(int frames, Action action)
         {
