@@ -1,5 +1,4 @@
 using System;
-using Cysharp.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Cysharp.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

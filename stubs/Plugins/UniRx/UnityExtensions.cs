@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UniRx
 {
@@ -73,5 +75,47 @@ namespace UniRx
             if (gameObjectComponent == null) { disposable.Dispose(); return disposable; }
             return AddTo(disposable, gameObjectComponent.gameObject);
         }
+    }
+
+    public static partial class UnityEventExtensions
+    {
+        public static IObservable<Unit> AsObservable(this UnityEvent unityEvent)
+            => Observable.Create<Unit>(o =>
+            {
+                UnityAction h = () => o.OnNext(Unit.Default);
+                unityEvent.AddListener(h);
+                return Disposable.Create(() => unityEvent.RemoveListener(h));
+            });
+
+        public static IObservable<T> AsObservable<T>(this UnityEvent<T> unityEvent)
+            => Observable.Create<T>(o =>
+            {
+                UnityAction<T> h = x => o.OnNext(x);
+                unityEvent.AddListener(h);
+                return Disposable.Create(() => unityEvent.RemoveListener(h));
+            });
+    }
+
+    public static partial class UnityUIComponentExtensions
+    {
+        public static IObservable<Unit> OnClickAsObservable(this Button button) => button.onClick.AsObservable();
+
+        /// <summary>The toggle's value now, then each change.</summary>
+        public static IObservable<bool> OnValueChangedAsObservable(this Toggle toggle)
+            => Observable.Create<bool>(o =>
+            {
+                o.OnNext(toggle.isOn);
+                return toggle.onValueChanged.AsObservable().Subscribe(o);
+            });
+
+        /// <summary>The slider's value now, then each change.</summary>
+        public static IObservable<float> OnValueChangedAsObservable(this Slider slider)
+            => Observable.Create<float>(o =>
+            {
+                o.OnNext(slider.value);
+                return slider.onValueChanged.AsObservable().Subscribe(o);
+            });
+
+        public static IObservable<Vector2> OnValueChangedAsObservable(this ScrollRect scrollRect) => scrollRect.onValueChanged.AsObservable();
     }
 }
