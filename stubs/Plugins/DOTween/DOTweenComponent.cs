@@ -6,7 +6,7 @@ using UnityEngine;
 namespace DG.Tweening.Core
 {
     /// <summary>Lives on the "[DOTween]" object (kept across scene loads); its updates step the tweens.</summary>
-    public class DOTweenComponent : MonoBehaviour
+    internal class DOTweenComponent : MonoBehaviour
     {
         void Update() => DOTween.Step(UpdateType.Normal, Time.deltaTime, Time.unscaledDeltaTime);
         void LateUpdate() => DOTween.Step(UpdateType.Late, Time.deltaTime, Time.unscaledDeltaTime);

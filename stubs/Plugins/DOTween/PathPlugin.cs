@@ -12,17 +12,17 @@ namespace DG.Tweening.Plugins.Core.PathCore
 {
     public class Path
     {
-        public PathType type;
-        public Vector3[] wps;
-        public int subdivisionsXSegment;
-        public float length;
+        internal PathType type;
+        internal Vector3[] wps;
+        internal int subdivisionsXSegment;
+        internal float length;
 
         float[] sampleDist;     // distance along the path at each sample
         float[] sampleT;        // the path parameter (segment index + local t) at each sample
         float[] wpDist;         // distance along the path at each waypoint
         internal int lastWaypoint = -1;
 
-        public Path(PathType type, Vector3[] waypoints, int subdivisionsXSegment)
+        internal Path(PathType type, Vector3[] waypoints, int subdivisionsXSegment)
         {
             this.type = type;
             wps = waypoints ?? new Vector3[0];
@@ -124,7 +124,7 @@ namespace DG.Tweening.Plugins.Options
 
 namespace DG.Tweening.Plugins
 {
-    public class PathPlugin : ABSTweenPlugin<Vector3, Path, PathOptions>
+    internal class PathPlugin : ABSTweenPlugin<Vector3, Path, PathOptions>
     {
         public override void Reset(TweenerCore<Vector3, Path, PathOptions> t) { }
         public override void SetFrom(TweenerCore<Vector3, Path, PathOptions> t, bool isRelative) { }

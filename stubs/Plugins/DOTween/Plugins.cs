@@ -43,7 +43,7 @@ namespace DG.Tweening.Plugins
     using DG.Tweening.Plugins.Core;
 
     /// <summary>Base for the plugins whose value and end value are of one type and need only +, - and a scale.</summary>
-    public abstract class SimplePlugin<T, TPlugOptions> : ABSTweenPlugin<T, T, TPlugOptions> where TPlugOptions : struct, IPlugOptions
+    internal abstract class SimplePlugin<T, TPlugOptions> : ABSTweenPlugin<T, T, TPlugOptions> where TPlugOptions : struct, IPlugOptions
     {
         protected abstract T Add(T a, T b);
         protected abstract T Sub(T a, T b);
@@ -75,7 +75,7 @@ namespace DG.Tweening.Plugins
         }
     }
 
-    public class FloatPlugin : SimplePlugin<float, FloatOptions>
+    internal class FloatPlugin : SimplePlugin<float, FloatOptions>
     {
         protected override float Add(float a, float b) => a + b;
         protected override float Sub(float a, float b) => a - b;
@@ -84,7 +84,7 @@ namespace DG.Tweening.Plugins
         protected override float Finish(FloatOptions options, float value) => options.snapping ? (float)System.Math.Round(value) : value;
     }
 
-    public class IntPlugin : SimplePlugin<int, NoOptions>
+    internal class IntPlugin : SimplePlugin<int, NoOptions>
     {
         protected override int Add(int a, int b) => a + b;
         protected override int Sub(int a, int b) => a - b;
@@ -92,7 +92,7 @@ namespace DG.Tweening.Plugins
         protected override float Magnitude(int a) => System.Math.Abs(a);
     }
 
-    public class LongPlugin : SimplePlugin<long, NoOptions>
+    internal class LongPlugin : SimplePlugin<long, NoOptions>
     {
         protected override long Add(long a, long b) => a + b;
         protected override long Sub(long a, long b) => a - b;

@@ -1,4 +1,4 @@
-// Stand-in for DOTween: the DO* shortcuts on Transform, Material and the other engine components, and DOKill.
+// Stand-in for DOTween: the DO* shortcuts on Transform, and DOKill on a component.
 using System;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins;
@@ -145,15 +145,5 @@ namespace DG.Tweening
         }
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-
-        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
-
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, float duration)
-        {
-            var t = DOTween.To(() => target.color, x => target.color = x, new Color(0f, 0f, 0f, endValue), duration);
-            t.plugOptions.alphaOnly = true;
-            t.SetTarget(target);
-            return t;
-        }
     }
 }

@@ -6,11 +6,11 @@ namespace DG.Tweening
 {
     public abstract class Tween
     {
-        public float timeScale = 1f;
-        public object id;
-        public object target;
+        internal float timeScale = 1f;
+        internal object id;
+        internal object target;
         public bool isRelative;
-        public TweenCallback onUpdate;
+        internal TweenCallback onUpdate;
         public TweenCallback onComplete;
         public TweenCallback onKill;
         internal TweenCallback<int> onWaypointChange;

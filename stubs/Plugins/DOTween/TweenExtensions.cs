@@ -44,8 +44,6 @@ namespace DG.Tweening
             t.isPlaying = true;
         }
 
-        public static bool IsActive(this Tween t) => t != null && t.active;
-
         public static bool IsComplete(this Tween t) => t != null && t.active && t.isComplete;
 
         /// <summary>A task that ends when the tween completes or is killed.</summary>

@@ -11,9 +11,9 @@ namespace DG.Tweening.Core
         public T2 startValue;
         public T2 endValue;
         public T2 changeValue;
-        public TPlugOptions plugOptions;
-        public DOGetter<T1> getter;
-        public DOSetter<T1> setter;
+        internal TPlugOptions plugOptions;
+        internal DOGetter<T1> getter;
+        internal DOSetter<T1> setter;
         internal ABSTweenPlugin<T1, T2, TPlugOptions> tweenPlugin;
 
         T2 firstStartValue;

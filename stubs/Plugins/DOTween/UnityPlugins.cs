@@ -50,7 +50,7 @@ namespace DG.Tweening.Plugins.Options
 
 namespace DG.Tweening.Plugins
 {
-    public class Vector2Plugin : SimplePlugin<Vector2, VectorOptions>
+    internal class Vector2Plugin : SimplePlugin<Vector2, VectorOptions>
     {
         protected override Vector2 Add(Vector2 a, Vector2 b) => a + b;
         protected override Vector2 Sub(Vector2 a, Vector2 b) => a - b;
@@ -69,7 +69,7 @@ namespace DG.Tweening.Plugins
         }
     }
 
-    public class Vector3Plugin : SimplePlugin<Vector3, VectorOptions>
+    internal class Vector3Plugin : SimplePlugin<Vector3, VectorOptions>
     {
         protected override Vector3 Add(Vector3 a, Vector3 b) => a + b;
         protected override Vector3 Sub(Vector3 a, Vector3 b) => a - b;
@@ -100,7 +100,7 @@ namespace DG.Tweening.Plugins
         }
     }
 
-    public class ColorPlugin : SimplePlugin<Color, ColorOptions>
+    internal class ColorPlugin : SimplePlugin<Color, ColorOptions>
     {
         protected override Color Add(Color a, Color b) => a + b;
         protected override Color Sub(Color a, Color b) => a - b;
@@ -122,7 +122,7 @@ namespace DG.Tweening.Plugins
     }
 
     /// <summary>Rotation given as euler angles: Fast takes the short way round, FastBeyond360 the whole way, the AxisAdd modes add to the start.</summary>
-    public class QuaternionPlugin : ABSTweenPlugin<Quaternion, Vector3, QuaternionOptions>
+    internal class QuaternionPlugin : ABSTweenPlugin<Quaternion, Vector3, QuaternionOptions>
     {
         public override void Reset(TweenerCore<Quaternion, Vector3, QuaternionOptions> t) { t.plugOptions.Reset(); }
         public override void SetFrom(TweenerCore<Quaternion, Vector3, QuaternionOptions> t, bool isRelative)
@@ -186,7 +186,7 @@ namespace DG.Tweening.Plugins
     }
 
     /// <summary>Rotation from one quaternion to another along the shortest arc.</summary>
-    public class PureQuaternionPlugin : ABSTweenPlugin<Quaternion, Quaternion, NoOptions>
+    internal class PureQuaternionPlugin : ABSTweenPlugin<Quaternion, Quaternion, NoOptions>
     {
         public override void Reset(TweenerCore<Quaternion, Quaternion, NoOptions> t) { }
         public override void SetFrom(TweenerCore<Quaternion, Quaternion, NoOptions> t, bool isRelative)

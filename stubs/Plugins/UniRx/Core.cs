@@ -41,11 +41,7 @@ namespace UniRx
     {
         readonly List<IDisposable> items = new List<IDisposable>();
 
-        public CompositeDisposable() { }
-
-        public CompositeDisposable(params IDisposable[] disposables) { items.AddRange(disposables); }
-
-        public bool IsDisposed { get; private set; }
+        bool IsDisposed { get; set; }
         public int Count => items.Count;
         public bool IsReadOnly => false;
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace UniRx
 {
     /// <summary>Lives on the hidden "MainThreadDispatcher" object; each frame it brings the due timers round.</summary>
-    public sealed class MainThreadDispatcher : MonoBehaviour
+    internal sealed class MainThreadDispatcher : MonoBehaviour
     {
         internal static MainThreadDispatcher instance;
 
@@ -35,14 +35,12 @@ namespace UniRx
     }
 
     /// <summary>Disposes what was added to it when its GameObject is destroyed.</summary>
-    public sealed class ObservableDestroyTrigger : MonoBehaviour
+    internal sealed class ObservableDestroyTrigger : MonoBehaviour
     {
         readonly List<IDisposable> disposeOnDestroy = new List<IDisposable>();
         bool destroyed;
 
-        public bool IsActivated => !destroyed;
-
-        public void AddDisposableOnDestroy(IDisposable disposable)
+        internal void AddDisposableOnDestroy(IDisposable disposable)
         {
             if (destroyed) { disposable.Dispose(); return; }
             disposeOnDestroy.Add(disposable);
@@ -61,7 +59,7 @@ namespace UniRx
     public static partial class DisposableExtensions
     {
         /// <summary>Disposes the subscription when the GameObject is destroyed.</summary>
-        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        static T AddTo<T>(T disposable, GameObject gameObject) where T : IDisposable
         {
             if (gameObject == null) { disposable.Dispose(); return disposable; }
             var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Cysharp.Threading.Tasks
 {
-    public sealed class PlayerLoopDriver : MonoBehaviour
+    internal sealed class PlayerLoopDriver : MonoBehaviour
     {
         internal static PlayerLoopDriver instance;
 

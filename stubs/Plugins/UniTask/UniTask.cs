@@ -14,19 +14,14 @@ namespace Cysharp.Threading.Tasks
 
         internal UniTask(Task task) { this.task = task; }
 
-        public static UniTask CompletedTask => default(UniTask);
-
         public Awaiter GetAwaiter() => new Awaiter(task ?? Task.CompletedTask);
 
         /// <summary>Waits millisecondsDelay of game time (real time when ignoreTimeScale) on the frame loop.</summary>
         public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, CancellationToken cancellationToken = default)
-            => Delay(TimeSpan.FromMilliseconds(millisecondsDelay), ignoreTimeScale, cancellationToken);
-
-        public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, CancellationToken cancellationToken = default)
         {
             if (cancellationToken.IsCancellationRequested) return new UniTask(Task.FromCanceled(cancellationToken));
             var tcs = new TaskCompletionSource<bool>();
-            var entry = PlayerLoop.After((float)delayTimeSpan.TotalSeconds, ignoreTimeScale, () => tcs.TrySetResult(true));
+            var entry = PlayerLoop.After(millisecondsDelay / 1000f, ignoreTimeScale, () => tcs.TrySetResult(true));
             if (cancellationToken.CanBeCanceled)
                 cancellationToken.Register(() => { entry.cancelled = true; tcs.TrySetCanceled(cancellationToken); });
             return new UniTask(tcs.Task);
@@ -50,10 +45,10 @@ namespace Cysharp.Threading.Tasks
         public void Forget() { }
     }
 
-    public static class UniTaskScheduler
+    internal static class UniTaskScheduler
     {
         /// <summary>Where a fault of a forgotten UniTaskVoid goes (the engine's log once the driver is in).</summary>
-        public static event Action<Exception> UnobservedTaskException;
+        internal static event Action<Exception> UnobservedTaskException;
 
         internal static void Publish(Exception e)
         {
