@@ -2,11 +2,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UniRx
 {
     /// <summary>Lives on the hidden "MainThreadDispatcher" object; each frame it brings the due timers round.</summary>
-    public sealed class MainThreadDispatcher : MonoBehaviour
+    internal sealed class MainThreadDispatcher : MonoBehaviour
     {
         internal static MainThreadDispatcher instance;
 
@@ -33,14 +35,12 @@ namespace UniRx
     }
 
     /// <summary>Disposes what was added to it when its GameObject is destroyed.</summary>
-    public sealed class ObservableDestroyTrigger : MonoBehaviour
+    internal sealed class ObservableDestroyTrigger : MonoBehaviour
     {
         readonly List<IDisposable> disposeOnDestroy = new List<IDisposable>();
         bool destroyed;
 
-        public bool IsActivated => !destroyed;
-
-        public void AddDisposableOnDestroy(IDisposable disposable)
+        internal void AddDisposableOnDestroy(IDisposable disposable)
         {
             if (destroyed) { disposable.Dispose(); return; }
             disposeOnDestroy.Add(disposable);
@@ -59,7 +59,7 @@ namespace UniRx
     public static partial class DisposableExtensions
     {
         /// <summary>Disposes the subscription when the GameObject is destroyed.</summary>
-        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        static T AddTo<T>(T disposable, GameObject gameObject) where T : IDisposable
         {
             if (gameObject == null) { disposable.Dispose(); return disposable; }
             var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
@@ -73,5 +73,47 @@ namespace UniRx
             if (gameObjectComponent == null) { disposable.Dispose(); return disposable; }
             return AddTo(disposable, gameObjectComponent.gameObject);
         }
+    }
+
+    public static partial class UnityEventExtensions
+    {
+        public static IObservable<Unit> AsObservable(this UnityEvent unityEvent)
+            => Observable.Create<Unit>(o =>
+            {
+                UnityAction h = () => o.OnNext(Unit.Default);
+                unityEvent.AddListener(h);
+                return Disposable.Create(() => unityEvent.RemoveListener(h));
+            });
+
+        public static IObservable<T> AsObservable<T>(this UnityEvent<T> unityEvent)
+            => Observable.Create<T>(o =>
+            {
+                UnityAction<T> h = x => o.OnNext(x);
+                unityEvent.AddListener(h);
+                return Disposable.Create(() => unityEvent.RemoveListener(h));
+            });
+    }
+
+    public static partial class UnityUIComponentExtensions
+    {
+        public static IObservable<Unit> OnClickAsObservable(this Button button) => button.onClick.AsObservable();
+
+        /// <summary>The toggle's value now, then each change.</summary>
+        public static IObservable<bool> OnValueChangedAsObservable(this Toggle toggle)
+            => Observable.Create<bool>(o =>
+            {
+                o.OnNext(toggle.isOn);
+                return toggle.onValueChanged.AsObservable().Subscribe(o);
+            });
+
+        /// <summary>The slider's value now, then each change.</summary>
+        public static IObservable<float> OnValueChangedAsObservable(this Slider slider)
+            => Observable.Create<float>(o =>
+            {
+                o.OnNext(slider.value);
+                return slider.onValueChanged.AsObservable().Subscribe(o);
+            });
+
+        public static IObservable<Vector2> OnValueChangedAsObservable(this ScrollRect scrollRect) => scrollRect.onValueChanged.AsObservable();
     }
 }
