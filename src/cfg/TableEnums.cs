@@ -84,8 +84,6 @@ public enum RodPerkType
     NewPiercingZone = 12,
 }
 
-}
-
 /// <summary>
 /// Kinds of packs in the pack tables (EventPackManager, the shop's pack rows): which offer logic a
 /// row's PackType column selects.
@@ -99,4 +97,6 @@ public enum PackType
     CustomSelection = 5,
     Pack1A1 = 6,
     Chain = 7,
+}
+
 }
