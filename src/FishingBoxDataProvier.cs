@@ -334,10 +334,10 @@ public class FishingBoxDataProvier
             float quality = dropPackage.ProbDisplay[i] * 100;
             if(item.Type == StaticValue.ItemType.Coin && item.SubType == StaticValue.ItemSubType.FishingBox)
             {
-                int extra = GContext.Resolve<PlayerItemData>().GetExtraCoinMag();
+                float extra = GContext.Resolve<PlayerItemData>().ExtraCoinMag();
                 // A count such as "100-300" is split on '-' and each bound is scaled by the coin
                 // multiplier.
-                List<int> countList = dropPackage.CountDisplay[i].Split('-').ToList().Select(x => int.Parse(x)*extra).ToList();
+                List<int> countList = dropPackage.CountDisplay[i].Split('-').ToList().Select(x => (int)System.Math.Round(int.Parse(x)*extra)).ToList();
                 for (int j = 0; j < countList.Count - 1; j++)
                 {
                     // The integer division happens before rounding, so the value is truncated down

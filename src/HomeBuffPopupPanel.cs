@@ -2,7 +2,6 @@ using System;
 using asap.core;
 using cfg;
 using DG.Tweening;
-using Fish;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

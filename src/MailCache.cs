@@ -1,4 +1,5 @@
 using cfg;
+using GameCore;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GameCore;
-using ShootingRangeAct;
+using static ShootingRangeAct;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -289,6 +289,7 @@ public enum EBuildingType
     Continue,
     Next,
     OpenFix,
+    Sysytem,
 }
 
 /// <summary>
@@ -396,6 +397,8 @@ public enum ReportDataType : byte
     Energy,
     Club,
     Aquarium,
+    Hunter,
+    Normal = Bomb,
 }
 
 public enum SoundMainType

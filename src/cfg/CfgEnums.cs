@@ -91,6 +91,9 @@ namespace cfg
         VipLevel = 43,
         PriceLevel = 44,
         FishAquariumExplore = 45,
+        BuyPackageCount = 46,
+        AdWatchCount = 47,
+        ClickFlyFishCount = 48,
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ public sealed class ItemDropPackage :  Bright.Config.BeanBase
     {
         if(!_json["ID"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ID = (int)_json["ID"];
         if(!_json["Icon"].IsString) { throw new Bright.Serialization.SerializationException(); }  Icon = _json["Icon"];
+        if(!_json["Desc"]["key"].IsString) { throw new Bright.Serialization.SerializationException(); }  Desc_l10n_key = _json["Desc"]["key"]; if(!_json["Desc"]["text"].IsString) { throw new Bright.Serialization.SerializationException(); }  Desc = _json["Desc"]["text"];
         { var __json0 = _json["DropList"]; if(!__json0.IsArray) { throw new Bright.Serialization.SerializationException(); } DropList = new System.Collections.Generic.List<int>(__json0.Count); foreach(SimpleJSON.JSONNode __e0 in __json0.Children) { int __v0; if(!__e0.IsNumber) { throw new Bright.Serialization.SerializationException(); } __v0 = (int)__e0; DropList.Add(__v0); } }
         { var __json0 = _json["ItemDisplay"]; if(!__json0.IsArray) { throw new Bright.Serialization.SerializationException(); } ItemDisplay = new System.Collections.Generic.List<int>(__json0.Count); foreach(SimpleJSON.JSONNode __e0 in __json0.Children) { int __v0; if(!__e0.IsNumber) { throw new Bright.Serialization.SerializationException(); } __v0 = (int)__e0; ItemDisplay.Add(__v0); } }
         { var __json0 = _json["CountDisplay"]; if(!__json0.IsArray) { throw new Bright.Serialization.SerializationException(); } CountDisplay = new System.Collections.Generic.List<string>(__json0.Count); foreach(SimpleJSON.JSONNode __e0 in __json0.Children) { string __v0; if(!__e0.IsString) { throw new Bright.Serialization.SerializationException(); } __v0 = __e0; CountDisplay.Add(__v0); } }
@@ -22,6 +23,8 @@ public sealed class ItemDropPackage :  Bright.Config.BeanBase
 
     public int ID { get; private set; }
     public string Icon { get; private set; }
+    public string Desc_l10n_key { get; private set; }
+    public string Desc { get; private set; }
     public System.Collections.Generic.List<int> DropList { get; private set; }
     public System.Collections.Generic.List<int> ItemDisplay { get; private set; }
     public System.Collections.Generic.List<string> CountDisplay { get; private set; }
@@ -36,7 +39,7 @@ public sealed class ItemDropPackage :  Bright.Config.BeanBase
 
     public void TranslateText(System.Func<string, string, string> translator)
     {
-
+        Desc = translator(Desc_l10n_key, Desc);
     }
 
     public override string ToString()
@@ -44,6 +47,7 @@ public sealed class ItemDropPackage :  Bright.Config.BeanBase
         return "{ "
         + "ID:" + ID + ","
         + "Icon:" + Icon + ","
+        + "Desc:" + Desc + ","
         + "DropList:" + Bright.Common.StringUtil.CollectionToString(DropList) + ","
         + "ItemDisplay:" + Bright.Common.StringUtil.CollectionToString(ItemDisplay) + ","
         + "CountDisplay:" + Bright.Common.StringUtil.CollectionToString(CountDisplay) + ","

@@ -172,7 +172,7 @@ public class BuildAct :AGameAct
         {
             foreach (var kv in _buildingObjs)
             {
-                Asap.DestroyObject(kv.Value);
+                Destroy(kv.Value);
             }
             _buildingObjs.Clear();
             _buildingObjs = null;
@@ -188,7 +188,7 @@ public class BuildAct :AGameAct
                 Addressables.Release(handle);
             }
         }
-        UIManager.Instance.DestroyUI(UITypes.CampPanel,TweenType.None);
+        UIManager.Instance.DestroyUI(UITypes.CampPanel);
         await Awaiters.NextFrame;
     }
 
@@ -231,7 +231,7 @@ public class BuildAct :AGameAct
             // Waits another frame after the earlier ones so the building is ready before its
             // current timeline is set.
             await Awaiters.NextFrame;
-            currentBuilding.SetCurrentTimeLine(area1.TimelineID, startTime, playTime);
+            currentBuilding.SetCurrentTimeLine(area1.TimelineID, startTime, playTime, true);
         }
         foreach (var building in _buildings)
         {

@@ -651,7 +651,7 @@ namespace game
                 {
                     chatService.SendSystemMessage($"SI_{userService.UserId}");
                     GContext.container.Resolve<PlayerItemData>().AddItemByDrop(
-                        GContext.container.Resolve<Tables>().TbGlobalConfig.ClubSignReward, addType: RewardType.Normal);
+                        GContext.container.Resolve<Tables>().TbGlobalConfig.ClubSignReward, rewardType: RewardType.Normal);
                     GContext.Publish<ShowData>(new ShowData());
                     using (GEvent _guild_sign = GEvent.GameEvent("guild_sign"))
                     {
