@@ -205,7 +205,7 @@ public class BargainPackData
             if (_data.discountLvl >= DiscountLvlCount - 1)
             {
                 GContext.container.Resolve<IFaceUIService>()
-                    .AddGiftFaceUI(CurrentEventID, UITypes.GiftBargainPopupPanel);
+                    .AddGiftFaceUI(CurrentEventID, UITypes.GiftBargainPopupPanel, _epm[RedirectID].PackType);
                 _data.savingProgress = NextTarget;
                 break;
             }

@@ -137,6 +137,20 @@ public class EventShootingRangeData : IChainPackData
         !IsChainPackDepleted && ChainProgress < ChainListCount &&
         _pack[_eventPackManager[EventShootingRange.PackId].VIPPackList[0][ChainProgress]].IAPID == 0;
 
+    public string RedPointKey => "EventShooting.Pack";
+
+    /// <summary>The items a pack's drop gives.</summary>
+    public List<ItemData> GetItemsByPackDropId(int dropId)
+    {
+        return GContext.container.Resolve<PlayerItemData>().GetItemDataByDropId(dropId);
+    }
+
+    /// <summary>The shooting range's packs have no token milestones, so adding tokens unlocks nothing.</summary>
+    public List<int> GetTokenProgressRewardAfterAddingToken(int tokenAdded)
+    {
+        return new List<int>();
+    }
+
     public bool DoNeedEntranceRedPoint =>
         !HasBeenOpened || AmmoCount >= CycleItem.RedDot;
 

@@ -264,7 +264,7 @@ public class PiggyBankPackData
             // bank.
             if (_data.savingProgress >= Target)
             {
-                GContext.Resolve<IFaceUIService>().AddGiftFaceUI(_data.currentEventID, UITypes.GiftPiggyBankPopupPanel);
+                GContext.Resolve<IFaceUIService>().AddGiftFaceUI(_data.currentEventID, UITypes.GiftPiggyBankPopupPanel, _epm[RedirectID].PackType);
                 _data.savingProgress = Target;
                 SaveData();
                 return true;

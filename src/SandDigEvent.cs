@@ -123,7 +123,7 @@ public struct GridPropEffectOver
 {
     public int propId;
     public bool isNormal;
-    public GridPropEffectOver(int value,bool isNormal)
+    public GridPropEffectOver(int value,bool isNormal = false)
     {
         propId = value;
         this.isNormal = isNormal;

@@ -41,11 +41,11 @@ public class ShootingRangeFinalRewardPopupPanel : MonoBehaviour
     
     private void OnClickClaim()
     {
-        EventAggregator.Publish(new EventPanelClose());
+        ShootingRangeAct.EventAggregator.Publish(new EventPanelClose());
         // Positions are read at claim time from whichever layout is active, so they match where
         // the icons actually sit on screen.
         _panelCloseEvent.RewardPositionList =  finalRewardLayout.isActiveAndEnabled ? finalRewardLayout.PositionList : normalRewardLayout.PositionList;
-        EventAggregator.Publish(_panelCloseEvent);
+        ShootingRangeAct.EventAggregator.Publish(_panelCloseEvent);
         
         // Publishing comes first so listeners get the positions before this panel and its layouts
         // are destroyed.

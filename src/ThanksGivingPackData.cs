@@ -406,6 +406,10 @@ public class ThanksGivingPackData : IChainPackData
         return 0;
     }
 
+    /// <summary>The red dot shows while the current pack of the chain is free.</summary>
+    public bool DoNeedPackRedPoint => IsCurrentPackFree;
+    public string RedPointKey => "home.thanks_giving";
+
     public void ChainProgressIncrease()
     {
         ChainProgress++;

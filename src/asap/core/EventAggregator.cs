@@ -5,35 +5,38 @@ namespace asap.core
 {
     public interface IEventAggregator
     {
-        IObservable<T> GetEvent<T>();
-        void Publish<T>(T evt);
+        IObservable<T> GetEvent<T>(string eventId = null);
+        void Publish<T>(T evt, string eventId = null);
     }
 
     /// <summary>
     /// An event bus: Publish hands the event at once to every observer subscribed to its type
-    /// through GetEvent, in the order they subscribed.
+    /// through GetEvent, in the order they subscribed. An event id keeps a channel of its own: an
+    /// event published with an id reaches only the observers that asked for that id (and one
+    /// published without, only those that asked without).
     /// </summary>
     public class EventAggregator : IEventAggregator
     {
-        private readonly Dictionary<Type, object> subjects = new Dictionary<Type, object>();
+        private readonly Dictionary<(Type, string), object> subjects = new Dictionary<(Type, string), object>();
 
-        public IObservable<T> GetEvent<T>()
+        public IObservable<T> GetEvent<T>(string eventId = null)
         {
-            return GetSubject<T>();
+            return GetSubject<T>(eventId);
         }
 
-        public void Publish<T>(T evt)
+        public void Publish<T>(T evt, string eventId = null)
         {
-            if (subjects.TryGetValue(typeof(T), out var s))
+            if (subjects.TryGetValue((typeof(T), eventId), out var s))
                 ((EventSubject<T>)s).OnNext(evt);
         }
 
-        private EventSubject<T> GetSubject<T>()
+        private EventSubject<T> GetSubject<T>(string eventId)
         {
-            if (!subjects.TryGetValue(typeof(T), out var s))
+            var key = (typeof(T), eventId);
+            if (!subjects.TryGetValue(key, out var s))
             {
                 s = new EventSubject<T>();
-                subjects.Add(typeof(T), s);
+                subjects.Add(key, s);
             }
             return (EventSubject<T>)s;
         }

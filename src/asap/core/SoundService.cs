@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using asap.core.common;
 using UniRx;
 using UnityEngine.Audio;
 using UnityEngine.ResourceManagement.AsyncOperations;
