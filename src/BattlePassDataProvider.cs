@@ -148,7 +148,7 @@ public class BattlePassDataProvider : IDisposable
                 GContext.Publish(new ShowData(boxData));
             }
 
-            GContext.Publish(new ShowData(RewardType.Open, res: "UI_BattlePassPanel_25"));
+            GContext.Publish(new ShowData(RewardType.Open, textKey: "UI_BattlePassPanel_25"));
 
             // Clearing the list is what stops the leftover rewards being granted again on the next
             // call; it must stay before the save.

@@ -207,7 +207,7 @@ public class EventBreakTableContext
                 // e.g. 3 gems become 3 blocks.
                 if (item.id == gemId)
                 {
-                    for (long count = item.count; count > 0; count--)
+                    for (long count = (long)item.count; count > 0; count--)
                         blockList.Add(new DrillBlockData
                         {
                             Item = new ItemData(item.id, 1)

@@ -83,7 +83,7 @@ public class EventGamePlayPanel: MonoBehaviour
                     GContext.container.Resolve<PlayerFishData>().SetBotCount(0);
                 }
             }
-		GContext.Publish(new OnSoundStateEvent(SoundState.smallGame));
+		GContext.Publish(new OnSoundStateEvent(OnSoundStateEvent.SoundState.smallGame));
         ConvertTools.SetFSBlur(false);
     }
 }

@@ -73,7 +73,7 @@ public class EventPartnerBot
 
         var resp = await ServerMgr.EventPartnerRequest<EventPartnerData.EventBuildOperationResp>("add-bot", req);
 
-        if (resp.State != EventPartnerData.EventBuildOperationResp.EventBuildOperationState.Success)
+        if (resp.State != EventPartnerData.EEventBuildState.Success)
         {
             Debug.Log("<color=#c191ff>[EventPartner]Add bot fail.</color>");
             Debug.Log("<color=#c191ff>[EventPartner]" + resp.ErrorMessage + "</color>");

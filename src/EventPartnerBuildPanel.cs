@@ -514,7 +514,7 @@ public class EventPartnerBuildPanel : MonoBehaviour
             return -1;
         }
 
-        if (response.State != EventPartnerData.EEventBuildBuildState.Succeeded)
+        if (response.State != EventPartnerData.EEventBuildBuildState.Success)
         {
             Debug.Log($"<color=#42b734>[EventPartner] BuildRequestFail({response.State}): {response.Message}</color>");
             return -2;

@@ -57,6 +57,8 @@ public class FishingData
     public float MaxZEscape;
     public float MaxYEscape;
     public float DashStayTime;
+    /// <summary>The fish is in a dash (DashStayTime is set by a dash skill and reset to -1).</summary>
+    public bool IsDash => DashStayTime > 0;
     public float FishSpeed;
     public FishDash DashStay;
     public FishStruggle FishStruggle;

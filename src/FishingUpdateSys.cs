@@ -1393,7 +1393,7 @@ public class FishingUpdateSys : MonoBehaviour
             curComboBarDecAmp = ComboBarDecAmp;
             
             lockCombo = true;
-            FishingPanel_Advanced.Instance?.PlayBarAni("bar_shake_maxcombo");
+            FishingPanel_Advanced.Instance?.PlayBarAni("bar_shake_maxcombo", false);
             
             
             _fullFishStayTime = 0;
@@ -1596,7 +1596,7 @@ public class FishingUpdateSys : MonoBehaviour
 
     async void EventGamePlayPanel()
     {
-        GContext.container.Resolve<GuideDataCenter>().AddIndex(isNoGuidanceEffect: true);
+        GContext.container.Resolve<GuideDataCenter>().AddIndex();
         playerFishData.SaveFishingFrequency();
         using (var e = GEvent.GameEvent("go_fishing"))
         {

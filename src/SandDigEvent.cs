@@ -183,3 +183,9 @@ public struct EventSandDigAddItem
         Pos = pos;
     }
 }
+/// <summary>
+/// 铲子数量变化（使用铲子后刷新显示）
+/// </summary>
+public struct EventSandDigPropUpdate
+{
+}

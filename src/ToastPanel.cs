@@ -3,6 +3,7 @@ using TMPro;
 using DG.Tweening;
 using System.Threading.Tasks;
 using Cysharp.Threading.Tasks;
+using GameCore;
 
 public class ToastPanel : MonoBehaviour
 {

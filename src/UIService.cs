@@ -10,6 +10,7 @@ using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.U2D;
 using UnityEngine.UI;
+using UniRx;
 
 /// <summary>
 /// Caches sprites per panel name so a closing panel can free exactly what it loaded. Keys starting

@@ -118,7 +118,7 @@ public class WinterShootingRangePanel : MonoBehaviour
         UIManager.Instance.DestroyUI(UITypes.EventWinterShootingPanel);
         // The panel is destroyed first, then the act switches back to fishing with a half-second
         // transition screen.
-        GContext.Publish(new UnloadActToNextAct("FishingAct", loadAfterUnload:null, transitionDuration:0.5f)
+        GContext.Publish(new UnloadActToNextAct("FishingAct", null, 0.5f)
         {
             TransitionPanel = UITypes.ShootingRangeTransitionPanel
         });

@@ -452,6 +452,8 @@ public enum SoundType
     audio_fishing_piercing,
     audio_fishing_jumpout,
     audio_fishing_jumpinto,
+    ComboSuccess,
+    ComboSuccessWash,
 }
 
 public struct AquariumEnterMapScene

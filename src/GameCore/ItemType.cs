@@ -23,6 +23,13 @@ namespace GameCore
         public const int PlayerGradeBenefit = Benefit;
     }
 
+    /// <summary>Sub-types of the card items (ItemType.Card).</summary>
+    public static class ItemSubType
+    {
+        /// <summary>A map's fish card pack: its RedirectID is a TbFishCardDrop row (other card packs are general cards).</summary>
+        public const int Fish = 1;
+    }
+
     /// <summary>Sub-types of the fishing-buff items (ItemType.FishBuff).</summary>
     public enum FishingBuffType
     {

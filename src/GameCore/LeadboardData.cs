@@ -202,7 +202,7 @@ namespace GameCore
                 MeRank = 0;
             }
 
-            GContext.Publish(new Game.Event.EventRankData());
+            GContext.Publish(new EventRankData());
             return curEventRank != null;
         }
 
@@ -365,7 +365,7 @@ namespace GameCore
             }
 
             // Published on success and failure alike, so the display always refreshes.
-            GContext.Publish(new Game.Event.EventRankData());
+            GContext.Publish(new EventRankData());
         }
 
 

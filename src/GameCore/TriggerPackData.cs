@@ -604,7 +604,7 @@ namespace GameCore
                     break;
                 }
             }
-            playerShopData.AddAllPackCount(id);
+            playerShopData.AddAllPackCount(id, 1);
             var packData = _tables.TbTriggerPackManager.GetOrDefault(id);
             GContext.Publish(new TriggerPackEvent());
             if (packData.VIPBonus > 0)

@@ -1,7 +1,5 @@
-using asap.cfg;
 using com.fpnn.rtm;
 using Cysharp.Threading.Tasks;
-using firelib.playfab;
 using game;
 using UnityEngine;
 

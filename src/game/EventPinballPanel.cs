@@ -476,7 +476,7 @@ namespace game
             // OnRewardPanelClose once the reward window is closed.
             if (rewardList.Count > 0)
             {
-                GContext.container.Resolve<PlayerItemData>()?.AddItemByDropList(rewardList, RewardType: RewardType.Normal);
+                GContext.container.Resolve<PlayerItemData>()?.AddItemByDropList(rewardList, rewardType: RewardType.Normal);
                 GContext.Publish(new ShowData());//弹出奖励提示窗口
                                                  //发射暂停，待领取奖励界面关闭后再恢复
             }
@@ -755,12 +755,12 @@ namespace game
             Btn_questionmark = transform.Find("root/title/Btn_questionmark").GetComponent<Button>();
             Txt_titleName = transform.Find("root/title/Txt_titleName").GetComponent<TMP_Text>();
             Txt_time = transform.Find("root/title/Txt_time").GetComponent<TMP_Text>();
-            Txt_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end",_dataManager.RemainingTime.ConvertTime2());
+            Txt_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end",ConvertTools.ConvertTime2(_dataManager.RemainingTime));
             // Refreshes the countdown every second. AddTo(this) ends the timer when this panel is
             // destroyed.
             Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(_ =>
             {
-                Txt_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end",_dataManager.RemainingTime.ConvertTime2());
+                Txt_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end",ConvertTools.ConvertTime2(_dataManager.RemainingTime));
             }).AddTo(this);
             // Listeners are cleared first so that running InitUI again cannot stack duplicate
             // handlers.

@@ -354,7 +354,7 @@ namespace game
 
         public EventPotionResource GetPotionResource(int id)
         {
-            EventPotionResource potionRes = null;
+            EventPotionResource potionRes = default;
             m_PotionResDict.TryGetValue(id, out potionRes);
             return potionRes;
         }

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using UniRx;
 using UnityEngine.AddressableAssets;
+using Cysharp.Threading.Tasks;
 
 namespace game
 {
@@ -85,7 +86,7 @@ namespace game
 
 		private void InitEvent()
 		{
-		    Container.Resolve<IRTService>().OnEvent<NotifyFriendInvitedCount>().Subscribe(notify => {
+		    Container.Resolve<IRTService>().OnEvent<NotifyFriendInvitedCount>(notify => {
 				Container.Resolve<FriendService>().GetInvitedListCount();
 			}).AddTo(disposable);
 			// Fetches once now; after that it refetches on each server notification.
