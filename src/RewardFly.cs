@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
+using GameCore;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,11 +8,12 @@ namespace GameCore
     public static class ItemType
     {
         public const int Coin = 1;
-        public const int Virtual = 2;
         public const int Rod = 3;
         public const int Equip = Rod;
         public const int ChangeItem = 4;
         public const int Card = 5;
+        /// <summary>Card packs by their older name (their sub-types are VirtualType).</summary>
+        public const int Virtual = Card;
         public const int EventScore = 6;
         public const int BattlePass = 7;
         public const int DropPackage = 9;
@@ -28,6 +29,20 @@ namespace GameCore
     {
         /// <summary>A map's fish card pack: its RedirectID is a TbFishCardDrop row (other card packs are general cards).</summary>
         public const int Fish = 1;
+    }
+
+    /// <summary>Sub-types of the card packs (ItemType.Card / ItemType.Virtual).</summary>
+    public enum VirtualType
+    {
+        FishCard = 1,
+        GeneralCard = 2,
+    }
+
+    /// <summary>Sub-types of the rod items (ItemType.Rod / ItemType.Equip): a rod, or a rod skin (painted rod).</summary>
+    public enum EquipType
+    {
+        FishingRod = 1,
+        PaintRod = 3,
     }
 
     /// <summary>Sub-types of the fishing-buff items (ItemType.FishBuff).</summary>
