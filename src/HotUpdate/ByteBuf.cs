@@ -31,7 +31,7 @@ namespace HotUpdate
 		/// A writeIndex of -1 means the whole array is already data; other negative values clamp to
 		/// 0.
 		/// </summary>
-		public ByteBuf(byte[] array, int readIndex = 0, int writeIndex = -1) : base(array)
+		public ByteBuf(byte[] array = null, int readIndex = 0, int writeIndex = -1) : base(array)
 		{
 			ReadIndex = readIndex;
 			if (writeIndex == -1 && array != null)

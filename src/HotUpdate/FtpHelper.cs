@@ -214,7 +214,7 @@ namespace HotUpdate
                             fileStream.Write(buffer, 0, readCount);
                             readCount = response.GetResponseStream().Read(buffer, 0, buffer.Length);
                             // Pauses after every 4 KB block, which throttles the transfer rate.
-                            Thread.Sleep(2);
+                            System.Threading.Thread.Sleep(2);
                         }
                         response.GetResponseStream().Close();
                     }

@@ -1103,7 +1103,7 @@ namespace HotUpdate
             }
             
 
-            if (itemInfo.parentLayer > OriginLayer.Ground)
+            if (itemInfo.parentLayer > OriginLayer.MapRoot)
             {
                 var layer = LayerUtils.GetLayerByOriginLayer(itemInfo.parentLayer);
                 if (layer != -1)
@@ -1159,7 +1159,7 @@ namespace HotUpdate
             {
                 // Objects with extra instancing data and grass, water and effect layers are kept
                 // out of the static renderer.
-                AOT.Singleton<StaticRenderManager>.Ins.AddObject(gameobject);
+                AOT.Singleton<StaticRenderManager>.Ins.AddObject(gameobject, itemInfo.rangeOfVisibility, itemInfo.gpuInstance);
             }
 
             // An object whose load finished after it was culled or after its cells closed is

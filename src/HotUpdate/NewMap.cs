@@ -298,7 +298,7 @@ namespace HotUpdate
             if (!openMapCull)
             {
                 MapAsset.CreateAllMapItem();
-                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.update, UpdateCull);
+                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, UpdateCull);
             }
             else
             {
@@ -321,7 +321,7 @@ namespace HotUpdate
                 needDeleteTmpCells.Clear();
                 mapOpenCellList.Clear();
                 openedCells.Clear();
-                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.update, UpdateCull);
+                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, UpdateCull);
             }
             else
             {
@@ -573,7 +573,7 @@ namespace HotUpdate
             // The near plane passed here is fixed at 0.3 rather than taken from the camera. 1f
             // forces float division for the aspect ratio.
             mapCull.UpdateCameraSetting(camera.farClipPlane, 0.3f, camera.fieldOfView, 1f * camera.pixelWidth / camera.pixelHeight);
-            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.update, UpdateCull);
+            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.Update, UpdateCull);
             Singleton<EventModule>.Ins.TriggerEvent(CoreEventCode.Scene_InitedData, null, MapId, false);
         }
 

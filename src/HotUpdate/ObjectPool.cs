@@ -38,10 +38,10 @@ namespace HotUpdate
         /// <param name="createFunc"></param>
         /// <param name="initCount"></param>
         /// <param name="maxRestore"></param>
-        /// <param name="destroyAction"></param>
-        /// <param name="takeAction"></param>
-        /// <param name="restoreAction"></param>
-        public ObjectPool(Func<T> createFunc,int initCount, int maxRestore, Action<T> destroyAction = null, Action<T> takeAction = null, Action<T> restoreAction = null)
+        /// <param name="onDestroy"></param>
+        /// <param name="onTake"></param>
+        /// <param name="onRestore"></param>
+        public ObjectPool(Func<T> createFunc, int initCount = 0, int maxRestore = 0, Action<T> onDestroy = null, Action<T> onTake = null, Action<T> onRestore = null)
         {
             avaliableObjects = new Stack<T>();
             // A positive cap smaller than initCount is raised to initCount, so the objects made up
@@ -52,9 +52,9 @@ namespace HotUpdate
             }
             this.createFunc = createFunc;
             this.maxRestore = maxRestore;
-            this.destroyAction = destroyAction;
-            this.takeAction = takeAction;
-            this.restoreAction = restoreAction;
+            this.destroyAction = onDestroy;
+            this.takeAction = onTake;
+            this.restoreAction = onRestore;
             //创建对应数量的对象
             for (int i = 0; i < initCount; ++i)
             {

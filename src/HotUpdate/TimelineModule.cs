@@ -319,11 +319,11 @@ namespace HotUpdate
             }
             if (Device.IsPC)
             {
-                UIController.Ins.OpenView<TimeLinePassViewPC>(UIRootType.Special, null, immediately: true);
+                UIController.Ins.OpenView<TimeLinePassViewPC>(UIRootType.Special, null, playOpenAnim: false);
             }
             else
             {
-                UIController.Ins.OpenView<TimeLinePassView>(UIRootType.Special, null, immediately: true);
+                UIController.Ins.OpenView<TimeLinePassView>(UIRootType.Special, null, playOpenAnim: false);
             }
             //增加暂时过场动画处理的接口
             //例如人物隐藏，相机位置处理，等等
@@ -377,11 +377,11 @@ namespace HotUpdate
             }
             if (Device.IsPC)
             {
-                UIController.Ins.OpenView<TimeLinePassViewPC>(UIRootType.Special, null, immediately: true);
+                UIController.Ins.OpenView<TimeLinePassViewPC>(UIRootType.Special, null, playOpenAnim: false);
             }
             else
             {
-                UIController.Ins.OpenView<TimeLinePassView>(UIRootType.Special, null, immediately: true);
+                UIController.Ins.OpenView<TimeLinePassView>(UIRootType.Special, null, playOpenAnim: false);
             }
             playable.stopped += OnStoped;
         }

@@ -86,7 +86,12 @@ namespace UnityEngine
         private float TargetWidth => targetTexture != null ? targetTexture.width : Screen.width;
         private float TargetHeight => targetTexture != null ? targetTexture.height : Screen.height;
 
-        public Rect pixelRect => new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight);
+        /// <summary>The viewport in pixels of the target; setting it sets the normalized rect.</summary>
+        public Rect pixelRect
+        {
+            get => new Rect(rect.x * TargetWidth, rect.y * TargetHeight, rect.width * TargetWidth, rect.height * TargetHeight);
+            set => rect = new Rect(value.x / TargetWidth, value.y / TargetHeight, value.width / TargetWidth, value.height / TargetHeight);
+        }
         public int pixelWidth => (int)pixelRect.width;
         public int pixelHeight => (int)pixelRect.height;
 

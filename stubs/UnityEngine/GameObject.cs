@@ -152,6 +152,12 @@ namespace UnityEngine
                     results.Add(t);
         }
 
+        public void GetComponents(Type type, List<Component> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponents(type));
+        }
+
         public Component[] GetComponents(Type type)
         {
             var list = new List<Component>();

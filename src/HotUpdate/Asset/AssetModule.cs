@@ -80,7 +80,7 @@ namespace HotUpdate.Asset
             return null;
         }
 
-        public int LoadAsync<T>(string path, Action<int, T> callback) where T : UnityEngine.Object
+        public int LoadAsync<T>(string path, Action<int, T> callback = null) where T : UnityEngine.Object
         {
             if (IsLoadFromBundle)
             {

@@ -234,7 +234,7 @@ namespace HotUpdate.Asset
             }
 
             // Still queued: it is taken out of the queue and loaded synchronously right away.
-            if (asset.State == AssetState.Ready)
+            if (asset.State == AssetState.NotLoad)
             {
                 waits.Remove(asset);
                 asset.ChangeAsync(false);
@@ -344,7 +344,7 @@ namespace HotUpdate.Asset
                     action(true);
                     return;
                 }
-                if (asset.State == AssetState.Ready)
+                if (asset.State == AssetState.NotLoad)
                 {
                     waits.Remove(asset);
                     asset.ChangeAsync(async);
@@ -373,7 +373,7 @@ namespace HotUpdate.Asset
                 asset.UnInvoking();
                 // Cancels a pending load: the callback is removed, and the asset is released if
                 // ReleaseEnabled allows it.
-                if (asset.State == AssetState.Ready || asset.State == AssetState.Loading)
+                if (asset.State == AssetState.NotLoad || asset.State == AssetState.Loading)
                 {
                     asset.RemoveLoadedCallback(id);
                     if (asset.ReleaseEnabled)
@@ -606,7 +606,7 @@ namespace HotUpdate.Asset
             {
                 errors.Add(asset.AssetName);
             }
-            else if (asset.State == AssetState.Ready)
+            else if (asset.State == AssetState.NotLoad)
             {
                 waits.Remove(asset);
             }

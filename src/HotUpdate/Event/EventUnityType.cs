@@ -37,5 +37,10 @@ namespace HotUpdate.Event
         /// The underlying type is byte, so any new value must stay between 0 and 255.
         /// </summary>
         AppFoucs = 6,
+
+        /// <summary>
+        /// 常驻物体销毁（游戏关闭）
+        /// </summary>
+        OnDestroy = 7,
     }
 }

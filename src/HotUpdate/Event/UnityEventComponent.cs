@@ -98,6 +98,11 @@ namespace HotUpdate.Event
             InvokeEventCaller(EventUnityType.LateUpdate, null);
 
         }
+
+        void OnDestroy()
+        {
+            InvokeEventCaller(EventUnityType.OnDestroy, null);
+        }
         #endregion
     }
 }

@@ -8,7 +8,7 @@ namespace HotUpdate.Render
 {
     /// <summary>
     /// One shared PostProcessVolume, found by name, shows a single cached profile at a time, keyed
-    /// by PostProcessType.
+    /// by the PostProcessDefine constants.
     /// </summary>
     public class PostProcessManager : Singleton<PostProcessManager>
     {
@@ -23,7 +23,7 @@ namespace HotUpdate.Render
             GetCommonVolume();
             // Preloads the SkillShow profile so the first StartPostProcessVolume can assign it
             // without waiting.
-            LoadPostProcess((int)PostProcessType.SkillShow);
+            LoadPostProcess(PostProcessDefine.SKILL_SHOW);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace HotUpdate.Render
             // An already cached type returns here without invoking callback.
             if (cacheAssets.ContainsKey(type)) { return; }
             var dataPath = "Common/PostProcess/";
-            if (type == (int)PostProcessType.SkillShow)
+            if (type == PostProcessDefine.SKILL_SHOW)
             {
                 dataPath += "SkillShow.asset";
             }

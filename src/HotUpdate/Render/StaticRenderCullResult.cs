@@ -85,8 +85,8 @@ namespace HotUpdate.Render
             otherCameras = helpCameras;
         }
 
-        public void DoJob(CullResultAction cullResultAction, float eyeRangeScale, bool createNativeArray,
-            bool disposeNativeArray)
+        public void DoJob(CullResultAction cullResultAction, float eyeRangeScale, bool createNativeArray = false,
+            bool disposeNativeArray = false)
         {
             var renderManager = Singleton<StaticRenderManager>.Ins;
             var count = renderManager.Count;
@@ -149,8 +149,8 @@ namespace HotUpdate.Render
             }
         }
 
-        public void Do(CullResultAction cullResultAction, float eyeRangeScale, bool createNativeArray,
-            bool disposeNativeArray)
+        public void Do(CullResultAction cullResultAction, float eyeRangeScale, bool createNativeArray = false,
+            bool disposeNativeArray = false)
         {
             var renderManager = Singleton<StaticRenderManager>.Ins;
             var count = renderManager.Count;

@@ -10,6 +10,8 @@ namespace UnityEngine
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.OpenGLES3;
         public static bool supportsInstancing => true;
         public static bool usesReversedZBuffer => false;
+        /// <summary>No battery: -1, as Unity reports when the level is unknown.</summary>
+        public static float batteryLevel => -1f;
 
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) => true;
     }
