@@ -1,3 +1,5 @@
+using HotUpdate.Play;
+
 namespace HotUpdate
 {
     /// <summary>
@@ -69,7 +71,7 @@ namespace HotUpdate
         /// </summary>
         protected abstract void OnUpdate();
 
-        protected void AddNode(BehaviorNode node)
+        protected void AddNode(BehaviorAction node)
         {
             root.AddNode(node);
         }
@@ -79,9 +81,9 @@ namespace HotUpdate
             return root.Evaluate(data);
         }
 
-        protected void Tick(IBehaviorData data)
+        protected BehaviorState Tick(IBehaviorData data)
         {
-            root.Tick(data);
+            return root.Tick(data);
         }
 
         /// <summary>
