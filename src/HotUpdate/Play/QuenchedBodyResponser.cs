@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using AOT;
-using HotUpdate.Bag;
 using HotUpdate.Event;
-using HotUpdate.Rp;
 using HotUpdate.Socket;
 namespace HotUpdate.Play
 {

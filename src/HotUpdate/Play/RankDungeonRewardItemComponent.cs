@@ -1,4 +1,3 @@
-using HotUpdate.Scripts.Tool.ObjectPool;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

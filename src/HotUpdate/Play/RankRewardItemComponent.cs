@@ -1,6 +1,3 @@
-using GameCore.UI;
-using HotUpdate.Scripts.UI;
-using HotUpdate.Scripts.UI.Components;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,10 +1,6 @@
-using GameCore.UI;
-using HotUpdate.Scripts.UI;
-using HotUpdate.Scripts.UI.Components;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using LoopScrollRect = ScrollView.LoopScrollRect;
 
 namespace HotUpdate.Play
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using AOT;
 using UnityEngine;
 using HotUpdate.Event;
-using HotUpdate.View;
 
 namespace HotUpdate.Play
 {

@@ -3,7 +3,6 @@ using AOT;
 using System.Collections.Generic;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using HotUpdate.View;
 
 namespace HotUpdate.Play
 {

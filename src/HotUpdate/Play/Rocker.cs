@@ -1,7 +1,5 @@
 using System;
-using HotUpdate.Battle;
 using HotUpdate.Event;
-using HotUpdate.File;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

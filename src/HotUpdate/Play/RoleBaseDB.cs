@@ -1,5 +1,4 @@
 using DG.Tweening.Plugins;
-using GameLogic;
 using SuperScrollView;
 
 namespace HotUpdate.Play

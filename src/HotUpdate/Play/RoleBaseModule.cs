@@ -1,5 +1,4 @@
 using HotUpdate.Event;
-using HotUpdate.BaseModel;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

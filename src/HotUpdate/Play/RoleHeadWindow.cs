@@ -5,10 +5,9 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using ScriptGeneratorTools;
 using UnityEngine;
 using UnityEngine.UI;
-using UIAssetDefine = HotUpdate.UI.UIAssetDefine;
+using UIAssetDefine = HotUpdate.Play.UIAssetDefine;
 
 namespace HotUpdate.Play
 {

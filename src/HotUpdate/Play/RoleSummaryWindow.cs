@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
-using HotUpdate.NetBase;
 using HotUpdate.Play;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Framework.Logic.UI;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using HotUpdate.Event;

@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.NetBase;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

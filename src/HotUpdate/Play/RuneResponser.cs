@@ -1,7 +1,6 @@
 using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
-using HotUpdate.NetBase;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

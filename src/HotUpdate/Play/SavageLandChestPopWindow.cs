@@ -5,7 +5,6 @@ using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using X3Battle;
 
 namespace HotUpdate.Play
 {

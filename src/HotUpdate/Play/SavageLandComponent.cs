@@ -9,7 +9,6 @@ using UnityEngine.Events;
 using System.Linq;
 using HotUpdate.Play;
 using HotUpdate.UI;
-using HotUpdate.GCJscroll;
 using UnityEngine.EventSystems;
 using AOT;
 using HotUpdate.UIExtern;

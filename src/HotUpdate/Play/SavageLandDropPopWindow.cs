@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using CustomData;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -3,7 +3,6 @@ using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;
-using X3Battle;
 
 namespace HotUpdate.Play
 {

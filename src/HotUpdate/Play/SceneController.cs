@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HotUpdate.Net;
 using HotUpdate.UI;
 using HotUpdate.Asset;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using HotUpdate.UI.Window.UITeamUi;
 using AOT;
-using AOTScripts.CombatSystem.LogicTimeSync;
-using HotUpdate.UI.View;
-using AOTScripts.Tool.ObjectPool;
 
 namespace HotUpdate.Play
 {

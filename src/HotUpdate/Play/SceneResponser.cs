@@ -4,21 +4,8 @@ using UnityEngine;
 using AOT;
 using HotUpdate.Socket;
 using HotUpdate.Event;
-using HotUpdate.Function;
-using HotUpdate.UIs;
 using SuperScrollView;
-using HotUpdate.Bag;
-using HotUpdate.Framework;
-using HotUpdate.Tutorial;
-using HotUpdate.Atlas;
-using ActivityLib;
 using DG.Tweening;
-using SuperList;
-using HotUpdate.MarketTra;
-using HotUpdate.QuestionnaireSystem;
-using HotUpdate.QuestionnaireSystem.ActivityId2001;
-using HotUpdate.QuestionnaireSystem.ActivityId2003;
-using HotUpdate.QuestionnaireSystem.ActivityId2004;
 
 namespace HotUpdate.Play
 {

@@ -6,7 +6,6 @@ using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;
 using UnityEngine;
-using HotUpdate.UI.Tip;
 
 namespace HotUpdate.Play
 {

@@ -4,7 +4,6 @@ using System.Text;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
-using StorySystem;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;

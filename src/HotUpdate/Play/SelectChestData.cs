@@ -1,4 +1,3 @@
-using StepSystem;
 using System.Collections.Generic;
 using AOT;
 using UnityEngine.UI;

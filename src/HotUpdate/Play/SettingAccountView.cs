@@ -1,9 +1,6 @@
 using AOT;
-using AOT.Data;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.UI.Data;
-using HotUpdate.UI.SuitK08Base;
 using HotUpdate.UIExtern;
 using System.Text.RegularExpressions;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.UI.Data;
-using HotUpdate.UI.SuitK08Area;
 using HotUpdate.UIExtern;
 using System.Collections.Generic;
 using UnityEngine;

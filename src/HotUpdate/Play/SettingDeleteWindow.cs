@@ -1,9 +1,6 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.FrameWork.Tools;
 using HotUpdate.UI;
-using HotUpdate.UI.Data;
-using HotUpdate.UI.SuitK08Area;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using AOT;
-using ResFramework;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
 using HotUpdate.UIExtern;
-using HotUpdate.CDTimer;
 using SuperScrollView;
 using TMPro;
 

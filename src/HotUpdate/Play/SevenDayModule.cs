@@ -1,7 +1,6 @@
 using Google.Protobuf;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using HotUpdate.Belnorix.Share;
 using Proto;
 using AOT;
 using Spine;

@@ -3,12 +3,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
-using HotUpdate.UIWidgets;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;
 using SuperScrollView;
-using Belnorix.CfgDb;
 using System.Text.RegularExpressions;
 
 namespace HotUpdate.Play

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Util;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AOT;
-using HotUpdate.Common.LocalDataManage;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;

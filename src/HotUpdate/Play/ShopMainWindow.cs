@@ -8,7 +8,6 @@ using HotUpdate.UIExtern;
 using HotUpdate.Event;
 using DG.Tweening;
 using Google.Protobuf.Collections;
-using System.Ext;
 
 namespace HotUpdate.Play
 {

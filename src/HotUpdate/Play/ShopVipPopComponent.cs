@@ -1,5 +1,4 @@
 using HotUpdate.UI;
-using HotUpdate.UI.Command;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,6 @@ using AOT;
 using Random = UnityEngine.Random;
 using SuperScrollView;
 using HotUpdate.UIExtern;
-using BM.Util;
 
 namespace HotUpdate.Play
 {

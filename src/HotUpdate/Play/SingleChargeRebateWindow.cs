@@ -1,5 +1,4 @@
 using AOT;
-using EClient;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using System;

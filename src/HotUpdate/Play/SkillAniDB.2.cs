@@ -306,6 +306,16 @@ namespace HotUpdate.Play {
             return dataPool;
         }
 
+        public override int[] GetKeys() {
+            if (positions == null) {
+                return null;
+            }
+
+            var keys = new int[positions.Count];
+            positions.Keys.CopyTo(keys, 0);
+            return keys;
+        }
+
         public override bool Has(int key) {
             // Throws if called before SetSource has built positions.
             return positions.ContainsKey(key);

@@ -2,7 +2,6 @@ using System;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using HotUpdate.View;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,4 +1,3 @@
-using HotUpdate.View;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using HotUpdate.Event;
-using HotUpdate.View;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -4,7 +4,6 @@ using System;
 using AOT;
 using HotUpdate.UI;
 using HotUpdate.Event;
-using HotUpdate.Event.EventArgs;
 
 namespace HotUpdate.Play
 {

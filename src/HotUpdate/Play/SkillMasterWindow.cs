@@ -4,11 +4,9 @@ using System.Linq;
 
 using DG.Tweening;
 
-using GameMain;
 
 using HotUpdate.Event;
 using AOT;
-using HotUpdate.Task;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Framework;
-using GamePlay;
 using Proto;
 using AOT;
 

@@ -1,9 +1,5 @@
 using UnityEngine;
-using HotUpdate.Utility;
-using Deploys;
-using ArtScriptsLib;
 using DG.Tweening;
-using GamePlay;
 using HotUpdate.Socket;
 using Proto;
 using AOT;

@@ -1,4 +1,3 @@
-using HotUpdate.Network;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

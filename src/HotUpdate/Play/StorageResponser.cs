@@ -2,9 +2,7 @@
 
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Fentarix;
 using HotUpdate.Socket;
-using Jalbetia.CAS.Common;
 using Proto;
 
 #endregion

@@ -1,4 +1,5 @@
 using HotUpdate.UI;
+using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
-using ET;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using ObviLia;
-using ObviLia.Asset;
 using UnityEngine;
 
 namespace HotUpdate.Play

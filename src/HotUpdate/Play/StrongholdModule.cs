@@ -1,4 +1,3 @@
-using HotUpdate.Dxx;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

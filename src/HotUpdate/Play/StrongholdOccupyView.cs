@@ -1,4 +1,3 @@
-using HotUpdate.Common;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using System;

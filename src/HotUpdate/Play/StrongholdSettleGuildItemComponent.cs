@@ -1,7 +1,3 @@
-using LocalConfig;
-using LocalConfig.Config;
-using LocalConfig.FieldType;
-using LocalConfig.Table;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine;

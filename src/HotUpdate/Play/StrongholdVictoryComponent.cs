@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using HotUpdate.UIExtern;
 using UnityEngine.EventSystems;
-using ObviLia.Asset;
-using ET;
 
 namespace HotUpdate.Play
 {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static ChatEnums;
+using static HotUpdate.Play.ChatEnums;
 using static UnityEngine.EventSystems.EventTrigger;
 
 namespace HotUpdate.Play

@@ -1,10 +1,7 @@
 using UnityEngine;
 using HotUpdate.Socket;
 using LitJson;
-using FoodFighting.Battle.Format;
-using FoodFighting.Battle.Addressable;
 using UnityEngine.UI;
-using FrameCore;
 using System;
 using AOT;
 using HotUpdate.UIExtern;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AOT;
 using System.Collections.Generic;
-using static UIWindow;
 using Proto;
 using HotUpdate.Socket;
 using HotUpdate.Event;
@@ -13,7 +12,7 @@ namespace HotUpdate.Play
     /// <summary>
     /// 每日目标的服务器协议响应
     /// </summary>
-    public class TargetDailyResponser : AOT.BaseResponser
+    public class TargetDailyResponser : BaseResponser
     {
         public override int ModId => (int)CfgModuleId.Target;
 

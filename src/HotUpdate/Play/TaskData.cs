@@ -3,7 +3,6 @@ using UnityEngine;
 using HotUpdate.Event;
 using AOT;
 using HotUpdate.UI;
-using HotUpdate.Utils;
 using Cysharp.Threading.Tasks;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using HotUpdate.Widget;
 using UnityEngine;
 
 namespace HotUpdate.Play

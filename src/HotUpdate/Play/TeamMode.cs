@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using HotUpdate.UI;
-using HotUpdate.Utility;
 
 namespace HotUpdate.Play
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AOT;
-using ScriptGeneric;
 using Google.Protobuf;
 using Proto;
 using HotUpdate.Event;

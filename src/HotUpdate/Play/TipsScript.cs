@@ -5,7 +5,6 @@ using System;
 using HotUpdate.UIExtern;
 using HotUpdate.UI;
 using AOT;
-using HotUpdate.Scripts.UI.Windows;
 using UnityEngine.Events;
 namespace HotUpdate.Play
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Proto;
 using AOT;
-using DB;
 using HotUpdate.UI;
 using UnityEngine;
 

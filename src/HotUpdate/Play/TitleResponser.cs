@@ -1,6 +1,5 @@
 using HotUpdate.Socket;
 using HotUpdate.Event;
-using UI;
 using Proto;
 
 namespace HotUpdate.Play

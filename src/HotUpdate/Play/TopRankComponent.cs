@@ -295,7 +295,7 @@ namespace HotUpdate.Play
         /// <summary>
         /// Holds the running glow so the next SetData can stop it before rebinding.
         /// </summary>
-        private Play.Effect effect;
+        private Effect effect;
         private CommonItemData itemData;
 
         public TopRankCellItem(BaseView view)

@@ -1,7 +1,6 @@
 using AOT;
 using System;
 using System.Collections.Generic;
-using System.Ext;
 using System.Linq;
 using HotUpdate.UI;
 using Google.Protobuf.Collections;
@@ -11,10 +10,7 @@ using UnityEngine.EventSystems;
 using Sirenix.OdinInspector;
 using DG.Tweening;
 using LitJson;
-using ArtScriptsLib.Extension;
 using HotUpdate.Event;
-using HotUpdate.UI.Effect;
-using HotUpdate.UI.Page;
 using HotUpdate.UIExtern;
 using SuperScrollView;
 using TMPro;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.Net;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -4,7 +4,6 @@ using HotUpdate.UIExtern;
 using System;
 using AOT;
 using HotUpdate.Socket;
-using HotUpdate.Resource;
 using System.Linq;
 
 namespace HotUpdate.Play {

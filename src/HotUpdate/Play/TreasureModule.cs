@@ -1,8 +1,5 @@
 using UnityEngine;
-using HotUpdate.Resource;
-using HotUpdate.Utils;
 using HotUpdate.Socket;
-using HotUpdate.Load;
 using Google.Protobuf.Collections;
 using AOT;
 using HotUpdate.Event;

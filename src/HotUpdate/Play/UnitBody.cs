@@ -1,9 +1,7 @@
 using UnityEngine;
-using BaseFramework;
 using Sirenix.OdinInspector;
 using System;
 using UnityEngine.Rendering;
-using Framework;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Quaternion = UnityEngine.Quaternion;

@@ -1,8 +1,6 @@
 using AOT;
 using HotUpdate.Asset;
 using HotUpdate.Event;
-using HotUpdate.Play.Helper;
-using HotUpdate.Play.UI;
 using TMPro;
 using UnityEngine;
 

@@ -8,7 +8,6 @@ namespace HotUpdate.Play
     using HotUpdate.UIExtern;
     using UnityEngine;
     using UnityEngine.UI;
-    using CommonView;
     
     /// <summary>
     /// VIP特权 预设

@@ -1,6 +1,5 @@
 namespace HotUpdate.Play
 {
-    using ArtLib;
     using AOT;
     using HotUpdate.Event;
     using System.Collections.Generic;

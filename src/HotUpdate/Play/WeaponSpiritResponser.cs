@@ -1,5 +1,4 @@
 using HotUpdate.Event;
-using HotUpdate.HotfixInterface;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 

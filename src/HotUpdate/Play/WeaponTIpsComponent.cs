@@ -436,7 +436,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
         /// </summary>
         /// <param name="item"></param>
         /// <param name="data"></param>
-        private void InitSKillItem(Transform item, Proto.Skill data)
+        private void InitSKillItem(Transform item, Skill data)
         {
             //测试数据
             if (actor.proto == null && data != null)
@@ -596,7 +596,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
             }
         }
 
-        private void OpenSkillInfoPop(Proto.Skill skill, Transform trans)
+        private void OpenSkillInfoPop(Skill skill, Transform trans)
         {
             SkillInfoPopWindow.Data data = new SkillInfoPopWindow.Data();
             data.trans = trans;

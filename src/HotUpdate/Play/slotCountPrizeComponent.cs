@@ -2,12 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using HotUpdate.UIExtern;
-using Framework;
-using Deploys;
-using GamePlay;
-using ArtScriptsLib;
 using Spine.Unity;
-using HotUpdate.Hotpatch;
 
 namespace HotUpdate.Play
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AOT;
-using HotUpdate.Attr;
-using HotUpdate.Item;
 using UnityEngine;
 using UnityEngine.UI;
 
