@@ -43,7 +43,7 @@ namespace HotUpdate
             return duration > 0 ? null : effect;
         }
 
-        public static void PlayEffect(int id, Transform parent, Vector3 position,
+        public static void PlayEffect(int id, Transform parent, Vector3 position = default,
             Action<Effect> onInit = null, string linker = null,
             bool useUnscaledTime = false, Action playComplete = null)
         {
@@ -69,7 +69,7 @@ namespace HotUpdate
         /// <summary>
         /// 播放循环特效
         /// </summary>
-        public static Effect PlayEffecting(int id, Transform parent, Vector3 position,
+        public static Effect PlayEffecting(int id, Transform parent, Vector3 position = default,
             Action<Effect> onInit = null, string linker = null, bool useUnscaledTime = false, bool autoRelease = false)
         {
             var effect = EffectModule.Ins.Take();

@@ -209,6 +209,14 @@ namespace HotUpdate
 
             return lst;
         }
+        /// <summary>
+        /// 显示/隐藏组件所在的物体
+        /// </summary>
+        public static void SetActive(this Component component, bool active)
+        {
+            component.gameObject.SetActive(active);
+        }
+
         ///Image置灰色
         public static void Gray(this Image image, bool isGray = true)
         {

@@ -164,6 +164,16 @@ namespace HotUpdate.Play
         public const int Level = 6;//等级礼包
         public const int Silver = 7;//金币不足
         public const int Common = 8;//普通
+        // 调用处使用的其他写法
+        public const int GoldBoundPop = GoldBound;
+        public const int BoundPop = GoldBound;
+        public const int AwakenPop = Awaken;
+        public const int NewbiePop = Newbie;
+        public const int ActorPop = Actor;
+        public const int VipPop = Vip;
+        public const int LevelPop = Level;
+        public const int SilverPop = Silver;
+        public const int StepPop = Common;
     }
     public class ShopLimitType//商城限购类型
     {

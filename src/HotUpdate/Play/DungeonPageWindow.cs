@@ -440,13 +440,13 @@ namespace HotUpdate.Play
                 // that system is not yet unlocked.
                 if (!GlobalModule.SelfData.SweepPrivilege && !GlobalModule.SelfData.MonthCardSweepPrivilege)
                 {
-                    if (Singleton<SystemOpener>.Ins.IsOpened((int)SystemType.SweepPrivilege, false))
+                    if (Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.SweepPrivilege, false))
                     {
                         Singleton<WindowManager>.Ins.Open<ShopSweepPopWindow>(UIRootType.PopUI);
                     }
                     else
                     {
-                        TipsUtils.OpenTips(Singleton<SystemOpener>.Ins.GetUnSystemOpenTip((int)SystemType.SweepPrivilege));
+                        TipsUtils.OpenTips(Singleton<SystemOpener>.Ins.GetUnSystemOpenTip((int)SystemId.SweepPrivilege));
                     }
                     return;
                 }

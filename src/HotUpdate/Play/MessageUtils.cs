@@ -9,7 +9,7 @@ namespace HotUpdate.Play
         /// <summary>
         /// 反序列化
         /// </summary>
-        public static T DeSerialize<T>(ByteBuf buf) where T : IMessage, new()
+        public static T DeSerialize<T>(this ByteBuf buf) where T : IMessage, new()
         {
             // The buffer holds a length-prefixed byte block as written by Serialize below, so both
             // sides must use SocketByteUtil.

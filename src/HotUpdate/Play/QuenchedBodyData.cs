@@ -29,13 +29,13 @@ namespace HotUpdate.Play
         {
             // Links node 10 to the QuenchedBody root, then one child per race, each marked when
             // CheckHD is true.
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(10L), HDManager.GetHDID((long)SysEntry.QuenchedBody));
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(10L), HDManager.GetHDID((long)SystemId.QUENCHED_BODY));
             
             foreach (var data in racePillinfos)
             {
                // Copied into a local so each lambda captures its own race.
                int current = data.Key;
-               var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SysEntry.QuenchedBody),HDManager.GetHDID((long)SysEntry.QuenchedBody,data.Key), () => { return CheckHD(current); });
+               var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.QUENCHED_BODY),HDManager.GetHDID((long)SystemId.QUENCHED_BODY,data.Key), () => { return CheckHD(current); });
                
                var needId = GetCostIdByRace(current);
                node.RegisterEvent(EventId.QuenchedBody_EatOk);

@@ -12,7 +12,7 @@ namespace HotUpdate.Play
         {
             base.Initialize();
           
-            systemId = (int) SysEntry.QuenchedBody;
+            systemId = (int) SystemId.QUENCHED_BODY;
             InitSystem();
         }
 

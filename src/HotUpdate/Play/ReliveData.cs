@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     {
         public int Type => BehaviorType.Relive;
 
-        public int State => StateType.Relive;
+        public int State => StateType.RELIVE;
 
         /// <summary>
         /// Not replaceable, so a waiting revive is never pushed out by an ordinary request.

@@ -15,7 +15,7 @@ namespace HotUpdate.Play
 
         public int Type => BehaviorType.Repel;
 
-        public int State => StateType.Repel;
+        public int State => StateType.REPELLING;
 
         /// <summary>
         /// Not replaceable, so a waiting repel is never displaced by a move or an idle request.

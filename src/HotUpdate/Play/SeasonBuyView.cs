@@ -43,14 +43,14 @@ namespace HotUpdate.Play
         {
             base.OnRegister();
             Singleton<Event.EventModule>.Ins.WatchEvent(EventId.Season_Buy_Success, Close);
-            Singleton<Event.EventModule>.Ins.WatchEvent<object>(EventId.Season_Buy_Cfg_Update, OnBuyCfgUpdate);
+            Singleton<Event.EventModule>.Ins.WatchEvent(EventId.Season_Buy_Cfg_Update, OnBuyCfgUpdate);
         }
 
         protected override void OnUnRegister()
         {
             base.OnUnRegister();
             Singleton<Event.EventModule>.Ins.RemoveEvent(EventId.Season_Buy_Success, Close);
-            Singleton<Event.EventModule>.Ins.RemoveEvent<object>(EventId.Season_Buy_Cfg_Update, OnBuyCfgUpdate);
+            Singleton<Event.EventModule>.Ins.RemoveEvent(EventId.Season_Buy_Cfg_Update, OnBuyCfgUpdate);
         }
 
         public override void SwitchView(int systemId, object data = null)

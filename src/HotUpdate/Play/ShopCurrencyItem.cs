@@ -271,7 +271,7 @@ namespace HotUpdate.Play
             }
 
             // Packs whose prize is VIP experience itself hide the extra experience badge.
-            if (info.config.proto.Prize != null && info.config.proto.Prize.Type != null && info.config.proto.Prize.Type.Contains((int)ItemType.VipExp))
+            if (info.config.proto.Prize != null && info.config.proto.Prize.Type != null && info.config.proto.Prize.Type.Contains((int)CurrencyType.VipExp))
             {
                 GameObjectUtil.SetActive(component.exp, false);
                 return;
@@ -300,12 +300,12 @@ namespace HotUpdate.Play
             CostType costType = (CostType)type;
             if (costType == CostType.RMB)
             {
-                if (commodityInfo.config.proto.Prize != null && commodityInfo.config.proto.Prize.Type != null && commodityInfo.config.proto.Prize.Type.Contains((int)ItemType.VipExp))
+                if (commodityInfo.config.proto.Prize != null && commodityInfo.config.proto.Prize.Type != null && commodityInfo.config.proto.Prize.Type.Contains((int)CurrencyType.VipExp))
                 {
                     OnBuyContinue();
                     return;
                 }
-                TipsUtils.OpenVoucherPopWindow((int)ShopType.Shop, commodityInfo.config.proto.Id, commodityInfo.config.costTypes[0][1], 0, OnBuyContinue);
+                TipsUtils.OpenVoucherPopWindow((int)ShopType.Currency, commodityInfo.config.proto.Id, commodityInfo.config.costTypes[0][1], 0, OnBuyContinue);
                 return;
             }
             int itemType = CurrencyUtil.GetCurrencyCount(costType);
@@ -322,7 +322,7 @@ namespace HotUpdate.Play
 
         private void OnBuyContinue()
         {
-            if (!SDKHandler.Pay(commodityInfo.config.costTypes[0][1],(int)ShopType.Shop, commodityInfo.config.proto.Id, "", commodityInfo.config.proto.PackName))
+            if (!SDKHandler.Pay(commodityInfo.config.costTypes[0][1],(int)ShopType.Currency, commodityInfo.config.proto.Id, "", commodityInfo.config.proto.PackName))
             {
                 BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodityInfo.config.proto.Id, 0);
             }

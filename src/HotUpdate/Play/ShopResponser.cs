@@ -90,7 +90,7 @@ namespace HotUpdate.Play
             var limitCount = buf.ReadInt32();
             var costType = buf.ReadInt32();
             var proto = MessageUtils.DeSerialize<BuyHistoryProto>(buf);
-            EventModule.Ins.TriggerEvent(EventId.Shop_Commodity_Buy_Ok, args0: commodityId);
+            EventModule.Ins.TriggerEvent(EventId.Shop_Commodity_Buy_Ok, arg1: commodityId);
             // Two events fire, a general one carrying the id and a per-offer dynamic one, so
             // listeners can subscribe to either.
             EventModule.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ShopCommodityBuyEventKey, commodityId));
@@ -175,7 +175,7 @@ namespace HotUpdate.Play
                     break;
             }
 
-            EventModule.Ins.TriggerEvent(EventId.Shop_PrivilegeActive, args0: privilegeType);
+            EventModule.Ins.TriggerEvent(EventId.Shop_PrivilegeActive, arg1: privilegeType);
         }
         /// <summary>
         /// Sent when an offer becomes active; it queues the pop-up window that matches the offer's
@@ -259,7 +259,7 @@ namespace HotUpdate.Play
 
             if (info.config.proto.ShopType == (int)ShopType.LimitTime)
             {
-                EventModule.Ins.TriggerEvent(EventId.Shop_LimitTime_Active, args0: info);
+                EventModule.Ins.TriggerEvent(EventId.Shop_LimitTime_Active, arg1: info);
             }
         }
     }

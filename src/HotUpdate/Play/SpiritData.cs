@@ -11,7 +11,7 @@ namespace HotUpdate.Play
         /// The Spiriting state is applied and removed by SpiritAction, and SpiritAction owns and
         /// releases this data.
         /// </summary>
-        public int State => StateType.Spiriting;
+        public int State => StateType.SPIRITING;
 
         public bool ReplaceAble => false;
 

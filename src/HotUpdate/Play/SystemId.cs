@@ -609,7 +609,7 @@ namespace HotUpdate.Play
         public const int SHOP_GOLD_BOUND = 162;//金锭宝匧
         public const int SHOP_MATERIAL = 163;//材料购买 商店
         /// <summary>
-        /// 9999 is outside the ranges 1–163 and 1001–1020 used by the other ids.
+        /// 9999 is outside the ranges 1–163 and 1001–1021 used by the other ids.
         /// </summary>
         public const int NP_OPEN = 9999; //已上线-未开启活动系统
 
@@ -708,6 +708,29 @@ namespace HotUpdate.Play
         /// 打造界面
         /// </summary>
         public const int Forge_AllLevel = 1020;
+
+        /// <summary>
+        /// 角色基础界面上 VIP 功能的红点
+        /// </summary>
+        public const int VipPrivilege_Function = 1021;
+
+        #region 别名（调用处使用的其他写法）
+        public const int RoleBase = BASE_MAIN;
+        public const int VipPrivilege = ROLE_VIP;
+        public const int SaleGift = ENTRANCE_GIFT;
+        public const int ShopIdx = SHOP;
+        public const int AccumulatedCharge = ACCUMULATEDCHARGE;
+        public const int Climb = CLIMB_MOUNTAIN;
+        public const int DailyRecharge = DAILYRECHARGE;
+        public const int Entrance = ENTRANCE_ACTIVITY;
+        public const int GodBless = GODDESS_BLESS;
+        public const int PassPrize = PASS_PRIZE;
+        public const int SingleCharge = SINGLE_CHARGE_REBATE;
+        public const int TopRank = TOP_RANK;
+        public const int SweepPrivilege = SHOP;
+        public const int 任务每日 = DAILYTASK;
+        public const int 任务循环 = LOOPTASK;
+        #endregion
 
 
         /// <summary>

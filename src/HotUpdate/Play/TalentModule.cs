@@ -12,7 +12,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemOpenId.Talent;  
+            systemId = (int)SystemId.TALENT;  
             InitSystem();
 
         }

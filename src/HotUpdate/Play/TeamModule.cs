@@ -14,8 +14,8 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = Sys.TeamUpDungeon;
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(12), HDManager.GetHDID((int)Sys.TeamUpDungeon));
+            systemId = SystemId.TEAM;
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(12), HDManager.GetHDID((int)SystemId.TEAM));
             InitSystem();
         }
 
@@ -150,7 +150,7 @@ namespace HotUpdate.Play
                             {
                                 EventModule.Ins.WatchEvent(CoreEventCode.Scene_Inited, () =>
                                 {
-                                    SystemId.Open(Sys.TeamUpDungeon, ManagedSingleton<TeamData>.Ins.SceneCfgID);
+                                    SystemId.Open(SystemId.TEAM, ManagedSingleton<TeamData>.Ins.SceneCfgID);
                                 });
                             }
                             else
@@ -160,7 +160,7 @@ namespace HotUpdate.Play
                                 {
                                     EventModule.Ins.WatchEvent(CoreEventCode.Scene_Inited, () =>
                                     {
-                                        SystemId.Open(Sys.TeamUpDungeon, sceneCfg.id);
+                                        SystemId.Open(SystemId.TEAM, sceneCfg.id);
                                     });
                                     break;
                                 }
@@ -171,7 +171,7 @@ namespace HotUpdate.Play
                                     // 10, layer 4 opens.
                                     int newLayer = ManagedSingleton<TeamData>.Ins.PassLayer.ContainsKey(sceneCfg.stage) ? ManagedSingleton<TeamData>.Ins.PassLayer[sceneCfg.stage] + 1: 1;
                                     newLayer = UnityEngine.Mathf.Min(newLayer, ManagedSingleton<TeamData>.Ins.GetMaxLayer(sceneCfg.stage));
-                                    SystemId.Open(Sys.TeamUpDungeon, ManagedSingleton<TeamData>.Ins.GetStage(sceneCfg.stage, newLayer).id);
+                                    SystemId.Open(SystemId.TEAM, ManagedSingleton<TeamData>.Ins.GetStage(sceneCfg.stage, newLayer).id);
                                 });
                             }
                         }

@@ -314,7 +314,7 @@ namespace HotUpdate.Play
             // does not use it.
             var time = SocketByteUtil.ReadInt32(buf);
             ManagedSingleton<TeamData>.Ins.SceneCfgID = sceneID;
-            EventModule.Ins.TriggerEvent(EventId.TeamLeaderChooseLayer, arg: sceneID);
+            EventModule.Ins.TriggerEvent(EventId.TeamLeaderChooseLayer, arg1: sceneID);
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace HotUpdate.Play
         private void OnTeamUpAutoFightSetOk(ByteBuf buf)
         {
             var isAuto = SocketByteUtil.ReadBool(buf);
-            EventModule.Ins.TriggerEvent(EventId.TeamAutoFightSet, arg: isAuto);
+            EventModule.Ins.TriggerEvent(EventId.TeamAutoFightSet, arg1: isAuto);
         }
 
         /// <summary>

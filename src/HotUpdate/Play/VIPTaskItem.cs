@@ -124,7 +124,7 @@ namespace HotUpdate.Play
             }
             else if (taskInfo.db.BasePRIZE_vip_exp != 0)
             {
-                prizeItemId = (int)CurrencyType.vipExp;
+                prizeItemId = (int)CurrencyType.VipExp;
                 prizeItemNum = taskInfo.db.BasePRIZE_vip_exp;
             }
 

@@ -28,12 +28,12 @@ namespace HotUpdate.Play
 
         public T GetShowed<T>() where T : UIView, new()
         {
-            return controller.GetView(GetViewName<T>()) as T;
+            return controller.GetView(GetViewName<T>(), true) as T;
         }
 
         public UIView GetShowed(string name)
         {
-            return controller.GetView(name) as UIView;
+            return controller.GetView(name, true) as UIView;
         }
 
         public T Get<T>() where T : UIView, new()

@@ -33,17 +33,17 @@ namespace HotUpdate.Play
 
         public T GetShowed<T>() where T : Window, new()
         {
-            return controller.GetWindow(TypeUtil.GetTypeName(typeof(T))) as T;
+            return controller.GetWindow(TypeUtil.GetTypeName(typeof(T)), true) as T;
         }
 
         public Window GetShowed(string name)
         {
-            return controller.GetWindow(name) as Window;
+            return controller.GetWindow(name, true) as Window;
         }
         
         public Window GetShowed(Type type)
         {
-            return controller.GetWindow(type.Name) as Window;
+            return controller.GetWindow(type.Name, true) as Window;
         }
 
         /// <summary>

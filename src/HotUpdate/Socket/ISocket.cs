@@ -77,5 +77,17 @@ namespace HotUpdate.Socket
         /// 最大值
         /// </summary>
         public const int IMMED = MAX;
+        /// <summary>
+        /// 普通（默认）
+        /// </summary>
+        public const int Normal = DEFAULT;
+        /// <summary>
+        /// 高：比普通先分发
+        /// </summary>
+        public const int High = A;
+        /// <summary>
+        /// 紧急：收到当帧就分发
+        /// </summary>
+        public const int Urgent = IMMED;
     }
 }
