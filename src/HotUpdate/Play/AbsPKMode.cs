@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using Google.Protobuf.Collections;
 using AOT;
-using ArtScriptsLib.Bezier;
 using DG.Tweening;
 using DG.Tweening.Core;
 using HotUpdate.Event;
-using HotUpdate.Grid;
-using HotUpdate.Logic;
 using HotUpdate.UI;
-using HotUpdate.Utility;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

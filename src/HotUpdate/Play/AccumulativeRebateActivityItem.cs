@@ -1,7 +1,6 @@
 using AOT;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using MainMenuModule.View.New;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Socket;
-using MainMenuModule.View.Happybox;
 
 namespace HotUpdate.Play
 {

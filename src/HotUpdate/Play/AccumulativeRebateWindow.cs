@@ -3,11 +3,8 @@ using System.Linq;
 using HotUpdate.UI;
 using System;
 using AOT;
-using HotUpdate.Config;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
-using MainMenuModule.View.Happybox;
-using MainMenuModule.View.New;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AOT;
-using HotUpdate.GMCMD.CmdPlay;
-using HotUpdate.GodsWar;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -7,8 +7,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using HotUpdate.UIExtern;
-using HotUpdate.UIUtils;
-using EventId = HotUpdate.Event.EventId;
+using EventId = HotUpdate.Play.EventId;
 
 namespace HotUpdate.Play
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using HotUpdate.Extension;
-using HotUpdate.Dungeon;
 using HotUpdate.Event;
 using Proto;
 

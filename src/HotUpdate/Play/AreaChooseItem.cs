@@ -2,7 +2,6 @@ using System;
 using AOT;
 using Google.Protobuf.Collections;
 using HotUpdate.Event;
-using HotUpdate.GuideArrow;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using Proto;

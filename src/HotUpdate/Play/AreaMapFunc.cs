@@ -1,4 +1,3 @@
-using ArtScripts;
 using HotUpdate.Asset;
 using UnityEngine;
 

@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using HotUpdate.Dungeon;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using AOT;
 using HotUpdate.UIExtern;
-using HotUpdate.Extension;
 
 namespace HotUpdate.Play {
     public class AreaMapWindow : DoWindow {

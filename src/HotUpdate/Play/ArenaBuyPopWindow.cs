@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using HotUpdate.Event;
-using ZalveNex;
 using UnityEngine;
 using UnityEngine.UI;
 

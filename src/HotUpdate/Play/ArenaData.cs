@@ -3,9 +3,7 @@ using System.Linq;
 using AOT;
 using Proto;
 using HotUpdate.Event;
-using HotUpdate.ServerTime;
 using UnityEngine;
-using ZalveNex;
 
 namespace HotUpdate.Play
 {

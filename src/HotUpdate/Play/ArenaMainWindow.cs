@@ -1,8 +1,4 @@
 using HotUpdate.Event;
-using HotUpdate.Role.Model;
-using HotUpdate.Scene;
-using HotUpdate.ServerTime;
-using ZalveNex;
 using UnityEngine;
 
 namespace HotUpdate.Play

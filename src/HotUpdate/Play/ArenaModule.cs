@@ -1,5 +1,4 @@
 using AOT;
-using Arena;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

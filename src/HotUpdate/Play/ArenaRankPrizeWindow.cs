@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using Dratetec.Script.Config.DB;
-using Dratetec.Script.UI;
-using Dratetec.Script.UI.View.Items;
 using HotUpdate.Event;
-using HotUpdate.Scripts.UI;
-using HotUpdate.Scripts.UI.ConfigUtils;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

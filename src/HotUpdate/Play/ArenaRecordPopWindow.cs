@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using Dratetec.Script.UI.View.Items;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

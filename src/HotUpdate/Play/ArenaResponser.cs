@@ -5,7 +5,6 @@ using HotUpdate.Socket;
 using Proto;
 using SuperScrollView;
 using UnityEngine;
-using ZalveNex;
 
 namespace HotUpdate.Play
 {

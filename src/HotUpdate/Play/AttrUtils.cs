@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using AOT;
-using HotUpdate.Play.UI.Scripts;
 using HotUpdate.UI;
 using Spine;
 

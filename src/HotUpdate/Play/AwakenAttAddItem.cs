@@ -1,5 +1,4 @@
 using DG.Tweening;
-using HotUpdate.CommonModule;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System.Collections.Generic;

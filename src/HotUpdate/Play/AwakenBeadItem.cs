@@ -1,9 +1,8 @@
 using AOT;
 using DG.Tweening;
-using doFrame;
 using UnityEngine;
 using UnityEngine.UI;
-using static SystemId;
+using static HotUpdate.Play.SystemId;
 using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play

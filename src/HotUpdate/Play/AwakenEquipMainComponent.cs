@@ -2,7 +2,6 @@ using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
 #pragma warning disable 0414
-using GameConfig = HotUpdate.GameConfig;
 
 namespace HotUpdate.Play
 {

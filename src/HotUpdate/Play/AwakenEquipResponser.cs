@@ -1,5 +1,4 @@
 using UnityEngine;
-using Code.BaseNetwork;
 using Google.Protobuf;
 
 namespace HotUpdate.Play

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 #pragma warning disable 0414
-using GameConfig = HotUpdate.GameConfig;
 using HotUpdate.UIExtern;
 
 

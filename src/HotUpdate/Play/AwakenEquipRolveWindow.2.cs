@@ -1,8 +1,5 @@
 using HotUpdate;
 using HotUpdate.Event;
-using HotUpdate.LocalData;
-using HotUpdate.LocalData.Common;
-using HotUpdate.LocalData.Common.Request;
 using HotUpdate.Play;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

@@ -1,9 +1,6 @@
 using DG.Tweening;
-using Game.UI;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCore.Log;
 using Google.Protobuf;
 using HotUpdate.Play;
 using HotUpdate.UIExtern;

@@ -1,12 +1,10 @@
-using GameEvent;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using AOT;
-using static SystemId;
+using static HotUpdate.Play.SystemId;
 using UnityEngine.Playables;
 using Google.Protobuf.Collections;
-using doFrame;
 using DG.Tweening;
 
 namespace HotUpdate.Play

@@ -1,6 +1,6 @@
 using AOT;
 using UnityEngine;
-using static SystemId;
+using static HotUpdate.Play.SystemId;
 using static Cysharp.Threading.Tasks.UniTaskSynchronizationContext;
 using HotUpdate.UIExtern;
 using HotUpdate.UI;

@@ -4,7 +4,6 @@ using System.Linq;
 using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.UI.Util;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

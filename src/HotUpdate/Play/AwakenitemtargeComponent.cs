@@ -1,9 +1,8 @@
-using GameEvent;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using AOT;
-using static SystemId;
+using static HotUpdate.Play.SystemId;
 
 namespace HotUpdate.Play
 {

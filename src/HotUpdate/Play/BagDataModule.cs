@@ -1,9 +1,7 @@
 using HotUpdate;
 using HotUpdate.Event;
-using HotUpdate.LocalData.Common.Request;
 using HotUpdate.UI;
 using UnityEngine;
-using HotUpdate.LocalData.Common;
 
 namespace HotUpdate.Play
 {

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 namespace HotUpdate.Play
 {
 	/// <summary>
-	/// Static replacement state is shared by all callers. Replac records entries, and Cast applies
-	/// them and then clears the list.
+	/// Static replacement state is shared by all callers. Cast applies the entries in cha and then
+	/// clears the class's state (Clear, in BagItemChatStr.cs).
 	/// </summary>
-	public class BagItemChatStr
+	public partial class BagItemChatStr
 	{
 		public class BagItemChatReplace
 		{
@@ -21,30 +21,6 @@ namespace HotUpdate.Play
 
 		public static List<BagItemChatReplace> cha = new List<BagItemChatReplace>();
 
-		public static string Replac(string str, string addStr)
-		{
-			BagItemChatReplace bItemChatReplac = new BagItemChatReplace();
-
-			// addStr must hold at least one '_'. Part 1 becomes the shown "[name]" and the whole
-			// addStr is restored later by Cast.
-			var strArr = addStr.Split('_');
-
-			if (strArr.Length > 1)
-			{
-				string fs = "[" + strArr[1] + "]";
-				bItemChatReplac.str = addStr;
-				bItemChatReplac.replaceStr = fs;
-				// Stores the text length at insertion time, so Cast searches from there and skips
-				// earlier identical brackets.
-				bItemChatReplac.idx = str.Length;
-				cha.Add(bItemChatReplac);
-				return fs;
-			}
-			else
-			{
-				return addStr;
-			}
-		}
 		public static string Cast(string str)
 		{
 			// Runs last to first so later replacements are handled before earlier ones.
@@ -59,11 +35,6 @@ namespace HotUpdate.Play
 			}
 			Clear();
 			return str;
-		}
-
-		public static void Clear()
-		{
-			cha.Clear();
 		}
 	}
 }

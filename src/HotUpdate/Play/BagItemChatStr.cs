@@ -7,7 +7,7 @@ namespace HotUpdate.Play
     /// Keeps item links typed into the chat input in step with the input text. Both maps are static
     /// and shared by every chat input, so they must be cleared whenever the input is emptied.
     /// </summary>
-    public class BagItemChatStr
+    public partial class BagItemChatStr
     {
         /// <summary>
         /// Matches one item tag in the form of two digit runs joined by a hyphen, such as "12-3".
@@ -24,6 +24,7 @@ namespace HotUpdate.Play
         {
             keyPosDic.Clear();
             posKeyDic.Clear();
+            cha.Clear();
         }
 
         //当参考用例为"1234567890987654321",keyPosDic存储方式为

@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.LocalData.Common.Request;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System;
@@ -8,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static HotUpdate.BagData;
+using static HotUpdate.Play.BagData;
 
 namespace HotUpdate.Play
 {

@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.LocalData.Common.Request;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

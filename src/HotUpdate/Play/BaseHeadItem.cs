@@ -1,4 +1,3 @@
-using Framework.Logic.UI;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AOT;
 using DG.Tweening;
-using HotUpdate.Extend;
 using Cysharp.Threading.Tasks;
 using HotUpdate.Event;
 using HotUpdate.UI;

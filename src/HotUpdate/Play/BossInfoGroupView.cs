@@ -1,15 +1,10 @@
 using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.Get;
-using HotUpdate.Lobby;
 using UnityEngine;
-using ArtScriptsLib;
 using Google.Protobuf.WellKnownTypes;
 using System.Collections.Generic;
 using System.Reflection.Emit;
-using ArtScriptsLib.Play;
-using HotUpdate.Play.Dungeon;
 using Spine;
 
 

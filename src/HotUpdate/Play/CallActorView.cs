@@ -1,8 +1,5 @@
 using AOT;
-using Framework;
 using Google.Protobuf.Collections;
-using HotUpdate.Login;
-using HotUpdate.UIComponent;
 using Proto;
 using System;
 using System.Collections.Generic;
@@ -13,7 +10,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using HotUpdate.UIComponent.BasicModule;
 using HotUpdate.UIExtern;
 using TMPro;
 

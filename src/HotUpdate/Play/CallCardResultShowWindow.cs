@@ -5,7 +5,6 @@ using DG.Tweening;
 using Proto;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 

@@ -1,7 +1,6 @@
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.UIComponent;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

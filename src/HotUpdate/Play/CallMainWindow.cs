@@ -1,4 +1,3 @@
-using TableConfig;
 using System.Collections.Generic;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using TMPro;
 using DG.Tweening;
-using HotUpdate.Utils;
 namespace HotUpdate.Play
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using HotUpdate.UIComponent;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

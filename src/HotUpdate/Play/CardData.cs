@@ -3,7 +3,7 @@ using AOT;
 using DG.Tweening;
 using Proto;
 using UnityEngine;
-using EventId = HotUpdate.Event.EventId;
+using EventId = HotUpdate.Play.EventId;
 using EventModule = HotUpdate.Event.EventModule;
 
 namespace HotUpdate.Play

@@ -1,4 +1,3 @@
-using ArtScripts.LuaNet;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using SuperScrollView;

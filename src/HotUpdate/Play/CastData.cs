@@ -1,5 +1,4 @@
 using AOT;
-using Character.Character.Cast;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -5,8 +5,6 @@ using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
 using HotUpdate.Play;
-using HotUpdate.Play.Utils;
-using Config;
 using Proto;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using HotUpdate.Task.Condition.CondParam;
 using HotUpdate.UI;
-using HotUpdate.UI.Const;
-using HotUpdate.UI.Param;
 using Proto;
 using UnityEngine;
 namespace HotUpdate.Play

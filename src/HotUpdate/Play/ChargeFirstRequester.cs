@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using AOT;
 using Google.Protobuf;
-using HotUpdate.Play.GameMode;
 using HotUpdate.Socket;
-using Network.Builder;
 using Proto;
 using BaseMessage = Google.Protobuf.IMessage;
 

@@ -1,12 +1,9 @@
 using AOT;
 using UnityEngine;
 using HotUpdate.Play;
-using Network;
 using HotUpdate.Socket;
 using Proto;
-using HotUpdate.Http;
 using DG.Tweening;
-using Config;
 using BaseMessage = Google.Protobuf.IMessage;
 
 namespace HotUpdate.Play

@@ -5,7 +5,6 @@ using HotUpdate.UIExtern;
 using UnityEngine.EventSystems;
 using UnityEngine.Playables;
 using HotUpdate.Event;
-using static UI_DrawEff;
 
 namespace HotUpdate.Play
 {

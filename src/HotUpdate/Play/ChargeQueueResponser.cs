@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using HotUpdate.Mail;
-using HotUpdate.Play.UI.NewFunction;
 using HotUpdate.Socket;
 using Proto;
 

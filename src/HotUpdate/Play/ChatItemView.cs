@@ -2,7 +2,7 @@ using System.Text;
 using AOT;
 using UnityEngine;
 using UnityEngine.UI;
-using static ChatRequester;
+using static HotUpdate.Play.ChatRequester;
 
 namespace HotUpdate.Play
 {

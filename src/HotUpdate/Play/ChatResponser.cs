@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Proto;
 using HotUpdate.Socket;
-using ObviLia;
-using SimpleJson;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

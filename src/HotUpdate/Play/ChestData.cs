@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.Animation;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.Playables;

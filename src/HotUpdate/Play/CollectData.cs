@@ -1,4 +1,3 @@
-using HotUpdate.Character.Task;
 
 namespace HotUpdate.Play
 {

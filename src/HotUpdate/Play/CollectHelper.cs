@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ArtScriptsLib;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using UnityEngine;

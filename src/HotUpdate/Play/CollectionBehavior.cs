@@ -1,4 +1,3 @@
-using HotUpdate.Character.Task;
 using UnityEngine;
 
 namespace HotUpdate.Play

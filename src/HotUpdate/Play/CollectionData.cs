@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using HotUpdate.Task;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,17 +1,14 @@
 using System;
 using HotUpdate.UI;
-using HotUpdate.Lib;
 using AOT;
 using HotUpdate.Play;
 using System.Collections.Generic;
-using PalyerStruct;
 using HotUpdate.UIExtern;
 using SimpleJSON;
 using UnityEngine;
 
 using UnityEngine.UI;
 
-using AssetUpdate;
 
 using Event = HotUpdate.Event.EventModule;
 

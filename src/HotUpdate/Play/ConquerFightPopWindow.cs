@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.Lib;
 using HotUpdate.UI;
 
 using System.Collections.Generic;

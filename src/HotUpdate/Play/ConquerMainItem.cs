@@ -1,16 +1,13 @@
 using System;
 using HotUpdate.UI;
-using HotUpdate.Lib;
 using AOT;
 using HotUpdate.Play;
-using PalyerStruct;
 using HotUpdate.UIExtern;
 using SimpleJSON;
 using UnityEngine;
 
 using UnityEngine.UI;
 
-using AssetUpdate;
 
 using Event = HotUpdate.Event.EventModule;
 

@@ -1,8 +1,4 @@
 using AOT;
-using HotUpdate.Object;
-using HotUpdate.Object.SkillInsideEquip.Model;
-using HotUpdate.Reddot;
-using HotUpdate.SocialRelations.Model;
 
 namespace HotUpdate.Play
 {

@@ -5,7 +5,6 @@ using AOT;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using HotUpdate.Play;
-using AssetUpdate;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,13 +1,10 @@
 using System;
 using HotUpdate.UIExtern;
 using HotUpdate.UI;
-using HotUpdate.Lib;
 using AOT;
 using System.Collections.Generic;
-using PalyerStruct;
 
 using UnityEngine.UI;
-using AssetUpdate;
 using UnityEngine;
 
 using Event = HotUpdate.Event.EventModule;

@@ -1,4 +1,3 @@
-using ArtScriptsLib;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

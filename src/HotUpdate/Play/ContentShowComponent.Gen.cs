@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Kit;
 using HotUpdate.UIExtern;
 namespace HotUpdate.Play
 {

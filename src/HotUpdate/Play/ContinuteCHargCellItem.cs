@@ -1,6 +1,5 @@
 using HotUpdate.UIExtern;
 using HotUpdate.Event;
-using static UI_DrawEff;
 
 namespace HotUpdate.Play
 {

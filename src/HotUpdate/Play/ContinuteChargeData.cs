@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Google.Protobuf.Collections;
-using HotUpdate.Mail;
-using HotUpdate.Play.UI.NewFunction;
 using HotUpdate.Socket;
 using Proto;
 using SuperScrollView;
 using UnityEngine;
-using HotUpdate.Play.UI.Login;
 
 namespace HotUpdate.Play
 {

@@ -5,13 +5,10 @@ using LitJson;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Playables;
-using HotUpdate.Text;
 using HotUpdate.UIExtern;
 using HotUpdate;
 using HotUpdate.Event;
 using Random = UnityEngine.Random;
-using UnityMesh;
-using static UI_DrawEff;
 
 namespace HotUpdate.Play
 {

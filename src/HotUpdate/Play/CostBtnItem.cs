@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.UI.Command;
 using HotUpdate.UIExtern;
 
 using SuperScrollView;

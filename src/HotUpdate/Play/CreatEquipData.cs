@@ -2,11 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using ScriptTable;
 using HotUpdate;
-using Sirenix.Utilities;
-using PlaySocket;
-using PlaySocket.GamePro;
 
 namespace HotUpdate.Play
 {

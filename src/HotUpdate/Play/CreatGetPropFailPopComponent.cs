@@ -1,8 +1,5 @@
-using Game.UI;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCore.Log;
 using HotUpdate.Play;
 using HotUpdate.UIExtern;
 

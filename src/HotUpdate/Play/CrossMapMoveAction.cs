@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.Env;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

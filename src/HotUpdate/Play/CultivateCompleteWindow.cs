@@ -1,12 +1,10 @@
 using DG.Tweening;
-using HotUpdate.GM;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using AOT;
 using UnityEngine.EventSystems;
-using DataCenter;
 using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play

@@ -2,7 +2,6 @@ using HotUpdate.UIExtern;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DataCenter;
 using AOT;
 
 namespace HotUpdate.Play

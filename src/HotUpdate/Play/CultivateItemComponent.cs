@@ -1,7 +1,6 @@
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using DataCenter;
 using AOT;
 
 namespace HotUpdate.Play

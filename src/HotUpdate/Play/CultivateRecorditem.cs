@@ -2,7 +2,6 @@ using Google.Protobuf.Collections;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using static HotUpdate.UIExtern.StaticManyColorText;
 
 namespace HotUpdate.Play
 {

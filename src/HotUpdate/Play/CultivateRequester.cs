@@ -1,5 +1,4 @@
 using HotUpdate.Socket;
-using HotUpdate.Scripts.Config.ArrayConfig;
 
 namespace HotUpdate.Play
 {
