@@ -30,5 +30,9 @@ namespace HotUpdate.Play
         public const int POSE = 19;
         public const int POSE_OVER = 20;
         public const int PROVOKE = 21;
+        /// <summary>
+        /// 击飞: a repel of type UP, which the repel node leaves to the blow-up node.
+        /// </summary>
+        public const int BLOW_UP = REPEL;
     }
 }

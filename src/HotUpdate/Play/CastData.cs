@@ -13,7 +13,7 @@ namespace HotUpdate.Play
         /// </summary>
         public BaseCastData data;
 
-        public int Type => BehaviorType.Cast;
+        public int Type => BehaviorType.CAST;
         
         /// <summary>
         /// 是否被释放
@@ -62,7 +62,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class CastInterruptData : IBehaviorData
     {
-        public int Type => BehaviorType.CastInterrupt;
+        public int Type => BehaviorType.CAST_INTERRUPT;
         
         /// <summary>
         /// 是否被释放
@@ -95,7 +95,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class CastReadyingOffData : IBehaviorData
     {
-        public int Type => BehaviorType.CastReadyingOff;
+        public int Type => BehaviorType.CAST_READYING_OFF;
         
         /// <summary>
         /// 是否被释放

@@ -13,7 +13,7 @@ namespace HotUpdate.Play
         /// </summary>
         public CollectionDB collection;
 
-        public int Type => BehaviorType.Collect;
+        public int Type => BehaviorType.COLLECT;
 
         /// <summary>
         /// A non-zero state means an action keeps this data after the tick, and that action must
@@ -53,7 +53,7 @@ namespace HotUpdate.Play
         /// </summary>
         public int guid = -1;
 
-        public int Type => BehaviorType.CollectSync;
+        public int Type => BehaviorType.COLLECT_SYNC;
 
         /// <summary>
         /// A one-shot sync request, released by the behavior after it is ticked.

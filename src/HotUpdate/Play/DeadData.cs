@@ -10,7 +10,7 @@ namespace HotUpdate.Play
         /// </summary>
         public UnitData caster;
 
-        public int Type => BehaviorType.Dead;
+        public int Type => BehaviorType.DEAD;
 
         public int State => StateType.Dead;
 

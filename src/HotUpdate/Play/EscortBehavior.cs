@@ -56,7 +56,7 @@ namespace HotUpdate.Play
             while (queues.Count>0)
             {
                 var dat = queues.Dequeue();
-                if (dat.Type == BehaviorType.MoveSync)
+                if (dat.Type == BehaviorType.MOVE_SYNC)
                 {
                     // Sync requests skip Evaluate and Tick and go straight to the move action, so
                     // they never switch the active branch.

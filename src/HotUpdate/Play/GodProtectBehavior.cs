@@ -63,7 +63,7 @@ namespace HotUpdate.Play
             while (queues.Count>0)
             {
                 var dat = queues.Dequeue();
-                if (dat.Type == BehaviorType.MoveSync)
+                if (dat.Type == BehaviorType.MOVE_SYNC)
                 {
                     // The sync request is released only on the other path, so this branch returns
                     // nothing to the pool.

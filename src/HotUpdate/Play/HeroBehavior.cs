@@ -74,7 +74,7 @@ namespace HotUpdate.Play
             while (queues.Count>0)
             {
                 var dat = queues.Dequeue();
-                if (dat.Type == BehaviorType.MoveSync)
+                if (dat.Type == BehaviorType.MOVE_SYNC)
                 {
                     // A sync request updates the move without going through Evaluate, so it cannot
                     // interrupt the active branch.

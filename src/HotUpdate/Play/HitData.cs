@@ -7,7 +7,7 @@ namespace HotUpdate.Play
     {
         public HurtInfo hurt;
 
-        public int Type => BehaviorType.Hit;
+        public int Type => BehaviorType.HIT;
 
         /// <summary>
         /// One-shot request: the behavior releases it after its tick.

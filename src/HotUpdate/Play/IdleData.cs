@@ -7,7 +7,7 @@ namespace HotUpdate.Play
     {
         public string clip;
 
-        public int Type => BehaviorType.Idle;
+        public int Type => BehaviorType.IDLE;
 
         /// <summary>
         /// Idle is also what LeaderBehavior checks for before it resets a move or keeps following.

@@ -44,7 +44,7 @@ namespace HotUpdate.Play
         /// </summary>
         public List<JumpDB> jumps;
 
-        public int Type => BehaviorType.Jump;
+        public int Type => BehaviorType.JUMP;
         public int State => StateType.Jumping;
         /// <summary>
         /// Not replaceable, so a waiting jump blocks replaceable requests in LeaderBehavior until
@@ -98,7 +98,7 @@ namespace HotUpdate.Play
 
         public Vector3 position;
 
-        public int Type => BehaviorType.JumpSync;
+        public int Type => BehaviorType.JUMP_SYNC;
         /// <summary>
         /// Has a Jumping state, so it is not treated as a one-shot request and the action that
         /// takes it keeps it.

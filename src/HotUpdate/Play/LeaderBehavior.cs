@@ -83,7 +83,7 @@ namespace HotUpdate.Play
             {
                 // An idle request that arrives while stopped during a move still resets the live
                 // selector, so the move can't continue after the stop.
-                if (value.Type == BehaviorType.Idle && moveAction.State == BehaviorState.Running)//移动阻断的情况考虑一下
+                if (value.Type == BehaviorType.IDLE && moveAction.State == BehaviorState.Running)//移动阻断的情况考虑一下
                 {
                     livePS.Reset();
                 }
@@ -101,7 +101,7 @@ namespace HotUpdate.Play
             // A refused move still calls its callback with true, so the caller always hears back.
             if (!unit.State.CanExecute(value))
             {
-                if (value.Type == BehaviorType.Move)
+                if (value.Type == BehaviorType.MOVE)
                 {
                     (value as MoveData).endedCallback?.Invoke(true,(value as MoveData).endedCallbackParam);
                 }
@@ -123,7 +123,7 @@ namespace HotUpdate.Play
                 {
                     // A replaceable request arriving behind a non-replaceable one is dropped, and
                     // a move's callback still fires.
-                    if (value.Type == BehaviorType.Move)
+                    if (value.Type == BehaviorType.MOVE)
                     {
                         (value as MoveData).endedCallback?.Invoke(true,(value as MoveData).endedCallbackParam);
                     }
@@ -137,7 +137,7 @@ namespace HotUpdate.Play
                 {
                     // A waiting move that gets replaced calls its callback before it is released,
                     // so its caller isn't left waiting.
-                    if (data.Type == BehaviorType.Move)
+                    if (data.Type == BehaviorType.MOVE)
                     {
                         (data as MoveData).endedCallback?.Invoke(true,(data as MoveData).endedCallbackParam);
                     }
@@ -148,7 +148,7 @@ namespace HotUpdate.Play
             }
             // Any action other than a move or idle dismounts the unit; it runs only after the
             // request has been stored.
-            if (unit.Mount != null && unit.Mount.Inited && value.Type != BehaviorType.Move && value.Type != BehaviorType.Idle && value.State != StateType.None)
+            if (unit.Mount != null && unit.Mount.Inited && value.Type != BehaviorType.MOVE && value.Type != BehaviorType.IDLE && value.State != StateType.None)
             {
                 events.TriggerEvent(Events.Pet_MountOff);//放坐骑下来
             }
@@ -157,7 +157,7 @@ namespace HotUpdate.Play
         public override void Reset()
         {
             //除非移动中或是下一个行为为站立
-            if (moveAction.State != BehaviorState.Running || data != null && data.Type == BehaviorType.Idle || !moveAction.WaitChangeMap)
+            if (moveAction.State != BehaviorState.Running || data != null && data.Type == BehaviorType.IDLE || !moveAction.WaitChangeMap)
             {
                 base.Reset();
             }
@@ -173,7 +173,7 @@ namespace HotUpdate.Play
                 dat = invalids.Dequeue();
                 // A sync request is applied only when no local move is running; otherwise it goes
                 // through the tree as a normal request.
-                if (dat.Type == BehaviorType.MoveSync && moveAction.State != BehaviorState.Running)
+                if (dat.Type == BehaviorType.MOVE_SYNC && moveAction.State != BehaviorState.Running)
                 {
                     moveAction.Sync(dat as MoveSyncData);
                 }
@@ -190,18 +190,18 @@ namespace HotUpdate.Play
                 // A move that arrives within 0.3s of a cast-off is held back; for example, a
                 // cast-off at 10.0s holds the move until 10.3s, while other requests go through at
                 // once.
-                if (castOffTime == 0 || data.Type!=BehaviorType.Move || Time.time - castOffTime >= 0.3f)
+                if (castOffTime == 0 || data.Type!=BehaviorType.MOVE || Time.time - castOffTime >= 0.3f)
                 {
                     dat = data;
                     data = null;
                     // Cleared once a request is taken, so the delay is used only one time.
                     castOffTime = 0;
                     //在跟随状态中打断寻路
-                    if (follower.Following && dat.Type != BehaviorType.Idle)
+                    if (follower.Following && dat.Type != BehaviorType.IDLE)
                     {
                         // A path-following move keeps the follower running; any other non-idle
                         // request stops it.
-                        if (dat.Type != BehaviorType.Move || (dat as MoveData).path == null)
+                        if (dat.Type != BehaviorType.MOVE || (dat as MoveData).path == null)
                         {
                             follower.Stop();
                         }

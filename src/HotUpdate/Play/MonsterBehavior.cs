@@ -65,7 +65,7 @@ namespace HotUpdate.Play
             while (queues.Count>0)
             {
                 var dat = queues.Dequeue();
-                if (dat.Type == BehaviorType.MoveSync)
+                if (dat.Type == BehaviorType.MOVE_SYNC)
                 {
                     // Sync requests update the move directly and bypass the selector, so they
                     // can't change the active branch.

@@ -76,7 +76,7 @@ namespace HotUpdate.Play
         /// </summary>
         public int inEffective;
 
-        public int Type => BehaviorType.Move;
+        public int Type => BehaviorType.MOVE;
 
         /// <summary>
         /// LeaderBehavior calls endedCallback with true whenever this request is refused or
@@ -179,7 +179,7 @@ namespace HotUpdate.Play
 
         public int error;
 
-        public int Type => BehaviorType.MoveSync;
+        public int Type => BehaviorType.MOVE_SYNC;
 
         /// <summary>
         /// Handed straight to MoveAction.Sync and released by the behavior after it is handled.
@@ -243,7 +243,7 @@ namespace HotUpdate.Play
         /// Uses the same type and state as MoveData, so code that casts a Move request to MoveData
         /// must not be given this type.
         /// </summary>
-        public int Type => BehaviorType.Move;
+        public int Type => BehaviorType.MOVE;
 
         public int State => StateType.Moving;
 

@@ -86,7 +86,7 @@ namespace HotUpdate.Play
             // processed in arrival order.
             while (queues.Count > 0) {
                 IBehaviorData data = queues.Dequeue();
-                if (data.Type == BehaviorType.MoveSync) {
+                if (data.Type == BehaviorType.MOVE_SYNC) {
                     // Move sync only updates the move action and skips tree evaluation, so it
                     // never counts as a completed action.
                     this.move.Sync(data as MoveSyncData);

@@ -16,7 +16,7 @@ namespace HotUpdate.Play
         
         public string sound;
 
-        public int Type => BehaviorType.Pose;
+        public int Type => BehaviorType.POSE;
 
         /// <summary>
         /// Has a state, so the pose action keeps it and must release it.
@@ -56,7 +56,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class PoseOverData : IBehaviorData
     {
-        public int Type => BehaviorType.PoseOver;
+        public int Type => BehaviorType.POSE_OVER;
 
         /// <summary>
         /// A one-shot end signal, released after its tick.

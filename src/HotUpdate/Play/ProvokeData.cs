@@ -5,7 +5,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class ProvokeData : IBehaviorData
     {
-        public int Type => BehaviorType.Provoke;
+        public int Type => BehaviorType.PROVOKE;
 
         /// <summary>
         /// A one-shot request, released after its tick.
