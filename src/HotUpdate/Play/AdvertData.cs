@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using HotUpdate.Event;
 using Proto;
+using AOT;
 
 namespace HotUpdate.Play {
     /// <summary>

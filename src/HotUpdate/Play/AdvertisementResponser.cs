@@ -1,6 +1,7 @@
 using Proto;
 using HotUpdate.Event;
 using HotUpdate.Socket;
+using AOT;
 
 namespace HotUpdate.Play {
     public class AdvertisementResponser : BaseResponser {

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using HotUpdate.UI;
 using TMPro;
+using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play
 {

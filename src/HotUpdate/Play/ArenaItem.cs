@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

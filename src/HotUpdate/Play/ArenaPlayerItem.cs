@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

@@ -2,6 +2,7 @@ using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

@@ -2,6 +2,7 @@ using HotUpdate;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;
+using AOT;
 
 namespace HotUpdate.Play
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AOT;
 
 namespace HotUpdate.Play
 {

@@ -3,6 +3,7 @@ using HotUpdate.Play;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using Proto;
+using AOT;
 
 namespace HotUpdate.Play
 {

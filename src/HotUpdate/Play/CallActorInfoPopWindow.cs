@@ -3,6 +3,7 @@ using System.Linq;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
+using AOT;
 
 namespace HotUpdate.Play
 {

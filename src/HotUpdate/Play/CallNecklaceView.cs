@@ -4,6 +4,7 @@ using DG.Tweening;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

@@ -2,6 +2,7 @@ using HotUpdate.Socket;
 using HotUpdate.UI;
 using SuperScrollView;
 using UnityEngine;
+using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>

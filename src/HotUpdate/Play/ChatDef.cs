@@ -9,6 +9,7 @@ using HotUpdate.Play;
 using HotUpdate.UIExtern.Emoji;
 
 using Google.Protobuf.Collections;
+using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play
 {

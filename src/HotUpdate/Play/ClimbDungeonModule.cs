@@ -1,5 +1,6 @@
 using HotUpdate.Socket;
 using HotUpdate.UI;
+using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>

@@ -4,6 +4,7 @@ using DG.Tweening;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.UI;
 
 namespace HotUpdate.Play
 {

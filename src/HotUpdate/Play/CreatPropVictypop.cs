@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using AOT;
 using UnityEngine;
 using HotUpdate.UI;
+using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {

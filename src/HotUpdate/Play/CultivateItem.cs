@@ -3,6 +3,7 @@ using System.Linq;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using UnityEngine;
+using AOT;
 
 namespace HotUpdate.Play
 {

@@ -12,7 +12,7 @@ namespace HotUpdate.Socket
         private static System.Text.UTF8Encoding UTF8 { get; } = new System.Text.UTF8Encoding();
         
         //https://developers.google.com/protocol-buffers/docs/encoding
-        public static int ReadInt32(ByteBuf buf)
+        public static int ReadInt32(this ByteBuf buf)
         {
             int result = 0;
             // At most 5 bytes, for shifts 0, 7, 14, 21 and 28; a sixth continuation byte throws.
@@ -29,7 +29,7 @@ namespace HotUpdate.Socket
             throw new Exception("malformed varint32");
         }
 
-        public static void WriteInt32(ByteBuf buf, int val)
+        public static void WriteInt32(this ByteBuf buf, int val)
         {
             while (true)
             {
@@ -66,7 +66,7 @@ namespace HotUpdate.Socket
             }
         }
 
-        public static long ReadInt64(ByteBuf buf)
+        public static long ReadInt64(this ByteBuf buf)
         {
             long result = 0;
             for (int shift = 0; shift < 64; shift += 7)
@@ -82,7 +82,7 @@ namespace HotUpdate.Socket
             throw new Exception("malformed varint64");
         }
 
-        public static void WriteInt64(ByteBuf buf, long val)
+        public static void WriteInt64(this ByteBuf buf, long val)
         {
             while (true)
             {
@@ -110,25 +110,25 @@ namespace HotUpdate.Socket
             buf.WriteBytes(val);
         }
 
-        public static string ReadString(ByteBuf buf)
+        public static string ReadString(this ByteBuf buf)
         {
             int length = ReadInt32(buf);
             
             return buf.ReadUTFString(length);
         }
 
-        public static void WriteString(ByteBuf buf, string str)
+        public static void WriteString(this ByteBuf buf, string str)
         {
             var bytes = UTF8.GetBytes(str);
             WriteBytes(buf, bytes);
         }
 
-        public static bool ReadBool(ByteBuf buf)
+        public static bool ReadBool(this ByteBuf buf)
         {
             return buf.ReadByte() != 0;
         }
 
-        public static void WriteBool(ByteBuf buf, bool val)
+        public static void WriteBool(this ByteBuf buf, bool val)
         {
             byte value = 0;
             if (val)
