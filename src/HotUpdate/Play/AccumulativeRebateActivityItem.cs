@@ -56,7 +56,7 @@ namespace HotUpdate.Play
             nameTxt.text = Singleton<Lang>.Ins.DBGet(jumpInfo.name);
             // Highlights this activity's own entry with the select icon and the first outline
             // color.
-            bool isSelect = systemId == (int)SystemId.AccumulativeRebate;
+            bool isSelect = systemId == (int)SystemId.ACCUMULATEDCHARGE;
             GameObjectUtil.SetActive(selectIcon.gameObject, isSelect);
             nameTxt.GetComponent<TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(isSelect ? color1 : color2));
         }

@@ -46,8 +46,8 @@ namespace HotUpdate.Play
                 var info = item.Value;
                 if (!info.IsInited)
                 {
-                    info.HdID= HDManager.GetHDID(SystemId.AccumulativeRebate, item.Value.Id);
-                    var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(SystemId.AccumulativeRebate), info.HdID, () =>
+                    info.HdID= HDManager.GetHDID(SystemId.ACCUMULATEDCHARGE, item.Value.Id);
+                    var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(SystemId.ACCUMULATEDCHARGE), info.HdID, () =>
                     {
                         // The closure captures info, so the node reads the live HasPrizeCanGet
                         // each time its state is refreshed.

@@ -203,7 +203,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void RegisterHD()
         {
-            var contNode = Singleton<HDManager>.Ins.AddNode(HdID, HDManager.GetHDID((int)SystemId.AccumulativeRebate, Id),() =>
+            var contNode = Singleton<HDManager>.Ins.AddNode(HdID, HDManager.GetHDID((int)SystemId.ACCUMULATEDCHARGE, Id),() =>
             { 
                 return !FreePrizeStatus;
             });
@@ -214,7 +214,7 @@ namespace HotUpdate.Play
             for (int i = 0; i < prizeList.Count; i++)
             {
                 var prizeInfo = prizeList[i];
-                prizeInfo.HdID = HDManager.GetHDID((int)SystemId.AccumulativeRebate, Id, prizeInfo.SubId);
+                prizeInfo.HdID = HDManager.GetHDID((int)SystemId.ACCUMULATEDCHARGE, Id, prizeInfo.SubId);
                 // The lambda captures prizeInfo declared inside the loop body, so each node checks
                 // its own SubId.
                 var node = Singleton<HDManager>.Ins.AddNode(HdID, prizeInfo.HdID, () =>
@@ -234,7 +234,7 @@ namespace HotUpdate.Play
         /// </summary>
         private bool CheckHD(int subId)
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.AccumulativeRebate))
+            if (!Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.ACCUMULATEDCHARGE))
             {
                 return false;
             }

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
         {
             base.Initialize();
 
-            systemId = SystemId.AccumulativeRebate;
+            systemId = SystemId.ACCUMULATEDCHARGE;
             InitSystem();
         }
 

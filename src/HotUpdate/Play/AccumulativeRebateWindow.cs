@@ -85,7 +85,7 @@ namespace HotUpdate.Play
         {
             // Releases the binding created in Refesh with the same id built from info.Id and 0.
             // This relies on Refesh having run at least once.
-            Singleton<HDManager>.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.AccumulativeRebate, info.Id, 0));
+            Singleton<HDManager>.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACCUMULATEDCHARGE, info.Id, 0));
             base.OnUnRegisterHD();
         }
         
@@ -108,7 +108,7 @@ namespace HotUpdate.Play
                 effect = null;
             }
             info = ManagedSingleton<AccumulativeRebateData>.Ins.GetFirstInfo();
-            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.AccumulativeRebate, info.Id, 0), component.hD.gameObject);
+            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACCUMULATEDCHARGE, info.Id, 0), component.hD.gameObject);
             component.tittleTxt.text = Singleton<Lang>.Ins.DBGet(info.ActivityName);
             LoadTex2d(UIAssetDefine.AtLoadItem + info.FreePrizeData.ItemBaseDB.icon, component.freePrizeIcon);
             LoadTex2d(UIAssetDefine.AtLoadCommon +
@@ -124,7 +124,7 @@ namespace HotUpdate.Play
             var prizeList = info.GetAllPrizeInfo()
                 .OrderBy(x => x.Status).ThenBy(x => x.SubId).ToList();
             rewardList.SetDataList(prizeList);
-            var activityInfoList = ManagedSingleton<EntranceData>.Ins.GetBottomData((int)SystemId.AccumulativeRebate);
+            var activityInfoList = ManagedSingleton<EntranceData>.Ins.GetBottomData((int)SystemId.ACCUMULATEDCHARGE);
             activityList.SetDataList(activityInfoList);
             DrawEffect();
         }

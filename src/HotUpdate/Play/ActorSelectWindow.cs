@@ -143,12 +143,12 @@ namespace HotUpdate.Play
         protected override void OnRegisterHD()
         {
             base.OnRegisterHD();
-            // Race dots use SystemId.Actor as the middle key and element dots use 2. The child at
+            // Race dots use SystemId.ACTOR as the middle key and element dots use 2. The child at
             // index i maps to key i + 1. OnUnRegisterHD must build exactly the same IDs to release
             // them.
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.Actor, (int)(i + 1)), component.careerHd.transform.GetChild(i).gameObject);
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.ACTOR, (int)(i + 1)), component.careerHd.transform.GetChild(i).gameObject);
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
@@ -162,7 +162,7 @@ namespace HotUpdate.Play
             base.OnUnRegisterHD();
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.Actor, (int)(i + 1)));
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.ACTOR, (int)(i + 1)));
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
@@ -197,7 +197,7 @@ namespace HotUpdate.Play
         {
             base.OnShow();
             isComplete = true;
-            component.quenchedBodyBtn.SetActive(SystemOpener.Ins.IsOpened((int)SystemId.Actor_QuenchedBody));
+            component.quenchedBodyBtn.SetActive(SystemOpener.Ins.IsOpened((int)SystemId.QUENCHED_BODY));
             RefreshSystemOpen();
             InitView();
             curCarrer = 1;
@@ -209,16 +209,16 @@ namespace HotUpdate.Play
         /// </summary>
         private void InitQuenchedBodyBtn()
         {
-            if (!SystemOpener.Ins.IsOpened((int)SystemId.Actor_QuenchedBody))
+            if (!SystemOpener.Ins.IsOpened((int)SystemId.QUENCHED_BODY))
             {
                 component.quenchedBodyBtn.SetActive(false);
                 return;
             }
 
             component.quenchedBodyBtn.transform.Find("LockIma").SetActive(false);
-            var SystemData = DB.Get<SystemDB>((int)SystemId.Actor_QuenchedBody);
+            var SystemData = DB.Get<SystemDB>((int)SystemId.QUENCHED_BODY);
             LoadTex2d(UIAssetDefine.AtLoadMainIcon + SystemData.icon + ".png", component.quenchedBodyBtn.transform.Find("Icon").GetComponent<Image>());
-            component.quenchedBodyBtn.transform.Find("HD").SetActive(HDManager.Ins.GetState(HDManager.GetHDID((int)SystemId.Actor_QuenchedBody)));
+            component.quenchedBodyBtn.transform.Find("HD").SetActive(HDManager.Ins.GetState(HDManager.GetHDID((int)SystemId.QUENCHED_BODY)));
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace HotUpdate.Play
         /// </summary>
         private void RefreshSystemOpen()
         {
-            bool isOpened = SystemOpener.Ins.IsOpened((int)SystemId.WeaponSpirit, false);
+            bool isOpened = SystemOpener.Ins.IsOpened((int)SystemId.WEAPON_SPIRIT, false);
             component.weapon_spirit_lock_img.SetActive(!isOpened);
             component.qua_img.SetActive(isOpened);
             component.icon_img.SetActive(isOpened);
@@ -682,7 +682,7 @@ namespace HotUpdate.Play
         {
             // A hero the player does not own, or the spirit system being closed, always hides the
             // dot.
-            if (curActor == null || curActor.proto == null || !SystemOpener.Ins.IsOpened((int)SystemId.WeaponSpirit, false))
+            if (curActor == null || curActor.proto == null || !SystemOpener.Ins.IsOpened((int)SystemId.WEAPON_SPIRIT, false))
             {
                 component.weapon_spirit_hd.SetActive(false);
                 return;
@@ -906,7 +906,7 @@ namespace HotUpdate.Play
         void OnBtnCameraBack()
         {
             component.cameraBack_Btn.SetActive(false);
-            component.quenchedBodyBtn.SetActive(SystemOpener.Ins.IsOpened((int)SystemId.Actor_QuenchedBody));
+            component.quenchedBodyBtn.SetActive(SystemOpener.Ins.IsOpened((int)SystemId.QUENCHED_BODY));
             component.close_Btn.SetActive(true);
             component.camera_Btn.SetActive(true);
             component.skillContainer.SetActive(true);
@@ -968,7 +968,7 @@ namespace HotUpdate.Play
         void OnBtnWeapon()
         {
             string tips = "";
-            if (!SystemOpener.Ins.IsOpened((int)SystemId.WeaponSpirit, out tips))
+            if (!SystemOpener.Ins.IsOpened((int)SystemId.WEAPON_SPIRIT, out tips))
             {
                 TipsUtils.OpenTips(tips);
                 return;
@@ -1245,7 +1245,7 @@ namespace HotUpdate.Play
         private void OnWeaponSpiritOpen(object data)
         {
             // This event fires for any system opening. Only the weapon spirit system matters here.
-            if ((int)data != (int)SystemId.WeaponSpirit)
+            if ((int)data != (int)SystemId.WEAPON_SPIRIT)
             { return; }
             RefreshSystemOpen();
             RefreshWeaponSpirit();
@@ -1266,7 +1266,7 @@ namespace HotUpdate.Play
         //快捔修身按钮
         void OnquenchedBodyUp()
         {
-             SystemId.Open((int)SystemId.Actor_QuenchedBody,curCarrer);
+             SystemId.Open((int)SystemId.QUENCHED_BODY,curCarrer);
         }
 
         /// <summary>

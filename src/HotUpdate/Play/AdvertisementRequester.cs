@@ -4,7 +4,7 @@ using AOT;
 
 namespace HotUpdate.Play {
     public class AdvertisementRequester : BaseRequester<AdvertisementRequester> {
-        private readonly int ModId = (int)ServerModId.AdvertisementInfo;
+        private readonly int ModId = AdvertisementCMD.MOD_ID;
 
         public override void Initialize() {
             OnAdvertisementInfoGet();

@@ -5,7 +5,7 @@ using AOT;
 
 namespace HotUpdate.Play {
     public class AdvertisementResponser : BaseResponser {
-        public override int ModId => (int)ServerModId.AdvertisementInfo;
+        public override int ModId => AdvertisementCMD.MOD_ID;
 
         /// <summary>
         /// Opcodes must match the server: 0 gives the info list, 1 an error code, 2 a completed

@@ -76,7 +76,7 @@ namespace HotUpdate.Play
 				win.LoadTex2d(UIAssetDefine.AtLoadHead + actorDB.headIcon, component.lTopHeadIcon);
 				component.lLightBar.GetComponent<Image>().fillAmount = 1f;
 				component.lBarTxt.text = "100%";
-				GameObjectUtil.SetActive(component.mash, value: false);
+				GameObjectUtil.SetActive(component.mash, state: false);
 				win.LoadTex2d(UIAssetDefine.AtLoadArena + lv, component.lLightBar);
 			}
 		}
@@ -106,7 +106,7 @@ namespace HotUpdate.Play
 				// again.
 				if (heroData.Hp <= 0)
 				{
-					GameObjectUtil.SetActive(component.mash, value: true);
+					GameObjectUtil.SetActive(component.mash, state: true);
 				}
 			}
 		}

@@ -77,7 +77,7 @@ namespace HotUpdate.Play
 				win.LoadTex2d(UIAssetDefine.AtLoadHead + actorDB.headIcon, component.lTopHeadIcon);
 				component.lLightBar.GetComponent<Image>().fillAmount = 1f;
 				component.lBarTxt.text = "100%";
-				GameObjectUtil.SetActive(component.mash, value: false);
+				GameObjectUtil.SetActive(component.mash, state: false);
 				win.LoadTex2d(UIAssetDefine.AtLoadArena + lv, component.lLightBar);
 			}
 		}
@@ -107,7 +107,7 @@ namespace HotUpdate.Play
 					// The mask stays on until SetData runs again.
 					if (heroData.Hp <= 0)
 					{
-						GameObjectUtil.SetActive(component.mash, value: true);
+						GameObjectUtil.SetActive(component.mash, state: true);
 					}
 				}
 			}

@@ -17,7 +17,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            this.systemId = SystemId.Arena;
+            this.systemId = SystemId.ARENA;
             InitSystem();
         }
         

@@ -10,7 +10,7 @@ namespace HotUpdate.Play {
     public class AvoidAdvertModule : SystemSingleton<AvoidAdvertModule> {
         public override void Initialize() {
             base.Initialize();
-            systemId = (int)SystemId.AvoidAdvert;
+            systemId = (int)SystemId.AVOID_ADVERT;
             InitSystem();
         }
 
@@ -31,10 +31,10 @@ namespace HotUpdate.Play {
         protected override void InitSystem() {
             // Once unlocked and ad-free is still off in settings, the ad-free offer is queued to
             // open on entering the game; until then the module waits for the unlock event.
-            if (Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.AvoidAdvert)) {
+            if (Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.AVOID_ADVERT)) {
                 if (ManagedSingleton<SettingData>.Ins.GetInt(SettingType.IsAdFree) == 0) {
                     Singleton<GameStateModule>.Ins.AddEnterGameTriggerLogic(EnterGameTriggerLogicType.FreeAD,
-                        () => { SystemId.Open((int)SystemId.AvoidAdvert); });
+                        () => { SystemId.Open((int)SystemId.AVOID_ADVERT); });
                 }
 
                 OnInitSystem();

@@ -14,7 +14,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemId.CardDungeon;
+            systemId = (int)SystemId.CARD_MOUNTAIN;
             InitSystem();
         }
 

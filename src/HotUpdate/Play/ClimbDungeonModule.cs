@@ -12,7 +12,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemId.ClimbDungeon;
+            systemId = (int)SystemId.CLIMB_MOUNTAIN;
             InitSystem();
         }
 

@@ -123,7 +123,7 @@ namespace HotUpdate.Play
         /// <param name="ID"></param>
         private bool CheckHD(int ID)
         {
-            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.ContinuousCharging))
+            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CONTINUTECHARGE))
                 return false;
             var info = GetInfo(ID);
             if (info == null) return false;

@@ -16,7 +16,7 @@ namespace HotUpdate.Play
         {
             base.Initialize();
             // systemId must be set before InitSystem so the open check uses the right system.
-            systemId = (int)SystemId.ContinuousCharging;
+            systemId = (int)SystemId.CONTINUTECHARGE;
             InitSystem();
         }
         public override void Clean()

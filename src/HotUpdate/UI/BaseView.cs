@@ -44,7 +44,7 @@ namespace HotUpdate.UI
         /// <summary>
         /// 预制体是否已加载并初始化
         /// </summary>
-        public bool Inited { get; private set; }
+        public bool Inited { get; protected set; }
 
         public GameObject View { get; private set; }
 
