@@ -18,7 +18,7 @@ namespace HotUpdate.Play
             LoadViewPrefab("Actor/ActorAttrInfo.prefab");
             // The item prefab loads through a callback. OnShow instantiates from attrItemObj, so
             // it relies on the load having finished before the window is shown.
-            LoadItemPrefab("UI/Actor/Item/ActorAttrItem.prefab", (asset) =>
+            LoadItemPrefab<GameObject>("UI/Actor/Item/ActorAttrItem.prefab", (asset) =>
             {
                 attrItemObj = asset;
             });

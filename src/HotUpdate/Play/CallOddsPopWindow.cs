@@ -21,7 +21,7 @@ namespace HotUpdate.Play {
         private GameObject callOddsItemObj;
         public CallOddsPopWindow() {
             LoadViewPrefab("Call/CallOddsPop.prefab");
-            LoadItemPrefab("UI/Call/Item/CallOddsItem.prefab", (asset) => {
+            LoadItemPrefab<GameObject>("UI/Call/Item/CallOddsItem.prefab", (asset) => {
                 callOddsItemObj = asset;
             });
         }

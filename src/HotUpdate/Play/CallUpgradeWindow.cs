@@ -39,7 +39,7 @@ namespace HotUpdate.Play
         public CallUpgradeWindow()
         {
             LoadViewPrefab("Call/CallUpgrade.prefab");
-            LoadItemPrefab("UI/Call/Item/CallOddsItem.prefab", asset =>
+            LoadItemPrefab<GameObject>("UI/Call/Item/CallOddsItem.prefab", asset =>
             {
                 callOddsItemObj = asset;
             });

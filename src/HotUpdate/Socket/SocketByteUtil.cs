@@ -98,13 +98,13 @@ namespace HotUpdate.Socket
             }
         }
         
-        public static byte[] ReadBytes(ByteBuf buf)
+        public static byte[] ReadBytes(this ByteBuf buf)
         {
             int length = ReadInt32(buf);
             return buf.ReadBytes(length);
         }
         
-        public static void WriteBytes(ByteBuf buf, byte[] val)
+        public static void WriteBytes(this ByteBuf buf, byte[] val)
         {
             WriteInt32(buf, val.Length);
             buf.WriteBytes(val);
@@ -139,12 +139,12 @@ namespace HotUpdate.Socket
             buf.WriteByte(value);
         }
 
-        public static int ReadByte(ByteBuf buf)
+        public static int ReadByte(this ByteBuf buf)
         {
             return buf.ReadByte();
         }
 
-        public static void WriteByte(ByteBuf buf, int value)
+        public static void WriteByte(this ByteBuf buf, int value)
         {
             buf.WriteByte((byte)value);
         }
@@ -190,7 +190,7 @@ namespace HotUpdate.Socket
         /// <summary>
         /// Checks for a complete varint without consuming it; the read index is always restored.
         /// </summary>
-        public static bool CanReadInt32(ByteBuf buf)
+        public static bool CanReadInt32(this ByteBuf buf)
         {
             int oldIndex = buf.ReadIndex;
             while (buf.ReadableCount > 0)

@@ -1,0 +1,9 @@
+namespace HotUpdate.Play
+{
+    public class ChatItemInfo
+    {
+        public class ServerChatItemInfo
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace HotUpdate.Play
+{
+    public class ChatSiLiaoData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace HotUpdate.Play
+{
+    public static class ChatUseKeys
+    {
+    }
+}
