@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Google.Protobuf.Collections;
-using HotUpdate.Mail;
-using HotUpdate.Play.UI.NewFunction;
 using HotUpdate.Socket;
 using Proto;
 using SuperScrollView;
 using UnityEngine;
-using HotUpdate.Play.UI.Login;
 
 namespace HotUpdate.Play
 {
@@ -126,7 +123,7 @@ namespace HotUpdate.Play
         /// <param name="ID"></param>
         private bool CheckHD(int ID)
         {
-            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.ContinuousCharging))
+            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CONTINUTECHARGE))
                 return false;
             var info = GetInfo(ID);
             if (info == null) return false;
