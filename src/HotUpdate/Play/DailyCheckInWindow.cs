@@ -7,7 +7,6 @@ using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using Label = AOT.Label;
 
 namespace HotUpdate.Play
 {

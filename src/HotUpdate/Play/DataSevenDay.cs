@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using AOT;
 using HotUpdate.Event;
-using ResFramework;
 using Object = UnityEngine.Object;
 
 namespace HotUpdate.Play

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ArtScriptsLib;
 using AOT;
 using DG.Tweening;
 using UnityEngine;

@@ -1,13 +1,11 @@
 using AOT;
 using HotUpdate.Asset;
 using System.Collections.Generic;
-using HotUpdate.Concept;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using ArtScriptsLib;
 using SuperScrollView;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using HotUpdate.Concept;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -7,13 +7,8 @@ using UnityEngine.EventSystems;
 using HotUpdate.UIExtern;
 using HotUpdate.Play;
 using HotUpdate.UI;
-using HotUpdate.RedDot;
-using Framework.Utils;
-using Framework.MVC;
 using HotUpdate.Event;
-using Framework.MVC.Util;
 using DG.Tweening;
-using HotUpdate.TimerAction;
 
 namespace HotUpdate.Play
 {

@@ -5,10 +5,6 @@ using UnityEngine.UI;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using Framework.MVC;
-using Framework.Utils;
-using Framework.MVC.Util;
-using HotUpdate.RedDot;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 

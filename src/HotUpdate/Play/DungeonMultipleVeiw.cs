@@ -5,14 +5,9 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using HotUpdate.RedDot;
-using Framework.MVC;
-using Framework.Utils;
 
-using Framework.MVC.Util;
 using Cysharp.Threading.Tasks;
 using LitJson;
-using HotUpdate.TimerAction;
 using DG.Tweening;
 
 namespace HotUpdate.Play

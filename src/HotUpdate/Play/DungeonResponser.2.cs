@@ -1,13 +1,6 @@
 using AOT;
-using DarkTonic.MasterAudio;
-using HotUpdate.Drama;
-using HotUpdate.Endless;
-using HotUpdate.Guide;
-using HotUpdate.Pet;
-using HotUpdate.Scripts.UI.UIDialogue;
 using Proto;
 using Spine.Unity;
-using static SoundConstDefineAudioManagerConst;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,8 +9,6 @@ using DG.Tweening;
 using HotUpdate.UI;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using Socket;
-using TypeScriptGenerates;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HotUpdate.Common.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 namespace HotUpdate.Play

@@ -1,5 +1,4 @@
 using AOT;
-using cfg.idip;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using HotUpdate.Common.Runtime;
 using HotUpdate.UIExtern;
 using UnityEngine;
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HotUpdate.Common.Runtime;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using UnityEngine;

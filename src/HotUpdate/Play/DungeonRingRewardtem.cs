@@ -1,5 +1,4 @@
 using System.Linq;
-using cfg.common;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

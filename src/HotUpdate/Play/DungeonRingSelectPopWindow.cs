@@ -1,4 +1,3 @@
-using GamePool2;
 using HotUpdate.UIExtern;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using cfg.common;
 using System;
 using System.Collections.Generic;
 using AOT;

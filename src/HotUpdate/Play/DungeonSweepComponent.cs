@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
-using ArtScriptsLib;
 using TMPro;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LocalModels.Bean;
 using UnityEngine;
 using System.Linq;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using HotUpdate.Data;
 using HotUpdate.UI;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,6 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using HotUpdate.Prizes;
 using UnityEngine;
 using LitJson;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using ArtScriptsLib.UI.Extern;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using UnityEngine;

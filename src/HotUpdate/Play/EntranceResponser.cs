@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Login;
 using Proto;
 
 namespace HotUpdate.Play

@@ -1,7 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Login;
-using ArtScriptsLib.UI.Extern;
 using Proto;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using Facade = AOT.ConfigFacade;
-using Zenvalor.Data;
-using Packet;
 using Proto;
 using UnityEngine;
 using Random = UnityEngine.Random;

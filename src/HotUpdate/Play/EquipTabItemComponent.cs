@@ -1,10 +1,5 @@
-using Game.UI;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCore.Log;
-using GameCore.Tools;
-using Plugins.Table.Tables;
 using HotUpdate.Play;
 using HotUpdate.UIExtern;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Facade = AOT.ConfigFacade;
 using UnityEngine;
-using Packet;
 using AOT;
 using Proto;
 

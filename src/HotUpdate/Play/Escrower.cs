@@ -1,6 +1,5 @@
 using System;
 using AOT;
-using ArtScriptsLib;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using HotUpdate.Utility;
 
 namespace HotUpdate.Play
 {

@@ -6,7 +6,6 @@ using Sirenix.OdinInspector;
 using Proto;
 
 using AOT;
-using HotUpdate.TowerStairs;
 using System.Linq;
 using HotUpdate.Play;
 using HotUpdate.UIExtern;

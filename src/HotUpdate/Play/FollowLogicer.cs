@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.Scripts.Game.Map;
 
 namespace HotUpdate.Play
 {

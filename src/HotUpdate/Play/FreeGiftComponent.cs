@@ -1,10 +1,7 @@
-using GARBEZO.UIComponent;
 using UnityEngine;
 using UnityEngine.UI;
 using AOT;
 using HotUpdate.UIExtern;
-using HotUpdate.Script.UI;
-using HotUpdate.Script.Util;
 
 namespace HotUpdate.Play{
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using HotUpdate.UIConst;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

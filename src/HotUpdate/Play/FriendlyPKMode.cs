@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Google.Protobuf.Collections;
 using HotUpdate.UI;
-using HotUpdate.Utility;
 using UnityEngine;
 
 namespace HotUpdate.Play

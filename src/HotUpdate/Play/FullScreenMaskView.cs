@@ -2,7 +2,6 @@ using AOT;
 using DG.Tweening;
 using HotUpdate.Asset;
 using HotUpdate.UI;
-using IO;
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using GameData;
 using HotUpdate.Socket;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,8 +1,5 @@
-using GameCore.Tools;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCore.Log;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using HotUpdate.Play;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AOT.Event;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

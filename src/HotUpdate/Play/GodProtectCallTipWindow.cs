@@ -2,8 +2,6 @@ using UnityEngine;
 using AOT;
 using UnityEngine.UI;
 using DG.Tweening;
-using HotUpdate.Sound;
-using static HotUpdate.Play.GameEnum;
 
 namespace HotUpdate.Play
 {

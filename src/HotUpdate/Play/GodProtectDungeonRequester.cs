@@ -1,10 +1,6 @@
 using System;
 using AOT;
 using Proto;
-using static SoundConstDefineAudioManagerConst;
-using static ConstDefineGV;
-using Socket;
-using TypeScriptGenerates;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,13 +1,9 @@
 using AOT;
 using Proto;
-using static SoundConstDefineAudioManagerConst;
-using TypeScriptGenerates;
 using System.Runtime.CompilerServices;
-using Project.Scripts.UI.UIBattle;
 using HotUpdate.UI;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using HotUpdate.Pet;
 
 namespace HotUpdate.Play
 {

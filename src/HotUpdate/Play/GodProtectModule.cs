@@ -1,5 +1,4 @@
 using AOT;
-using AOT.Event;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using UnityEngine;

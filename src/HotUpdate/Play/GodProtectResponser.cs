@@ -1,6 +1,5 @@
 using System;
 using AOT;
-using AOT.Event;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;

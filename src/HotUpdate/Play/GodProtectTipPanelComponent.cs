@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameLogic;
 using HotUpdate;
 using HotUpdate.UIExtern;
 

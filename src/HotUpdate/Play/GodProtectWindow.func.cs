@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using HotUpdate.Event;
 using AOT;
 using HotUpdate.UIExtern;
-using HotUpdate.HTools.ShieldWord;
 using SuperScrollView;
 
 namespace HotUpdate.Play

@@ -1,7 +1,6 @@
 using static HotUpdate.GameEnum;
 using HotUpdate.UIExtern;
 using UnityEngine;
-using HotUpdate.Effect;
 
 namespace HotUpdate.Play
 {

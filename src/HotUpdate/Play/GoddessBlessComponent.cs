@@ -1,5 +1,4 @@
 using HotUpdate.UIExtern;
-using HotUpdate.UIWidget;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {
-using GameUtils;
     /// <summary>
     /// Ranking cell that shows one player's score, kills and guild, and highlights the row that
     /// belongs to the viewing player.

@@ -2,8 +2,6 @@ using AOT;
 using HotUpdate.Event;
 using System;
 using System.Collections.Generic;
-using ArtScriptsLib;
-using GameDB;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using SuperScrollView;

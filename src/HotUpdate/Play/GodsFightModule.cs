@@ -1,6 +1,4 @@
 using AOT;
-using GameDB;
-using HotUpdate.Network;
 using HotUpdate.Socket;
 using UnityEngine;
 using UnityEngine.Rendering;

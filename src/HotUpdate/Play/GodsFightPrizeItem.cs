@@ -3,8 +3,6 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using AOT;
-using HotUpdate.Network;
-using GameDB;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using Object = UnityEngine.Object;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {
-using GameUtils;
     /// <summary>
     /// Reward cell for one item. An itemId of -1 marks an empty slot that hides the whole "all"
     /// node.

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {
-using GameUtils;
     /// <summary>
     /// Ranking cell for the rank popup. It matches GodsFightCommonItem except that the
     /// self-highlight is always off.

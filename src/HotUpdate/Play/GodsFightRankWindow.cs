@@ -4,11 +4,9 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Debug = Debugger.Debug;
 
 namespace HotUpdate.Play
 {
-   using  GameUtils;
     /// <summary>
     /// Window with three tabs: score ranking (0), rank rewards (1) and survival rewards (2). The
     /// tab data values drive the switch in OnChildSwitch.

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {
-using GameUtils;
     /// <summary>
     /// Popup that shows the rules text for the event.
     /// </summary>

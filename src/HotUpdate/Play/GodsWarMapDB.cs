@@ -1,7 +1,6 @@
 using UnityEngine;
 using Sirenix.OdinInspector;
 using System.Xml.Serialization;
-using HotUpdate.Scripts.Tool.DataManager.GeneratedFiles;
 
 namespace HotUpdate.Play
 {

@@ -1,6 +1,4 @@
 using HotUpdate;
-using HotUpdate.Network;
-using GameDB;
 using UnityEngine;
 using HotUpdate.Play;
 using AOT;

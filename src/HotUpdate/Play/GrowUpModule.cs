@@ -1,4 +1,3 @@
-using HotUpdate.Module;
 
 namespace HotUpdate.Play
 {

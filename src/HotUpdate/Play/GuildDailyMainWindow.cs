@@ -1,7 +1,6 @@
 using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
-using HotUpdate.Game;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System;

@@ -4,7 +4,6 @@ using System.Linq;
 using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.Scripts.Config.ArrayConfig;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using AOT;
 using HotUpdate.Event;
 using LitJson;
-using Progress.CipherExtensions;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
-using PelriZo;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

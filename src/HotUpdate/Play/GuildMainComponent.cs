@@ -2,7 +2,6 @@ using HotUpdate;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
-using ET;
 namespace HotUpdate.Play 
 {
 	public class GuildMainComponent:ComponentBase

@@ -2,7 +2,6 @@ using AOT;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using LitJson;
-using Progress.CipherExtensions;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

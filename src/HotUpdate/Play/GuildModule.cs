@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Net;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TFW;
 using DG.Tweening;
-using TFW.UI;
 using HotUpdate.UIExtern;
 namespace HotUpdate.Play
 {

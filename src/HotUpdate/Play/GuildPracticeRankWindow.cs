@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
-using Packages.TableDB.GetTable;
 using UnityEngine;
 using UnityEngine.UI;
 

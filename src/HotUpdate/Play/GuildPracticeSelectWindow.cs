@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Play.Dungeon.ActorFloatTips;
 using HotUpdate.UIExtern;
-using Packages.TableDB.GetTable;
 using UnityEngine;
 using UnityEngine.UI;
 

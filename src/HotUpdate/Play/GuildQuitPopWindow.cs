@@ -1,6 +1,5 @@
 using AOT;
 using LitJson;
-using Progress.CipherExtensions;
 using SuperScrollView;
 using System.Collections.Generic;
 using HotUpdate.UIExtern;

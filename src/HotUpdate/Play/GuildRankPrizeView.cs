@@ -5,7 +5,6 @@ using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using SuperScrollView;
-using TimerEX;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 

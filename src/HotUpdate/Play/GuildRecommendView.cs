@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
 using AOT;
-using HotUpdate.Network;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

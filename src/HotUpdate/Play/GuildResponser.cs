@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using ArtUtils;
-using cfg;
-using Config.Common;
-using Framework.ConfigModule;
-using HotUpdate.Config;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using LitJson;

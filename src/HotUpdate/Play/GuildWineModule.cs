@@ -1,5 +1,4 @@
 using HotUpdate.Event;
-using HotUpdate.Message;
 using HotUpdate.UI;
 
 namespace HotUpdate.Play

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Message;
-using TallaVan;
-using TallaVan.Lib.Localize;
 using UnityEngine;
 
 namespace HotUpdate.Play
