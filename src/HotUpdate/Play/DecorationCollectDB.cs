@@ -126,5 +126,13 @@ namespace HotUpdate.Play
 			get;
 			set;
 		}
+
+		/// <summary>
+		/// 每张子表按自己的列顺序覆盖 Read；共用的基类行本身不从数据读取
+		/// </summary>
+		public virtual int Read(ByteBuf buf)
+		{
+			throw new System.NotSupportedException(GetType().Name + " 的行由子表读取");
+		}
     }
 }

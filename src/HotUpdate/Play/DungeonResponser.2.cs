@@ -17,7 +17,7 @@ namespace HotUpdate.Play
     /// Routes replies for the dungeon protocol module to handlers by message type; each handler
     /// reads its fields from the buffer in the order the server wrote them.
     /// </summary>
-    public class DungeonResponser : BaseResponser
+    public partial class DungeonResponser : BaseResponser
     {
         public override int ModId { get { return (int)ProtoIDDungeon.Ptoto_DungeonId; } }
         /// <summary>

@@ -8,7 +8,7 @@ namespace HotUpdate.Play
     /// <summary>
     /// 主线副本
     /// </summary>
-    public class DungeonResponser : BaseResponser
+    public partial class DungeonResponser : BaseResponser
     {
         public override int ModId => (int)PALCARD_SOCKET.DUNGEON_MOD;
      

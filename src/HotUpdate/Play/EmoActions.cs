@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using AOT;
+using HotUpdate.UIExtern;
 namespace HotUpdate.Play
 {
     public static class EmoActions

@@ -10,7 +10,7 @@ namespace HotUpdate.Play
     /// Marks an enum field with an integer read back through GetEnumMemberInt.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field, Inherited = false, AllowMultiple = false)]
-    public class EnumMenberInt : Attribute
+    public class EnumMenberInt : System.Attribute
     {
         private int value;
         private bool isValueSetExplicitly = false;

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
         private Tween flyTween;
         private Sequence leftWingTween;
         private Sequence rightWingTween;
-        private Effect.Effect effect;
+        private Effect effect;
 
         public override Transform transform => component.mTransform;
         public override Transform root => component.mTransform;
@@ -29,7 +29,7 @@ namespace HotUpdate.Play
             PlayFlyAnim();
             if (db.isPlayEffect && effect == null)
             {
-                effect = Effect.EffectUtils.PlayEffecting(2100129, component.icon_Bg.transform, Vector2.zero);
+                effect = EffectUtils.PlayEffecting(2100129, component.icon_Bg.transform, Vector2.zero);
             }
         }
         public override void Close()

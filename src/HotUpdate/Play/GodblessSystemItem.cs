@@ -12,7 +12,7 @@ namespace HotUpdate.Play
     {
         private GodblessSystemItemComponent component;
         private Transform[] icons;
-        private Effect.Effect effect;
+        private Effect effect;
         public override Transform transform => component.mTransform;
         public override Transform root => component.mTransform;
         public GodblessSystemItem(SystemDB db, GameObject icon)

@@ -6,7 +6,7 @@ namespace HotUpdate.Play
     /// <summary>
     /// 引导气泡
     /// </summary>
-    public class GuideTipView : UI.UIView {
+    public class GuideTipView : UIView {
         GuideTipComponent component;
         Sequence sequence;
         Effect effect;
