@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AOT;
-using ArtUtils;
 using HotUpdate.Event;
 using UnityEngine;
 using DG.Tweening;

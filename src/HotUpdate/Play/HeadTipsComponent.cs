@@ -1,5 +1,4 @@
 using UnityEngine;
-using SeldaTro;
 
 namespace HotUpdate.Play
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Sirenix.OdinInspector;
-using HotUpdate.UIBase;
 using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play

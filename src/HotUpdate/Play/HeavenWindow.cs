@@ -1,5 +1,4 @@
 using UnityEngine;
-using HotUpdate.UIBase;
 using AOT;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using AOT;
 using DG.Tweening;
-using Framework;
 using HotUpdate.Event;
 using System;
 using System.Collections.Generic;

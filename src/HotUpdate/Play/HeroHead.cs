@@ -1,11 +1,9 @@
 using AOT;
 using DG.Tweening;
 using HotUpdate.Asset;
-using HotUpdate.Base.Asset;
 using HotUpdate.Event;
 using Spine.Unity;
 using System;
-using TEngine;
 using UnityEngine;
 using static UnityEngine.EventSystems.EventTrigger;
 using Color = UnityEngine.Color;

@@ -1,9 +1,7 @@
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System;
-using ET;
-using ObviLia;
-using ObviLia.Asset;
+using HotUpdate.Asset;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,4 @@
-using DB;
 using HotUpdate.Event;
-using HotUpdate.Scene;
 using HotUpdate.Socket;
 using LitJson;
 using Proto;

@@ -1,8 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using HotUpdate.Config;
 using HotUpdate.Event;
-using HotUpdate.Help;
 using HotUpdate.UI;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Help;
-using HotUpdate.Config;
 using HotUpdate.Event;
-using HotUpdate.Help;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

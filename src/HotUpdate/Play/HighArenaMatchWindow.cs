@@ -1,9 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Help;
-using HotUpdate.Config;
 using HotUpdate.Event;
-using HotUpdate.Help;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System.Collections.Generic;

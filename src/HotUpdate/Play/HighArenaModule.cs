@@ -1,12 +1,7 @@
-using DB;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;
 using UnityEngine;
-using ET;
-using HotUpdate.Battle.Sys;
-using HotUpdate.Player;
-using HotUpdate.Ui;
 namespace HotUpdate.Play
 {
     public class HighArenaModule : SystemSingleton<HighArenaModule>

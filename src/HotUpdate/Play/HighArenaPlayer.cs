@@ -1,5 +1,4 @@
 using Google.Protobuf;
-using HotUpdate.ComponentUtils;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System;

@@ -1,5 +1,4 @@
 using Google.Protobuf;
-using GuildBattleCfg;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using HotUpdate.Map;
 using Random = UnityEngine.Random;
 
 namespace HotUpdate.Play

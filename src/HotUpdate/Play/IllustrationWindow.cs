@@ -5,7 +5,6 @@ using HotUpdate.UIExtern;
 using LitJson;
 using UnityEngine;
 using HotUpdate.Play;
-using HotUpdate.Sound;
 using Spine;
 using Spine.Unity;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using AOT;
 using Google.Protobuf.Collections;
 using Proto;
 using UnityEngine;
-using static Features.Mine.MineData;
 
 namespace HotUpdate.Play
 {

@@ -1,10 +1,8 @@
 using AOT;
-using DB;
 using HotUpdate.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cfg;
 using HotUpdate.Event;
 using HotUpdate.Socket;
 using Proto;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using HotUpdate.Character.Task;
-using Character.Character.Cast;
 using HotUpdate.Event;
-using HotUpdate.Map;
-using HotUpdate.Play.Follow;
 using UnityEngine;
 
 namespace HotUpdate.Play

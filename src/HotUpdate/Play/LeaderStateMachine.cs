@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Prj.Pipe;
 
 namespace HotUpdate.Play
 {

@@ -1,5 +1,4 @@
 using AOT;
-using HotUpdate.UI.View;
 using HotUpdate.UIExtern;
 using System.Collections.Generic;
 using UnityEngine;

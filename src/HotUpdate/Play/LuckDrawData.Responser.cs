@@ -2,7 +2,6 @@ using AOT;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.File;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using Proto;

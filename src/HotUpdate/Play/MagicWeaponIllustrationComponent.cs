@@ -1,5 +1,4 @@
 //本文件是脚本工具自动生成的,请不要直接修改此文件!
-using HotUpdate.UIExtern.ListengerExtension;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

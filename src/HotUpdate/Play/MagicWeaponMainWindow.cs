@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AOT;
 using DG.Tweening;
-using HotUpdate.UI.Component;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,9 +1,7 @@
-using Hotfix_UI;
 using HotUpdate;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using AOT;
-using SameParticle;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Text;
 using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
-using HotUpdate.Extern;
 using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play

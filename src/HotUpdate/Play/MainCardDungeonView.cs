@@ -1,4 +1,3 @@
-using CFG;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -2,8 +2,6 @@ using UnityEngine;
 using LitJson;
 using Sirenix.OdinInspector;
 using System.Xml.Serialization;
-using Table;
-using HotUpdate.Scripts.Tool.DataManager.GeneratedFiles;
 
 namespace HotUpdate.Play
 {

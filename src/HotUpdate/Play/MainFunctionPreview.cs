@@ -1,7 +1,6 @@
 using DG.Tweening;
 using HotUpdate.Event;
 using UnityEngine;
-using Logger = HotUpdate.Utility.Logger;
 
 namespace HotUpdate.Play
 {

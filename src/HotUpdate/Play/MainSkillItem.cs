@@ -1,4 +1,3 @@
-using Hotfix_UI;
 using HotUpdate;
 using HotUpdate.Event;
 using HotUpdate.UI;

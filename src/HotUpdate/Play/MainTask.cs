@@ -1,7 +1,6 @@
 using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
-using Lib.Core;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Event;
-using Lib.Core;
 using UnityEngine;
 using UnityEngine.UI;
 

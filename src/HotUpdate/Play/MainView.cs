@@ -4,25 +4,13 @@ using Cysharp.Threading.Tasks;
 using HotUpdate.UI;
 using UnityEngine.UI;
 using DG.Tweening;
-using HotUpdate.UI.View;
 using Vector3 = UnityEngine.Vector3;
 using HotUpdate.Event;
 using AOT;
 using System.Collections.Generic;
 using UnityEngine;
-using Tools;
 using HotUpdate.UIExtern;
-using Bag;
-using Mail;
-using DunGeon;
 using Vector2 = UnityEngine.Vector2;
-using static MarketData;
-using static QueueWindowModule;
-using static WindowManager;
-using static DataDefine;
-using static ChatUseKeys;
-using static ChatData;
-using static ChatEnums;
 
 namespace HotUpdate.Play
 {

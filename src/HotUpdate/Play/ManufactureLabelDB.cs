@@ -1,5 +1,3 @@
-using Code.BakeScene;
-using HotUpdate.Scripts.Config;
 
 namespace HotUpdate.Play
 {

@@ -1,5 +1,3 @@
-using Code.BakeScene;
-using HotUpdate.Scripts.Config;
 using UnityEngine;
 
 namespace HotUpdate.Play

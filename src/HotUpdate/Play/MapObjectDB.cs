@@ -2,7 +2,6 @@ using System;
 using AOT;
 using System.Collections.Generic;
 using UnityEngine;
-using HotUpdate.Scripts.Config;
 
 namespace HotUpdate.Play
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Code.BakeScene;
 
 namespace HotUpdate.Play
 {

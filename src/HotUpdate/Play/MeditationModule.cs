@@ -1,8 +1,5 @@
 using AOT;
-using ArtSdkGame.socket;
-using AssemblyCommon;
 using HotUpdate.Socket;
-using HotUpdate.ToolGame;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using AOT;
 using DG.Tweening;
-using HotUpdate.Play.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using ArtSdkGame.socket;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play

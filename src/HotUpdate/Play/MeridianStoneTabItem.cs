@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using AOT;
 using HotUpdate.UIExtern;
-using ArtNodeAssets.Scripts.Gameplay.UI.ToolTips;
 namespace HotUpdate.Play
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using Code.BakeScene.Config;
-using HotUpdate.Scripts.Config;
 
 namespace HotUpdate.Play
 {

@@ -121,6 +121,20 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
+        /// Keys of the index, so records not decoded yet are included.
+        /// </summary>
+        public override int[] GetKeys()
+        {
+            if (positions == null)
+            {
+                return null;
+            }
+            int[] keys = new int[positions.Count];
+            positions.Keys.CopyTo(keys, 0);
+            return keys;
+        }
+
+        /// <summary>
         /// Checks the index, not the cache, so evicted records still count as present.
         /// </summary>
         public override bool Has(int key)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Character.Map;
 namespace HotUpdate.Play
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using AOT;
-using Framework;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

@@ -1,6 +1,5 @@
 using AOT;
 using HotUpdate.Asset;
-using HotUpdate.Base.Asset;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,4 +1,3 @@
-using ArtScriptsLib;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,5 +1,4 @@
 using Proto;
-using ET;
 using AOT;
 using HotUpdate.Socket;
 

@@ -1,5 +1,4 @@
 using AOT;
-using GameData;
 using HotUpdate.Socket;
 using UnityEngine;
 

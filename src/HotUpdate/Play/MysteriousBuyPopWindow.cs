@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using HotUpdate.Mystery;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

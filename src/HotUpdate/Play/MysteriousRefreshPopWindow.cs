@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using HotUpdate.Event;
-using HotUpdate.Mystery;
 using HotUpdate.UI;
 using UnityEngine;
 

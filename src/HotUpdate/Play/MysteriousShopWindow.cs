@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using AOT;
 using HotUpdate.Event;
-using HotUpdate.Mystery;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using UnityEngine;

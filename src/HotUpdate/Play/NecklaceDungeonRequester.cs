@@ -1,11 +1,7 @@
 using System;
 using AOT;
 using Proto;
-using static SoundConstDefineAudioManagerConst;
-using static ConstDefineGV;
-using Socket;
 using HotUpdate.Socket;
-using TypeScriptGenerates;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,11 +1,8 @@
 using AOT;
 using Proto;
-using static SoundConstDefineAudioManagerConst;
 using System.Linq;
-using static ConstDefineGV;
 using HotUpdate.Event;
 using HotUpdate.Socket;
-using TypeScriptGenerates;
 
 namespace HotUpdate.Play
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using System.Xml.Serialization;
-using HotUpdate.Scripts.Tool.DataManager.GeneratedFiles;
 namespace HotUpdate.Play
 {
 	///<summary>

@@ -4,7 +4,6 @@ using HotUpdate.Socket;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using DB_Illustration = HotUpdate.IllustrationDB;
 using DG.Tweening;
 namespace HotUpdate.Play
 {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static HotUpdate.Play.PlayerAttrWindow;
 
 namespace HotUpdate.Play
 {

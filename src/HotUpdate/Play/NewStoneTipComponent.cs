@@ -1,9 +1,4 @@
 using DG.Tweening;
-using Framework.ExternEndLogic;
-using Framework.ExternLogic;
-using Framework.UI;
-using Framework.UI.Utility;
-using Framework.Utils;
 using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using AOT;
 using Proto;
-using Server;
 using SuperScrollView;
 
 namespace HotUpdate.Play

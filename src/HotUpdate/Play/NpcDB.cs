@@ -1,5 +1,4 @@
 using AOT;
-using ArtScriptsLib;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -1,7 +1,6 @@
 using AOT;
 using DG.Tweening;
 using HotUpdate.Asset;
-using HotUpdate.Base.Asset;
 using UnityEngine;
 using UnityEngine.UI;
 

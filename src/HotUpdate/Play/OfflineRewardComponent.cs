@@ -1,8 +1,5 @@
-using HotUpdate.BagPack;
 using HotUpdate.Event;
-using HotUpdate.Task;
 using HotUpdate.UIExtern;
-using Threads;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,10 +1,7 @@
-using DataCenter;
-using HotUpdate.BagPack;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using UIExtern;
 
 namespace HotUpdate.Play
 {

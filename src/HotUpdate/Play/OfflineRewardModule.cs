@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using HotUpdate.BagPack;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

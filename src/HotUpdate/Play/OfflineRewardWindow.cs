@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataCenter;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
-using UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
 

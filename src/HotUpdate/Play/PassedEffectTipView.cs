@@ -1,6 +1,5 @@
 using AOT;
 using DG.Tweening;
-using GameConfigs;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using HotUpdate.UIExtern;
 using HotUpdate;
 using DG.Tweening;
-using HotUpdate.Tool;
 using LitJson;
 
 namespace HotUpdate.Play {

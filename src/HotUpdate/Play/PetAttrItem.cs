@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using Anima2D;
-using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using JaldeLio.Table;
 using HotUpdate.UIExtern;
 using HotUpdate;
 using HotUpdate.Play;

@@ -1,4 +1,3 @@
-using ArtScriptsLib;
 using System.Collections.Generic;
 
 namespace HotUpdate.Play

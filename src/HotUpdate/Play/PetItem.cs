@@ -1,10 +1,6 @@
 using UnityEngine;
-using Framework;
-using Anima2D;
-using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using JaldeLio.Table;
 using HotUpdate.UIExtern;
 using HotUpdate;
 using HotUpdate.Play;

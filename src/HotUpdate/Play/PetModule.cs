@@ -3,7 +3,6 @@ namespace HotUpdate.Play
 	using AOT;
 	using HotUpdate;
 	using HotUpdate.Socket;
-	using Package;
 
 	/// <summary>
 	/// Pet system: loads the pet tables and sets up networking once both the system is open and the

@@ -1,4 +1,3 @@
-using ArtScriptsLib;
 
 namespace HotUpdate.Play
 {

@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using Ghost.Utils;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using JaldeLio.Table;
 using HotUpdate;
 using HotUpdate.Play;
 using AOT;

@@ -1,4 +1,3 @@
-using HotUpdate.Play.UI;
 
 namespace HotUpdate.Play
 {

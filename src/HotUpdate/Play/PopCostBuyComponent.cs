@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JaldeLio.Table;
 using HotUpdate.UIExtern;
 using HotUpdate;
 using HotUpdate.Play;

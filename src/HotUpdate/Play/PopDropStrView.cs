@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ArtScriptsLib.UIValueObject;
 using UnityEngine;
 using HotUpdate.Event;
 

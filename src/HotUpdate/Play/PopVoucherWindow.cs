@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AOT;
-using HotUpdate.Rp;
 using HotUpdate.Socket;
 using SuperScrollView;
 using UnityEngine;
