@@ -1,0 +1,12 @@
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 红点编号：竞技场的免费次数。
+    /// The first key of a badge id (HDManager.GetHDID key1). The numbers lie outside the system
+    /// ids and apart from the other badge groups, so they meet no badge registered by a system id.
+    /// </summary>
+    public static class HDView
+    {
+        public const int Healthy_Free = 3111;
+    }
+}
