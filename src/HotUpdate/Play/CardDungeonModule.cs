@@ -1,8 +1,8 @@
-using ArtScripts.LuaNet;
 using HotUpdate.Socket;
 using HotUpdate.UI;
 using SuperScrollView;
 using UnityEngine;
+using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>
@@ -14,7 +14,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemId.CardDungeon;
+            systemId = (int)SystemId.CARD_MOUNTAIN;
             InitSystem();
         }
 

@@ -13,9 +13,9 @@ namespace HotUpdate.Play
         public SpellBaseDB spell;
         public Vector2 position;
 
-        public int Type => BehaviorType.Repel;
+        public int Type => BehaviorType.REPEL;
 
-        public int State => StateType.Repel;
+        public int State => StateType.REPELLING;
 
         /// <summary>
         /// Not replaceable, so a waiting repel is never displaced by a move or an idle request.
