@@ -44,8 +44,59 @@ namespace Host
                 Console.Error.WriteLine($"[host] {which}: the start class {typeName} is not in the {assembly} build yet");
                 return null;
             }
+            if (which == "rpg")
+                CreateRpgScene();
             var go = new GameObject(type.Name);
             return go.AddComponent(type);
+        }
+
+        /// <summary>
+        /// The objects of the RPG's scene that its code finds by name or tag (Unity's scene holds them):
+        /// the canvases under "UI" and its NameBar/Hide/Hurt layers (Container.Initialize), "Scene",
+        /// the cameras under "Cameras" (UIController.Initialize) and the main camera (Camera.main in
+        /// Bootstraps), the lights (LightManager.Initialize) and the post-process volume
+        /// (PostProcessManager). Plain GameObjects with only the components the code reads from them.
+        /// </summary>
+        private static void CreateRpgScene()
+        {
+            var ui = new GameObject("UI");
+            // The canvases in the order of UIRootType, back to front; the code reads each one's
+            // Canvas (sortingOrder) and CanvasScaler, and the GraphicRaycaster of those it switches.
+            string[] canvases = { "SceneUI", "MainUI", "MainTopUI", "UI", "Special", "Special2", "PopUI", "NoticeUI", "AfficheUI", "Tip", "Top", "SpecialTop" };
+            string[] withoutRaycaster = { "SceneUI", "Tip", "Top" };
+            for (int i = 0; i < canvases.Length; i++)
+            {
+                var layer = Child(ui, canvases[i]);
+                layer.AddComponent<Canvas>().sortingOrder = i * 100;
+                layer.AddComponent<UnityEngine.UI.CanvasScaler>();
+                if (Array.IndexOf(withoutRaycaster, canvases[i]) < 0)
+                    layer.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+            }
+            Child(ui, "NameBar");
+            Child(ui, "Hide");
+            Child(ui, "Hurt");
+
+            new GameObject("Scene");
+
+            var cameras = new GameObject("Cameras");
+            Child(cameras, "UICamera").AddComponent<Camera>();
+            var sceneCameraRoot = Child(cameras, "SceneCameraRoot");
+            Child(sceneCameraRoot, "NameBarCamera").AddComponent<Camera>();
+            var sceneCamera = Child(sceneCameraRoot, "SceneCamera");
+            sceneCamera.tag = "MainCamera";
+            sceneCamera.AddComponent<Camera>();
+
+            new GameObject("DirectionalLight").AddComponent<Light>();
+            new GameObject("SceneLight").AddComponent<Light>();
+            new GameObject("UIModelLight").AddComponent<Light>();
+            new GameObject("PostProcess").AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
         }
     }
 }

@@ -4,10 +4,12 @@ namespace Rpg.Tests
 {
     public class StartTests
     {
+        // Placeholder until the start runs through Bootstraps to the enter-game module
+        // (/work/pending/RpgStartTests.cs replaces it then): the scene's AOT.Launcher is built.
         [Fact]
-        public void HostSaysWhenTheStartClassIsNotBuilt()
+        public void HostCreatesTheLauncher()
         {
-            Assert.Null(Host.Program.Start("rpg"));
+            Assert.NotNull(Host.Program.Start("rpg"));
         }
     }
 }
