@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using Castle.Core.Internal;
 using cfg;
-using cfg.common;
-using cfg.item;
 using game;
 using GameCore;
 using Newtonsoft.Json.Linq;

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using AIHelp;
 using asap.core;
 using asap.core.common;
@@ -211,7 +212,7 @@ public class HotUpateBoostrap
         }
         
         // load addressable asset: LoadingScreen
-        var uiRoot =await GameCore.UIManager.Init(UITypes.UIRoot,ScreenType.PORTRAIT, () =>
+        await GameCore.UIManager.Init(UITypes.UIRoot,ScreenType.PORTRAIT, () =>
         {
             MessageDialog.ShowErrorDialog((int)ErrorCode.INIT_UIROOT_FAIL, "Default Waiting Timeout");
         });

@@ -1,5 +1,3 @@
-using asap.core.Logger;
-using asap.core.System;
 using GameCore;
 using Script.RuntimeScript.Interface;
 using UnityEngine;
@@ -125,7 +123,7 @@ public struct GridPropEffectOver
 {
     public int propId;
     public bool isNormal;
-    public GridPropEffectOver(int value,bool isNormal)
+    public GridPropEffectOver(int value,bool isNormal = false)
     {
         propId = value;
         this.isNormal = isNormal;

@@ -3,7 +3,6 @@ using System.Linq;
 using asap.core;
 using cfg;
 using game;
-using game.script;
 using Script.RuntimeScript;
 using TMPro;
 using UnityEngine;
@@ -435,7 +434,7 @@ namespace GameCore
         }
 
         /// <summary>
-        /// This sets the box count to count rather than adding to it. The popup shows only when
+        /// Adds count boxes to open (SetFishingBoxCount takes a change). The popup shows only when
         /// count is positive.
         /// </summary>
         void OnGetFishingBox(int itemID, int count, bool stash)

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using HotUpdate.Extension;
-using HotUpdate.Dungeon;
 using HotUpdate.Event;
 using Proto;
+using AOT;
 
 namespace HotUpdate.Play {
     /// <summary>

@@ -7,9 +7,9 @@ namespace HotUpdate.Play
     /// </summary>
     public class ReliveData :IBehaviorData
     {
-        public int Type => BehaviorType.Relive;
+        public int Type => BehaviorType.RELIVE;
 
-        public int State => StateType.Relive;
+        public int State => StateType.RELIVE;
 
         /// <summary>
         /// Not replaceable, so a waiting revive is never pushed out by an ordinary request.

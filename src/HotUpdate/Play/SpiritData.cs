@@ -5,13 +5,13 @@ namespace HotUpdate.Play
     /// </summary>
     public class SpiritData : IBehaviorData
     {
-        public int Type => BehaviorType.Spirit;
+        public int Type => BehaviorType.SPIRIT;
 
         /// <summary>
         /// The Spiriting state is applied and removed by SpiritAction, and SpiritAction owns and
         /// releases this data.
         /// </summary>
-        public int State => StateType.Spiriting;
+        public int State => StateType.SPIRITING;
 
         public bool ReplaceAble => false;
 
