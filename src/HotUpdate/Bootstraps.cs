@@ -60,14 +60,22 @@ namespace HotUpdate
         {
             LogUtil.LogInfo("热更程序的启动器启动");
             RuntimeInitializeOnLoadMethod();
+            LogUtil.LogInfo("画质、阴影、着色器变量初始化完成");
             DBLoadCenter.Initialize(30);//数据表模块
+            LogUtil.LogInfo("数据表模块初始化完成");
             SDKHandler.Initialize();//SDK模块
+            LogUtil.LogInfo("SDK模块初始化完成");
             
+            LogUtil.LogInfo("资源模块初始化开始");
             Singleton<AssetModule>.Ins.Initialize(runSetting.isLoadFromAssetBundle, 20, () =>
             {
+                LogUtil.LogInfo("资源模块初始化完成");
                 Singleton<LightManager>.Ins.Initialize();
+                LogUtil.LogInfo("灯光初始化完成");
                 Singleton<UIController>.Ins.Initialize();
+                LogUtil.LogInfo("界面控制器初始化完成");
                 Singleton<EnterGameModule>.Ins.Initialize();
+                LogUtil.LogInfo("进入游戏模块初始化完成");
 
             });
         }
