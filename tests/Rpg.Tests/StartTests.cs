@@ -4,12 +4,17 @@ namespace Rpg.Tests
 {
     public class StartTests
     {
-        // Placeholder until the start runs through Bootstraps to the enter-game module
-        // (/work/pending/RpgStartTests.cs replaces it then): the scene's AOT.Launcher is built.
+        /// <summary>
+        /// The scene's AOT.Launcher, created as the host does, takes its run settings from
+        /// Assets/Resources/AppsRunSetting.json (which asks for asset bundles).
+        /// </summary>
         [Fact]
-        public void HostCreatesTheLauncher()
+        public void LauncherReadsItsRunSettings()
         {
-            Assert.NotNull(Host.Program.Start("rpg"));
+            var start = Host.Program.Start("rpg");
+            Assert.NotNull(start);
+            object runSetting = start.GetType().GetField("runSetting").GetValue(start);
+            Assert.True((bool)runSetting.GetType().GetField("isLoadFromAssetBundle").GetValue(runSetting));
         }
     }
 }
