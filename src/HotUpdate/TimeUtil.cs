@@ -5,6 +5,7 @@ namespace HotUpdate
 {
     /// <summary>
     /// 时间工具：时间戳（毫秒或秒，自 1970-01-01 UTC）与本地时间的换算，以及倒计时、日期的显示格式
+    /// （文字经 Lang 翻译，没有译文时用原文）
     /// </summary>
     public static class TimeUtil
     {
@@ -107,7 +108,7 @@ namespace HotUpdate
             string time = showSecond
                 ? $"{rest / 3600:00}:{rest % 3600 / 60:00}:{rest % 60:00}"
                 : $"{rest / 3600:00}:{rest % 3600 / 60:00}";
-            return Singleton<Lang>.Ins.Get("{0}天", day) + time;
+            return Singleton<Lang>.Ins.DBGet("{0}天", day) + time;
         }
 
         /// <summary>
@@ -117,9 +118,9 @@ namespace HotUpdate
         {
             if (span < TimeSpan.Zero) span = TimeSpan.Zero;
             Lang lang = Singleton<Lang>.Ins;
-            if (span.Days > 0) return lang.Get("{0}天{1}小时", span.Days, span.Hours);
-            if (span.Hours > 0) return lang.Get("{0}小时{1}分", span.Hours, span.Minutes);
-            return lang.Get("{0}分{1}秒", span.Minutes, span.Seconds);
+            if (span.Days > 0) return lang.DBGet("{0}天{1}小时", span.Days, span.Hours);
+            if (span.Hours > 0) return lang.DBGet("{0}小时{1}分", span.Hours, span.Minutes);
+            return lang.DBGet("{0}分{1}秒", span.Minutes, span.Seconds);
         }
 
         /// <summary>
@@ -140,10 +141,10 @@ namespace HotUpdate
         {
             long seconds = (GetMilliseconds() - ms) / 1000;
             Lang lang = Singleton<Lang>.Ins;
-            if (seconds < 60) return lang.Get("刚刚");
-            if (seconds < 3600) return lang.Get("{0}分钟前", seconds / 60);
-            if (seconds < 86400) return lang.Get("{0}小时前", seconds / 3600);
-            return lang.Get("{0}天前", seconds / 86400);
+            if (seconds < 60) return lang.DBGet("刚刚");
+            if (seconds < 3600) return lang.DBGet("{0}分钟前", seconds / 60);
+            if (seconds < 86400) return lang.DBGet("{0}小时前", seconds / 3600);
+            return lang.DBGet("{0}天前", seconds / 86400);
         }
 
         /// <summary>
