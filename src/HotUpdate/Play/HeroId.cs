@@ -99,6 +99,11 @@ namespace HotUpdate.Play
 			ser = ToLong(Id, PlatformId, ServerId);
 		}
 		
+		public void Decode(HeroIDProto heroIDProto)
+		{
+			DecodeForHeroIDProto(heroIDProto);
+		}
+
 		public void DecodeForHeroIDProto(HeroIDProto heroIDProto)
 		{
 			Initialize(heroIDProto.HeroID, heroIDProto.PlatformID, heroIDProto.ServerID);

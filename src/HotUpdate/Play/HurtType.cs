@@ -27,6 +27,20 @@ namespace HotUpdate.Play
         public const int BUFF = 262144;    // buff伤害
 
         /// <summary>
+        /// 施法结果消息里每条记录的种类（与上面的位标记无关）：普通伤害、闪避、击退、冲锋位移、招架、
+        /// 被动特效、破 buff、分离、背锁
+        /// </summary>
+        public const int Normal = 0;
+        public const int Miss = 1;
+        public const int Repel = 2;
+        public const int Rush = 3;
+        public const int Block = 4;
+        public const int Passive = 5;
+        public const int BuffBreak = 6;
+        public const int Separation = 7;
+        public const int BackLock = 8;
+
+        /// <summary>
         /// True when any flag that reduces HP is set.
         /// </summary>
         public static bool IsHPHurt(int type)

@@ -82,9 +82,16 @@ namespace HotUpdate.Play
 
         #region Public method
 
-        public void OpenWindowByQueue<T>(Action callback, bool ignore = false, int id = 0)
+        /// <summary>
+        /// isAllowRepeat 为 false 时，同一窗口同一 id 已在队列中就不再排入
+        /// </summary>
+        public void OpenWindowByQueue<T>(Action callback, bool ignore = false, int id = 0, bool isAllowRepeat = true)
         {
             var windowName = TypeUtil.GetTypeName(typeof(T));
+            if (!isAllowRepeat && windowQueueList.Exists(x => x.windowName == windowName && x.id == id))
+            {
+                return;
+            }
 
             // A window type missing from the priority table is logged and dropped, and its
             // callback never runs.

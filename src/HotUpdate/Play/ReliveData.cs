@@ -7,7 +7,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class ReliveData :IBehaviorData
     {
-        public int Type => BehaviorType.Relive;
+        public int Type => BehaviorType.RELIVE;
 
         public int State => StateType.RELIVE;
 

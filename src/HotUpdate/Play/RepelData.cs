@@ -13,7 +13,7 @@ namespace HotUpdate.Play
         public SpellBaseDB spell;
         public Vector2 position;
 
-        public int Type => BehaviorType.Repel;
+        public int Type => BehaviorType.REPEL;
 
         public int State => StateType.REPELLING;
 

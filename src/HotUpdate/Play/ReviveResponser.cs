@@ -84,7 +84,7 @@ namespace HotUpdate.Play
             conformity.reviveBuffAddTimes = SocketByteUtil.ReadInt32(buf);
             conformity.usedFreeCount = SocketByteUtil.ReadInt32(buf);
             // The revived count is sent only on this map type, so it is read only here.
-            if (SceneModule.Ins.MapType == (int)AOT.Scene_Type.GodsWarField) {
+            if (SceneModule.Ins.MapType == MapType.GODS_FIGHT) {
                 var count = SocketByteUtil.ReadInt32(buf);
                 conformity.revivedCount = count;
                 // Clears the selection before the revive window opens.

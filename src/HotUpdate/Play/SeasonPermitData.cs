@@ -251,7 +251,7 @@ namespace HotUpdate.Play {
 		{
 			foreach (var item in dicTaskInfo)
 			{
-				if (item.Value.Db.type == (int)SeasonPermitTaskType.KILL_MONSTER)
+				if (item.Value.Db.type == TaskTargetType.KILL_MONSTER)
 				{
 					var num = item.Value.Progress + count;
 					if (num <= item.Value.Db.targetCount)

@@ -238,7 +238,7 @@ namespace HotUpdate.Play
 			if (level > 0)
 			{
 				bool isBuyPass = SocketByteUtil.ReadBool(buf);
-				ManagedSingleton<SeasonPermitData>.Ins.SetLevelPrizeStatus(level,isBuyPass);
+				ManagedSingleton<SeasonPermitData>.Ins.SetLevelPrizeStatus(level,isBuyPass, true);
 			}
 			else if (level == 0)
 			{

@@ -340,7 +340,7 @@ namespace HotUpdate.Play
                 // Checking IsShowed prevents a second DebugView on repeated taps after the
                 // threshold.
                 if (!ViewManager.Ins.IsShowed<DebugView>())
-                     ViewManager.Ins.Open<DebugView>(UIRootType.MainUI,default,true);
+                     ViewManager.Ins.Open<DebugView>(UIRootType.MainUI,default(object),true);
             }
             else
             {

@@ -136,7 +136,7 @@ namespace HotUpdate.Play
         private void RefreshlimitTimeList()
         {
             commodityInfos.Clear();
-            var shopList = ManagedSingleton<ShopData>.Ins.GetShopList(Proto.ShopType.LimitTime);
+            var shopList = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.LimitTime);
             if (shopList != null)
             {
                 foreach (var commodity in shopList)
@@ -211,7 +211,7 @@ namespace HotUpdate.Play
                 }
                 currencyItems[index].SetActive(true);
                 currencyItems[index].SetAsLastSibling();
-                currencyItems[index].SetData(commodity.config.proto.Prize.Type[i], commodity.config.proto.Prize.Value[i]);
+                currencyItems[index].SetData(commodity.config.proto.Prize.Type[i], commodity.config.proto.Prize.Value[i], 0);
                 LoadAddIma(addIdx++);
                 index++;
             }
@@ -239,7 +239,7 @@ namespace HotUpdate.Play
             component.rMBTxt.text = Singleton<Lang>.Ins.Get("￥") + commodity.config.costTypes[0][1].ToString();
             // Logs with action 1 when the pack is shown; OnBuyContinue logs action 2 when payment
             // begins.
-            Singleton<BackstageModule>.Ins.Goodslog(5, (uint)commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
         }
         /// <summary>
         /// Follows the BuyShop chain back to the pack that carries an Actor condition and returns
@@ -329,14 +329,14 @@ namespace HotUpdate.Play
                 LogUtil.LogError("特权礼包只能配人民币购买");
                 return;
             }
-            TipsUtils.OpenVoucherPopWindow(5, (uint)commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
+            TipsUtils.OpenVoucherPopWindow(5, commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
         }
         private void OnBuyContinue()
         {
             // When the SDK payment does not start, the buy request goes to the server directly
             // instead.
-            if (!SDKHandler.Pay(commodity.config.costTypes[0][1], 5, (uint)commodity.config.proto.Id, "", commodity.config.proto.PackName)) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
-            Singleton<BackstageModule>.Ins.Goodslog(5, (uint)commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
+            if (!SDKHandler.Pay(commodity.config.costTypes[0][1], 5, commodity.config.proto.Id, "", commodity.config.proto.PackName)) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
         }
         private void OnCommodityBuyOk(object data)
         {

@@ -67,7 +67,7 @@ namespace HotUpdate.Play
             // Hides the buy button once either ad privilege is already owned.
             GameObjectUtil.SetActive(component.costBtn.gameObject, !GlobalModule.SelfData.AdvPrivilege && !GlobalModule.SelfData.MonthCardAdvPrivilege);
             // Logs the impression only while the card has not been bought.
-            if (!info.HasBuy) Singleton<BackstageModule>.Ins.Goodslog(1, (uint)info.Id, info.Db.name, info.Db.rmb, 1);
+            if (!info.HasBuy) Singleton<BackstageModule>.Ins.Goodslog(1, info.Id, info.Db.name, info.Db.rmb, 1);
         }
         /// <summary>
         /// Left empty on purpose so the base view switch is not run; all content comes from OnShow.
@@ -93,7 +93,7 @@ namespace HotUpdate.Play
             component.titleTxt.text = Singleton<Lang>.Ins.DBGet(commodity.config.proto.PackName);
             component.costBtnTxt.text = Singleton<Lang>.Ins.Get("￥") + commodity.config.costTypes[0][1].ToString();
             GameObjectUtil.SetActive(component.costBtn.gameObject, !GlobalModule.SelfData.AdvPrivilege);
-            Singleton<BackstageModule>.Ins.Goodslog(5, (uint)commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
         }
         private void OnCommodityBuy()
         {
@@ -108,7 +108,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            TipsUtils.OpenVoucherPopWindow(5, (uint)commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
+            TipsUtils.OpenVoucherPopWindow(5, commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
             Close();
         }
         /// <summary>
@@ -126,8 +126,8 @@ namespace HotUpdate.Play
         {
             // When the SDK payment does not start, the card is activated through a direct request
             // instead.
-            if (!SDKHandler.Pay(info.Db.rmb, 1, (uint)info.Id, "", info.Db.name)) BaseRequester<MonthCardRequester>.Ins.Active(info.Id);
-            Singleton<BackstageModule>.Ins.Goodslog(1, (uint)info.Id, info.Db.name, info.Db.rmb, 2);
+            if (!SDKHandler.Pay(info.Db.rmb, 1, info.Id, "", info.Db.name)) BaseRequester<MonthCardRequester>.Ins.Active(info.Id);
+            Singleton<BackstageModule>.Ins.Goodslog(1, info.Id, info.Db.name, info.Db.rmb, 2);
         }
         public override void OnInitArea(Dictionary<AreaType, RectTransform> areas)
         {

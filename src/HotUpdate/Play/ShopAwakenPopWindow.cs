@@ -97,7 +97,7 @@ namespace HotUpdate.Play
         private void RefreshlimitTimeList()
         {
             commodityInfos.Clear();
-            var shopList = ManagedSingleton<ShopData>.Ins.GetShopList(Proto.ShopType.LimitTime);
+            var shopList = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.LimitTime);
             if (shopList != null)
             {
                 foreach (var commodity in shopList)
@@ -159,7 +159,7 @@ namespace HotUpdate.Play
             component.packName.text = Singleton<Lang>.Ins.DBGet(commodity.config.proto.PackName);
 
             RefreshLimitTxt();
-            Singleton<BackstageModule>.Ins.Goodslog(5, (uint)commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
         }
         /// <summary>
         /// The remaining count is the limit minus purchases so far; e.g. limit 3 with 1 bought
@@ -201,12 +201,12 @@ namespace HotUpdate.Play
                 return;
             }
 
-            TipsUtils.OpenVoucherPopWindow(5, (uint)commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
+            TipsUtils.OpenVoucherPopWindow(5, commodity.config.proto.Id, commodity.config.costTypes[0][1], 0, OnBuyContinue);
         }
         private void OnBuyContinue()
         {
-            if (!SDKHandler.Pay(commodity.config.costTypes[0][1], 5, (uint)commodity.config.proto.Id, "", commodity.config.proto.PackName)) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
-            Singleton<BackstageModule>.Ins.Goodslog(5, (uint)commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
+            if (!SDKHandler.Pay(commodity.config.costTypes[0][1], 5, commodity.config.proto.Id, "", commodity.config.proto.PackName)) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
         }
         /// <summary>
         /// Runs synchronously, unlike the hero window's coroutine, so the layout is forced to

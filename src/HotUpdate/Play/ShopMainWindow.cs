@@ -13,6 +13,17 @@ namespace HotUpdate.Play
 {
     public class ShopMainWindow : DoWindow
     {
+        /// <summary>
+        /// 打开时传的页签下标（与 InitToggle 里各页签的顺序一致）
+        /// </summary>
+        public enum TabType
+        {
+            RECOMMEND = 0,
+            GIFT_PACK = 1,
+            MONTH_CARD = 2,
+            CURRENCY = 4,
+        }
+
         private ShopMainComponent component;
         private SliderToggleGroupEX labelToggleGroup;
 

@@ -99,7 +99,7 @@ namespace HotUpdate.Play
             this.LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(18).icon, component.expIcon);
             component.rMBTxt.text = Singleton<Lang>.Ins.Get("￥") + commodity.config.costTypes[0][1].ToString();
 
-            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, (long)commodity.config.costTypes[0][1], 1);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
         }
 
         private void OnCommodityBuy()
@@ -117,7 +117,7 @@ namespace HotUpdate.Play
         {
             bool succ = SDKHandler.Pay(commodity.config.costTypes[0][1], 5, commodity.config.proto.Id, "", commodity.config.proto.PackName);
             if (!succ) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
-            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, (long)commodity.config.costTypes[0][1], 2);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
         }
 
         private void OnCommodityBuyOk(object data)

@@ -69,7 +69,7 @@ namespace HotUpdate.Play
 
             GameObjectUtil.SetActive(component.costBtn.gameObject, !GlobalModule.SelfData.NvShenPrivilege);
 
-            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, (long)commodity.config.costTypes[0][1], 1);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 1);
         }
 
 
@@ -95,7 +95,7 @@ namespace HotUpdate.Play
         {
             bool succ = SDKHandler.Pay(commodity.config.costTypes[0][1], 5, commodity.config.proto.Id, "", commodity.config.proto.PackName);
             if (!succ) BaseRequester<DebugRequester>.Ins.ShopRMBBuy(commodity.config.proto.Id);
-            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, (long)commodity.config.costTypes[0][1], 2);
+            Singleton<BackstageModule>.Ins.Goodslog(5, commodity.config.proto.Id, commodity.config.proto.PackName, commodity.config.costTypes[0][1], 2);
         }
 
 

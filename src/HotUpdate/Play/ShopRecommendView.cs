@@ -74,7 +74,7 @@ namespace HotUpdate.Play
             foreach (var item in shop)
             {
                 if (!item.IsLimit)
-                    Singleton<BackstageModule>.Ins.Goodslog(5, item.config.proto.Id, item.config.proto.PackName, (long)item.config.costTypes[0][1], 1);
+                    Singleton<BackstageModule>.Ins.Goodslog(5, item.config.proto.Id, item.config.proto.PackName, item.config.costTypes[0][1], 1);
             }
         }
 

@@ -229,7 +229,7 @@ namespace HotUpdate.Play
                         // Actor pop-ups are de-duplicated per offer id; the other types may queue
                         // repeats.
                         WindowManager.Ins.Open<ShopActorPopWindow>(UIRootType.PopUI, info);
-                    }, isAllowRepeat: false, tag: info.id);
+                    }, isAllowRepeat: false, id: info.id);
                     break;
                 case (int)ShopPopType.VipPop:
                     QueueWindowModule.Ins.OpenWindowByQueue<ShopVipPopWindow>(() =>

@@ -519,7 +519,7 @@ namespace HotUpdate.Play
                     }
                     // HP UI updates only for self, mates, or a selected Supreme enemy monster.
                     if (target.IsOurSelf || target.Type == (int)TeamType.Mate || (target.Selected && target.Type == (int)TeamType.Enemy &&
-                        (target as MonsterData).Db.type == (int)MonsterType.Supreme))
+                        (target as MonsterData).Db.type == (int)MonsterType.BOSS))
                     {
                         Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_UpdateHp, null, target);
                     }

@@ -56,7 +56,7 @@ public class SocketConnecter : Singleton<SocketConnecter>
         ReconnectSuccess();
         ShowSocketCloseTip = true;
         Singleton<BackstageManager>.Ins.Mark(BackstageType.SocketConnect);
-        BaseRequester<LoginRequester>.Ins.Login(UserData.userId, AppData.pid, ServerData.ServerInfo.id, AppData.qid);
+        BaseRequester<LoginRequester>.Ins.Login(UserData.userId, AppData.pid, ServerData.ServerInfo.id, AppData.qid.ToString());
     }
 
     private void OnClosed()

@@ -19,5 +19,11 @@ namespace HotUpdate.Play
         public const int MoreDirection = 11;
         public const int Halo = 12;
         public const int Passive = 100;
+        /// <summary>
+        /// 施法结果消息里施法者自己位移的记录（冲锋、自身后退），和伤害记录的种类（HurtType.Normal 等）
+        /// 放在同一个字段里，取 200 起以免重复
+        /// </summary>
+        public const int Rush = 200;
+        public const int RepelSelf = 201;
     }
 }

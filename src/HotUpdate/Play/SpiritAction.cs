@@ -14,7 +14,7 @@ namespace HotUpdate.Play
         /// </summary>
         protected SpiritData data;
 
-        public override int Type => BehaviorType.Spirit;
+        public override int Type => BehaviorType.SPIRIT;
 
         protected override void DoEnter(IBehaviorData value)
         {

@@ -5,7 +5,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class SpiritData : IBehaviorData
     {
-        public int Type => BehaviorType.Spirit;
+        public int Type => BehaviorType.SPIRIT;
 
         /// <summary>
         /// The Spiriting state is applied and removed by SpiritAction, and SpiritAction owns and

@@ -5,7 +5,7 @@ namespace HotUpdate.Play
     /// <summary>
     /// 要塞排名奖励基类
     /// </summary>
-    public abstract class StrongpointBaseRankAwardDB : IDB
+    public class StrongpointBaseRankAwardDB : IDB
     {
         /// <summary>
         /// 奖励编号
@@ -29,8 +29,32 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// Rows for guild and personal rank rewards are laid out alike; each subclass reads its own
-        /// row. Both dictionaries stay null when their counts are zero.
+        /// row (the base reads the same layout, so the group table can be loaded under it). Both
+        /// dictionaries stay null when their counts are zero.
         /// </summary>
-        public abstract int Read(ByteBuf buf);
+        public virtual int Read(ByteBuf buf)
+        {
+            id = buf.ReadInt();
+            ranks = buf.ReadUTFString();
+            short CC = buf.ReadShort();
+            if (CC > 0)
+            {
+                PRIZE_CurrencyStruct = new Dictionary<int, BigInt>();
+                for (int i = 0; i < CC; i++)
+                {
+                    PRIZE_CurrencyStruct.Add(buf.ReadInt(), new BigInt(buf.ReadLong(), buf.ReadInt()));
+                }
+            }
+            CC = buf.ReadShort();
+            if (CC > 0)
+            {
+                PRIZE_ItemStruct = new Dictionary<int, int>();
+                for (int i = 0; i < CC; i++)
+                {
+                    PRIZE_ItemStruct.Add(buf.ReadInt(), buf.ReadInt());
+                }
+            }
+            return id;
+        }
     }
 }

@@ -148,7 +148,7 @@ namespace HotUpdate.Play
                 SystemDB db = item.Value;
                 // A row tied to an SDK is left out entirely unless the current SDK fits it and the
                 // SDK handler allows it. It still keeps its SystemEnter.
-                if (!string.IsNullOrEmpty(db.sdkType) && (!db.IsAdaptiveSDK(Singleton<SDK>.Ins.Type) || !SDKHandler.IsOpenSystem(db.systemId)))
+                if (!string.IsNullOrEmpty(db.sdkType) && (!db.IsAdaptiveSDK((int)Singleton<SDK>.Ins.Type) || !SDKHandler.IsOpenSystem(db.systemId)))
                 {
                     continue;
                 }

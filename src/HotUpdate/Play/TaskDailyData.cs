@@ -466,7 +466,7 @@ namespace HotUpdate.Play
             node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.Target_LoopPrizeGetKey, id));
             // Repeating-goal badges also listen for the repeating-task feature unlocking, because
             // CheckLoopHD returns false until then.
-            node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.SystemFunctionOpenKey, (int)SystemOpeningType.ActivateCircleTask));
+            node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.SystemFunctionOpenKey, SystemId.LOOPTASK));
         }
 
         public long GetLoopHDKey(int id)
@@ -513,7 +513,7 @@ namespace HotUpdate.Play
 
         private bool CheckLoopHD(int id)
         {
-            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemOpeningType.ActivateCircleTask))
+            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened(SystemId.LOOPTASK))
                 return false;
 
             var info = GetLoopInfoById(id);

@@ -7,5 +7,9 @@ namespace HotUpdate.Play
     {
         public const int MAIN = 1;
         public const int DUNGEON = 2;
+        /// <summary>
+        /// 切换地图结束后继续执行的任务：副本任务
+        /// </summary>
+        public const int SceneEnd = DUNGEON;
     }
 }

@@ -35,7 +35,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnTeamMemberRecommendListGet(int sceneCfgID)
         {
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.MEMBER_RECOMMEND_LIST_GET);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.MEMBER_RECOMMEND_LIST_GET);
             HotUpdate.Socket.SocketByteUtil.WriteInt32(buf, sceneCfgID);
             BaseRequester<TeamUpRequester>.DoSend(false);
         }
@@ -47,7 +47,7 @@ namespace HotUpdate.Play
             // Set before sending, so that once the team fills, CheckFullAndAutoEnter starts the
             // entry countdown instead of waiting.
             ManagedSingleton<TeamData>.Ins.IsAutoEnter = true; //发送进入后，队伍满成员后立刻进入
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.DUNGEON_ENTER);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.DUNGEON_ENTER);
             HotUpdate.Socket.SocketByteUtil.WriteInt32(buf, sceneId);
             BaseRequester<TeamUpRequester>.DoSend(false);
         }
@@ -64,7 +64,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnTeamUpLeaderChooseLayer(int sceneId)
         {
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.LEADER_CHOOSE_LAYER);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.LEADER_CHOOSE_LAYER);
             HotUpdate.Socket.SocketByteUtil.WriteInt32(buf, sceneId);
             BaseRequester<TeamUpRequester>.DoSend(false);
         }
@@ -73,7 +73,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnTeamUpTeamList(int stage)
         {
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.TEAM_LIST);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.TEAM_LIST);
             HotUpdate.Socket.SocketByteUtil.WriteInt32(buf, stage);
             BaseRequester<TeamUpRequester>.DoSend(false);
         }
@@ -82,7 +82,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnTeamUpAutoFightSet(bool auto)
         {
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.AUTO_FIGHT_SET);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.AUTO_FIGHT_SET);
             // Carries only the leader's choice. The confirmed value comes back in
             // AUTO_FIGHT_SET_OK and is then broadcast as an event.
             HotUpdate.Socket.SocketByteUtil.WriteBool(buf, auto);
@@ -94,7 +94,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnTeamUpDUNGEON_SWEEP(int stage)
         {
-            byte[] buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.DUNGEON_SWEEP);
+            var buf = BaseRequester<TeamUpRequester>.InitSendBuf(ModId, (int)TeamUpMsg.EnumTeamUp.DUNGEON_SWEEP);
             HotUpdate.Socket.SocketByteUtil.WriteInt32(buf, stage);
             BaseRequester<TeamUpRequester>.DoSend(false);
         }

@@ -43,7 +43,7 @@ namespace HotUpdate.Play
             info.level = level;
             // One team id can expand to several team ids, and the same treasure is put in the same
             // cell for each of them.
-            int[] ids = ActorData.AnalysisTeamID(teamId);
+            var ids = ActorData.AnalysisTeamID(teamId);
             foreach (var tid in ids)
             {
                 teamTreasureInfos[tid][cell] = info;

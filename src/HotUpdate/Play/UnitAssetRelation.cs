@@ -35,7 +35,7 @@ namespace HotUpdate.Play
                 // Any other unit type leaves modelId at 0 and looks up model 0.
                 int modelId = 0;
                 switch (unitAssetType) {
-                    case UnitAssetType.Actor:
+                    case UnitAssetType.Acotr:
                         modelId = DB.Get<ActorDB>(id).asset;
                         break;
                     case UnitAssetType.Monster:
@@ -135,7 +135,7 @@ namespace HotUpdate.Play
 
                 int modelId = 0;
                 switch (unitAssetType) {
-                    case UnitAssetType.Actor:
+                    case UnitAssetType.Acotr:
                         modelId = DB.Get<ActorDB>(id).asset;
                         break;
                     case UnitAssetType.Monster:

@@ -43,5 +43,37 @@ namespace HotUpdate.Play
         /// OTHERS sits far above the numbered range, so new kinds can be added as 22 and up.
         /// </summary>
         public const int OTHERS = 1000;
+
+        #region 别名（调用处使用的其他写法）
+        /// <summary>
+        /// 自己（SelfData 的类型）
+        /// </summary>
+        public const int Self = LEADER;
+        public const int Hero = HERO;
+        /// <summary>
+        /// 其他玩家的英雄
+        /// </summary>
+        public const int Player = HERO;
+        public const int Monster = MONSTER;
+        public const int Pet = PET;
+        public const int BossPet = PET;
+        public const int GodProtect = GOD_PROTECT;
+        public const int Npc = NPC;
+        public const int Collect = COLLECTION;
+        /// <summary>
+        /// 场景对象（SceneObject）里按英雄 id 标识的单位
+        /// </summary>
+        public const int MonsterMaster = HERO;
+        /// <summary>
+        /// 场景对象里按英雄 id 标识、存在英雄下的助战单位
+        /// </summary>
+        public const int LeagueDragon = HERO_ACTOR;
+        /// <summary>
+        /// 场景对象里按整数 guid 标识、存在英雄下的机器人
+        /// </summary>
+        public const int OceanWorldTeam = ROBOT;
+        public const int UnionSeverBeast = PET;
+        public const int RemoteProp = GOD_PROTECT;
+        #endregion
     }
 }

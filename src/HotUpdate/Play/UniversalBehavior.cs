@@ -69,7 +69,7 @@ namespace HotUpdate.Play
             while (queues.Count > 0) {
                 IBehaviorData data = queues.Dequeue();
                 // Move sync only feeds the move action and bypasses evaluation.
-                if (data.Type == BehaviorType.MoveSync) {
+                if (data.Type == BehaviorType.MOVE_SYNC) {
                     this.move.Sync(data as MoveSyncData);
                     continue;
                 }
