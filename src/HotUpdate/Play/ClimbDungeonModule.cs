@@ -1,5 +1,6 @@
 using HotUpdate.Socket;
 using HotUpdate.UI;
+using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>
@@ -11,7 +12,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemId.ClimbDungeon;
+            systemId = (int)SystemId.CLIMB_MOUNTAIN;
             InitSystem();
         }
 

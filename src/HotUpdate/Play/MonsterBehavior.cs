@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Character.Map;
 namespace HotUpdate.Play
 {
     /// <summary>
@@ -65,7 +64,7 @@ namespace HotUpdate.Play
             while (queues.Count>0)
             {
                 var dat = queues.Dequeue();
-                if (dat.Type == BehaviorType.MoveSync)
+                if (dat.Type == BehaviorType.MOVE_SYNC)
                 {
                     // Sync requests update the move directly and bypass the selector, so they
                     // can't change the active branch.
