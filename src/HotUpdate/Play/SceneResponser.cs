@@ -1172,7 +1172,7 @@ namespace HotUpdate.Play
                 case 6:
                     TipsUtils.ServerErrorCodeOpenTips("英雄移动失败：目标点与当前点一致", cel);
                     // Standing on the target point already completes a find goal.
-                    TaskModule.Ins.DoTask(TaskGoalType.Find, 0);
+                    TaskModule.Ins.DoTask(TaskType.MAIN, 0);
                     break;
                 default:
                     TipsUtils.ServerErrorCodeOpenTips("英雄移动失败：未定义的错误类型", cel);
@@ -1568,6 +1568,39 @@ namespace HotUpdate.Play
             int mode = SocketByteUtil.ReadInt32(buf);
 
             Singleton<SceneController>.Ins.ChangePKMode(mode);
+        }
+
+        /// <summary>
+        /// 场景模块的回复号，取自 SceneCMD
+        /// </summary>
+        private enum Protocol
+        {
+            ENTER_SCENE_PERPARE = SceneCMD.S2C_ENTER_SCENE_PREPARE,
+            ENTER_SCENE = SceneCMD.S2C_ENTER_SCENE,
+            ADD_SCENE_OBJ_VIEW = SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW,
+            REMOVE_SCENE_OBJ_VIEW = SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW,
+            OBJECT_MOVING_PATH = SceneCMD.S2C_SCENE_OBJ_MOVING_PATH,
+            OBJECT_STOP_MOVING = SceneCMD.S2C_SCENE_OBJ_STOP_MOVING,
+            SELF_MOVE_ERR = SceneCMD.S2C_HERO_MOVE_ERR,
+            TELEPORT_BY_GATE_ERR = SceneCMD.S2C_TELEPORT_BY_GATE_ERR,
+            TELEPORT_BY_MAP_ERR = SceneCMD.S2C_TELEPORT_BY_MAP_ERR,
+            TELEPORT_ERR = SceneCMD.S2C_TELEPORT_ERR,
+            TELEPORT_IN_SCENE = SceneCMD.S2C_TELEPORT_IN_SCENE,
+            OBJECT_HP_CHANGE = SceneCMD.S2C_SCENE_OBJ_HP_CHANGED,
+            ADD_FENCE = SceneCMD.S2C_SCENE_FENCE_ADD,
+            REMOVE_FENCE = SceneCMD.S2C_SCENE_FENCE_REMOVE,
+            MONSTER_BATI_CHANGED = SceneCMD.S2C_MONSTER_BA_TI_CHANGED,
+            MONSTER_AI_CHANGE = SceneCMD.S2C_MONSTER_AI_STATUS_CHANGED,
+            OBJECT_PROVOKE = SceneCMD.S2C_OBJECT_PROVOKE,
+            MONSTER_TRANSFIGURATION = SceneCMD.S2C_MONSTER_TRANSFIGURATION,
+            MONSTER_REVIVE = SceneCMD.S2C_MONSTER_REVIVE,
+            TELEPORT_TO_POINT_ERR = SceneCMD.S2C_TELEPORT_TO_POINT_ERR,
+            TELEPORT_LAST_SCENE_ERR = SceneCMD.S2C_TELEPORT_LAST_SCENE_ERR,
+            WUXING_CHANGE = SceneCMD.S2C_SCENE_WUXING_CHANGE_BROADCAST,
+            PKMODE_CHANGED_ERR = SceneCMD.S2C_SCENE_PK_MODE_CHANGE_ERR,
+            CHANGE_PKMODE_OK = SceneCMD.S2C_SCENE_PK_MODE_CHANGE_OK,
+            PET_AI_CHANGE = SceneCMD.S2C_PET_AI_CHANGE,
+            GOD_PROTECT_AI_CHANGE = SceneCMD.S2C_GOD_PROTECT_AI_CHANGE,
         }
     }
 }

@@ -69,9 +69,9 @@ namespace HotUpdate.Play
         /// </summary>
         public const int LeagueDragon = HERO_ACTOR;
         /// <summary>
-        /// 场景对象里按整数 guid 标识、存在英雄下的机器人
+        /// 场景对象里按整数 guid 标识、存在英雄下的助战角色
         /// </summary>
-        public const int OceanWorldTeam = ROBOT;
+        public const int OceanWorldTeam = ACTOR;
         public const int UnionSeverBeast = PET;
         public const int RemoteProp = GOD_PROTECT;
         #endregion
