@@ -26,7 +26,7 @@ namespace HotUpdate
             return duration > 0 ? null : effect;
         }
 
-        public static Effect PlayEffect(int id, float duration, Transform parent, Vector3 position,
+        public static Effect PlayEffect(int id, float duration, Transform parent, Vector3 position = default,
             Action<Effect> onInit = null, string linker = null,
             bool useUnscaledTime = false, Action playComplete = null)
         {

@@ -254,7 +254,7 @@ namespace HotUpdate
         /// </summary>
         /// <param name="coord"></param>
         /// <returns></returns>
-        public static Vector2 CoordToPosition(Point coord)
+        public static Vector2 CoordToPosition(this Point coord)
         {
             return GetPositionByCoord(coord, worldStartPos);
         }
@@ -269,7 +269,7 @@ namespace HotUpdate
         /// </summary>
         /// <param name="coord"></param>
         /// <returns></returns>
-        public static Vector3 CoordToPosition3D(Point coord)
+        public static Vector3 CoordToPosition3D(this Point coord)
         {
             var pos = CoordToPosition(coord);
             return new Vector3(pos.x, GetHeight(pos), pos.y);

@@ -508,7 +508,7 @@ namespace HotUpdate.Play
         {
             // Picks the first race from Fire to Light whose red dot is on, and falls back to race
             // 1.
-            for (int i = (int)RaceType.Fire; i < (int)RaceType.Light + 1; i++)
+            for (int i = (int)RaceType.Begin; i < (int)RaceType.End + 1; i++)
             {
                 HDNode node =
                     HDManager.Ins.GetHDNode(HDManager.GetHDID(145L, i));

@@ -99,14 +99,14 @@ namespace HotUpdate.Play
         protected override void OnRegister()
         {
             base.OnRegister();
-            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.Size, ListenerScale);
+            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.Update, ListenerScale);
             Singleton<EventModule>.Ins.WatchEvent(EventId.MainDungeon_Daily_Prize_Get_Ok, RefreshPrizeStatus);
             Singleton<EventModule>.Ins.WatchEvent(EventId.Dungeon_MainLayer_Ok, RefreshList);
         }
 
         protected override void OnUnRegister()
         {
-            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Size, ListenerScale);
+            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, ListenerScale);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.MainDungeon_Daily_Prize_Get_Ok, RefreshPrizeStatus);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.Dungeon_MainLayer_Ok, RefreshList);
             base.OnUnRegister();

@@ -6,21 +6,21 @@ namespace HotUpdate.Play
     public static class RankingEnums
     {
         /// <summary>
-        /// 请求（本期、上期、点赞）和回复各自编号：每个请求先回错误再回成功，被点赞是服务器推送
+        /// 请求（本期、上期、点赞）和回复，取自 RankCMD；被点赞是服务器推送
         /// </summary>
         public enum EMsgId
         {
-            DEFAULT_GET = 0,
-            LAST_GET = 1,
-            DEFAULT_LOVE = 2,
+            DEFAULT_GET = RankCMD.C2S_RANK,
+            LAST_GET = RankCMD.C2S_LAST_RANK,
+            DEFAULT_LOVE = RankCMD.C2S_RANK_LOVE,
 
-            DEFAULT_GET_ERR = 0,
-            DEFAULT_GET_OK = 1,
-            LAST_GET_ERR = 2,
-            LAST_GET_OK = 3,
-            DEFAULT_LOVE_ERR = 4,
-            DEFAULT_LOVE_OK = 5,
-            DEFAULT_LOVE_ME_OK = 6,
+            DEFAULT_GET_ERR = RankCMD.S2C_RANK_ERR,
+            DEFAULT_GET_OK = RankCMD.S2C_RANK_OK,
+            LAST_GET_ERR = RankCMD.S2C_LAST_RANK_ERR,
+            LAST_GET_OK = RankCMD.S2C_LAST_RANK_OK,
+            DEFAULT_LOVE_ERR = RankCMD.S2C_RANK_LOVE_ERR,
+            DEFAULT_LOVE_OK = RankCMD.S2C_RANK_LOVE_OK,
+            DEFAULT_LOVE_ME_OK = RankCMD.S2C_RANK_LOVE_BROADCAST,
         }
 
         /// <summary>

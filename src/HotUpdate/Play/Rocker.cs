@@ -69,7 +69,7 @@ namespace HotUpdate.Play
 						FingerId = finger.fingerId;
 					}
 				}
-                EventModule.Ins.WatchEvent(EventUnityType.UPDATE, OnUpdate, -1);
+                EventModule.Ins.WatchEvent(EventUnityType.Update, OnUpdate, -1);
                 // Runs once at once so the stick reacts on the same frame as the press.
                 OnUpdate();
 			};
@@ -153,7 +153,7 @@ namespace HotUpdate.Play
 				// press.
 				if (!Rocking)
 				{
-					EventModule.Ins.RemoveEvent(EventUnityType.UPDATE, OnUpdate);
+					EventModule.Ins.RemoveEvent(EventUnityType.Update, OnUpdate);
 				}
 			}
 			
@@ -266,7 +266,7 @@ namespace HotUpdate.Play
 		private void DoEnd()
 		{
 			// Polling stops first so nothing runs against a half-reset stick.
-			EventModule.Ins.RemoveEvent(EventUnityType.UPDATE, OnUpdate);
+			EventModule.Ins.RemoveEvent(EventUnityType.Update, OnUpdate);
 			Rocking = false;
 			FingerId = -1;
 			joystick.anchoredPosition = orginPosition;

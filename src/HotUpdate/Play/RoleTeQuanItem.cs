@@ -64,17 +64,17 @@ namespace HotUpdate.Play
             isGet = false;
             switch (info.type)
             {
-                case (int)PrivilegeType.TYPE_ADV:
+                case (int)PrivilegeType.AdvPrivilege:
                     // Either the permanent privilege or its month-card form counts as owned.
                     isGet = GlobalModule.SelfData.AdvPrivilege || GlobalModule.SelfData.MonthCardAdvPrivilege;
                     break;
-                case (int)PrivilegeType.TYPE_NEW:
+                case (int)PrivilegeType.NvShenPrivilege:
                     isGet = GlobalModule.SelfData.NvShenPrivilege;
                     break;
-                case (int)PrivilegeType.TYPE_SWEEP:
+                case (int)PrivilegeType.SweepPrivilege:
                     isGet = GlobalModule.SelfData.SweepPrivilege || GlobalModule.SelfData.MonthCardSweepPrivilege;
                     break;
-                case (int)PrivilegeType.TYPE_MAIN_DUNGEON:
+                case (int)PrivilegeType.MainDungeonPrivilege:
                     isGet = GlobalModule.SelfData.MainDungeonPrivilege || GlobalModule.SelfData.MonthCardMainDungeonPrivilege;
                     break;
             }

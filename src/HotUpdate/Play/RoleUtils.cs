@@ -103,7 +103,7 @@ namespace HotUpdate.Play
         public static bool RoleIsSpiriting()
         {
             //是否被阻断
-            bool isBlocked = GlobalModule.SelfData.Unit.State.HasEffective((int)State.Spiritting);
+            bool isBlocked = GlobalModule.SelfData.Unit.State.HasEffective(StateType.SPIRITING);
             // The tip is shown as a side effect each time a blocked check happens.
             if (isBlocked)
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("灵魂状态下无法操作"));

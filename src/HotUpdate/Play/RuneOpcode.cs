@@ -1,21 +1,21 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// 符印模块的请求号和回复号（两个方向各自编号；每个请求先回错误再回成功，获取全部只回成功）
+    /// 符印模块的请求号和回复号，取自 RuneCMD
     /// </summary>
     public enum RuneOpcode
     {
-        getAll = 0,
-        upgrade = 1,
-        allUpgrade = 2,
-        qualityUpgrade = 3,
+        getAll = RuneCMD.C2S_RUNE_GET_ALL,
+        upgrade = RuneCMD.C2S_RUNE_UPGRADE,
+        allUpgrade = RuneCMD.C2S_RUNE_ALL_UPGRADE,
+        qualityUpgrade = RuneCMD.C2S_RUNE_QUALITY_UPGRADE,
 
-        getAllOk = 0,
-        upgradeErr = 1,
-        upgradeOk = 2,
-        allUpgradeErr = 3,
-        allUpgradeOk = 4,
-        qualityUpgradeErr = 5,
-        qualityUpgradeOk = 6,
+        getAllOk = RuneCMD.S2C_RUNE_GET_ALL_OK,
+        upgradeErr = RuneCMD.S2C_RUNE_UPGRADE_ERR,
+        upgradeOk = RuneCMD.S2C_RUNE_UPGRADE_OK,
+        allUpgradeErr = RuneCMD.S2C_RUNE_ALL_UPGRADE_ERR,
+        allUpgradeOk = RuneCMD.S2C_RUNE_ALL_UPGRADE_OK,
+        qualityUpgradeErr = RuneCMD.S2C_RUNE_QUALITY_UPGRADE_ERR,
+        qualityUpgradeOk = RuneCMD.S2C_RUNE_QUALITY_UPGRADE_OK,
     }
 }

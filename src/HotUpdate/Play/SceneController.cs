@@ -36,6 +36,24 @@ namespace HotUpdate.Play
         public const int ENCOUNTER_MONEY_MOUSE_MOUNTAIN = 31;
         public const int GODS_FIGHT = 7; // 三神争极
 
+        #region 别名（调用处使用的其他写法）
+        public const int MainBattle = MAIN_DUNGEON;
+        public const int Arena = ARENA;
+        /// <summary>
+        /// 大 Boss 战（神格降临）：击杀慢动作，自己的英雄不显示
+        /// </summary>
+        public const int BigBoss = DIAMOND_MOUNTAIN;
+        /// <summary>
+        /// 公会战（神脉之战）：死亡的英雄留在场景里
+        /// </summary>
+        public const int GuildBattle = CONQUER;
+        public const int TrainRoomMountain = GUILD_TRANIROOM_MOUNTAIN;
+        /// <summary>
+        /// 1v1 对战（竞技场）
+        /// </summary>
+        public const int Duel = ARENA;
+        #endregion
+
         /// <summary>
         /// 地图选用的相机参数
         /// </summary>

@@ -327,7 +327,7 @@ namespace HotUpdate.Play
                 {
                     // A deep clean runs only after a loading-screen switch; a same-map or
                     // full-screen switch skips it.
-                    AssetModule.Ins.ClearUnUsed(deep: true); // 地图切换进行深度资源清理
+                    AssetModule.Ins.ClearUnUsed(0f, true); // 地图切换进行深度资源清理
                     if (!Singleton<SceneController>.Ins.IsFirstEnterMap)
                     {
                         ManagedSingleton<OfflineRewardModule>.Ins.OpenOfflineReward();
@@ -369,7 +369,7 @@ namespace HotUpdate.Play
                     // released only then, because the old scene stays visible during the move.
                     SetMapMontage(false);
 
-                    AssetModule.Ins.ClearUnUsed(deep: true); // 地图切换进行深度资源清理
+                    AssetModule.Ins.ClearUnUsed(0f, true); // 地图切换进行深度资源清理
 
                     EnterSceneWait(false, false);
 

@@ -158,7 +158,7 @@ namespace HotUpdate.Play
 		/// On an unknown tag, Type and Guid keep their previous values while Unit is already reset
 		/// to null.
 		/// </summary>
-		public bool Read(ByteBuf buf, bool getUnit)
+		public bool Read(ByteBuf buf, bool getUnit = true)
 		{
 			Unit = null;
 			int type = SocketByteUtil.ReadInt32(buf);

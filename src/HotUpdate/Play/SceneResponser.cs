@@ -390,7 +390,7 @@ namespace HotUpdate.Play
                     Singleton<Follower>.Ins.FoundGuider();
                 }
 
-                Singleton<EventModule>.Ins.TriggerEvent(Events.Hero_EnterView, info: heroData);
+                Singleton<EventModule>.Ins.TriggerEvent(Events.Hero_EnterView, arg1: heroData);
             }
             else
             {
@@ -472,7 +472,7 @@ namespace HotUpdate.Play
                 Singleton<Follower>.Ins.LoseGuider();
             }
 
-            Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_Player_Leave_View, info: Singleton<SceneObject>.Ins.Guid);
+            Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_Player_Leave_View, arg1: Singleton<SceneObject>.Ins.Guid);
         }
 
         private void OnMonsterEnterView(ByteBuf buf)
@@ -832,7 +832,7 @@ namespace HotUpdate.Play
                     heroData.Buffer.Add(addBuffs);
                 }
 
-                Singleton<EventModule>.Ins.TriggerEvent(EventId.SavageLand_Actor_Enter_View, info: heroData);
+                Singleton<EventModule>.Ins.TriggerEvent(EventId.SavageLand_Actor_Enter_View, arg1: heroData);
             }
             else
             {
@@ -893,7 +893,7 @@ namespace HotUpdate.Play
                         godProtectData.Buffer.Add(addBuffs);
                     }
 
-                    Singleton<EventModule>.Ins.TriggerEvent(EventId.God_Protect_UseSkill, info: godProtectId);
+                    Singleton<EventModule>.Ins.TriggerEvent(EventId.God_Protect_UseSkill, arg1: godProtectId);
                     return;
                 }
 
@@ -1431,35 +1431,35 @@ namespace HotUpdate.Play
                 // instead of the offset.
                 if (unitData.Type == 1)
                 {
-                    if (unitData.Hp <= BigInt.Zero)
+                    if (unitData.Hp <= 0)
                     {
                         Singleton<EventModule>.Ins.TriggerEvent(Events.Self_HpChange, null, -unitData.MaxHp, true);
                     }
-                    else if (offset != BigInt.Zero)
+                    else if (offset != 0)
                     {
                         Singleton<EventModule>.Ins.TriggerEvent(Events.Self_HpChange, null, offset, true);
                     }
                 }
                 else if (unitData.Type == UnitTypes.MONSTER)
                 {
-                    if (unitData.Hp <= BigInt.Zero)
+                    if (unitData.Hp <= 0)
                     {
                         // Only monster templates of type 1 or 2 raise the boss hp event.
                         if ((unitData as MonsterData).Db.type == 2 || (unitData as MonsterData).Db.type == 1)
                         {
-                            Singleton<EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, info: new MonsterHpChangeInfo((unitData as MonsterData).Db.id, -unitData.MaxHp));
+                            Singleton<EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, arg1: new MonsterHpChangeInfo((unitData as MonsterData).Db.id, -unitData.MaxHp));
                         }
                     }
-                    else if (offset != BigInt.Zero)
+                    else if (offset != 0)
                     {
                         if ((unitData as MonsterData).Db.type == 2 || (unitData as MonsterData).Db.type == 1)
                         {
-                            Singleton<EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, info: new MonsterHpChangeInfo((unitData as MonsterData).Db.id, offset));
+                            Singleton<EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, arg1: new MonsterHpChangeInfo((unitData as MonsterData).Db.id, offset));
                         }
                     }
                 }
 
-                if (unitData.Hp <= BigInt.Zero)
+                if (unitData.Hp <= 0)
                 {
                     unitData.IsDead = true;
                     if (unitData.IsDead) //保险
@@ -1486,7 +1486,7 @@ namespace HotUpdate.Play
                         }
                     }
                 }
-                else if (offset != BigInt.Zero && reason != 1 && reason != 4)
+                else if (offset != 0 && reason != 1 && reason != 4)
                 {
                     // Numbers show only when the local player is hit or is the cause.
                     if (unitData.IsSelf || (catchUnit != null && catchUnit.IsOurSelf))
@@ -1505,7 +1505,7 @@ namespace HotUpdate.Play
                             }
                         }
                         
-                        bool isFeedBlood = offset > BigInt.Zero;
+                        bool isFeedBlood = offset > 0;
                         if (string.IsNullOrEmpty(content))
                         {
                             // Damage is shown as a positive number and healing gets a leading
@@ -1521,7 +1521,7 @@ namespace HotUpdate.Play
                 if (unitData.IsOurSelf || unitData.Type == UnitTypes.HERO ||
                     unitData.Selected && unitData.Type == UnitTypes.MONSTER && (unitData as MonsterData).Db.type == 2)
                 {
-                    Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_UpdateHp, info: unitData);
+                    Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_UpdateHp, arg1: unitData);
                 }
             }
         }

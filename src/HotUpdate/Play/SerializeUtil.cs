@@ -19,7 +19,7 @@ namespace HotUpdate.Play
                     byte[] laByt = new byte[rems.Length];
                     // GetBuffer returns the whole internal buffer, which can be longer than the
                     // data, so only Length bytes are copied.
-                    Buffer.BlockCopy(rems.GetBuffer(), 0, laByt, 0, (int)rems.Length);
+                    System.Buffer.BlockCopy(rems.GetBuffer(), 0, laByt, 0, (int)rems.Length);
                     return laByt;
                 }
             }

@@ -304,7 +304,7 @@ namespace HotUpdate.Play
                     GameObjectUtil.SetActive(item.cost, true);
                     GameObjectUtil.SetActive(item.freeTxt, false);
 
-                    if (type == CostType.ConstpriceType_RMB)
+                    if (type == CostType.RMB)
                     {
                         item.costNum.text = string.Format("{0}{1}", Lang.Ins.Get("￥"), curCommodity.config.costTypes[i][1]);
                         GameObjectUtil.SetActive(item.costIcon, false);
@@ -332,7 +332,7 @@ namespace HotUpdate.Play
                     {
                         item.btn.SetGray();
                     }
-                    else if (type != CostType.ConstpriceType_RMB && BagData.Ins.GetValues(currencyId) < curCommodity.config.costTypes[i][1])
+                    else if (type != CostType.RMB && BagData.Ins.GetValues(currencyId) < curCommodity.config.costTypes[i][1])
                     {
                         item.btn.SetGray();
                     }
@@ -524,7 +524,7 @@ namespace HotUpdate.Play
 
             // Real-money packs go through the voucher popup and SDK payment; if Pay returns false,
             // the debug request buys directly instead.
-            if (type == CostType.ConstpriceType_RMB)
+            if (type == CostType.RMB)
             {
                 TipsUtils.OpenVoucherPopWindow(5, curCommodity.config.proto.Id, curCommodity.config.costTypes[0][1], 0, () =>
                 {

@@ -82,7 +82,7 @@ namespace HotUpdate.Play
                 return;
             }
             Vector3 center = unit.Body.Position3D;
-            if (unit.State.HasEffective(UnitState.KillBack))
+            if (unit.State.HasEffective(StateType.BEAT_BACK))
             {
                 // A unit being knocked back has its landing centre projected onto the ground
                 // height.
@@ -151,7 +151,7 @@ namespace HotUpdate.Play
                 effect.EffTrans.DOPath(pathWayPoints, duration, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InQuad);
             };
             // If the effect fails to play, the amount is credited at once so it is not lost.
-            if (effect.Play(url, 3,null,isSync:true))
+            if (effect.Play(url, 3,null))
             {
                 effects.Add(effect.Id, effect);
                 silvers.Add(effect.Id,silver);

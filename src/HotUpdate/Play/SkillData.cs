@@ -314,23 +314,23 @@ namespace HotUpdate.Play
             int id = 0;
             switch (race)
             {
-                case (int)RaceType.COMMON:
-                    id = (int)PointType.COMMON;
+                case (int)RaceType.WuLian:
+                    id = (int)CurrencyType.WuLianPoint;
                     break;
-                case (int)RaceType.FIRE:
-                    id = (int)PointType.FIRE;
+                case (int)RaceType.YingLuo:
+                    id = (int)CurrencyType.YingLuoPoint;
                     break;
-                case (int)RaceType.ICE:
-                    id = (int)PointType.ICE;
+                case (int)RaceType.ChangQiang:
+                    id = (int)CurrencyType.ChangQiangPoint;
                     break;
-                case (int)RaceType.THUNDER:
-                    id = (int)PointType.THUNDER;
+                case (int)RaceType.LingWu:
+                    id = (int)CurrencyType.LingWuPoint;
                     break;
-                case (int)RaceType.DARK:
-                    id = (int)PointType.DARK;
+                case (int)RaceType.TianYan:
+                    id = (int)CurrencyType.TianYanPoint;
                     break;
-                case (int)RaceType.GRASS:
-                    id = (int)PointType.GRASS;
+                case (int)RaceType.FaXiang:
+                    id = (int)CurrencyType.FaXiangPoint;
                     break;
             }
 
@@ -342,23 +342,23 @@ namespace HotUpdate.Play
             int race = 0;
             switch (currencyId)
             {
-                case (int)PointType.COMMON:
-                    race = (int)RaceType.COMMON;
+                case (int)CurrencyType.WuLianPoint:
+                    race = (int)RaceType.WuLian;
                     break;
-                case (int)PointType.FIRE:
-                    race = (int)RaceType.FIRE;
+                case (int)CurrencyType.YingLuoPoint:
+                    race = (int)RaceType.YingLuo;
                     break;
-                case (int)PointType.ICE:
-                    race = (int)RaceType.ICE;
+                case (int)CurrencyType.ChangQiangPoint:
+                    race = (int)RaceType.ChangQiang;
                     break;
-                case (int)PointType.THUNDER:
-                    race = (int)RaceType.THUNDER;
+                case (int)CurrencyType.LingWuPoint:
+                    race = (int)RaceType.LingWu;
                     break;
-                case (int)PointType.DARK:
-                    race = (int)RaceType.DARK;
+                case (int)CurrencyType.TianYanPoint:
+                    race = (int)RaceType.TianYan;
                     break;
-                case (int)PointType.GRASS:
-                    race = (int)RaceType.GRASS;
+                case (int)CurrencyType.FaXiangPoint:
+                    race = (int)RaceType.FaXiang;
                     break;
             }
 

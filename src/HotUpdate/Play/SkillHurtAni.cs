@@ -71,7 +71,7 @@ namespace HotUpdate.Play
             // An empty binder falls back to the spine bind point.
             Linker = string.IsNullOrEmpty(node.binder) ? "BP_SPINE" : node.binder;
             IsAddToEffectRoot = !node.link;
-            SetLayer(UnitLayer.BODY);
+            SetLayer(SceneLayer.LAYER_UNIT);
             // Load can end in OnError and release this instance, so registration below is skipped
             // once Released is set.
             Load(eDB.asset);

@@ -90,23 +90,23 @@ namespace HotUpdate.Play
             Socket.SocketModule.Ins.AddResponser<SkillResponser>();
             castData = BehaviorFactory.Ins.TakeData<CastData>();
             castData.data = new GeneralCastData();
-            if (SystemOpener.Ins.IsOpened(SystemOpener.SystemId.Skill_1))
+            if (SystemOpener.Ins.IsOpened(SystemId.SKILL_SLOTS1))
             {
                 OnOpenedSkillSlot(0);
             }
-            if (SystemOpener.Ins.IsOpened(SystemOpener.SystemId.Skill_2))
+            if (SystemOpener.Ins.IsOpened(SystemId.SKILL_SLOTS2))
             {
                 OnOpenedSkillSlot(1);
             }
-            if (SystemOpener.Ins.IsOpened(SystemOpener.SystemId.Skill_3))
+            if (SystemOpener.Ins.IsOpened(SystemId.SKILL_SLOTS3))
             {
                 OnOpenedSkillSlot(2);
             }
-            if (SystemOpener.Ins.IsOpened(SystemOpener.SystemId.Skill_4))
+            if (SystemOpener.Ins.IsOpened(SystemId.SKILL_SLOTS4))
             {
                 OnOpenedSkillSlot(3);
             }
-            if (SystemOpener.Ins.IsOpened(SystemOpener.SystemId.Skill))
+            if (SystemOpener.Ins.IsOpened(SystemId.SKILL))
             {
                 OnInitSystem();
             }
@@ -176,23 +176,23 @@ namespace HotUpdate.Play
         {
             switch ((int)data)
             {
-                case SystemOpener.SystemId.Skill:
+                case SystemId.SKILL:
                     OnInitSystem();
                     RemoveEventOnSystemFunctionOpen();
                     break;
-                case SystemOpener.SystemId.Skill_1:
+                case SystemId.SKILL_SLOTS1:
                     OnOpenedSkillSlot(0);
                     RemoveEventOnSystemFunctionOpen();
                     break;
-                case SystemOpener.SystemId.Skill_2:
+                case SystemId.SKILL_SLOTS2:
                     OnOpenedSkillSlot(1);
                     RemoveEventOnSystemFunctionOpen();
                     break;
-                case SystemOpener.SystemId.Skill_3:
+                case SystemId.SKILL_SLOTS3:
                     OnOpenedSkillSlot(2);
                     RemoveEventOnSystemFunctionOpen();
                     break;
-                case SystemOpener.SystemId.Skill_4:
+                case SystemId.SKILL_SLOTS4:
                     OnOpenedSkillSlot(3);
                     RemoveEventOnSystemFunctionOpen();
                     break;
@@ -271,7 +271,7 @@ namespace HotUpdate.Play
                 {
                     // Only spells with the special rush type take the passed rush, scaled from
                     // units to map coordinates.
-                    if (spell.rushType == Skill.RushType_Special)
+                    if (spell.rushType == RushType.CROSS)
                     {
                         spell.rush = rush * Defines.CoordLNPerUnit;
                     }
@@ -324,7 +324,7 @@ namespace HotUpdate.Play
             {
                 return;
             }
-            if (unit.Unit.State.HasEffective(StateMachine.State.Casting) || unit.Unit.State.HasEffective(StateMachine.State.CastReadying))
+            if (unit.Unit.State.HasEffective(StateType.CASTING) || unit.Unit.State.HasEffective(StateType.CAST_READYING))
             {
                 CastInterruptData behaviorData = BehaviorFactory.Ins.TakeData<CastInterruptData>();
                 unit.Unit.Behavior.Execute(behaviorData);
@@ -401,7 +401,7 @@ namespace HotUpdate.Play
             if (skill.Spell.IsReadySkill)
             {
                 StateMachine stateMachine = Leader.State;
-                if (stateMachine.HasEffective(StateMachine.State.Casting) || stateMachine.HasEffective(StateMachine.State.CastReadying))
+                if (stateMachine.HasEffective(StateType.CASTING) || stateMachine.HasEffective(StateType.CAST_READYING))
                 {
                     CastReadyingOffData data = BehaviorFactory.Ins.TakeData<CastReadyingOffData>();
                     Leader.Behavior.Execute(data);
@@ -554,7 +554,7 @@ namespace HotUpdate.Play
         public bool CanUse(Skill skill, bool tip = false, SpellBaseDB spell = null, bool ignoreCasting = false)
         {
             StateMachine stateMachine = Leader.State;
-            if (stateMachine.HasEffective(StateMachine.State.WatchOnly))
+            if (stateMachine.HasEffective(StateType.SPIRITING))
             {
                 if (tip)
                 {
@@ -562,7 +562,7 @@ namespace HotUpdate.Play
                 }
                 return false;
             }
-            if (stateMachine.IsDead || !CameraManager.Ins.CameraCanCastSkill || !skill.CanUse || skill.SpellType == Skill.Type_Safemode)
+            if (stateMachine.IsDead || !CameraManager.Ins.CameraCanCastSkill || !skill.CanUse || skill.SpellType == SpellType.Passive)
             {
                 return false;
             }
@@ -591,7 +591,7 @@ namespace HotUpdate.Play
             AbsBehavior behavior = Leader.Behavior;
             // While cast-locked, only a charging spell on a behavior that allows cast interruption
             // may pass, unless the caller asks to ignore casting.
-            if (stateMachine.HasEffective(StateMachine.State.CastLocking) && !ignoreCasting)
+            if (stateMachine.HasEffective(StateType.CASTING) && !ignoreCasting)
             {
                 if (spell.chargingTimes == 0 || !behavior.InterruptCastEnabled)
                 {
@@ -726,7 +726,7 @@ namespace HotUpdate.Play
             {
                 DoSend(cast, target, position);
             }
-            else if (cast.spell.rushType == Skill.RushType_Special)
+            else if (cast.spell.rushType == RushType.CROSS)
             {
                 cast.rush = new Vector2(body.Position2D.x, body.Position2D.y) + Leader.Body.Forward2D * spell.rush;
             }
@@ -774,7 +774,7 @@ namespace HotUpdate.Play
             {
                 float rush = spell.rush;
                 Vector2 forward = Leader.Body.Forward2D;
-                if (spell.rushType == Skill.RushType_Back)
+                if (spell.rushType == RushType.BACK_OFF)
                 {
                     forward = -1 * forward;
                 }
@@ -783,7 +783,7 @@ namespace HotUpdate.Play
                 do
                 {
                     Vector2 rushTo = position + forward * rush;
-                    if (MoveUtil.IsWalkable(rushTo) && WallLogicer.Ins.CheckAvailable(position, rushTo))
+                    if (MoveUtil.IsWalkable(rushTo) && WallLogicer.Ins.CheckAvailable(position, rushTo, false))
                     {
                         return rushTo;
                     }
@@ -808,7 +808,7 @@ namespace HotUpdate.Play
             Vector2 mTarget = new Vector2(target.x, target.z);
             float dist = spell.blink;
             // A backward blink follows the move stick and is cancelled when the stick is not held.
-            if (spell.blinkType == Skill.BlinkType_Back)
+            if (spell.blinkType == BlinkType.ROCKER)
             {
                 if(!SceneController.Ins.InputDetection.ControllingMove)
                 {
@@ -820,7 +820,7 @@ namespace HotUpdate.Play
             {
                 forward = Leader.Body.Forward2D;
                 float dis = Vector2.Distance(mPosition, mTarget);
-                if (spell.blinkType == Skill.BlinkType_Forward)
+                if (spell.blinkType == BlinkType.ATTACK_RANG)
                 {
                     // A forward blink stops perfectRange short of the target; other types stop 1
                     // unit short. Example: target 6 away, perfectRange 2, blink 5 gives a blink of
@@ -838,7 +838,7 @@ namespace HotUpdate.Play
                 do
                 {
                     Vector2 blinkTo = mPosition + forward * dist;
-                    if (MoveUtil.IsWalkable(blinkTo) && WallLogicer.Ins.CheckAvailable(mPosition, blinkTo))
+                    if (MoveUtil.IsWalkable(blinkTo) && WallLogicer.Ins.CheckAvailable(mPosition, blinkTo, false))
                     {
                         return blinkTo;
                     }
@@ -922,14 +922,14 @@ namespace HotUpdate.Play
                 {
                     SyncSkillCD(info.spell.id, true);
                 }
-                else if (info.spell.IsReadySkill && Leader.State.HasEffective(StateMachine.State.CastReadying))
+                else if (info.spell.IsReadySkill && Leader.State.HasEffective(StateType.CAST_READYING))
                 {
                     Leader.Behavior.Execute(BehaviorFactory.Ins.TakeData<CastReadyingOffData>());
                 }
 
                 if (info.aniDB != null)
                 {
-                    if (info.aniDB.shake != null && SceneModule.Ins.MapType != Const.MapType.Duel)
+                    if (info.aniDB.shake != null && SceneModule.Ins.MapType != MapType.Duel)
                     {
                         // A cast with animation shakes the camera only when its initial delay is
                         // at most four frames; a hit-only sync always shakes. Duel maps never
@@ -1015,7 +1015,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            if (info.hurter.Unit.State.HasEffective(StateMachine.State.Dead))
+            if (info.hurter.Unit.State.HasEffective(StateType.DEAD))
             {
                 info.Release();
                 return;
@@ -1058,7 +1058,7 @@ namespace HotUpdate.Play
                 }
                 info.Release();
             }
-            else if((info.type & HurtInfo.Type_HurtBuffAbsorbed) > 0)
+            else if((info.type & HurtType.SHIELD_HP) > 0)
             {
                 // For an absorbed hit the hurt value is used as the buff id for the break
                 // animation.
@@ -1178,7 +1178,7 @@ namespace HotUpdate.Play
         /// <param name="caster"></param>
         /// <param name="castActionFinished">施法动作是否完成的，如主角开启智能施法此参数需要为true</param>
         /// <param name="forceClearAll">强制全部清除</param>
-        public void ClearWrappers(long caster, bool castActionFinished, bool forceClearAll)
+        public void ClearWrappers(long caster, bool castActionFinished = false, bool forceClearAll = false)
         {
             if (aniWrappers.TryGetValue(caster, out List<SkillAniWrapper> wrappers))
             {
@@ -1245,6 +1245,29 @@ namespace HotUpdate.Play
             SkillHurtAni.Clear();
             SkillDartsFlyAni.Clear();
             SkillMoreDirectionFlyAni.Clear();
+        }
+
+        /// <summary>
+        /// 技能模块用到的常量
+        /// </summary>
+        private static class Defines
+        {
+            public const int Hero = UnitType.HERO;
+            public const int Monster = UnitType.MONSTER;
+            public const int Monster_Boss = MonsterType.BOSS;
+            public const int Leader = UnitType.LEADER;
+            /// <summary>
+            /// 每个场景单位对应的地图坐标数（表里的距离除以 50 得到场景单位）
+            /// </summary>
+            public const float CoordLNPerUnit = 50f;
+            /// <summary>
+            /// 一帧的时间（默认 30 帧）
+            /// </summary>
+            public const float PerFrameTime = 1f / 30f;
+            /// <summary>
+            /// 破 buff 动画没有配置时长时的默认时长（秒）
+            /// </summary>
+            public const float BuffAniDefaultDuration = 1f;
         }
     }
 }

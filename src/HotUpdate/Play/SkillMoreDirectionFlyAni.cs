@@ -50,7 +50,7 @@ namespace HotUpdate.Play
             // Parented to the shared effect root rather than to a team node, because a hurt effect
             // idle for 3 seconds is moved under its team.
             mParent = Container.EffectRoot; //不能记录按队伍管理的UnitBases下的父节点，因为受击动画隔3秒不播放会被移动到队伍之下
-            SetLayer(UnitLayer.BODY);
+            SetLayer(SceneLayer.LAYER_UNIT);
             // Step 1 is the flight; Bomb or arrival at the end switches to step 2.
             return DoPlay(1);
         }

@@ -1,16 +1,13 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// 服务器模块号（排行榜）
+    /// 服务器模块号（排行榜），取自 RankCMD
     /// </summary>
     public static class SocketModEnums
     {
         public enum EMod
         {
-            /// <summary>
-            /// 排行榜没有 CMD 表；取一个其他模块都不用的模块号
-            /// </summary>
-            ERank = 21,
+            ERank = RankCMD.MOD_ID,
         }
     }
 }

@@ -25,5 +25,33 @@ namespace HotUpdate.Play
         /// </summary>
         public const int Rush = 200;
         public const int RepelSelf = 201;
+
+        #region 别名（调用处使用的其他写法）
+        /// <summary>
+        /// 通用（方向）技能：飞行终点沿施法者朝向
+        /// </summary>
+        public const int GENERAL = Direction;
+        /// <summary>
+        /// 单体目标技能
+        /// </summary>
+        public const int UNIT = Objective;
+        public const int POSITION = Position;
+        /// <summary>
+        /// 第二段伤害带第二受击动作的目标技能
+        /// </summary>
+        public const int SCAN = Objective;
+        /// <summary>
+        /// 以施法者为中心的光环技能
+        /// </summary>
+        public const int Self = Halo;
+        /// <summary>
+        /// 预警区域放在施法者脚下的环形多段伤害技能
+        /// </summary>
+        public const int FastCoord = AnnularMoreDamage;
+        /// <summary>
+        /// 冲刺穿透技能：预警用最终一击的区域
+        /// </summary>
+        public const int FastThrough = Through;
+        #endregion
     }
 }

@@ -728,6 +728,12 @@ namespace HotUpdate.Play
         public const int SingleCharge = SINGLE_CHARGE_REBATE;
         public const int TopRank = TOP_RANK;
         public const int SweepPrivilege = SHOP;
+        public const int Ranking = RANKING_DUNGEON;
+        public const int GodRanking = RANKING_ACTOR;
+        public const int PetRanking = RANKING_PET;
+        public const int RankReward = RANKING_DUNGEON_REWARD;
+        public const int RoleTitle = TITLE;
+        public const int RoleBag = BAG;
         public const int 任务每日 = DAILYTASK;
         public const int 任务循环 = LOOPTASK;
         #endregion

@@ -205,7 +205,7 @@ namespace HotUpdate.Play
             Tick(nextData);
             // Data that no action took up is released here. Data an action took up is left for
             // that action to release.
-            if (nextData != null && !nextData.Released && nextData.State == BehaviorState.None)
+            if (nextData != null && !nextData.Released && nextData.State == StateType.INVALID)
             {
                 nextData.Release();
             }

@@ -74,6 +74,14 @@ namespace HotUpdate.Play
         public const int OceanWorldTeam = ACTOR;
         public const int UnionSeverBeast = PET;
         public const int RemoteProp = GOD_PROTECT;
+        /// <summary>
+        /// 红点触发物（碰到后通知服务器）
+        /// </summary>
+        public const int RedDot = TRIGGER;
+        /// <summary>
+        /// 服务器当怪物处理的护送单位
+        /// </summary>
+        public const int SpriteUnit = ESCORT;
         #endregion
     }
 }

@@ -119,7 +119,7 @@ namespace HotUpdate.Play
         protected override void OnRegister()
         {
             base.OnRegister();
-            HotUpdate.Event.EventModule.Ins.WatchEvent(HotUpdate.Event.EventUnityType.BeginDrag, this.ListenerScale);
+            HotUpdate.Event.EventModule.Ins.WatchEvent(HotUpdate.Event.EventUnityType.Update, this.ListenerScale);
 
             HotUpdate.Event.EventModule.Ins.WatchEvent(EventId.VIP_GetVipTaskStatu, OnUpdataTaskList);
             HotUpdate.Event.EventModule.Ins.WatchEvent(EventId.VIP_EXPChange, OnVipExpChange);
@@ -132,7 +132,7 @@ namespace HotUpdate.Play
             // Stops the one-second countdown loop started in OnShowTime, so it does not keep
             // writing to the hidden view.
             Timer.Clear(StartTime);
-            HotUpdate.Event.EventModule.Ins.RemoveEvent(HotUpdate.Event.EventUnityType.BeginDrag, this.ListenerScale);
+            HotUpdate.Event.EventModule.Ins.RemoveEvent(HotUpdate.Event.EventUnityType.Update, this.ListenerScale);
             HotUpdate.Event.EventModule.Ins.RemoveEvent(EventId.VIP_GetVipTaskStatu, OnUpdataTaskList);
             HotUpdate.Event.EventModule.Ins.RemoveEvent(EventId.VIP_EXPChange, OnVipExpChange);
             HotUpdate.Event.EventModule.Ins.RemoveEvent(EventId.VIP_ChangeLevel, OnVipChange);
