@@ -232,7 +232,7 @@ namespace HotUpdate
         /// <summary>
         /// 限制距离Vector2
         /// </summary>
-        public static bool EqualLimit(this Vector2 a, Vector2 b, float range)
+        public static bool EqualLimit(this Vector2 a, Vector2 b, float range = 0.001f)
         {
             // Inclusive, so a range of 0 matches only identical points.
             return Vector2.Distance(a, b) <= range;

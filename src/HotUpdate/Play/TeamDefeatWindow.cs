@@ -123,7 +123,7 @@ namespace HotUpdate.Play
 
         private void OnSceneChange()
         {
-            if ((int)type != (int)SceneId.INSTANCE)
+            if ((int)type != MapType.TEAM_DUNGEON)
             {
                 Close();
             }

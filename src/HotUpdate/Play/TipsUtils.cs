@@ -102,7 +102,7 @@ namespace HotUpdate.Play
         /// <param name="strs">自定义变量数组</param>
         public static string DescribeChange(int descriID = -1, params string[] strs)
         {
-            SkillDescribeDB db = DB.DB.Get<SkillDescribeDB>(descriID);
+            SkillDescribeDB db = DB.Get<SkillDescribeDB>(descriID);
             // An unknown descriID gives an empty string; nothing is logged.
             if (db == null)
             {
@@ -168,12 +168,12 @@ namespace HotUpdate.Play
 
         public static void OpenCommonRulePop(int ruleDescribeId, System.Action closeAc = null)
         {
-            RuleDescribeDB db = DB.DB.Get<RuleDescribeDB>(ruleDescribeId);
+            RuleDescribeDB db = DB.Get<RuleDescribeDB>(ruleDescribeId);
             WindowManager.Ins.Open<ContentPopWindow>(UIRootType.PopUI, new ContentPopWindow.Data()
             {
                 title = Lang.Ins.DBGet(db.name),
                 content = Lang.Ins.DBGet(db.describe),
-            }, closeAc: closeAc);
+            }, closeAC: closeAc);
         }
 
         /// <summary>
@@ -546,6 +546,20 @@ namespace HotUpdate.Play
             });
         }
 
+        /// <summary>
+        /// 打开扫荡结果界面：只有名字和奖励（没有次数和消耗，比如组队副本扫荡）
+        /// </summary>
+        public static void OpensDungeonSweepWindow(string name, List<CommonItemData> prizeProto)
+        {
+            OpenBlinkMask(() =>
+            {
+                WindowManager.Ins.Open<DungeonSweepWindow>(UIRootType.PopUI, new DungeonSweepWindow.Data()
+                {
+                    name = name,
+                    prizeList = prizeProto,
+                });
+            });
+        }
         /// <summary>
         /// 打开通用的结算界面
         /// </summary>

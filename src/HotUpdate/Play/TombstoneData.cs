@@ -15,7 +15,7 @@ namespace HotUpdate.Play
         public long reviveTime;
         public long deadTime;
 
-        public override int Type => TypeTombstone;
+        public override int Type => UnitType.TOMBSTONE;
 
         public override bool CreateUnit()
         {

@@ -216,7 +216,7 @@ namespace HotUpdate.Play
             if (id == unit.Guid)
             {
                 // Only the tombstone whose unit guid matches the revived monster removes itself.
-                Singleton<UnitManager>.Ins.RemoveUnit(unit.Guid, EDestroyType.Timer);
+                Singleton<UnitManager>.Ins.RemoveUnit(unit.Guid, UnitType.TOMBSTONE);
             }
         }
         

@@ -36,17 +36,17 @@ namespace HotUpdate.Play
 
         public UnitManager()
         {
-            AddUnitType(UnitData.TypeSelf);
-            AddUnitType(UnitData.TypeHero);
-            AddUnitType(UnitData.TypeMonster);
-            AddUnitType(UnitData.TypeDropItem);
-            AddUnitType(UnitData.TypePet);
-            AddUnitType(UnitData.TypeGodProtect);
-            AddUnitType(UnitData.TypeBox);
-            AddUnitType(UnitData.TypeBonfireBox);
-            AddUnitType(UnitData.TypeEscort);
-            AddUnitType(UnitData.TypeTombstone);
-            AddUnitType(UnitData.TypeTrigger);
+            AddUnitType(UnitType.LEADER);
+            AddUnitType(UnitType.HERO);
+            AddUnitType(UnitType.MONSTER);
+            AddUnitType(UnitType.DROP_ITEM);
+            AddUnitType(UnitType.PET);
+            AddUnitType(UnitType.GOD_PROTECT);
+            AddUnitType(UnitType.BOX);
+            AddUnitType(UnitType.BONFIRE_BOX);
+            AddUnitType(UnitType.ESCORT);
+            AddUnitType(UnitType.TOMBSTONE);
+            AddUnitType(UnitType.TRIGGER);
 
             // The numbers are pool sizes warmed up in advance.
             UnitDataFactory.InitFactory<HeroData>(30);
@@ -167,7 +167,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            if (data.Type == UnitData.TypePet && !(data as PetData).specialCast)
+            if (data.Type == UnitType.PET && !(data as PetData).specialCast)
             {
                 var ownerPets = GetPetByOwner((data as PetData).OwnerId);
                 if (ownerPets != null)
@@ -203,7 +203,7 @@ namespace HotUpdate.Play
                 scene.SelectedUnit = null;
             }
 
-            if (data.Type == UnitData.TypeMonster)
+            if (data.Type == UnitType.MONSTER)
             {
                 // Chat keys are monster guids narrowed to int, matching CreateUnit.
                 int monGuid = (int)guid;
@@ -249,7 +249,7 @@ namespace HotUpdate.Play
 
             foreach (var item in units)
             {
-                if (excludeOurSelf && item.Key == UnitData.TypeSelf)
+                if (excludeOurSelf && item.Key == UnitType.LEADER)
                 {
                     continue;
                 }
@@ -274,7 +274,7 @@ namespace HotUpdate.Play
 
             foreach (var item in unitLists)
             {
-                if (excludeOurSelf && item.Key == UnitData.TypeSelf)
+                if (excludeOurSelf && item.Key == UnitType.LEADER)
                 {
                     continue;
                 }
@@ -331,7 +331,7 @@ namespace HotUpdate.Play
                         Singleton<ForceLockSearcher>.Ins.Reset();
                     }
 
-                    if (data.Type == UnitData.TypeMonster)
+                    if (data.Type == UnitType.MONSTER)
                     {
                         var monsterData = data as MonsterData;
                         if (monsterData.Db != null)
@@ -356,7 +356,7 @@ namespace HotUpdate.Play
                         return;
                     }
 
-                    if (data.Type == UnitData.TypePet)
+                    if (data.Type == UnitType.PET)
                     {
                         // Special-cast pets are not tracked per owner.
                         if (!(data as PetData).specialCast)
@@ -404,18 +404,18 @@ namespace HotUpdate.Play
         /// </summary>
         public void CreateDropItem(DropItemData data)
         {
-            var dropitems = units[UnitData.TypeDropItem];
+            var dropitems = units[UnitType.DROP_ITEM];
             if (dropitems.TryGetValue(data.Guid, out var dropItem))
             {
                 dropItem.Release();
-                unitLists[UnitData.TypeDropItem].Remove(dropItem);
+                unitLists[UnitType.DROP_ITEM].Remove(dropItem);
                 dropitems[data.Guid] = data;
-                unitLists[UnitData.TypeDropItem].Add(data);
+                unitLists[UnitType.DROP_ITEM].Add(data);
             }
             else
             {
                 dropitems.Add(data.Guid, data);
-                unitLists[UnitData.TypeDropItem].Add(data);
+                unitLists[UnitType.DROP_ITEM].Add(data);
             }
 
             data.CreateUnit();

@@ -77,7 +77,7 @@ namespace HotUpdate.Play
                 Evaluate(data);
                 Tick(data);
                 // Successful data not yet released goes back to the pool.
-                if (!data.Released && data.State == BehaviorNodeState.Success)
+                if (!data.Released && data.State == StateType.INVALID)
                     data.Release();
             }
         }

@@ -13,6 +13,14 @@ namespace HotUpdate.UIExtern
 
         public Action OnPressEvent { get; set; }
 
+        /// <summary>
+        /// 设置长按时连续触发的间隔（秒）
+        /// </summary>
+        public void SetInterval(float interval)
+        {
+            pressInterval = interval;
+        }
+
         private float nextPressTime;
 
         protected override void PressDown()
