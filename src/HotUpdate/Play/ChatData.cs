@@ -347,7 +347,7 @@ namespace HotUpdate.Play
 		/// <summary>
 		/// 系统广播（跑马灯，聊天等等）
 		/// </summary>
-		public void OnGMBroadcast(string context,bool roll,bool chat)
+		public void OnGMBroadcast(string context,bool roll = true,bool chat = false)
 		{
 			if(roll)
 			{

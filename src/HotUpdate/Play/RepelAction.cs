@@ -254,7 +254,7 @@ namespace HotUpdate.Play
 					}
 					return true;
 				}
-				return data.State == BehaviorState.cooling;
+				return data.State == StateType.INVALID;
 			}
 			else
 				return Status == ActionStatus.Running;

@@ -26,7 +26,7 @@ namespace HotUpdate.Play
         {
             // Pooled infos are cleaned by RestoreWarningInfo, so a reused info never carries a
             // previous monster or effect.
-            infoPool = new ObjectPool<WarningInfo>(() => new WarningInfo(), 0, 15, restore: RestoreWarningInfo);
+            infoPool = new ObjectPool<WarningInfo>(() => new WarningInfo(), 0, 15, onRestore: RestoreWarningInfo);
 
             // Monster events are watched for the manager's whole lifetime; only camera, facing and
             // LateUpdate events depend on Start and Stop.

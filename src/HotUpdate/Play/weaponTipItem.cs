@@ -181,7 +181,7 @@ namespace HotUpdate.Play
                 // Rows are reparented each time because a pooled row may have sat under the other
                 // group last refresh.
                 attrItems[num].SetParent(component.fightAttr.transform);
-                attrItems[num].SetActive(active: true);
+                attrItems[num].SetActive(isActive: true);
                 attrItems[num].SetData(dictionary.ElementAt(i).Key, dictionary.ElementAt(i).Value);
                 num++;
             }
@@ -193,7 +193,7 @@ namespace HotUpdate.Play
                     attrItems.Add(new AttrInfoItem(go2.transform));
                 }
                 attrItems[num].SetParent(component.growthAttr.transform);
-                attrItems[num].SetActive(active: true);
+                attrItems[num].SetActive(isActive: true);
                 attrItems[num].SetData(dictGrow.ElementAt(j).Key, dictGrow.ElementAt(j).Value);
                 num++;
             }
