@@ -12,18 +12,6 @@ namespace HotUpdate.Play
     /// </summary>
     public class CallMainWindow : DoWindow
     {
-        /// <summary>
-        /// 打开时传的页签：召唤类型（CallType）
-        /// </summary>
-        public enum TabType
-        {
-            ACTOR = CallType.CallActor,
-            EQUIP = CallType.CallEquip,
-            PET = CallType.CallPet,
-            CARD = CallType.CallCard,
-            RUNE = CallType.CallRune,
-        }
-
         private CallMainComponent component;
         /// <summary>
         /// Keyed by position in the client data list; dots are reused across reloads and only
