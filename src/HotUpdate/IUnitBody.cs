@@ -74,7 +74,7 @@ namespace HotUpdate
         /// <summary>
         /// releaseAssetAtInactive sets the ReleaseAssetAtInactive property.
         /// </summary>
-        void SetActive(bool active, bool releaseAssetAtInactive = false);
+        void SetActive(bool active, bool releaseAssetAtInactive);
         void SetLayer(int index);
         void SetStaticShadowPosition(Vector3 pos);
     }
