@@ -15,46 +15,11 @@ namespace HotUpdate.Play
     /// </summary>
     public static class UnitType
     {
-        public const int LEADER = 1;  //队长
-        public const int HERO = 2;    //队员
-        public const int MONSTER = 3; //怪物
-        public const int DROP_ITEM = 4;  //掉落物品
-        public const int PET = 5; //宠物
-        public const int NPC = 6; //npc
-        public const int COLLECTION = 7; //采集品
-        public const int PORTAL = 8; //传送门
-        public const int JUMP_POINT = 9; //跳转点
-        public const int BOX = 10; //宝箱
-        public const int ESCORT = 11; //护送
-        public const int BONFIRE_BOX = 12; //篝火内
-        public const int TRIGGER = 13; //触发物件      
-        public const int ROBOT = 14; // 机器人
-        public const int GOD_PROTECT = 15;//神护
-        /// <summary>
-        /// HERO_ACTOR and ACTOR share the same label but are separate values.
-        /// </summary>
-        public const int HERO_ACTOR = 16;//助战
-        public const int ACTOR = 17;//助战
-        public const int CAMPFIRE = 18;//篝火
-        public const int POST = 19;//传送点
-        public const int CHEST = 20;//法阵宝箱
-        public const int TOMBSTONE = 21;//墓碑
-        /// <summary>
-        /// OTHERS sits far above the numbered range, so new kinds can be added as 22 and up.
-        /// </summary>
-        public const int OTHERS = 1000;
-
         #region 别名（调用处使用的其他写法）
         /// <summary>
         /// 自己（SelfData 的类型）
         /// </summary>
         public const int Self = LEADER;
-        public const int Hero = HERO;
-        /// <summary>
-        /// 其他玩家的英雄
-        /// </summary>
-        public const int Player = HERO;
-        public const int Monster = MONSTER;
         public const int Pet = PET;
         public const int BossPet = PET;
         public const int GodProtect = GOD_PROTECT;
@@ -83,5 +48,34 @@ namespace HotUpdate.Play
         /// </summary>
         public const int SpriteUnit = ESCORT;
         #endregion
+
+        public const int LEADER = 1;  //队长
+        public const int HERO = 2;    //队员
+        public const int MONSTER = 3; //怪物
+        public const int DROP_ITEM = 4;  //掉落物品
+        public const int PET = 5; //宠物
+        public const int NPC = 6; //npc
+        public const int COLLECTION = 7; //采集品
+        public const int PORTAL = 8; //传送门
+        public const int JUMP_POINT = 9; //跳转点
+        public const int BOX = 10; //宝箱
+        public const int ESCORT = 11; //护送
+        public const int BONFIRE_BOX = 12; //篝火内
+        public const int TRIGGER = 13; //触发物件      
+        public const int ROBOT = 14; // 机器人
+        public const int GOD_PROTECT = 15;//神护
+        /// <summary>
+        /// HERO_ACTOR and ACTOR share the same label but are separate values.
+        /// </summary>
+        public const int HERO_ACTOR = 16;//助战
+        public const int ACTOR = 17;//助战
+        public const int CAMPFIRE = 18;//篝火
+        public const int POST = 19;//传送点
+        public const int CHEST = 20;//法阵宝箱
+        public const int TOMBSTONE = 21;//墓碑
+        /// <summary>
+        /// OTHERS sits far above the numbered range, so new kinds can be added as 22 and up.
+        /// </summary>
+        public const int OTHERS = 1000;
     }
 }
