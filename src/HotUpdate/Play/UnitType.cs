@@ -15,6 +15,40 @@ namespace HotUpdate.Play
     /// </summary>
     public static class UnitType
     {
+        #region 别名（调用处使用的其他写法）
+        /// <summary>
+        /// 自己（SelfData 的类型）
+        /// </summary>
+        public const int Self = LEADER;
+        public const int Pet = PET;
+        public const int BossPet = PET;
+        public const int GodProtect = GOD_PROTECT;
+        public const int Npc = NPC;
+        public const int Collect = COLLECTION;
+        /// <summary>
+        /// 场景对象（SceneObject）里按英雄 id 标识的单位
+        /// </summary>
+        public const int MonsterMaster = HERO;
+        /// <summary>
+        /// 场景对象里按英雄 id 标识、存在英雄下的助战单位
+        /// </summary>
+        public const int LeagueDragon = HERO_ACTOR;
+        /// <summary>
+        /// 场景对象里按整数 guid 标识、存在英雄下的助战角色
+        /// </summary>
+        public const int OceanWorldTeam = ACTOR;
+        public const int UnionSeverBeast = PET;
+        public const int RemoteProp = GOD_PROTECT;
+        /// <summary>
+        /// 红点触发物（碰到后通知服务器）
+        /// </summary>
+        public const int RedDot = TRIGGER;
+        /// <summary>
+        /// 服务器当怪物处理的护送单位
+        /// </summary>
+        public const int SpriteUnit = ESCORT;
+        #endregion
+
         public const int LEADER = 1;  //队长
         public const int HERO = 2;    //队员
         public const int MONSTER = 3; //怪物
