@@ -27,8 +27,22 @@ namespace HotUpdate.Play
         /// </summary>
         public float duration { get; set; }
         /// <summary>
-        /// No Read method here, so this class is not decoded by the same reader as the others.
+        /// NPC
         /// </summary>
         public int npc { get; set; }
+
+        /// <summary>
+        /// Reads the fields in declaration order and returns id as the row's key.
+        /// </summary>
+        public int Read(ByteBuf buf)
+        {
+            id = buf.ReadInt();
+            type = buf.ReadInt();
+            txt = buf.ReadUTFString();
+            voice = buf.ReadUTFString();
+            duration = buf.ReadFloat();
+            npc = buf.ReadInt();
+            return id;
+        }
     }
 }

@@ -60,7 +60,11 @@ namespace HotUpdate.Play
 			systemBroad,
 			systemBroadSelf,
 			itemTemplateZM,
-			itemTemplateZMSelf
+			itemTemplateZMSelf,
+			worldRedBag,
+			worldRedBagSelf,
+			worldEntrust,
+			worldEntrustSelf
 		}
 	}
 }

@@ -260,9 +260,8 @@ namespace HotUpdate.Play
                 else
                 {
                     var state = WindowManager.Ins.GetShowed<ChatFaceWindow>().State;
-                    // The emoji panel counts as open only while it is in the Init or Showing
-                    // state.
-                    SetMainLayOutRect(state == ViewState.Init || state == ViewState.Showing);
+                    // The emoji panel counts as open while it is showing or shown.
+                    SetMainLayOutRect(state == ViewState.Showed || state == ViewState.Showing);
                 }
             }
         }
