@@ -186,7 +186,7 @@ namespace HotUpdate.Play
                 // Same modulo pick as the flip, so the countdown belongs to the activity on
                 // screen; a shrunk list still gives a valid index.
                 LimitActivityItem limitActivityItem = list[overTurnIdx % list.Count];
-                if (limitActivityItem.State == EActivityState.SignUpStart)
+                if (limitActivityItem.State == EActivityState.SignUp)
                 {
                     t = limitActivityItem.GetCurSignUpEndTime() - AOT.Singleton<ServerTime>.Ins.Time;
                     component.time.text = "<color=#fcf021>" + AOT.Singleton<Lang>.Ins.Get("报名:") + TimeUtil.FormatTime4(t) + "</color>";
