@@ -963,7 +963,7 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckIsMaxAssistTeamGroup(int teamId)
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened((long)SystemOpen.SystemOpenType.Team))
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.TEAM))
             {
                 return false;
             }
@@ -991,7 +991,7 @@ namespace HotUpdate.Play
 
         public void FastPutOnAssistActor(List<int> ids, int teamid)
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened((long)SystemOpen.SystemOpenType.Team))
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.TEAM))
             {
                 return;
             }
@@ -1337,41 +1337,41 @@ namespace HotUpdate.Play
         /// </summary>
         private void InitHd()
         {
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Team),
-               HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.TEAM),
+               HDManager.GetHDID((long)SystemId.ACTOR), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 1), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 1), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 2), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 2), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 3), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 3), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 4), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 4), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 5), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 5), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 1, 6), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 1, 6), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 2, 1), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 2, 1), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 2, 2), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 2, 2), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 2, 4), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 2, 4), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 2, 5), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 2, 5), null);
 
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 2, 3), null);
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR),
+                HDManager.GetHDID((long)SystemId.ACTOR, 2, 3), null);
 
             //cell
             InitActorItemHd();
@@ -1385,8 +1385,8 @@ namespace HotUpdate.Play
         {
             foreach (var cell in actorSlotDBDict.Keys)
             {
-                var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Team),
-               HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, 0, cell), () => { return CheckActorItemHD(cell); });
+                var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.TEAM),
+               HDManager.GetHDID((long)SystemId.ACTOR, 0, cell), () => { return CheckActorItemHD(cell); });
                 node.RegisterEvent(EventId.Actor_GetAll_OK);
                 node.RegisterEvent(EventId.Actor_Active_Broadcast);
                 node.RegisterEvent(EventId.Actor_AddMember_OK);
@@ -1408,15 +1408,15 @@ namespace HotUpdate.Play
         /// </summary>
         private void RegisterHD(int type, int type2, ActorInfo actor)
         {
-            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor,type,type2),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, type, type2, actor.db.id), () => { return CheckHD(actor); });
+            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR,type,type2),
+                HDManager.GetHDID((long)SystemId.ACTOR, type, type2, actor.db.id), () => { return CheckHD(actor); });
             node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemChangeEventKey, actor.db.levelUpCostItem));
             node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemChangeEventKey, actor.db.cost));
             node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ActorLevelUpgradeEventKey, actor.db.id));
             node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ActorStarUpgradeEventKey, actor.db.id));
             node.RegisterEvent(EventId.Actor_GetAll_OK);
-            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, type, type2, actor.db.id),
-                HDManager.GetHDID((long)SystemOpen.SystemOpenType.Actor, type, type2, actor.db.id, 1), () => { return true; })
+            AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long)SystemId.ACTOR, type, type2, actor.db.id),
+                HDManager.GetHDID((long)SystemId.ACTOR, type, type2, actor.db.id, 1), () => { return true; })
                 .RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ActorActiveBroadcastKey, actor.db.id));
         }
 

@@ -10,7 +10,7 @@ using HotUpdate.UIExtern;
 namespace HotUpdate.Play {
     public class AreaMapWindow : DoWindow {
         /// <summary>
-        /// Sprites are filled from the SpriteRef list by a fixed index, so the order in the prefab
+        /// Sprites are filled from the SPRef list by a fixed index, so the order in the prefab
         /// must match the assignments in OnInited.
         /// </summary>
         public Sprite spNpc, spChuanSong, spNewTask, spDuiyou, spPost, spFog, spGiveTask, spDoingTask, spMonsterElite, spMonsterBoss, spMonsterNormal;
@@ -60,17 +60,17 @@ namespace HotUpdate.Play {
             component.map.gameObject.AddComponent<PointPos>().onPointDown = OnBtnClickMap;
             leaderIcon = component.leaderIcon.transform as RectTransform;
 
-            spNpc = component.iconlist.GetComponent<SpriteRef>().refSprite[0];
-			spChuanSong = component.iconlist.GetComponent<SpriteRef>().refSprite[1];
-            spNewTask = component.iconlist.GetComponent<SpriteRef>().refSprite[2];
-            spDuiyou = component.iconlist.GetComponent<SpriteRef>().refSprite[3];
-			spGiveTask = component.iconlist.GetComponent<SpriteRef>().refSprite[4];
-			spDoingTask = component.iconlist.GetComponent<SpriteRef>().refSprite[5];
-            spMonsterElite = component.iconlist.GetComponent<SpriteRef>().refSprite[6];
-            spMonsterBoss = component.iconlist.GetComponent<SpriteRef>().refSprite[7];
-            spMonsterNormal = component.iconlist.GetComponent<SpriteRef>().refSprite[8];
-            spPost = component.iconlist.GetComponent<SpriteRef>().refSprite[9];
-            spFog = component.iconlist.GetComponent<SpriteRef>().refSprite[10];
+            spNpc = component.iconlist.GetComponent<SPRef>().refSP[0];
+			spChuanSong = component.iconlist.GetComponent<SPRef>().refSP[1];
+            spNewTask = component.iconlist.GetComponent<SPRef>().refSP[2];
+            spDuiyou = component.iconlist.GetComponent<SPRef>().refSP[3];
+			spGiveTask = component.iconlist.GetComponent<SPRef>().refSP[4];
+			spDoingTask = component.iconlist.GetComponent<SPRef>().refSP[5];
+            spMonsterElite = component.iconlist.GetComponent<SPRef>().refSP[6];
+            spMonsterBoss = component.iconlist.GetComponent<SPRef>().refSP[7];
+            spMonsterNormal = component.iconlist.GetComponent<SPRef>().refSP[8];
+            spPost = component.iconlist.GetComponent<SPRef>().refSP[9];
+            spFog = component.iconlist.GetComponent<SPRef>().refSP[10];
         }
 
         protected override void OnRegister() {

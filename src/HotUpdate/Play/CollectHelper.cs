@@ -450,7 +450,7 @@ namespace HotUpdate.Play
                 id = db.id;
                 // Sends the pick request and starts the local collect behavior together, without
                 // waiting for the server.
-                Client.Reqeust.BaseRequester<PickRequester>.Ins.ReqPick(db.id);
+                BaseRequester<PickRequester>.Ins.ReqPick(db.id);
                 CollectData collectData = BehaviorFactory.Ins.TakeData<CollectData>();
                 collectData.collection = db;
                 collectData.guid = id;
@@ -458,7 +458,7 @@ namespace HotUpdate.Play
             }
             else if (unit is BoxData)
             {
-                Client.Reqeust.BaseRequester<ChestRequester>.Ins.Open((int)unit.Guid);
+                BaseRequester<ChestRequester>.Ins.Open((int)unit.Guid);
             }
         }
     }
