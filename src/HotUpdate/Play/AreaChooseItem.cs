@@ -65,9 +65,9 @@ namespace HotUpdate.Play
 			if (data != null)
 			{
 				actorInfo = (data as ActorInfo);
-				GameObjectUtil.SetActive(component.lHeadBg, value: true);
+				GameObjectUtil.SetActive(component.lHeadBg, state: true);
 				win.LoadTex2d(UIAssetDefine.AtLoadHead + actorInfo.db.headIcon, component.lTopHeadIcon);
-				GameObjectUtil.SetActive(component.mash, value: false);
+				GameObjectUtil.SetActive(component.mash, state: false);
 				// Once the camera has been set up, the existing fill is kept, so refreshing the
 				// list does not reset live HP to full.
 				if (!win.CramerInit)
@@ -80,8 +80,8 @@ namespace HotUpdate.Play
 			}
 			else
 			{
-				GameObjectUtil.SetActive(component.lHeadBg, value: false);
-				GameObjectUtil.SetActive(component.selec, value: false);
+				GameObjectUtil.SetActive(component.lHeadBg, state: false);
+				GameObjectUtil.SetActive(component.selec, state: false);
 				component.hp.fillAmount = 0f;
 				actorInfo = null;
 			}
@@ -118,7 +118,7 @@ namespace HotUpdate.Play
 					component.hp.fillAmount = (float)num;
 					if (heroData.Hp <= 0)
 					{
-						GameObjectUtil.SetActive(component.mash, value: true);
+						GameObjectUtil.SetActive(component.mash, state: true);
 						// If the focused hero dies, the view is told to switch the camera to
 						// another unit.
 						if (win.guid == actorInfo.db.id)

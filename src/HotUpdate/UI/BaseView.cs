@@ -229,7 +229,7 @@ namespace HotUpdate.UI
         /// <summary>
         /// 加载列表项预制体（资源根目录下的路径），回调里拿到预制体
         /// </summary>
-        public void LoadItemPrefab(string path, Action<GameObject> callback)
+        public void LoadItemPrefab<T>(string path, Action<T> callback) where T : Object
         {
             LoadRes(path, callback);
         }
