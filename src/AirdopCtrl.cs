@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using asap.playfab.async;
 using cfg;
@@ -7,7 +8,6 @@ using DG.Tweening;
 using game;
 using Game;
 using GameCore;
-using Luban;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 

@@ -5,7 +5,6 @@ using Castle.Core.Internal;
 using cfg;
 using GameCore;
 using UnityEngine;
-using UnityEngine.AddressableAssets.ResourceLocators;
 
 /// <summary>
 /// Holds the saved chain pack progress and reads event, pack, drop and milestone tables by
@@ -406,6 +405,10 @@ public class ThanksGivingPackData : IChainPackData
     {
         return 0;
     }
+
+    /// <summary>The red dot shows while the current pack of the chain is free.</summary>
+    public bool DoNeedPackRedPoint => IsCurrentPackFree;
+    public string RedPointKey => "home.thanks_giving";
 
     public void ChainProgressIncrease()
     {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using tysdk;
 using UnityEngine;
-using EventHelper;
 
 namespace game
 {
@@ -150,7 +149,7 @@ namespace game
                     }
 
 
-                    var json = new Dictionary<String, Object>
+                    var json = new Dictionary<String, object>
                     {
                         {"refererPid", referrer_pid},
                         {"refererUid" , referrer_uid},
