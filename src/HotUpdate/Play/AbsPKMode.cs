@@ -82,17 +82,17 @@ namespace HotUpdate.Play
                 if (targeter.Unit.State.HasEffective(EEffectState.Remote) && !self.Unit.State.HasEffective(EEffectState.RemotePierce))
                     return false;
 
-                if (targeter.Type == UnitType.Hero || targeter.Type == UnitType.Pet)
+                if (targeter.Type == UnitType.HERO || targeter.Type == UnitType.PET)
                 {
                     if (IsSafeArea(targeter))
                         return false;
                 }
-                else if (targeter.Type == UnitType.GodProtect)
+                else if (targeter.Type == UnitType.GOD_PROTECT)
                     return false;
             }
             else
             {
-                if (targeter.Type != UnitType.Hero)
+                if (targeter.Type != UnitType.HERO)
                     return false;
 
                 // Assumes every Hero is a LivingData; the cast would yield null otherwise.
@@ -128,16 +128,16 @@ namespace HotUpdate.Play
                 {
                     // The guid is looked up in each unit type in turn, because the buffer stores
                     // only the guid.
-                    taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.Hero);
+                    taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.HERO);
 
                     if (taunter == null)
-                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.Monster);
+                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.MONSTER);
 
                     if (taunter == null)
-                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.Pet);
+                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.PET);
 
                     if (taunter == null)
-                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.GodProtect);
+                        taunter = Singleton<UnitManager>.Ins.GetUnit(buffer.Taunter, UnitType.GOD_PROTECT);
                 }
 
                 if (taunter == null)
@@ -271,7 +271,7 @@ namespace HotUpdate.Play
             Vector3 target;
             float value;
             float dot;
-            bool isMonster = unitType == UnitType.Monster;
+            bool isMonster = unitType == UnitType.MONSTER;
             var units = Singleton<UnitManager>.Ins.GetUnits(unitType);
 
             if (units == null || units.Count == 0)

@@ -4,7 +4,7 @@ using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// The limited-time activities of the activelimit table, one LimitActivityItem per activity
+    /// The limited-time activities of the limit-activity table, one LimitActivityItem per activity
     /// type, with the state the server pushes; and the activity entries of the
     /// activeshow table.
     /// </summary>
@@ -18,13 +18,13 @@ namespace HotUpdate.Play
             base.Initialize();
             items.Clear();
             itemList.Clear();
-            foreach (var db in DB.GetAll<ActivelimitDB>().Values)
+            foreach (var db in DB.GetAll<LimitActivityDB>().Values)
             {
                 if (items.ContainsKey(db.type))
                 {
                     continue;
                 }
-                var item = new LimitActivityItem(db);
+                var item = new LimitActivityItem { db = db };
                 items.Add(db.type, item);
                 itemList.Add(item);
             }
@@ -49,8 +49,8 @@ namespace HotUpdate.Play
             return itemList;
         }
 
-        /// <summary> The activelimit row of the activity type; null when there is none. </summary>
-        public ActivelimitDB GetLimitDbByFuncId(int activityType)
+        /// <summary> The limited-activity row of the activity type; null when there is none. </summary>
+        public LimitActivityDB GetLimitDbByFuncId(int activityType)
         {
             return GetLimitActivityItem(activityType)?.db;
         }

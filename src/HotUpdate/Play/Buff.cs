@@ -96,7 +96,7 @@ namespace HotUpdate.Play
                 }
 
                 if (DB.cardFrame && Unit.Unit.State != null) {
-                    Unit.Unit.State.Effective(StateEnum.CardFrame);
+                    Unit.Unit.State.Effective(StateType.CARD_FRAME);
                 }
             }
         }
@@ -118,7 +118,7 @@ namespace HotUpdate.Play
                 for (int i = states.Length - 1; i >= 0; i--)
                     BuffState.ProcessState(Unit, states[i], false);
                 if (DB.cardFrame && Unit.Unit.State != null) {
-                    Unit.Unit.State.Ineffective(StateEnum.CardFrame);
+                    Unit.Unit.State.Ineffective(StateType.CARD_FRAME);
                 }
             }
 

@@ -112,7 +112,7 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.CAST);
+			unit.State.Ineffective(StateType.CASTING);
 
 			// Effects whose trigger time was not reached are still played on exit, in order, so
 			// none of the configured effects is skipped when the cast ends early.

@@ -80,7 +80,7 @@ namespace HotUpdate.Play
             {
                 // During the ready stage a cast-next request only skips the charge stage; in other
                 // stages it ends the current stage and moves on.
-                if (unit.State.HasEffective(StateEnum.CAST_READY))
+                if (unit.State.HasEffective(StateType.CAST_READY_START))
                 {
                     this.ignoreReadying = true;
                 }
@@ -103,12 +103,12 @@ namespace HotUpdate.Play
             }
 
             this.data = value as CastData;
-            this.unit.State.Effective(StateEnum.CAST);
+            this.unit.State.Effective(StateType.CASTING);
             // Uses the same 0.1 distance rule as CastAction.InitRush, so the RUSH state is set
             // exactly when that action will dash.
             if (this.data.data.rush != UnityEngine.Vector2.zero && UnityEngine.Vector2.Distance(this.data.data.rush, this.unit.Body.Position2D) > 0.1f)
             {
-                this.unit.State.Effective(StateEnum.RUSH);
+                this.unit.State.Effective(StateType.RUSHING);
             }
             // Starts one before the first stage, so SearchChild begins at index 0.
             this.childIndex = -1;
@@ -152,7 +152,7 @@ namespace HotUpdate.Play
 
         protected override void DoExit()
         {
-            unit.State.Ineffective(StateEnum.CAST);
+            unit.State.Ineffective(StateType.CASTING);
             if (this.data.data.wrapper != null)
             {
                 // A cancelled cast releases the wrapper, while a completed one only reports that
@@ -169,7 +169,7 @@ namespace HotUpdate.Play
 
             if (!unit.Released)
             {
-                unit.State.Ineffective(StateEnum.RUSH);
+                unit.State.Ineffective(StateType.RUSHING);
             }
 
             this.data.Release();
@@ -218,14 +218,14 @@ namespace HotUpdate.Play
                     return false;
                 }
 
-                if (data.Type == BehaviorAction.TYPE_CAST_OVER && unit.State.HasEffective(StateEnum.CAST_READYING))
+                if (data.Type == BehaviorAction.TYPE_CAST_OVER && unit.State.HasEffective(StateType.CAST_READYING))
                 {
                     this.againDoEnter = true;
                     return true;
                 }
                 else if (data.Type == BehaviorAction.TYPE_CAST_NEXT)
                 {
-                    if (unit.State.HasEffective(StateEnum.CAST_READY) || unit.State.HasEffective(StateEnum.CAST_READYING))
+                    if (unit.State.HasEffective(StateType.CAST_READY_START) || unit.State.HasEffective(StateType.CAST_READYING))
                     {
                         this.againDoEnter = true;
                         return true;
@@ -237,7 +237,7 @@ namespace HotUpdate.Play
                     // in the final stage.
                     return this.Spell.threadMove && !(this.childIndex == this.children.Length - 1);
                 }
-                else if (data.Type == BehaviorAction.TYPE_REPEL && !unit.State.HasEffective(StateEnum.RUSH))
+                else if (data.Type == BehaviorAction.TYPE_REPEL && !unit.State.HasEffective(StateType.RUSHING))
                 {
                     var repelData = (data as RepelData);
                     // Only repel types 0 and 100 interrupt the cast, and never while dashing.

@@ -27,7 +27,7 @@ namespace HotUpdate.Play
 
         public bool ReplaceAble => replaceAble;
 
-        public int State => StateType.Casting;
+        public int State => StateType.CASTING;
         public void Awake()
         {
             Released = false;

@@ -27,7 +27,7 @@ namespace HotUpdate.Play
 			{
 				((unit.Behavior as LeaderBehavior)).NoticeCastOff();
 			}
-			unit.State.Effective(StateEnum.CAST_OVER);
+			unit.State.Effective(StateType.CAST_OFF);
 			unit.Animator.Play(this.clip, false);
 			this.clipStartTime = UnityEngine.Time.time;
 		}
@@ -57,7 +57,7 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.CAST_OVER);
+			unit.State.Ineffective(StateType.CAST_OFF);
 			this.clip = string.Empty;
 		}
 

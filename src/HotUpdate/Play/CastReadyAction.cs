@@ -36,7 +36,7 @@ namespace HotUpdate.Play
 			{
 				this.checkingTriggered = false;
 			}
-			unit.State.Effective(StateEnum.CAST_READY);
+			unit.State.Effective(StateType.CAST_READY_START);
 
 			if (string.IsNullOrEmpty(this.clip))
 			{
@@ -90,7 +90,7 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.CAST_READY);
+			unit.State.Ineffective(StateType.CAST_READY_START);
 			this.checkingTriggered = false;
 			this.clip = string.Empty;
 

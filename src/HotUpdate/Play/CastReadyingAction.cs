@@ -35,7 +35,7 @@ namespace HotUpdate.Play
 				this.checkingTriggered = false;
 			}
 			this.clipStartTime = UnityEngine.Time.time;
-			unit.State.Effective(StateEnum.CAST_READYING);
+			unit.State.Effective(StateType.CAST_READYING);
 
 			if (string.IsNullOrEmpty(this.clip))
 			{
@@ -75,7 +75,7 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.CAST_READYING);
+			unit.State.Ineffective(StateType.CAST_READYING);
 			// The charge effect is released on every exit, whether or not it fired.
 			this.data.data.wrapper.ReleaseAni(SkillAniType.CAST_READYING);
 			this.checkingTriggered = false;

@@ -28,12 +28,12 @@ namespace HotUpdate.Play
             if (targeter != null)
                 return targeter;
 
-            List<int> types = new List<int>() { UnitType.Hero };
+            List<int> types = new List<int>() { UnitType.HERO };
 
             if (spell.revive <= 0)
             {
-                types.Add(UnitType.Monster);
-                types.Add(UnitType.GodProtect);
+                types.Add(UnitType.MONSTER);
+                types.Add(UnitType.GOD_PROTECT);
             }
 
             return DoSearch(spell, types);
@@ -48,21 +48,21 @@ namespace HotUpdate.Play
             // every player is hostile.
             if (self.guildId > 0)
             {
-                if (targeter.Type == UnitType.Hero)
+                if (targeter.Type == UnitType.HERO)
                 {
                     return self.guildId == (targeter as HeroData).guildId;
                 }
-                else if (targeter.Type == UnitType.Pet)
+                else if (targeter.Type == UnitType.PET)
                 {
                     return (targeter as PetData).Owner != null && (targeter as PetData).Owner.guildId == self.guildId;
                 }
-                else if (targeter.Type == UnitType.GodProtect)
+                else if (targeter.Type == UnitType.GOD_PROTECT)
                 {
                     return (targeter as GodProtectData).Owner != null &&  (targeter as GodProtectData).Owner.guildId == self.guildId;
                 }
             }
 
-            return targeter.Type == UnitType.Monster && self.faction == targeter.faction;
+            return targeter.Type == UnitType.MONSTER && self.faction == targeter.faction;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace HotUpdate.Play
 
 			this.pathIndex = 0;
 			this.data = value;
-			if (!unit.State.HasEffective(StateEnum.CAST))
+			if (!unit.State.HasEffective(StateType.CASTING))
 			{
 				// Playback speed follows move speed, e.g. speed 6 on a clip built for 3 plays at
 				// 2x.

@@ -32,7 +32,7 @@ namespace HotUpdate.Play
 				{
 					unit.Animator.Play(collection.clip, false);
 				}
-				unit.State.Effective(StateEnum.COLLECT);
+				unit.State.Effective(StateType.COLLECTTING);
 				this.cstatus = CollectStatus.START;
 			}
 			else
@@ -53,7 +53,7 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.COLLECT);
+			unit.State.Ineffective(StateType.COLLECTTING);
 
 			if (this.data != null)
 			{

@@ -19,7 +19,7 @@ namespace HotUpdate.Play
         /// A non-zero state means an action keeps this data after the tick, and that action must
         /// release it.
         /// </summary>
-        public int State => StateType.Collecting;
+        public int State => StateType.COLLECTTING;
 
         public bool ReplaceAble => true;
 

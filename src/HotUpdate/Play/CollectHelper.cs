@@ -39,7 +39,7 @@ namespace HotUpdate.Play
             self = GlobalModule.SelfData;
             events = Instance<EventModule>.Ins;
             events.WatchEvent(Events.Collect, OnCollect); //玩家主动采集
-            collections = Instance<UnitManager>.Ins.StaticUnitLogicer.GetUnits(UnitType.Collection);
+            collections = Instance<UnitManager>.Ins.StaticUnitLogicer.GetUnits(UnitType.COLLECTION);
         }
 
         public void Clear()

@@ -23,7 +23,7 @@ namespace HotUpdate.Play
 
 			this.duration = 0;
 			unit.Data.SetActive(false);
-			unit.State.Effective(StateEnum.DEAD);
+			unit.State.Effective(StateType.DEAD);
 		}
 
 		protected override ActionStatus DoExecute()
@@ -40,7 +40,7 @@ namespace HotUpdate.Play
 		{
 			if (!this.unit.Released)
 			{
-				unit.State.Ineffective(StateEnum.DEAD);
+				unit.State.Ineffective(StateType.DEAD);
 				unit.Data.SetActive(true);
 			}
 		}

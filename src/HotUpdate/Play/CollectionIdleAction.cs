@@ -23,7 +23,7 @@ namespace HotUpdate.Play
 				data.Release();
 			}
 			unit.Animator.Play(this.Clip, false);
-			unit.State.Effective(StateEnum.IDLE);
+			unit.State.Effective(StateType.IDLING);
 		}
 	}
 }
