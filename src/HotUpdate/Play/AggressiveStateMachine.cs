@@ -18,27 +18,27 @@ namespace HotUpdate.Play
 
             // possessed.Add throws on a duplicate key, so each state id may appear only once per
             // machine.
-            possessed.Add(State_NonCasting_Active, stateFactory.GetState<UnCommonAttackState>());
-            possessed.Add(State_CanNotCast_Active, stateFactory.GetState<UnSkillAttackState>());
-            possessed.Add(State_Inconvenience_Active, stateFactory.GetState<FixedBodyState>());
-            possessed.Add(State_Inconvenience_BianChen_Active, stateFactory.GetState<SpecialFixedBody>());
-            possessed.Add(State_Vertigo_Active, stateFactory.GetState<VertigoState>());
-            possessed.Add(State_NoSelect_Active, stateFactory.GetState<NoSelectionState>());
-            possessed.Add(State_Invisible_Active, stateFactory.GetState<InvisibleState>());
-            possessed.Add(State_CardFrame_Active, stateFactory.GetState<CardFrameState>());
+            possessed.Add(StateType.UN_COMMON_ATTACK, stateFactory.GetState<UnCommonAttackState>());
+            possessed.Add(StateType.UN_SKILL_ATTACK, stateFactory.GetState<UnSkillAttackState>());
+            possessed.Add(StateType.FIXED_BODY, stateFactory.GetState<FixedBodyState>());
+            possessed.Add(StateType.SPECIAL_FIXED_BODY, stateFactory.GetState<SpecialFixedBody>());
+            possessed.Add(StateType.VERTIGO, stateFactory.GetState<VertigoState>());
+            possessed.Add(StateType.NO_SELECTION, stateFactory.GetState<NoSelectionState>());
+            possessed.Add(StateType.INVISIBLE, stateFactory.GetState<InvisibleState>());
+            possessed.Add(StateType.CARD_FRAME, stateFactory.GetState<CardFrameState>());
             // Unlike heroes and the leader, monsters get no CastReady, Spirit, Collecting, Jumping
             // or NoIdleAni states.
-            possessed.Add(Type_CastReadyStart, stateFactory.GetState<CastReadyStartState>());
-            possessed.Add(Type_Idling, stateFactory.GetState<IdlingState>());
-            possessed.Add(Type_Dead, stateFactory.GetState<DeadState>());
+            possessed.Add(StateType.CAST_READY_START, stateFactory.GetState<CastReadyStartState>());
+            possessed.Add(StateType.IDLING, stateFactory.GetState<IdlingState>());
+            possessed.Add(StateType.DEAD, stateFactory.GetState<DeadState>());
         
-            possessed.Add(Type_Moving, stateFactory.GetState<MovingState>());
-            possessed.Add(Type_Casting, stateFactory.GetState<CastingState>());
-            possessed.Add(Type_CastOff, stateFactory.GetState<CastOffState>());
-            possessed.Add(Type_Rushing, stateFactory.GetState<RushingState>());
-            possessed.Add(Type_BeatBack, stateFactory.GetState<BeatBackState>());
-            possessed.Add(Type_Repelling, stateFactory.GetState<RepellingState>());
-            possessed.Add(StateBuff_StateIdleClip_Active, stateFactory.GetState<BuffIdleClipState>());
+            possessed.Add(StateType.MOVING, stateFactory.GetState<MovingState>());
+            possessed.Add(StateType.CASTING, stateFactory.GetState<CastingState>());
+            possessed.Add(StateType.CAST_OFF, stateFactory.GetState<CastOffState>());
+            possessed.Add(StateType.RUSHING, stateFactory.GetState<RushingState>());
+            possessed.Add(StateType.BEAT_BACK, stateFactory.GetState<BeatBackState>());
+            possessed.Add(StateType.REPELLING, stateFactory.GetState<RepellingState>());
+            possessed.Add(StateType.BUFF_IDLE_CLIP, stateFactory.GetState<BuffIdleClipState>());
         }
     }
 }

@@ -10,7 +10,7 @@ namespace HotUpdate.Play
     public class BeatBackState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_BeatBack;
+        public int Type => StateType.BEAT_BACK;
 
         /// <summary>
         /// 能否切换这种状态
@@ -19,7 +19,7 @@ namespace HotUpdate.Play
         public bool CanExecute(UnitBase unit, IBehaviorData data)
         {
             //被击退可能触发读条技能， 此时需要判断这个技能的特殊性
-            if (data.Type == Type_CastReady)
+            if (data.Type == BehaviorType.CAST)
             {
                 var do_cast= data as HotUpdate.Play.CastData;
                 // A knockback can interrupt a cast that is still readying only when that spell is
@@ -27,7 +27,7 @@ namespace HotUpdate.Play
                 return do_cast.data.spell.rush == 0;
             }
             // Otherwise only another knockback, an empty state, death or spirit gives way.
-            return data.Type == Type_BeatBack || data.State == Nu || data.Type == Type_Dead || data.Type == Type_Spirit;
+            return data.Type == BehaviorType.REPEL || data.State == StateType.INVALID || data.Type == BehaviorType.DEAD || data.Type == BehaviorType.SPIRIT;
         }
 
         /// <summary>

@@ -391,7 +391,7 @@ namespace HotUpdate.Play
                     superArmor = Mathf.Max(0, superArmor - 1);
                     // Monsters start super armor recovery, delayed by baTiDelay, when the last
                     // stack is gone.
-                    if (superArmor == 0 && (unit.Type == UnitDataType.Monster)) {
+                    if (superArmor == 0 && (unit.Type == UnitType.MONSTER)) {
                         (unit as MonsterData).baTiRecoverTime = ServerTime.Ins.Time + (long)(unit as MonsterData).Db.baTiDelay;
                     }
                 }
@@ -399,7 +399,7 @@ namespace HotUpdate.Play
                 // Idle clip and gaze state are cleared only if this buff set the current clip.
                 if (!string.IsNullOrEmpty(data.DB.clip) && IdleClip == data.DB.clip) {
                     IdleClip = string.Empty;
-                    unit.Unit?.State.Ineffective(StateEnum.Gaze);//藏宝兽
+                    unit.Unit?.State.Ineffective(StateType.BUFF_IDLE_CLIP);//藏宝兽
                 }
 
                 if (data.DB.ATTR_attack_speed != 0 && data.DB.ATTR_attack_speed != 10000) {
@@ -487,7 +487,7 @@ namespace HotUpdate.Play
 
             if (!string.IsNullOrEmpty(data.DB.clip)) {
                 IdleClip = data.DB.clip;
-                unit.Unit?.State.Effective(StateEnum.Gaze);//藏宝兽
+                unit.Unit?.State.Effective(StateType.BUFF_IDLE_CLIP);//藏宝兽
             }
             if (data.DB.ATTR_attack_speed != 0 && data.DB.ATTR_attack_speed != 10000) {
                 // The first speed buff replaces 1 instead of adding to it: 1.2 gives 1.2, not 2.2.
@@ -634,7 +634,7 @@ namespace HotUpdate.Play
         public const int NO_SELECTION = 29;
         
         /// <summary>
-        /// add selects Effective or Ineffective for the mapped StateEnum; unmapped values do
+        /// add selects Effective or Ineffective for the mapped StateType; unmapped values do
         /// nothing.
         /// </summary>
         public static void ProcessState(UnitData unit, int state, bool add)
@@ -646,36 +646,36 @@ namespace HotUpdate.Play
             int id = 0;
             switch (state) {
                 case BuffState.FIXED_BODY:      // 禁锢
-                    id = StateEnum.IMMOBILIZED;
+                    id = StateType.FIXED_BODY;
                     break;
                 case BuffState.UN_COMMON_ATTACK:// 不能普攻
-                    id = StateEnum.CantUseCommonAttack;
+                    id = StateType.UN_COMMON_ATTACK;
                     break;
                 case BuffState.NO_SELECTION:    // 禁止选中
-                    id = StateEnum.Stealth;
+                    id = StateType.NO_SELECTION;
                     break;
                 case BuffState.INVISIBLE:       // 隐身
-                    id = StateEnum.Stealth2;
+                    id = StateType.INVISIBLE;
                     break;
                 case BuffState.EYESIGHT:        // 视野
                     // Sight, taunt and confusion states only apply to the player's own unit;
                     // elsewhere id stays 0 and nothing changes.
                     if (!unit.IsSelf) break;    // 只有主角单位
-                    id = StateEnum.Stealth3;
+                    id = StateType.EYESIGHT;
                     break;
                 case BuffState.UN_SKILL_ATTACK: // 不能使用技能
-                    id = StateEnum.CantUseSkill;
+                    id = StateType.UN_SKILL_ATTACK;
                     break;
                 case BuffState.UN_USE_ITEM:     // 不能使用道具
-                    id = StateEnum.CantUseItem;
+                    id = StateType.UN_USE_ITEM;
                     break;
                 case BuffState.TAUNT:           // 嘲讽
                     if (!unit.IsSelf) break;    // 只有主角单位
-                    id = StateEnum.Taunt;
+                    id = StateType.TAUNT;
                     break;
                 case BuffState.CONFUSION:       // 混乱
                     if (!unit.IsSelf) break;   // 只有主角单位
-                    id = StateEnum.Chaos;
+                    id = StateType.CONFUSION;
                     break;                                              
             }
             if (id != 0) {

@@ -80,8 +80,8 @@ namespace HotUpdate.Play
                     if (dealStateList.Count > 0)
                     {
                         States = dealStateList.ToArray();
-                        IsTaunt = dealStateList.Contains((int)State.Taunt);
-                        IsDeath = dealStateList.Contains((int)State.Dead);
+                        IsTaunt = dealStateList.Contains(BuffState.TAUNT);
+                        IsDeath = dealStateList.Contains(BuffState.DEATH);
                     }
                 }
             }

@@ -10,7 +10,7 @@ namespace HotUpdate.Play
     public class BuffIdleClipState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => StateBuff_StateIdleClip_Active;
+        public int Type => StateType.BUFF_IDLE_CLIP;
 
         /// <summary>
         /// 能否切换这种状态
@@ -28,7 +28,7 @@ namespace HotUpdate.Play
         {
             // Restarts the idle clip only when the unit is idling, so the buff's clip swap shows
             // right away without breaking other animations.
-            if (unit.State.HasEffective(Type_Idling))
+            if (unit.State.HasEffective(StateType.IDLING))
             {
                 unit.Animator.Play(unit.Behavior.IdleClip, false);
             }
@@ -39,7 +39,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void Ineffective(UnitBase unit)
         {
-            if (unit.State.HasEffective(Type_Idling))
+            if (unit.State.HasEffective(StateType.IDLING))
             {
                 unit.Animator.Play(unit.Behavior.IdleClip, false);
             }

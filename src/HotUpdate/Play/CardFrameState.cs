@@ -14,7 +14,7 @@ namespace HotUpdate.Play
         /// Accrued, so it stacks alongside behaviour states and does not replace them.
         /// </summary>
         public bool Accrued => true;
-        public int Type => State_CardFrame_Active;
+        public int Type => StateType.CARD_FRAME;
 
         /// <summary>
         /// 能否切换这种状态

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     public class CarryState : IUnitState
     {
         public bool Accrued => true;
-        public int Type => StateBuff_Carry_Active;
+        public int Type => StateType.CARRY;
 
         /// <summary>
         /// 能否切换这种状态
@@ -18,8 +18,8 @@ namespace HotUpdate.Play
         public bool CanExecute(UnitBase unit, IBehaviorData data)
         {
             // Type 2 is allowed here by its raw number, unlike the named constants around it.
-            return data.Type == Type_Dead || data.Type == Type_Spirit || data.Type == 2 ||
-                   data.Type == Type_BeatBack || data.Type == Type_Moving || data.Type == Type_Idling || data.State == Nu;
+            return data.Type == BehaviorType.DEAD || data.Type == BehaviorType.SPIRIT || data.Type == 2 ||
+                   data.Type == BehaviorType.REPEL || data.Type == BehaviorType.MOVE || data.Type == BehaviorType.IDLE || data.State == StateType.INVALID;
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace HotUpdate.Play
         {
             // The carry clips replace idle/run: "stand" when idling, "walk" otherwise; removal
             // restores "idle" or "run".
-            unit.Animator.Play(unit.State.HasEffective(Type_Idling) ? "stand" : "walk", false);
+            unit.Animator.Play(unit.State.HasEffective(StateType.IDLING) ? "stand" : "walk", false);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void Ineffective(UnitBase unit)
         {
-            unit.Animator.Play(unit.State.HasEffective(Type_Idling) ? "idle" : "run", false);
+            unit.Animator.Play(unit.State.HasEffective(StateType.IDLING) ? "idle" : "run", false);
         }
 
     }

@@ -10,7 +10,7 @@ namespace HotUpdate.Play
     public class CastOffState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_CastOff;
+        public int Type => StateType.CAST_OFF;
 
         /// <summary>
         /// 能否切换这种状态

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     public class CastReadyStartState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_CastReadyStart;
+        public int Type => StateType.CAST_READY_START;
 
         /// <summary>
         /// 能否切换这种状态
@@ -18,8 +18,8 @@ namespace HotUpdate.Play
         public bool CanExecute(UnitBase unit, IBehaviorData data)
         {
             //打断前摇
-            return data.Type == Type_Dead || data.Type == Type_BeatBack  ||
-                   data.Type == Type_Idling || data.State == Nu;
+            return data.Type == BehaviorType.DEAD || data.Type == BehaviorType.REPEL  ||
+                   data.Type == BehaviorType.IDLE || data.State == StateType.INVALID;
         }
 
         /// <summary>

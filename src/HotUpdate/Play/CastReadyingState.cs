@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     public class CastReadyingState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_CastReady;
+        public int Type => StateType.CAST_READYING;
 
         /// <summary>
         /// 能否切换这种状态
@@ -18,8 +18,8 @@ namespace HotUpdate.Play
         public bool CanExecute(UnitBase unit, IBehaviorData data)
         {
             // Only death, knockback, idle or an empty state may interrupt readying.
-            return data.Type == Type_Dead || data.Type == Type_BeatBack  ||
-                   data.Type == Type_Idling || data.State == Nu;
+            return data.Type == BehaviorType.DEAD || data.Type == BehaviorType.REPEL  ||
+                   data.Type == BehaviorType.IDLE || data.State == StateType.INVALID;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     public class CastingState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_Casting;
+        public int Type => StateType.CASTING;
 
         /// <summary>
         /// 能否切换这种状态
@@ -18,7 +18,7 @@ namespace HotUpdate.Play
         public bool CanExecute(UnitBase unit, IBehaviorData data)
         {
             //可无视cast的移动
-            if (data.Type == Type_Moving)
+            if (data.Type == BehaviorType.MOVE)
             { 
                 // Moving may replace casting only when the unit's behaviour allows movement while
                 // casting.
@@ -26,13 +26,13 @@ namespace HotUpdate.Play
             }
             
             //又要再放技能了
-            if (data.Type == Type_CastReady)
+            if (data.Type == BehaviorType.CAST)
             {
                 return true;
             }
             
             // Type 19 is checked by its raw number.
-            return  data.Type == Type_Dead || data.Type == Type_BeatBack || data.Type == 19 || data.Type == Type_Idling || data.State == Nu;
+            return  data.Type == BehaviorType.DEAD || data.Type == BehaviorType.REPEL || data.Type == 19 || data.Type == BehaviorType.IDLE || data.State == StateType.INVALID;
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace HotUpdate.Play
     public class CollecttingState : IUnitState
     {
         public bool Accrued => false;
-        public int Type => Type_Collectting;
+        public int Type => StateType.COLLECTTING;
 
         /// <summary>
         /// 能否切换这种状态

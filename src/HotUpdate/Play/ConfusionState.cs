@@ -10,9 +10,9 @@ namespace HotUpdate.Play
     {
         public bool Accrued => true;
         /// <summary>
-        /// Type is State_NoItem_Active, not a confusion id.
+        /// Type is StateType.UN_USE_ITEM, not a confusion id.
         /// </summary>
-        public int Type => State_NoItem_Active;
+        public int Type => StateType.UN_USE_ITEM;
 
         /// <summary>
         /// 能否切换这种状态
