@@ -34,7 +34,7 @@ namespace HotUpdate.Play
             float distance = Vector2.Distance(unit.Body.Position2D, data.position);
             float time;
             //牵引
-            if (data.repelType == UnitEffcetType.Pulling)
+            if (data.repelType == RepelType.PULLING)
             {
                 // Pull speed is stored scaled by Speed_Parameter. Example: distance 6 at an
                 // effective speed of 12 gives 0.5 s, and imprisonmentEndTime becomes now + 500 ms.
@@ -75,7 +75,7 @@ namespace HotUpdate.Play
                 // Knockback moves over only a fifth of its timed duration, while overTime keeps
                 // the full span, so the unit stays still at endPosition for the rest. Example: 1.5
                 // s of knockback tweens for 0.3 s.
-                if (data.repelType != UnitEffcetType.Pulling)
+                if (data.repelType != RepelType.PULLING)
                     time = time * 0.2f;
 
                 //改为移动过去，否则如果目标是墙内，passCollisionBock设为false的目标就会穿墙
@@ -91,7 +91,7 @@ namespace HotUpdate.Play
 
             // The start event is sent only on a first entry, not when a stacked repel re-enters a
             // running action.
-            if (unit.IsSelf && Status == ActionStatus.None)
+            if (unit.IsSelf && Status == ActionStatus.Ready)
             {
                 EventModule.Ins.TriggerEvent(Events.Skill_Repel, null, 0);
             }
@@ -158,8 +158,8 @@ namespace HotUpdate.Play
                 if (data.Type == Type && !unit.State.HasEffective(BehaviorConst.Behavior_Move))
                 {
                     //同类型的击退可以叠加
-                    if ((data as RepelData).repelType == UnitEffcetType.Repel ||
-                        (data as RepelData).repelType == UnitEffcetType.Pulling)
+                    if ((data as RepelData).repelType == RepelType.BEAT_BACK ||
+                        (data as RepelData).repelType == RepelType.PULLING)
                     {
                         // Marks the same action to run DoEnter again with the new data instead of
                         // starting a new one.
@@ -179,7 +179,7 @@ namespace HotUpdate.Play
                     return !(data as CastData).data.HasRush;
                 }
                 
-                return data.State == BehaviorState.Complete;
+                return data.State == StateType.INVALID;
             }
 
             return Status == ActionStatus.Running;

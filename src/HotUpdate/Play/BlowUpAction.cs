@@ -3,6 +3,7 @@ using System;
 using AOT;
 using HotUpdate.Event;
 using UnityEngine;
+using static HotUpdate.Play.AnimationConst;
 
 namespace HotUpdate.Play
 {
@@ -69,7 +70,7 @@ namespace HotUpdate.Play
             data = data1;
 
             ManagedSingleton<AudioModule>.Ins.StopDynamicSound(unit.Guid);
-            unit.State.Effective(States.REPEL);
+            unit.State.Effective(StateType.REPELLING);
             // consumed can be zero or negative when the stun end has already passed. In that case
             // every path below sets overTime in the past and the action finishes on the next tick.
             float consumed = (data.imprisonmentEndTime - Singleton<ServerTime>.Ins.Time) / 1000f;
@@ -108,7 +109,7 @@ namespace HotUpdate.Play
             if(unit.IsSelf && this.repelType != repelType)
             {
                 this.repelType = repelType;
-                Singleton<EventModule>.Ins.TriggerEvent(Event.Events.Skill_Repel, null, repelType);
+                Singleton<EventModule>.Ins.TriggerEvent(Events.Skill_Repel, null, repelType);
             }
         }
 
@@ -122,7 +123,7 @@ namespace HotUpdate.Play
             if(unit.IsSelf && repelType != -1 && upClipStartTime > 0 && time > upClipStartTime)
             {
                 repelType = -1;
-                Singleton<EventModule>.Ins.TriggerEvent(Event.Events.Skill_Repel, null, repelType);
+                Singleton<EventModule>.Ins.TriggerEvent(Events.Skill_Repel, null, repelType);
             }
             // The fall path gets whatever time is left until downOverTime, so a late tick shortens
             // the fall and never moves the landing time.
@@ -242,7 +243,7 @@ namespace HotUpdate.Play
             // and the local fields are still reset.
             if(!unit.Released)
             {
-                unit.State.Ineffective(States.REPEL);
+                unit.State.Ineffective(StateType.REPELLING);
                 unit.Body.SetPostion(endPosition, false);
                 if (unit.Focused)
                     Singleton<SceneController>.Ins.ValidateView(false, MoveState.NONE, default(Vector3));
@@ -260,7 +261,7 @@ namespace HotUpdate.Play
             if(unit.IsSelf && repelType != -1)
             {
                 repelType = -1;
-                Singleton<EventModule>.Ins.TriggerEvent(Event.Events.Skill_Repel, null, repelType);
+                Singleton<EventModule>.Ins.TriggerEvent(Events.Skill_Repel, null, repelType);
             }
         }
 
@@ -289,8 +290,8 @@ namespace HotUpdate.Play
                         againDoEnter = true;
                     return true;
                 }
-                // Other behaviors cut in only when they carry States.NORMAL.
-                return data.State == States.NORMAL;
+                // Other behaviors cut in only when they carry no state (StateType.INVALID).
+                return data.State == StateType.INVALID;
             }
             return Status == ActionStatus.Running;
         }
@@ -500,7 +501,7 @@ namespace HotUpdate.Play
 
         private void AddBlowUpEffect()
         {
-            SkillAniDB db = DB.Get<SkillAniDB>(data.spell.GetAnimation(unit.GetAssetId()));
+            SkillAniDB db = DB.Get<SkillAniDB>(data.spell.GetAnimation(CommonUtil.GetAssetId(unit)));
             if(db != null && db.blowFly != null)
             {
                 Effect effect = Singleton<EffectModule>.Ins.Take();

@@ -755,6 +755,26 @@ namespace HotUpdate.Play
         /// 怪物坦动画
         /// </summary>
         public const int TICK_BACK = 100;
+        /// <summary>
+        /// 牵引 (拉向施法者)
+        /// </summary>
+        public const int PULLING = 3;
+        /// <summary>
+        /// 击飞后落回原处
+        /// </summary>
+        public const int FORWARD_RETURN = 4;
+        /// <summary>
+        /// 不带状态的前冲
+        /// </summary>
+        public const int STATELESS_FORWARD = 5;
+        /// <summary>
+        /// 瞬移到落点
+        /// </summary>
+        public const int TELEPORT = 6;
+        /// <summary>
+        /// 急停 (不击飞)
+        /// </summary>
+        public const int BRAKE = 7;
     }
 
     public static class ReviveCMD

@@ -7,6 +7,12 @@ namespace HotUpdate.Play
     /// </summary>
     public class RepelData : IBehaviorData
     {
+        /// <summary>
+        /// The spell table keeps speeds scaled by this factor (pullSpeed 1200 is 12 units a
+        /// second).
+        /// </summary>
+        public const float Speed_Parameter = 100f;
+
         public int ser;
         public int repelType;
         public long imprisonmentEndTime;
