@@ -10,7 +10,7 @@ namespace HotUpdate
         /// <param name="go"></param>
         /// <param name="state"></param>
         /// <returns></returns>
-        public static bool SetActive(GameObject go, bool state)
+        public static bool SetActive(GameObject go, bool state = true)
         {
             // Returns true only when the active state actually changed; a null object counts as no
             // change.
@@ -27,7 +27,7 @@ namespace HotUpdate
         /// <param name="trans"></param>
         /// <param name="state"></param>
         /// <returns></returns>
-        public static bool SetActive(Transform trans, bool state)
+        public static bool SetActive(Transform trans, bool state = true)
         {
             if (trans == null)
                 return false;
@@ -42,7 +42,7 @@ namespace HotUpdate
         /// <param name="com"></param>
         /// <param name="state"></param>
         /// <returns></returns>
-        public static bool SetActive(Component com, bool state)
+        public static bool SetActive(Component com, bool state = true)
         {
             // Component covers Transform as well; the Transform overload is picked only for
             // arguments typed as Transform.

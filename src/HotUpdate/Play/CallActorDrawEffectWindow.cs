@@ -109,13 +109,13 @@ namespace HotUpdate.Play
             Singleton<EventModule>.Ins.WatchEvent(EventId.Call_Ok,CallOk);
             // Input is polled every frame while registered; OnUnRegister must remove both handlers
             // or a hidden window keeps reacting.
-            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.UnityUpdate, OnUpdate);
+            Singleton<EventModule>.Ins.WatchEvent(EventUnityType.Update, OnUpdate);
         }
 
         protected override void OnUnRegister()
         {
             base.OnUnRegister();
-            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.UnityUpdate, OnUpdate);
+            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, OnUpdate);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.Call_Ok,CallOk);
         }
 
@@ -557,7 +557,7 @@ namespace HotUpdate.Play
                 {
                     AddLine(index);
                     // 监听移动
-                    Singleton<EventModule>.Ins.WatchEvent(EventUnityType.UnityFixedUpdate, SyncLine);
+                    Singleton<EventModule>.Ins.WatchEvent(EventUnityType.FixedUpdate, SyncLine);
                 }
             }
             else

@@ -149,7 +149,7 @@ namespace HotUpdate.Play
             EventModule.Ins.WatchEvent(EventId.MainBot_Change, OnViewChange, -1);
             EventModule.Ins.WatchEvent(EventId.Call_Hot_Change_Data, HotChangeTabData);
             // ListenerScale runs every frame to scale the tabs and detect which one is centred.
-            EventModule.Ins.WatchEvent(EventUnityType.OnUpdate, ListenerScale);
+            EventModule.Ins.WatchEvent(EventUnityType.Update, ListenerScale);
         }
 
         protected override void OnUnRegister()
@@ -157,7 +157,7 @@ namespace HotUpdate.Play
             base.OnUnRegister();
             EventModule.Ins.RemoveEvent(EventId.MainBot_Change, OnViewChange);
             EventModule.Ins.RemoveEvent(EventId.Call_Hot_Change_Data, HotChangeTabData);
-            EventModule.Ins.RemoveEvent(EventUnityType.OnUpdate, ListenerScale);
+            EventModule.Ins.RemoveEvent(EventUnityType.Update, ListenerScale);
         }
 
         protected override void DoClose()

@@ -55,9 +55,9 @@ namespace HotUpdate.Play
             base.OnShow();
             RectTransform.offsetMax = Vector2.zero;
             RectTransform.offsetMin = Vector2.zero;
-            // The view always works on the LINGCHONG summon pool, and the data is fetched again on
+            // The view always works on the pet (CallPet) summon pool, and the data is fetched again on
             // each show so a reopened view never keeps an older pool.
-            clientData = ManagedSingleton<CallData>.Ins.GetCallClientDataByType((int)CallType.LINGCHONG);
+            clientData = ManagedSingleton<CallData>.Ins.GetCallClientDataByType((int)CallType.CallPet);
             OnRefresh();
         }
 
@@ -220,7 +220,7 @@ namespace HotUpdate.Play
             {
                 return;
             }
-            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.LINGCHONG, count);
+            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.CallPet, count);
         }
 
         private void OnCallResultShow()

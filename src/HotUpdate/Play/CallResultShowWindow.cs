@@ -463,7 +463,7 @@ namespace HotUpdate.Play
                 component.currencyTxt.text = string.Format("{0}", ManagedSingleton<BagData>.Ins.GetBagItemCount(clientData.costId));
                 // Only the pet pool redraws its buttons here; other pool types update just the
                 // currency count.
-                if (clientData.type == (int)CallType.LINGCHONG)
+                if (clientData.type == (int)CallType.CallPet)
                 {
                     //宠物直接刷新全部
                     RefreshButtons();

@@ -200,7 +200,7 @@ namespace HotUpdate.Play
             if (!TipsUtils.CheckItemEnough(clientData.costId, clientData.costNum * count, true, Lang.Ins.Get("{0}数量不足，无法召唤"))) {
                 return;
             }
-            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.RingCall, count);
+            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.CallRing, count);
         }
 
         /// <summary>

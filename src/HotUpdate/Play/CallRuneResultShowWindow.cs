@@ -323,7 +323,7 @@ namespace HotUpdate.Play
                 }
                 return;
             }
-            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.RuneCall, callCount);
+            BaseRequester<CallRequester>.Ins.OnCall((int)CallType.CallRune, callCount);
         }
 
         private void OnQuitBtn()

@@ -16,13 +16,13 @@ namespace HotUpdate.Play
         
         public void GetInfo()
         {
-            InitSendBuf(ModId, CardRequestMessage.GetInfo);
+            InitSendBuf(ModId, PokerCMD.C2S_POKER_INFO_GET);
             DoSend();
         }
 
         public void PutOn(int teamId, int cell, int index)
         {
-            ByteBuf byteBuf = InitSendBuf(ModId, CardRequestMessage.ReqPutOn);
+            ByteBuf byteBuf = InitSendBuf(ModId, PokerCMD.C2S_POKER_PUT_ON);
             byteBuf.WriteInt32(teamId);
             byteBuf.WriteInt32(cell);
             byteBuf.WriteInt32(index);
@@ -31,7 +31,7 @@ namespace HotUpdate.Play
 
         public void TakeOff(int teamId,int cell)
         {
-            ByteBuf byteBuf = InitSendBuf(ModId, CardRequestMessage.ReqTakeOff);
+            ByteBuf byteBuf = InitSendBuf(ModId, PokerCMD.C2S_POKER_TAKE_OFF);
             byteBuf.WriteInt32(teamId);
             byteBuf.WriteInt32(cell);
             DoSend();
@@ -39,7 +39,7 @@ namespace HotUpdate.Play
 
         public void Strengthen(int index, Dictionary<int, int> cost)
         {
-            ByteBuf byteBuf = InitSendBuf(ModId, CardRequestMessage.ReqStrengthen);
+            ByteBuf byteBuf = InitSendBuf(ModId, PokerCMD.C2S_POKER_STRENGTHEN);
             byteBuf.WriteInt32(index);
             foreach (var kv in cost)
             {
@@ -56,7 +56,7 @@ namespace HotUpdate.Play
 
         public void Lock(int index)
         {
-            ByteBuf byteBuf = InitSendBuf(ModId, CardRequestMessage.ReqLock);
+            ByteBuf byteBuf = InitSendBuf(ModId, PokerCMD.C2S_POKER_LOCK);
             byteBuf.WriteInt32(index);
             DoSend();
         }

@@ -10,15 +10,15 @@ namespace HotUpdate.Play
         protected override void OnInit()
         {
             base.OnInit();
-            handlers.Add((int)CardResponseMessage.ReqGetInfoOk, OnGetInfoOk);
-            handlers.Add((int)CardResponseMessage.ReqStrengthenOk, OnStrengthenOk);
-            handlers.Add((int)CardResponseMessage.ReqStrengthenErr, OnStrengthenErr);
-            handlers.Add((int)CardResponseMessage.ReqPutOnOk, OnPutOnOk);
-            handlers.Add((int)CardResponseMessage.ReqPutOnErr, OnPutOnErr);
-            handlers.Add((int)CardResponseMessage.ReqTakeOffOk, OnTakeOffOk);
-            handlers.Add((int)CardResponseMessage.ReqTakeOffErr, OnTakeOffErr);
-            handlers.Add((int)CardResponseMessage.ReqLockOK, OnLockOk);
-            handlers.Add((int)CardResponseMessage.ReqLockErr, OnLockErr);
+            handlers.Add(PokerCMD.S2C_POKER_INFO_GET_OK, OnGetInfoOk);
+            handlers.Add(PokerCMD.S2C_POKER_STRENGTHEN_OK, OnStrengthenOk);
+            handlers.Add(PokerCMD.S2C_POKER_STRENGTHEN_ERR, OnStrengthenErr);
+            handlers.Add(PokerCMD.S2C_POKER_PUT_ON_OK, OnPutOnOk);
+            handlers.Add(PokerCMD.S2C_POKER_PUT_ON_ERR, OnPutOnErr);
+            handlers.Add(PokerCMD.S2C_POKER_TAKE_OFF_OK, OnTakeOffOk);
+            handlers.Add(PokerCMD.S2C_POKER_TAKE_OFF_ERR, OnTakeOffErr);
+            handlers.Add(PokerCMD.S2C_POKER_LOCK_OK, OnLockOk);
+            handlers.Add(PokerCMD.S2C_POKER_LOCK_ERR, OnLockErr);
         }
         
         public override int ModId => (int)ModuleId.Card;

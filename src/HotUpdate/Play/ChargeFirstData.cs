@@ -5,6 +5,7 @@ using AOT;
 using Google.Protobuf;
 using HotUpdate.Event;
 using HotUpdate.Play;
+using HotUpdate.UI;
 using Proto;
 using UnityEngine;
 
@@ -293,7 +294,7 @@ namespace HotUpdate.Play
 			var window = Singleton<WindowManager>.Ins.Get<ChargeFirstWindow>();
 			if (window != null)
 			{
-				if (window.State == AOT.Window.State.Open)
+				if (window.State == ViewState.Showed)
 				{
 					Singleton<WindowManager>.Ins.Close<ChargeFirstWindow>(true);
 				}

@@ -192,7 +192,7 @@ namespace HotUpdate.Play
             sequence.onComplete += () =>
             {
                 Escrower.Ins.Start();
-                EventModule.Ins.TriggerEvent(EventId.MainView_FightEnable, true, true);
+                EventModule.Ins.TriggerEvent(EventId.MainView_FightEnable, null, true, true);
             };
         }
 
@@ -239,7 +239,7 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnLoadComplete()
         {
-            EventModule.Ins.TriggerEvent(EventId.MainView_FightEnable, false, true);
+            EventModule.Ins.TriggerEvent(EventId.MainView_FightEnable, null, false, true);
             Timer.Once(0.5f, PlayerAnimation);
         }
 
@@ -267,7 +267,7 @@ namespace HotUpdate.Play
         {
             if (failed)
             {
-                WindowManager.Ins.Open<DungeonDefeatWindow>(BaseWindow.LayerLevel.Hight2, UIRootType.UI, new DungeonDefeatWindow.Data()
+                WindowManager.Ins.Open<DungeonDefeatWindow>(UIRootType.UI, new DungeonDefeatWindow.Data()
                 {
                     type = GameConfig.DungenonType.Winner,
                     strongWayIds = ManagedSingleton<ConquerData>.Ins.ConquerDungeondb.strong.ToIntArr('=')
@@ -275,7 +275,7 @@ namespace HotUpdate.Play
             }
             else
             {
-                WindowManager.Ins.Open<DungeonVictoryWindow>(BaseWindow.LayerLevel.Hight2, UIRootType.UI, new DungeonVictoryWindow.Data()
+                WindowManager.Ins.Open<DungeonVictoryWindow>(UIRootType.UI, new DungeonVictoryWindow.Data()
                 {
                     type = GameConfig.DungenonType.Winner
                 });

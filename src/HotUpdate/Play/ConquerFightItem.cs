@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using Event = HotUpdate.Event.EventModule;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {
@@ -259,7 +259,7 @@ namespace HotUpdate.Play
 
             // The one-shot watch is registered before the request so that the reply cannot arrive
             // unobserved.
-            Singleton<Event>.Ins.WatchEvent(EventId.Conquer_GetTarge_Boss, Fight, 1);
+            Singleton<EventModule>.Ins.WatchEvent(EventId.Conquer_GetTarge_Boss, Fight, 1);
             switch (win.curTypeId)
             {
                 case 1:
@@ -417,7 +417,7 @@ namespace HotUpdate.Play
                     break;
             }
 
-            Singleton<Event>.Ins.WatchEvent(EventId.RoleBaseInfo, (data) =>
+            Singleton<EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, (data) =>
             {
                 var roleData = data as RankingBaseInfo;
                 if (roleData != null)

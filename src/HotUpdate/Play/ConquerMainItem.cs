@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using Event = HotUpdate.Event.EventModule;
+using HotUpdate.Event;
 
 
 namespace HotUpdate.Play
@@ -252,7 +252,7 @@ namespace HotUpdate.Play
 
         private void OnTip()
         {
-            Singleton<Event>.Ins.WatchEvent(EventId.RoleBaseInfo,(data)=> {
+            Singleton<EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo,(data)=> {
                 var roleData = data as RankingBaseInfo;
                 if (roleData != null)
                 {

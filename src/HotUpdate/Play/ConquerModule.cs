@@ -51,7 +51,7 @@ namespace HotUpdate.Play
         protected override void FinishDBLoaded()
         {
             ManagedSingleton<ConquerData>.Ins.Initialize();
-            Ins.Socket.AddResponser<ConquerResponser>();
+            Socket.SocketModule.Ins.AddResponser<ConquerResponser>();
             BaseRequester<ConquerRequester>.Ins.Initialize();
         }
 

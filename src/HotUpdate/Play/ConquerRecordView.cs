@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 
-using Event = HotUpdate.Event.EventModule;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {
@@ -119,12 +119,12 @@ namespace HotUpdate.Play
             base.OnRegister();
             // -1 keeps the listener until OnUnRegister removes it, unlike the one-shot watches
             // used elsewhere.
-            Singleton<Event>.Ins.WatchEvent(EventId.Conquer_Check_Record, OnGetRefresh, -1);
+            Singleton<EventModule>.Ins.WatchEvent(EventId.Conquer_Check_Record, OnGetRefresh, -1);
         }
         protected override void OnUnRegister()
         {
             base.OnUnRegister();
-            Singleton<Event>.Ins.RemoveEvent(EventId.Conquer_Check_Record, OnGetRefresh);
+            Singleton<EventModule>.Ins.RemoveEvent(EventId.Conquer_Check_Record, OnGetRefresh);
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace HotUpdate.Play
                 boss.level  = proto.Level;
                 boss.guildName = proto.GuildName.ToStringUtf8();
                 boss.WearId = proto.WearTitle;
-                EventModule.Ins.TriggerEvent(EventId.Conquer_GetTarge_Boss, data: boss);
+                EventModule.Ins.TriggerEvent(EventId.Conquer_GetTarge_Boss, arg1: boss);
             }
 
             EventModule.Ins.TriggerEvent(EventId.Conquer_GetTarge_Boss);

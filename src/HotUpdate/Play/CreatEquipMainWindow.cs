@@ -304,10 +304,10 @@ namespace HotUpdate.Play
             if (item != null)
             {
                 ClickId = item.itemId;
-                component.name.text = "<color=" + UIConfigure.GetQualityColorName(item.quality) + ">" + AOT.Lang.Ins.DBGet((item.itemBaseDB as AwakenEquipDB).name) + "</color>";
+                component.name.text = "<color=" + UIConfigure.GetQualityColorName(item.quality) + ">" + Lang.Ins.DBGet((item.itemBaseDB as AwakenEquipDB).name) + "</color>";
                 LoadTex2d(UIAssetDefine.AtLoadItem + item.itemBaseDB.icon, component.icon);
                 LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaImg(item.quality), component.bg.GetComponent<Image>());
-                component.qua.text = string.Format(AOT.Lang.Ins.Get("{0}阶"), (item.itemBaseDB as AwakenEquipDB).jieLevel);
+                component.qua.text = string.Format(Lang.Ins.Get("{0}阶"), (item.itemBaseDB as AwakenEquipDB).jieLevel);
                 ManufactureDB data = DB.Get<ManufactureDB>(CreatId);
                 component.rateTxt.text = string.Format(Lang.Ins.Get("成功率：{0}%"), data.sucPer);
                 List<ItemEntity> specialCostItems = new List<ItemEntity>();
@@ -343,7 +343,7 @@ namespace HotUpdate.Play
             if (item != null)
             {
                 ClickId = item.itemId;
-                component.name.text = "<color=" + UIConfigure.GetQualityColorName(item.quality) + ">" + AOT.Lang.Ins.DBGet(item.itemBaseDB.name) + "</color>";
+                component.name.text = "<color=" + UIConfigure.GetQualityColorName(item.quality) + ">" + Lang.Ins.DBGet(item.itemBaseDB.name) + "</color>";
                 LoadTex2d(UIAssetDefine.AtLoadItem + item.itemBaseDB.icon, component.icon);
                 LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaImg(item.quality), component.bg.GetComponent<Image>());
                 component.qua.text = "";
@@ -461,7 +461,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(icon, true);
                 LoadTex2d(UIAssetDefine.AtLoadItem + item.itemBaseDB.icon, icon);
                 LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaImg(item.quality), bg);
-                qua.text = string.Format(AOT.Lang.Ins.Get("{0}阶"), (item.itemBaseDB as AwakenEquipDB).jieLevel);
+                qua.text = string.Format(Lang.Ins.Get("{0}阶"), (item.itemBaseDB as AwakenEquipDB).jieLevel);
                 ManufactureDB manufactureData = DB.Get<ManufactureDB>(dbID);
                 bool isNum = true;
                 var arrSplit = manufactureData.specialCost.Split('_');
