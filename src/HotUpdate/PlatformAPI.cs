@@ -42,9 +42,9 @@ namespace HotUpdate
         }
 
         /// <summary>
-        /// 订阅消息（微信小游戏）；其他平台没有订阅，回调空结果，即都未同意
+        /// 订阅消息（微信小游戏）；其他平台没有订阅，回调空结果，即都未同意；fail 只在订阅请求本身失败时调用
         /// </summary>
-        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback)
+        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback, Action fail = null)
         {
             callback?.Invoke(new Dictionary<string, bool>());
         }

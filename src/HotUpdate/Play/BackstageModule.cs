@@ -307,7 +307,7 @@ namespace HotUpdate.Play
         /// 角色信息上报
         /// </summary>
         public void InfoReport(string roleId, string roleName, int level, int faceId, string layer,
-            Action<bool, string> callback)
+            Action<bool, string> callback = null)
         {
             if (!inited)
             {

@@ -37,9 +37,9 @@ namespace HotUpdate.Play
         public CollectHelper()
         {
             self = GlobalModule.SelfData;
-            events = Instance<EventModule>.Ins;
+            events = Singleton<EventModule>.Ins;
             events.WatchEvent(Events.Collect, OnCollect); //玩家主动采集
-            collections = Instance<UnitManager>.Ins.StaticUnitLogicer.GetUnits(UnitType.COLLECTION);
+            collections = Singleton<UnitManager>.Ins.StaticUnitLogicer.GetUnits(UnitType.COLLECTION);
         }
 
         public void Clear()
@@ -69,7 +69,7 @@ namespace HotUpdate.Play
         public void OpenView(int guid, UnitData target, bool autoCollect, float delay, string tip, string pickTip, string icon)
         {
             // Dead or moving players never get a pick window.
-            if (self.IsDead || self.Unit.State.HasEffective(BehaviorState.Moving))
+            if (self.IsDead || self.Unit.State.HasEffective(StateType.MOVING))
             {
                 return;
             }
@@ -82,11 +82,11 @@ namespace HotUpdate.Play
                 {
                     if (string.IsNullOrEmpty(icon))
                     {
-                        Instance<UIController>.Ins.GetShowedView<PickView>()?.AutoPick();
+                        Singleton<UIController>.Ins.GetShowedView<PickView>()?.AutoPick();
                     }
                     else
                     {
-                        PickIconView iconView = Instance<UIController>.Ins.GetShowedView<PickIconView>();
+                        PickIconView iconView = Singleton<UIController>.Ins.GetShowedView<PickIconView>();
                         if (iconView == null)
                         {
                             return;
@@ -104,7 +104,7 @@ namespace HotUpdate.Play
             // An empty icon picks the text window; otherwise the icon window is used.
             if (string.IsNullOrEmpty(icon))
             {
-                Instance<UIController>.Ins.OpenView<PickView>(UIRootType.MainUI, new PickView.Data()
+                Singleton<UIController>.Ins.OpenView<PickView>(UIRootType.MainUI, new PickView.Data()
                 {
                     guid = guid,
                     target = target,
@@ -115,7 +115,7 @@ namespace HotUpdate.Play
                 });
                 return;
             }
-            Instance<UIController>.Ins.OpenView<PickIconView>(UIRootType.MainUI, new PickIconView.Data()
+            Singleton<UIController>.Ins.OpenView<PickIconView>(UIRootType.MainUI, new PickIconView.Data()
             {
                 guid = guid,
                 target = target,
@@ -130,8 +130,8 @@ namespace HotUpdate.Play
         public void CloseView()
         {
             current = null;
-            Instance<UIController>.Ins.CloseView<PickView>();
-            Instance<UIController>.Ins.CloseView<PickIconView>();
+            Singleton<UIController>.Ins.CloseView<PickView>();
+            Singleton<UIController>.Ins.CloseView<PickIconView>();
         }
 
         public bool IsCollect(int type)
@@ -147,7 +147,7 @@ namespace HotUpdate.Play
         {
             // Computed before the Add so that a duplicate type does not schedule another immediate
             // Check.
-            bool check = current == null && self.Unit != null && self.Unit.State.HasEffective(BehaviorState.Idle) && !collectTypes.Contains(type);
+            bool check = current == null && self.Unit != null && self.Unit.State.HasEffective(StateType.IDLING) && !collectTypes.Contains(type);
             // Duplicates are added as well, so one Remove leaves the type active until every Add
             // is matched.
             collectTypes.Add(type);
@@ -256,7 +256,7 @@ namespace HotUpdate.Play
                 if (collection.Db.type == type)
                 {
                     // 地图静态采集物不存在，代表已时效（表现动画
-                    if (collection.Unit == null || !collection.Unit.State.HasEffective(BehaviorState.Dead))
+                    if (collection.Unit == null || !collection.Unit.State.HasEffective(StateType.DEAD))
                     {
                         distance = Vector2.Distance(position, collection.Position);
                         if (distance < min)
@@ -380,7 +380,7 @@ namespace HotUpdate.Play
                     // The delay is stored in milliseconds; for example 1500 gives 1.5 seconds.
                     OpenView(
                         id, unit, false, db.delay * 0.001f, db.tip,
-                        string.Format(Instance<Lang>.Ins.Get("正在{0}{1}"), db.tip, db.name),
+                        string.Format(Singleton<Lang>.Ins.Get("正在{0}{1}"), db.tip, db.name),
                         // 判断图标美术资源是否存在
                         db.UI == 1 && !string.IsNullOrEmpty(db.icon) ? db.icon : string.Empty
                         );
@@ -388,7 +388,7 @@ namespace HotUpdate.Play
             }
             else if (unit is BoxData)
             {
-                OpenView((int)unit.Guid, unit, false, 0, Instance<Lang>.Ins.Get("打开"), string.Empty, string.Empty);
+                OpenView((int)unit.Guid, unit, false, 0, Singleton<Lang>.Ins.Get("打开"), string.Empty, string.Empty);
             }
             else
             {
@@ -418,7 +418,7 @@ namespace HotUpdate.Play
         {
             if (unit is CollectionData)
             {
-                if (unit.Unit != null && unit.Unit.State.HasEffective(BehaviorState.Dead))
+                if (unit.Unit != null && unit.Unit.State.HasEffective(StateType.DEAD))
                 {
                     return false;
                 }

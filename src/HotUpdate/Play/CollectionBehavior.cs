@@ -52,7 +52,7 @@ namespace HotUpdate.Play
             Tick(tmp);
             // Data with no state is released after a single tick; data with a state stays with the
             // action that took it, and that action releases it.
-            if (!tmp.Released && tmp.State == StateType.None) tmp.Release();
+            if (!tmp.Released && tmp.State == StateType.INVALID) tmp.Release();
         }
     }
 }

@@ -72,7 +72,7 @@ namespace HotUpdate.Play
         /// </summary>
         /// <param name="hex"></param>
         /// <returns></returns>
-        public static UnityEngine.Color HexToColor(string hex)
+        public static UnityEngine.Color HexToColor(this string hex)
         {
             // Expects at least six hex digits without '#'; any characters after six are ignored
             // and alpha is always 1.

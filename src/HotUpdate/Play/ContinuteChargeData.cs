@@ -104,7 +104,7 @@ namespace HotUpdate.Play
             HDInit.Add(info.day, true);
             // The check closes over the day number, not the info object, so it stays valid after
             // the list is rebuilt.
-            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)QCComponent.ContinuouseCharging), HDManager.GetHDID((int)QCComponent.ContinuouseCharging, info.day), () => { return CheckHD(info.day); });
+            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(SystemId.CONTINUTECHARGE), HDManager.GetHDID(SystemId.CONTINUTECHARGE, info.day), () => { return CheckHD(info.day); });
             node.RegisterEvent(EventId.CHARGE_QUEUE_GETONEOK);
             node.RegisterEvent(EventId.CHARGE_QUEUE_GETDATAOK);
             node.RegisterEvent(EventId.Pay_Success); 
@@ -246,9 +246,9 @@ namespace HotUpdate.Play
         {
             // Free reward red dot uses fixed sub-id 33 and is only created once, checked through
             // HDManager rather than HDInit.
-            var nodereg = AOT.Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID((int)QCComponent.ContinuouseCharging, 33));
+            var nodereg = AOT.Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID(SystemId.CONTINUTECHARGE, 33));
             if (nodereg != null) return;
-            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)QCComponent.ContinuouseCharging), HDManager.GetHDID((int)QCComponent.ContinuouseCharging, 33), () => { return ChackFreeHD(); });
+            var node = AOT.Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(SystemId.CONTINUTECHARGE), HDManager.GetHDID(SystemId.CONTINUTECHARGE, 33), () => { return ChackFreeHD(); });
             node.RegisterEvent(EventId.CHARGE_QUEUE_GETDATAOK);
             node.RegisterEvent(EventId.CHARGE_QUEUE_GETFREEOK);
         }

@@ -123,7 +123,7 @@ namespace HotUpdate.Play
                 {
                     PortalDB portal = portalPath[portalIndex];
                     data.position = MapTools.CoordToPosition(new Point(portal.fromX, portal.fromY));
-                    FindPath(data.position);
+                    FindPath(data.position, 0);
                 }
             }
             if (base.DoMove() == ActionStatus.Finish)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Google.Protobuf.Collections;
 using HotUpdate.UIExtern;
 using UnityEngine;
@@ -82,7 +83,7 @@ namespace HotUpdate.Play
         void GetCost()
         {
             int selectId = win.CurTypeId;
-            RepeatedField<GuardianInfo> temp = ManagedSingleton<GuildGuardianData>.Ins.GetAllGuardianInfo();
+            List<GuardianInfo> temp = ManagedSingleton<GuildGuardianData>.Ins.GetAllGuardianInfo();
             foreach (var item in temp)
             {
                 if (item.type == selectId)
