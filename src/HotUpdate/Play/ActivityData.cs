@@ -49,10 +49,25 @@ namespace HotUpdate.Play
             return itemList;
         }
 
-        /// <summary> The limited-activity row of the activity type; null when there is none. </summary>
-        public LimitActivityDB GetLimitDbByFuncId(int activityType)
+        /// <summary>
+        /// The activelimit row (with the sign-up and start times) of the activity type, or else
+        /// the row opened by that system; null when there is none.
+        /// </summary>
+        public ActivelimitDB GetLimitDbByFuncId(int activityType)
         {
-            return GetLimitActivityItem(activityType)?.db;
+            ActivelimitDB byFunc = null;
+            foreach (var db in DB.GetAll<ActivelimitDB>().Values)
+            {
+                if (db.type == activityType)
+                {
+                    return db;
+                }
+                if (byFunc == null && db.funcOpenId == activityType)
+                {
+                    byFunc = db;
+                }
+            }
+            return byFunc;
         }
 
         /// <summary> The activeshow entry of the system; null when there is none. </summary>
