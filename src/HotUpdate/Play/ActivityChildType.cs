@@ -5,7 +5,7 @@ namespace HotUpdate.Play
     /// </summary>
     public enum ActivityChildType
     {
-        /// <summary> 高阶竞技场 </summary>
-        HeroicArena = 8,
+        /// <summary> 英雄竞技 (诸神之战, the activity the gods-fight windows use) </summary>
+        HeroicArena = 11,
     }
 }
