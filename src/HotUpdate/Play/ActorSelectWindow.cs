@@ -692,7 +692,7 @@ namespace HotUpdate.Play
             List<int> ids = ManagedSingleton<WeaponSpiritData>.Ins.CheckHasExclusiveSoulByActorIdCanEquip(curActor.db.id);
             if (item == null)
             {
-                List<ItemEntity> items = ManagedSingleton<WeaponSpiritData>.Ins.GetInfoByRace(curActor.db.race);
+                List<ItemEntity> items = ManagedSingleton<WeaponSpiritData>.Ins.GetInfoByRace(curActor.db.race, false);
                 if (ids.Count <= 0 && items != null && items.Count > 0)
                 {
                     items = items.Where(x => (x.itemBaseDB as WeaponSpiritDB).actorLimit == 0).ToList();
@@ -968,7 +968,7 @@ namespace HotUpdate.Play
         void OnBtnWeapon()
         {
             string tips = "";
-            if (!SystemOpener.Ins.IsOpened((int)SystemId.WEAPON_SPIRIT, out tips))
+            if (!SystemOpener.Ins.IsOpened((int)SystemId.WEAPON_SPIRIT, ref tips))
             {
                 TipsUtils.OpenTips(tips);
                 return;

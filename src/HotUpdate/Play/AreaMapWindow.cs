@@ -314,7 +314,7 @@ namespace HotUpdate.Play {
                 // Refuses points that are not walkable or are blocked by walls from the hero's
                 // position, before any move starts.
                 if (!Singleton<WallLogicer>.Ins.CheckAvailable(
-                        GlobalModule.SelfData.Unit.Body.Position2D, realPos0)) {
+                        GlobalModule.SelfData.Unit.Body.Position2D, realPos0, false)) {
                     TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("无法寻路到目的地"));
                     return;
                 }

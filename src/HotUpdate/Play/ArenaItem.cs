@@ -34,7 +34,7 @@ namespace HotUpdate.Play
 		public void SetData(ArenaType type)
 		{
 			this.type = type;
-			if (type == ArenaType.Legend)
+			if (type == ArenaType.Peak)
 			{
 				// Legend needs the season rank, so the rank request and a one-shot OnRankGetOk
 				// listener are issued here.
@@ -159,7 +159,7 @@ namespace HotUpdate.Play
 		}
 		public void OnClick()
 		{
-			if (type == ArenaType.Legend)
+			if (type == ArenaType.Peak)
 			{
 				WindowManager.Ins.Open<ArenaRankWindow>();
 			}
@@ -179,7 +179,7 @@ namespace HotUpdate.Play
 		{
 			DateTime date = default;
 			DateTime currentTime = default;
-			if (type == ArenaType.Legend)
+			if (type == ArenaType.Peak)
 			{
 				if (ManagedSingleton<ArenaData>.Ins.SeasonStartTime < ServerTime.Ins.Time)
 					date = TimeUtil.GetDateMs(ManagedSingleton<ArenaData>.Ins.SeasonStartTime + 604800000L);

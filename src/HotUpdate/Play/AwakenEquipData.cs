@@ -358,7 +358,7 @@ namespace HotUpdate.Play
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("材料不足，无法强化"));
                 return;
             }
-            BaseRequester<ItemRequester>.Ins.EquipIntensify(true, forgeList);
+            BaseRequester<ItemRequester>.Ins.EquipIntensify(true, forgeList, false);
         }
 
         /// <summary>

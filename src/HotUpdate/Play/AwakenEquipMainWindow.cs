@@ -565,7 +565,7 @@ namespace HotUpdate.Play
                 return;
             }
             // The view refreshes only when the forge-ok event returns.
-            BaseRequester<ItemRequester>.Ins.EquipIntensify(true, curForgeEquipIdx);
+            BaseRequester<ItemRequester>.Ins.EquipIntensify(true, curForgeEquipIdx, false);
         }
 
         bool CanFroge(ItemEntity item)

@@ -66,7 +66,7 @@ namespace HotUpdate.Play
             IsFullScreen = true;
             
             component = new AwakenComponent(Transform);
-            (component.upgrade_btn as S3PressButton).SetInterval(0.2f);
+            (component.upgrade_btn as S3PressButton).pressInterval = 0.2f;
             
             AwakenTab = component.tab.GetComponent<LoopScrollCellList>();
             AwakenTab.SetItemLogicDelegate(() =>

@@ -599,6 +599,16 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
+        /// Goods kinds of the purchase log (the first part of goodsid): 1 month cards and advert
+        /// packs, 3 gift bags, 5 shop packs, as their callers pass them.
+        /// </summary>
+        public static class GoodslogType
+        {
+            /// <summary> 首充 </summary>
+            public const int ChargeFirst = 2;
+        }
+
+        /// <summary>
         /// 购买日志
         /// </summary>
         /// <param name="buyType"></param>

@@ -1046,7 +1046,7 @@ namespace HotUpdate.Play
 
         public BigInt GetAwakenEquipAttr(ItemEntity equip, bool useQhLevel = true)
         {
-            BigInt bigIntAttr = new BigInt();
+            BigInt bigIntAttr = new BigInt(0);
 
             if (equip.equipClientProto == null)
             {
@@ -1077,7 +1077,7 @@ namespace HotUpdate.Play
 
         public BigInt GetImmortalStoneAttr(ItemEntity equip)
         {
-            BigInt bigIntAttr = new BigInt();
+            BigInt bigIntAttr = new BigInt(0);
 
             if (equip.ImmortalStoneProto == null)
             {
@@ -1768,7 +1768,7 @@ namespace HotUpdate.Play
                 return value;
             }
 
-            return new BigInt();
+            return new BigInt(0);
         }
 
         public string GetValuesStr(int type)

@@ -312,7 +312,7 @@ namespace HotUpdate.Play
                         var cardItemStrc = new CardItemStrc();
                         cardItemStrc.index = cardIndex;
                         itemScript.ItemList[i].SetData(this, card, cardItemStrc);
-                        itemScript.ItemList[i].SetToggleFunction();
+                        itemScript.ItemList[i].SetToggleFunction(true);
                         itemScript.ItemList[i].SetSelectedState(selectedIndex.Contains(cardIndex));
                         itemScript.ItemList[i].OnSelectedStateChange = this.OnSelectedStateChange;
                     }

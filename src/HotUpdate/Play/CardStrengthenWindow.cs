@@ -655,7 +655,7 @@ namespace HotUpdate.Play
         {
             for (int i = 0; i < attrsPool.Length; i++)
             {
-                AttrType attrType = AttrUtils.GetAttrNameByKey(attrsPool[i].Split('=')[1]);
+                AttrDescDB attrType = AttrUtils.GetAttrNameByKey(attrsPool[i].Split('=')[1]);
                 if (attrType.id == type)
                 {
                     return i;
@@ -1068,7 +1068,7 @@ namespace HotUpdate.Play
             component.materiallPanelName.text = ColorUtil.GetColorStr(Lang.Ins.DBGet(cardDB.name), materialCardColor[cardDB.quality, 0]);
             component.materiallPanelTip.text = string.Format(Lang.Ins.Get("用途：用于神契强化，使用后神契可获得{0}点经验"), 
                 ColorUtil.GetColorStr(cardQualityDB.strengthenExp.ToString(), "ee971b"));
-            component.materiallPanelName.ModifyOutLineColor(ColorUtil.HexToColor(materialCardColor[cardDB.quality, 1]));
+            TMPOutLine.ModifyOutLineColor(component.materiallPanelName, ColorUtil.HexToColor(materialCardColor[cardDB.quality, 1]));
         }
     }
 }

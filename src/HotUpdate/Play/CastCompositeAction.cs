@@ -181,7 +181,7 @@ namespace HotUpdate.Play
             this.innerTransition = false;
 
             // Returns to the run clip if the unit kept moving through the cast.
-            if (unit.State.HasEffective(StateEnum.RUNNING))
+            if (unit.State.HasEffective(StateType.MOVING))
             {
                 unit.Animator.Play("run", false);
             }

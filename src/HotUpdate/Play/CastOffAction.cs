@@ -64,7 +64,7 @@ namespace HotUpdate.Play
 		protected override bool DoEvaluate(IBehaviorData data)
 		{
 			// Skipped while the unit is running, so movement is not held back by a finish clip.
-			if (unit.State.HasEffective(StateEnum.RUNNING))
+			if (unit.State.HasEffective(StateType.MOVING))
 			{
 				return false;
 			}

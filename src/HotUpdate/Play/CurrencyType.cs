@@ -38,6 +38,7 @@ public enum CurrencyType
 	StrongholdEnergy = 26,
 	Arena_high = 27,
 	Panacea = 28,
+	CrossPartyCoin = 29, // 跨服帮派币
 	
 	GuildMoney = 103, // 公会资金
 	HireExp = 104, // 佣兵经验

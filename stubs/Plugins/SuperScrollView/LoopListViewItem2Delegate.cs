@@ -10,6 +10,9 @@ namespace SuperScrollView
         /// <summary>The item's transform, set by Initialize.</summary>
         public Transform Transform { get; private set; }
 
+        /// <summary>The item's GameObject.</summary>
+        public GameObject GameObject => Transform != null ? Transform.gameObject : null;
+
         /// <summary>Called once, when the logic is set on an item.</summary>
         public virtual void Initialize(Transform transform)
         {
