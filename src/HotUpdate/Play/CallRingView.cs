@@ -34,7 +34,7 @@ namespace HotUpdate.Play
 
         protected override void DoAdapt(float topHeight, float botHeight)
         {
-            component.bg.GetComponent<RectTransform>().AdaptScreen();
+            ImageAdapter.AdaptScreen(component.bg.GetComponent<RectTransform>());
         }
 
         protected override void OnHide()

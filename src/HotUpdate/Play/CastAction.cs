@@ -238,7 +238,7 @@ namespace HotUpdate.Play
 			}
 			else
 			{
-				if (this.spell.rushType == RushType.CrossCurve)
+				if (this.spell.rushType == RushType.CROSS)
 				{
 					// The curve is sampled by the fraction of dash time elapsed, and its value
 					// scales the full distance.
@@ -253,7 +253,7 @@ namespace HotUpdate.Play
 
 			if (unit.Focused)
 			{
-				SceneController.Ins.ValidateView(false, MoveState.SKILL_MOVE, this.rushEPos.ToPosition3D());
+				SceneController.Ins.ValidateView(false, MoveState.SKILL_MOVE, MapTools.ToPosition3D(this.rushEPos));
 			}
 		}
 

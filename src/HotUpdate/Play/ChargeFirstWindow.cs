@@ -379,7 +379,7 @@ namespace HotUpdate.Play
                     // after it in order.
                     if (!hasOption && rewardData.ChooseList != null && rewardData.ChooseList.Count > 0)
                     {
-                        oneDayReward[i].SetData(info);
+                        oneDayReward[i].SetData(info, 0);
                         if (rewardData.ChooseItem != null)
                         {
                             oneDayReward[i].SetData(new RewardItemData(rewardData.ChooseItem), rewardData.ChooseList.Values.ToList());
@@ -399,7 +399,7 @@ namespace HotUpdate.Play
                             continue;
                         }
 
-                        oneDayReward[i].SetData(info);
+                        oneDayReward[i].SetData(info, 0);
                         oneDayReward[i].SetData(rewardData.RewardList[j++]);
                         GameObjectUtil.SetActive(oneDayReward[i].Transform, true);
                         // The quality label comes from the first fixed reward whose type is actor

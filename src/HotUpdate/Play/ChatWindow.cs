@@ -426,7 +426,7 @@ namespace HotUpdate.Play
                 sendText = sendText.Replace(" ", "");
 
                 ManagedSingleton<ChatData>.Ins.sourcetext = sendText;
-                sendText = sendText.DoFilter();
+                sendText = StringFilter.DoFilter(sendText);
 
                 ChatSendInfo chatSendInfo = new ChatSendInfo();
                 chatSendInfo.content = sendText;

@@ -18,7 +18,7 @@ namespace HotUpdate.Play
             // Watches both a general dungeon refresh and the climb-specific event, so the floor
             // label follows either source.
             AOT.Singleton<Event.EventModule>.Ins.WatchEvent(EventId.Dungenon_Freshed, OnDungenonFreshed);
-            AOT.Singleton<Event.EventModule>.Ins.WatchEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.DungeonGetEventKey, (int)DB.DungeonType.Climb), RefreshLayerTxt);
+            AOT.Singleton<Event.EventModule>.Ins.WatchEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.DungeonGetEventKey, (int)DungeonMode.Cilmb), RefreshLayerTxt);
         }
 
         public override void Close()
@@ -27,7 +27,7 @@ namespace HotUpdate.Play
             // Removes the same handlers Show added, so repeated Show and Close do not stack
             // listeners.
             AOT.Singleton<Event.EventModule>.Ins.RemoveEvent(EventId.Dungenon_Freshed, OnDungenonFreshed);
-            AOT.Singleton<Event.EventModule>.Ins.RemoveEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.DungeonGetEventKey, (int)DB.DungeonType.Climb), RefreshLayerTxt);
+            AOT.Singleton<Event.EventModule>.Ins.RemoveEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.DungeonGetEventKey, (int)DungeonMode.Cilmb), RefreshLayerTxt);
         }
         public override void OnChangeLanguage()
         {
@@ -36,7 +36,7 @@ namespace HotUpdate.Play
         }
         private void RefreshLayerTxt()
         {
-            ClimbDungeonInfo a = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>((int)DB.DungeonType.Climb);
+            ClimbDungeonInfo a = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>((int)DungeonMode.Cilmb);
             if (a != null)
             {
                 // Left unchanged when climb info is missing, so the previous floor text stays.
@@ -47,7 +47,7 @@ namespace HotUpdate.Play
         private void OnDungenonFreshed(object data)
         {
             // The event payload is a boxed int dungeon type; any other type is ignored.
-            if ((int)data == (int)DB.DungeonType.Climb)
+            if ((int)data == (int)DungeonMode.Cilmb)
             {
                 RefreshLayerTxt();
             }

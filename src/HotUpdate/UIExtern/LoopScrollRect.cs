@@ -62,7 +62,18 @@ namespace HotUpdate.UIExtern
         private float scrollSpeed;
         private Action scrollDone;
 
+        /// <summary>
+        /// 拖动结束时调用
+        /// </summary>
+        public Action OnDragEndCallback;
+
         public RectTransform Content => content;
+
+        public override void OnEndDrag(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            base.OnEndDrag(eventData);
+            OnDragEndCallback?.Invoke();
+        }
 
         public RectTransform ViewRect => viewRect;
 

@@ -8,6 +8,10 @@ namespace HotUpdate.UIExtern
     /// </summary>
     public class TextOutline : Outline
     {
+        public Color OutlineColor => effectColor;
+
+        public float OutlineWidth => effectDistance.x;
+
         public void ModifyOutlineColor(Color color)
         {
             effectColor = color;
