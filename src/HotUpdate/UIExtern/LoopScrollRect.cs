@@ -63,11 +63,22 @@ namespace HotUpdate.UIExtern
         private Action scrollDone;
 
         /// <summary>
+        /// 开始拖动时调用
+        /// </summary>
+        public Action OnDragStartCallback;
+
+        /// <summary>
         /// 拖动结束时调用
         /// </summary>
         public Action OnDragEndCallback;
 
         public RectTransform Content => content;
+
+        public override void OnBeginDrag(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            base.OnBeginDrag(eventData);
+            OnDragStartCallback?.Invoke();
+        }
 
         public override void OnEndDrag(UnityEngine.EventSystems.PointerEventData eventData)
         {
