@@ -72,9 +72,9 @@ namespace HotUpdate
         void SetPostion(Vector2 position);
         void ValidateTransform();
         /// <summary>
-        /// releaseAssetAtInactive sets the ReleaseAssetAtInactive property.
+        /// releaseAssetAtInactive sets the ReleaseAssetAtInactive property; by default hiding keeps the assets.
         /// </summary>
-        void SetActive(bool active, bool releaseAssetAtInactive);
+        void SetActive(bool active, bool releaseAssetAtInactive = false);
         void SetLayer(int index);
         void SetStaticShadowPosition(Vector3 pos);
     }

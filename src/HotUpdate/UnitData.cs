@@ -132,7 +132,7 @@ namespace HotUpdate
         /// <summary>
         /// 设置是否激活
         /// </summary>
-        public virtual void SetActive(bool active, bool releaseAssetAtInactive)
+        public virtual void SetActive(bool active, bool releaseAssetAtInactive = false)
         {
             // Repeating the same active value is a no-op, so releaseAssetAtInactive is ignored on
             // a repeat call.
