@@ -599,13 +599,12 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Goods kinds of the purchase log (the first part of goodsid): 1 month cards and advert
-        /// packs, 3 gift bags, 5 shop packs, as their callers pass them.
+        /// Goods kinds of the purchase log (the first part of goodsid), on the BuyType scale.
         /// </summary>
         public static class GoodslogType
         {
             /// <summary> 首充 </summary>
-            public const int ChargeFirst = 2;
+            public const int ChargeFirst = BuyType.CHARGE_FIRST;
         }
 
         /// <summary>

@@ -748,6 +748,14 @@ namespace HotUpdate.Play
             return count.ToString();
         }
 
+        /// <summary>
+        /// 背包中物品的数量
+        /// </summary>
+        public long GetItemNum(int id)
+        {
+            return GetBagItemCountToLong(id);
+        }
+
         public long GetBagItemCountToLong(int id)
         {
             if (itemCountDic.ContainsKey(id))

@@ -12,6 +12,18 @@ namespace HotUpdate.Play
     /// </summary>
     public class CallMainWindow : DoWindow
     {
+        /// <summary>
+        /// The summon page to open on (the window's data), on the CallType scale.
+        /// </summary>
+        public enum TabType
+        {
+            ACTOR = CallType.CallActor,
+            EQUIP = CallType.CallEquip,
+            PET = CallType.CallPet,
+            CARD = CallType.CallCard,
+            RUNE = CallType.CallRune,
+        }
+
         private CallMainComponent component;
         /// <summary>
         /// Keyed by position in the client data list; dots are reused across reloads and only
