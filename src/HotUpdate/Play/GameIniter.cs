@@ -64,6 +64,7 @@ namespace HotUpdate.Play
             AddResponser<SceneResponser>();
             AddResponser<DropResponser>();
             AddResponser<BuffResponser>();
+            AddResponser<ChestResponser>();
             AddResponser<LimitPrizeResponster>();
             AddResponser<BoonResponser>();
             AddResponser<RemindResponser>();
