@@ -2,6 +2,7 @@ using HotUpdate.Event;
 using Proto;
 using System.Collections.Generic;
 using System.Linq;
+using AOT;
 
 namespace HotUpdate.Play
 {

@@ -1,4 +1,5 @@
 using HotUpdate.Event;
+using AOT;
 
 namespace HotUpdate.Play
 {

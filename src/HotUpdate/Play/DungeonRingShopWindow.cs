@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

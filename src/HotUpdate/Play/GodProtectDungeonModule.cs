@@ -1,4 +1,5 @@
 using AOT;
+using HotUpdate.Socket;
 
 namespace HotUpdate.Play
 {

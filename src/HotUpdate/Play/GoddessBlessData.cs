@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using HotUpdate;
 using UnityEngine;
+using AOT;
 
 namespace HotUpdate.Play
 {

@@ -1,5 +1,6 @@
 using HotUpdate;
 using UnityEngine;
+using AOT;
 
 namespace HotUpdate.Play
 {

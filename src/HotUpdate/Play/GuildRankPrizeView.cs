@@ -7,6 +7,7 @@ using HotUpdate.UIExtern;
 using SuperScrollView;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
+using AOT;
 
 namespace HotUpdate.Play
 {

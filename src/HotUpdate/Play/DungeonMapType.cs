@@ -1,0 +1,40 @@
+namespace HotUpdate.Play
+{
+    /// <summary>
+    /// 地图类型（地图表的 type，即 SceneModule.MapType）。副本数据按它存取：DungeonModule 把副本系统编号映射到
+    /// 10 银两、11 钻石、12 法术、13 五行、14 符文、15 登龙塔、16 项链、17 神力、18 卡牌、20 坐骑、21 神佑；
+    /// 主线是 1，征战是 998。
+    /// </summary>
+    public static class DungeonMapType
+    {
+        public const int Entry = 0;
+        public const int Main = 1;
+        public const int Arena = 3;
+        public const int Awaken = 5;
+        public const int HighArena = 6;
+        public const int Guide = 7;
+        public const int Gold = 8;
+        public const int MoneyMouse = 31;
+        public const int XiYou = 10;
+        public const int NanYou = 11;
+        public const int XiKe = 12;
+        public const int Wuxing = 13;
+        public const int Rune = 14;
+        public const int Climb = 15;
+        public const int Necklace = 16;
+        public const int GodForce = 17;
+        public const int Card = 18;
+        public const int OthersBoss = 19;
+        public const int Mount = 20;
+        public const int YCDungeon = 21;
+        public const int GodFight = 22;
+        public const int Kylin = 23;
+        public const int Olympics = 25;
+        public const int HorseRacing = 26;
+        public const int MathDungeon = 27;
+        public const int MiJu = 28;
+        public const int GuessNum = 29;
+        public const int SundryCidy = 30;
+        public const int Conquer = 998;
+    }
+}
