@@ -289,6 +289,7 @@ public enum EBuildingType
     Continue,
     Next,
     OpenFix,
+    Sysytem,
 }
 
 /// <summary>
@@ -340,26 +341,6 @@ public enum EInfiniteBuildingState
     Failure,
 }
 
-/// <summary>
-/// None is 1 rather than 0, so it acts as its own bit and is set together with the others, not as
-/// an empty value.
-/// </summary>
-[Flags]
-public enum EMailState
-{
-    None = 1,
-    HasRead = 2,
-    RewardTaken = 4,
-    HasDeleted = 8,
-}
-
-public enum EMailType
-{
-    Global,
-    Personal,
-    AutoDelivery,
-}
-
 public enum EPanel
 {
     Main,
@@ -374,6 +355,7 @@ public enum FingerType
     None,
     Hold,
     Slid,
+    Left,
 }
 
 public enum FishingChangeState
@@ -415,6 +397,8 @@ public enum ReportDataType : byte
     Energy,
     Club,
     Aquarium,
+    Hunter,
+    Normal = Bomb,
 }
 
 public enum SoundMainType

@@ -1,5 +1,4 @@
 using AOT;
-using Arena;
 using HotUpdate.Socket;
 
 namespace HotUpdate.Play
@@ -18,7 +17,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            this.systemId = SystemId.Arena;
+            this.systemId = SystemId.ARENA;
             InitSystem();
         }
         

@@ -44,7 +44,7 @@ namespace HotUpdate.UI
         /// <summary>
         /// 预制体是否已加载并初始化
         /// </summary>
-        public bool Inited { get; private set; }
+        public bool Inited { get; protected set; }
 
         public GameObject View { get; private set; }
 
@@ -229,7 +229,7 @@ namespace HotUpdate.UI
         /// <summary>
         /// 加载列表项预制体（资源根目录下的路径），回调里拿到预制体
         /// </summary>
-        public void LoadItemPrefab(string path, Action<GameObject> callback)
+        public void LoadItemPrefab<T>(string path, Action<T> callback) where T : Object
         {
             LoadRes(path, callback);
         }
