@@ -11,6 +11,17 @@ namespace HotUpdate
         protected UnitBase unit;
 
         /// <summary>
+        /// 按编号写名字的状态类型（名字前面的数就是 StateType 的值：10 收招，107 禁普攻，108 禁技能，110 混乱）
+        /// </summary>
+        public static class EffectiveCode
+        {
+            public const int _10_Special = 10;
+            public const int _107_BeforePraisePowerSuit = 107;
+            public const int _108_Unknown = 108;
+            public const int _110_Death = 110;
+        }
+
+        /// <summary>
         /// 不可控状态
         /// </summary>
         public abstract bool IsUncontrolled { get; }

@@ -42,5 +42,10 @@ namespace HotUpdate.Event
         /// 常驻物体销毁（游戏关闭）
         /// </summary>
         OnDestroy = 7,
+
+        /// <summary>
+        /// 滚动列表的位置改变
+        /// </summary>
+        ScrollRectScrollChanged = 8,
     }
 }

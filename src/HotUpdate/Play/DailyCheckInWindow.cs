@@ -218,8 +218,8 @@ namespace HotUpdate.Play
                 var num = 0;
                 if (!string.IsNullOrEmpty(data.PRIZE_item))
                 {
-                    prizeItemId = data.PRIZE_item.ExtractValue(ExtractType.id);
-                    num = data.PRIZE_item.ExtractValue(ExtractType.num);
+                    prizeItemId = UIConfigure.ExtractValue(data.PRIZE_item, ExtractType.id);
+                    num = UIConfigure.ExtractValue(data.PRIZE_item, ExtractType.num);
                 }
                 else
                 {
@@ -252,8 +252,8 @@ namespace HotUpdate.Play
                 var num = 0;
                 if (!string.IsNullOrEmpty(data.PRIZE2_item))
                 {
-                    prizeItemId = data.PRIZE2_item.ExtractValue(ExtractType.id);
-                    num = data.PRIZE2_item.ExtractValue(ExtractType.num);
+                    prizeItemId = UIConfigure.ExtractValue(data.PRIZE2_item, ExtractType.id);
+                    num = UIConfigure.ExtractValue(data.PRIZE2_item, ExtractType.num);
                 }
                 else
                 {

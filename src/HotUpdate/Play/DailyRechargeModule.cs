@@ -528,7 +528,6 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckSelf()
         {
-            if (!aok) return false;
             if (ChargeFirstBuyTime == 0) return false; //未购买
 
             bool none = false;

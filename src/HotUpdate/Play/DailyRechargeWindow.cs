@@ -266,7 +266,7 @@ namespace HotUpdate.Play
     {
       component.rewardPanel1.SetActive(true);
       component.quaTxt.text = "";
-      List<CommonItemData> vTemp = info.prize.GetPrizeItemData(false);
+      List<CommonItemData> vTemp = CommonUtil.GetPrizeItemData(info.prize, false);
       foreach (DailyRechargeRewardItem item in oneDayReward)
       {
         item.Transform.SetActive(false);
@@ -358,7 +358,7 @@ namespace HotUpdate.Play
 
     private void GotoShop()
     {
-      SystemId.Open(SystemId.Shop, ShopType.Charge);
+      SystemId.Open(SystemId.SHOP, ShopType.Charge);
     }
 
     private void Buy()

@@ -113,7 +113,7 @@ namespace HotUpdate.Play
                 {
                     return 1;
                 }
-                else if (a.mvpScore == b.mvpScore && (a.mvpType != MVPType.None || b.mvpType != MVPType.None))
+                else if (a.mvpScore == b.mvpScore && (a.mvpType != MVPType.Unknow || b.mvpType != MVPType.Unknow))
                 {
                     return a.mvpType <= b.mvpType ? -1 : 1;
                 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using HotUpdate.Socket;
 
 namespace HotUpdate.Play
 {

@@ -259,11 +259,11 @@ namespace HotUpdate.Play
                 case 77:
                     // The unit type comes first and the guid second, the opposite order from
                     // GetUnit's parameters.
-                    Singleton<SceneController>.Ins.FocusedUnit = Singleton<UnitManager>.Ins.GetUnit(args[2], (UnitManager.UnitType)args[1]);
+                    Singleton<SceneController>.Ins.FocusedUnit = Singleton<UnitManager>.Ins.GetUnit(args[2], args[1]);
                     break;
                 //聚焦自己
                 case 78:
-                    Singleton<SceneController>.Ins.FocusedUnit = Singleton<UnitManager>.Ins.GetUnit(GlobalModule.SelfData.Guid, UnitManager.UnitType.Player);
+                    Singleton<SceneController>.Ins.FocusedUnit = Singleton<UnitManager>.Ins.GetUnit(GlobalModule.SelfData.Guid, UnitType.LEADER);
                     break;
                 //无敌模式
                 case 88:
@@ -351,7 +351,7 @@ namespace HotUpdate.Play
         {
             // Returns quietly on the first monster whose Db.id matches and logs an error only when
             // none matches. Every unit in the map is cast to MonsterData.
-            var map = Singleton<UnitManager>.Ins.GetUnits(UnitManager.UnitType.Monster);
+            var map = Singleton<UnitManager>.Ins.GetUnits(UnitType.MONSTER);
             foreach (var item in map.Values)
             {  
                 if ((item as MonsterData).Db.id == monsterId) return;
@@ -363,7 +363,7 @@ namespace HotUpdate.Play
         //打印某一个怪物的血量信息
         private void PrintMonsterHpByGuid(int monsterGuid)
         {
-            var unit = Singleton<UnitManager>.Ins.GetUnit(monsterGuid, UnitManager.UnitType.Monster);
+            var unit = Singleton<UnitManager>.Ins.GetUnit(monsterGuid, UnitType.MONSTER);
             if(unit == null)
             {
                 LogUtil.LogError($"指令信息：未找到怪物，怪物Guid={monsterGuid}");

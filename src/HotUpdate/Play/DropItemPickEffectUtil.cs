@@ -73,7 +73,7 @@ namespace HotUpdate.Play
         {
             // Allows at most 11 effects in flight; new ones beyond that are skipped.
             if (effects.Count > 10) return;
-            Effect effect = Instance<EffectModule>.Ins.Take();
+            Effect effect = Singleton<EffectModule>.Ins.Take();
             effect.Reuse = 10;
             effect.Position = position;
             effect.Parent = Container.EffectRoot;
@@ -105,7 +105,7 @@ namespace HotUpdate.Play
                 Transform unitTransform = GlobalModule.SelfData.Unit.Body.Trans;
                 if (unitTransform)
                 {
-                    var feedback = Instance<EffectModule>.Ins.Take();
+                    var feedback = Singleton<EffectModule>.Ins.Take();
                     feedback.Reuse = 10;
                     feedback.Parent = unitTransform;
                     feedback.Play(1000101, "BP_SPINE", false, true);

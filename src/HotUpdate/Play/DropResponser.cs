@@ -40,11 +40,11 @@ namespace HotUpdate.Play
                 var ownerId = buf.ReadInt32();
                 if (ownerType == 1) //怪物
                 {
-                    owner = Singleton<UnitManager>.Ins.GetUnit(id: ownerId, type: (int)UnitType.Monster);
+                    owner = Singleton<UnitManager>.Ins.GetUnit(guid: ownerId, type: (int)UnitType.MONSTER);
                 }
                 else if (ownerType == 2) //宝箱
                 {
-                    owner = Singleton<UnitManager>.Ins.GetUnit(id: ownerId, type: (int)UnitType.Box);
+                    owner = Singleton<UnitManager>.Ins.GetUnit(guid: ownerId, type: (int)UnitType.BOX);
                 }
             }
             // hasOwn is never set, so items fall to the show or Show branches and itemsToDrop
@@ -132,11 +132,11 @@ namespace HotUpdate.Play
             // Hands the collected items to the owner so it can drop them later.
             if (itemsToDrop != null && itemsToDrop.Count > 0)
             {
-                if (owner.Type == (int)UnitType.Monster)
+                if (owner.Type == (int)UnitType.MONSTER)
                 {
                     (owner as MonsterData).SetDropItems(itemsToDrop);
                 }
-                else if (owner.Type == (int)UnitType.Box)
+                else if (owner.Type == (int)UnitType.BOX)
                 {
                     (owner as BoxData).SetDropItems(itemsToDrop);
                 }
@@ -146,7 +146,7 @@ namespace HotUpdate.Play
         private void OnDropRemove(ByteBuf buf)
         {
             var id = buf.ReadInt32();
-            Singleton<UnitManager>.Ins.RemoveUnit(id, (int)UnitType.Drop);
+            Singleton<UnitManager>.Ins.RemoveUnit(id, (int)UnitType.DROP_ITEM);
         }
 
         private void OnDropPickErr(ByteBuf buf)
@@ -186,7 +186,7 @@ namespace HotUpdate.Play
         {
             var id = buf.ReadInt32();
             // The prize below is read even when the drop unit is no longer known locally.
-            if (Singleton<UnitManager>.Ins.GetUnit(id, (int)UnitType.Drop) is DropItemData item)
+            if (Singleton<UnitManager>.Ins.GetUnit(id, (int)UnitType.DROP_ITEM) is DropItemData item)
             {
                 // Fly effects only for items, type 1; currency drops just get removed.
                 if (item.itemType == 1) // Item
@@ -197,7 +197,7 @@ namespace HotUpdate.Play
                         DropItemPickEffectUtil.Start(item.Unit.Body.Position3D);
                     }
                 }
-                Singleton<UnitManager>.Ins.RemoveUnit(id, (int)UnitType.Drop);
+                Singleton<UnitManager>.Ins.RemoveUnit(id, (int)UnitType.DROP_ITEM);
             }
 
             // Shows one popup per prize item.

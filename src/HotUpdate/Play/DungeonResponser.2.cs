@@ -54,7 +54,7 @@ namespace HotUpdate.Play
         /// </summary>
         protected override void OnInitPriority()
         {
-            RegisterProtoPriority((int)ProtoTypeDungeon.Proto_MainDungeonTaskChangeBroadcast, EventId.Event_System_Init);
+            RegisterProtoPriority((int)ProtoTypeDungeon.Proto_MainDungeonTaskChangeBroadcast, 2);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace HotUpdate.Play
                 var data = DB.Get<TriggerDB>(Id);
 
                 //如果触发器已经存在，不需要添加
-                if (Singleton<UnitManager>.Ins.StaticUnitLogicer.GetUnit(instanceId, (int)StaticLogicerType.Trigger) != null)
+                if (Singleton<UnitManager>.Ins.StaticUnitLogicer.GetUnit(instanceId, UnitType.TRIGGER) != null)
                     continue;
 
                 if (data != null)
@@ -151,7 +151,7 @@ namespace HotUpdate.Play
             while (buf.ReadableCount > 0)
             {
                 var instanceId = (long)SocketByteUtil.ReadInt32(buf);
-                Singleton<UnitManager>.Ins.StaticUnitLogicer.RemoveUnit(instanceId, (int)aoiEntityType.Trigger);
+                Singleton<UnitManager>.Ins.StaticUnitLogicer.RemoveUnit(instanceId, UnitType.TRIGGER);
             }
         }
 

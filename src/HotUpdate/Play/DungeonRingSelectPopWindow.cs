@@ -279,7 +279,7 @@ namespace HotUpdate.Play
         {
             component.autoWearBtn.SetDefault();
             GameObjectUtil.SetActive(component.hD, true);
-            if (EquipData.Ins.CheckIsMaxTeamGroup(teamId, (int)dungeonInfo.db.BaseWuXing, (int)dungeonInfo.db.BaseForbidRace, 0))
+            if (EquipData.Ins.CheckIsMaxTeamGroup(teamId, (int)dungeonInfo.db.BaseWuXing, dungeonInfo.db.BaseForbidRace, 0))
             {
                 GodProtectTeamInfo teamInfo = GodProtectAbsData.Ins.GetTeamInfo(teamId);
                 GodProtectInfo godProtectInfo = GodProtectAbsData.Ins.GetMaxGodProtectInfo(this.dungeonInfo.Type);

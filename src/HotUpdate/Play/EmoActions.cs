@@ -32,7 +32,7 @@ namespace HotUpdate.Play
         }
         static void ReEmo(SpritAnim anim, TagData p)
         {
-            anim.SpriteFrames.Clear();
+            anim.spriteFrames.Clear();
         }
         static void SetIcon(Image img, TagData p)
         {

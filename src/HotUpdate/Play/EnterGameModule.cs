@@ -39,7 +39,7 @@ namespace HotUpdate.Play
             });
         }
 
-        public void BackstageGetDefaultNotice(Action callback)
+        public void BackstageGetDefaultNotice(Action callback = null)
         {
             TipsUtils.OpenWaitTip(Singleton<Lang>.Ins.Get("获取公告中"));
             Singleton<BackstageModule>.Ins.DefaultNotice((succeed, msg) =>

@@ -23,7 +23,7 @@ namespace HotUpdate.Play
             component.mTransform.name = db.objName;
             // The click always opens this entry's own system ID, whatever entrance data is shown.
             component.mTransform.GetComponent<S3Button>().OnClickEvent = () => { SystemId.Open(db.systemId); };
-            Effect.EffectUtils.PlayEffecting(2100144, component.effect.transform, Vector2.zero);
+            EffectUtils.PlayEffecting(2100144, component.effect.transform, Vector2.zero);
         }
 
 

@@ -1096,7 +1096,7 @@ namespace HotUpdate.Play
         {
             StringBuilder stringBuilder = new StringBuilder();
             // curCell selects the tab's label.
-            stringBuilder.Append((attrTotalDesc[curCell] + "：").GetColorStr("823939"));
+            stringBuilder.Append(ColorUtil.GetColorStr(attrTotalDesc[curCell] + "：", "823939"));
             if (attrTotalDic.Count > 0)
             {
                 var index = 0;
@@ -1115,7 +1115,7 @@ namespace HotUpdate.Play
             }
             else
             {
-                stringBuilder.Append(Lang.Ins.Get("暂无效果").GetColorStr("823939"));
+                stringBuilder.Append(ColorUtil.GetColorStr(Lang.Ins.Get("暂无效果"), "823939"));
             }
 
             component.attrTotalTxt.text = stringBuilder.ToString();

@@ -132,21 +132,21 @@ namespace HotUpdate.Play
         /// </summary>
         public void InitHD(ExchangeInfo info)
         {
-            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.Exchange)) == null)
+            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP)) == null)
             {
-                HDManager.Ins.AddNode(HDManager.GetHDID(95L), HDManager.GetHDID((long)SystemId.Exchange), null);//红点
+                HDManager.Ins.AddNode(HDManager.GetHDID(95L), HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP), null);//红点
             }
             var costs = CommonUtil.GetPrizeItemData(info.costProto);
             var cost_id = costs[0].Id;
-            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.Exchange, cost_id)) == null)
+            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP, cost_id)) == null)
             {
-                HDManager.Ins.AddNode(HDManager.GetHDID((long)SystemId.Exchange), HDManager.GetHDID((long)SystemId.Exchange, cost_id), null);//币种
+                HDManager.Ins.AddNode(HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP), HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP, cost_id), null);//币种
             }
-            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.Exchange, cost_id, info.id)) == null)
+            if (HDManager.Ins.GetHDNode(HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP, cost_id, info.id)) == null)
             {
                 // The leaf looks its entry up again by id when evaluated, so it follows data
                 // replaced by later syncs.
-                var hd = HDManager.Ins.AddNode(HDManager.GetHDID((long)SystemId.Exchange, cost_id), HDManager.GetHDID((long)SystemId.Exchange, cost_id, info.id), () => CheckHD(info.id));//兑换ID
+                var hd = HDManager.Ins.AddNode(HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP, cost_id), HDManager.GetHDID((long)SystemId.EXCHANGE_SHOP, cost_id, info.id), () => CheckHD(info.id));//兑换ID
                 hd.RegisterEvent(EventId.Exchange_Get_Data);
                 hd.RegisterEvent(EventId.Exchange_Get_Prize);
                 hd.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemChangeEventKey,costs[0].Id));
@@ -166,7 +166,7 @@ namespace HotUpdate.Play
 
         public bool CheckHD(int subId)
         {
-            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.Exchange))
+            if (!AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.EXCHANGE_SHOP))
             {
                 return false;
             }

@@ -9,7 +9,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int) SystemId.Exchange;
+            systemId = (int) SystemId.EXCHANGE_SHOP;
             InitSystem();
         }
 

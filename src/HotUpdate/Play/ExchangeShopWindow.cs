@@ -29,7 +29,7 @@ namespace HotUpdate.Play
         protected override void OnInited()
         {
             base.OnInited();
-            systemId = (int)SystemId.Exchange;
+            systemId = (int)SystemId.EXCHANGE_SHOP;
             IsFullScreen = true;
             component = new ExchangeShopComponent(Transform);
             shopGroup = component.shopGroup.GetComponent<LoopScrollCellList>();

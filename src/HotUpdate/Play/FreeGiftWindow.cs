@@ -82,7 +82,7 @@ namespace HotUpdate.Play
             var targets = DB.GetAll<FreeEntranceTabDB>();
             foreach (var target in targets)
             {
-                if (target.Value.SystemId == (int)SystemId.FreeGiftSys)
+                if (target.Value.SystemId == (int)SystemId.GIFT)
                 {
                     component.title.text = Singleton<Lang>.Ins.DBGet(target.Value.name);
                     break;

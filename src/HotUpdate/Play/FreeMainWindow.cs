@@ -41,10 +41,10 @@ namespace HotUpdate.Play
             // Ids other than these two leave the current tab unchanged.
             switch((int)data)
             {
-                case (int)SystemId.FreeGiftSys:
+                case (int)SystemId.GIFT:
                     labelToggleGroup.childs[1].isOn = true;
                     break;
-                case (int)SystemId.OnLineGiftSys:
+                case (int)SystemId.ONLINEGIFT:
                     labelToggleGroup.childs[0].isOn = true;
                     break;
             }
@@ -115,11 +115,11 @@ namespace HotUpdate.Play
             labelToggleGroup.onChildSwitch = OnChildSwitch;
 
             var temp = labelToggleGroup.childs[0];
-            temp.data = (int)SystemId.OnLineGiftSys;
+            temp.data = (int)SystemId.ONLINEGIFT;
             temp.transform.Find("Txt").GetComponent<Text>().text = Singleton<Lang>.Ins.Get("在线奖励");
 
             temp = labelToggleGroup.childs[1];
-            temp.data = (int)SystemId.FreeGiftSys;
+            temp.data = (int)SystemId.GIFT;
             temp.transform.Find("Txt").GetComponent<Text>().text = Singleton<Lang>.Ins.Get("免费礼物");
 
         }
@@ -160,10 +160,10 @@ namespace HotUpdate.Play
             }
             switch (id)
             {
-                case (int)SystemId.FreeGiftSys:
+                case (int)SystemId.GIFT:
                     this.OnBtnTrain(isOn);
                     break;
-                case (int)SystemId.OnLineGiftSys:
+                case (int)SystemId.ONLINEGIFT:
                     this.OnBtnTalent(isOn);
                     break;
             }

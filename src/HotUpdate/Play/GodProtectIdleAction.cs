@@ -13,7 +13,7 @@ namespace HotUpdate.Play
         {
             get
             {
-                if (!unit.State.HasEffective(Effect.STRIKING))
+                if (!unit.State.HasEffective(EffectState.STRIKING))
                 {
                     return "idle";
                 }

@@ -81,7 +81,7 @@ namespace HotUpdate.Play
             // The stage is shown as "<layer>-1".
             component.level.text = $"{Singleton<Lang>.Ins.Get("关卡")}{info.mainDungeonLayer}-1";
             // An offlineTime of 0 means the member is online.
-            component.state.text = info.offlineTime != 0 ? $"{TimeUtil.GetLastTime(info.offlineTime).GetColorStr("7f7f7f")}" : $"{Singleton<Lang>.Ins.Get("在线").GetColorStr("4C991A")}";
+            component.state.text = info.offlineTime != 0 ? $"{ColorUtil.GetColorStr(TimeUtil.GetLastTime(info.offlineTime), "7f7f7f")}" : $"{ColorUtil.GetColorStr(Singleton<Lang>.Ins.Get("在线"), "4C991A")}";
             component.signCount.text = info.signInCount.ToString();
             component.donateCount.text = info.contributionCount.ToString();
             if (info.wearTitle != 0)

@@ -1,7 +1,7 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Shop tabs start at 1, and 10 is not used. No member has the value 0, so a default ShopType
+    /// Shop tabs start at 1; 10 is the recharge tab. No member has the value 0, so a default ShopType
     /// matches no tab.
     /// </summary>
     public enum ShopType
@@ -15,6 +15,10 @@ namespace HotUpdate.Play
         Guild = 7,
         Ring = 8,
         Arena = 9,
+        /// <summary>
+        /// 充值
+        /// </summary>
+        Charge = 10,
         TeamDungeon = 11,
         HighArena = 12,
         Panacea = 13,

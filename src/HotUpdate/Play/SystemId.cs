@@ -714,6 +714,16 @@ namespace HotUpdate.Play
         /// </summary>
         public const int VipPrivilege_Function = 1021;
 
+        /// <summary>
+        /// 入口礼包-年度深渊守护（礼包红点在系统开启后才亮）
+        /// </summary>
+        public const int YearAbyssalGuardHome = 1022;
+
+        /// <summary>
+        /// 入口礼包-深渊守护图鉴
+        /// </summary>
+        public const int AbyssalGuardBook = 1023;
+
         #region 别名（调用处使用的其他写法）
         public const int RoleBase = BASE_MAIN;
         public const int VipPrivilege = ROLE_VIP;

@@ -19,6 +19,16 @@ namespace HotUpdate.Play
     public class SystemOpener : Singleton<SystemOpener>
     {
         /// <summary>
+        /// 按名字引用的系统编号（同 SystemId）
+        /// </summary>
+        public enum SystemIndex
+        {
+            Assist = SystemId.ASSIST,
+            God = SystemId.GOD_PROTECT,
+            Fastkill = SystemId.FastKillPrivilege,
+        }
+
+        /// <summary>
         /// 功能开启详细数据
         /// </summary>
         private Dictionary<int, SystemEnter> allSystemEnter = new Dictionary<int, SystemEnter>();
