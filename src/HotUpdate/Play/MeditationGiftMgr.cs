@@ -163,8 +163,8 @@ namespace HotUpdate.Play
             //首先根据GiftTip显示对应的资源与文本
             Image img = go.GetComponent<Image>();
             Text txt = go.transform.Find("GiftTxt").GetComponent<Text>();
-            // Collect rows get the tri-colour ball icon; every other boost uses the box icon.
-            if (db.PRIZE_PLAY_ItemStruct.First().Key == (int)BoostType.collect)
+            // Pile (collect) rows get the tri-colour ball icon; every other boost uses the box icon.
+            if (db.PRIZE_PLAY_ItemStruct.First().Key == (int)BoostType.PileBallBoost)
             {
                 win.LoadTex2dAndSetNative(UIAssetDefine.AtLoadMeditation + "icon_mx_sanseqiu.png", img);
             }
