@@ -15,10 +15,12 @@ using UnityEngine.UI;
 using asap.core;
 using PlayFab;
 using cfg;
+using game;
 using Spine.Unity;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.playfab.async;
 
 

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
+using game;
 using Cysharp.Threading.Tasks;
-using Funny.Tools;
 using LitJson;
 using UniRx;
 using UnityEngine;

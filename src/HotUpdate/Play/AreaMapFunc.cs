@@ -1,6 +1,6 @@
-using ArtScripts;
 using HotUpdate.Asset;
 using UnityEngine;
+using AOT;
 
 namespace HotUpdate.Play {
     public static class AreaMapFunc {

@@ -5,20 +5,18 @@ using UnityEngine.UI;
 namespace HotUpdate.UIExtern
 {
     /// <summary>
-    /// Vertical version of LoopScrollRect; only a FixedColumnCount GridLayoutGroup is supported.
+    /// Vertical version of LoopScrollRect; cells run top to bottom, and a GridLayoutGroup must use
+    /// FixedColumnCount.
     /// </summary>
     [AddComponentMenu("UI/Loop Vertical Scroll Rect", 51)]
     [DisallowMultipleComponent]
     public class LoopVerticalScrollRect : LoopScrollRect
     {
-
         protected override void Awake()
         {
             base.Awake();
-            // Sets the fill direction sign used by the base class for vertical layout.
             directionSign = -1;
-            GridLayoutGroup layout = Content.GetComponent<GridLayoutGroup>();
-            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
+            if (gridLayout != null && gridLayout.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
             {
                 LogUtil.LogError("[LoopVerticalScrollRect] unsupported GridLayoutGroup constraint");
             }
@@ -26,8 +24,6 @@ namespace HotUpdate.UIExtern
 
         protected override float GetSize(RectTransform item)
         {
-            // The size of each item includes spacing; a grid uses its fixed cellSize.y, otherwise
-            // the item's preferred height.
             float size = ContentSpacing;
             if (gridLayout != null)
             {
@@ -37,12 +33,11 @@ namespace HotUpdate.UIExtern
             {
                 size += LayoutUtility.GetPreferredHeight(item);
             }
-
             return size;
         }
 
         /// <summary>
-        /// Moving content up counts as a positive scroll distance, as the axis already points up.
+        /// Moving the content up counts as a positive scroll distance.
         /// </summary>
         protected override float GetDimension(Vector2 vector)
         {
@@ -57,8 +52,8 @@ namespace HotUpdate.UIExtern
         protected override bool UpdateItems(Bounds viewBounds, Bounds contentBounds)
         {
             bool changed = false;
-            // Adds items at the end until the content reaches the bottom edge of the view; stops
-            // when a call returns 0.
+            // The bottom edge: add cells while the view reaches below the content, remove them
+            // once they are more than threshold below the view.
             if (viewBounds.min.y < contentBounds.min.y)
             {
                 float size = NewItemAtEnd();
@@ -88,8 +83,7 @@ namespace HotUpdate.UIExtern
                 }
             }
 
-            // The same steps for the top edge; items at the start are added or removed separately
-            // from the end.
+            // The top edge, the same way.
             if (viewBounds.max.y > contentBounds.max.y)
             {
                 float size = NewItemAtStart();
