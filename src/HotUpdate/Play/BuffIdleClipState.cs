@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

@@ -2,6 +2,7 @@ using System;
 using AOT;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

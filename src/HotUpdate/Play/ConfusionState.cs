@@ -1,5 +1,6 @@
 using System;
 using HotUpdate.Event;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

@@ -1,6 +1,7 @@
 using System;
 using AOT;
 using HotUpdate.Event;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

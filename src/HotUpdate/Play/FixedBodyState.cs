@@ -1,5 +1,6 @@
 using System;
 using AOT;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

@@ -8,7 +8,7 @@ namespace HotUpdate.Play
     public static class HDDefine
     {
         public const int HotRoot = 3071;
-        public const int VipEntry = 3072;
-        public static readonly int SysExchangeShop = (int)SystemDefine.Opener_Exchange;
+        public const int VipEntry = SystemId.ROLE_VIP;
+        public const int SysExchangeShop = SystemId.EXCHANGE_SHOP;
     }
 }

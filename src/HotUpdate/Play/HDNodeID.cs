@@ -2,11 +2,12 @@ namespace HotUpdate.Play
 {
     /// <summary>
     /// 红点编号：背包。
-    /// The first key of a badge id (HDManager.GetHDID key1). The numbers lie outside the system
-    /// ids and apart from the other badge groups, so they meet no badge registered by a system id.
+    /// The first key of a badge id (HDManager.GetHDID key1). A system's badge is keyed by its
+    /// system id (SystemId), so the other ids lie above the system ids and apart from the other
+    /// badge groups.
     /// </summary>
     public static class HDNodeID
     {
-        public const int SystemBag_1 = 3151;
+        public const int SystemBag_1 = SystemId.BAG;
     }
 }

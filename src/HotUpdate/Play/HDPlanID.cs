@@ -2,8 +2,9 @@ namespace HotUpdate.Play
 {
     /// <summary>
     /// 红点编号：老虎机。
-    /// The first key of a badge id (HDManager.GetHDID key1). The numbers lie outside the system
-    /// ids and apart from the other badge groups, so they meet no badge registered by a system id.
+    /// The first key of a badge id (HDManager.GetHDID key1). A system's badge is keyed by its
+    /// system id (SystemId), so the other ids lie above the system ids and apart from the other
+    /// badge groups.
     /// </summary>
     public enum HDPlanID
     {

@@ -1,4 +1,5 @@
 using AOT;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

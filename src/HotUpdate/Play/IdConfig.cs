@@ -1,13 +1,13 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// System ids of the arena entries.
+    /// System ids of the arena entries (SystemId).
     /// </summary>
     public enum IdConfig
     {
         /// <summary>
-        /// 3v3竞技场
+        /// 高级（巅峰）竞技场，3v3
         /// </summary>
-        Arena3v3 = Arena3v3CMD.MOD_ID,
+        Arena3v3 = SystemId.HIGHARENA,
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using static HotUpdate.Play.LogicConsts;
 
 
 

@@ -1,6 +1,7 @@
 using System;
 using AOT;
 using UnityEngine;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

@@ -1,6 +1,7 @@
 using HotUpdate.UIExtern;
 using UnityEngine;
 using HotUpdate.UI;
+using AOT;
 
 namespace HotUpdate.Play
 {

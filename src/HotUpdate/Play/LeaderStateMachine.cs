@@ -1,5 +1,6 @@
 using AOT;
 using HotUpdate.Event;
+using static HotUpdate.Play.LogicConsts;
 
 namespace HotUpdate.Play
 {

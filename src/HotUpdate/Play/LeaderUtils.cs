@@ -76,7 +76,7 @@ namespace HotUpdate.Play
                 // The cannot-move tip is shown at most once every 2 seconds.
                 if (Time.time - unMoveableTipTime < 2f) return;
                 unMoveableTipTime = Time.time;
-                TipsUtils.OpenTips(Instance<Lang>.Ins.Get("当前状态下无法移动"));
+                TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("当前状态下无法移动"));
                 return;
             }
             MoveData data = BehaviorFactory.Ins.TakeData<MoveData>();
@@ -93,7 +93,7 @@ namespace HotUpdate.Play
                 callback?.Invoke(true, callbackParam);
                 return;
             }
-            if (mapid == 0 || Instance<SceneController>.Ins.MapId == mapid)
+            if (mapid == 0 || Singleton<SceneController>.Ins.MapId == mapid)
             {
                 // On the same map, a target closer than 1 unit ends at once with false and no
                 // move.
@@ -176,7 +176,7 @@ namespace HotUpdate.Play
             // The sealed tip is shown, but the method still goes on to the checks below.
             if (box.Status == BoxStatus.Sealed)
             {
-                TipsUtils.OpenTips(Instance<Lang>.Ins.Get("该宝箱处于封印状态，无法打开"));
+                TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("该宝箱处于封印状态，无法打开"));
             }
             if (GlobalModule.SelfData.IsDead || IsUnmovable || box.Db == null) return;
             // Walks only when the box is unlocked and out of reach, stopping 1 unit inside its
@@ -210,7 +210,7 @@ namespace HotUpdate.Play
         {
             if (SceneTransiting)
             {
-                Instance<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
+                Singleton<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
                 SceneTransiting = false;
                 sceneTransitionCallback = null;
             }
@@ -220,7 +220,7 @@ namespace HotUpdate.Play
         {
             if (SceneTransiting)
             {
-                Instance<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
+                Singleton<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
                 OnSkillCastOver();
             }
         }
@@ -230,11 +230,11 @@ namespace HotUpdate.Play
             SceneTransiting = true;
             sceneTransitionCallback = callback;
             Leader.HeadInfo.SetActive(false);
-            Instance<CameraManager>.Ins.StartForceFollow(Leader);
+            Singleton<CameraManager>.Ins.StartForceFollow(Leader);
             Leader.Body.SetForward(endPos - Leader.Body.Position3D);
             ManagedSingleton<SkillModule>.Ins.UseCross(Vector3.Distance(endPos, Leader.Body.Position3D));
             // Ends through the first Skill_Cast_Over, or earlier through SceneTransitionComplete.
-            Instance<EventModule>.Ins.WatchEvent(Events.Skill_Cast_Over, OnSkillCastOver, 1);
+            Singleton<EventModule>.Ins.WatchEvent(Events.Skill_Cast_Over, OnSkillCastOver, 1);
         }
 
         public static void ValidateLeaderState()
@@ -258,9 +258,9 @@ namespace HotUpdate.Play
             SceneTransiting = false;
             Leader.HeadInfo.SetActive(true);
             Leader.HeadInfo.ValidatePosition(true);
-            Instance<CameraManager>.Ins.Reset();
+            Singleton<CameraManager>.Ins.Reset();
             sceneTransitionCallback?.Invoke();
-            Instance<EventModule>.Ins.TriggerEvent(Event.CoreEventCode.Scene_TransitionComplete);
+            Singleton<EventModule>.Ins.TriggerEvent(Event.CoreEventCode.Scene_TransitionComplete);
         }
     }
 }

@@ -4,6 +4,7 @@ using AOT;
 using DG.Tweening;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;
+using UnityEngine;
 
 namespace HotUpdate.Play
 {

@@ -4,6 +4,7 @@ using DG.Tweening;
 using AOT;
 using System.Collections.Generic;
 using HotUpdate.Event;
+using HotUpdate.UI;
 
 namespace HotUpdate.Play
 {

@@ -3,6 +3,7 @@ using AOT;
 using HotUpdate;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

@@ -2,6 +2,7 @@ using AOT;
 using DG.Tweening;
 using HotUpdate;
 using UnityEngine.UI;
+using HotUpdate.Event;
 
 namespace HotUpdate.Play
 {

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using HotUpdate.UIExtern;
 using Vector2 = UnityEngine.Vector2;
+using static HotUpdate.Play.ChatEnums;
+using static HotUpdate.Play.ChatUseKeys;
 
 namespace HotUpdate.Play
 {

@@ -5,6 +5,7 @@ using HotUpdate.UIExtern;
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace HotUpdate.Play
 {

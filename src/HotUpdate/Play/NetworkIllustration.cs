@@ -5,6 +5,7 @@ using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using DG.Tweening;
+using AOT;
 namespace HotUpdate.Play
 {
 	#region 请求

@@ -1,5 +1,6 @@
 using HotUpdate.Asset;
 using UnityEngine;
+using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;
 using System;
+using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play
 {
