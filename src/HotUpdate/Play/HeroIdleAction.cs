@@ -27,7 +27,7 @@ namespace HotUpdate.Play
             {
                 // Idle show needs a visible main camera, no mount, and an idling state free of
                 // control loss, striking and winning effects.
-                return !unit.Mount.Inited && Singleton<CameraManager>.Ins.MainCameraEffective && unit.State.IsIdling && !unit.State.HasEffective(Effect.UNCONTROLLABLE) && !unit.State.HasEffective(Effect.STRIKING) && !unit.State.HasEffective(Effect.WINNING);
+                return !unit.Mount.Inited && Singleton<CameraManager>.Ins.MainCameraEffective && unit.State.IsIdling && !unit.State.HasEffective(StateType.CONFUSION) && !unit.State.HasEffective(StateType.BEAT_BACK) && !unit.State.HasEffective(StateType.POSE);
             }
         }
 
@@ -38,7 +38,7 @@ namespace HotUpdate.Play
             {
                 data.Release();
             }
-            unit.State.Effective(Effect.IDLING);
+            unit.State.Effective(StateType.IDLING);
             unit.Animator.Play(Clip, false, 1f, 0.05f, 0, 0);
         }
 
@@ -51,7 +51,7 @@ namespace HotUpdate.Play
         {
             standTime = float.MinValue;
             idleTime = float.MinValue;
-            unit.State.Ineffective(Effect.IDLING);
+            unit.State.Ineffective(StateType.IDLING);
         }
 
         protected override bool DoEvaluate(IBehaviorData data)

@@ -75,15 +75,15 @@ namespace HotUpdate.Play
                 // add no cell.
                 if (info.PRIZE_silver > 0)
                 {
-                    prizeList.Add(new CommonItemData(CurrencyType.silver, info.PRIZE_silver));
+                    prizeList.Add(new CommonItemData((int)CurrencyType.Silver, info.PRIZE_silver));
                 }
                 if (info.PRIZE_gold_bound > 0)
                 {
-                    prizeList.Add(new CommonItemData(CurrencyType.gem, info.PRIZE_gold_bound));
+                    prizeList.Add(new CommonItemData((int)CurrencyType.GoldBound, info.PRIZE_gold_bound));
                 }
                 if (info.PRIZE_prestige > 0)
                 {
-                    prizeList.Add(new CommonItemData(CurrencyType.guildContribution, info.PRIZE_prestige));
+                    prizeList.Add(new CommonItemData((int)CurrencyType.Prestige, info.PRIZE_prestige));
                 }
                 loopScrollCellList.SetDataList(prizeList);
 

@@ -95,7 +95,7 @@ namespace HotUpdate.Play
                     {
                         if (caster.IsOurSelf || GlobalModule.SelfData.IsFriendly(caster))
                         {
-                            if (!unit.State.HasEffective(Effect.DEPARTURE_STEALTH) || GlobalModule.SelfData.Unit.State.HasEffective(Effect.SEE_DEPARTURE_STEALTH))
+                            if (!unit.State.HasEffective(StateType.INVISIBLE) || GlobalModule.SelfData.Unit.State.HasEffective(StateType.EYESIGHT))
                             {
                                 (unit.Data as MonsterData).ShowHeadInfo();
                             }
@@ -117,7 +117,7 @@ namespace HotUpdate.Play
                 {
                     // A hit we dealt locks the camera onto the target, unless another unit is
                     // already locked or the target is stealthed and unseen.
-                    if (unit.Locked || (Singleton<CameraManager>.Ins.Locker == null && (!unit.State.HasEffective(Effect.DEPARTURE_STEALTH) || caster.Unit.State.HasEffective(Effect.SEE_DEPARTURE_STEALTH))))
+                    if (unit.Locked || (Singleton<CameraManager>.Ins.Locker == null && (!unit.State.HasEffective(StateType.INVISIBLE) || caster.Unit.State.HasEffective(StateType.EYESIGHT))))
                     {
                         Singleton<CameraManager>.Ins.LockUnit(unit, true);
                     }
@@ -143,7 +143,7 @@ namespace HotUpdate.Play
                     {
                         HitShow();
                     }
-                    else if (HurtType.IsHPHurt(hurt.type) && unit.State.HasEffective(Effect.IDLING))
+                    else if (HurtType.IsHPHurt(hurt.type) && unit.State.HasEffective(StateType.IDLING))
                     {
                         // The hit clip interrupts only idle-type clips, so attacks and other
                         // actions are not cut short.

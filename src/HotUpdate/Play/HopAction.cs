@@ -46,7 +46,7 @@ namespace HotUpdate.Play
                 {
                     return false;
                 }
-                return data.State == BehaviorState.None;
+                return data.State == StateType.None;
             }
             return Status == ActionStatus.Running;
         }

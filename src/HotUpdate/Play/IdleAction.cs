@@ -31,7 +31,7 @@ namespace HotUpdate.Play
                 data.Release();
             }
             unit.Animator.Play(Clip, false, 1f, 0.05f, 0, 0);
-            unit.State.Effective(Effect.IDLING);
+            unit.State.Effective(StateType.IDLING);
         }
 
         protected override ActionStatus DoExecute()
@@ -41,7 +41,7 @@ namespace HotUpdate.Play
 
         protected override void DoExit()
         {
-            unit.State.Ineffective(Effect.IDLING);
+            unit.State.Ineffective(StateType.IDLING);
         }
 
         protected override bool DoEvaluate(IBehaviorData data)

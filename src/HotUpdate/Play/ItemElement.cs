@@ -69,7 +69,7 @@ namespace HotUpdate.Play
                 long count = 0;
                 switch (db.itemType)
                 {
-                    case ItemType.Normal:
+                    case ItemType.Currency:
                         // These ids show a value kept outside the bag (talent, skill, guild or
                         // energy points), so the text can differ from count below.
                         num_Txt.text = db.id switch

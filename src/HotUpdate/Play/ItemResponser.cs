@@ -868,7 +868,7 @@ namespace HotUpdate.Play
                     }
                 }
                 //新装备进战斗穿戴
-                newEquipEntity.stashType = oldIdx != -1? StashType.BattleBag: StashType.Equip;
+                newEquipEntity.stashType = oldIdx != -1? StashType.RoleEquip: StashType.EquipBag;
                 // Only a crafted item that replaces worn gear is put on. Otherwise it stays in the
                 // equip stash.
                 if(oldIdx!= -1)

@@ -34,7 +34,7 @@ namespace HotUpdate.Play
         {
             // Re-entry releases the previous data before taking the new one.
             data?.Release();
-            unit.State.Effective(Effect.IN_JUMP);
+            unit.State.Effective(StateType.JUMPING);
             data = value as JumpSyncData;
             InitInfo(data);
         }
@@ -50,7 +50,7 @@ namespace HotUpdate.Play
 
         protected override void DoExit()
         {
-            unit.State.Ineffective(Effect.IN_JUMP);
+            unit.State.Ineffective(StateType.JUMPING);
             if (data != null)
             {
                 if (!unit.Released)
@@ -88,7 +88,7 @@ namespace HotUpdate.Play
                 {
                     return false;
                 }
-                return data.State == BehaviorState.None;
+                return data.State == StateType.None;
             }
             return Status == ActionStatus.Running;
         }

@@ -163,7 +163,7 @@ namespace HotUpdate.Play
 
                 // While running, the action can be interrupted only by data whose State is NONE. A
                 // CollectBreak forces a re-enter so the sync path can apply it.
-                return data.State == BehaviorState.NONE;
+                return data.State == StateType.INVALID;
             }
             else
             {
@@ -329,7 +329,7 @@ namespace HotUpdate.Play
                     return true;
                 }
 
-                return data.State == BehaviorState.NONE;
+                return data.State == StateType.INVALID;
             }
             else
             {

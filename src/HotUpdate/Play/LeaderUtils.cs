@@ -33,7 +33,7 @@ namespace HotUpdate.Play
 
         public static void StopMove()
         {
-            if (Leader != null && Leader.State.HasEffective(BehaviorState.Moving))
+            if (Leader != null && Leader.State.HasEffective(StateType.MOVING))
             {
                 Idle();
             }
@@ -245,7 +245,7 @@ namespace HotUpdate.Play
                 Leader.Animator.Clip == "stand-idle" || Leader.Animator.Clip == "idle_show" || Leader.Animator.Clip == "idle_say" ||
                 Leader.Animator.Clip == "die_idle"))
             {
-                Leader.State.Effective(BehaviorState.Idle);
+                Leader.State.Effective(StateType.IDLING);
             }
         }
 

@@ -121,7 +121,7 @@ namespace HotUpdate.Play
             DungeonBlessChooseWindow window = ViewManager.Ins.Window.Get<DungeonBlessChooseWindow>();
             // Opens the bless chooser only if it is not already open, so a repeat refresh does not
             // open it twice.
-            if(window == null || window.State != ViewState.Open) {
+            if(window == null || window.State != ViewState.Showed) {
                 ViewManager.Ins.Window.Open<DungeonBlessChooseWindow>(UIRootType.UI, data as List<int>);
             }
         }

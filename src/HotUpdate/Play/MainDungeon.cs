@@ -463,7 +463,7 @@ namespace HotUpdate.Play
             TaskTargetInfo info = ManagedSingleton<TaskData>.Ins.DungeonTask.GetTargetInfo(0);
             // Kill tasks get a boss bar or a monster-count bar, except on XiYou, Mount, XiKe and
             // Rune. XiYou instead uses the STAGE_GO branch below.
-            if (info.Type == TaskType.KILL && SceneModule.Ins.MapType != DungeonMapType.XiYou
+            if (info.Type == TaskTargetType.KILL_MONSTER && SceneModule.Ins.MapType != DungeonMapType.XiYou
                 && SceneModule.Ins.MapType != DungeonMapType.Mount && SceneModule.Ins.MapType != DungeonMapType.XiKe && SceneModule.Ins.MapType!=DungeonMapType.Rune)
             {
                 CopyTaskDB copyTaskDB = ManagedSingleton<TaskData>.Ins.DungeonTask.Db as CopyTaskDB;
@@ -601,7 +601,7 @@ namespace HotUpdate.Play
                     }
                 }
             }
-            else if (info.Type == TaskType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.XiYou)
+            else if (info.Type == TaskTargetType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.XiYou)
             {
                 int nextId = (ManagedSingleton<TaskData>.Ins.DungeonTask.Db as CopyTaskDB).nextTaskID;
                 CopyTaskDB nextTaskDB = DB.Get<CopyTaskDB>(nextId);
@@ -610,7 +610,7 @@ namespace HotUpdate.Play
                 int count = (new TaskTargetInfo(nextId, nextTaskDB.MergeTargetCount, null)).TotalTargetCount;
                 OpenMonsterInfoBar(SceneModule.Ins.MapDB.BaseTimeLimit / 1000f, DungeonData.Ins.DungeonTimeLimit, count, SceneModule.Ins.MapDB.BasemMonsterHead);
             }
-            else if (info.Type == TaskType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.Card)
+            else if (info.Type == TaskTargetType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.Card)
             {
                 // Card's STAGE_GO step hides the countdown until the next kill task restarts it.
                 GameObjectUtil.SetActive(component.timer, false);

@@ -29,14 +29,14 @@ namespace HotUpdate.Play
                 }
                 // Start is sent only when leaving None or GameOver for Playing; resume from Pause
                 // is sent above instead.
-                if (gameStatus == MeditationGameState.None || gameStatus == MeditationGameState.GameOver)
+                if (gameStatus == MeditationGameState.Wait || gameStatus == MeditationGameState.GameOver)
                 {
                     if (value == MeditationGameState.Playing)
                     {
                         BaseRequester<MeditationRequester>.Ins.StartGame();
                     }
                 }
-                else if (value == MeditationGameState.Pause && gameStatus != MeditationGameState.None)
+                else if (value == MeditationGameState.Pause && gameStatus != MeditationGameState.Wait)
                 {
                     BaseRequester<MeditationRequester>.Ins.PauseGame(true);
                 }

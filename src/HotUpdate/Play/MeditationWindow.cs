@@ -262,7 +262,7 @@ namespace HotUpdate.Play
 
         public void PauseGame()
         {
-            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.None || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver)
+            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.Wait || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver)
             {
                 return;
             }
@@ -312,7 +312,7 @@ namespace HotUpdate.Play
         {
             // Resuming from None or GameOver needs at least one remaining play; any other state
             // goes straight back to Playing.
-            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.None || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver)
+            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.Wait || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver)
             {
                 if (ManagedSingleton<MeditationData>.Ins.Times == 0)
                 {

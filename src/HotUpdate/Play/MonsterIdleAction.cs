@@ -58,7 +58,7 @@ namespace HotUpdate.Play
             
             unit.State.Effective(StateType.Idle);
             // A non-zero origin position means the monster slides back over 0.5 s and is then
-            // removed as MONSTER_REMOVED. The origin is cleared so this happens only once.
+            // removed. The origin is cleared so this happens only once.
             if (monster != null && monster.orginPosition != Vector3.zero)
             {
                 if (unit.Body.EffectiveMoveTrans != null)
@@ -167,7 +167,7 @@ namespace HotUpdate.Play
             needRemove = false;
             Timer.CallLater(() =>
             {
-                UnitManager.Ins.RemoveUnit(monster.Guid, UnitType.MONSTER_REMOVED);
+                UnitManager.Ins.RemoveUnit(monster.Guid, UnitType.MONSTER);
             });
         }
     }

@@ -328,14 +328,14 @@ namespace HotUpdate.Play
         }
         private void OnClickBuyBtn()
         {
-            TipsUtils.OpenVoucherPopWindow((int)BuyType.MonthCard,info.Id, info.Db.rmb,0,OnBuyContinue);
+            TipsUtils.OpenVoucherPopWindow((int)BuyType.MONTH_CARD,info.Id, info.Db.rmb,0,OnBuyContinue);
         }
 
         private void OnBuyContinue()
         {
             // When Pay returns false, the card is activated straight away through the requester;
             // the log records the attempt either way.
-            if (!SDKHandler.Pay(info.Db.rmb, (int)BuyType.MonthCard, info.Id, "", info.Db.name))
+            if (!SDKHandler.Pay(info.Db.rmb, (int)BuyType.MONTH_CARD, info.Id, "", info.Db.name))
             {
                 MonthCardRequester.Ins.Active(info.Id);
             }

@@ -201,7 +201,7 @@ namespace HotUpdate.Play
             }
 
             // The popup closes straight after sending; success is not awaited here.
-            BaseRequester<MysteriousRequester>.Ins.OnMysteriousShopBuy((int)MysteriousShopType.AllDayShop,
+            BaseRequester<MysteriousRequester>.Ins.OnMysteriousShopBuy((int)MysteriousShopType.MysteriousShop,
                 commodityInfo.id, buyCount);
             Close();
         }

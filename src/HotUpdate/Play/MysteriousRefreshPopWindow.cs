@@ -27,7 +27,7 @@ namespace HotUpdate.Play
             component = new MysteriousRefreshPopComponent(Transform);
             // The shop info is fetched once at init and then read live, so it reflects later data
             // updates only if the same object is updated.
-            shopInfo = ManagedSingleton<MysteriousShopData>.Ins.GetShopInfo((int)MysteriousShopType.AllDayShop);
+            shopInfo = ManagedSingleton<MysteriousShopData>.Ins.GetShopInfo((int)MysteriousShopType.MysteriousShop);
             InitBtnEvents();
         }
 
@@ -122,7 +122,7 @@ namespace HotUpdate.Play
             }
 
             BaseRequester<MysteriousRequester>.Ins.
-                OnMysteriousShopRefresh((int)MysteriousShopType.AllDayShop);
+                OnMysteriousShopRefresh((int)MysteriousShopType.MysteriousShop);
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace HotUpdate.Play
             shopGroup = component.shopGroup.GetComponent<LoopScrollCellList>();
             // Each list cell gets a reference to this window so it can load textures through it.
             shopGroup.SetItemLogicDelegate(() => new MysteriousShopItem(this));
-            shopInfo = ManagedSingleton<MysteriousShopData>.Ins.GetShopInfo((int)MysteriousShopType.AllDayShop);
+            shopInfo = ManagedSingleton<MysteriousShopData>.Ins.GetShopInfo((int)MysteriousShopType.MysteriousShop);
 
             component.quitBtn.OnClickEvent = Close;
             component.refreshBtn.OnClickEvent = OnRefreshShop;

@@ -1,26 +1,30 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Dungeons by map type (MapType) under the names the dungeon result window uses.
+    /// Dungeons under the names the dungeon result window uses: the system ids (SystemId) it is
+    /// opened with, and for the resource dungeons the map types (MapType) of their infos.
     /// </summary>
     public enum OpenId
     {
-        Arena = MapType.ARENA,
-        GodsFight = MapType.GODS_FIGHT,
-        SpellDungeon = MapType.SPELL_MOUNTAIN,
-        WuxingDungeon = MapType.WUXING_MOUNTAIN,
-        RuneDungeon = MapType.RUNE_MOUNTAIN,
-        ClimbGame = MapType.CLIMB_MOUNTAIN,
+        Arena = SystemId.ARENA,
+        AwakenDungeon = SystemId.AWAKEN,
+        ClimbGame = SystemId.CLIMB_MOUNTAIN,
+        WuxingDungeon = SystemId.WUXING_MOUNTAIN,
         /// <summary>
         /// 金灵（戒指）副本
         /// </summary>
-        GoldDungeon = MapType.RING_MOUNTAIN,
+        GoldDungeon = SystemId.RING_MOUNTAIN,
+        GodDungeon = SystemId.GOD_PROTECT_MOUNTAIN,
+        GuildPractice = SystemId.GUILD_PRACTICE,
+        Conquer = SystemId.CONQUER,
+        EncounterDungeon = SystemId.ENCOUNTER,
+        /// <summary>
+        /// 奇遇-财鼠
+        /// </summary>
+        EncounterShaDungeon = SystemId.MONEYMOUSE_ENCOUNTER,
+        GodsFight = SystemId.GODSFIGHT,
+        SpellDungeon = MapType.SPELL_MOUNTAIN,
+        RuneDungeon = MapType.RUNE_MOUNTAIN,
         CardlDungeon = MapType.CARD_MOUNTAIN,
-        AwakenDungeon = MapType.AWAKEN_MOUNTAIN,
-        GodDungeon = MapType.GOD_PROTECT_MOUNTAIN,
-        EncounterDungeon = MapType.ENCOUNTER_JIULI_MOUNTAIN,
-        EncounterShaDungeon = MapType.ENCOUNTER_MONEY_MOUSE_MOUNTAIN,
-        GuildPractice = MapType.GUILD_TRANIROOM_MOUNTAIN,
-        Conquer = MapType.CONQUER,
     }
 }

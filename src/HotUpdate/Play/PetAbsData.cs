@@ -136,7 +136,7 @@ namespace HotUpdate.Play
             {
                 return lstPetInfo.Find(i => i.CanUpgrade || i.CanCompose) != null;
             });
-            record.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemTypeChangeEventKey, (int)ItemType.ePetCardItem));
+            record.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemTypeChangeEventKey, (int)ItemType.PetItem));
             record.RegisterEvent(EventId.Pet_GetAll_Ok);
             record.RegisterEvent(EventId.Pet_Active);
             record.RegisterEvent(EventId.Pet_Level_Update);
@@ -159,7 +159,7 @@ namespace HotUpdate.Play
 
                 return hasSpace && lstPetInfo.Find(i => i.IsActive && !i.IsPutOn) != null;
             });
-            team.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemTypeChangeEventKey, (int)ItemType.ePetCardItem));
+            team.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemTypeChangeEventKey, (int)ItemType.PetItem));
             team.RegisterEvent(EventId.Pet_GetAll_Ok);
             team.RegisterEvent(EventId.Pet_Active);
             team.RegisterEvent(EventId.Pet_Team_Change);

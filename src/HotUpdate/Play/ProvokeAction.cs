@@ -47,7 +47,7 @@ namespace HotUpdate.Play
 				}
 				else if(Status != ActionStatus.Running)
 					return false;
-				return data.State == BehaviorState.cooling;
+				return data.State == StateType.INVALID;
 			}
 			else
 				return Status == ActionStatus.Running;

@@ -25,7 +25,7 @@ namespace HotUpdate.Play
         public const int COLLECTTING = 16;
         public const int POSE = 17;
         /// <summary>
-        /// From here on, the values 100 to 114 are kept apart from the action states below 100.
+        /// From here on, the values 100 to 115 are kept apart from the action states below 100.
         /// </summary>
         public const int FIXED_BODY = 100;
         public const int SPECIAL_FIXED_BODY = 101;
@@ -42,5 +42,33 @@ namespace HotUpdate.Play
         public const int BUFF_IDLE_CLIP = 112;
         public const int CARD_FRAME = 113;
         public const int NO_IDLE_SHOW = 114;
+        /// <summary>
+        /// 托管（自动战斗）中
+        /// </summary>
+        public const int AI = 115;
+
+        #region 别名（调用处使用的其他写法）
+        public const int None = INVALID;
+        public const int Dead = DEAD;
+        public const int Idle = IDLING;
+        public const int Moving = MOVING;
+        public const int Cast = CASTING;
+        public const int Casting = CASTING;
+        public const int Rush = RUSHING;
+        public const int Jump = JUMPING;
+        public const int Jumping = JUMPING;
+        public const int Collect = COLLECTTING;
+        public const int Collecting = COLLECTTING;
+        public const int Espousing = POSE;
+        /// <summary>
+        /// 带待机动作的 buff
+        /// </summary>
+        public const int Buffed = BUFF_IDLE_CLIP;
+        /// <summary>
+        /// 被控制（眩晕）
+        /// </summary>
+        public const int Control = VERTIGO;
+        public const int Ai = AI;
+        #endregion
     }
 }

@@ -730,6 +730,26 @@ namespace HotUpdate.Play
         public const int SweepPrivilege = SHOP;
         public const int 任务每日 = DAILYTASK;
         public const int 任务循环 = LOOPTASK;
+        public const int Awaken = AWAKEN;
+        public const int ClimbTower = CLIMB_MOUNTAIN;
+        public const int DAY_PRIZE = ONLINEGIFT;
+        public const int Encounter = ENCOUNTER;
+        public const int FRIEND_MAIN = FRIEND;
+        public const int LOW_HOOK_MODEL = LOWONHOOK;
+        public const int MAIN_FUNCTION_PREV = FUNCTION_PREVIEW;
+        public const int MAIN_MENU = MENU;
+        public const int Meridian = MERIDIAN;
+        public const int Meridian_Main = MERIDIAN;
+        public const int Meridian_Stone = MAGIC_STONE;
+        public const int Meridian_StoneForge = MAGIC_STONE_FORGE;
+        public const int NecklaceMap = NECKLACE_MOUNTAIN;
+        public const int OfflineReward = OFFLINEREWARD;
+        public const int Pet = PET;
+        public const int PetMap = PET_MOUNTAIN;
+        public const int Practice = GUILD_PRACTICE;
+        public const int RANK_LIST = RANKING;
+        public const int SystemNotOpen_ComingSoon = NP_OPEN;
+        public const int Wuxing = WUXING_MOUNTAIN;
         #endregion
 
 

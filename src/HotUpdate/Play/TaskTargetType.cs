@@ -1,8 +1,7 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Task goal kinds run 0 to 58, then 63 to 66, then 68. The numbers 59 to 62 and 67 are not
-    /// used.
+    /// Task goal kinds run 0 to 66, then 68; 67 is not used.
     /// </summary>
     public static class TaskTargetType
     {
@@ -66,8 +65,12 @@ namespace HotUpdate.Play
         public const int CONQUER_COUNT = 57;
         public const int DOORMAT_COUNT = 58;
         /// <summary>
-        /// The jump from 58 to 63 is part of the numbering. Values 59 to 62 are unused.
+        /// 59 to 62: the goals of dungeon tasks (copy tasks) that the dungeon views check.
         /// </summary>
+        public const int RequiredSilver = 59;               // 收集银币
+        public const int GetCardDungeonEnermyHerd = 60;     // 卡牌山击败一波敌人
+        public const int GetCardDungeonGrophyMonster = 61;  // 卡牌山击败守关怪物
+        public const int STAGE_GO = 62;                     // 前往下一阶段
         public const int ENTER_SAVAGELAND = 63;
         public const int OPEN_SAVAGELAND_POST = 64;
         public const int OPEN_SAVAGELAND_CHAPTER = 65;

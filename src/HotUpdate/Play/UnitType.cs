@@ -43,5 +43,19 @@ namespace HotUpdate.Play
         /// OTHERS sits far above the numbered range, so new kinds can be added as 22 and up.
         /// </summary>
         public const int OTHERS = 1000;
+
+        #region 别名（调用处使用的其他写法）
+        /// <summary>
+        /// 玩家操作的队长
+        /// </summary>
+        public const int Player = LEADER;
+        public const int Hero = HERO;
+        public const int Monster = MONSTER;
+        /// <summary>
+        /// 召唤物（宠物）
+        /// </summary>
+        public const int Summon = PET;
+        public const int JumpPoint = JUMP_POINT;
+        #endregion
     }
 }
