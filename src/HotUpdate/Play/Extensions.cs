@@ -48,7 +48,7 @@ namespace HotUpdate.Play
             heroId.Initialize(proto.HeroID, proto.PlatformID, proto.ServerID);
         }
 
-        public static long ToHeroIdLong(Proto.HeroIDProto proto)
+        public static long ToHeroIdLong(this Proto.HeroIDProto proto)
         {
             return HeroId.ToLong(proto.HeroID, proto.PlatformID, proto.ServerID);
         }

@@ -12,6 +12,14 @@ namespace HotUpdate.Play
     /// </summary>
     public class HDManager : Singleton<HDManager>
     {
+        /// <summary>
+        /// 不属于某个系统的红点：主界面玩家头像的红点是角色信息（装扮）红点树的根
+        /// </summary>
+        public static class Others
+        {
+            public const int PlayerIconHd = HDLayer.GameCore;
+        }
+
         private Dictionary<long, HDNode> all = new Dictionary<long, HDNode>();
         Dictionary<long, List<long>> bind_Map = new Dictionary<long, List<long>>();
         /// <summary>

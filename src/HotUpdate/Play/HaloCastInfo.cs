@@ -189,7 +189,7 @@ namespace HotUpdate.Play
                     var anim = SkillFlyAni.Take();
 
                     if (anim.Play(wrapper, aniDB.fly, caster.Unit, trans.position, GetFlyEndPosition(trans.position),
-                            spell.flySpeed))
+                            spell.flySpeed, spell.IsFlySkill ? hurts : null))
                     {
                         wrapper.FlyAnis.Add(anim);
                     }

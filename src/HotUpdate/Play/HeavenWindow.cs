@@ -41,7 +41,7 @@ namespace HotUpdate.Play
             base.DoAdapt(topHeight, botHeight);
             // Stretches the background to the screen after the base adaptation of the top and
             // bottom bars.
-            this.component.bg.AdaptScreen();
+            ImageAdapter.AdaptScreen(this.component.bg.rectTransform);
         }
 
         protected override void OnRegister()

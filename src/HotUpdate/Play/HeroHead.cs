@@ -91,7 +91,7 @@ namespace HotUpdate.Play
             // Both masks get the same fill ratio, so switching which one is visible by faction
             // needs no refill. DividerToDouble turns Hp/MaxHp into a 0..1 fraction; for example,
             // 300 of 1200 gives 0.25.
-            hp_enemy_mask.FillAmount = hp_mask.FillAmount = (float)unitData.Hp.DividerToDouble(unitData.MaxHp);
+            hp_enemy_mask.FillAmount = hp_mask.FillAmount = (float)BigInt.DividerToDouble(unitData.Hp, unitData.MaxHp);
         }
 
         public override void ValidateHpActive()

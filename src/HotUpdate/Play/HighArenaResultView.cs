@@ -323,6 +323,12 @@ namespace HotUpdate.Play
         /// RefashView, SetImpeach and OnClickTo do nothing until a tab is chosen.
         /// </summary>
         public int curTypeId = -1;
+        /// <summary>
+        /// 页签的值：好友、门派成员、推荐
+        /// </summary>
+        public const int FriendType = 1;
+        public const int GuildType = 2;
+        public const int ConTentType = 3;
         private int costnum;
         List<HighRecommend> memList;
         List<GuildMemberInfo> GuildmemList;

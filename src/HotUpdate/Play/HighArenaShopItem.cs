@@ -94,7 +94,7 @@ namespace HotUpdate.Play
 				if (costCount > ManagedSingleton<BagData>.Ins.GetValues(CurrencyUtil.GetCurrencyCount(costId)))
 				{
 					GameObjectUtil.SetActive(component.bgOn, false);
-					component.costNum.text = ColorUtil.GetColorStr(BigInt.ToString(costCount)) ?? "";
+					component.costNum.text = ColorUtil.GetColorStr(BigInt.ToString(costCount), ColorUtil.EColor.RED) ?? "";
 				}
 				else
 				{
@@ -150,7 +150,7 @@ namespace HotUpdate.Play
 			else if (ManagedSingleton<BagData>.Ins.GetValues(CurrencyUtil.GetCurrencyCount(costId)) < costCount)
 			{
 				GameObjectUtil.SetActive(component.bgOn, false);
-				component.costNum.text = ColorUtil.GetColorStr(BigInt.ToString(costCount)) ?? "";
+				component.costNum.text = ColorUtil.GetColorStr(BigInt.ToString(costCount), ColorUtil.EColor.RED) ?? "";
 			}
 		}
 

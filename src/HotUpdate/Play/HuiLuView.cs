@@ -210,7 +210,7 @@ namespace HotUpdate.Play
                 listData.RemoveRange(count + 1, listData.Count - count - 1);
             }
             
-            list.SetDataList(listData);
+            this.list.SetDataList(listData);
             
             OnItemChoose();
         }

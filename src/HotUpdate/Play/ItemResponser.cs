@@ -714,7 +714,7 @@ namespace HotUpdate.Play
                     return;
                 }
 
-                var awakenEquipDb = DB.DB.Get<AwakenEquipDB>(itemEntity.itemId);
+                var awakenEquipDb = DB.Get<AwakenEquipDB>(itemEntity.itemId);
                 // This is read before EquipIntensify, so QhLevel is still the old level. For
                 // example, old level 4 gives the rate row for level 5, and the server's curLevel
                 // gives the row actually reached.
@@ -831,7 +831,7 @@ namespace HotUpdate.Play
             int compoundCount = SocketByteUtil.ReadInt32(buf);
             int oldIdx = SocketByteUtil.ReadInt32(buf);
             int newIdx = SocketByteUtil.ReadInt32(buf);
-            ManufactureDB db = DB.DB.Get<ManufactureDB>(compoundId);
+            ManufactureDB db = DB.Get<ManufactureDB>(compoundId);
             if (db == null)
             {
                 LogUtil.LogError("没找到制作配置>>id:"+ compoundId);

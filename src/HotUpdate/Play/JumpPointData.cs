@@ -58,7 +58,7 @@ namespace HotUpdate.Play
             if (string.IsNullOrEmpty(Db.asset))
                 return;
 
-            Unit.Body.Load("Effect/Prefab/" + Db.asset);
+            Unit.Body.Load("Effect/Prefab/" + Db.asset, string.Empty);
         }
     }
 }

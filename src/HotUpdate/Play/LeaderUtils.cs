@@ -53,7 +53,7 @@ namespace HotUpdate.Play
             {
                 Vector3 pos2 = Quaternion.AngleAxis(Random.Range(0, 18) * 5, Vector3.up) * Leader.Body.Forward3D;
                 dir = pos2.normalized;
-                Vector2 pos = (Vector2)MoveUtil.FindStraightLinePath(pos1, new Vector2(dir.x, dir.z), 3)[0];
+                Vector2 pos = (Vector2)MoveUtil.FindStraightLinePath(pos1, new Vector2(dir.x, dir.z), 3, false, 0)[0];
                 // A zero result is read as no reachable point.
                 if (pos != Vector2.zero)
                 {
@@ -174,7 +174,7 @@ namespace HotUpdate.Play
         public static void MoveToBox(BoxData box)
         {
             // The sealed tip is shown, but the method still goes on to the checks below.
-            if (box.Status == BoxStatus.Sealed)
+            if (box.Status == BoxStatus.Locked)
             {
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("该宝箱处于封印状态，无法打开"));
             }

@@ -66,7 +66,7 @@ namespace HotUpdate.Play
             Timer.Clear(OnTimerCheckTime);
             Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, OnUpdateTouchScreen);
             
-            Singleton<ViewManager>.Ins.Open<LowOnHookWindow>(UIRootType.SpecialTop, null, true);
+            Singleton<ViewManager>.Ins.Open<LowOnHookWindow>(UIRootType.SpecialTop, (object)null, true);
         }
 
         public void IsOpenLowOnHook()

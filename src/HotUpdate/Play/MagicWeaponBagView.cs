@@ -173,7 +173,7 @@ namespace HotUpdate.Play
 		/// </summary>
 		private void OnCostItemChange(object data)
 		{
-			if (ManagedSingleton<MagicWeaponData>.Ins.ChechCost(data))
+			if (ManagedSingleton<MagicWeaponData>.Ins.ChechCost(data, true))
 			{
 				var temp = ManagedSingleton<MagicWeaponData>.Ins.GetAllActiveOrCanComposeInfo();
 				if (magicScroll.DataList == null)

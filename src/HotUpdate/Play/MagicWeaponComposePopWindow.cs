@@ -125,13 +125,13 @@ namespace HotUpdate.Play
             component.compose_btn.OnClickEvent = OnCompose;
             component.add_btn.OnClickDownEvent = OnAddPointerDown;
             component.add_btn.OnClickUpEvent = OnAddPointerUp;
-            component.add_btn.OnPressEvent = OnAddPress;
+            (component.add_btn as S3PressButton).OnPressEvent = OnAddPress;
             component.reduce_btn.OnClickDownEvent = OnReducePointerDown;
             component.reduce_btn.OnClickUpEvent = OnReducePointerUp;
             // This shares the add handler on purpose: the step direction comes from countInterval,
             // which OnReducePointerDown sets to -1, so holding either button runs the same repeat
             // loop.
-            component.reduce_btn.OnPressEvent = OnAddPress;
+            (component.reduce_btn as S3PressButton).OnPressEvent = OnAddPress;
             
             // 支持Android
             if (Device.Platform == DevicePlatform.Android)

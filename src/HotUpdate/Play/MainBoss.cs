@@ -892,7 +892,7 @@ namespace HotUpdate.Play
 
         private void GofastKill()
         {
-            BaseRequester<DungeonRequester>.Ins.FastkillGet();
+            BaseRequester<DungeonRequester>.Ins.FastkillGet(1);
             // Hidden immediately after the request is sent, so the button cannot be pressed twice
             // while the request is pending.
             GameObjectUtil.SetActive(component.fastKill_Btn, false);

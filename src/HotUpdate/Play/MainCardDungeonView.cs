@@ -77,7 +77,7 @@ namespace HotUpdate.Play
                 RefreshProgress();
                 // Fifth herd step: all open windows are closed.
                 if(progress == 5) {
-                    ViewManager.Ins.Window.CloseAll();
+                    WindowManager.Ins.CloseAll();
                 }
             }
             else if(targetInfo.Type == (int)TaskTargetType.GetCardDungeonGrophyMonster) {
@@ -92,10 +92,10 @@ namespace HotUpdate.Play
             // state.
             cardDungeon.UpdateData(!failed);
             if(failed) {
-                TipsUtils.OpenDungeonDefeatWindow((UITop)79, (int)DungeonType.Card, $"{Ins.Lang.DBGet(cardDungeon.db.BaseName)} - {cardDungeon.enterLevel}", cardDungeon.db.BaseStrong.ToIntArr('='));
+                TipsUtils.OpenDungeonDefeatWindow(79, (int)DungeonType.Card, $"{Ins.Lang.DBGet(cardDungeon.db.BaseName)} - {cardDungeon.enterLevel}", cardDungeon.db.BaseStrong.ToIntArr('='));
             }
             else {
-                ViewManager.Ins.Window.Open<DungeonVictoryWindow>(79, UIRootType.UI, new DungeonVictoryWindow.Data() {
+                WindowManager.Ins.Open<DungeonVictoryWindow>(79, UIRootType.UI, new DungeonVictoryWindow.Data() {
                     dungeonInfo = cardDungeon,
                     type = (int)DungeonType.Card,
                     level = cardDungeon.enterLevel,
@@ -118,11 +118,11 @@ namespace HotUpdate.Play
         }
 
         void RefreshBlessOk(object data) {
-            DungeonBlessChooseWindow window = ViewManager.Ins.Window.Get<DungeonBlessChooseWindow>();
+            DungeonBlessChooseWindow window = WindowManager.Ins.Get<DungeonBlessChooseWindow>();
             // Opens the bless chooser only if it is not already open, so a repeat refresh does not
             // open it twice.
             if(window == null || window.State != ViewState.Showed) {
-                ViewManager.Ins.Window.Open<DungeonBlessChooseWindow>(UIRootType.UI, data as List<int>);
+                WindowManager.Ins.Open<DungeonBlessChooseWindow>(UIRootType.UI, data as List<int>);
             }
         }
     }

@@ -41,10 +41,10 @@ namespace HotUpdate.Play
             // The data is updated before either result window opens.
             diamondDungeon.UpdateData(!failed);
             if(failed) {
-                TipsUtils.OpenDungeonDefeatWindow((UITop)57, (int)DungeonType.Material, $"{Ins.Lang.DBGet(diamondDungeon.db.BaseName)} - {diamondDungeon.enterLevel}", diamondDungeon.db.BaseStrong.ToIntArr('='));
+                TipsUtils.OpenDungeonDefeatWindow(57, (int)DungeonType.Material, $"{Ins.Lang.DBGet(diamondDungeon.db.BaseName)} - {diamondDungeon.enterLevel}", diamondDungeon.db.BaseStrong.ToIntArr('='));
             }
             else {
-                ViewManager.Ins.Window.Open<DungeonVictoryWindow>(57, UIRootType.UI, new DungeonVictoryWindow.Data() {
+                WindowManager.Ins.Open<DungeonVictoryWindow>(57, UIRootType.UI, new DungeonVictoryWindow.Data() {
                     dungeonInfo = diamondDungeon,
                     type = (int)DungeonType.Material,
                     nextAC = ChallengeNext,

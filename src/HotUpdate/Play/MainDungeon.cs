@@ -268,7 +268,7 @@ namespace HotUpdate.Play
                         }
                         else
                         {
-                            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.ClimbTower, vdata: new DungeonVictoryWindow.Data() 
+                            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.ClimbTower, data: new DungeonVictoryWindow.Data() 
                             {
                                 dungeonInfo = dungeonInfo,
                                 nextAC = () =>
@@ -318,13 +318,13 @@ namespace HotUpdate.Play
                         dungeonInfo.UpdateData(!result);
                         if (result)
                         {
-                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, vdata: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
+                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, data: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
                         }
                         else
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1,
@@ -351,13 +351,13 @@ namespace HotUpdate.Play
                         dungeonInfo.UpdateData(!result);
                         if (result)
                         {
-                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, vdata: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
+                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, data: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
                         }
                         else
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1,
@@ -392,7 +392,7 @@ namespace HotUpdate.Play
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Wuxing, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Wuxing, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     type = dungeonInfo.WuxingInfo.type,
@@ -427,7 +427,7 @@ namespace HotUpdate.Play
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Encounter, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Encounter, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = encounterInfo,
                                     type = encounterInfo.Type
@@ -451,7 +451,7 @@ namespace HotUpdate.Play
         {
             // Practice end always opens victory, reading the current boss tier from the boss bar,
             // which is zero-based, plus 1.
-            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Practice, vdata: new DungeonVictoryWindow.Data() { dungeonInfo = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo, type = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Type, level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1 });
+            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Practice, data: new DungeonVictoryWindow.Data() { dungeonInfo = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo, type = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Type, level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1 });
         }
 
         private void EncounterDungeonEnd()
@@ -528,13 +528,13 @@ namespace HotUpdate.Play
                                 // Necklace and Climb take the limit from the map row, which is in
                                 // milliseconds, and divide it by 1000 to get seconds. 60 000 gives
                                 // 60.
-                                OpenBossHpBar(monsterDB, monstetHp, info1.db.BaseTimeLimit / 1000, DungeonData.Ins.DungeonTimeLimit);
+                                OpenBossHpBar(monsterDB, monstetHp, (long)(info1.db.BaseTimeLimit / 1000), DungeonData.Ins.DungeonTimeLimit);
                             }
                             break;
                         case DungeonMapType.Climb:
                             {
                                 ClimbDungeonInfo info1 = DungeonData.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonMapType.Climb);
-                                OpenBossHpBar(monsterDB, monsterDB.AttrMaxHp, info1.db.BaseTimeLimit / 1000, DungeonData.Ins.DungeonTimeLimit);
+                                OpenBossHpBar(monsterDB, monsterDB.AttrMaxHp, (long)(info1.db.BaseTimeLimit / 1000), DungeonData.Ins.DungeonTimeLimit);
                             }
                             break;
                         case DungeonMapType.Card:

@@ -120,7 +120,7 @@ namespace HotUpdate.Play
             data.Init(guid);
             data.triggerEvent = true;
             data.count = count;
-            data.itemType = ItemType.Currency;
+            data.itemType = (int)ItemType.Currency;
             CurrencyModelDB db = DB.Get<CurrencyModelDB>(2);
             if (db != null) data.dropModel = db.model;
             Singleton<UnitManager>.Ins.CreateDropItem(data);

@@ -769,8 +769,8 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnEnterDungeonView()
         {
-            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainSkill>(UIRootType.MainUI, null, true);
+            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainSkill>(UIRootType.MainUI, (object)null, true);
             GameObjectUtil.SetActive(component.player_Group, false);
             // The dungeon layout hides the joystick and shows the right-bottom container. The area
             // dungeon layout below hides that container.
@@ -792,7 +792,7 @@ namespace HotUpdate.Play
 
         private void OnEnterAREADungeonView()
         {
-            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, null, true);
+            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, (object)null, true);
             GameObjectUtil.SetActive(component.player_Group, false);
             GameObjectUtil.SetActive(component.leftBottom_Group.gameObject, false);
             GameObjectUtil.SetActive(component.expProgress.gameObject, false);
@@ -813,7 +813,7 @@ namespace HotUpdate.Play
 
         private void OnEnterHighAREADungeonView()
         {
-            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, null, true);
+            ViewManager.Ins.Open<MainDungeon>(UIRootType.MainUI, (object)null, true);
             GameObjectUtil.SetActive(component.player_Group, false);
             GameObjectUtil.SetActive(component.leftBottom_Group.gameObject, false);
             GameObjectUtil.SetActive(component.expProgress.gameObject, false);
@@ -832,7 +832,7 @@ namespace HotUpdate.Play
         private void OnEnterMainView()
         {
             // 进入主界面时检测是否弹出首充
-            ManagedSingleton<ChargeFirstData>.Ins.PopChargeFirst(PopChargeFirstEnum.FuBen);
+            ManagedSingleton<ChargeFirstData>.Ins.PopChargeFirst(PopChargeFirstEnum.FuBen, 0);
 
             GameObjectUtil.SetActive(component.player_Group, true);
             GameObjectUtil.SetActive(component.rightBotContailner.gameObject, true);
@@ -841,12 +841,12 @@ namespace HotUpdate.Play
             var voucher = ManagedSingleton<BagData>.Ins.GetValues(CurrencyType.Voucher);
             GameObjectUtil.SetActive(component.voucher, voucher > 0);
             GameObjectUtil.SetActive(component.wood, false);
-            ViewManager.Ins.Open<MainBot>(UIRootType.MainTopUI, null, true);
-            ViewManager.Ins.Open<MainFunctionPreview>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainTask>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainBoss>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainMenu>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainSkill>(UIRootType.MainUI, null, true);
+            ViewManager.Ins.Open<MainBot>(UIRootType.MainTopUI, (object)null, true);
+            ViewManager.Ins.Open<MainFunctionPreview>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainTask>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainBoss>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainMenu>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainSkill>(UIRootType.MainUI, (object)null, true);
             ViewManager.Ins.Close<MainDungeon>();
             ViewManager.Ins.Close<MainSavageLand>();
             OnMainViewBothSidesDisplay(true);
@@ -870,9 +870,9 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(component.wood, true);
             GameObjectUtil.SetActive(component.leftBottom_Group.gameObject, true);
             GameObjectUtil.SetActive(component.expProgress.gameObject, true);
-            ViewManager.Ins.Open<MainMenu>(UIRootType.MainUI, null, true);
-            ViewManager.Ins.Open<MainBot>(UIRootType.MainTopUI, null, true);
-            ViewManager.Ins.Open<MainSavageLand>(UIRootType.MainUI, null, true);
+            ViewManager.Ins.Open<MainMenu>(UIRootType.MainUI, (object)null, true);
+            ViewManager.Ins.Open<MainBot>(UIRootType.MainTopUI, (object)null, true);
+            ViewManager.Ins.Open<MainSavageLand>(UIRootType.MainUI, (object)null, true);
             ViewManager.Ins.Close<MainDungeon>();
             ViewManager.Ins.Close<MainTask>();
             ViewManager.Ins.Close<MainFunctionPreview>();

@@ -280,7 +280,7 @@ namespace HotUpdate.Play
             var power = SocketByteUtil.ReadInt64(buf);
             var count = SocketByteUtil.ReadInt32(buf);
             // Each actor entry is pos, BigInt power, AttrsProto, star and advanceStar, always read
-            // in that order.
+            // in that order. It carries no actor id, so the slot's Id stays 0.
             for (int i = 0; i < count; i++)
             {
                 var actorPos=SocketByteUtil.ReadInt32(buf);
@@ -290,7 +290,7 @@ namespace HotUpdate.Play
                 attr.SetAttrVal(actorBigInt.Value.ToList());
                 var star = SocketByteUtil.ReadInt32(buf);
                 var advanceStar = SocketByteUtil.ReadInt32(buf);
-                info.SetActorInfo(actorPos, actorPower, attr, star, advanceStar);
+                info.SetActorInfo(actorPos, actorPower, attr, 0, star, advanceStar);
             }
             var count1 = SocketByteUtil.ReadInt32(buf);
             for (int i = 0; i < count1; i++)

@@ -60,14 +60,14 @@ namespace HotUpdate.Play
             return (ts.TotalSeconds);
         }
 
-        public static DateTimeOffset GetLocalTimeValue(int time)
+        public static DateTimeOffset GetLocalTimeValue(this int time)
         {
             // Takes Unix seconds, unlike the long overload which takes milliseconds.
             DateTimeOffset localTime = TimeZoneInfo.ConvertTime(DateTimeOffset.FromUnixTimeSeconds(time), TimeZoneInfo.Local);
             return localTime;
         }
 
-        public static DateTimeOffset GetLocalTimeValue(long time)
+        public static DateTimeOffset GetLocalTimeValue(this long time)
         {
             DateTimeOffset localTime = TimeZoneInfo.ConvertTime(DateTimeOffset.FromUnixTimeMilliseconds(time), TimeZoneInfo.Local);
             return localTime;
