@@ -197,7 +197,7 @@ namespace HotUpdate.Play
             {
                 if (db.PRIZE_PLAY_ItemStruct.Count > 0 && Score < db.score)
                 {
-                    if(db.PRIZE_PLAY_ItemStruct.First().Key != (int)BoostType.collect)
+                    if(db.PRIZE_PLAY_ItemStruct.First().Key != (int)BoostType.PileBallBoost)
                         return db;
                 }
             }

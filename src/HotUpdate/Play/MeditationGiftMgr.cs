@@ -210,7 +210,7 @@ namespace HotUpdate.Play
         private void PlayGift(BoostType type)
         {
             //升起新球
-            Effect effect = EffectUtils.PlayEffect(2100074,win.component.effetPoint.transform,Vector3.zero);
+            EffectUtils.PlayEffect(2100074,win.component.effetPoint.transform,Vector3.zero);
             // Spawns a boost ball at the launcher and disables its script until it lands in the
             // catapult, so it cannot act during the path tween.
             MeditationBall ball1 = win.CreateBall(win.component.mTransform.position, BallColor.None, true,true, "FirstBall");

@@ -282,7 +282,7 @@ namespace HotUpdate.Play
             // from that entry on are only flushed in DoExit.
             while (aniDB.triggeredTime[triggeredIndex] >= 0 && aniDB.triggeredTime[triggeredIndex] <= time)
             {
-                data.data.wrapper.PlayAni(aniDB.triggeredType[triggeredIndex], s, spell: spell);
+                data.data.wrapper.PlayAni(aniDB.triggeredType[triggeredIndex], s, triggerSpell: spell);
                 triggeredIndex++;
                 if (aniDB.triggeredTime.Length <= triggeredIndex)
                 {

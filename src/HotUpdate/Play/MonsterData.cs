@@ -483,13 +483,13 @@ namespace HotUpdate.Play
                     visionEffect1 = EffectModule.Ins.Take();
                     visionEffect1.Parent = Container.EffectRoot;
                     visionEffect1.SetLayer(Unit.Body.Layer);
-                    visionEffect1.Play(db1.asset);
+                    visionEffect1.Play(db1.asset, -1);
                     visionEffect1.SetScale(vision);
 
                     visionEffect2 = EffectModule.Ins.Take();
                     visionEffect2.Parent = Container.EffectRoot;
                     visionEffect2.SetLayer(Unit.Body.Layer);
-                    visionEffect2.Play(db2.asset);
+                    visionEffect2.Play(db2.asset, -1);
                     visionEffect2.SetScale(vision);
 
                     // Placing and turning the new cones at once keeps them from showing at the

@@ -44,7 +44,7 @@ namespace HotUpdate.Play
             }
             // Friendly and hostile masks share one fill ratio, Hp over MaxHp, so only their
             // visibility changes with faction.
-            hp_friend_mask.FillAmount = hp_mask.FillAmount = (float)unitData.Hp.DividerToDouble(unitData.MaxHp);
+            hp_friend_mask.FillAmount = hp_mask.FillAmount = (float)BigInt.DividerToDouble(unitData.Hp, unitData.MaxHp);
         }
 
         public override void ValidateHpActive()

@@ -153,9 +153,9 @@ namespace HotUpdate.Play
             }
             
             component.title_Txt.text = strb.ToString();
-            component.title_Txt.GetComponent<TextOutline>().ModifyOutlineColor(ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 0].HexToColor());
+            component.title_Txt.GetComponent<TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 0]));
             component.daily_Txt.text = Singleton<Lang>.Ins.Get("每日可获得");
-            component.daily_Txt.color = ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 1].HexToColor();
+            component.daily_Txt.color = ColorUtil.HexToColor(ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 1]);
             component.instance_txt.text = Singleton<Lang>.Ins.Get("购买立得：");
             component.active_Txt.text = info.HasBuy && !info.IsExpire ? Singleton<Lang>.Ins.Get("已激活") : Singleton<Lang>.Ins.Get("未激活");
             component.freeTxt.text = info.HasBuy && !info.IsExpire ? Singleton<Lang>.Ins.Get("已领取") : Singleton<Lang>.Ins.Get("免费");
@@ -163,7 +163,7 @@ namespace HotUpdate.Play
             component.renewTxt.text = Singleton<Lang>.Ins.Get("立即续费");
             // Only the first purchase reward is shown, so BuyRewardList must not be empty.
             component.reward_Txt.text = info.BuyRewardList[0].GetNumStr();
-            component.reward_Txt.color = ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 1].HexToColor();
+            component.reward_Txt.color = ColorUtil.HexToColor(ManagedSingleton<MonthCardData>.Ins.TextColorList[type - 1, 1]);
             component.discount_Txt.text = string.Format("+{0}", info.Db.PRIZE_vip_exp);
             var bDb = ManagedSingleton<BagData>.Ins.GetItemBaseDB(info.BuyRewardList[0].Id);
             view.LoadTex2d(UIAssetDefine.AtLoadItem + bDb.icon, component.reward_Ima);
@@ -261,7 +261,7 @@ namespace HotUpdate.Play
         }
         private void RefreshTimer()
         {
-            var Date = info.ExpireTime.GetDateMs();
+            var Date = TimeUtil.GetDateMs(info.ExpireTime);
             // On expiry the timer stops itself and hides the time row; refreshing the row again
             // depends on an outside event.
             if (info.IsExpire)
@@ -271,7 +271,7 @@ namespace HotUpdate.Play
                 return;
             }
             
-            var timeSpan=Date.Subtract(Singleton<ServerTime>.Ins.Time.GetDateMs());
+            var timeSpan=Date.Subtract(TimeUtil.GetDateMs(Singleton<ServerTime>.Ins.Time));
             timerStr.Clear();
 
             // Days show only when there is at least one whole day. Hours never carry the days: for

@@ -24,14 +24,14 @@ namespace HotUpdate.Play
         {
             ByteBuf buf = InitSendBuf(ModId, (int)MonthCardMessage.DailyPrizeGet);
             SocketByteUtil.WriteInt32(buf, type);
-            DoSend(OnProcess: false);
+            DoSend(nolimit: false);
         }
 
         // 获取月卡信息。
         public void GetInfo()
         {
             InitSendBuf(ModId, (int)MonthCardMessage.Info);
-            DoSend(OnProcess: false);
+            DoSend(nolimit: false);
         }
 
         // 激活月卡
@@ -39,7 +39,7 @@ namespace HotUpdate.Play
         {
             ByteBuf buf = InitSendBuf((int)ModuleId.Recharge, (int)RechargeMessage.Recharge);
             SocketByteUtil.WriteInt32(buf, id);
-            DoSend(OnProcess: false);
+            DoSend(nolimit: false);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace HotUpdate.Play
         {
             ByteBuf buf = InitSendBuf(ModId, (int)MonthCardMessage.FreePrizeGet);
             SocketByteUtil.WriteInt32(buf, id);
-            DoSend(OnProcess: false);
+            DoSend(nolimit: false);
         }
     }
 }

@@ -167,7 +167,7 @@ namespace HotUpdate.Play
                 return;
             }
             
-            BaseRequester<PermitRequester>.Ins.GetPassLevelPrize(permitInfo.Type, permitInfo.Index);
+            BaseRequester<PermitRequester>.Ins.GetPassLevelPrize(permitInfo.Type, permitInfo.Index, false);
         }
 
         /// <summary>

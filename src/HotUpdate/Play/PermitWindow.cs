@@ -629,7 +629,7 @@ namespace HotUpdate.Play
         {
             PermitBuyDB permitBuyDB = DB.Get<PermitBuyDB>((int)GetPermitType() + 1);
             // The server buy request is sent only when SDKHandler.Pay returns false.
-            if (!SDKHandler.Pay(permitBuyDB.rmb,4,permitBuyDB.id,name:permitBuyDB.name))
+            if (!SDKHandler.Pay(permitBuyDB.rmb,4,permitBuyDB.id,"",permitBuyDB.name))
                 BaseRequester<PermitRequester>.Ins.BuyPermit(GetPermitType());
             BackstageModule.Ins.Goodslog(4, permitBuyDB.id, permitBuyDB.name, permitBuyDB.rmb, 2);
             // The reward popup opens right after the purchase path, before any purchase reply

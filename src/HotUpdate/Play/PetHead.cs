@@ -41,7 +41,7 @@ namespace HotUpdate.Play
             {
                 return;
             }
-            hp_enemy_mask.FillAmount = hp_mask.FillAmount = (float)unitData.Hp.DividerToDouble(unitData.MaxHp);
+            hp_enemy_mask.FillAmount = hp_mask.FillAmount = (float)BigInt.DividerToDouble(unitData.Hp, unitData.MaxHp);
         }
 
         public override void ValidateHpActive()

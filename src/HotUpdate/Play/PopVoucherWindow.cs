@@ -115,7 +115,7 @@ namespace HotUpdate.Play
             }
             
             // The price is sent multiplied by 100, e.g. 30 becomes 3000.
-            BaseRequester<MiscRequester>.Ins.OnVoucherBuy(curData.buyType,curData.buyId, curData.RMB*100, AppData.childQId, curData.itemId);
+            BaseRequester<MiscRequester>.Ins.OnVoucherBuy(curData.buyType,curData.buyId, curData.RMB*100, AppData.childQId.ToString(), curData.itemId);
             
             Close();
         }
