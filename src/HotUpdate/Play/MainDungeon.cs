@@ -268,7 +268,7 @@ namespace HotUpdate.Play
                         }
                         else
                         {
-                            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.ClimbTower, vdata: new DungeonVictoryWindow.Data() 
+                            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.ClimbTower, data: new DungeonVictoryWindow.Data() 
                             {
                                 dungeonInfo = dungeonInfo,
                                 nextAC = () =>
@@ -318,13 +318,13 @@ namespace HotUpdate.Play
                         dungeonInfo.UpdateData(!result);
                         if (result)
                         {
-                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, vdata: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
+                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, data: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
                         }
                         else
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1,
@@ -351,13 +351,13 @@ namespace HotUpdate.Play
                         dungeonInfo.UpdateData(!result);
                         if (result)
                         {
-                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, vdata: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
+                            WindowManager.Ins.Open<DungeonDefeatWindow>(systemId, data: new DungeonDefeatWindow.Data() { type = DungeonMapType.GodForce, strongWayIds = dungeonInfo.db.BaseStrong.ToIntArr('=') });
                         }
                         else
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>(systemId, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1,
@@ -392,7 +392,7 @@ namespace HotUpdate.Play
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Wuxing, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Wuxing, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = dungeonInfo,
                                     type = dungeonInfo.WuxingInfo.type,
@@ -427,7 +427,7 @@ namespace HotUpdate.Play
                         {
                             Action nextAction = () =>
                             {
-                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Encounter, vdata: new DungeonVictoryWindow.Data()
+                                WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Encounter, data: new DungeonVictoryWindow.Data()
                                 {
                                     dungeonInfo = encounterInfo,
                                     type = encounterInfo.Type
@@ -451,7 +451,7 @@ namespace HotUpdate.Play
         {
             // Practice end always opens victory, reading the current boss tier from the boss bar,
             // which is zero-based, plus 1.
-            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Practice, vdata: new DungeonVictoryWindow.Data() { dungeonInfo = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo, type = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Type, level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1 });
+            WindowManager.Ins.Open<DungeonVictoryWindow>((int)SystemId.Practice, data: new DungeonVictoryWindow.Data() { dungeonInfo = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo, type = ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Type, level = ViewManager.Ins.Get<BossInfoGroupView>().HpIndex + 1 });
         }
 
         private void EncounterDungeonEnd()
@@ -463,7 +463,7 @@ namespace HotUpdate.Play
             TaskTargetInfo info = ManagedSingleton<TaskData>.Ins.DungeonTask.GetTargetInfo(0);
             // Kill tasks get a boss bar or a monster-count bar, except on XiYou, Mount, XiKe and
             // Rune. XiYou instead uses the STAGE_GO branch below.
-            if (info.Type == TaskType.KILL && SceneModule.Ins.MapType != DungeonMapType.XiYou
+            if (info.Type == TaskTargetType.KILL_MONSTER && SceneModule.Ins.MapType != DungeonMapType.XiYou
                 && SceneModule.Ins.MapType != DungeonMapType.Mount && SceneModule.Ins.MapType != DungeonMapType.XiKe && SceneModule.Ins.MapType!=DungeonMapType.Rune)
             {
                 CopyTaskDB copyTaskDB = ManagedSingleton<TaskData>.Ins.DungeonTask.Db as CopyTaskDB;
@@ -528,13 +528,13 @@ namespace HotUpdate.Play
                                 // Necklace and Climb take the limit from the map row, which is in
                                 // milliseconds, and divide it by 1000 to get seconds. 60 000 gives
                                 // 60.
-                                OpenBossHpBar(monsterDB, monstetHp, info1.db.BaseTimeLimit / 1000, DungeonData.Ins.DungeonTimeLimit);
+                                OpenBossHpBar(monsterDB, monstetHp, (long)(info1.db.BaseTimeLimit / 1000), DungeonData.Ins.DungeonTimeLimit);
                             }
                             break;
                         case DungeonMapType.Climb:
                             {
                                 ClimbDungeonInfo info1 = DungeonData.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonMapType.Climb);
-                                OpenBossHpBar(monsterDB, monsterDB.AttrMaxHp, info1.db.BaseTimeLimit / 1000, DungeonData.Ins.DungeonTimeLimit);
+                                OpenBossHpBar(monsterDB, monsterDB.AttrMaxHp, (long)(info1.db.BaseTimeLimit / 1000), DungeonData.Ins.DungeonTimeLimit);
                             }
                             break;
                         case DungeonMapType.Card:
@@ -601,7 +601,7 @@ namespace HotUpdate.Play
                     }
                 }
             }
-            else if (info.Type == TaskType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.XiYou)
+            else if (info.Type == TaskTargetType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.XiYou)
             {
                 int nextId = (ManagedSingleton<TaskData>.Ins.DungeonTask.Db as CopyTaskDB).nextTaskID;
                 CopyTaskDB nextTaskDB = DB.Get<CopyTaskDB>(nextId);
@@ -610,7 +610,7 @@ namespace HotUpdate.Play
                 int count = (new TaskTargetInfo(nextId, nextTaskDB.MergeTargetCount, null)).TotalTargetCount;
                 OpenMonsterInfoBar(SceneModule.Ins.MapDB.BaseTimeLimit / 1000f, DungeonData.Ins.DungeonTimeLimit, count, SceneModule.Ins.MapDB.BasemMonsterHead);
             }
-            else if (info.Type == TaskType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.Card)
+            else if (info.Type == TaskTargetType.STAGE_GO && SceneModule.Ins.MapType == DungeonMapType.Card)
             {
                 // Card's STAGE_GO step hides the countdown until the next kill task restarts it.
                 GameObjectUtil.SetActive(component.timer, false);
