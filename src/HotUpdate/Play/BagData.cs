@@ -2498,12 +2498,12 @@ namespace HotUpdate.Play
             }
         }
         /// <summary>
-        /// The bag red dot shows only once system cs0308 is open and at least one shown consumable
+        /// The bag red dot shows only once the bag system is open and at least one shown consumable
         /// with a count above 0 passes IsBoxCanUse.
         /// </summary>
         public bool CheckHD()
         {
-            if (!SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0308))
+            if (!SystemOpener.Ins.IsOpened(SystemId.BAG))
                 return false;
             foreach (var item in itemDic.Values)
             {
@@ -2556,43 +2556,38 @@ namespace HotUpdate.Play
                     var str = strArray1[index];
                     switch (str.Split("=")[0].ToInt())
                     {
-
-                        //0=依依跟班
-                        //1=元神
-                        //2=仙宠
-                        //3=七情
-                        //4=任务
-                        case 0://依依
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0206))
+                        // The entry type is the summon pool (CallType); the item is usable once
+                        // that summon system is open.
+                        case CallType.CallActor:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_ACTOR))
                                 return true;
                             break;
-                        case 1://元神
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0104))
+                        case CallType.CallEquip:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_EQUIP))
                                 return true;
                             break;
-                        case 2://仙宠
-
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0204))
+                        case CallType.CallPet:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_PET))
                                 return true;
                             break;
-                        case 3://七情
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0207))
+                        case CallType.CallCard:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_CARD))
                                 return true;
                             break;
-                        case 4://任务
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0202))
+                        case CallType.CallRune:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_RUNE))
                                 return true;
                             break;
-                        case 5://元婴
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0303))
+                        case CallType.CallRing:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_RING))
                                 return true;
                             break;
-                        case 6://招财树
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0112))
+                        case CallType.CallEncounter:
+                            if (SystemOpener.Ins.IsOpened(SystemId.ENCOUNTER))
                                 return true;
                             break;
-                        case 7://鲲鹏
-                            if (SystemOpener.Ins.IsOpened((int)SystemOpenID.cs0307))
+                        case CallType.CallNecklace:
+                            if (SystemOpener.Ins.IsOpened(SystemId.CALL_NECKLACE))
                                 return true;
                             break;
                     }

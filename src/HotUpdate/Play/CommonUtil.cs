@@ -32,50 +32,50 @@ namespace HotUpdate.Play
             var data = unit.Data;
             if (data != null)
             {
-                if (data.Type == EntityType.Monster)
+                if (data.Type == UnitType.MONSTER)
                 {
                     if ((data as MonsterData).Db != null)
                     {
                         asset = (data as MonsterData).Db.asset;
                     }
                 }
-                else if (data.Type == EntityType.Pet)
+                else if (data.Type == UnitType.PET)
                 {
                     if ((data as PetData).Db != null)
                     {
                         asset = (data as PetData).Db.model;
                     }
                 }
-                else if (data.Type == EntityType.God)
+                else if (data.Type == UnitType.GOD_PROTECT)
                 {
                     if ((data as GodProtectData).Db != null)
                     {
                         asset = (data as GodProtectData).Db.model;
                     }
                 }
-                else if (data.Type == EntityType.Player || data.Type == EntityType.Robot || data.IsSelf)
+                else if (data.Type == UnitType.HERO || data.Type == UnitType.ROBOT || data.IsSelf)
                 {
                     asset = (data as HeroData).asset;
                 }
-                else if (data.Type == EntityType.Npc)
+                else if (data.Type == UnitType.NPC)
                 {
                     if ((data as NpcData).Db != null)
                     {
                         asset = (data as NpcData).Db.asset;
                     }
                 }
-                else if (data.Type == EntityType.Escort)
+                else if (data.Type == UnitType.ESCORT)
                 {
                     asset = (data as EscortData).asset;
                 }
-                else if (data.Type == EntityType.Box)
+                else if (data.Type == UnitType.BOX)
                 {
                     if ((data as BoxData).Db != null)
                     {
                         asset = (data as BoxData).Db.asset;
                     }
                 }
-                else if (data.Type == EntityType.Collection)
+                else if (data.Type == UnitType.COLLECTION)
                 {
                     if ((data as CollectionData).Db != null)
                     {
