@@ -163,8 +163,8 @@ namespace HotUpdate.Play
             //首先根据GiftTip显示对应的资源与文本
             Image img = go.GetComponent<Image>();
             Text txt = go.transform.Find("GiftTxt").GetComponent<Text>();
-            // Collect rows get the tri-colour ball icon; every other boost uses the box icon.
-            if (db.PRIZE_PLAY_ItemStruct.First().Key == (int)BoostType.collect)
+            // Pile (collect) rows get the tri-colour ball icon; every other boost uses the box icon.
+            if (db.PRIZE_PLAY_ItemStruct.First().Key == (int)BoostType.PileBallBoost)
             {
                 win.LoadTex2dAndSetNative(UIAssetDefine.AtLoadMeditation + "icon_mx_sanseqiu.png", img);
             }
@@ -210,7 +210,7 @@ namespace HotUpdate.Play
         private void PlayGift(BoostType type)
         {
             //升起新球
-            Effect effect = EffectUtils.PlayEffect(2100074,win.component.effetPoint.transform,Vector3.zero);
+            EffectUtils.PlayEffect(2100074,win.component.effetPoint.transform,Vector3.zero);
             // Spawns a boost ball at the launcher and disables its script until it lands in the
             // catapult, so it cannot act during the path tween.
             MeditationBall ball1 = win.CreateBall(win.component.mTransform.position, BallColor.None, true,true, "FirstBall");

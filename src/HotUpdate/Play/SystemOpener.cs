@@ -19,6 +19,16 @@ namespace HotUpdate.Play
     public class SystemOpener : Singleton<SystemOpener>
     {
         /// <summary>
+        /// 按名字引用的系统编号（同 SystemId）
+        /// </summary>
+        public enum SystemIndex
+        {
+            Assist = SystemId.ASSIST,
+            God = SystemId.GOD_PROTECT,
+            Fastkill = SystemId.FastKillPrivilege,
+        }
+
+        /// <summary>
         /// 功能开启详细数据
         /// </summary>
         private Dictionary<int, SystemEnter> allSystemEnter = new Dictionary<int, SystemEnter>();
@@ -148,7 +158,7 @@ namespace HotUpdate.Play
                 SystemDB db = item.Value;
                 // A row tied to an SDK is left out entirely unless the current SDK fits it and the
                 // SDK handler allows it. It still keeps its SystemEnter.
-                if (!string.IsNullOrEmpty(db.sdkType) && (!db.IsAdaptiveSDK(Singleton<SDK>.Ins.Type) || !SDKHandler.IsOpenSystem(db.systemId)))
+                if (!string.IsNullOrEmpty(db.sdkType) && (!db.IsAdaptiveSDK((int)Singleton<SDK>.Ins.Type) || !SDKHandler.IsOpenSystem(db.systemId)))
                 {
                     continue;
                 }
