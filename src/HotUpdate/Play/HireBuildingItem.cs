@@ -427,7 +427,7 @@ namespace HotUpdate.Play
         {
             if (hireInfo.db.hireLevel > ManagedSingleton<HireData>.Ins.Level)
             {
-                TipsUtils.OpenTips(string.Format(AOT.Lang.Ins.Get("派遣等级达到{0}级时解锁"), hireInfo.db.hireLevel));
+                TipsUtils.OpenTips(string.Format(Lang.Ins.Get("派遣等级达到{0}级时解锁"), hireInfo.db.hireLevel));
                 return;
             }
             // The extra 1 selects a child red dot of this building, cleared once the history is

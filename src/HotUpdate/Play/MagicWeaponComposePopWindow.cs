@@ -3,6 +3,7 @@ using AOT;
 using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;
+using HotUpdate.UIExtern;
 
 namespace HotUpdate.Play
 {

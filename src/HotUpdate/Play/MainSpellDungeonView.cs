@@ -158,7 +158,7 @@ namespace HotUpdate.Play
             if (data == null) return;
             LivingData livingData = data as LivingData;
             // Only the player's own units update this bar; other living units are ignored.
-            if (livingData.Type == Owner.Player || livingData.Type == Owner.Actor)
+            if (livingData.Type == UnitType.Player || livingData.Type == UnitType.HERO)
             {
                 component.lightBar.fillAmount = (float)livingData.Hp.ToLong() / (float)livingData.MaxHp.ToLong();
                 component.hpTxt.text = livingData.Hp.ToString(2, false) + " / " + livingData.MaxHp.ToString(2, false);
