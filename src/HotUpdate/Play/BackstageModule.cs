@@ -307,7 +307,7 @@ namespace HotUpdate.Play
         /// 角色信息上报
         /// </summary>
         public void InfoReport(string roleId, string roleName, int level, int faceId, string layer,
-            Action<bool, string> callback)
+            Action<bool, string> callback = null)
         {
             if (!inited)
             {
@@ -596,6 +596,15 @@ namespace HotUpdate.Play
             {
                 callback?.Invoke(false, 999);
             }
+        }
+
+        /// <summary>
+        /// Goods kinds of the purchase log (the first part of goodsid), on the BuyType scale.
+        /// </summary>
+        public static class GoodslogType
+        {
+            /// <summary> 首充 </summary>
+            public const int ChargeFirst = BuyType.CHARGE_FIRST;
         }
 
         /// <summary>

@@ -748,6 +748,14 @@ namespace HotUpdate.Play
             return count.ToString();
         }
 
+        /// <summary>
+        /// 背包中物品的数量
+        /// </summary>
+        public long GetItemNum(int id)
+        {
+            return GetBagItemCountToLong(id);
+        }
+
         public long GetBagItemCountToLong(int id)
         {
             if (itemCountDic.ContainsKey(id))
@@ -1046,7 +1054,7 @@ namespace HotUpdate.Play
 
         public BigInt GetAwakenEquipAttr(ItemEntity equip, bool useQhLevel = true)
         {
-            BigInt bigIntAttr = new BigInt();
+            BigInt bigIntAttr = new BigInt(0);
 
             if (equip.equipClientProto == null)
             {
@@ -1077,7 +1085,7 @@ namespace HotUpdate.Play
 
         public BigInt GetImmortalStoneAttr(ItemEntity equip)
         {
-            BigInt bigIntAttr = new BigInt();
+            BigInt bigIntAttr = new BigInt(0);
 
             if (equip.ImmortalStoneProto == null)
             {
@@ -1768,7 +1776,7 @@ namespace HotUpdate.Play
                 return value;
             }
 
-            return new BigInt();
+            return new BigInt(0);
         }
 
         public string GetValuesStr(int type)
