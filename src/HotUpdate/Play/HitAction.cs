@@ -72,7 +72,7 @@ namespace HotUpdate.Play
                     {
                         // Monster types 1 and 2 report boss HP; on death the full max HP is
                         // subtracted so any HP display drops to zero.
-                        AOT.Singleton<HotUpdate.Event.EventModule>.Ins.TriggerEvent(HotUpdate.Env.Events.Monster_BossHpChange, null, new MonsterHpChangeInfo(monster.Db.id, -monster.MaxHp), false);
+                        AOT.Singleton<HotUpdate.Event.EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, null, new MonsterHpChangeInfo(monster.Db.id, -monster.MaxHp), false);
                     }
                 }
                 else if (unit.Type == UnitType.HERO && (unit.Data as HeroData).slowMotion && unit.Data.InCamera && caster != null && caster.Unit.Body.IsLoaded && !Singleton<TimelineModule>.Ins.playing) 
@@ -109,7 +109,7 @@ namespace HotUpdate.Play
                     {
                         if ((unit.Data as MonsterData).Db.type == 2 || (unit.Data as MonsterData).Db.type == 1)
                         {
-                            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.TriggerEvent(HotUpdate.Env.Events.Monster_BossHpChange, null, new MonsterHpChangeInfo((unit.Data as MonsterData).Db.id, -hurt.hurt), false);
+                            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.TriggerEvent(Events.Monster_BossHpChange, null, new MonsterHpChangeInfo((unit.Data as MonsterData).Db.id, -hurt.hurt), false);
                         }
                     }
                 }

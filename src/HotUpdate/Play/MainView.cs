@@ -13,6 +13,7 @@ using HotUpdate.UIExtern;
 using Vector2 = UnityEngine.Vector2;
 using static HotUpdate.Play.ChatEnums;
 using static HotUpdate.Play.ChatUseKeys;
+using static HotUpdate.Play.Global;
 
 namespace HotUpdate.Play
 {

@@ -705,7 +705,7 @@ namespace HotUpdate.Play
 				groupId = equipTmpltDB.suitId;
 			}
 
-			EquipGroupInfo serverGroupInfo = ManagedSingleton<EquipGroupData>.Ins.GetEquipGroupInfo(groupId);
+			EquipGroupInfo serverGroupInfo = ManagedSingleton<EquipGroupData>.Ins.GetEquipGroupInfo(groupId, 0);
 			if (serverGroupInfo != null)
 			{
 				component.groupTitle_Txt.gameObject.SetActive(true);
@@ -919,7 +919,7 @@ namespace HotUpdate.Play
 			{
 				groupId = equipDB.suitId;
 			}
-			EquipGroupInfo serverGroupInfo = ManagedSingleton<EquipGroupData>.Ins.GetEquipGroupInfo(groupId);
+			EquipGroupInfo serverGroupInfo = ManagedSingleton<EquipGroupData>.Ins.GetEquipGroupInfo(groupId, 0);
 			if (serverGroupInfo != null)
 			{
 				component.bagGroupTitle_Txt.gameObject.SetActive(true);
@@ -1133,13 +1133,13 @@ namespace HotUpdate.Play
 		{
 			switch (quality.ToEnum<ItemQuality>())
 			{
-				case Proto.ItemQuality.Orange:
+				case ItemQuality.Orange:
 					return 2000228;
-				case Proto.ItemQuality.Gold:
+				case ItemQuality.Gold:
 					return 2000229;
-				case Proto.ItemQuality.Red:
+				case ItemQuality.Red:
 					return 2000230;
-				case Proto.ItemQuality.Feng:
+				case ItemQuality.Feng:
 					return 2000231;
 				default:
 					return -1;
