@@ -63,6 +63,7 @@ namespace HotUpdate.Play
 
             AddResponser<SceneResponser>();
             AddResponser<DropResponser>();
+            AddResponser<PickResponser>();
             AddResponser<BuffResponser>();
             AddResponser<ChestResponser>();
             AddResponser<LimitPrizeResponster>();
@@ -95,6 +96,7 @@ namespace HotUpdate.Play
             ManagedSingleton<GrowUpModule>.Ins.Initialize();
             ManagedSingleton<CallModule>.Ins.Initialize();
             ManagedSingleton<ShopModule>.Ins.Initialize();
+            ManagedSingleton<MysteriousShopModule>.Ins.Initialize();
             Singleton<Escrower>.Ins.Initialize();
             ManagedSingleton<BagModule>.Ins.Initialize();
             ManagedSingleton<SkillModule>.Ins.Initialize();
