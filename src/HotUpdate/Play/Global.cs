@@ -11,6 +11,16 @@ namespace HotUpdate.Play
         public enum SystemEnum
         {
             SevenDayTask = SystemId.DAILY_SEVEN,
+            Awaken = SystemId.AWAKEN,
+            Title = SystemId.TITLE,
+            /// <summary>
+            /// 自动释放技能（托管开关）
+            /// </summary>
+            AutoCastSkill = SystemDefine.Opener_AutoFight,
+            /// <summary>
+            /// 自动夺神
+            /// </summary>
+            AutoCastGodProtect = SystemDefine.Opener_GodProtect,
         }
     }
 }
