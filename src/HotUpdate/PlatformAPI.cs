@@ -49,14 +49,6 @@ namespace HotUpdate
             callback?.Invoke(new Dictionary<string, bool>());
         }
 
-        /// <summary>
-        /// 同上；fail 在订阅请求本身失败时调用，其他平台不会失败
-        /// </summary>
-        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback, Action fail)
-        {
-            SubscribeMessage(templateId, callback);
-        }
-
         public static void SetClipboardData(string text, Action<bool> callback)
         {
             GUIUtility.systemCopyBuffer = text;
