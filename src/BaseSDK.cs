@@ -166,7 +166,7 @@ public abstract class BaseSDK
             BackstageManager.Ins.CheckToken(AppData.appId, LitJson.JsonMapper.ToObject(msg), (state, code) =>
             {
                 Singleton<EnterGameModule>.Ins.ReEnterGame();
-            }, null);
+            });
         }
         else
         {

@@ -210,7 +210,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
 
     private void OnTimerMainDungeonContinue()
     {
-        BaseRequester<DungeonRequester>.Ins.MainDungeonContinue();
+        BaseRequester<DungeonRequester>.Ins.MainDungeonContinue(false);
     }
 
     #endregion
@@ -225,7 +225,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
             // Marks a move forward, then waits for the scene and stops auto-click before asking
             // for the next layer.
             IsNextLayer = true;
-            Singleton<SceneModule>.Ins.EnterSceneWait();
+            Singleton<SceneModule>.Ins.EnterSceneWait(true);
             
             Singleton<Escrower>.Ins.Stop();
             BaseRequester<DungeonRequester>.Ins.MainDungeonNext();
@@ -284,7 +284,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
         }
         else if (wave % 5 == 0)
         {
-            ManagedSingleton<TaskModule>.Ins.LogicWait();
+            ManagedSingleton<TaskModule>.Ins.LogicWait(true);
             Singleton<ViewManager>.Ins.Open<BossKillWindow>(UIRootType.MainUI, false);
         }
     }

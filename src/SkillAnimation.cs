@@ -53,7 +53,7 @@ public abstract class SkillAnimation : Effect
         {
             while (triggeredIndex < node.triggeredType.Length)
             {
-                wrapper.PlayAni(node.triggeredType[triggeredIndex], triggered: false);
+                wrapper.PlayAni(node.triggeredType[triggeredIndex], excludeCastAni: false);
                 triggeredIndex++;
             }
         }
@@ -93,7 +93,7 @@ public abstract class SkillAnimation : Effect
             {
                 CheckTriggered();
             }
-            if(triggeredIndex < node.triggeredType.Length && node.triggeredType[triggeredIndex] > SkillAniType.None)
+            if(triggeredIndex < node.triggeredType.Length && node.triggeredType[triggeredIndex] > SkillAniType.NONE)
             {
                 WatchUpdateEvent();
             }
@@ -147,7 +147,7 @@ public abstract class SkillAnimation : Effect
         // the end of the array.
         while(node.triggeredTime[triggeredIndex] >= 0 && node.triggeredTime[triggeredIndex] <= currTime)
         {
-            wrapper.PlayAni(node.triggeredType[triggeredIndex], triggered: false);
+            wrapper.PlayAni(node.triggeredType[triggeredIndex], excludeCastAni: false);
             triggeredIndex++;
             if (node.triggeredType.Length <= triggeredIndex || node.triggeredTime[triggeredIndex] < 0)
             {

@@ -76,7 +76,7 @@ namespace HotUpdate
         /// </summary>
         public DropItemPicker()
         {
-            drops = Singleton<UnitManager>.Ins.GetUnitsByList(UnitType.DropItem);
+            drops = Singleton<UnitManager>.Ins.GetUnitsByList(UnitType.DROP_ITEM);
             selfData = GlobalModule.SelfData;
             controller = Singleton<SceneController>.Ins;
         }
