@@ -74,6 +74,11 @@ namespace HotUpdate.Play
 			return ser == other.ToLong();
 		}
 		
+		public static bool IsSame(HeroId hero, HeroIDProto otherHero)
+		{
+			return hero.ToLong() == ToLong(otherHero.HeroID, otherHero.PlatformID, otherHero.ServerID);
+		}
+
 		public static bool IsSame(HeroIDProto hero, HeroIDProto otherHero)
 		{
 			return ToLong(hero.HeroID,hero.PlatformID,hero.ServerID) == ToLong(otherHero.HeroID,otherHero.PlatformID,otherHero.ServerID);

@@ -177,7 +177,7 @@ namespace HotUpdate.Play {
 		}
 
 		private void LoadButton() {
-			if (activityItem.State == EActivityState.PlanTime) {
+			if (activityItem.State == EActivityState.Notice) {
 				component.signUpBtnTxt.text = Singleton<Lang>.Ins.Get("报名参战");
 				// The tips text set here overrides the one set in OnFixedLanguage while sign-up is
 				// open.
@@ -352,7 +352,7 @@ namespace HotUpdate.Play {
 		}
 
 		private void OnClickSignUp() {
-			if (activityItem.State == EActivityState.PlanTime) {
+			if (activityItem.State == EActivityState.Notice) {
 				if (ManagedSingleton<StrongholdData>.Ins.IsSignUp) {
 					return;
 				}
@@ -466,7 +466,7 @@ namespace HotUpdate.Play {
 				component.timeDownTxt.text = "";
 				component.timeTxt.text = "<color=#48a4d9>"+Singleton<Lang>.Ins.Get("活动已结束")+"</color>";
 			}
-			else if (activityItem.State == EActivityState.SignUpEnd || activityItem.State == EActivityState.PlanTime || activityItem.State == EActivityState.End) {
+			else if (activityItem.State == EActivityState.SignUpEnd || activityItem.State == EActivityState.Notice || activityItem.State == EActivityState.End) {
 				// Server times are in milliseconds and are divided by 1000 to get seconds; a start
 				// time 90500 ms away shows 90 seconds.
 				int time = (int)(this.activityItem.GetCurStartTime() - Singleton<ServerTime>.Ins.Time)/1000;

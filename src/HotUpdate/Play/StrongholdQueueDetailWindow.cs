@@ -12,6 +12,25 @@ namespace HotUpdate.Play
 {
     public class StrongholdQueueDetailWindow : DoWindow
     {
+        /// <summary>
+        /// 打开时选中的队列页签（Data.type）
+        /// </summary>
+        public static class QueueType
+        {
+            /// <summary>
+            /// 进攻队列
+            /// </summary>
+            public const int AttackQueue = 0;
+            /// <summary>
+            /// 战斗队列
+            /// </summary>
+            public const int BattleQueue = 1;
+            /// <summary>
+            /// 防守队列
+            /// </summary>
+            public const int DefendQueue = 2;
+        }
+
         public class Data
         {
             public int type;

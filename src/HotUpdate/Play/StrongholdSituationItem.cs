@@ -83,7 +83,7 @@ namespace HotUpdate.Play
             this.view = view;
             this.type = type;
 
-            if (this.type == ESituationType.BeAttack)
+            if (this.type == ESituationType.EnemyStrike)
             {
                 component.title.text = "<color=#fa2e31>" + Singleton<Lang>.Ins.Get("敌军来袭") + "</color>";
                 component.name.text = ManagedSingleton<StrongholdData>.Ins.GetStrongholdName(info);
@@ -173,7 +173,7 @@ namespace HotUpdate.Play
         /// </summary>
         void OnWalfStart(object data)
         {
-            if ((int)data == info.db.id && type == ESituationType.BeAttack
+            if ((int)data == info.db.id && type == ESituationType.EnemyStrike
                 && info.attackList.Count == 0 && info.fightList.Count == 0)
                 view.RemoveSituation(this);
         }
@@ -187,7 +187,7 @@ namespace HotUpdate.Play
             if ((int)data != info.db.id)
                 return;
 
-            if (type == ESituationType.BeAttack)
+            if (type == ESituationType.EnemyStrike)
             {
                 if (info.attackList.Count == 0 && info.fightList.Count == 0)
                     view.RemoveSituation(this);

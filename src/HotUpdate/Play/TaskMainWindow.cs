@@ -105,7 +105,7 @@ namespace HotUpdate.Play
             component.getAllBtn.OnClickEvent = OnBtnGetAll;
             component.help_Btn.OnClickEvent = () =>
             {
-                TipsUtils.OpenCommonRulePop((int)Constant.Taskshuoming);
+                TipsUtils.OpenCommonRulePop(RuleDescribeId.TASK);
             };
         }
 

@@ -72,7 +72,7 @@ namespace HotUpdate.Play
             ItemBaseDB itembase = ManagedSingleton<BagData>.Ins.GetItemBaseDB(info.db.itemId);
             win.LoadTex2d(UIAssetDefine.AtLoadItem + itembase.icon, component.icon);
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itembase.quality), component.quaImg);
-            List<string> strarr = info.GetAttStr(info.level);
+            List<string> strarr = info.GetAttStr(info.Level);
             // Always exactly three rows are written; rows with no attribute get the "none" text,
             // and attributes beyond the third are dropped.
             for (int i = 0; i < MAX_ATTRIBUTE_COUNT; i++)
