@@ -250,7 +250,7 @@ namespace HotUpdate.Play
 
         public void RefreshActor()
         {
-            Dictionary<int, ActorInfo> dic = ManagedSingleton<ActorData>.Ins.GetActorsByTeam(teamId);
+            var dic = ManagedSingleton<ActorData>.Ins.GetActorsByTeam(teamId);
             // The team dictionary must contain this cell, or the indexer throws.
             ActorInfo actorData = dic[cell];
             actor = actorData;

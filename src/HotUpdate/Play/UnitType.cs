@@ -47,6 +47,10 @@ namespace HotUpdate.Play
         /// 服务器当怪物处理的护送单位
         /// </summary>
         public const int SpriteUnit = ESCORT;
+        /// <summary>
+        /// 界面里展示的英雄模型
+        /// </summary>
+        public const int HeroUnit = HERO;
         #endregion
 
         public const int LEADER = 1;  //队长
