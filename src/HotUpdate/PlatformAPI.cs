@@ -42,11 +42,19 @@ namespace HotUpdate
         }
 
         /// <summary>
-        /// 订阅消息（微信小游戏）；其他平台没有订阅，回调空结果，即都未同意
+        /// 订阅消息（微信小游戏）；其他平台没有订阅，回调空结果，即都未同意；fail 只在订阅请求本身失败时调用
         /// </summary>
-        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback)
+        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback, Action fail = null)
         {
             callback?.Invoke(new Dictionary<string, bool>());
+        }
+
+        /// <summary>
+        /// 同上；fail 在订阅请求本身失败时调用，其他平台不会失败
+        /// </summary>
+        public static void SubscribeMessage(string templateId, Action<Dictionary<string, bool>> callback, Action fail)
+        {
+            SubscribeMessage(templateId, callback);
         }
 
         public static void SetClipboardData(string text, Action<bool> callback)

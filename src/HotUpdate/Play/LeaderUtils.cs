@@ -33,7 +33,7 @@ namespace HotUpdate.Play
 
         public static void StopMove()
         {
-            if (Leader != null && Leader.State.HasEffective(BehaviorState.Moving))
+            if (Leader != null && Leader.State.HasEffective(StateType.MOVING))
             {
                 Idle();
             }
@@ -53,7 +53,7 @@ namespace HotUpdate.Play
             {
                 Vector3 pos2 = Quaternion.AngleAxis(Random.Range(0, 18) * 5, Vector3.up) * Leader.Body.Forward3D;
                 dir = pos2.normalized;
-                Vector2 pos = (Vector2)MoveUtil.FindStraightLinePath(pos1, new Vector2(dir.x, dir.z), 3)[0];
+                Vector2 pos = (Vector2)MoveUtil.FindStraightLinePath(pos1, new Vector2(dir.x, dir.z), 3, false, 0)[0];
                 // A zero result is read as no reachable point.
                 if (pos != Vector2.zero)
                 {
@@ -76,7 +76,7 @@ namespace HotUpdate.Play
                 // The cannot-move tip is shown at most once every 2 seconds.
                 if (Time.time - unMoveableTipTime < 2f) return;
                 unMoveableTipTime = Time.time;
-                TipsUtils.OpenTips(Instance<Lang>.Ins.Get("当前状态下无法移动"));
+                TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("当前状态下无法移动"));
                 return;
             }
             MoveData data = BehaviorFactory.Ins.TakeData<MoveData>();
@@ -93,7 +93,7 @@ namespace HotUpdate.Play
                 callback?.Invoke(true, callbackParam);
                 return;
             }
-            if (mapid == 0 || Instance<SceneController>.Ins.MapId == mapid)
+            if (mapid == 0 || Singleton<SceneController>.Ins.MapId == mapid)
             {
                 // On the same map, a target closer than 1 unit ends at once with false and no
                 // move.
@@ -174,9 +174,9 @@ namespace HotUpdate.Play
         public static void MoveToBox(BoxData box)
         {
             // The sealed tip is shown, but the method still goes on to the checks below.
-            if (box.Status == BoxStatus.Sealed)
+            if (box.Status == BoxStatus.Locked)
             {
-                TipsUtils.OpenTips(Instance<Lang>.Ins.Get("该宝箱处于封印状态，无法打开"));
+                TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("该宝箱处于封印状态，无法打开"));
             }
             if (GlobalModule.SelfData.IsDead || IsUnmovable || box.Db == null) return;
             // Walks only when the box is unlocked and out of reach, stopping 1 unit inside its
@@ -210,7 +210,7 @@ namespace HotUpdate.Play
         {
             if (SceneTransiting)
             {
-                Instance<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
+                Singleton<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
                 SceneTransiting = false;
                 sceneTransitionCallback = null;
             }
@@ -220,7 +220,7 @@ namespace HotUpdate.Play
         {
             if (SceneTransiting)
             {
-                Instance<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
+                Singleton<EventModule>.Ins.RemoveEvent(Events.Skill_Cast_Over, OnSkillCastOver);
                 OnSkillCastOver();
             }
         }
@@ -230,11 +230,11 @@ namespace HotUpdate.Play
             SceneTransiting = true;
             sceneTransitionCallback = callback;
             Leader.HeadInfo.SetActive(false);
-            Instance<CameraManager>.Ins.StartForceFollow(Leader);
+            Singleton<CameraManager>.Ins.StartForceFollow(Leader);
             Leader.Body.SetForward(endPos - Leader.Body.Position3D);
             ManagedSingleton<SkillModule>.Ins.UseCross(Vector3.Distance(endPos, Leader.Body.Position3D));
             // Ends through the first Skill_Cast_Over, or earlier through SceneTransitionComplete.
-            Instance<EventModule>.Ins.WatchEvent(Events.Skill_Cast_Over, OnSkillCastOver, 1);
+            Singleton<EventModule>.Ins.WatchEvent(Events.Skill_Cast_Over, OnSkillCastOver, 1);
         }
 
         public static void ValidateLeaderState()
@@ -245,7 +245,7 @@ namespace HotUpdate.Play
                 Leader.Animator.Clip == "stand-idle" || Leader.Animator.Clip == "idle_show" || Leader.Animator.Clip == "idle_say" ||
                 Leader.Animator.Clip == "die_idle"))
             {
-                Leader.State.Effective(BehaviorState.Idle);
+                Leader.State.Effective(StateType.IDLING);
             }
         }
 
@@ -258,9 +258,9 @@ namespace HotUpdate.Play
             SceneTransiting = false;
             Leader.HeadInfo.SetActive(true);
             Leader.HeadInfo.ValidatePosition(true);
-            Instance<CameraManager>.Ins.Reset();
+            Singleton<CameraManager>.Ins.Reset();
             sceneTransitionCallback?.Invoke();
-            Instance<EventModule>.Ins.TriggerEvent(Event.CoreEventCode.Scene_TransitionComplete);
+            Singleton<EventModule>.Ins.TriggerEvent(Event.CoreEventCode.Scene_TransitionComplete);
         }
     }
 }
