@@ -171,7 +171,7 @@ namespace HotUpdate.Play
             if (info.config.costTypes[0][0] != 0)
             {
                 int firstCurrencyType = CurrencyUtil.GetCurrencyCount(info.config.costTypes[0][0]);
-                long currencyValue = ManagedSingleton<BagData>.Ins.GetValues(firstCurrencyType);
+                long currencyValue = ManagedSingleton<BagData>.Ins.GetValues(firstCurrencyType).ToLong();
                 // When the player cannot afford it, a plain background replaces the configured
                 // one.
                 if (currencyValue < info.config.costTypes[0][1])
@@ -310,7 +310,7 @@ namespace HotUpdate.Play
             }
             int itemType = CurrencyUtil.GetCurrencyCount(costType);
 
-            long itemCount = ManagedSingleton<BagData>.Ins.GetValues(itemType);
+            long itemCount = ManagedSingleton<BagData>.Ins.GetValues(itemType).ToLong();
             if (itemCount < count)
             {
                 TipsUtils.OpenCommonItemLackTips(itemType, Singleton<Lang>.Ins.Get("{0}不足，无法购买"));
