@@ -10,6 +10,13 @@ namespace HotUpdate.Play
     /// </summary>
     public class ChatOtherData
     {
+        /// <summary>
+        /// 招募提示等文字用的颜色（组队招募提示的参数）
+        /// </summary>
+        public struct ChatColorStruct
+        {
+        }
+
         /// <summary> 常用语条数 </summary>
         public const int UsefulCount = 5;
 

@@ -14,7 +14,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)OpenSystemEnum.XHQY;
+            systemId = SystemId.SAVAGE_LAND;
             InitSystem();
         }
 
@@ -146,7 +146,7 @@ namespace HotUpdate.Play
             // cancel it.
             Timer.Once(1f, () =>
             {
-                Singleton<EventModule>.Ins.WatchEvent(EventUnityType.MouseDown, CheckCamera);
+                Singleton<EventModule>.Ins.WatchEvent(EventUnityType.Update, CheckCamera);
             });
         }
 
@@ -154,7 +154,7 @@ namespace HotUpdate.Play
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.MouseDown, CheckCamera);
+                Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, CheckCamera);
                 // A left click sends the camera back early; CameraEnd then clears the state.
                 camera?.CameraBack();
             }
@@ -165,7 +165,7 @@ namespace HotUpdate.Play
         /// </summary>
         private void CameraEnd()
         {
-            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.MouseDown, CheckCamera);
+            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, CheckCamera);
             camera = null;
             doCameraTask = false;
             effect?.Release();

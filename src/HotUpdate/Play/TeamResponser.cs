@@ -733,5 +733,61 @@ namespace HotUpdate.Play
 			OnTeamDataResp(proto);
 			Singleton<EventModule>.Ins.TriggerEvent(EventId.TeamInfoGetOk);
 		}
+		/// <summary>
+		/// 队伍模块的回复号，取自 TeamCMD
+		/// </summary>
+		private enum RespCmd
+		{
+			TeamErr = TeamCMD.S2C_TEAM_ERR,
+			Enter = TeamCMD.S2C_TEAM_ENTERED,
+			TeamLeave = TeamCMD.S2C_TEAM_LEFT,
+			TeamChange = TeamCMD.S2C_TEAM_CHANGED,
+			TeamMemberAdd = TeamCMD.S2C_TEAM_MEMBER_ADDED,
+			TeamMemberLeave = TeamCMD.S2C_TEAM_MEMBER_REMOVED,
+			TeamMemberOnline = TeamCMD.S2C_TEAM_MEMBER_ONLINE,
+			TeamMemberOffline = TeamCMD.S2C_TEAM_MEMBER_OFFLINE,
+			TeamLeaderChange = TeamCMD.S2C_TEAM_LEADER_CHANGED,
+			TeamTargetChange = TeamCMD.S2C_TEAM_SCENE_CHANGED,
+			TeamCreateErr = TeamCMD.S2C_TEAM_CREATE_ERR,
+			TeamApplyErr = TeamCMD.S2C_TEAM_APPLY_ERR,
+			TeamResApply = TeamCMD.S2C_TEAM_APPLY,
+			respTeamApplyReplyErr = TeamCMD.S2C_TEAM_APPLY_REPLY_ERR,
+			resTeamInviteErr = TeamCMD.S2C_TEAM_INVITE_ERR,
+			TeamResInviteOk = TeamCMD.S2C_TEAM_INVITE_OK,
+			resTeamInvite = TeamCMD.S2C_TEAM_INVITE,
+			respTeamInviteReplyErr = TeamCMD.S2C_TEAM_INVITE_REPLY_ERR,
+			TeamMatchSetErr = TeamCMD.S2C_TEAM_MATCH_ERR,
+			resTeamMatchOK = TeamCMD.S2C_TEAM_MATCH_OK,
+			reqGetLeader = TeamCMD.S2C_TEAM_LEADER_APPLY_FOR,
+			TeamReadyErr = TeamCMD.S2C_TEAM_READY_ERR,
+			TeamReadyOk = TeamCMD.S2C_TEAM_READY_OK,
+			TeamReadyCanceled = TeamCMD.S2C_TEAM_READY_CANCELED,
+			TeamResList = TeamCMD.S2C_TEAM_GET_ALL_APPLICANTS_OK,
+			TeamResTeamNum = TeamCMD.S2C_TEAM_GET_SCENE_STATS_OK,
+			TeamGetSet = TeamCMD.S2C_TEAM_SETTING_GET_OK,
+			TeamRecruitErr = TeamCMD.S2C_TEAM_RECRUIT_ERR,
+			TeamRecruit = TeamCMD.S2C_TEAM_RECRUIT,
+			TeamQueryErr = TeamCMD.S2C_TEAM_QUERY_ERR,
+			TeamQueryOk = TeamCMD.S2C_TEAM_QUERY_OK,
+			GetMemberSceneOk = TeamCMD.S2C_TEAM_MEMBER_SCENE_GET_OK,
+			GetLeaderPositionErr = TeamCMD.S2C_TEAM_LEADER_POSITION_GET_ERR,
+			GetLeaderPositionOk = TeamCMD.S2C_TEAM__LEADER_POSITION_GET_OK,
+			TeleportToLeaderErr = TeamCMD.S2C_TEAM_TELEPORT_TO_LEADER_POSITION_ERR,
+			TeleportToLeaderOk = TeamCMD.S2C_TEAM_TELEPORT_TO_LEADER_POSITION_OK,
+			TeamCallBroadcast = TeamCMD.S2C_TEAM_LEADER_CALL_BROADCAST,
+			TeamMemberSkinChange = TeamCMD.S2C_TEAM_MEMBER_SKIN_CHANGED,
+			TeamFollowLeaderErr = TeamCMD.S2C_TEAM_FOLLOW_LEADER_ERR,
+			TeamFollowLeaderBroadcast = TeamCMD.S2C_TEAM_FOLLOW_LEADER_BROADCAST,
+			TeamLeaderSceneEnter = TeamCMD.S2C_TEAM_LEADER_SCENE_ENTER,
+			TeamMatchQuickErr = TeamCMD.S2C_TEAM_MATCH_QUICK_ERR,
+			TeamMatchQuickOk = TeamCMD.S2C_TEAM_MATCH_QUICK_OK,
+			TeamMatchQuickSuccess = TeamCMD.S2C_TEAM_MATCH_QUICK_SUC,
+			TeamMatchQuickCancelBroadcast = TeamCMD.S2C_TEAM_MATCH_QUICK_CANCEL_BROADCAST,
+			TeamFreeHelpSetErr = TeamCMD.S2C_TEAM_FREE_HELP_SET_ERR,
+			TeamFreeHelpSetOK = TeamCMD.S2C_TEAM_FREE_HELP_SET_OK,
+			TeamPrivateSetErr = TeamCMD.S2C_TEAM_PRIVATE_SET_ERR,
+			TeamPrivateSetOk = TeamCMD.S2C_TEAM_PRIVATE_SET_OK,
+			TeamInfoGetOk = TeamCMD.S2C_TEAM_INFO_OK,
+		}
 	}
 }
