@@ -106,7 +106,7 @@ namespace HotUpdate.Play
             return true;
         }
 
-        public bool CanCast(UnitData targeter, SpellBaseDB spell)
+        public bool CanCast(UnitData targeter, SpellBaseDB spell = null)
         {
             return CanCastAtRigid(targeter, spell) && CanCastAtRang(targeter, spell);
         }

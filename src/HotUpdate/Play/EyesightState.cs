@@ -31,7 +31,7 @@ namespace HotUpdate.Play
             if (unit.IsSelf)
             {
                 //周边视野内的已经消除了隐身状态
-                var memoners = Singleton<UnitManager>.Ins.GetUnits(UnitType.Gerkin);
+                var memoners = Singleton<UnitManager>.Ins.GetUnits(UnitType.HERO);
                 foreach (var memoner in memoners)
                 {
                     // Removing invisibility here only runs its show effects and does not remove
@@ -39,7 +39,7 @@ namespace HotUpdate.Play
                     var state = memoner.Value.Unit.State.GetState(State_Invisible_Active);
                     state?.Ineffective(memoner.Value.Unit);
                 }
-                var monsters = Singleton<UnitManager>.Ins.GetUnits(UnitType.Monster);
+                var monsters = Singleton<UnitManager>.Ins.GetUnits(UnitType.MONSTER);
                 foreach (var monster in monsters)
                 {
                     var state = monster.Value.Unit.State.GetState(State_Invisible_Active);
@@ -57,13 +57,13 @@ namespace HotUpdate.Play
             // them again.
             if (unit.IsSelf)
             {
-                var memoners = Singleton<UnitManager>.Ins.GetUnits(UnitType.Gerkin);
+                var memoners = Singleton<UnitManager>.Ins.GetUnits(UnitType.HERO);
                 foreach (var memoner in memoners)
                 {
                     var state = memoner.Value.Unit.State.GetState(State_Invisible_Active);
                     state?.Effective(memoner.Value.Unit);
                 }
-                var monsters = Singleton<UnitManager>.Ins.GetUnits(UnitType.Monster);
+                var monsters = Singleton<UnitManager>.Ins.GetUnits(UnitType.MONSTER);
                 foreach (var monster in monsters)
                 {
                     var state = monster.Value.Unit.State.GetState(State_Invisible_Active);

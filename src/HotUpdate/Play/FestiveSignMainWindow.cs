@@ -335,7 +335,7 @@ namespace HotUpdate.Play
                       }
                       // The last card plays a different effect id from the others.
                       int p = endIndex == 7 ? 2100026 : 2100025;
-                      EffectUtils.PlayEffect(p, item.transform, startRotation: StarRotation);
+                      EffectUtils.PlayEffect(p, item.transform, StarRotation);
                   }).
                     AppendInterval(0.5f). // 为了添加延迟添加动画
                     AppendCallback(() => {

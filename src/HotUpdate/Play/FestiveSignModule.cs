@@ -71,7 +71,7 @@ namespace HotUpdate.Play {
             DoSend(false);
         }
 
-        public void ReqDailyCheckIn(int id,int day,bool isAuto)
+        public void ReqDailyCheckIn(int id,int day,bool isAuto = false)
         {
             // Only id goes to the server; day and isAuto are not sent.
             InitSendBuf(ModId, 1).WriteInt32(id);

@@ -145,7 +145,7 @@ namespace HotUpdate.Play
                     {
                         //消耗钻石代币等价格
                         int costItemId = CurrencyUtil.GetCurrencyCount(CostType.Gold);
-                        long katonCount = ManagedSingleton<BagData>.Ins.GetValues(costItemId);
+                        BigInt katonCount = ManagedSingleton<BagData>.Ins.GetValues(costItemId);
                         if (katonCount < saleData.saleCurrency)
                         {
                             TipsUtils.OpenCommonItemLackTips(costItemId, Singleton<Lang>.Ins.Get("{0}不足，无法购买"));

@@ -187,7 +187,7 @@ namespace HotUpdate.Play
             lstIds.InsertRange(0, Enumerable.Repeat(-1, EMPTY_COUNT).ToList());
             lstIds.InsertRange(lstIds.Count, Enumerable.Repeat(-1, EMPTY_COUNT).ToList());
 
-            idScrollList.OnlySetData(lstIds);
+            idScrollList.OnlySetData(lstIds, 0);
         }
 
         /// <summary>

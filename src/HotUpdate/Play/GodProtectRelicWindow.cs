@@ -164,7 +164,7 @@ namespace HotUpdate.Play
             lstId.InsertRange(0, Enumerable.Repeat(-1, EMPTY_COUNT).ToList());
             lstId.InsertRange(lstId.Count, Enumerable.Repeat(-1, EMPTY_COUNT).ToList());
 
-            itemList.OnlySetData(lstId);
+            itemList.OnlySetData(lstId, 0);
         }
 
         private void RefreshItemList()

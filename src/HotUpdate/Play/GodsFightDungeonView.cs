@@ -206,7 +206,7 @@ namespace HotUpdate.Play
             // Clears the selection and refocuses on the player's own model before auto-play
             // resumes.
             SceneController.Ins.SelectedUnit = null;
-            SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(GlobalModule.SelfData.Unit.Guid, (int)AsyncEffectType.MODEL);
+            SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(GlobalModule.SelfData.Unit.Guid, UnitType.LEADER);
             Escrower.Ins.SetRunEnable(true);
             Escrower.Ins.Start();
         }

@@ -183,7 +183,7 @@ namespace HotUpdate.Play
                 effect = Singleton<EffectModule>.Ins.Take();
                 effect.Parent = Container.EffectRoot;
                 effect.Position = position;
-                effect.Play(effectUrl);
+                effect.Play(effectUrl, 0);
             }
         }
 
@@ -242,7 +242,7 @@ namespace HotUpdate.Play
         {
             if (!pkModeInited)
             {
-                Singleton<SceneController>.Ins.ChangePKMode((int)PKMode.Pard);
+                Singleton<SceneController>.Ins.ChangePKMode((int)PKMode.TEAM);
             }
         }
 
@@ -251,7 +251,7 @@ namespace HotUpdate.Play
         {
             // The flag stops the self-enter path from setting the other PK mode once this has run.
             pkModeInited = true;
-            Singleton<SceneController>.Ins.ChangePKMode((int)PKMode.Prohibit);
+            Singleton<SceneController>.Ins.ChangePKMode((int)PKMode.PEACE);
         }
 
         // 自己位置更新（结界收缩和导航中的判断）

@@ -114,7 +114,7 @@ namespace HotUpdate.Play
 
                 // For this window the frame takes the target's world z so it sits in the same
                 // depth as the target.
-                if (!string.IsNullOrEmpty(Singleton<GuideMgr>.Ins.CurCfg.window) && Singleton<GuideMgr>.Ins.CurCfg.window == nameof(GodMainWindow))
+                if (!string.IsNullOrEmpty(Singleton<GuideMgr>.Ins.CurCfg.window) && Singleton<GuideMgr>.Ins.CurCfg.window == "GodMainWindow")
                 {
                     var pos = RectTransform.position;
                     pos.z = targetTF.position.z;

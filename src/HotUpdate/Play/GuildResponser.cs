@@ -139,7 +139,7 @@ namespace HotUpdate.Play
             {
                 // The guild id and name are present only when the flag is true, so they must stay
                 // inside this branch.
-                GuildId guildId = GuildId.ToLong(buf);
+                long guildId = GuildId.ToLong(buf);
                 string guild = SocketByteUtil.ReadString(buf);
             }
         }
@@ -153,7 +153,7 @@ namespace HotUpdate.Play
             HeroId heroId = new HeroId();
             heroId.Decode(buf);
             string name = SocketByteUtil.ReadString(buf);
-            GuildId guildId = GuildId.ToLong(buf);
+            long guildId = GuildId.ToLong(buf);
             string guild = SocketByteUtil.ReadString(buf);
         }
 
@@ -489,7 +489,7 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnGuildApplyOk(ByteBuf buf)
         {
-            GuildId guildId = GuildId.ToLong(buf);
+            long guildId = GuildId.ToLong(buf);
             long expiredTime = SocketByteUtil.ReadInt64(buf);
         }
 
@@ -640,7 +640,7 @@ namespace HotUpdate.Play
         private void OnGuildInviteReq(ByteBuf buf)
         {
             string info = SocketByteUtil.ReadString(buf);
-            GuildId guildId = GuildId.ToLong(buf);
+            long guildId = GuildId.ToLong(buf);
             string name = SocketByteUtil.ReadString(buf);
             int level = SocketByteUtil.ReadInt32(buf);
             int memberCount = SocketByteUtil.ReadInt32(buf);

@@ -146,7 +146,7 @@ namespace HotUpdate.Play
             }
             // Only the weekly limit type goes here, and every other type, including 0 (no limit),
             // goes to the regular list, so each commodity appears exactly once.
-            var arr = guildShop.Where(x => x.config.limitType != 0 && x.config.limitType == (int)ShopLimitType.Week).ToList();
+            var arr = guildShop.Where(x => x.config.limitType != 0 && x.config.limitType == (int)ShopLimitType.DailyWeek).ToList();
             for (int i = 0; i < arr.Count; i++)
             {
                 if (dailyWeekGoodsList.Count < i + 1)
@@ -164,7 +164,7 @@ namespace HotUpdate.Play
             {
                 item.SetActive(false);
             }
-            var arr = guildShop.Where(x => x.config.limitType == 0 || x.config.limitType != (int)ShopLimitType.Week).ToList();
+            var arr = guildShop.Where(x => x.config.limitType == 0 || x.config.limitType != (int)ShopLimitType.DailyWeek).ToList();
             for (int i = 0; i < arr.Count; i++)
             {
                 if (normalGoodsList.Count < i + 1)
