@@ -384,21 +384,6 @@ public static class StringExtensions
     }
     
     /// <summary>
-    /// 名字里是否有非法字符：字母、数字、汉字之外的字符都算
-    /// </summary>
-    public static bool IsNameFliter(this string value)
-    {
-        for (var i = 0; i < value.Length; i++)
-        {
-            if (!char.IsLetterOrDigit(value[i]))
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-    
-    /// <summary>
     /// 检查是否包含中文
     /// </summary>
     /// <param name="value"></param>

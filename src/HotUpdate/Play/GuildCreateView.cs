@@ -320,7 +320,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            if (name.Contains("*") || name.IsNameFliter())
+            if (name.Contains("*") || StringExtensions.IsNameFliter(name))
             {
                 TipsUtils.OpenTips(Lang.Ins.Get("很抱歉，门派名称中包含非法字符，请重新输入"));
                 return;

@@ -24,7 +24,7 @@ namespace HotUpdate.Play
         public enum SystemIndex
         {
             Assist = SystemId.ASSIST,
-            God = SystemId.GOD_PROTECT,
+            God_Protect = SystemId.GOD_PROTECT,
             Fastkill = SystemId.FastKillPrivilege,
         }
 
