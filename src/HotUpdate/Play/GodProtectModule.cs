@@ -27,7 +27,7 @@ namespace HotUpdate.Play
         {
             // A second call is refused while the call camera is still playing, so the request
             // cannot be sent twice.
-            if (ManagedSingleton<GodProtectAbsData>.Ins.CanCallGodProtect && !CameraManager.Ins.RunningAuxiliaryCamera(CameraManager.CameraType.GodProtectCall))
+            if (ManagedSingleton<GodProtectAbsData>.Ins.CanCallGodProtect && !CameraManager.Ins.RunningAuxiliaryCamera((int)CameraControlType.GodProtectCall))
             {
                 // The camera starts before the server confirms. OnCallError resets it if the
                 // request fails.

@@ -113,7 +113,7 @@ namespace HotUpdate.Play
             var energy = SocketByteUtil.ReadInt32(buf);
 
             // 试训等级排行榜的神佑技能摄像机表现使用Main摄像机，需要恢复状态
-            if (CameraManager.Ins.RunningAuxiliaryCamera(CameraManager.CameraType.GodProtectCall))
+            if (CameraManager.Ins.RunningAuxiliaryCamera((int)CameraControlType.GodProtectCall))
             {
                 CameraManager.Ins.Reset();
             }
@@ -147,7 +147,7 @@ namespace HotUpdate.Play
             var team = SocketByteUtil.ReadInt32(buf);
 
             // 试训等级排行榜的神佑技能摄像机表现使用Main摄像机，需要恢复状态
-            if (CameraManager.Ins.RunningAuxiliaryCamera(CameraManager.CameraType.GodProtectCall))
+            if (CameraManager.Ins.RunningAuxiliaryCamera((int)CameraControlType.GodProtectCall))
             {
                 CameraManager.Ins.Reset();
             }
@@ -310,7 +310,7 @@ namespace HotUpdate.Play
         private void OnCallError(ByteBuf buf)
         {
             // 镜头还原
-            if (CameraManager.Ins.RunningAuxiliaryCamera(CameraManager.CameraType.GodProtectCall))
+            if (CameraManager.Ins.RunningAuxiliaryCamera((int)CameraControlType.GodProtectCall))
             {
                 CameraManager.Ins.Reset();
             }
