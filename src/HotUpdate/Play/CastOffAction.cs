@@ -27,7 +27,7 @@ namespace HotUpdate.Play
 			{
 				((unit.Behavior as LeaderBehavior)).NoticeCastOff();
 			}
-			unit.State.Effective(StateEnum.CAST_OVER);
+			unit.State.Effective(StateType.CAST_OFF);
 			unit.Animator.Play(this.clip, false);
 			this.clipStartTime = UnityEngine.Time.time;
 		}
@@ -57,14 +57,14 @@ namespace HotUpdate.Play
 
 		protected override void DoExit()
 		{
-			unit.State.Ineffective(StateEnum.CAST_OVER);
+			unit.State.Ineffective(StateType.CAST_OFF);
 			this.clip = string.Empty;
 		}
 
 		protected override bool DoEvaluate(IBehaviorData data)
 		{
 			// Skipped while the unit is running, so movement is not held back by a finish clip.
-			if (unit.State.HasEffective(StateEnum.RUNNING))
+			if (unit.State.HasEffective(StateType.MOVING))
 			{
 				return false;
 			}
