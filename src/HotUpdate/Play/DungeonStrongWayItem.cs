@@ -56,7 +56,7 @@ namespace HotUpdate.Play
         {
             // In SavageLand the system opens at once and the player is teleported instead of
             // leaving a dungeon.
-            if (Singleton<SceneModule>.Ins.MapType == MapType.SavageLand)
+            if (Singleton<SceneModule>.Ins.MapType == MapType.SAVAGELAND_MOUNTAIN)
             {
                 SystemId.Open(systemId);
                 Singleton<WindowManager>.Ins.Close<DungeonDefeatWindow>();

@@ -36,7 +36,7 @@ namespace HotUpdate.Play
             // A data object that is not RewardsData becomes null here and throws on the type
             // check.
             rewardsData = data as RewardsData;
-            if (rewardsData.type == ItemType.CURRENCY)
+            if (rewardsData.type == ItemType.Currency)
             {
                 CurrencyDB currencyDB = DB.Get<CurrencyDB>(rewardsData.id);
                 win.LoadTex2d(UIAssetDefine.AtLoadItem + currencyDB.icon, Icon_Ima);

@@ -230,7 +230,7 @@ namespace HotUpdate.Play
             // parks it outside team instances. Parked guides are retried one at a time by
             // CheckWaitingGuide.
             if (db.mapLimit == 1 && (SceneModule.Ins.IsInstanceZones ||
-                SceneModule.Ins.MapType == (int) MapType.MapType_TeamInstance))
+                SceneModule.Ins.MapType == (int) MapType.TEAM_DUNGEON))
             {
                 waitingGuideDBs.Add(new WaitingGuideInfo(db));
                 return;
@@ -243,7 +243,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            if (db.mapLimit == 3 && SceneModule.Ins.MapType != (int) MapType.MapType_TeamInstance)
+            if (db.mapLimit == 3 && SceneModule.Ins.MapType != (int) MapType.TEAM_DUNGEON)
             {
                 waitingGuideDBs.Add(new WaitingGuideInfo(db));
                 return;

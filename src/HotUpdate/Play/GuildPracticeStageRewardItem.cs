@@ -219,7 +219,7 @@ namespace  HotUpdate.Play
             float hpPro = 0f;
             float prePro = 0f;
             float stageProgress = 0f;
-            BigInt preLevelHurt = 0;
+            BigInt preLevelHurt = new BigInt(0);
             float preLevelProgress = .56f;
             BigInt hurt = ManagedSingleton<GuildPracticeData>.Ins.TrainRoomHurt.Clone();
             // Integer quotient: 0 below the threshold, 1 from the threshold up to just under
@@ -231,7 +231,7 @@ namespace  HotUpdate.Play
             
             if (prizeDb.level - 1 == 0)
             {
-                preLevelHurt = 0;
+                preLevelHurt = new BigInt(0);
             }
             else
             {
