@@ -12,7 +12,7 @@ namespace tysdk
 
         public string ProdKey { get { return productId; } }
         public string ProdID { get { return productId; } }
-        public double ProdPrice { get { return price_amount_micros / 1000000.0; } }
+        public float ProdPrice { get { return price_amount_micros / 1000000f; } }
     }
 
     public class PaymentInfo
