@@ -2,7 +2,8 @@
 
 /// <summary>
 /// The haptic kinds. The project's copy of the plug-in has them in the global namespace (its
-/// callers name them without a using) and adds SoftVibration, a plain vibration.
+/// callers name them without a using) and adds SoftVibration, a plain vibration. Callers also
+/// use shorter or upper-case names for the same kinds: those are aliases of the same values.
 /// </summary>
 public enum HapticTypes
 {
@@ -16,6 +17,15 @@ public enum HapticTypes
     RigidImpact,
     SoftImpact,
     SoftVibration,
+
+    Error = Failure,
+    Light = LightImpact,
+    Medium = MediumImpact,
+    Heavy = HeavyImpact,
+    Rigid = RigidImpact,
+    Soft = SoftImpact,
+    MEDIUM_IMPACT = MediumImpact,
+    HEAVY_IMPACT = HeavyImpact,
 }
 
 namespace MoreMountains.NiceVibrations
