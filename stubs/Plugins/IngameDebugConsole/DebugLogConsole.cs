@@ -29,6 +29,16 @@ namespace IngameDebugConsole
             Add(command, description, method);
         }
 
+        public static void AddCommand<TResult>(string command, string description, Func<TResult> method)
+        {
+            Add(command, description, method);
+        }
+
+        public static void AddCommand<T1, TResult>(string command, string description, Func<T1, TResult> method)
+        {
+            Add(command, description, method);
+        }
+
         private static void Add(string command, string description, Delegate method)
         {
             if (string.IsNullOrEmpty(command) || method == null)
