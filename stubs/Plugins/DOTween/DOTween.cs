@@ -52,6 +52,11 @@ namespace DG.Tweening
             return Add(new TweenerCore<long, long, NoOptions>(new LongPlugin(), getter, setter, endValue, duration));
         }
 
+        public static TweenerCore<ulong, ulong, NoOptions> To(DOGetter<ulong> getter, DOSetter<ulong> setter, ulong endValue, float duration)
+        {
+            return Add(new TweenerCore<ulong, ulong, NoOptions>(new UlongPlugin(), getter, setter, endValue, duration));
+        }
+
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin,
             DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration) where TPlugOptions : struct, IPlugOptions
         {

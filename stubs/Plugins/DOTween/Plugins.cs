@@ -99,4 +99,13 @@ namespace DG.Tweening.Plugins
         protected override long Scale(long a, float k) => (long)System.Math.Round(a * (double)k);
         protected override float Magnitude(long a) => System.Math.Abs(a);
     }
+
+    /// <summary>ulong values: the change is kept as a wrapped difference and scaled as a signed one, so a tween down works too.</summary>
+    internal class UlongPlugin : SimplePlugin<ulong, NoOptions>
+    {
+        protected override ulong Add(ulong a, ulong b) => unchecked(a + b);
+        protected override ulong Sub(ulong a, ulong b) => unchecked(a - b);
+        protected override ulong Scale(ulong a, float k) => unchecked((ulong)(long)System.Math.Round(unchecked((long)a) * (double)k));
+        protected override float Magnitude(ulong a) => System.Math.Abs((float)unchecked((long)a));
+    }
 }

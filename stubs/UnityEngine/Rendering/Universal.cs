@@ -16,11 +16,6 @@ namespace UnityEngine.Rendering.Universal
         public void SetActive(bool active) => isActive = active;
     }
 
-    public class FullScreenPassRendererFeature : ScriptableRendererFeature
-    {
-        public Material passMaterial;
-    }
-
     public enum CameraRenderType
     {
         Base = 0,
