@@ -5,7 +5,7 @@ using asap.core;
 using game;
 using GameCore;
 using UniRx;
-using static cfg.ShopManager;
+using cfg;
 
 public class AdvertGiftPanel : MonoBehaviour
 {

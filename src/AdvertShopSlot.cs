@@ -7,7 +7,6 @@ using GameCore;
 using TMPro;
 using UnityEngine.UI;
 
-using setManager = cfg.ShopManager.IAPItemType;
 using cfg;
 
 public class AdvertShopSlot : MonoBehaviour

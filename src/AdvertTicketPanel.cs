@@ -3,7 +3,6 @@ using UnityEngine;
 using asap.core;
 using GameCore;
 
-using IAPItemType = cfg.ShopManager.IAPItemType;
 using System.Linq;
 using cfg;
 

@@ -13,13 +13,11 @@ using UnityEngine.U2D;
 using asap.core;
 using asap.playfab.async;
 using System.Threading;
-using playfab.dto;
 using Random = UnityEngine.Random;
 using Timer = GameCore.Timer;
 using game;
 using Google.Protobuf.Collections;
 using GameCore;
-using game.dto;
 using DG.Tweening.Plugins;
 
 /// <summary>

@@ -6,7 +6,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Vibration;
 
 public class AquariumFishTips : MonoBehaviour,IAquariumTips
 {

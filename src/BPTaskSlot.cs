@@ -10,9 +10,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Vibration;
-using Logic;
-using dalmelin.action;
 
 /// <summary>
 /// Orders slots by State, then by TaskID, so claimable tasks (0) sort before in-progress (1) and

@@ -6,7 +6,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using asap.misc;
 using PlayFab;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using asap.core;
-using asap.tasks;
 using Cysharp.Threading.Tasks;
 using cfg;
 using game;

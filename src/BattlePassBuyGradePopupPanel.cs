@@ -8,8 +8,6 @@ using DG.Tweening;
 
 using cfg;
 using Cysharp.Threading.Tasks;
-using static HttpManager;
-using static BattlePassHttpManager;
 using static UnityEngine.ParticleSystem;
 using asap.core;
 using game;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SHS09;
 /// <summary>
 /// Holds an audio source and time but has no behaviour of its own.
 /// </summary>

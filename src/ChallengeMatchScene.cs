@@ -1,11 +1,9 @@
 using UniRx;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.UIElements;
 using UnityEngine.Timeline;
 using asap.core;
 using DG.Tweening;
-using UI;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using GameCore;
-using RTMRuntime.Loader;
-using RTMRuntime.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using asap.core;

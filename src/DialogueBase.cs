@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using DialogWindow = GameCore.DialogWindow;
 using game;
 
 public class DialogueBase : MonoBehaviour

@@ -5,6 +5,7 @@ using TMPro;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using Context = asap.core.GContext;
 
 public class DuelBtnRod : MonoBehaviour
 {

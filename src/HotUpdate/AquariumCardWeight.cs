@@ -1,5 +1,4 @@
 using cfg;
-using CW.Common.Extensions;
 using DG.Tweening;
 using UnityEngine;
 using UniRx;

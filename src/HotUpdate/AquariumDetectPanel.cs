@@ -1,5 +1,4 @@
 using cfg;
-using CW.Common.Extensions;
 using DG.Tweening;
 using System;
 using System.Collections;
