@@ -4,7 +4,6 @@ using asap.core;
 using cfg;
 using DG.Tweening;
 using GameCore;
-using HotFix;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
 using Cysharp.Threading.Tasks;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using GameCore;
 using Newtonsoft.Json;

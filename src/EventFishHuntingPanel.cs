@@ -8,8 +8,6 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using game;
 using GameCore;
-using GameCore.FishingActivityUI;
-using GameFramework.Extension;
 using MoreMountains.NiceVibrations;
 using TMPro;
 using UniRx;

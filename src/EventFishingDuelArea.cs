@@ -9,7 +9,6 @@ using game;
 using cfg;
 using GameCore;
 using DG.Tweening;
-using Role.Proto;
 using UnityEngine.AddressableAssets;
 
 /// <summary>

@@ -7,7 +7,6 @@ using TMPro;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Semi.Utility.UI;
 
 
 /// <summary>

@@ -7,7 +7,6 @@ using EnhancedUI.EnhancedScroller;
 
 using game;
 using GameCore;
-using Manager;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using asap.core;
-using cfg.common;
 using EnhancedUI.EnhancedScroller;
 using game;
 using GameCore;

@@ -1,6 +1,5 @@
 using System;
 using cfg;
-using cfg.EventPartner;
 using UnityEngine;
 using Object = System.Object;
 

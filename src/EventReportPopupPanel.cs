@@ -2,7 +2,6 @@ using asap.core;
 using cfg;
 using game;
 using GameCore;
-using GameCore.UI;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,7 +8,6 @@ using GameCore;
 using PlayFab;
 using Script.RuntimeScript;
 using Script.RuntimeScript.model.Data;
-using Template;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using GameCore;
 using Newtonsoft.Json;
-using RTMRuntime.Loader;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Rendering;

@@ -3,7 +3,6 @@ using asap.core;
 using cfg;
 using DG.Tweening;
 using GameCore;
-using RTMRuntime.Loader;
 using TMPro;
 using UniRx;
 using UnityEngine;

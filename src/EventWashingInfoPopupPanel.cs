@@ -4,13 +4,9 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using game;
 using GameCore;
-using Luban;
-using MC.AdminRight.Codes;
 using TMPro;
-using UI.EventWashing;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UIElements;
 using Button = UnityEngine.UI.Button;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using asap.core;
 using game;
-using ObjectPool;
 using System;
 using UnityEngine;
 using cfg;

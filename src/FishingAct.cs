@@ -2,7 +2,6 @@ using asap.core;
 using AIHelp;
 using asap.playfab.async;
 using cfg;
-using ComponentDataExtensions;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -10,7 +9,6 @@ using DG.Tweening.Plugins.Options;
 using game;
 using Game;
 using GameCore;
-using Game.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +18,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.SceneManagement;
-using UnityEngine.UIElements;
 
 public class FishingAct : AGameAct
 {

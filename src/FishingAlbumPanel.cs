@@ -11,12 +11,10 @@ using UniRx;
 using UnityEngine.U2D;
 using asap.core;
 using asap.playfab.async;
-using playfab.dto;
 using Random = UnityEngine.Random;
 using game;
 using Google.Protobuf.Collections;
 using GameCore;
-using game.dto;
 using DG.Tweening.Plugins;
 using Cysharp.Threading.Tasks;
 

@@ -6,7 +6,6 @@ using Task = System.Threading.Tasks.Task;
 using asap.core;
 using cfg;
 using GameCore;
-using LitJSON;
 using UniRx;
 using UnityEngine;
 using UnityEngine.AddressableAssets;

@@ -5,8 +5,6 @@ using asap.core;
 using DG.Tweening;
 using GameCore;
 using TMPro;
-using UI.Toast;
-using UI.Window;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

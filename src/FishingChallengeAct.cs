@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using AIHelp;
 using GameCore;
-using ProjectAsap;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;

@@ -1,12 +1,10 @@
 using asap.core;
 using cfg;
-using Community.PlayFab.Async;
 using game;
 using GameCore;
 using PlayFab;
 using PlayFab.ClientModels;
 using System;
-using Tymski;
 using tysdk;
 using UniRx;
 using UnityEngine;

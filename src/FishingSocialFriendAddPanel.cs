@@ -1,13 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using asap.core;
-using Basis;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using asap.@async;
 using game;
 
 public class FishingSocialFriendAddPanel : MonoBehaviour

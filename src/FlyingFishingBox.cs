@@ -1,7 +1,6 @@
 using System;
 using asap.core;
 using DG.Tweening;
-using UI.Window;
 using UnityEngine;
 using UnityEngine.UI;
 
