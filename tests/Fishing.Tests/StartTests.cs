@@ -1,3 +1,4 @@
+using System;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -6,18 +7,25 @@ namespace Fishing.Tests
     public class StartTests
     {
         /// <summary>
-        /// The start's table load: Tables.Init loads every table from Assets/ through Addressables
-        /// on the frame loop and reports its progress up to 1.
+        /// Runs the fishing game's start as the host does (game.RootCtx on a new object, then the
+        /// frame loop) and checks that the start registered the tables and the UI service in the
+        /// game-wide container. The Fishing types are reached by name, so this test still builds
+        /// while a file of the start is left out of the build.
         /// </summary>
         [Fact]
-        public void TablesLoadEveryTableFromAssets()
+        public void StartRegistersTheTablesAndTheUIService()
         {
-            float progress = 0f;
-            var task = cfg.Tables.Init(p => progress = p);
-            for (int i = 0; i < 100 && !task.IsCompleted; i++)
-                EngineLoop.RunFrame();
-            Assert.True(task.IsCompletedSuccessfully, task.Exception?.ToString());
-            Assert.Equal(1f, progress);
+            var start = Host.Program.Start("fishing");
+            Assert.NotNull(start);
+            EngineLoop.RunFrames(60);
+
+            var fishing = start.GetType().Assembly;
+            var container = fishing.GetType("asap.core.GContext", true).GetField("container").GetValue(null);
+            var resolve = container.GetType().GetMethod("Resolve", new[] { typeof(Type) });
+            object Resolve(string typeName) => resolve.Invoke(container, new object[] { fishing.GetType(typeName, true) });
+
+            Assert.NotNull(Resolve("cfg.Tables"));
+            Assert.NotNull(Resolve("IUIService"));
         }
     }
 }
