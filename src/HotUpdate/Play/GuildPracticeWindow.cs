@@ -37,7 +37,7 @@ namespace HotUpdate.Play
             selfRankItem = new GuildPracticeRankItem(this) { isMySelf = true };
             selfRankItem.Initialize(null, component.guilPracticeRankItem.transform);
             component.quit_btn.OnClickEvent = Close;
-            component.help_btn.OnClickEvent = () => TipsUtils.OpenCommonRulePop(RuleDescribeId.GUILD_INFO);
+            component.help_btn.OnClickEvent = () => TipsUtils.OpenCommonRulePop(RuleDescribeId.GUILD_PRACTICE);
             component.challenge_btn.OnClickEvent = () => Singleton<WindowManager>.Ins.Open<GuildPracticeSelectWindow>(UIRootType.UI);
             component.personal_reward_btn.OnClickEvent = () => Singleton<WindowManager>.Ins.Open<GuildPracticePersonRewardPop>(UIRootType.PopUI);
             component.guild_rank_btn.OnClickEvent = () => Singleton<WindowManager>.Ins.Open<GuildPracticeRankWindow>(UIRootType.UI);
