@@ -200,10 +200,10 @@ namespace HotUpdate.Play
             {
                 // The local monster is removed before the revive request so the revived unit can
                 // enter view again.
-                var data = AOT.Singleton<UnitManager>.Ins.GetUnit(guid, ACType.Ac_Monster);
+                var data = AOT.Singleton<UnitManager>.Ins.GetUnit(guid, UnitType.MONSTER);
                 if (data != null)
                 {
-                    AOT.Singleton<UnitManager>.Ins.RemoveUnit(guid, ACType.Ac_Monster);
+                    AOT.Singleton<UnitManager>.Ins.RemoveUnit(guid, UnitType.MONSTER);
                 }
                 BaseRequester<ReviveRequester>.Ins.OnReviveMonster(guid);
                 Close();

@@ -1,4 +1,5 @@
 using HotUpdate.Socket;
+using AOT;
 using UnityEngine;
 
 #region C2S

@@ -67,7 +67,7 @@ namespace HotUpdate.Play
             notice_toggle = component.notice_toggle.GetComponent<Toggle>();
             BindEvent();
             // langs is filled once at init from the LanguageDB table.
-            langs = DB.GetAll<HotUpdate.LanguageDB>();
+            langs = DB.GetAll<LanguageDB>();
         }
 
         protected override void OnFixedLanguage()

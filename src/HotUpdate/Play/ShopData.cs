@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AOT;
 using Proto;
+using HotUpdate.Event;
 using UnityEngine;
 
 namespace HotUpdate.Play

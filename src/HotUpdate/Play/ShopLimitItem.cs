@@ -1,4 +1,5 @@
 using DG.Tweening;
+using AOT;
 using HotUpdate.Event;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;

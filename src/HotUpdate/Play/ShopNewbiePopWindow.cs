@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using AOT;
+using Proto;
 using HotUpdate.Event;
 
 namespace HotUpdate.Play

@@ -7,6 +7,7 @@ using DG.Tweening;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using Proto;
+using HotUpdate.Event;
 using SuperScrollView;
 
 namespace HotUpdate.Play
@@ -436,7 +437,7 @@ namespace HotUpdate.Play
         {
             // When the platform payment call returns false, the debug purchase request is sent
             // instead.
-            if (!SDKHandler.Pay(info.config.costTypes[0][1], ChargeProductCategory.Shop, info.config.proto.Id, "", info.config.proto.PackName))
+            if (!SDKHandler.Pay(info.config.costTypes[0][1], BuyType.SHOP_BUY, info.config.proto.Id, "", info.config.proto.PackName))
             {
                 DebugRequester.Ins.ShopRMBBuy(info.config.proto.Id, 0);
             }

@@ -50,7 +50,7 @@ namespace HotUpdate.Play
             {
                 view.LoadTex2d(UIAssetDefine.AtLoadItem + itemDB.icon, component.itemIcon);
                 view.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemDB.quality), component.itemBg);
-                if (itemDB.quality >= (int) EquipQuality.Purple)
+                if (itemDB.quality >= (int) ItemQuality.Purple)
                 {
                     int quaEffect = UIConfigure.GetItemBgEffectByQuality(itemDB.quality);
                     // The callback scales the effect to the tile size: 0.9 for a single item, 0.65

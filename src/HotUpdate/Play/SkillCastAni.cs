@@ -44,7 +44,7 @@ namespace HotUpdate.Play
             }
             if (node.IsSceneUIBinder())
             {
-                mParent = Container.GetCanvas(Event.UIRootType.SceneUI);
+                mParent = Container.GetCanvas(UIRootType.SceneUI);
             }
             else
             {

@@ -1,3 +1,4 @@
+using AOT;
 using UnityEngine;
 
 namespace HotUpdate.Play

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Proto;
+using AOT;
 using HotUpdate.UI;
 using HotUpdate.Event;
 using HotUpdate.UIExtern;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using AOT;
 using HotUpdate.Event;
+using HotUpdate.UI;
 
 namespace HotUpdate.Play {
 	/// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AOT;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 

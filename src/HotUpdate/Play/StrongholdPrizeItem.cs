@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using AOT;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
 using System.Collections.Generic;

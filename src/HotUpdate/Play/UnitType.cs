@@ -20,6 +20,14 @@ namespace HotUpdate.Play
         /// 自己（SelfData 的类型）
         /// </summary>
         public const int Self = LEADER;
+        /// <summary>
+        /// 队友（英雄）
+        /// </summary>
+        public const int Mate = HERO;
+        /// <summary>
+        /// 敌方（怪物）
+        /// </summary>
+        public const int Enemy = MONSTER;
         public const int Pet = PET;
         public const int BossPet = PET;
         public const int GodProtect = GOD_PROTECT;
