@@ -41,6 +41,19 @@ namespace AOT
             gameObject.AddComponent(bootstraps);
         }
 
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                QuitHelper.OnBack();
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            QuitHelper.OnQuitting();
+        }
+
         private static AppsRunSetting LoadRunSetting()
         {
             TextAsset asset = Resources.Load<TextAsset>(RUN_SETTING);

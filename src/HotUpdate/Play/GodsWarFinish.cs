@@ -1,10 +1,10 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// 神战结束的消息编号（接在 GodsWarScoreChange 之后）
+    /// 神战结束的消息编号（ChickenWarCMD）
     /// </summary>
     public enum GodsWarFinish
     {
-        Finish = 7,
+        Finish = ChickenWarCMD.S2C_CHICKEN_WAR_FINISHED,
     }
 }

@@ -1,12 +1,12 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// 神战积分和存活奖励变化的消息编号（接在 GodsWarToC 之后）
+    /// 神战积分和存活奖励变化的消息编号（ChickenWarCMD）
     /// </summary>
     public enum GodsWarScoreChange
     {
-        ScoreChange = 4,
-        HeroChange = 5,
-        SurvivalAwardChange = 6,
+        ScoreChange = ChickenWarCMD.S2C_CHICKEN_WAR_SCORE_CHANGED,
+        HeroChange = ChickenWarCMD.S2C_CHICKEN_WAR_HERO_CHANGED,
+        SurvivalAwardChange = ChickenWarCMD.S2C_CHICKEN_WAR_SURVIVAL_PRIZE_CHANGED,
     }
 }

@@ -293,7 +293,7 @@ namespace HotUpdate.Play
 
                     // Re-aims only when the target moved 0.1 or more, or while the player has a
                     // Motion effect, so the player's own movement also updates direction.
-                    if ((Vector3.Distance(position, unit.Body.Position3D) >= 0.1f) || selfState.HasEffective((ushort)SkillClassID.Motion))
+                    if ((Vector3.Distance(position, unit.Body.Position3D) >= 0.1f) || selfState.HasEffective((ushort)StateType.MOVING))
                     {
                         position = unit.Body.Position3D;
                         Validate();

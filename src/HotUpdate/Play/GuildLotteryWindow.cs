@@ -167,7 +167,7 @@ namespace HotUpdate.Play
             component.quiBtn.OnClickEvent = Close;
             component.lotteryBtn.OnClickEvent = OnBtnLottery;
             component.getPrizeBtn.OnClickEvent = OnBtnGetPrize;
-            component.help_Btn.OnClickEvent = () => { TipsUtils.OpenCommonRulePop((int) CommonRuleType.GuildLottery); };
+            component.help_Btn.OnClickEvent = () => { TipsUtils.OpenCommonRulePop((int) RuleDescribeId.GUILD_LOTTERY); };
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace HotUpdate.Play
             component.quiBtn.OnClickEvent = Close;
             component.help_Btn.OnClickEvent = () =>
             {
-                TipsUtils.OpenCommonRulePop((int)CommonRuleType.guild_shop);
+                TipsUtils.OpenCommonRulePop((int)RuleDescribeId.GUILD_SHOP);
             };
             component.currency.OnClickEvent = () =>
             {

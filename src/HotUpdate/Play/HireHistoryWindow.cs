@@ -227,7 +227,7 @@ namespace HotUpdate.Play
                 }
 
                 var setNode =
-                    Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID((int)EHDEnum.HITristarmonkeys, hireInfo.id));
+                    Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID((int)HDID.HDHire, hireInfo.id));
                 // The hint marker is shown according to this building's HD node state, keyed by
                 // its id.
                 GameObjectUtil.SetActive(component.hD, setNode.State);

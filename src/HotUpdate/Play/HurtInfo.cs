@@ -80,7 +80,7 @@ namespace HotUpdate.Play
                     // data still belongs to the unit that was hit.
                     if (hurter != null && hurter.Guid == hurterId)
                     {
-                        hurter.Unit.State.Ineffective(UnitDef.IneffectiveReason.REPEL);//结束被击退
+                        hurter.Unit.State.Ineffective(StateType.REPELLING);//结束被击退
                     }
                 }
                 // Fresh BigInt values are made instead of zeroing in place, so a copy still held

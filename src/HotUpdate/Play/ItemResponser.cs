@@ -1116,7 +1116,7 @@ namespace HotUpdate.Play
             // The amount is read as 64-bit and shown as a single Panacea currency entry.
             long amount = SocketByteUtil.ReadInt64(buf);
             List<CommonItemData> itemDatas = new List<CommonItemData>();
-            itemDatas.Add(new CommonItemData((int)CurrenType.Panacea, amount));
+            itemDatas.Add(new CommonItemData((int)CurrencyType.Panacea, amount));
             TipsUtils.OpenCommonPrizeWindow(Lang.Ins.Get("恭喜获得"), itemDatas);
             EventModule.Ins.TriggerEvent(EventId.Panacea_Success);
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AOT;
 using HotUpdate.Event;
 using UnityEngine;
 

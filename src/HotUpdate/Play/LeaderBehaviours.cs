@@ -105,7 +105,7 @@ namespace HotUpdate.Play
                                 UIController.Ins.UiCamera, out Vector3 pos);
                             var effect = EffectModule.Ins.Take();
                             effect.Parent = canvas;
-                            effect.SetLayer(EffectLayer.STANDARD_UI);
+                            effect.SetLayer(LayerMask.NameToLayer("UI"));
                             effect.Position = pos;
                             effect.Play(collection.ani);
                         }

@@ -387,7 +387,7 @@ namespace HotUpdate.Play
 
 		private void OnDungeonTask()
 		{
-			if (SceneModule.Ins.MapType == WorldMapType.Dungeon)
+			if (SceneModule.Ins.MapType == MapType.MAIN_DUNGEON)
 			{
 				if (ManagedSingleton<DungeonData>.Ins.MainDungeon.IsMaxLayerAndTask)
 				{

@@ -1,10 +1,10 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Module id of the gods war messages (WarCMD).
+    /// Module id of the gods war messages (ChickenWarCMD).
     /// </summary>
     public static class MSGModDef
     {
-        public const int GodsWar = WarCMD.MOD_ID;
+        public const int GodsWar = ChickenWarCMD.MOD_ID;
     }
 }

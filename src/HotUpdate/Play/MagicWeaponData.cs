@@ -431,8 +431,8 @@ namespace HotUpdate.Play
         private void InitHD()
         {
             // The parent node must exist before child nodes attach to the MagicWeapon system id.
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) 10), HDManager.GetHDID((long) E_HDSystem.MagicWeapon));
-            var hdNode = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) E_HDSystem.MagicWeapon), HDManager.GetHDID((long) E_HDMagicWeaponGroup.Info),
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) 10), HDManager.GetHDID((long) SystemId.MAGIC_WEAPON));
+            var hdNode = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) SystemId.MAGIC_WEAPON), HDManager.GetHDID((long) E_HDMagicWeaponGroup.Info),
                 () => { return CheckBagHD(); });
             
             hdNode.RegisterEvent(EventId.MagicWeapon_InfoGetOk);
@@ -451,9 +451,9 @@ namespace HotUpdate.Play
             }
 
             hdNode.FreshState();
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) E_HDSystem.MagicWeapon),
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) SystemId.MAGIC_WEAPON),
                 HDManager.GetHDID((long) E_HDMagicWeaponGroup.Presentation));
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) E_HDSystem.MagicWeapon),
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((long) SystemId.MAGIC_WEAPON),
                 HDManager.GetHDID((long) E_HDMagicWeaponGroup.Fetter));
         }
 
@@ -512,7 +512,7 @@ namespace HotUpdate.Play
         bool CheckInfoHD(MagicWeaponInfo info)
         {
             // No red dot is shown while the feature is closed, whatever the weapon state.
-            if (!Singleton<SystemOpener>.Ins.IsOpened((int)E_FunctionID.MagicWeapon, false))
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.MAGIC_WEAPON, false))
                 return false;
             return info.IsHD;
         }
@@ -521,7 +521,7 @@ namespace HotUpdate.Play
         /// </summary>
         bool CheckBagHD()
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened((int)E_FunctionID.MagicWeapon, false))
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.MAGIC_WEAPON, false))
                 return false;
             foreach (var info in infoDic.Values)
             {
@@ -553,7 +553,7 @@ namespace HotUpdate.Play
         
         bool CheckFetterHD(MagicWeaponFetterInfo info)
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened((int)E_FunctionID.MagicWeapon, false))
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.MAGIC_WEAPON, false))
                 return false;
             // A red dot shows for a set level that is active but whose reward is not yet claimed.
             // PrizeStatus must be at least as long as ActiveStatus.

@@ -203,7 +203,7 @@ namespace HotUpdate.Play
         
         private void OnOpenRuleTip()
         {
-            TipsUtils.OpenCommonRulePop(CommonRuleType.MagicWeaponCall);
+            TipsUtils.OpenCommonRulePop(RuleDescribeId.MAGIC_WEAPON);
         }
         
         /// <summary>

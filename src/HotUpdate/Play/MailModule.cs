@@ -10,7 +10,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = FunctionUnLock.TypeID.Mail;
+            systemId = SystemId.MAIL;
             InitSystem();
         }
 

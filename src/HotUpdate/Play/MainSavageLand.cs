@@ -379,7 +379,7 @@ namespace HotUpdate.Play
                 Singleton<WindowManager>.Ins.Open<DungeonDefeatWindow>(120,UIRootType.PopUI, new DungeonDefeatWindow.Data
                 {
                     name = Singleton<Lang>.Ins.DBGet(chapterInfo.db.name),
-                    type = DungeonDefine.DefeatType.Savage,
+                    type = MapType.SAVAGELAND_MOUNTAIN,
                     strongWayIds = Singleton<SceneModule>.Ins.MapDB.BaseStrong.ToIntArr('=')
                 });
                 // 隐藏技能栏

@@ -526,7 +526,7 @@ namespace HotUpdate.Play
                 var commodityConfig = ManagedSingleton<ShopData>.Ins.GetCommodityConfigById(productId);
                 // Continuous-charge shop items are left out of the charge totals and rebates; a
                 // commodity with no shop config is still counted.
-                if(commodityConfig == null || commodityConfig.proto.ShopType != (int)ShopEnum.ContinuteCharge)
+                if(commodityConfig == null || commodityConfig.proto.ShopType != (int)ShopType.ContinuteCharge)
                 {
                     GlobalModule.totalChargeRMB += rmbGet;
                     GlobalModule.todayChargeRMB += rmbGet;

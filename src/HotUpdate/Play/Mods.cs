@@ -5,7 +5,7 @@ namespace HotUpdate.Play
     /// </summary>
     public static class Mods
     {
-        public const int GodsWar = WarCMD.MOD_ID;
+        public const int GodsWar = ChickenWarCMD.MOD_ID;
 
         public static class ModId
         {

@@ -222,7 +222,7 @@ namespace HotUpdate.Play
                     }
                 }
 
-                return data.State == BehaviorState.NONE;
+                return data.State == StateType.INVALID;
             }
             else
             {
@@ -334,7 +334,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(syncTrans, true);
                 syncAni.Play(cameraClip);
                 // 切换镜头
-                cameraSer = cameraManager.CameraSync(syncCamera);
+                cameraSer = cameraManager.CameraSync(syncCamera, false);
                 UIController.Ins.HideAllUI();
                 events.WatchEvent(CoreEventCode.Camera_StopAuxiliary, OnStopAuxiliary);
             }

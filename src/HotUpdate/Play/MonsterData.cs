@@ -529,7 +529,7 @@ namespace HotUpdate.Play
                     Vector3 position3D;
                     // In the shadow state the cone sits on the ground height of the 2D position,
                     // not at the body's own height.
-                    if (Unit.State.HasEffective((int)State_Enums.Shadow))
+                    if (Unit.State.HasEffective(StateType.JUMPING))
                         position3D = MapTools.ToPosition3D(body.Position2D);
                     else
                         position3D = body.Position3D;

@@ -25,5 +25,9 @@ namespace HotUpdate.Play
         Voucher = 14,
         GoldBound = 15,
         Material = 16,
+        /// <summary>
+        /// 连续充值
+        /// </summary>
+        ContinuteCharge = 17,
     }
 }

@@ -25,6 +25,11 @@ namespace HotUpdate.UIExtern
         public List<TagData> Tags => tags;
 
         /// <summary>
+        /// 使用者挂在文本上的数据（聊天里是这条消息的 ChatItemData）
+        /// </summary>
+        public object userCustom;
+
+        /// <summary>
         /// 去掉标签后实际显示的文字
         /// </summary>
         public string ShowText => showText;
@@ -38,6 +43,15 @@ namespace HotUpdate.UIExtern
                 Parse(base.text);
                 if (isActiveAndEnabled) Build();
             }
+        }
+
+        /// <summary>
+        /// 立即重建：标记重排，重新摆放图标等对象（未显示时也摆）
+        /// </summary>
+        public void Geometry()
+        {
+            SetAllDirty();
+            Build();
         }
 
         protected override void OnEnable()
