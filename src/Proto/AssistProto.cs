@@ -4,7 +4,7 @@ using pbc = global::Google.Protobuf.Collections;
 namespace Proto {
 
   /// <summary>
-  /// One assist gift event: its time id.
+  /// One assist gift event: its time id and the taken gifts as a bit set.
   /// </summary>
   public sealed class AssistProto : ProtoMessage<AssistProto>, pb::IMessage<AssistProto> {
     private static readonly pb::MessageParser<AssistProto> _parser = new pb::MessageParser<AssistProto>(() => new AssistProto());
@@ -22,11 +22,26 @@ namespace Proto {
       }
     }
 
+    public const int PrizeStatusFieldNumber = 2;
+    private pb::ByteString prizeStatus_ = pb::ByteString.Empty;
+    /// <summary>领奖状态</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public pb::ByteString PrizeStatus {
+      get { return prizeStatus_; }
+      set {
+        prizeStatus_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
       if (Id != 0) {
         output.WriteRawTag(8);
         output.WriteInt32(Id);
+      }
+      if (PrizeStatus.Length != 0) {
+        output.WriteRawTag(18);
+        output.WriteBytes(PrizeStatus);
       }
     }
 
@@ -35,6 +50,9 @@ namespace Proto {
       int size = 0;
       if (Id != 0) {
         size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+      }
+      if (PrizeStatus.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeBytesSize(PrizeStatus);
       }
       return size;
     }
@@ -49,6 +67,10 @@ namespace Proto {
             break;
           case 8: {
             Id = input.ReadInt32();
+            break;
+          }
+          case 18: {
+            PrizeStatus = input.ReadBytes();
             break;
           }
         }

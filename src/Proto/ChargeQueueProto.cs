@@ -4,7 +4,7 @@ using pbc = global::Google.Protobuf.Collections;
 namespace Proto {
 
   /// <summary>
-  /// Continuous-charge state: whether the free prize was taken, and the charge record per tier.
+  /// Continuous-charge state: whether the free prize was taken, the charge record per tier, and the event id.
   /// </summary>
   public sealed class ChargeQueueProto : ProtoMessage<ChargeQueueProto>, pb::IMessage<ChargeQueueProto> {
     private static readonly pb::MessageParser<ChargeQueueProto> _parser = new pb::MessageParser<ChargeQueueProto>(() => new ChargeQueueProto());
@@ -32,6 +32,17 @@ namespace Proto {
       get { return charge_; }
     }
 
+    public const int IdFieldNumber = 3;
+    private int id_;
+    /// <summary>活动ID</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public int Id {
+      get { return id_; }
+      set {
+        id_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
       if (FreePrizeStatus != false) {
@@ -39,6 +50,10 @@ namespace Proto {
         output.WriteBool(FreePrizeStatus);
       }
       charge_.WriteTo(output, _repeated_charge_codec);
+      if (Id != 0) {
+        output.WriteRawTag(24);
+        output.WriteInt32(Id);
+      }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -48,6 +63,9 @@ namespace Proto {
         size += 1 + 1;
       }
       size += charge_.CalculateSize(_repeated_charge_codec);
+      if (Id != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+      }
       return size;
     }
 
@@ -65,6 +83,10 @@ namespace Proto {
           }
           case 18: {
             charge_.AddEntriesFrom(input, _repeated_charge_codec);
+            break;
+          }
+          case 24: {
+            Id = input.ReadInt32();
             break;
           }
         }

@@ -196,7 +196,7 @@ namespace HotUpdate.Play
             {
                 // The first load takes a unit from the pool, positions it, and hands it to the
                 // rocker. Release gives it back to the pool.
-                unit = AOT.Singleton<UnitFactory>.Ins.Take<UIUnit>((int)UnityFactoryType.Actor);
+                unit = AOT.Singleton<UnitFactory>.Ins.Take<UIUnit>((int)UnitType.HeroUnit);
                 unit.SetParent(modelParent);
                 unit.LoadHeroModel(asset, null, false, false);
                 unit.doShow = true;

@@ -39,7 +39,7 @@ namespace HotUpdate.Play
             ActorInfo proto = cellItem.Data as ActorInfo;
             // Releases the same HD key that SetData registered, so the key parts here must stay in
             // step with SetData.
-            HDID _HD = HDManager.GetHDID((int)ModuleLoad.actor_select_moudle, (int)ActorSelectMoudleHD.actorRole, proto.db.race, proto.db.id);
+            long _HD = HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, proto.db.race, proto.db.id);
             HDManager.Ins.ReleaseHD(_HD);
         }
 
@@ -53,7 +53,7 @@ namespace HotUpdate.Play
         {
             base.SetData(data);
             actor = data as ActorInfo;
-            HDID _HD = HDManager.GetHDID((int)ModuleLoad.actor_select_moudle, (int)ActorSelectMoudleHD.actorRole, actor.db.race, actor.db.id);
+            long _HD = HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, actor.db.race, actor.db.id);
             HDManager.Ins.RegisterHD(_HD, component.hD.gameObject);
             component.mTransform.name = "ActorRoleItem" + actor.db.id;
             // A hero with no proto is shown grayed out, without stars or the add/remove button,
@@ -127,9 +127,9 @@ namespace HotUpdate.Play
                 if (actor.proto != null)
                 {
                     RefreshBtnState();
-                    HDID _HD = HDManager.GetHDID((int)ModuleLoad.actor_select_moudle, (int)ActorSelectMoudleHD.actorRole, actor.db.race,actor.db.id,(long)ActorSelectMoudleHDItemHD.go);
+                    long _HD = HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, actor.db.race,actor.db.id,(long)ActorSelectMoudleHDItemHD.go);
                     HDManager.Ins.GetHDNode(_HD)?.SetState(false);
-                    HDID _HD2 = HDManager.GetHDID((int)ModuleLoad.actor_select_moudle, (int)ActorSelectMoudleHD.wuXing,actor.db.wuxing,actor.db.id,(long)ActorSelectMoudleHDItemHD.go);
+                    long _HD2 = HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing,actor.db.wuxing,actor.db.id,(long)ActorSelectMoudleHDItemHD.go);
                     HDManager.Ins.GetHDNode(_HD2)?.SetState(false);
 
                     

@@ -355,7 +355,7 @@ public class ActorResponser : BaseResponser
         heroKey.Decode(buf);
         var guid = heroKey.ToLong();
         int actorId = SocketByteUtil.ReadInt32(buf);
-        var hero = Singleton<UnitManager>.Ins.GetUnit(guid, eUnitType.Hero) as HeroData;
+        var hero = Singleton<UnitManager>.Ins.GetUnit(guid, UnitType.Hero) as HeroData;
         if (hero != null) {
             hero.actorId = actorId;
             // GetActorByActorId's result is used without a null check, unlike the star upgrade

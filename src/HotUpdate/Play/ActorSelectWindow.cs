@@ -143,17 +143,17 @@ namespace HotUpdate.Play
         protected override void OnRegisterHD()
         {
             base.OnRegisterHD();
-            // Race dots use SystemId.ACTOR as the middle key and element dots use 2. The child at
-            // index i maps to key i + 1. OnUnRegisterHD must build exactly the same IDs to release
-            // them.
+            // Race dots are ActorData's (ACTOR, 1, race) nodes and element dots its (ACTOR, 2,
+            // element) nodes. The child at index i maps to key i + 1. OnUnRegisterHD must build
+            // exactly the same IDs to release them.
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.ACTOR, (int)(i + 1)), component.careerHd.transform.GetChild(i).gameObject);
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, (int)(i + 1)), component.careerHd.transform.GetChild(i).gameObject);
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
             {
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, 2, (int)(i + 1)), component.wuXingHd.transform.GetChild(i).gameObject);
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, (int)(i + 1)), component.wuXingHd.transform.GetChild(i).gameObject);
             }
         }
 
@@ -162,12 +162,12 @@ namespace HotUpdate.Play
             base.OnUnRegisterHD();
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, (int)SystemId.ACTOR, (int)(i + 1)));
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, (int)(i + 1)));
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
             {
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)EventHD.System_Function_Tip, 2, (int)(i + 1)));
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, (int)(i + 1)));
             }
         }
 
@@ -1063,7 +1063,7 @@ namespace HotUpdate.Play
                 }
                 else
                 {
-                    unit = Singleton<UnitFactory>.Ins.Take<UIUnit>((int)UnitType.ShowHero);
+                    unit = Singleton<UnitFactory>.Ins.Take<UIUnit>((int)UnitType.HeroUnit);
                     unit.SetParent(component.modelParent.transform);
                     unit.LoadHeroModel(unitAsset);
                     unit.doShow = true;

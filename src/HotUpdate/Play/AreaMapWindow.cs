@@ -209,7 +209,7 @@ namespace HotUpdate.Play {
 
 
             // 传送装置
-            var staticList = unitManager.GetStaticUnitsByList((int)StaticUnitType.Portal);
+            var staticList = unitManager.GetStaticUnitsByList((int)UnitType.PORTAL);
             for (int i = 0, imax = staticList.Count; i < imax; i++) {
                 var portal = staticList[i] as PortalData;
                 var img = PopIMG();
@@ -224,7 +224,7 @@ namespace HotUpdate.Play {
                 iconList.Add(img);
             }
             // 据点
-            var staticList1 = unitManager.GetStaticUnitsByList((int)StaticUnitType.Post);
+            var staticList1 = unitManager.GetStaticUnitsByList((int)UnitType.POST);
             for (int i = 0, imax = staticList1.Count; i < imax; i++) {
                 var portal = staticList1[i] as PostData;
                 var img = PopIMG();

@@ -186,7 +186,7 @@ namespace HotUpdate.Play
         void OnHeroEnterView(object data)
         {
             var hero = data as HeroData;
-            if (!ActorsData.ContainsKey(hero.actorId) && hero.faction == 1 && hero.unitType == (int)UnitType.Unit)
+            if (!ActorsData.ContainsKey(hero.actorId) && hero.faction == 1 && hero.unitType == (int)UnitType.Hero)
             {
                 ActorsData.Add(hero.actorId, hero);
             }

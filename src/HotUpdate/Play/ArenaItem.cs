@@ -99,8 +99,8 @@ namespace HotUpdate.Play
 					component.countDown.text = string.Format(Lang.Ins.Get("第{0}赛季"), ManagedSingleton<Arena3V3Data>.Ins.SeasonTimeInfo.season) + ":";
 					component.timeTxt.text = TimeUtil.FormatTimeTODayOfYear((int)(ManagedSingleton<Arena3V3Data>.Ins.SeasonTimeInfo.startTime / 1000), '-') + "-" + TimeUtil.FormatTimeTODayOfYear((int)(ManagedSingleton<Arena3V3Data>.Ins.SeasonTimeInfo.endTime / 1000), '-');
 					component.mTransform.Find("CountDown1").GetComponent<Text>().text = Lang.Ins.Get("参赛时间:");
-					var item = ManagedSingleton<ActivityData>.Ins.GetLimitActivityItem((int)UI.ActiveLimitType.Arena3V3);
-					var db = ManagedSingleton<ActivityData>.Ins.GetLimitDbByFuncId((int)UI.ActiveLimitType.Arena3V3);
+					var item = ManagedSingleton<ActivityData>.Ins.GetLimitActivityItem((int)ActivityEnum.Arena3V3);
+					var db = ManagedSingleton<ActivityData>.Ins.GetLimitDbByFuncId((int)ActivityEnum.Arena3V3);
 					if (db != null)
 					{
 						string times = null;

@@ -53,7 +53,7 @@ namespace HotUpdate.Play
         public void Show()
         {
             // Show registers the red dot and re-enables clicks, undoing what InitUpStage disabled.
-            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((long)RedPointConditionType.RedPointAwakenBead, type), HD);
+            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((long)SystemId.AWAKEN, type), HD);
             SetBtnLogicUnRespond(false);
             Refresh();
         }
@@ -61,7 +61,7 @@ namespace HotUpdate.Play
         public void Hide()
         {
             // Hide must release every effect and kill the tween, or they outlive the card.
-            Singleton<HDManager>.Ins.ReleaseHD(HDManager.GetHDID((long)RedPointConditionType.RedPointAwakenBead, type), false);
+            Singleton<HDManager>.Ins.ReleaseHD(HDManager.GetHDID((long)SystemId.AWAKEN, type), false);
             ReleaseSelectedEffect();
             ReleaseMaxEffect();
             KillUpStageSequence();
@@ -82,7 +82,7 @@ namespace HotUpdate.Play
         {
             // InitUpStage sets the pre-animation state: clicks off, old icon full, new icon turned
             // 90 degrees and empty, level content hidden.
-            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((long)RedPointConditionType.RedPointAwakenBead, type), HD);
+            Singleton<HDManager>.Ins.RegisterHD(HDManager.GetHDID((long)SystemId.AWAKEN, type), HD);
             SetBtnLogicUnRespond(true);
 
             GameObjectUtil.SetActive(last_icon_img, true);

@@ -530,8 +530,8 @@ namespace HotUpdate.Play
        
         private void OnViewChange(object data)
         {
-            var windowType = (WindowType)data;
-            if (windowType != WindowType.RoleInfo)
+            var windowType = (int)data;
+            if (windowType != SystemId.ACTOR)
                 Close();
         }
 

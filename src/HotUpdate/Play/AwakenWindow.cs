@@ -365,7 +365,7 @@ namespace HotUpdate.Play
             }
 
             var modelDB = DB.Get<ModelDB>(db.monsterModel);
-            unit = UnitFactory.Ins.Take<UIUnit>((int)UnitType.UIModel);
+            unit = UnitFactory.Ins.Take<UIUnit>((int)UnitType.MONSTER);
             unit.SetParent(component.root.transform);
             unit.LoadUnitMode(db.monsterModel);
             unit.doShow = true;

@@ -16,7 +16,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)EOpenSystem.Backpack;
+            systemId = (int)SystemId.BAG;
             InitSystem();
         }
 

@@ -143,7 +143,7 @@ namespace HotUpdate.Play
                 //这个if进集合是因为addBagItemInputStr这个操作，有网络信息增加就必然有新增ID唯一的信息，也只有可能是从addBagItemInputStr操作增加的
                 if (!posKeyDic.ContainsKey(keyValue.Item1))
                 {
-                    TipsUtils.Error("错误");
+                    TipsUtils.OpenTips("错误");
                 }
                 else
                 {

@@ -177,8 +177,8 @@ namespace HotUpdate.Play
                     {
                         case 0:
                             if (sysId == 0)
-                                sysId = (int)SystemId.AstrologyWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.AstrologyWindow))
+                                sysId = (int)SystemId.CALL_ACTOR;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_ACTOR))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -187,8 +187,8 @@ namespace HotUpdate.Play
                             break;
                         case 1:
                             if (sysId == 0)
-                                sysId = (int)SystemId.DragonWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.DragonWindow))
+                                sysId = (int)SystemId.CALL_EQUIP;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_EQUIP))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -197,8 +197,8 @@ namespace HotUpdate.Play
                             break;
                         case 2:
                             if (sysId == 0)
-                                sysId = (int)SystemId.FairyLandWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.FairyLandWindow))
+                                sysId = (int)SystemId.CALL_PET;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_PET))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -207,8 +207,8 @@ namespace HotUpdate.Play
                             break;
                         case 3:
                             if (sysId == 0)
-                                sysId = (int)SystemId.HolePictureWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.HolePictureWindow))
+                                sysId = (int)SystemId.CALL_CARD;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_CARD))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -217,8 +217,8 @@ namespace HotUpdate.Play
                             break;
                         case 4:
                             if (sysId == 0)
-                                sysId = (int)SystemId.HoroscopeWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.HoroscopeWindow))
+                                sysId = (int)SystemId.CALL_RUNE;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_RUNE))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -227,8 +227,8 @@ namespace HotUpdate.Play
                             break;
                         case 5:
                             if (sysId == 0)
-                                sysId = (int)SystemId.Sow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.Sow))
+                                sysId = (int)SystemId.CALL_RING;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_RING))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -237,8 +237,8 @@ namespace HotUpdate.Play
                             break;
                         case 6:
                             if (sysId == 0)
-                                sysId = (int)SystemId.XiuxianWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.XiuxianWindow))
+                                sysId = (int)SystemId.ENCOUNTER;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.ENCOUNTER))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();
@@ -247,8 +247,8 @@ namespace HotUpdate.Play
                             break;
                         case 7:
                             if (sysId == 0)
-                                sysId = (int)SystemId.WakenWindow;
-                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.WakenWindow))
+                                sysId = (int)SystemId.CALL_NECKLACE;
+                            if (AOT.Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.CALL_NECKLACE))
                             {
                                 BaseRequester<ItemRequester>.Ins.UseItem(itemdata.idx, (int)InputNum);
                                 Close();

@@ -11,7 +11,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)eSystemId.Card;
+            systemId = (int)SystemId.CARD;
             // Either order of open and load completion reaches OnInitModule, since each handler
             // checks the other flag.
             InitSystem();

@@ -601,14 +601,14 @@ namespace HotUpdate.Play
         private void Buy()
         {
             if (isCanBug)
-                TipsUtils.OpenVoucherPopWindow(eGoods.ChargeFirst, buyId, RMB,0, OnBuyContinue);
+                TipsUtils.OpenVoucherPopWindow(BuyType.CHARGE_FIRST, buyId, RMB,0, OnBuyContinue);
         }
 
         private void OnBuyContinue()
         {
             // If the SDK does not take the payment, the purchase goes straight to the server
             // request. Either way, the buy time and the goods log are recorded at once.
-            bool isSdk = SDKHandler.Pay(RMB, eGoods.ChargeFirst, buyId, "", costName);
+            bool isSdk = SDKHandler.Pay(RMB, BuyType.CHARGE_FIRST, buyId, "", costName);
             
             if(!isSdk)
             {

@@ -269,7 +269,7 @@ namespace HotUpdate.Play
             {
                 WindowManager.Ins.Open<DungeonDefeatWindow>(UIRootType.UI, new DungeonDefeatWindow.Data()
                 {
-                    type = GameConfig.DungenonType.Winner,
+                    type = DungeonMapType.Conquer,
                     strongWayIds = ManagedSingleton<ConquerData>.Ins.ConquerDungeondb.strong.ToIntArr('=')
                 });
             }
@@ -277,7 +277,7 @@ namespace HotUpdate.Play
             {
                 WindowManager.Ins.Open<DungeonVictoryWindow>(UIRootType.UI, new DungeonVictoryWindow.Data()
                 {
-                    type = GameConfig.DungenonType.Winner
+                    type = DungeonMapType.Conquer
                 });
             }
 

@@ -123,7 +123,7 @@ namespace HotUpdate.Play
             dashIndex = -1;
             if (dashs != null)
             {
-                caster.State.Effective(UnitState.Dash);
+                caster.State.Effective(StateType.RUSHING);
                 DoDash();
             }
             else

@@ -580,7 +580,7 @@ namespace HotUpdate.Play
 
         private void OnOpenRulePop()
         {
-            TipsUtils.OpenCommonRulePop((int)CommonRuleId.DungeonClimb);
+            TipsUtils.OpenCommonRulePop(RuleDescribeId.CLIMB_DUNGEON);
         }
 
         private void OnLeaderChange(object data)

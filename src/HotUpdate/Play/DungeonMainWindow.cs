@@ -201,9 +201,9 @@ namespace HotUpdate.Play
         {
             // Any tab other than 0 shows the team dungeon rules.
             if(curSubId == 0)
-                TipsUtils.OpenCommonRulePop((int)CopyRule.材料副本, null);
+                TipsUtils.OpenCommonRulePop(RuleDescribeId.DUNGEON, null);
             else
-                TipsUtils.OpenCommonRulePop((int)CopyRule.组队副本, null);
+                TipsUtils.OpenCommonRulePop(RuleDescribeId.TEAM_DUNGEON, null);
         }
         #endregion
 

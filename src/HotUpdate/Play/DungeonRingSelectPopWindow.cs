@@ -50,7 +50,7 @@ namespace HotUpdate.Play
             dungeonInfo = data as BossDungeonInfoBase;
             // The ring dungeon fights with the team fixed by its own config. Every other dungeon
             // type edits the player's main team.
-            if (dungeonInfo.Type == (int)SceneEnum.RingDungeon)
+            if (dungeonInfo.Type == DungeonMapType.GodForce)
             {
                 teamId = dungeonInfo.db.BaseFightTeamId;
             }
@@ -205,8 +205,8 @@ namespace HotUpdate.Play
 
         private void OnShowUseJob()
         {
-            GameObjectUtil.SetActive(component.useJob, dungeonInfo.Type == (int)SceneEnum.RingDungeon);
-            if (this.dungeonInfo.Type == (int)SceneEnum.RingDungeon)
+            GameObjectUtil.SetActive(component.useJob, dungeonInfo.Type == DungeonMapType.GodForce);
+            if (this.dungeonInfo.Type == DungeonMapType.GodForce)
             {
                 int index = 0;
                 int[] notRace = dungeonInfo.GetForBidRace();
@@ -408,7 +408,7 @@ namespace HotUpdate.Play
         {
             // The guardian-blessing dungeon has its own requester. Every other type goes through
             // the ring dungeon's requester.
-            if (dungeonInfo.Type == (int)SceneEnum.GodProtectDungeon)
+            if (dungeonInfo.Type == DungeonMapType.YCDungeon)
             {
                 GodProtectDungeonRequester.Ins.RequestEnter();
             }

@@ -41,7 +41,7 @@ namespace HotUpdate.Play
             IsFullScreen = true;
             component = new DungeonRingShopComponent(Transform);
             // The shop is always tied to the ring dungeon's info, which is fetched once at init.
-            dungeonInfo = DungeonData.Ins.GetDungeonInfo<RingDungeonInfo>((int)SceneEnum.RingDungeon);
+            dungeonInfo = DungeonData.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonMapType.GodForce);
 
             ShopList = component.shopList.GetComponent<LoopScrollCellList>();
             ShopList.SetItemLogicDelegate(() =>

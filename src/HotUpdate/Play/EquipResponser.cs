@@ -6,48 +6,48 @@ namespace HotUpdate.Play
 {
     public class EquipResponser : BaseResponser
     {
-        public override int ModId => (int)CmdId.Equip;
+        public override int ModId => ActorEquipCMD.MOD_ID;
 
         protected override void OnInit()
         {
-            handlers.Add((int)CmdEquip.GetAllEquip, OnGetEquipAll);
-            handlers.Add((int)CmdEquip.ActiveEquip, OnGetEquipActive);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_GET_ALL_OK, OnGetEquipAll);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_ACTIVE_BROADCAST, OnGetEquipActive);
 
-            handlers.Add((int)CmdEquip.LvupEquipOk, OnEquipLvUpOk);
-            handlers.Add((int)CmdEquip.LvupEquipErr, OnEquipLvUpErr);
-
-
-            handlers.Add((int)CmdEquip.StrengthenEquipOk, OnEquipStrengthOk);
-            handlers.Add((int)CmdEquip.StrengthenEquipErr, OnEquipStrengthErr);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_LEVEL_UPGRADE_OK, OnEquipLvUpOk);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_UPGRADE_ERR, OnEquipLvUpErr);
 
 
-            handlers.Add((int)CmdEquip.ComposeEquipOk, OnEquipComposeOk);
-            handlers.Add((int)CmdEquip.ComposeEquipErr, OnEquipComposeErr);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_STRENGTH_OK, OnEquipStrengthOk);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_STRENGTH_ERR, OnEquipStrengthErr);
 
 
-            handlers.Add((int)CmdEquip.PutOnEquipOk, OnEquipPutOnOk);
-            handlers.Add((int)CmdEquip.PutOnEquipErr, OnEquipPutOnErr);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_COMPOSE_OK, OnEquipComposeOk);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_COMPOSE_ERR, OnEquipComposeErr);
 
 
-            handlers.Add((int)CmdEquip.TakeOffEquipOk, OnEquipTakeOffOk);
-            handlers.Add((int)CmdEquip.TakeOffEquipErr, OnEquipTakeOffErr);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_PUT_ON_OK, OnEquipPutOnOk);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_PUT_ON_ERR, OnEquipPutOnErr);
+
+
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_TAKE_OFF_OK, OnEquipTakeOffOk);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_TAKE_OFF_ERR, OnEquipTakeOffErr);
 
             //快速
-            handlers.Add((int)CmdEquip.QuickStrengthenEquipErr, OnEquipQuickErr);
-            handlers.Add((int)CmdEquip.QuickStrengthenEquipOk, OnEquipQuickOK);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_UPGRADE_QUICK_ERR, OnEquipQuickErr);
+            handlers.Add(ActorEquipCMD.S2C_ACTOR_EQUIP_UPGRADE_QUICK_OK, OnEquipQuickOK);
         }
 
         protected override void OnInitPriority()
         {
             // These success messages are parsed with priority. The error messages are not
             // registered here and use the default priority.
-            RegisterProtoPriority((int)CmdEquip.LvupEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
-            RegisterProtoPriority((int)CmdEquip.StrengthenEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
-            RegisterProtoPriority((int)CmdEquip.ComposeEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
-            RegisterProtoPriority((int)CmdEquip.PutOnEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
-            RegisterProtoPriority((int)CmdEquip.TakeOffEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_LEVEL_UPGRADE_OK,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_STRENGTH_OK,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_COMPOSE_OK,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_PUT_ON_OK,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_TAKE_OFF_OK,(int)PriorityLevel.PRIORITY); //优先解析
 
-            RegisterProtoPriority((int)CmdEquip.QuickStrengthenEquipOk,(int)PriorityLevel.PRIORITY); //优先解析
+            RegisterProtoPriority(ActorEquipCMD.S2C_ACTOR_EQUIP_UPGRADE_QUICK_OK,(int)PriorityLevel.PRIORITY); //优先解析
         }
 
         /// <summary>

@@ -188,7 +188,7 @@ namespace HotUpdate.Play
         {
             // Debug off, map not ready, run disabled or the tower map all force a full stop, even
             // if already running.
-            if (!DebugRunning || !Singleton<SceneModule>.Ins.MapInited || !runEnable || Singleton<SceneModule>.Ins.MapType == SceneTypeDefine.SceneType_TOWER)
+            if (!DebugRunning || !Singleton<SceneModule>.Ins.MapInited || !runEnable || Singleton<SceneModule>.Ins.MapType == DungeonMapType.Climb)
             {
                 Stop();
                 return;

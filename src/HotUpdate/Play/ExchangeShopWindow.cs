@@ -154,9 +154,9 @@ namespace HotUpdate.Play
         {
             // Only Gold changes update the label, and then it shows the Gold balance, not the
             // selected token's.
-            if ((int)data == (int)CurrencyId.Gold)
+            if ((int)data == (int)CurrencyType.Gold)
             {
-                component.currencyNum.text = ManagedSingleton<BagData>.Ins.GetValuesStr((int)CurrencyId.Gold);
+                component.currencyNum.text = ManagedSingleton<BagData>.Ins.GetValuesStr((int)CurrencyType.Gold);
             }
         }
 

@@ -7,5 +7,13 @@ namespace HotUpdate.Play
     {
         public int index;
         public string str;
+
+        /// <summary>
+        /// 把内容按序号存到本地（ChatOtherData.OnLoad 按同一键读回）
+        /// </summary>
+        public void Save()
+        {
+            AttrSaveMGR.SetString("chat_useful_" + index, str);
+        }
     }
 }
