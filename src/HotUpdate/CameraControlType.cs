@@ -26,5 +26,9 @@ namespace HotUpdate
         /// 宴会
         /// </summary>
         Banquet = 18,
+        /// <summary>
+        /// 同步另一个相机（CameraSync），摆 Pose 时用
+        /// </summary>
+        Sync = 12,
     }
 }

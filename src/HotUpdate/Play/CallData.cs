@@ -246,6 +246,15 @@ namespace HotUpdate.Play
                 data.promise = promise;
             }
         }
+        /// <summary> 更新召唤等级，进度不变</summary>
+        public void UpdateCallClientData(int type, int level)
+        {
+            CallClientData data = GetCallClientDataByType(type);
+            if (data != null)
+            {
+                UpdateCallClientData(type, level, data.progress);
+            }
+        }
         /// <summary> 更新召唤等级和进度</summary>
         public void UpdateCallClientData(int type, int level, int progress)
         {

@@ -12,8 +12,8 @@ namespace HotUpdate.Play
         public const int NewBee2 = 3001;
         public const int Get_Hunt_Prize = SystemId.PASS;
         public const int Hunt_Tip = SystemId.PERMIT_HUNT;
-        public const int Level_Tip = SystemId.PERMIT_LEVEL;
-        public const int Dungeon_Tip = SystemId.PERMIT_DUNGEON;
+        public const int Level_Tip = SystemId.PERMIT_DUNGEON; // 关卡战令（PermitData 按 PermitType.Dungeon 判断）
+        public const int Dungeon_Tip = SystemId.PERMIT_LEVEL; // 等级战令（PermitData 按 PermitType.Level 判断）
         public const int Call_Tip = SystemId.PERMIT_CALL;
         public const int Momentum_Levelup_Prize = SystemId.BATTLE_PASS;
         public const int Role_Level_Tip = SystemId.ACTOR_BATTLE_PASS;

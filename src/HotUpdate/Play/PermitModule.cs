@@ -21,8 +21,8 @@ namespace HotUpdate.Play
         }
         protected override void LoadDB()
         {
-            LoadDB<PassLevelTaskTargetDB>("Db/passLevelTaskTarget.bytes", false, DbLoadTgt.TgtServer);
-            LoadDB<PermitBuyDB>("Db/permitBuy.bytes", true, DbLoadTgt.TgtServer);
+            LoadDB<PassLevelTaskTargetDB>("Db/passLevelTaskTarget.bytes", false);
+            LoadDB<PermitBuyDB>("Db/permitBuy.bytes", true);
         }
 
         /// <summary>

@@ -95,10 +95,10 @@ namespace HotUpdate.Play
                 component.Toggle2TxtT.text = Lang.Ins.Get("关卡增益卡");
                 component.Toggle3TxtT.text = Lang.Ins.Get("等级增益卡");
                 component.Toggle4TxtT.text = Lang.Ins.Get("召唤增益卡");
-                labelToggleGroup.childs[0].data = (int)DefaultHDCfg.狩猎战令;
-                labelToggleGroup.childs[1].data = (int)DefaultHDCfg.关卡战令;
-                labelToggleGroup.childs[2].data = (int)DefaultHDCfg.等级战令;
-                labelToggleGroup.childs[3].data = (int)DefaultHDCfg.召唤战令;
+                labelToggleGroup.childs[0].data = (int)SystemId.PERMIT_HUNT;
+                labelToggleGroup.childs[1].data = (int)SystemId.PERMIT_DUNGEON;
+                labelToggleGroup.childs[2].data = (int)SystemId.PERMIT_LEVEL;
+                labelToggleGroup.childs[3].data = (int)SystemId.PERMIT_CALL;
             }
             else if (curWinType == 155)
             {
@@ -107,10 +107,10 @@ namespace HotUpdate.Play
                 component.Toggle2TxtT.text = Lang.Ins.Get("装备战令");
                 component.Toggle3TxtT.text = Lang.Ins.Get("宠物战令");
                 component.Toggle4TxtT.text = Lang.Ins.Get("神契战令");
-                labelToggleGroup.childs[0].data = (int)DefaultHDCfg.古神战令;
-                labelToggleGroup.childs[1].data = (int)DefaultHDCfg.装备战令;
-                labelToggleGroup.childs[2].data = (int)DefaultHDCfg.宠物战令;
-                labelToggleGroup.childs[3].data = (int)DefaultHDCfg.神契战令;
+                labelToggleGroup.childs[0].data = (int)SystemId.ACTOR_BATTLE_PASS;
+                labelToggleGroup.childs[1].data = (int)SystemId.EQUIP_BATTLE_PASS;
+                labelToggleGroup.childs[2].data = (int)SystemId.PET_BATTLE_PASS;
+                labelToggleGroup.childs[3].data = (int)SystemId.CARD_BATTLE_PASS;
             }
             // Tab data may have just changed, so old red-dot bindings are released before new ones
             // are made.
@@ -175,8 +175,8 @@ namespace HotUpdate.Play
             for (int i = 0; i < labelToggleGroup.childs.Count; i++)
             {
                 var node = labelToggleGroup.childs[i].transform.Find("HD").gameObject;
-                // Each tab's data holds a DefaultHDCfg value, which keys its red dot.
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((DefaultHDCfg)(int)labelToggleGroup.childs[i].data), node);
+                // Each tab's data holds its system id, which keys its red dot.
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)labelToggleGroup.childs[i].data), node);
             }
         }
 
@@ -186,7 +186,7 @@ namespace HotUpdate.Play
             for (int i = 0; i < labelToggleGroup.childs.Count; i++)
             {
                 var node = labelToggleGroup.childs[i].transform.Find("HD").gameObject;
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((DefaultHDCfg)(int)labelToggleGroup.childs[i].data), node);
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)labelToggleGroup.childs[i].data), node);
             }
         }
 
@@ -297,27 +297,27 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Maps the selected tab's DefaultHDCfg value to a PermitType; unknown ids give None.
+        /// Maps the selected tab's system id to a PermitType; unknown ids give None.
         /// </summary>
         private PermitType GetPermitType()
         {
             switch (curSystemId)
             {
-                case (int)DefaultHDCfg.狩猎战令:
+                case (int)SystemId.PERMIT_HUNT:
                     return PermitType.Hunt;
-                case (int)DefaultHDCfg.关卡战令:
+                case (int)SystemId.PERMIT_DUNGEON:
                     return PermitType.Dungeon;
-                case (int)DefaultHDCfg.等级战令:
+                case (int)SystemId.PERMIT_LEVEL:
                     return PermitType.Level;
-                case (int)DefaultHDCfg.召唤战令:
+                case (int)SystemId.PERMIT_CALL:
                     return PermitType.Call;
-                case (int)DefaultHDCfg.古神战令:
+                case (int)SystemId.ACTOR_BATTLE_PASS:
                     return PermitType.Actor;
-                case (int)DefaultHDCfg.装备战令:
+                case (int)SystemId.EQUIP_BATTLE_PASS:
                     return PermitType.Equip;
-                case (int)DefaultHDCfg.宠物战令:
+                case (int)SystemId.PET_BATTLE_PASS:
                     return PermitType.Pet;
-                case (int)DefaultHDCfg.神契战令:
+                case (int)SystemId.CARD_BATTLE_PASS:
                     return PermitType.Card;
                 default:
                     return PermitType.None;

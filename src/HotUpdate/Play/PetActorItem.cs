@@ -1,5 +1,6 @@
 using System;
 using AOT;
+using HotUpdate.UIExtern;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -95,7 +96,7 @@ namespace HotUpdate.Play {
 
                 // The first load takes a unit from the factory pool and places it under
                 // modelParent at a fixed offset of (0, -75, -600).
-                unit = Singleton<UnitFactory>.Ins.Take<UIUnit>(UnitType.PLAYER);
+                unit = Singleton<UnitFactory>.Ins.Take<UIUnit>(UnitType.Player);
                 unit.SetParent(component.modelParent.transform);
                 unit.LoadUnitMode(unitAsset);
                 unit.doShow = true;

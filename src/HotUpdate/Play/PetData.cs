@@ -24,7 +24,7 @@ namespace HotUpdate.Play
         /// -1 means no target; Targeter depends on this sentinel.
         /// </summary>
         public long target = -1;
-        public override int Type => (int)EntityType.Pet;
+        public override int Type => UnitType.PET;
 
         public override bool IsOurSelf => OwnerId == GlobalModule.SelfData.Guid;
 
@@ -39,7 +39,7 @@ namespace HotUpdate.Play
         /// <summary>
         /// The owner is looked up once and cached; Release clears the cache.
         /// </summary>
-        public HeroData Owner { get { return mOwner == null ? (mOwner = AOT.Singleton<UnitManager>.Ins.GetUnit(OwnerId, (int)EntityType.Hero)as HeroData) : mOwner; } }
+        public HeroData Owner { get { return mOwner == null ? (mOwner = AOT.Singleton<UnitManager>.Ins.GetUnit(OwnerId, UnitType.HERO)as HeroData) : mOwner; } }
         public void Init(long guid, PetDB db)
         {
             Init(guid);

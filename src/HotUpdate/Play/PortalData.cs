@@ -9,7 +9,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class PortalData : StaticUnitData
     {
-        public override int Type => (int)EntityType.Portal;
+        public override int Type => UnitType.PORTAL;
 
         public PortalDB Db { get; private set; }
 

@@ -54,7 +54,7 @@ namespace HotUpdate.Play
             // When a pose auxiliary camera is already running or the camera is disabled, the data
             // is kept but no clip or camera is started. DoExecute then waits on autoOver or the 20
             // s timeout.
-            if (cameraManager.RunningAuxiliaryCamera(AuxiliaryCameraType.POSE))
+            if (cameraManager.RunningAuxiliaryCamera((int)CameraControlType.Sync))
                 return;
             if (cameraManager.CameraEnabled == false)
                 return;
@@ -202,7 +202,7 @@ namespace HotUpdate.Play
                     againDoEnter = true;
                     return true;
                 }
-                return data.State == BehaviorState.cooling;
+                return data.State == StateType.INVALID;
             }
             else
                 return Status == ActionStatus.Running;

@@ -11,7 +11,7 @@ namespace HotUpdate.Play
     {
         private IWall wall;
         private bool isInside;
-        public override int Type => (int)EntityType.Post;
+        public override int Type => UnitType.POST;
 
         public SavageLandPost Post { get; private set; }
 

@@ -296,7 +296,7 @@ namespace HotUpdate.Play
                     var sunDryDb = RoleUtils.SundryDb;
                     var itemData = new CommonItemData
                     {
-                        Id = (int)CurrenciesID.GOLD,
+                        Id = (int)CurrencyType.GoldBound,
                         IntNum = sunDryDb.LOVE_PRIZE_gold_bound
                     };
                     List<CommonItemData> items = new List<CommonItemData> { itemData };

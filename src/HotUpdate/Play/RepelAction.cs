@@ -248,7 +248,7 @@ namespace HotUpdate.Play
 				{
 					// Only a new, non-miss hit from another serial re-enters. This avoids
 					// duplicate floating text.
-					if((data as HitData).hurt != null && (data as HitData).hurt.type != DamageType.MISS && (data as HitData).hurt.ser != this.data.ser)
+					if((data as HitData).hurt != null && (data as HitData).hurt.type != HurtType.DODGE && (data as HitData).hurt.ser != this.data.ser)
 					{ // 文字飘减少重复（击退同效果技能，然击退中再次受到攻击，会增加击退“表现”时间）
 						againDoEnter = true;
 					}

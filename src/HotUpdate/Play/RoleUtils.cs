@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
+using AOT;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 using Vector4 = UnityEngine.Vector4;

@@ -66,7 +66,7 @@ namespace HotUpdate.Play
         {
             Layer = quality;
             //引导通知 点击左边的类目
-            ManagedSingleton<CallData>.Ins.UpdateCallClientData((int)ECallClient.callClientRuneLayer, Layer + 1);
+            ManagedSingleton<CallData>.Ins.UpdateCallClientData(CallType.CallRune, Layer + 1);
         }
 
         public void SetRuneLevel(int id, int level)
@@ -81,7 +81,7 @@ namespace HotUpdate.Play
                     // levels. For example, 3 runes with max 10 need a total of 30.
                     if (GetTotalLevel(Layer) >= GetNeedLevel(Layer))
                     {
-                        ManagedSingleton<CallData>.Ins.UpdateCallClientData((int)ECallClient.callClientRuneLayer, Layer + 2);
+                        ManagedSingleton<CallData>.Ins.UpdateCallClientData(CallType.CallRune, Layer + 2);
                     }
                 }
             }

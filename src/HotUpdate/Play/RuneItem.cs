@@ -209,7 +209,7 @@ namespace HotUpdate.Play
                 TipsUtils.OpenCommonItemLackTips(runeInfo.costId, Lang.Ins.Get("{0}不足，无法激活"));
                 return;
             }
-            HotUpdate.BaseRequester<RuneRequester>.Ins.OnRuneUpgrade(runeInfo.id);
+            BaseRequester<RuneRequester>.Ins.OnRuneUpgrade(runeInfo.id);
         }
 
         private void OnBtnfastUpgrade()
@@ -271,7 +271,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            HotUpdate.BaseRequester<RuneRequester>.Ins.OnRuneUpgrade(runeInfo.id);
+            BaseRequester<RuneRequester>.Ins.OnRuneUpgrade(runeInfo.id);
         }
         
         /// <summary>
@@ -282,7 +282,7 @@ namespace HotUpdate.Play
         {
             if (ManagedSingleton<BagData>.Ins.GetBagItemCount(runeInfo.costId) == 0)
                 return;
-            HotUpdate.BaseRequester<ItemRequester>.Ins.ResolveItem(
+            BaseRequester<ItemRequester>.Ins.ResolveItem(
                 ManagedSingleton<BagData>.Ins.GetBagAllIdx(runeInfo.costId), BagType.bag);
             component.upgradeBtn.enabled = false;
         }

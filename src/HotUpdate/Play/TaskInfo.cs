@@ -96,9 +96,9 @@ namespace HotUpdate.Play
 
         private void GetDB(int taskType)
         {
-            switch ((CfgTaskType)taskType)
+            switch (taskType)
             {
-                case CfgTaskType.Task_Dungeons:
+                case TaskType.DUNGEON:
                     Db = DB.Get<CopyTaskDB>(Id);
                     break;
                 default:

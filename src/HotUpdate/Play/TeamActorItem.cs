@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using HotUpdate.UIExtern;
+using AOT;
 using UnityEngine;
 using UnityEngine.UI;
 using HotUpdate.UI;

@@ -1,5 +1,6 @@
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
+using AOT;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -248,7 +248,7 @@ namespace HotUpdate.Play
 				}
 			}
 			
-			Singleton<ViewManager>.Ins.Open<MainTeam>(UIRootType.MainUI, null, true);
+			Singleton<ViewManager>.Ins.Open<MainTeam>(UIRootType.MainUI, data: null, playOpenAnim: true);
 			
 			Singleton<EventModule>.Ins.TriggerEvent(EventId.TeamEnter);
 		}
@@ -326,7 +326,7 @@ namespace HotUpdate.Play
 		{
 			// The hero id is read from the buffer before the team id, and the team id is only read
 			// when the hero is a known team unit.
-			var hero = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(buf), CampType.team) as HeroData;
+			var hero = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(buf), UnitType.HERO) as HeroData;
 			if (hero != null) {
 				hero.teamId = SocketByteUtil.ReadInt32(buf);
 			}
@@ -390,7 +390,7 @@ namespace HotUpdate.Play
 			// full-team auto-enter is checked again with the smaller roster.
 			heroId.Decode(buf);
 			ManagedSingleton<TeamData>.Ins.RemoveMember(heroId);
-			Singleton<UnitManager>.Ins.RemoveUnit(heroId.ToLong(), CampType.team);
+			Singleton<UnitManager>.Ins.RemoveUnit(heroId.ToLong(), UnitType.HERO);
 			ManagedSingleton<TeamModule>.Ins.CheckFullAndAutoEnter();
 			Singleton<EventModule>.Ins.TriggerEvent(EventId.TeamMemberLeave);
 		}

@@ -1,4 +1,5 @@
 using LitJson;
+using AOT;
 using UnityEngine;
 using UnityEngine.UI;
 

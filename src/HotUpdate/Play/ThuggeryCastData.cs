@@ -113,7 +113,7 @@ namespace HotUpdate.Play
                 caster.Body.SetPostion(casterPosition, false);
                 if (caster.Focused)
                 {
-                    SceneController.Ins.ValidateView(false, Play.MoveState.SKILL_MOVE, casterPosition);
+                    SceneController.Ins.ValidateView(false, MoveState.SKILL_MOVE, casterPosition);
                 }
                 casterPosition = Vector3.zero;
             }

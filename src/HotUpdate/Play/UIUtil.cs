@@ -15,11 +15,11 @@ namespace HotUpdate.Play
         {
             return at switch
             {
-                (int)AttType.Gold => "attr_gold.png",
-                (int)AttType.Mu => "attr_mu.png",
-                (int)AttType.Tu => "attr_tu.png",
-                (int)AttType.Water => "attr_water.png",
-                (int)AttType.Fire => "attr_fire.png",
+                (int)WuXingType.Jin => "attr_gold.png",
+                (int)WuXingType.Mu => "attr_mu.png",
+                (int)WuXingType.Tu => "attr_tu.png",
+                (int)WuXingType.Shui => "attr_water.png",
+                (int)WuXingType.Huo => "attr_fire.png",
                 _ => string.Empty,
             };
         }

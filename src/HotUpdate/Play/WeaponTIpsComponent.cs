@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using AOT;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -758,7 +759,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
             {
                 // Material cards show a localized word colored by their quality instead of a
                 // quality sprite, and hide the suit badge.
-                component.qua_Txt.text = UI.ColorUtil.GetColorStr(Singleton<Lang>.Ins.Get("材料"), ManagedSingleton<CardData>.Ins.materialCardColor[card.itemBaseDB.quality,0]);
+                component.qua_Txt.text = ColorUtil.GetColorStr(Singleton<Lang>.Ins.Get("材料"), ManagedSingleton<CardData>.Ins.materialCardColor[card.itemBaseDB.quality,0]);
                 component.qua_Txt.fontSize = quaSize;
                 GameObjectUtil.SetActive(component.rbIcon_Ima, false);
             }
@@ -897,13 +898,13 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
                 // GetSuit for the highlight to match.
                 if (cardSuits[i] == activeSuit)
                 {
-                    suitValueTxtBuilder.Append(UI.ColorUtil.GetColorStr(cardSuits[i].count, isLegend ? legendColor : activeColor));
-                    valueBuilder.Append(UI.ColorUtil.GetColorStr(ManagedSingleton<CardData>.Ins.GetSuitValue(cardSuits[i]), isLegend ? legendColor : activeColor));
+                    suitValueTxtBuilder.Append(ColorUtil.GetColorStr(cardSuits[i].count, isLegend ? legendColor : activeColor));
+                    valueBuilder.Append(ColorUtil.GetColorStr(ManagedSingleton<CardData>.Ins.GetSuitValue(cardSuits[i]), isLegend ? legendColor : activeColor));
                 }
                 else
                 {
-                    suitValueTxtBuilder.Append(UI.ColorUtil.GetColorStr(cardSuits[i].count, UI.ColorUtil.EColor.PURE_WHITE));
-                    valueBuilder.Append(UI.ColorUtil.GetColorStr(ManagedSingleton<CardData>.Ins.GetSuitValue(cardSuits[i]), textColor));
+                    suitValueTxtBuilder.Append(ColorUtil.GetColorStr(cardSuits[i].count, ColorUtil.EColor.PURE_WHITE));
+                    valueBuilder.Append(ColorUtil.GetColorStr(ManagedSingleton<CardData>.Ins.GetSuitValue(cardSuits[i]), textColor));
                 }
             }
 
