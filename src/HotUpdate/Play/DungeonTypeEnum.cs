@@ -8,7 +8,7 @@ namespace HotUpdate.Play
         MATERIAL_GOLD = DungeonMapType.XiYou,       // 金币
         MATERIAL_JEWEL = DungeonMapType.NanYou,     // 钻石
         MATERIAL_HOLY_CAVE = DungeonMapType.Rune,   // 符印
-        MATERIAL_EQUIP = DungeonMapType.Necklace,   // 项链
+        MATERIAL_EQUIP = DungeonMapType.XiKe,       // 法术（技能书）
         MORRIS_TOWER = DungeonMapType.Climb,        // 爬塔
         WEIKE_RING = DungeonMapType.GodForce,       // 戒指
         MATERIAL_BOSS = DungeonMapType.OthersBoss,
