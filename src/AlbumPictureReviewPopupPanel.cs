@@ -112,7 +112,7 @@ public class AlbumPictureReviewPopupPanel : MonoBehaviour
         data = _data;
         // Activated before filling so the picture item's own Awake has run first.
         gameObject.SetActive(true);
-        pictureItem.SetData(_data);
+        pictureItem.SetData(_data, null);
         SetState();
     }
 

@@ -3,6 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using cfg;
 using DG.Tweening;
 using GameCore;
+using HotUpdate;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

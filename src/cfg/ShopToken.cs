@@ -58,6 +58,13 @@ json = _json;
     /// </summary>
     public int Type { get; private set; }
     /// <summary>
+    /// Values of Type (道具类型) the code names; 3 is the diamond shop.
+    /// </summary>
+    public static class TokenTyp
+    {
+        public const int ADTicketToken = 4;
+    }
+    /// <summary>
     /// 对应内购ID
     /// </summary>
     public int IAPID { get; private set; }
