@@ -131,7 +131,8 @@ public class CampSkyscraperPanel : BasePanel
         _textStepProgress.text = LocalizationMgr.GetFormatTextValue("UI_CampPanel_9", $"{_ibd.Step}/{target}");
         // Float division gives a fill in 0..1, e.g. Step 3 of target 12 gives 0.25.
         _bar.fillAmount = (_ibd.Step) / (float)target;
-        _reward.SetData(_pid.GetItemDataOne(_rewardTable[_ibd.StepLvl].DropID), hideNum: true);
+        _reward.SetData(_pid.GetItemDataOne(_rewardTable[_ibd.StepLvl].DropID));
+        _reward.text_num.gameObject.SetActive(false);
 
         _eventAggregator = ea;
     }
@@ -210,7 +211,8 @@ public class CampSkyscraperPanel : BasePanel
         // rewards repeat from the first row.
         _ibd.StepLvl = (_ibd.StepLvl - 1) % _rewardTable.DataList.Count + 1; ;
         target = _rewardTable[_ibd.StepLvl].Step;
-        _reward.SetData(_pid.GetItemDataOne(_rewardTable[_ibd.StepLvl].DropID), hideNum: true);
+        _reward.SetData(_pid.GetItemDataOne(_rewardTable[_ibd.StepLvl].DropID));
+        _reward.text_num.gameObject.SetActive(false);
         _textStepProgress.text = LocalizationMgr.GetFormatTextValue("UI_CampPanel_9", $"{_ibd.Step}/{target}");
         SetPrice();
         // Uploads only after Step and StepLvl have both been updated.

@@ -1,4 +1,5 @@
 using asap.core;
+using GameCore;
 using System;
 using System.Collections;
 using System.Collections.Generic;

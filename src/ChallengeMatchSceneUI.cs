@@ -56,8 +56,8 @@ public class ChallengeMatchSceneUI : MonoBehaviour
 
         // Indexes 0, 1 and 2 are read as card, ticket and cash, so the drop must yield at least
         // three items in that order.
-        text_num_ticket.text = "x" + ConvertTools.GetNumberString(rewards[1].count);
-        text_num_cash.text = "x" + ConvertTools.GetNumberString(rewards[2].count);
+        text_num_ticket.text = "x" + ConvertTools.GetNumberString((int)rewards[1].count);
+        text_num_cash.text = "x" + ConvertTools.GetNumberString((int)rewards[2].count);
         text_num_card.text = "x" + rewards[0].count;
 
         var itemData = GContext.container.Resolve<Tables>().TbItem.GetOrDefault(rewards[0].id);

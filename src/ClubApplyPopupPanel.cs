@@ -67,7 +67,7 @@ public class ClubApplyPopupPanel : MonoBehaviour
             // way.
             if (isHas)
             {
-                GContext.container.Resolve<ClubService>().HandleApply(false);
+                GContext.container.Resolve<ClubService>().HandleApply(false, "");
             }
 
             OnClose();

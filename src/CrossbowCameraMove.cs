@@ -83,7 +83,7 @@ public class CrossbowCameraMove : MonoBehaviour
             HandController = handAB.GetComponent<HandController>();
             if (crossbow != null)
             {
-                this.HandController.SetHandTargets(crossbow.RightHandTargets, crossbow.LeftHandTargets);
+                this.HandController.SetHandTargets(crossbow.RightHandTargets, crossbow.LeftHandTargets, null);
             }
         }
     }

@@ -73,7 +73,7 @@ public class EventAdvertPopupPanel : BasePanel
     private void Init()
     {
         // When the pack is closed, the panel destroys itself instead of showing stale content.
-        if (shopData.IsOpenVIPAdGiftPack())
+        if (shopData.IsOpenAdPack())
         {
             adConfig = shopData.GetVIPAdPackConfig();
             var dropData = _tables.TbDrop.GetOrDefault(adConfig.Reward);
@@ -82,7 +82,7 @@ public class EventAdvertPopupPanel : BasePanel
             // hold at least two entries.
             if (itemDropPackage.ItemDisplay.Count > 0)
             {
-                var itemNumber = GContext.container.Resolve<PlayerItemData>().ShowItemDropPackage(0, itemDropPackage);
+                var itemNumber = GContext.container.Resolve<PlayerItemData>().ShowItemDropPackage(itemDropPackage);
                 rewardItem1.SetData(itemDropPackage.ItemDisplay[0], itemNumber[0]);
                 rewardItem2.SetData(itemDropPackage.ItemDisplay[1], itemNumber[1]);
             }

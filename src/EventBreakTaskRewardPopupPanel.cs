@@ -20,7 +20,7 @@ public class EventBreakTaskRewardPopupPanel : MonoBehaviour
     /// </summary>
     public void Init(ItemData rewardItem, int tunnelIdx, Action claimMark = null)
     {
-        reward.SetData(rewardItem, needClaimTips: true, useCalculate: true);
+        reward.SetData(rewardItem);
 
         for (int i = 0; i < gemBanners.Length; i++)
             gemBanners[i].SetActive(i == tunnelIdx);

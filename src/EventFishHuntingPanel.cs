@@ -360,7 +360,7 @@ public class EventFishHuntingPanel : MonoBehaviour
         DOTween.To(() => gold, x => gold = x, add, 1f)
             .OnUpdate(() =>
             {
-                text_num.text = gold.GetNumberString2();
+                text_num.text = ConvertTools.GetNumberString2(gold);
                 text_num_buff.text = text_num.text;
             });
     }

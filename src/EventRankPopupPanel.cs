@@ -380,7 +380,7 @@ public class EventRankPopupPanel : MonoBehaviour
 		LoadBg(rankInit.BgTitle);
 		PlayerItemData playerItemData = GContext.container.Resolve<PlayerItemData>();
 		text_title.text = LocalizationMgr.GetText(rankInit.Title_l10n_key);
-		require.SetData(item, 1f, can_click: true, is_event: false, is_hook_open: false);
+		require.SetData(item, 1f, true);
 		((Component)require.text_num).gameObject.SetActive(false);
 		List<int> targetList = rankInit.TargetList;
 		// Position of the current target in the list, used as the number of finished milestones;

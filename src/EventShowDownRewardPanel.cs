@@ -96,12 +96,12 @@ public class EventShowDownRewardPanel : MonoBehaviour
         var gold = 0;
         DOTween.To(() => gold, x => gold = x, add, 1.0f).OnUpdate(() =>
         {
-            text_num.text = gold.GetNumberString2();
+            text_num.text = ConvertTools.GetNumberString2(gold);
         });
         var s = 0;
         DOTween.To(() => s, x => s = x, score, 1.0f).OnUpdate(() =>
         {
-            text_bonus.text = s.GetNumberString2();
+            text_bonus.text = ConvertTools.GetNumberString2(s);
         });
     }
 }

@@ -94,14 +94,14 @@ public class EventShowDownRewardPopupPanel : MonoBehaviour
         var endTime = smallGameData.GetEndTime();
         var all = endTime - ZZTimeHelper.UtcNow().UtcNowOffset();
         // Set once straight away because Interval first fires only after one second.
-        text_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end", all.ConvertTime2());
+        text_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end", ConvertTools.ConvertTime2(all));
 
         // Disposed in OnClickClose just before the panel is destroyed.
         _timer = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(_ =>
         {
             all = endTime - ZZTimeHelper.UtcNow().UtcNowOffset();
 
-            text_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end", all.ConvertTime2());
+            text_time.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end", ConvertTools.ConvertTime2(all));
         });
         
         // The score per chip comes from the first config row.

@@ -1065,6 +1065,15 @@ namespace GameCore
             return false;
         }
 
+        /// <summary>
+        /// The row of the ad step the player is on; once every step is watched, the last row.
+        /// </summary>
+        public cfg.AdConfig GetVIPAdPackConfig()
+        {
+            var tables = _tables.TbAdConfig.DataList;
+            return tables[Math.Min(VIPAdPackData.index, tables.Count - 1)];
+        }
+
         public bool IsShowVIPAdTimer()
         {
             var tables = _tables.TbAdConfig.DataList;

@@ -19,6 +19,7 @@ namespace GameCore
 
         public static UIManager Instance { get; private set; }
         public Canvas UICanvas { get; private set; }
+        public Camera UICamera => UICanvas.worldCamera;
         UnityEngine.UI.GraphicRaycaster graphicRaycaster { get; set; }
         public RectTransform RectTrans { get; private set; }
         public ScreenType screenType { get; private set; }

@@ -12,6 +12,7 @@ public sealed class HeistSequence :  Bright.Config.BeanBase
         if(!_json["SpecialItemCount"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  SpecialItemCount = (int)_json["SpecialItemCount"];
         if(!_json["DrawCount"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  DrawCount = (int)_json["DrawCount"];
         if(!_json["FinalReward"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  FinalReward = (int)_json["FinalReward"];
+        if(!_json["Weight"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  Weight = (int)_json["Weight"];
     }
 
     public static HeistSequence DeserializeHeistSequence(SimpleJSON.JSONNode _json)
@@ -24,6 +25,10 @@ public sealed class HeistSequence :  Bright.Config.BeanBase
     public int SpecialItemCount { get; private set; }
     public int DrawCount { get; private set; }
     public int FinalReward { get; private set; }
+    /// <summary>
+    /// 随机权重
+    /// </summary>
+    public int Weight { get; private set; }
 
     public const int __ID__ = 1336687716;
     public override int GetTypeId() => __ID__;
@@ -45,6 +50,7 @@ public sealed class HeistSequence :  Bright.Config.BeanBase
         + "SpecialItemCount:" + SpecialItemCount + ","
         + "DrawCount:" + DrawCount + ","
         + "FinalReward:" + FinalReward + ","
+        + "Weight:" + Weight + ","
         + "}";
     }
 }

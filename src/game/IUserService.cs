@@ -40,6 +40,7 @@ namespace game
         Task<(string playFabId, int lv)> GetPlayLv(string playFabId);
         int GetPlayerLv(string playFabId);
         void SetPlayerLv(string playFabId, int lv);
+        void UpdateProfileLv();
         PlayInfo GetPlayInfo(string id);
         void SetPlayInfo(string playFabId, string name, string avatarUrl);
     }
