@@ -74,7 +74,7 @@ public class EventDailyTaskPopupPanel : BasePanel
 
         base.Start();
         btn_close.onClick.AddListener(OnClose);
-        container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
+        GContext.container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
 
         SetData();
         disposables.Add(GContext.OnEvent<QuestRewardEvent>().Subscribe(QuestRewardEvent));
@@ -109,7 +109,7 @@ public class EventDailyTaskPopupPanel : BasePanel
             {
                 // When the day ends the event is set again and the panel closes, so it does not
                 // show old daily tasks.
-                container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
+                GContext.container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
                 OnClose();
                 yield break;
             }
@@ -147,7 +147,7 @@ public class EventDailyTaskPopupPanel : BasePanel
         {
             // The loop variable is copied so that each listener keeps its own index.
             int index = i;
-            var _itemdata = container.Resolve<PlayerItemData>().GetItemDataOne(container.Resolve<PlayerData>().curVipData.WeeklyTaskDropList[i+3]);
+            var _itemdata = GContext.container.Resolve<PlayerItemData>().GetItemDataOne(GContext.container.Resolve<PlayerData>().curVipData.WeeklyTaskDropList[i+3]);
             itemDatas.Add(_itemdata);
             rewardItems[i].SetData(_itemdata, false);
 
@@ -157,7 +157,7 @@ public class EventDailyTaskPopupPanel : BasePanel
 
         // The big reward takes the last drop entry, maxTask + 3, and the last itemDatas slot, so
         // itemDatas lines up with weeklyTask.
-        var itemdata = container.Resolve<PlayerItemData>().GetItemDataOne(container.Resolve<PlayerData>().curVipData.WeeklyTaskDropList[maxTask + 3]);
+        var itemdata = GContext.container.Resolve<PlayerItemData>().GetItemDataOne(GContext.container.Resolve<PlayerData>().curVipData.WeeklyTaskDropList[maxTask + 3]);
         itemDatas.Add(itemdata);
         bigreward.SetData(itemdata, false);
 

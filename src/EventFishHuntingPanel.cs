@@ -136,9 +136,8 @@ public class EventFishHuntingPanel : MonoBehaviour
         if (fishMovement != null)
         {
             // The request settles the shot synchronously: glod says whether the fish was caught,
-            // and the returned enum value, cast to int, is the reward amount that SetData counts
-            // up to.
-            FeedException feedException = AM.RobFishRequest(changeTargetCount, multiple, playFabId, fishMovement.index, fishMovement.groupId, opponentItemData, out var glod, out int addRankCount);
+            // and the returned amount, cast to int, is the reward that SetData counts up to.
+            float feedException = AM.RobFishRequest(changeTargetCount, multiple, playFabId, fishMovement.index, fishMovement.groupId, opponentItemData, out var glod, out int addRankCount);
             shooterFishAct.OnShoot(glod);
             title.SetActive(false);
             exchange.SetActive(false);

@@ -337,7 +337,7 @@ public class EventFishingDuelPanel : BasePanel
         var absentTitle = LocalizationMgr.GetText("UI_FishingReconnectPanel_101003");
         var absentConfirm = LocalizationMgr.GetText("UI_FishingRewardPanel_101022");
         var absentCancel = LocalizationMgr.GetText("UI_FishingReconnectPanel_101002");
-        noticeConfirmPopupPanel.Init(NoticeConfirmPopupPanel.NoticeType.HaveCancelTypeBig, absentCancel, absentTitle, DoConsumeBait, null, DoConsumeBait, absentConfirm);
+        noticeConfirmPopupPanel.Init(1, absentCancel, absentTitle, DoConsumeBait, null, DoConsumeBait, absentConfirm);
     }
 
     private void OnClickMaching()

@@ -290,7 +290,7 @@ public class EventFishingDuelRewardPanel : BasePanel
         // added.
         using var _ = GEvent.GameEvent("single_battle");
         bool isRodBuff = GContext.Resolve<PlayerFishData>().GetCurRodBuff() > 0.001f;
-        _.AddContent<int>("map_id", FDM.duelData.mapId)
+        _.AddContent("map_id", FDM.duelData.mapId)
             .AddContent("tire", FDM.eventSolomain.RankTier)
             .AddContent("charge_count", GContext.Resolve<PlayerShopData>().GetBuyPaymentAmount())
             .AddContent("multiple", FDM.magnification)

@@ -63,6 +63,34 @@ public partial class EventPartnerInvitedPanel : MonoBehaviour , IEnhancedScrolle
         scrollView.ReloadData();
     }
 
+    /// <summary>
+    /// One row per pending request. A player already in the invited-by cache is taken from there;
+    /// the others get their name, avatar and level from the user service and are cached.
+    /// </summary>
+    private async Task RequestItemInfo()
+    {
+        _itemInfos.Clear();
+        foreach (var partnerId in _eventPartnerData.RequestPartners.ToList())
+        {
+            var info = _eventPartnerData.Cache.ListInvitedBy.FirstOrDefault(i => i.PlayfabId == partnerId);
+            if (info == null)
+            {
+                var playInfo = _userService.GetPlayInfo(partnerId);
+                var (_, lv) = await _userService.GetPlayLv(partnerId);
+                info = new EventPartnerScrollViewItem.ScrollViewItemInfo()
+                {
+                    Type = EventPartnerScrollViewItem.EScrollViewType.Partner2Accept,
+                    PlayfabId = partnerId,
+                    DisplayName = playInfo.name,
+                    AvatarUrl = playInfo.avatarUrl,
+                    Level = lv,
+                };
+                _eventPartnerData.Cache.ListInvitedBy.Add(info);
+            }
+            _itemInfos.Add(info);
+        }
+    }
+
     public int GetNumberOfCells(EnhancedScroller scroller)
     {
         return _itemInfos.Count;

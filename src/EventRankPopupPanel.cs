@@ -432,12 +432,12 @@ public class EventRankPopupPanel : MonoBehaviour
 		// Any target after the first means the first slot's reward was already earned.
 		if (rankTarget.TaskID != targetList[0])
 		{
-			((BaseReward)reward1).SetReceived(state: true);
+			reward1.SetReceived(true);
 			((Behaviour)reward1.btn_click).enabled = false;
 		}
 		if (rankTarget.NextTarget <= 0)
 		{
-			((BaseReward)reward2).SetReceived(state: true);
+			reward2.SetReceived(true);
 			((Behaviour)reward2.btn_click).enabled = false;
 		}
 		// Running total of TokenRequired along the list, so each targetCountN holds the cumulative
@@ -466,9 +466,9 @@ public class EventRankPopupPanel : MonoBehaviour
 				targetCount3 = num2;
 			}
 		}
-		((BaseReward)reward1).id = 0;
-		((BaseReward)reward2).id = 0;
-		((BaseReward)reward).id = 0;
+		reward1.id = 0;
+		reward2.id = 0;
+		reward.id = 0;
 		int allRankTarget = _fishingEventData.GetAllRankTarget();
 		barItemTips[0].Init(itemData1, item.Icon, targetCount1, allRankTarget);
 		barItemTips[1].Init(itemData2, item.Icon, targetCount2, allRankTarget);
@@ -537,7 +537,7 @@ public class EventRankPopupPanel : MonoBehaviour
 			}
 			// The scroll view is rebuilt with the full list; datas is not cleared here, so this
 			// path expects to run once.
-			scrollRect.Init(itemHigh, item, null, datas);
+			scrollRect.Init<EventLeadboardItem, EventLeadboardItemData>(itemHigh, item, null, datas);
 			SetSelfItem();
 		}
 	}
@@ -593,7 +593,7 @@ public class EventRankPopupPanel : MonoBehaviour
 			}
 			datas.Add(eventLeadboardItemData);
 		}
-		scrollRect.Init(itemHigh, item, null, datas);
+		scrollRect.Init<EventLeadboardItem, EventLeadboardItemData>(itemHigh, item, null, datas);
 		SetSelfItem();
 	}
 
@@ -630,7 +630,7 @@ public class EventRankPopupPanel : MonoBehaviour
 			{
 				TimeSpan timeSpan2 = endTime - DateTimeExtensions.UtcNowOffset(ZZTimeHelper.UtcNow());
 				text_time.text = ConvertTools.ConvertTime2(timeSpan2.Days, timeSpan2.Hours, timeSpan2.Minutes, timeSpan2.Seconds);
-			}, donePostUpdate: true);
+			});
 		}
 	}
 

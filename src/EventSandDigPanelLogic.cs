@@ -105,7 +105,7 @@ public class EventSandDigPanelLogic : BasePanel
     {
         base.Start();
         AddEvent();
-        GContext.container.Resolve<GuideDataCenter>().InspectTriggerGuide(nameof(EventSandDigPanel));
+        GContext.container.Resolve<GuideDataCenter>().InspectTriggerGuide(nameof(UITypes.EventSandDigPanel));
         _clampRewards.Add(_reward1.GetComponent<RewardItemNew>());
         _clampRewards.Add(_reward2.GetComponent<RewardItemNew>());
         _clampRewards.Add(_reward3.GetComponent<RewardItemNew>());

@@ -13,6 +13,14 @@ using Random = UnityEngine.Random;
 namespace game
 {
     /// <summary>
+    /// The social screen's tab that OpenFishingSocialPanel opens first (0 club, 2 leaderboard).
+    /// </summary>
+    public static class SocialPageType
+    {
+        public const int Friend = 1;
+    }
+
+    /// <summary>
     /// Client-side state and requests for the player's club. Every server call goes through
     /// customServerMgr.ClubRequest, and a null, empty or "[]" reply is treated as no data.
     /// </summary>
