@@ -2,6 +2,7 @@ using System;
 using GameCore;
 using TMPro;
 using UnityEngine;
+using Context = asap.core.GContext;
 using UnityEngine.UI;
 
 /// <summary>

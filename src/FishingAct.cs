@@ -141,16 +141,16 @@ public class FishingAct : AGameAct
         {
             switch (e.Type)
             {
-                case Game.RodSkinType.skin:
+                case RodSkinType.skin:
                     _ = InitFishRodAsync();
                     break;
-                case Game.RodSkinType.glove:
+                case RodSkinType.glove:
                     fishingBehavior?.LoadHand();
                     break;
             }
         }).AddTo(disposables);
 
-        _ = LoadingScreen.SetProgress(0.91f, 0f);
+        LoadingScreen.SetProgress(0.91f, 0f);
         _tables = GContext.container.Resolve<Tables>();
         abTestService = GContext.container.Resolve<ABTestService>();
         playerFishData = GContext.container.Resolve<PlayerFishData>();
@@ -160,11 +160,11 @@ public class FishingAct : AGameAct
         SetRodData((int)(GContext.container.Resolve<PlayerData>().equipRodID));
         await ChangeMapDataAsync((int)GContext.container.Resolve<PlayerData>().currentMapId);
 
-        _ = LoadingScreen.SetProgress(0.99f, 0f);
+        LoadingScreen.SetProgress(0.99f, 0f);
         InitData();
         fishingBehavior?.RodBehaviour.gameObject.SetActive(false);
         GContext.Publish(new ShowHandEvent());
-        _ = LoadingScreen.SetProgress(1, 0.0f);
+        LoadingScreen.SetProgress(1, 0.0f);
         leadboardUpdateTime = 0;
         GContext.container.Resolve<FishingEventData>().GetRankData();
         GContext.container.Resolve<FriendService>().GetFriendData();
@@ -486,7 +486,7 @@ public class FishingAct : AGameAct
             if (swimFishID != fishingData.fishItem.ID)
             {
 
-                swimItem = _tables.TbItem.GetItemData(swimFishID);
+                swimItem = _tables.GetItemData(swimFishID);
                 fishingData.swimFishData = _tables.TbFishData[swimItem.RedirectID];
             }
         }
@@ -506,7 +506,7 @@ public class FishingAct : AGameAct
         }
         if (fishingData.fixedFishList != null && fishingData.fixedFishList.EatFishType != 0)
         {
-            var fish = _tables.TbItem.GetItemData(fishingData.fixedFishList.EatenFishID);
+            var fish = _tables.GetItemData(fishingData.fixedFishList.EatenFishID);
             var data = _tables.TbFishData[fish.RedirectID];
             fishingData.fishEatDataList.Add(data);
             fishingData.fishEatDataList.Add(fishingData.curFishData);
@@ -610,7 +610,7 @@ public class FishingAct : AGameAct
             if (dropList.Count > 0)
             {
                 int id = dropList[UnityEngine.Random.Range(0, dropList.Count)];
-                var item = _tables.TbItem.GetItemData(id);
+                var item = _tables.GetItemData(id);
                 if (item.Type == 4 && item.SubType == 1)
                 {
                     middleData.Add(_tables.TbFishData[item.RedirectID]);
@@ -641,7 +641,7 @@ public class FishingAct : AGameAct
         if (currentList.Count > 0)
         {
             int id = currentList[UnityEngine.Random.Range(0, currentList.Count)];
-            var item = _tables.TbItem.GetItemData(id);
+            var item = _tables.GetItemData(id);
             // Only items of type 4 and subtype 1 turn into FishData; any other pick yields null
             // and the eat-fish chain is not built.
             if (item.Type == 4 && item.SubType == 1)
@@ -828,7 +828,7 @@ public class FishingAct : AGameAct
         int eventFishId = GContext.container.Resolve<FishingEventData>().GetActivateItemId();
         if (eventFishId > 0)
         {
-            fishingData.fishItem = GContext.container.Resolve<Tables>().TbItem.GetItemData(eventFishId);
+            fishingData.fishItem = GContext.container.Resolve<Tables>().GetItemData(eventFishId);
         }
         else
         {
@@ -894,7 +894,7 @@ public class FishingAct : AGameAct
         // Assumes the chosen drop list is non-empty; Random.Range(0, 0) returns 0 and the indexer
         // would then fail.
         int fishID = UnityEngine.Random.Range(0, temp.Count);
-        return _tables.TbItem.GetItemData(temp[fishID]);
+        return _tables.GetItemData(temp[fishID]);
 
     }
 
@@ -918,7 +918,7 @@ public class FishingAct : AGameAct
                     // A bot draw always takes from the last DropFishList entry, using the weight's
                     // position i as the index into its FishIDList, so BotRandParam and that list
                     // must line up one to one.
-                    fishingData.fishItem = _tables.TbItem.GetItemData(_curMapData.DropFishList[_curMapData.DropFishList.Count - 1].FishIDList[i]);
+                    fishingData.fishItem = _tables.GetItemData(_curMapData.DropFishList[_curMapData.DropFishList.Count - 1].FishIDList[i]);
                     break;
                 }
             }
@@ -936,7 +936,7 @@ public class FishingAct : AGameAct
         if (playerFishData.GetAnglingCount() < _tables.TbFixedFishList.DataList.Count && (int)GContext.container.Resolve<PlayerData>().lastMapId == _tables.TbMapData.DataList[0].ID)
         {
             fishingData.fixedFishList = _tables.TbFixedFishList.DataList[playerFishData.GetAnglingCount()];
-            fishingData.fishItem = _tables.TbItem.GetItemData(fishingData.fixedFishList.FishID);
+            fishingData.fishItem = _tables.GetItemData(fishingData.fixedFishList.FishID);
 
         }
         else
@@ -973,7 +973,7 @@ public class FishingAct : AGameAct
     private async Task CheckTargetBuff(int itemID)
     {
 
-        Item item = _tables.TbItem.GetItemData(itemID);
+        Item item = _tables.GetItemData(itemID);
         fishingData.isAddTargetBuff = item.SubType == 4;
         fishingData.isAddPiggyBank = item.SubType == 22;
         fishingData.isAddBarginPack = item.SubType == 21;
@@ -1052,7 +1052,7 @@ public class FishingAct : AGameAct
                 // the first map load so this branch is taken.
                 if (fishingData.fishRodData != null)
                 {
-                    _ = LoadingScreen.SetProgress(0.95f);
+                    LoadingScreen.SetProgress(0.95f);
                     await InitFishRodAsync();
                 }
 

@@ -158,7 +158,7 @@ public class FishingMapPanel : BasePanel
     {
         // Sent with no payload when the card view closes; Reordering then re-sorts, because levels
         // may have changed while the card was open.
-        GContext.Publish<ShowData>();
+        GContext.Publish(new ShowData());
         Reordering(false);
         SetScore();
         
@@ -267,7 +267,7 @@ public class FishingMapPanel : BasePanel
         // Starts on the map the player is fishing in; index 0 is used if no ID matches.
         SetMapList(fishMapItemDatas[curindex]);
         mapScrollRect.loop = true;
-        fishMapItem = mapScrollRect.Init<FishMapItem,FishMapItemData>(itemWidth, mapItem, OnClickMapItem, fishMapItemDatas, scrollTocurent: true,curindex);
+        fishMapItem = mapScrollRect.Init<FishMapItem,FishMapItemData>(itemWidth, mapItem, OnClickMapItem, fishMapItemDatas, click: true,curindex);
     }
 
     private void SetBtnSliderRight()

@@ -88,7 +88,7 @@ public class FishingTargetPopupPanelNew : FishingTargetPopupPanelBase
     private void SetBuffItem()
     {
         buffTimeData = GContext.container.Resolve<BuffDataCenter>().GetBuffData<cfg.CollectionTargetExtraPoint>();
-        buffItem.InitPanel(buffTimeData);
+        buffItem.InitPanel(buffTimeData, "");
     }
 
 }

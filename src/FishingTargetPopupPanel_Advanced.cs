@@ -50,7 +50,7 @@ public class FishingTargetPopupPanel_Advanced : BasePanel
     /// </summary>
     private void Awake()
     {
-        _fishingEventData = container.Resolve<FishingEventData>();
+        _fishingEventData = GContext.container.Resolve<FishingEventData>();
         btn_close = transform.Find("btn_close").GetComponent<Button>();
         btn_mask = transform.Find("mask").GetComponent<Button>();
         bar = transform.Find("root/bg_bar/bar").GetComponent<Image>();
@@ -97,10 +97,10 @@ public class FishingTargetPopupPanel_Advanced : BasePanel
 			var comb = extraDrop as ETFishCombine;
 			SetEndTime();
 			text_title.text = LocalizationMgr.GetText(collectingTargetInit.Title_l10n_key);
-			var ui = container.Resolve<IUIService>();
-			var tables = container.Resolve<Tables>();
+			var ui = GContext.container.Resolve<IUIService>();
+			var tables = GContext.container.Resolve<Tables>();
 
-			var dropInfo = container.Resolve<PlayerItemData>().GetItemDataOne(tDrops.DropID);
+			var dropInfo = GContext.container.Resolve<PlayerItemData>().GetItemDataOne(tDrops.DropID);
 			if (dropInfo != null) {
 				reward.SetData(dropInfo);
 			}
@@ -173,13 +173,13 @@ public class FishingTargetPopupPanel_Advanced : BasePanel
         // the remaining time on each update.
         if (timer == null)
         {
-            var sec = _fishingEventData.GetCollectingTargetEndTime().TotalSeconds;
+            var sec = (_fishingEventData.GetCollectingTargetEndTime() - ZZTimeHelper.UtcNow().UtcNowOffset()).TotalSeconds;
             timer = this.AttachTimer((float)sec, () =>
             {
                 UIManager.Instance.DestroyUI(UITypes.FishingTargetPopupPanel);
             }, (float elapsed) =>
             {
-                var remaining = _fishingEventData.GetCollectingTargetEndTime();
+                var remaining = _fishingEventData.GetCollectingTargetEndTime() - ZZTimeHelper.UtcNow().UtcNowOffset();
                 text_time.text = ConvertTools.ConvertTime2(remaining.Days, remaining.Hours, remaining.Minutes, remaining.Seconds);
             });
         }

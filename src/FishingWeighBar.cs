@@ -4,6 +4,7 @@ using cfg;
 using DG.Tweening;
 using GameCore;
 using UnityEngine;
+using Context = asap.core.GContext;
 using UnityEngine.AddressableAssets;
 
 /// <summary>

@@ -61,7 +61,7 @@ public class GradeAquariumFishUI : MonoBehaviour
         loading.SetActive(true);
         button.enabled = false;
         text_name.text = GameCore.LocalizationMgr.GetText(fishData.Name_l10n_key);
-        text_pts.text = LocalizationMgr.GetFormatTextValue("UI_FishingRewardPanel_101014", pts.GetNumberString2());
+        text_pts.text = LocalizationMgr.GetFormatTextValue("UI_FishingRewardPanel_101014", ConvertTools.GetNumberString2(pts));
         text_weight.text = GameCore.LocalizationMgr.GetWeight(maxWeight);
 
         // A positive best weight marks the fish as caught, so it gets a 3D avatar; zero leaves the

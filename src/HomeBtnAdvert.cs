@@ -80,7 +80,7 @@ public class HomeBtnAdvert : MonoBehaviour, IUIRedPoint
         //默认第一档礼包
         int defaultPackid = GContext.container.Resolve<PlayerData>().priceLevel.DailyGiftPackList[0];
         ShopPackManager shopPackManager = shopData.TbPackManagerGetOrDefault(defaultPackid);
-        PackInfo tagPackInfo = GContext.container.Resolve<Tables>().TbPack.GetOrDefault(shopPackManager.PackID[0]);
+        Pack tagPackInfo = GContext.container.Resolve<Tables>().TbPack.GetOrDefault(shopPackManager.PackID[0]);
 
         Daily daily = shopPackManager.TimeDefinition as Daily;
         var DailyGiftPackList = GContext.container.Resolve<PlayerData>().priceLevel.DailyGiftPackList;

@@ -6,7 +6,6 @@ using GameCore;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using static GameCore.FishingCollectionProvider;
 
 /// <summary>
 /// Home button for the aquarium event. It greys out while the event is closed, and it shows a red

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
 using cfg;
 using GameCore;
-using FishingGame;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using cfg;
-using FishingGame;
-using FishingGame.MainUI.Laboratory;
 using GameCore;
 using TMPro;
 using UniRx;

@@ -7,7 +7,6 @@ using GameCore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static Cinemachine.DocumentationSortingAttribute;
 
 /// <summary>
 /// Duel event button. It hides itself at the settlement cutoff, which is the event end minus the

@@ -1,7 +1,6 @@
 using System;
 using cfg;
 using Cysharp.Threading.Tasks;
-using FishingGame;
 using GameCore;
 using TMPro;
 using UnityEngine;

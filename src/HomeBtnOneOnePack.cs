@@ -1,6 +1,5 @@
 using System;
 using cfg;
-using FishingGame;
 using GameCore;
 using TMPro;
 using UnityEngine;

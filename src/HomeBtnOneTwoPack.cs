@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using cfg;
-using FishingGame;
 using GameCore;
 using TMPro;
 using UnityEngine;

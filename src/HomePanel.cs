@@ -478,8 +478,7 @@ public class HomePanel : BasePanel
     {
         if (_fishingEventData.IsOpenRank() && GContext.container.Resolve<LeadboardData>().GetMeRank() > 0)
         {
-            text_rank.text = $"{LocalizationMgr.GetFormatTextValue("UI_EventChallangePanel_12",
-                GContext.container.Resolve<LeadboardData>().GetMeRank())}";
+            text_rank.text = $"{LocalizationMgr.GetFormatTextValue("UI_EventChallangePanel_12", GContext.container.Resolve<LeadboardData>().GetMeRank())}";
         }
         else
         {

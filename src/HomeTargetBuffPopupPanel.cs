@@ -3,7 +3,6 @@ using cfg;
 using game;
 using Game;
 using GameCore;
-using GameCore.UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -95,7 +95,7 @@ public class RewardItemNew : MonoBehaviour {
     }
 
     // isReceived 是否领取 尺寸变小变灰
-    public void SetReceived(bool _isReceived) {
+    public void SetReceived(bool _isReceived = true) {
         received.SetActive(_isReceived);
     }
 

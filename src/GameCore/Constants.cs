@@ -356,6 +356,7 @@ public enum FingerType
     Hold,
     Slid,
     Left,
+    UnView,
 }
 
 public enum FishingChangeState
@@ -369,6 +370,23 @@ public enum FishingChangeState
 /// The numeric values do not follow the declared order; keep each number as it is, because the
 /// values themselves carry the meaning.
 /// </summary>
+/// <summary>
+/// fishing_state of the catch log: whether the fish was landed.
+/// </summary>
+public enum FishingResultType
+{
+    Success = 1,
+    Fail = 2,
+}
+
+/// <summary>
+/// Item ids the logs name; the onigiri is the energy item.
+/// </summary>
+public enum ItemIDEnum
+{
+    Onigiri = 1001,
+}
+
 public enum FishingResult
 {
     Success = 1,

@@ -22,6 +22,8 @@ namespace GameCore
         public const int FishingBuff = FishBuff;
         public const int Benefit = 12;
         public const int PlayerGradeBenefit = Benefit;
+        /// <summary>Sub-type of a rod fragment (CategoryType.ItemFragment) that stands for a random fragment of its redirect drop.</summary>
+        public const int Random = 4;
     }
 
     /// <summary>Sub-types of the card items (ItemType.Card).</summary>

@@ -552,7 +552,7 @@ namespace GameCore
         /// 竿的强化stats
         /// </summary>
         /// <returns></returns>
-        public (float, float) GetRodEnhanceStats()
+        public (float pointRate, float hookProbability) GetRodEnhanceStats()
         {
             var num = GetRodAllScore();
             List<RodLevelupStats> DataList = GContext.container.Resolve<Tables>().TbRodLevelupStats.DataList;
