@@ -567,7 +567,7 @@ public class FishingRodPanel : BasePanel
         scrollRect.loop = true;
         // The carousel is built looping, starting on curItem. The OnClickItem callback sets
         // currentRodItemData before OnSwich runs in Start.
-        rodItems = scrollRect.Init(itemWidth, rodItem, OnClickItem, rodItemDatas, true, curItem, 2);
+        rodItems = scrollRect.Init<RodItem, RodItemData>(itemWidth, rodItem, OnClickItem, rodItemDatas, true, curItem, 2);
     }
 
 
@@ -880,7 +880,7 @@ public class FishingRodPanel : BasePanel
         GContext.Publish(new VibrationData(HapticTypes.Selection));
 
         config = currentRodItemData.config;
-        skin = currentRodItemData.skin;
+        this.skin = currentRodItemData.skin;
         btn_limit.gameObject.SetActive(false);
 
         btn_buff_fishing_duel.gameObject.SetActive(currentRodItemData.isBuffDuel);
