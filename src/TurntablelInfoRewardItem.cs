@@ -15,9 +15,9 @@ public class TurntablelInfoRewardItem : MonoBehaviour
     public WheelDrop wheelDrop;
     public WheelDrop preWheelDrop = null;
     Image icon;
-    TMPro.TMP_Text text_num;
+    protected TMPro.TMP_Text text_num;
     public int orignalNum;
-    ItemData itemData;
+    protected ItemData itemData;
 
     GameObject newitem;
     GameObject arrow;
