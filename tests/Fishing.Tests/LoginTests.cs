@@ -1,0 +1,29 @@
+using asap.core;
+using game;
+using GameCore;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    public class LoginTests
+    {
+        /// <summary>
+        /// The login stage's act, on a device with no saved account, opens the login panel; the
+        /// guest button signs in through the account SDK and PlayFab, the game's server gives the
+        /// player's number, the player's record is loaded (a new player is put in the A/B group
+        /// InternalId % 8) and the login stage asks for the fishing stage.
+        /// </summary>
+        [Fact]
+        public void GuestLoginLoadsThePlayerAndMovesOnToFishing()
+        {
+            var user = Session.LoggedIn();
+
+            Assert.True(user.IsLogin);
+            Assert.False(string.IsNullOrEmpty(user.UserId));
+            Assert.Equal(Session.InternalId, ((PlayFabUserService)user).InternalId);
+            Assert.Equal($"ABVibrate#{Session.InternalId % 8}", PlayFabMgr.Instance.GetLocalData("ABTest"));
+            Assert.Equal(1, GContext.container.Resolve<PlayerData>().lv);
+            Assert.NotNull(Session.Stage("FishingStage"));
+        }
+    }
+}
