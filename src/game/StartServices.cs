@@ -55,8 +55,11 @@ namespace game
             }
         }
 
+        /// <summary>Posts to url; a route (e.g. "mail/fetch") goes under EventApiURL.</summary>
         public async Task<string> CustomServerPost(string url, string bodyString, string contentType = "application/json")
         {
+            if (!Uri.IsWellFormedUriString(url, UriKind.Absolute))
+                url = baseUrl + url;
             try
             {
                 using var content = new StringContent(bodyString ?? string.Empty, Encoding.UTF8, contentType);

@@ -21,6 +21,13 @@ namespace Fishing.Tests
         public const uint InternalId = 1234;
 
         private static HttpListener server;
+
+        /// <summary>The mail the server holds for the player: two live, one expired, one deleted.</summary>
+        public static readonly string MailBox = "{\"success\":true,\"mails\":["
+            + Mail("older", -48, 24, 0) + "," + Mail("newer", -1, 24, 0) + "," + Mail("expired", -48, -1, 0) + "," + Mail("deleted", -1, 24, 2) + "]}";
+
+        private static string Mail(string id, int sentHours, int expiresHours, int state) =>
+            $"{{\"Id\":\"{id}\",\"Type\":0,\"SendTime\":\"{DateTime.UtcNow.AddHours(sentHours):o}\",\"ExpireTime\":\"{DateTime.UtcNow.AddHours(expiresHours):o}\",\"State\":{state}}}";
         private static IUserService user;
 
         /// <summary>Runs frames (with real time for the HTTP calls) until done() or the limit.</summary>
@@ -74,8 +81,9 @@ namespace Fishing.Tests
         }
 
         /// <summary>
-        /// The game's own server: the account login answers a new player with InternalId; the
-        /// store settings say the store is open; every other request is unknown (404).
+        /// The game's own server: the account login answers a new player with InternalId; the mail
+        /// box answers MailBox; the store settings say the store is open; every other request is
+        /// unknown (404).
         /// </summary>
         private static void Serve(string baseUrl)
         {
@@ -90,6 +98,8 @@ namespace Fishing.Tests
                     string path = ctx.Request.Url.AbsolutePath, body = null;
                     if (path.EndsWith("/account/Login"))
                         body = $"{{\"state\":0,\"createTime\":\"{DateTime.UtcNow:o}\",\"svrTime\":\"{DateTime.UtcNow:o}\",\"newCreate\":true,\"internalId\":{InternalId}}}";
+                    else if (path.EndsWith("/mail/fetch"))
+                        body = MailBox;
                     else if (path.EndsWith("iapcfg.json"))
                         body = $"{{\"Active\":true,\"OrderSvrUrl\":\"{baseUrl}\",\"FuncKey\":\"\"}}";
                     ctx.Response.StatusCode = body == null ? 404 : 200;
