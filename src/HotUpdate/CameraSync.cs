@@ -38,7 +38,7 @@ namespace HotUpdate {
             this.syncTransform = null;
             this.syncCullingMask = false;
 
-            Event.EventModule.Ins.RemoveEvent(Event.EventUnityType.LATE_UPDATE, OnLateUpdate);
+            Event.EventModule.Ins.RemoveEvent(Event.EventUnityType.LateUpdate, OnLateUpdate);
             return true;
         }
 
@@ -58,7 +58,7 @@ namespace HotUpdate {
                 this.mainCamera.Camera.cullingMask = syncCamera.cullingMask;
             }
 
-            Event.EventModule.Ins.WatchEvent(Event.EventUnityType.LATE_UPDATE, OnLateUpdate);
+            Event.EventModule.Ins.WatchEvent(Event.EventUnityType.LateUpdate, OnLateUpdate);
             return true;
         }
 

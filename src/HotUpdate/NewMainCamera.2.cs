@@ -49,7 +49,7 @@ public class NewMainCamera
 				if (value)
 				{
 					Data.Validating = true;
-					AOT.Singleton<EventModule>.Ins.WatchEvent(EventUnityType.OnLateUpdate, OnLateUpdate);
+					AOT.Singleton<EventModule>.Ins.WatchEvent(EventUnityType.LateUpdate, OnLateUpdate);
 				}
 				else
 				{
@@ -57,7 +57,7 @@ public class NewMainCamera
 					// Disabling resets the easing so the next enable starts again from zero
 					// velocity.
 					ClearAccelerate();
-					AOT.Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.OnLateUpdate, OnLateUpdate);
+					AOT.Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.LateUpdate, OnLateUpdate);
 				}
 			}
 		}
