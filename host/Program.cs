@@ -53,9 +53,9 @@ namespace Host
         /// <summary>
         /// The objects of the RPG's scene that its code finds by name or tag (Unity's scene holds them):
         /// the canvases under "UI" and its NameBar/Hide/Hurt layers (Container.Initialize), "Scene",
-        /// the cameras under "Cameras" (UIController.Initialize) and the main camera (Camera.main in
-        /// Bootstraps), the lights (LightManager.Initialize) and the post-process volume
-        /// (PostProcessManager). Plain GameObjects with only the components the code reads from them.
+        /// the cameras under "Cameras" (UIController.Initialize), the main camera (Camera.main in
+        /// Bootstraps) and the assist camera beside it (CameraManager.Initialize), the lights
+        /// (LightManager.Initialize) and the post-process volume (PostProcessManager). Plain GameObjects with only the components the code reads from them.
         /// </summary>
         private static void CreateRpgScene()
         {
@@ -85,6 +85,11 @@ namespace Host
             var sceneCamera = Child(sceneCameraRoot, "SceneCamera");
             sceneCamera.tag = "MainCamera";
             sceneCamera.AddComponent<Camera>();
+            // The camera that takes over the view for camera shows, beside the main camera
+            // (CameraManager.Initialize via AssistCamera).
+            var assistCamera = Child(sceneCameraRoot, "AssistCamera");
+            assistCamera.AddComponent<Camera>();
+            assistCamera.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
 
             new GameObject("DirectionalLight").AddComponent<Light>();
             new GameObject("SceneLight").AddComponent<Light>();

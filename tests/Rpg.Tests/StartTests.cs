@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Rpg.Tests
@@ -5,16 +8,23 @@ namespace Rpg.Tests
     public class StartTests
     {
         /// <summary>
-        /// The scene's AOT.Launcher, created as the host does, takes its run settings from
-        /// Assets/Resources/AppsRunSetting.json (which asks for asset bundles).
+        /// Runs the RPG's start as the host does (the scene's objects and AOT.Launcher, then the
+        /// frame loop) and checks that Bootstraps' asset callback initialised the enter-game module.
+        /// The RPG types are reached by name, so this test still builds while a file of the start
+        /// is left out of the build.
         /// </summary>
         [Fact]
-        public void LauncherReadsItsRunSettings()
+        public void StartInitialisesTheEnterGameModule()
         {
             var start = Host.Program.Start("rpg");
             Assert.NotNull(start);
-            object runSetting = start.GetType().GetField("runSetting").GetValue(start);
-            Assert.True((bool)runSetting.GetType().GetField("isLoadFromAssetBundle").GetValue(runSetting));
+            EngineLoop.RunFrames(60);
+
+            var rpg = start.GetType().Assembly;
+            Type module = rpg.GetType("HotUpdate.Play.EnterGameModule", true);
+            Type singleton = rpg.GetType("AOT.Singleton`1", true).MakeGenericType(module);
+            object ins = singleton.GetProperty("Ins", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            Assert.True((bool)singleton.GetProperty("Inited").GetValue(ins));
         }
     }
 }
