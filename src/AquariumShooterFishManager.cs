@@ -226,7 +226,7 @@ public class AquariumShooterFishManager
         this.serverData = aquariumServerData;
         return this.serverData;
     }
-    public async System.Threading.Tasks.Task<AquariumServerData> GetData(string playFabId, bool isRobot,bool canEmpty)
+    public async System.Threading.Tasks.Task<AquariumServerData> GetData(string playFabId, bool isRobot,bool canEmpty = false)
     {
         HuntResult = null;
         DropID = null;

@@ -73,3 +73,77 @@ public class EventInfiniteBuildingFirstCollision {
         block = b;
     }
 }
+
+public class EventInfiniteBuildingPlayAudio {
+    public readonly string audioName;
+    /// <summary>
+    /// Asks for one of the building game's sounds by name, e.g. "BlockFall" or "CraneRise".
+    /// </summary>
+    public EventInfiniteBuildingPlayAudio(string name) {
+        audioName = name;
+    }
+}
+
+public class EventInfiniteBuildingCollisionSound {
+    public readonly string key;
+    /// <summary>
+    /// Raised on each block collision; key names the pair of colliders, so one pair sounds once.
+    /// </summary>
+    public EventInfiniteBuildingCollisionSound(string k) {
+        key = k;
+    }
+}
+
+public class EventInfiniteBuildingBlockDeath {
+    public readonly BlockState state;
+    /// <summary>
+    /// Raised when a block falls into the death zone; carries the state it was in.
+    /// </summary>
+    public EventInfiniteBuildingBlockDeath(BlockState s) {
+        state = s;
+    }
+}
+
+/// <summary>
+/// The dropped block has settled within the angle limit.
+/// </summary>
+public class EventInfiniteBuildingSucceed {
+}
+
+/// <summary>
+/// The dropped block has tipped over or was destroyed.
+/// </summary>
+public class EventInfiniteBuildingFail {
+}
+
+/// <summary>
+/// The settlement panel's close or retry button.
+/// </summary>
+public class EventInfiniteBuildingRetry {
+}
+
+/// <summary>
+/// The settlement panel's align button.
+/// </summary>
+public class EventInfiniteBuildingAlign {
+}
+
+public class EventInfiniteBuildingGetReward {
+    public readonly int dropId;
+    /// <summary>
+    /// Raised when a step's reward is claimed; carries the reward's drop ID.
+    /// </summary>
+    public EventInfiniteBuildingGetReward(int id) {
+        dropId = id;
+    }
+}
+
+public class EventInfiniteBuildingConstruct {
+    public readonly ulong price;
+    /// <summary>
+    /// Raised when a floor is paid for; carries the gold spent.
+    /// </summary>
+    public EventInfiniteBuildingConstruct(ulong p) {
+        price = p;
+    }
+}

@@ -15,3 +15,11 @@ public class ItemShopRecord
         this.hasBought = hasBought;
     }
 }
+
+/// <summary>
+/// Whether an item shop entry has been bought (ItemShopRecord.hasBought).
+/// </summary>
+public enum ShopState
+{
+    NotBuy = 0,
+}

@@ -1,4 +1,5 @@
 using asap.core;
+using game;
 using cfg;
 using GameCore;
 using TMPro;

@@ -5,9 +5,7 @@ using TMPro;
 using GameCore;
 using UniRx;
 using cfg;
-using ObviLia.Utils;
 using asap.core;
-using ObviLia.Asset;
 
 /// <summary>
 /// One row in the mail list; shows icon and background per read or reward state and opens the mail

@@ -1,4 +1,3 @@
-using ObviLia.Asset;
 using GameCore;
 using TMPro;
 using UnityEngine;

@@ -6,12 +6,10 @@ using TMPro;
 using PlayFab;
 using PlayFab.ClientModels;
 using SimpleJSON;
-using PlayFab.DataModels;
 using System;
 using cfg;
 using Random = UnityEngine.Random;
 using game;
-using Tymski;
 
 
 /// <summary>

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using asap.core;
 using game;
-using GameCore.Ads;
 using UniRx;
 
 /// <summary>

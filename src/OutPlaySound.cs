@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using asap.core;
 using Cysharp.Threading.Tasks;
 using Game;
-using Service;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 

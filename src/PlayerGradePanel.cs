@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using asap.core;
-using game.egret.bean;
 using GameCore;
 using TMPro;
 using UnityEngine;

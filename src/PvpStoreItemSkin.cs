@@ -18,7 +18,7 @@ public class PvpStoreItemSkin : PvpStoreItem
         // Only rod skins and gloves are checked for ownership; any other item counts as not owned.
         if (tableItem != null && tableItem.Type == (int)ItemType.ITEM)
         {
-            switch ((ItemSubType)tableItem.SubType)
+            switch (tableItem.SubType)
             {
                 case ItemSubType.RODSKIN:
                     isOwnedItem = playerFishData.IsSkinUnlocked(tableItem.RedirectID);

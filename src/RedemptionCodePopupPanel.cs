@@ -9,7 +9,6 @@ using game;
 using GameCore;
 using Newtonsoft.Json;
 using PlayFab.ClientModels;
-using PlayFab.Json;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -2,7 +2,6 @@ using asap.core;
 using cfg;
 using game;
 using GameCore;
-using GameCore.HFSM;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,8 +4,6 @@ using cfg;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
-using FishingRod.Component;
-using FishingRod;
 using GameCore;
 using TMPro;
 using Convert = System.Convert;

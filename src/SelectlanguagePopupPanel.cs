@@ -1,5 +1,6 @@
 using asap.core;
 using game;
+using GameCore;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using AIHelp;
-using ActionKit;
 using asap.core;
 using DG.Tweening;
 using game;

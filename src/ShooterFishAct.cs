@@ -205,7 +205,7 @@ public class ShooterFishAct : asap.core.AGameAct
             // opponent changes.
             if (!fishUnDownloadAlter.ContainsKey(item.Quality - 1))
             {
-                ItemData itemData = _tables.GetItemData(_tables.TbGlobalConfig.FishUnDownloadAlter[item.Quality - 1]);
+                Item itemData = _tables.GetItemData(_tables.TbGlobalConfig.FishUnDownloadAlter[item.Quality - 1]);
                 var id = itemData.RedirectID;
                 FishData fishData = _tables.TbFishData.GetOrDefault(id);
                 fishUnDownloadAlter[item.Quality - 1] = await Addressables.LoadAssetAsync<GameObject>(fishData.Fbx).Task;

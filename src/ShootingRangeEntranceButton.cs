@@ -73,7 +73,7 @@ public class ShootingRangeEntranceButton : MonoBehaviour
         if (isDownloadActComplete)
         {
             Debug.Log("<color=#22a6f2>[Shooting Range] Download Ready!</color>");
-            GContext.Publish(new UnloadActToNextAct("FishingAct", transitionTime: .5f)
+            GContext.Publish(new UnloadActToNextAct("FishingAct", time: .5f)
             {
                 actId = _data.ShootingRangeAct,
                 TransitionPanel = UITypes.ShootingRangeTransitionPanel
@@ -87,7 +87,7 @@ public class ShootingRangeEntranceButton : MonoBehaviour
             var panel = await UIManager.Instance.ShowUI(UITypes.CloudTransitionPanel);
             panel.GetComponent<CloudTransitionPanel>().SetBtn(true, () =>
             {
-                GContext.Publish(new UnloadActToNextAct(_data.ShootingRangeAct, transitionTime: .5f));
+                GContext.Publish(new UnloadActToNextAct(_data.ShootingRangeAct, time: .5f));
             }, null);
         }
     }

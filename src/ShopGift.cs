@@ -9,10 +9,10 @@ using cfg;
 using Random = UnityEngine.Random;
 using asap;
 using asap.core;
+using game;
 using DG.Tweening;
 using UniRx;
 using DG.Tweening.Plugins.Core.PathCore;
-using RTM;
 
 /// <summary>
 /// One shop gift offer tile: shows the token amount with VIP bonuses applied, the rebate, the
@@ -119,7 +119,7 @@ public class ShopGift : MonoBehaviour
         // Disabled during the purchase to stop double buys; it is re-enabled whether or not the
         // purchase succeeds.
         btn_buy1.enabled = false;
-        if (await GContext.container.Resolve<PlayerShopData>().OnBuy(iAPItemList, items, GContext.container.Resolve<PlayerShopData>().GiftBuyCount(shopToken.IAPID) == 0))
+        if (await GContext.container.Resolve<PlayerShopData>().OnBuy(shopToken.TokenID, new ShopBuyTypeData() { type = ShopBuyType.ShopToken, ID = shopToken.ID }, iAPItemList, items))
         {
             GContext.Publish(new ShowData());
             OnBuySuccess();

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using asap.core;
 using Cysharp.Threading.Tasks;
-using cfg.task;
-using cfg.award;
 using game;
 using GameCore;
 using UniRx;

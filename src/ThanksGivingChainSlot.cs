@@ -9,7 +9,6 @@ using GameCore;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityNative.Extension;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

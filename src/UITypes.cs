@@ -164,6 +164,7 @@ public class UITypes
     public static UIType NoticePopupPanel { get; } = new UIType("NoticePopupPanel", 20);
 
     public static UIType BindAccountPopupPanel { get; } = new UIType("BindAccountPopupPanel", 20);
+    public static UIType RedemptionCodePopupPanel { get; } = new UIType("RedemptionCodePopupPanel", 20);
     public static UIType FishingShopNoticePopupPanel { get; } = new UIType("FishingShopNoticePopupPanel", 20);
 
     public static UIType FishingMorePanel { get; } = new UIType("FishingMorePanel", 20);

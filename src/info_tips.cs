@@ -1,4 +1,3 @@
-using asap.misc;
 using cfg;
 using GameCore;
 using UnityEngine;

@@ -10,6 +10,8 @@ namespace GameCore
         public const int Coin = 1;
         public const int Rod = 3;
         public const int Equip = Rod;
+        /// <summary>The rod items by the name the PvP store uses (rod skins and gloves are among them).</summary>
+        public const int ITEM = Rod;
         public const int ChangeItem = 4;
         public const int Card = 5;
         /// <summary>Card packs by their older name (their sub-types are VirtualType).</summary>
@@ -24,11 +26,15 @@ namespace GameCore
         public const int PlayerGradeBenefit = Benefit;
     }
 
-    /// <summary>Sub-types of the card items (ItemType.Card).</summary>
+    /// <summary>Sub-types of the card items (ItemType.Card) and of the rod items (ItemType.Rod).</summary>
     public static class ItemSubType
     {
         /// <summary>A map's fish card pack: its RedirectID is a TbFishCardDrop row (other card packs are general cards).</summary>
         public const int Fish = 1;
+        /// <summary>A rod skin: its RedirectID is the skin (PlayerItemData unlocks it).</summary>
+        public const int RODSKIN = 3;
+        /// <summary>A glove: its RedirectID is the glove (PlayerItemData unlocks it).</summary>
+        public const int GLOVE = 11;
     }
 
     /// <summary>Sub-types of the card packs (ItemType.Card / ItemType.Virtual).</summary>

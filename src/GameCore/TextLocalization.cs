@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using TMPro;
 using UniRx;
 using asap.core;
-using core;
 
 namespace GameCore
 {

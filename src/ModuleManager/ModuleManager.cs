@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using com.finalik;
 using ModuleModel;
-using ModuleView;
 
 namespace ModuleManager
 {

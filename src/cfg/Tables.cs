@@ -278,6 +278,10 @@ namespace cfg
         public TbPriceLevel TbPriceLevel { get; }
         public TbCountryPoints TbCountryPoints { get; }
         public TbVipLevel TbVipLevel { get; }
+        public TbTask TbTask { get; }
+        public TbDailyTask TbDailyTask { get; }
+        public TbWeeklyTask TbWeeklyTask { get; }
+        public TbVipDetails TbVipDetails { get; }
         public TbEventCoupon TbEventCoupon { get; }
         public TbEventShootingRangeMain TbEventShootingRangeMain { get; }
         public TbEventShootingRangeStage TbEventShootingRangeStage { get; }
@@ -628,6 +632,14 @@ namespace cfg
             tables.Add("TbCountryPoints", TbCountryPoints);
             TbVipLevel = new TbVipLevel(loader("tbviplevel"));
             tables.Add("TbVipLevel", TbVipLevel);
+            TbTask = new TbTask(loader("tbtask"));
+            tables.Add("TbTask", TbTask);
+            TbDailyTask = new TbDailyTask(loader("tbdailytask"));
+            tables.Add("TbDailyTask", TbDailyTask);
+            TbWeeklyTask = new TbWeeklyTask(loader("tbweeklytask"));
+            tables.Add("TbWeeklyTask", TbWeeklyTask);
+            TbVipDetails = new TbVipDetails(loader("tbvipdetails"));
+            tables.Add("TbVipDetails", TbVipDetails);
             TbEventCoupon = new TbEventCoupon(loader("tbeventcoupon"));
             tables.Add("TbEventCoupon", TbEventCoupon);
             TbEventShootingRangeMain = new TbEventShootingRangeMain(loader("tbeventshootingrangemain"));
@@ -845,6 +857,10 @@ namespace cfg
             TbPriceLevel.Resolve(tables);
             TbCountryPoints.Resolve(tables);
             TbVipLevel.Resolve(tables);
+            TbTask.Resolve(tables);
+            TbDailyTask.Resolve(tables);
+            TbWeeklyTask.Resolve(tables);
+            TbVipDetails.Resolve(tables);
             TbEventCoupon.Resolve(tables);
             TbEventShootingRangeMain.Resolve(tables);
             TbEventShootingRangeStage.Resolve(tables);
@@ -1037,6 +1053,10 @@ namespace cfg
             TbPriceLevel.TranslateText(translator);
             TbCountryPoints.TranslateText(translator);
             TbVipLevel.TranslateText(translator);
+            TbTask.TranslateText(translator);
+            TbDailyTask.TranslateText(translator);
+            TbWeeklyTask.TranslateText(translator);
+            TbVipDetails.TranslateText(translator);
             TbEventCoupon.TranslateText(translator);
             TbEventShootingRangeMain.TranslateText(translator);
             TbEventShootingRangeStage.TranslateText(translator);

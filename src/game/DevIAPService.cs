@@ -5,7 +5,6 @@ using asap.core;
 using cfg;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using playerprefs;
 using tysdk;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -2009,7 +2009,7 @@ namespace game
         // ui控制器-InitEvent
         private void InitEvent()
         {
-            (FishingPotionAct).Subscribe<EventPotionTokenUpdateData>(UpdateToken);
+            FishingPotionAct.Subscribe<EventPotionTokenUpdateData>(UpdateToken);
             
             // Closing the reward popup moves the panel to the next level. The subscription lives
             // as long as FishingPotionAct's disposables.

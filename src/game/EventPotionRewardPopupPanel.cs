@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using asap.core;
 using cfg;
-using com.asap.mycat.channel;
 using GameCore;
 using UnityEngine;
 using UnityEngine.UI;

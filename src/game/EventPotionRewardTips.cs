@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using asap.ISTLib;
-using asap.utils;
 using cfg;
 using DG.Tweening;
 using GameCore;

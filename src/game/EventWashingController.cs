@@ -6,7 +6,6 @@ namespace game
     using UnityEngine.AddressableAssets;
     using asap.core;
     using UnityEngine.Events;
-    using asap.core.config;
     using UniRx;
 
     /// <summary>

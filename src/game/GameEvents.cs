@@ -59,4 +59,12 @@ namespace game
             FishCount = fishCount;
         }
     }
+
+    /// <summary>Asks for the title news: the handler gives the cached item at once, and the fresh one through titleNewsItemAwait.</summary>
+    public class TitleNewsEvent
+    {
+        public bool show;
+        public PlayFab.ClientModels.TitleNewsItem titleNewsItem;
+        public System.Threading.Tasks.TaskCompletionSource<PlayFab.ClientModels.TitleNewsItem> titleNewsItemAwait = new System.Threading.Tasks.TaskCompletionSource<PlayFab.ClientModels.TitleNewsItem>();
+    }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using asap.core;
-using asap.core.async;
-using assets.commons.runtime.play_fab;
 using Cysharp.Threading.Tasks;
 using GameCore;
 using Newtonsoft.Json;

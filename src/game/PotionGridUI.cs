@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using asap.utils;
 using cfg;
 using DG.Tweening;
 using GameCore;

@@ -442,7 +442,7 @@ namespace game
             var fromGridUI = gridUI.fromPotionGridUI;
             // The source takes the slot's data before the slot is emptied below; reversing the
             // order would copy an empty slot.
-            fromGridUI.Copy(gridUI, containIcon: false);
+            fromGridUI.Copy(gridUI, false);
             fromGridUI.HideUpperUI();
 
             // 找到临时区域的 idle 集合

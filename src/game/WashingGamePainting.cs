@@ -8,7 +8,6 @@ using DG.Tweening;
 using UniRx;
 using asap.core;
 using asap.core.common;
-using Asap.Game.Message.Event;
 using GameCore;
 using PaintCore;
 using PaintIn3D;

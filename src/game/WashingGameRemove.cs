@@ -5,10 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using asap.core;
-using DevLocker.GFrame;
 using GameCore;
 using UniRx;
-using UIAnimHelper = UnityEngine.Events.UnityAction<EventWashingPanel, cfg.EventWashingShipInfo>;
 
 namespace game
 {

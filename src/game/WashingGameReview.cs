@@ -3,7 +3,6 @@ using UnityEngine;
 using cfg;
 using asap.core;
 using Cinemachine;
-using UIAnimHelper = UnityEngine.Events.UnityAction<EventWashingPanel, cfg.EventWashingShipInfo>;
 using UnityEngine.Events;
 using GameCore;
 

@@ -4,11 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using Paintbrush.Demo;
 using CW.Common;
 using asap.core;
 using GameCore;
-using Paintbrush;
 
 namespace game
 {

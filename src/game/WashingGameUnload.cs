@@ -1,8 +1,6 @@
 using cfg;
-using cfg.@config;
 using DG.Tweening;
 using UnityEngine;
-using WaterCausticsModules.Effect;
 
 namespace game
 {

@@ -3,7 +3,6 @@ using UniRx;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using GameCore;
-using GameData;
 using UnityEngine.Events;
 using cfg;
 
@@ -188,7 +187,7 @@ namespace game
             int n = m_Trashes.Count;
             for (int i = 0; i < n; i++)
             {
-                m_Trashes[i].StartAction();
+                m_Trashes[i].StartAction(null);
             }
         }
 
