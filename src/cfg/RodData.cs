@@ -37,6 +37,10 @@ public sealed class RodData :  Bright.Config.BeanBase
         if(!_json["WaitingZone"].IsNumber) { throw new Bright.Serialization.SerializationException(); } WaitingZone = (int)_json["WaitingZone"];
          { var __json0 = _json["WaitingSequence"]; if(!__json0.IsArray) { throw new Bright.Serialization.SerializationException(); } WaitingSequence = new System.Collections.Generic.List<int>(__json0.Count); foreach(SimpleJSON.JSONNode __e0 in __json0.Children) { int __v0;  if(!__e0.IsNumber) { throw new Bright.Serialization.SerializationException(); } __v0 = (int)__e0;
  WaitingSequence.Add(__v0); }  }
+        if(!_json["Avatar"].IsString) { throw new Bright.Serialization.SerializationException(); } Avatar = (string)_json["Avatar"];
+        if(!_json["CollectionRewardType"].IsNumber) { throw new Bright.Serialization.SerializationException(); } CollectionRewardType = (int)_json["CollectionRewardType"];
+        if(!_json["CollectionRewardIcon"].IsString) { throw new Bright.Serialization.SerializationException(); } CollectionRewardIcon = (string)_json["CollectionRewardIcon"];
+        if(!_json["CollectionReward"].IsNumber) { throw new Bright.Serialization.SerializationException(); } CollectionReward = (float)_json["CollectionReward"];
         json = _json;
     }
 
@@ -91,6 +95,22 @@ public sealed class RodData :  Bright.Config.BeanBase
     public float ComboTime { get; private set; }
     public int WaitingZone { get; private set; }
     public System.Collections.Generic.List<int> WaitingSequence { get; private set; }
+    /// <summary>
+    /// 鱼竿头像
+    /// </summary>
+    public string Avatar { get; private set; }
+    /// <summary>
+    /// 收集奖励类型(1-3)
+    /// </summary>
+    public int CollectionRewardType { get; private set; }
+    /// <summary>
+    /// 收集奖励图标
+    /// </summary>
+    public string CollectionRewardIcon { get; private set; }
+    /// <summary>
+    /// 收集奖励加成(小数, 0.15 = 15%)
+    /// </summary>
+    public float CollectionReward { get; private set; }
 
     /// <summary>
     /// json keeps the source node only for records built from JSON; it is null after the field-wise
@@ -136,6 +156,10 @@ public sealed class RodData :  Bright.Config.BeanBase
         + "ComboTime:" + ComboTime + ","
         + "WaitingZone:" + WaitingZone + ","
         + "WaitingSequence:" + Bright.Common.StringUtil.CollectionToString(WaitingSequence) + ","
+        + "Avatar:" + Avatar + ","
+        + "CollectionRewardType:" + CollectionRewardType + ","
+        + "CollectionRewardIcon:" + CollectionRewardIcon + ","
+        + "CollectionReward:" + CollectionReward + ","
         + "}";
     }
 }
