@@ -12,23 +12,25 @@ public sealed class VipLevel :  Bright.Config.BeanBase
     public SimpleJSON.JSONNode json;
 
     /// <summary>
-    /// Throws SerializationException unless ID and LevelScore are JSON numbers and
-    /// WeeklyTaskDropList an array of numbers. The (int) cast
+    /// Throws SerializationException unless both ID and LevelScore are JSON numbers. The (int) cast
     /// truncates fractions, so 12.7 becomes 12.
     /// </summary>
     public VipLevel(SimpleJSON.JSONNode _json)
     {
         if (!_json["ID"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ID = (int)_json["ID"];
         if (!_json["LevelScore"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  LevelScore = (int)_json["LevelScore"];
-        { var __json0 = _json["WeeklyTaskDropList"]; if(!__json0.IsArray) { throw new Bright.Serialization.SerializationException(); } WeeklyTaskDropList = new System.Collections.Generic.List<int>(__json0.Count); foreach(SimpleJSON.JSONNode __e0 in __json0.Children) { int __v0;  if(!__e0.IsNumber) { throw new Bright.Serialization.SerializationException(); }  __v0 = (int)__e0; WeeklyTaskDropList.Add(__v0); }   }
+        if (!_json["DailyGiftDisplay"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  DailyGiftDisplay = (int)_json["DailyGiftDisplay"];
+        if (!_json["ShopEnergy"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ShopEnergy = (float)_json["ShopEnergy"];
+        if (!_json["ShopCash"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  ShopCash = (float)_json["ShopCash"];
+        if (!_json["FontColorType"].IsNumber) { throw new Bright.Serialization.SerializationException(); }  FontColorType = (int)_json["FontColorType"];
+        {var _json1 = _json["WeeklyTaskDropList"]; if(!_json1.IsArray) { throw new Bright.Serialization.SerializationException(); } WeeklyTaskDropList = new System.Collections.Generic.List<int>(_json1.Count); foreach(SimpleJSON.JSONNode __e in _json1.Children) { int __v;  if(!__e.IsNumber) { throw new Bright.Serialization.SerializationException(); }  __v = (int)__e;  WeeklyTaskDropList.Add(__v); }   }
         this.json = _json;
     }
 
-    public VipLevel(int ID, int LevelScore, System.Collections.Generic.List<int> WeeklyTaskDropList ) 
+    public VipLevel(int ID, int LevelScore ) 
     {
         this.ID = ID;
         this.LevelScore = LevelScore;
-        this.WeeklyTaskDropList = WeeklyTaskDropList;
     }
 
     public static VipLevel DeserializeVipLevel(SimpleJSON.JSONNode _json)
@@ -45,7 +47,23 @@ public sealed class VipLevel :  Bright.Config.BeanBase
     /// </summary>
     public int LevelScore { get; private set; }
     /// <summary>
-    /// 任务奖励掉落：0-2 每日任务，3 起为每周进度
+    /// 每日礼包展示物品ID
+    /// </summary>
+    public int DailyGiftDisplay { get; private set; }
+    /// <summary>
+    /// 商店体力倍率
+    /// </summary>
+    public float ShopEnergy { get; private set; }
+    /// <summary>
+    /// 商店金币倍率
+    /// </summary>
+    public float ShopCash { get; private set; }
+    /// <summary>
+    /// 特权文字颜色(1-4)
+    /// </summary>
+    public int FontColorType { get; private set; }
+    /// <summary>
+    /// 任务奖励掉落: 0-2 每日任务, 3 起每周任务
     /// </summary>
     public System.Collections.Generic.List<int> WeeklyTaskDropList { get; private set; }
 
@@ -65,6 +83,10 @@ public sealed class VipLevel :  Bright.Config.BeanBase
         return "{ "
         + "ID:" + ID + ","
         + "LevelScore:" + LevelScore + ","
+        + "DailyGiftDisplay:" + DailyGiftDisplay + ","
+        + "ShopEnergy:" + ShopEnergy + ","
+        + "ShopCash:" + ShopCash + ","
+        + "FontColorType:" + FontColorType + ","
         + "WeeklyTaskDropList:" + Bright.Common.StringUtil.CollectionToString(WeeklyTaskDropList) + ","
         + "}";
     }
