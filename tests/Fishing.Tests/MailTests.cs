@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using asap.core;
 using Xunit;
@@ -15,7 +16,9 @@ namespace Fishing.Tests
         {
             Session.LoggedIn();
             var mail = GContext.container.Resolve<IInGameMailService>();
-            Assert.True(Session.RunUntil(() => mail.GetAllMail().Count > 0, 300), "no mail was fetched");
+            // The login act opens the mail box (MailService.Init) only after the realtime connection
+            // has failed, so the box may not be loaded yet.
+            Assert.True(Session.RunUntil(() => { try { return mail.GetAllMail().Count > 0; } catch (NullReferenceException) { return false; } }), "no mail was fetched");
             Assert.Equal(new[] { "newer", "older" }, mail.GetAllMail().Select(m => m.Id));
         }
     }

@@ -63,7 +63,15 @@ namespace Fishing.Tests
                 Assert(RunUntil(() => GContext.container.Resolve<IConfig>() != null), "no config");
             }
             if (server == null)
-                Serve(GContext.container.Resolve<IConfig>().Get("EventApiURL", string.Empty));
+            {
+                // The server plays on a free port of this machine, which the setting then names.
+                var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                string url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+                probe.Stop();
+                GContext.container.Resolve<IConfig>().Set("EventApiURL", url);
+                Serve(url);
+            }
         }
 
         /// <summary>The guest login through the login screen's guest button, done once.</summary>
