@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using UnityEngine.StandIn;
 using Xunit;
 
 namespace Rpg.Tests
@@ -16,9 +15,8 @@ namespace Rpg.Tests
         [Fact]
         public void StartInitialisesTheEnterGameModule()
         {
-            var start = Host.Program.Start("rpg");
+            var start = RpgStart.Ensure();
             Assert.NotNull(start);
-            EngineLoop.RunFrames(60);
 
             var rpg = start.GetType().Assembly;
             Type module = rpg.GetType("HotUpdate.Play.EnterGameModule", true);
