@@ -1,30 +1,21 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using cfg;
 using GameCore;
-using Newtonsoft.Json;
-using UnityEngine;
 
 /// <summary>
 /// The custom selection event pack: the pack for the player's pay level when the round began
 /// (SpecialPack row) has one slot a drop; the player picks one reward of each (Selections, -1
 /// while a slot is open) before buying. Saved under the "SelectionPackData" key.
 /// </summary>
-public class SelectionPackData : IEventPackData
+public class SelectionPackData : BaseEventPackData
 {
     public const string SelectionPackDataKey = "SelectionPackData";
 
-    private GeneralEventPackData _data;
-
-    private readonly Tables _tables = GContext.container.Resolve<Tables>();
-    private TbEventPackManager Epm => _tables.TbEventPackManager;
-
-    public int CurrentEventID => _data.currentEventID;
-    public int RedirectID => _data.redirectID;
-    public int PurchaseCount => _data.purchaseCount;
-    public int MaxPurchaseCount => Epm[RedirectID].MaxCount;
+    public SelectionPackData() : base(SelectionPackDataKey)
+    {
+    }
 
     public int PackID => Epm[RedirectID].VIPPackList[_data.VIPLvlWhenEventActivate][0];
     public List<int> DropIDList => _tables.TbSpecialPack[PackID].DropID;
@@ -66,57 +57,11 @@ public class SelectionPackData : IEventPackData
         }
     }
 
-    public TimeSpan RemainingTime =>
-        CurrentEventID == 0 ? TimeSpan.Zero : GContext.container.Resolve<FishingEventData>().GetEventEndTime(CurrentEventID) - ZZTimeHelper.UtcNow().UtcNowOffset();
-
-    public bool IsPackActivated =>
-        CurrentEventID != 0 && Epm.DataMap.ContainsKey(RedirectID) && RemainingTime.TotalSeconds > 0 && PurchaseCount < MaxPurchaseCount;
-
     public void UpdateSelection(int slot, int rewardIdx)
     {
         if (slot < 0 || slot >= Selections.Count)
             return;
         Selections[slot] = rewardIdx;
-        SaveData();
-    }
-
-    public void LoadData(string s)
-    {
-        if (string.IsNullOrEmpty(s))
-            return;
-        try
-        {
-            _data = JsonConvert.DeserializeObject<GeneralEventPackData>(s);
-        }
-        catch (Exception e)
-        {
-            Debug.LogError($"[SelectionPackData] {e.Message}");
-        }
-    }
-
-    public void LoadData(GeneralEventPackData d)
-    {
-        _data = d;
-    }
-
-    public void SaveData()
-    {
-        PlayFabMgr.Instance?.UpdateUserDataValue(SelectionPackDataKey, JsonConvert.SerializeObject(_data), true);
-    }
-
-    /// <summary>A selection pack event has begun: another event id starts a new round. True when it has.</summary>
-    public bool UpdateData(FishingEvent e)
-    {
-        if (_data.currentEventID == e.ID)
-            return false;
-        _data = new GeneralEventPackData(e.ID, e.RedirectID, GContext.container.Resolve<PlayerData>()?.PriceLv ?? 0);
-        SaveData();
-        return true;
-    }
-
-    public void AddPurchase()
-    {
-        _data.purchaseCount++;
         SaveData();
     }
 }
