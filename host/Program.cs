@@ -55,7 +55,7 @@ namespace Host
         /// the canvases under "UI" and its NameBar/Hide/Hurt layers (Container.Initialize), "Scene",
         /// the cameras under "Cameras" (UIController.Initialize), the main camera (Camera.main in
         /// Bootstraps) and the assist camera beside it (CameraManager.Initialize), the lights
-        /// (LightManager.Initialize) and the post-process volume (PostProcessManager). Plain GameObjects with only the components the code reads from them.
+        /// (LightManager.Initialize), the post-process volume (PostProcessManager) and the UI's EventSystem. Plain GameObjects with only the components the code reads from them.
         /// </summary>
         private static void CreateRpgScene()
         {
@@ -77,6 +77,8 @@ namespace Host
             Child(ui, "Hurt");
 
             new GameObject("Scene");
+            // The scene's UI event system (EventSystem.current: selection, pointer checks).
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 
             var cameras = new GameObject("Cameras");
             Child(cameras, "UICamera").AddComponent<Camera>();

@@ -213,13 +213,32 @@ namespace UnityEngine
         {
             results.Clear();
             CollectInChildren(includeInactive, results);
+            if (results.Count == 0 && GrowInChildren(typeof(T)))
+                CollectInChildren(includeInactive, results);
         }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var list = new List<Component>();
             CollectInChildren(includeInactive, list);
+            if (!list.Exists(type.IsInstanceOfType) && GrowInChildren(type))
+            {
+                list.Clear();
+                CollectInChildren(includeInactive, list);
+            }
             return list.FindAll(type.IsInstanceOfType).ToArray();
+        }
+
+        /// <summary>The placeholder rule for a group: a blank prefab's children (the group's members) add the component asked of them all.</summary>
+        private bool GrowInChildren(Type type)
+        {
+            if (!placeholder || destroyed)
+                return false;
+            bool grown = false;
+            foreach (var child in transformRef.children.ToArray())
+                if (IsAlive(child) && child.gameObjectRef.Grow(type) != null)
+                    grown = true;
+            return grown;
         }
 
         private void CollectInChildren<T>(bool includeInactive, List<T> results)

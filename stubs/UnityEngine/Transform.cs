@@ -47,8 +47,19 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
+        /// <summary>The child at the index. On a placeholder the missing children up to the index are made.</summary>
         public Transform GetChild(int index)
         {
+            if (index >= children.Count && index >= 0 && gameObjectRef.placeholder)
+                while (children.Count <= index)
+                {
+                    var child = new GameObject(children.Count.ToString(), gameObjectRef.isAsset, true)
+                    {
+                        placeholder = true,
+                        placeholderDepth = gameObjectRef.placeholderDepth
+                    };
+                    child.transformRef.SetParent(this, false);
+                }
             if (index < 0 || index >= children.Count)
                 throw new UnityException("Transform child out of bounds");
             return children[index];

@@ -534,7 +534,7 @@ namespace HotUpdate.Play
                 defaultSetting.Add((int)SettingType.Shadow, 1);
                 defaultSetting.Add((int)SettingType.ClimbLeaderSet, 0);
                 defaultSetting.Add((int)SettingType.Picture, -1);
-                defaultSetting.Add(52, 0);
+                defaultSetting[52] = 0;
                 defaultSetting.Add((int)SettingType.SystemOpened, null);
                 defaultSetting.Add((int)SettingType.DrugSet, null);
                 defaultSetting.Add((int)SettingType.Guide, null);

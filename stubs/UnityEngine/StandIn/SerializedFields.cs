@@ -60,7 +60,8 @@ namespace UnityEngine.StandIn
                 return false;
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
                 return true;
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsInterface)
+            // Unity serializes no field typed System.Object (it stays null).
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsInterface || t == typeof(object))
                 return false;
             if (t.IsArray)
                 return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), depth + 1);
