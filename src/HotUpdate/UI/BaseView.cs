@@ -487,18 +487,20 @@ namespace HotUpdate.UI
         protected virtual void DoAdapt(float topHeight, float botHeight) { }
 
         /// <summary>
-        /// 打开动画，结束时必须调用 onAnimEnd
+        /// 打开动画，结束时必须调用 onAnimEnd；子类播完自己的动画后调用 base.OnOpenAnim(后续)，这里完成打开再调用后续
         /// </summary>
         protected virtual void OnOpenAnim(Action onAnimEnd)
         {
+            OnOpenAnimEnd();
             onAnimEnd();
         }
 
         /// <summary>
-        /// 关闭动画，结束时必须调用 onAnimEnd
+        /// 关闭动画，结束时必须调用 onAnimEnd；子类播完自己的动画后调用 base.OnCloseAnim(后续)，这里完成关闭再调用后续
         /// </summary>
         protected virtual void OnCloseAnim(Action onAnimEnd)
         {
+            OnCloseAnimEnd();
             onAnimEnd();
         }
         #endregion
