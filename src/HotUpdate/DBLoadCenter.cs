@@ -62,8 +62,9 @@ namespace HotUpdate
         
         public static byte[] Load(string path)
         {
-            // The logical path is mapped to the hashed bundle file. The asset inside the bundle is
-            // named after that file's name without its extension.
+            // The logical path is mapped to the hashed bundle file. The asset inside the bundle keeps
+            // the table's own name, as DBLoader asks for it.
+            var name = Path.GetFileNameWithoutExtension(AssetHelper.GetABName(path));
             path = AssetHelper.GetLocalPath(Bundle.GetHash(AssetHelper.GetABName(path)));
 
             AssetBundle ab = AssetBundle.LoadFromFile(path);
@@ -73,7 +74,7 @@ namespace HotUpdate
                 return null;
             }
 
-            var asset = ab.LoadAsset<TextAsset>(Path.GetFileNameWithoutExtension(path));
+            var asset = ab.LoadAsset<TextAsset>(name);
             byte[] bytes = null;
             if (asset == null)
             {
