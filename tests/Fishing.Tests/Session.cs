@@ -30,7 +30,7 @@ namespace Fishing.Tests
             $"{{\"Id\":\"{id}\",\"Type\":0,\"SendTime\":\"{DateTime.UtcNow.AddHours(sentHours):o}\",\"ExpireTime\":\"{DateTime.UtcNow.AddHours(expiresHours):o}\",\"State\":{state}}}";
         private static IUserService user;
 
-        /// <summary>Runs frames (with real time for the HTTP calls) until done() or the limit.</summary>
+        /// <summary>Runs frames (with 10 ms of real time each for the HTTP calls) until done() or the limit.</summary>
         public static bool RunUntil(Func<bool> done, int maxFrames = 3000)
         {
             for (int i = 0; i < maxFrames; i++)
@@ -38,7 +38,7 @@ namespace Fishing.Tests
                 if (done())
                     return true;
                 EngineLoop.RunFrame();
-                Thread.Sleep(1);
+                Thread.Sleep(10);
             }
             return done();
         }
@@ -64,12 +64,13 @@ namespace Fishing.Tests
             }
             if (server == null)
             {
-                // The server plays on a free port of this machine, which the setting then names.
+                // The server plays on a free port of this machine, which the settings then name.
                 var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
                 string url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
                 probe.Stop();
                 GContext.container.Resolve<IConfig>().Set("EventApiURL", url);
+                GContext.container.Resolve<IConfig>().Set("StaticResURL", url + "assetbundle/{0}");
                 Serve(url);
             }
         }
