@@ -73,6 +73,8 @@ namespace game
 				LoadingScreen.SetProgress(0.77f + progress * 0.13f, 0.0f));
             LoadingScreen.SetLoadingInfo(Boostrapi18n.Instance.GetText("msg_loadingfinishing"));
             Container.Resolve<LeadboardData>().SetLvData();
+			// base.StartAsync starts the act named here: the fishing scene with the home panel.
+			startActId = "FishingAct";
 			await base.StartAsync();
 			Container.Resolve<PlayerData>().LoadNewMap();
             LoadingScreen.SetProgress(1.0f, 0.0f);

@@ -1,4 +1,4 @@
-// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it, any other key a blank placeholder of the asked type.
+// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names), any other key a blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,11 +18,27 @@ namespace UnityEngine.StandIn
         public static Object Load(Type type, string key)
         {
             type ??= typeof(Object);
+            if (FindFile(key) is string asset && asset.EndsWith(".asset") && ScriptOf(asset) is Type script && type.IsAssignableFrom(script))
+                return Blank(script, NameOf(key));
             if ((type == typeof(TextAsset) || type == typeof(Object)) && FindFile(key) is string file)
                 return TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
             if (type == typeof(Object))
                 type = typeof(GameObject);
             return Blank(type, NameOf(key));
+        }
+
+        /// <summary>The ScriptableObject type named by the "m_Script: Namespace.Type" line of a .asset file, or null.</summary>
+        private static Type ScriptOf(string file)
+        {
+            foreach (var line in File.ReadLines(file))
+                if (line.Trim().StartsWith("m_Script:"))
+                {
+                    string name = line.Trim().Substring(9).Trim();
+                    foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+                        if (a.GetType(name) is Type t && typeof(ScriptableObject).IsAssignableFrom(t))
+                            return t;
+                }
+            return null;
         }
 
         public static T Load<T>(string key) where T : Object => Load(typeof(T), key) as T;
