@@ -252,9 +252,11 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>The placeholder rule: a blank prefab adds the component its scripts ask for.</summary>
+        /// <summary>The placeholder rule: a blank prefab adds the component its scripts ask for (for TMP_Text, the UI text).</summary>
         private Component Grow(Type type)
         {
+            if (type == typeof(TMPro.TMP_Text))
+                type = typeof(TMPro.TextMeshProUGUI);
             if (!placeholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
                 || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
                 return null;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: Transform, the hierarchy (parent, children, sibling order, Find by path) and its position/rotation/scale math.
+// Stand-in for Unity: Transform, the hierarchy (parent, children, sibling order, Find by path; a placeholder grows the children asked for) and its position/rotation/scale math.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,8 +47,15 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
+        /// <summary>The child at index; on a placeholder the missing children up to it are made.</summary>
         public Transform GetChild(int index)
         {
+            while (gameObjectRef.placeholder && index >= children.Count)
+                new GameObject(children.Count.ToString(), gameObjectRef.isAsset, true)
+                {
+                    placeholder = true,
+                    placeholderDepth = gameObjectRef.placeholderDepth
+                }.transformRef.SetParent(this, false);
             if (index < 0 || index >= children.Count)
                 throw new UnityException("Transform child out of bounds");
             return children[index];

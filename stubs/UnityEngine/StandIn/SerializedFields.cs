@@ -130,7 +130,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// On a placeholder prefab, a script's empty references to GameObjects and components become placeholder children
-        /// named after the field, and empty asset references become blank assets, so the script finds what its prefab held.
+        /// named after the field (or the ancestor's, for a script an ancestor holds), and empty asset references become blank
+        /// assets, so the script finds what its prefab held.
         /// </summary>
         public static void FillPlaceholderReferences(MonoBehaviour mb)
         {
@@ -144,7 +145,10 @@ namespace UnityEngine.StandIn
                     || t.ContainsGenericParameters || f.GetValue(mb) is Object existing && Object.IsAlive(existing))
                     continue;
                 object value;
-                if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+                // A reference to a script that an ancestor holds (a panel's parent panel) points there.
+                if (typeof(Component).IsAssignableFrom(t) && t.Assembly != engine && go.GetComponentInParent(t, true) is Component held)
+                    value = held;
+                else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
                 {
                     string childName = f.Name.TrimStart('_');
                     if (childName.StartsWith("m_"))
