@@ -74,7 +74,7 @@ public class EventDailyTaskPopupPanel : BasePanel
 
         base.Start();
         btn_close.onClick.AddListener(OnClose);
-        GContext.container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
+        GContext.container.Resolve<FishingEventData>().GetEventAndInit(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
 
         SetData();
         disposables.Add(GContext.OnEvent<QuestRewardEvent>().Subscribe(QuestRewardEvent));
@@ -109,7 +109,7 @@ public class EventDailyTaskPopupPanel : BasePanel
             {
                 // When the day ends the event is set again and the panel closes, so it does not
                 // show old daily tasks.
-                GContext.container.Resolve<FishingEventData>().SetEvent(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
+                GContext.container.Resolve<FishingEventData>().GetEventAndInit(EventID.FishingEventRV, (int)EFishingEvent.WeeklyTask);
                 OnClose();
                 yield break;
             }

@@ -81,6 +81,21 @@ namespace GameCore
         }
     }
 
+    /// <summary>
+    /// The FishingEvent Type of the daily/weekly task event, whose SubType is an EFishingEvent
+    /// (the number is not known from the callers: 8 follows the EventType numbers).
+    /// </summary>
+    public static class EventID
+    {
+        public const int FishingEventRV = 8;
+    }
+
+    /// <summary>Sub-types of the task event (EventID.FishingEventRV).</summary>
+    public enum EFishingEvent
+    {
+        WeeklyTask = 1,
+    }
+
     /// <summary>The merged mini games of a MergeGame event (its SubType).</summary>
     public enum MergeGameSubType
     {
