@@ -255,10 +255,21 @@ namespace UnityEngine
         /// <summary>The placeholder rule: a blank prefab adds the component its scripts ask for.</summary>
         private Component Grow(Type type)
         {
+            type = PlaceholderType(type);
             if (!placeholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
                 || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
                 return null;
             return AddComponent(type);
+        }
+
+        /// <summary>The component a placeholder holds for an abstract UI type: a text is a TextMeshProUGUI, another graphic an Image.</summary>
+        internal static Type PlaceholderType(Type type)
+        {
+            if (type == typeof(TMPro.TMP_Text))
+                return typeof(TMPro.TextMeshProUGUI);
+            if (type == typeof(UI.Graphic) || type == typeof(UI.MaskableGraphic))
+                return typeof(UI.Image);
+            return type;
         }
 
         // ---- find ----

@@ -47,8 +47,11 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
+        /// <summary>The child at the index; a placeholder grows the children up to it (named by their index).</summary>
         public Transform GetChild(int index)
         {
+            while (gameObjectRef.placeholder && index >= children.Count && index <= MaxNumberedPlaceholder)
+                GrowChild(children.Count.ToString());
             if (index < 0 || index >= children.Count)
                 throw new UnityException("Transform child out of bounds");
             return children[index];
@@ -153,19 +156,36 @@ namespace UnityEngine
                     }
                 if (next == null)
                 {
-                    if (!grow || !t.gameObjectRef.placeholder)
+                    if (!grow || !t.gameObjectRef.placeholder || NumberOf(part) > MaxNumberedPlaceholder)
                         return null;
-                    var child = new GameObject(part, t.gameObjectRef.isAsset, true)
-                    {
-                        placeholder = true,
-                        placeholderDepth = t.gameObjectRef.placeholderDepth
-                    };
-                    child.transformRef.SetParent(t, false);
-                    next = child.transformRef;
+                    next = t.GrowChild(part);
                 }
                 t = next;
             }
             return t;
+        }
+
+        private Transform GrowChild(string name)
+        {
+            var child = new GameObject(name, gameObjectRef.isAsset, true)
+            {
+                placeholder = true,
+                placeholderDepth = gameObjectRef.placeholderDepth
+            };
+            child.transformRef.SetParent(this, false);
+            return child.transformRef;
+        }
+
+        /// <summary>A placeholder holds numbered children ("star1", "item_07") up to this number, so a probe for the next one ends.</summary>
+        private const int MaxNumberedPlaceholder = 32;
+
+        /// <summary>The number a name ends in, or -1.</summary>
+        private static int NumberOf(string name)
+        {
+            int i = name.Length;
+            while (i > 0 && char.IsDigit(name[i - 1]))
+                i--;
+            return i == name.Length || name.Length - i > 9 ? -1 : int.Parse(name.Substring(i));
         }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();

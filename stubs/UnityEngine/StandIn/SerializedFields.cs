@@ -139,7 +139,7 @@ namespace UnityEngine.StandIn
                 return;
             foreach (var f in Serialized(mb.GetType()))
             {
-                var t = f.FieldType;
+                var t = GameObject.PlaceholderType(f.FieldType);
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)
                     || t.ContainsGenericParameters || f.GetValue(mb) is Object existing && Object.IsAlive(existing))
                     continue;
