@@ -1,4 +1,4 @@
-// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names), any other key a blank placeholder of the asked type.
+// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names), any other key a blank placeholder of the asked type (a prefab named like a MonoBehaviour class of the program carries that script).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +106,57 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
+        /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
+        /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
+        /// </summary>
+        private static GameObject Prefab(string name)
+        {
+            var go = new GameObject(name ?? "", true, true) { placeholder = true };
+            if (ScriptNamed(name) is Type script)
+                go.AddComponent(script);
+            return go;
+        }
+
+        private static Dictionary<string, Type> scripts;
+        private static int scriptsFrom;
+
+        /// <summary>The MonoBehaviour class of that simple name in the assemblies built against the engine, or null (none, or several).</summary>
+        private static Type ScriptNamed(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (scripts == null || scriptsFrom != assemblies.Length)
+            {
+                var engine = typeof(Object).Assembly;
+                var found = new Dictionary<string, Type>();
+                foreach (var a in assemblies)
+                {
+                    if (a == engine || a.IsDynamic || !Array.Exists(a.GetReferencedAssemblies(), r => r.Name == engine.GetName().Name))
+                        continue;
+                    Type[] types;
+                    try
+                    {
+                        types = a.GetTypes();
+                    }
+                    catch (System.Reflection.ReflectionTypeLoadException e)
+                    {
+                        types = Array.FindAll(e.Types, t => t != null);
+                    }
+                    foreach (var t in types)
+                    {
+                        if (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.IsAbstract || t.ContainsGenericParameters)
+                            continue;
+                        found[t.Name] = found.ContainsKey(t.Name) ? null : t;
+                    }
+                }
+                scripts = found;
+                scriptsFrom = assemblies.Length;
+            }
+            return scripts.TryGetValue(name, out var script) ? script : null;
+        }
+
+        /// <summary>
         /// A blank asset of the type: a placeholder prefab (GameObject) that grows what its scripts ask for, a placeholder
         /// prefab holding the component for a component type, a new ScriptableObject, or an empty engine object.
         /// A placeholder prefab has a RectTransform (a Transform to 3D code), so UI code finds one too.
@@ -113,10 +164,10 @@ namespace UnityEngine.StandIn
         public static Object Blank(Type type, string name)
         {
             if (type == typeof(GameObject) || type == typeof(Object))
-                return new GameObject(name ?? "", true, true) { placeholder = true };
+                return Prefab(name);
             if (typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name ?? "", true, true) { placeholder = true };
+                var go = Prefab(name);
                 return type.IsAbstract ? null : go.GetComponent(type);
             }
             if (type.IsAbstract || type.IsInterface)
