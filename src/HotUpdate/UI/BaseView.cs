@@ -35,6 +35,14 @@ namespace HotUpdate.UI
         public string Name { get; set; }
 
         /// <summary>
+        /// 名字先取类型名：已预加载的预制体在构造函数里就加载完成
+        /// </summary>
+        public BaseView()
+        {
+            Name = TypeUtil.GetTypeName(GetType());
+        }
+
+        /// <summary>
         /// 所属根节点
         /// </summary>
         public UIRootType RootType { get; set; }
