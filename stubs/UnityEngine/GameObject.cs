@@ -278,7 +278,7 @@ namespace UnityEngine
             if (!placeholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
                 || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
                 return null;
-            return AddComponent(type);
+            return EngineLoop.AddComponent(this, type, true, true);
         }
 
         /// <summary>The component a placeholder holds for an abstract UI type: a text is a TextMeshProUGUI, another graphic an Image.</summary>

@@ -113,7 +113,7 @@ namespace UnityEngine.StandIn
         {
             var go = new GameObject(name ?? "", true, true) { placeholder = true };
             if (ScriptNamed(name) is Type script)
-                go.AddComponent(script);
+                EngineLoop.AddComponent(go, script, true, true);
             return go;
         }
 

@@ -235,7 +235,8 @@ namespace UnityEngine.StandIn
 
         // ---- components and messages ----
 
-        internal static Component AddComponent(GameObject go, Type type, bool runLifecycle)
+        /// <summary>Adds a component; prefabPart: a script a placeholder prefab holds, whose references it fills (one added at run time has none).</summary>
+        internal static Component AddComponent(GameObject go, Type type, bool runLifecycle, bool prefabPart = false)
         {
             if (type == null || !typeof(Component).IsAssignableFrom(type))
             {
@@ -265,14 +266,14 @@ namespace UnityEngine.StandIn
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && !needed.IsAbstract && go.GetComponent(needed) == null)
-                        AddComponent(go, needed, runLifecycle);
+                        AddComponent(go, needed, runLifecycle, prefabPart);
 
             var component = Create(type, go);
             go.components.Add(component);
             if (component is MonoBehaviour mb)
             {
                 SerializedFields.Initialize(mb);
-                if (go.placeholder)
+                if (go.placeholder && prefabPart)
                     SerializedFields.FillPlaceholderReferences(mb);
                 RegisterBehaviour(mb);
                 if (runLifecycle && go.activeInHierarchy)
