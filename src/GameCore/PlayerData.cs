@@ -614,7 +614,8 @@ namespace GameCore
             bool changed = false;
             for (int i = 0; i < maps.Count; i++)
             {
-                if (maps[i].LevelRequired > lv)
+                // Map i opens at the LevelRequired of map i - 1, as the map panels read it.
+                if (i > 0 && maps[i - 1].LevelRequired > lv)
                     break;
                 if (i > known)
                 {
