@@ -18,9 +18,10 @@ namespace UnityEngine.StandIn
         public static Object Load(Type type, string key)
         {
             type ??= typeof(Object);
-            if (FindFile(key) is string asset && asset.EndsWith(".asset") && ScriptOf(asset) is Type script && type.IsAssignableFrom(script))
+            string file = FindFile(key);
+            if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
-            if ((type == typeof(TextAsset) || type == typeof(Object)) && FindFile(key) is string file)
+            if ((type == typeof(TextAsset) || type == typeof(Object)) && file != null)
                 return TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
             if (type == typeof(Object))
                 type = typeof(GameObject);
