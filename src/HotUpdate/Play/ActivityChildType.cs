@@ -1,7 +1,7 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Limited-time activity types of the arena activities (LimitActivityDB.type).
+    /// Limited-time activity types of the arena activities (ActivelimitDB.type).
     /// </summary>
     public enum ActivityChildType
     {

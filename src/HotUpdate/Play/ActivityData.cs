@@ -4,7 +4,7 @@ using AOT;
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// The limited-time activities of the limit-activity table, one LimitActivityItem per activity
+    /// The limited-time activities of the activelimit table, one LimitActivityItem per activity
     /// type, with the state the server pushes; and the activity entries of the
     /// activeshow table.
     /// </summary>
@@ -18,7 +18,7 @@ namespace HotUpdate.Play
             base.Initialize();
             items.Clear();
             itemList.Clear();
-            foreach (var db in DB.GetAll<LimitActivityDB>().Values)
+            foreach (var db in DB.GetAll<ActivelimitDB>().Values)
             {
                 if (items.ContainsKey(db.type))
                 {

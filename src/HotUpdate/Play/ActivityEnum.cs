@@ -1,7 +1,7 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Limited-time activity types (LimitActivityDB.type).
+    /// Limited-time activity types (ActivelimitDB.type).
     /// </summary>
     public enum ActivityEnum
     {

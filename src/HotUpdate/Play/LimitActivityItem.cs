@@ -7,7 +7,7 @@ namespace HotUpdate.Play
     /// </summary>
     public class LimitActivityItem
     {
-        public LimitActivityDB db;
+        public ActivelimitDB db;
 
         public EActivityState State { get; set; }
 

@@ -2,7 +2,8 @@ namespace HotUpdate.Play
 {
     /// <summary>
     /// Module ids under the names their requesters and responsers use, taken from the CMD tables.
-    /// Exchange and Festey have no CMD table; they take ids no other module uses. Role, Play and
+    /// Exchange and Festey have no CMD table (LimitExchangeCMD, whose replies the exchange shop
+    /// reads, names module 0, the login's); they take ids no other module uses. Role, Play and
     /// SlotMachine are system ids (SystemId), the root keys of their systems' badge nodes.
     /// </summary>
     public static class ModuleId
@@ -16,7 +17,7 @@ namespace HotUpdate.Play
         public const int Meditation = MeditationCMD.MOD_ID;
         public const int SlotLottery = WheelCMD.MOD_ID;
         public const int SlotMachine = SystemId.SLOT_MACHINE;
-        public const int Exchange = 89;
+        public const int Exchange = 104;
         public const int Festey = 90;
     }
 }

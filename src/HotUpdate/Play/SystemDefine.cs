@@ -27,7 +27,10 @@ namespace HotUpdate.Play
         public const int Opener_Cultivate = SystemId.MEDITATION;
         public const int Opener_SevenDay = SystemId.DAILY_SEVEN;
         public const int Opener_GoddessBless = SystemId.GODDESS_BLESS;
-        public const int Opener_Mail = SystemId.MAIL;
+        /// <summary>
+        /// 免费礼包（FreeGiftModule 的系统 id）
+        /// </summary>
+        public const int Opener_Mail = SystemId.GIFT;
         public const int Opener_FirstCharge = SystemId.CHARGE_FIRST;
         public const int Opener_FestivalTask = SystemId.FESTIVE_TASK;
         public const int Opener_FestivalSignIn = SystemId.FESTIVE_SIGN;
