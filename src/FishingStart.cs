@@ -8,6 +8,7 @@ using Game;
 using GameCore;
 using UnityEngine;
 using UnityEngine.UI;
+using Context = asap.core.GContext;
 
 /// <summary>
 /// Draws the bite-timing bar from a zone config and moves the needle (zhizhen) through its zones;
@@ -50,10 +51,10 @@ public class FishingStart : MonoBehaviour
     /// </summary>
     public void SetBar(int waitingZoneID, List<float> StrengthToScale)
     {
-        var uiMan = GContext.container.Resolve<IUIService>();
+        var uiMan = Context.container.Resolve<IUIService>();
 
-        GContext.Publish(new VibrationData(HapticTypes.LightImpact));
-        var tbs = GContext.container.Resolve<cfg.Tables>();
+        App.Context.Publish(new VibrationData(HapticTypes.LightImpact));
+        var tbs = App.Context.container.Resolve<cfg.Tables>();
         waitingZone = tbs.TbRodWaitingZone.GetOrDefault(waitingZoneID);
         ZoneScale = new List<float>();
         for (int i = 0; i < waitingZone.ZoneScale.Count; i++)
@@ -195,7 +196,7 @@ public class FishingStart : MonoBehaviour
     {
         ShowLight(false);
         int rndIndex = UnityEngine.Random.Range(0, waitingSequenceIDList.Count);
-        var tbs = GContext.container.Resolve<cfg.Tables>();
+        var tbs = App.Context.container.Resolve<cfg.Tables>();
 
         var waitingSequenceID = waitingSequenceIDList[rndIndex];
         zhizhen.DOKill();
@@ -254,16 +255,16 @@ public class FishingStart : MonoBehaviour
 
                 }
                 var guidance = new IsShowGuidance();
-                GContext.Publish(guidance);
+                App.Context.Publish(guidance);
                 // While guidance is shown, the run stops with the needle parked in zone 3, and
                 // curIndex stays 3.
                 if (guidance.isShow && curIndex == 3)
                 {
                     yield break;
                 }
-                GContext.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
+                App.Context.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
 
-                GContext.Publish(new VibrationData(HapticTypes.Error));
+                App.Context.Publish(new VibrationData(HapticTypes.Error));
                 yield return StartCoroutine(StayTime(stayTime[i], startPos, middle, endPos, (int)waitingSequence.StayMoveCount[i]));
 
             }
@@ -297,7 +298,7 @@ public class FishingStart : MonoBehaviour
             zhizhen.DOAnchorPosY(pos * height, time / count).SetEase(Ease.Linear);
 
             yield return new WaitForSeconds(time / count);
-            GContext.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
+            App.Context.Publish(new EventFishingSound(SoundType.audio_fishing_piercing));
         }
     }
 }

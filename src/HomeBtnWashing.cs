@@ -55,7 +55,7 @@ public class HomeBtnWashing : MonoBehaviour
 
         // A negative ID means the yacht event is not running, so the button hides before any time
         // parsing.
-        int eventId = GContext.container.Resolve<FishingEventData>().GetEvent((int)TriggerEvent.EventType.FishingGame, (int)TriggerEvent.FishingGameSubType.EventWashing);
+        int eventId = GContext.container.Resolve<FishingEventData>().GetEvent((int)EventFuncType.FishingYacht);
         if (eventId < 0)
         {
             gameObject.SetActive(false);

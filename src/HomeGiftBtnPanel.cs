@@ -24,11 +24,11 @@ public class HomeGiftBtnPanel : MonoBehaviour
 
     void Awake()
     {
-        // Only event-pack events (the 1A1 pack) and boss events (the 1A2 pack) reach
+        // Only diamond events with the diamond currency subtype, and rod unlock events, reach
         // FishingEvent.
         disposable = GContext.OnEvent<TargetEvent>()
-            .Where((a) => (a.type == (int)TriggerEvent.EventType.Activity && a.subType == (int)TriggerEvent.ActivitySubStype.EventPackage) ||
-                          a.type == (int)TriggerEvent.EventType.BossEvent)
+            .Where((a) => (a.type == (int)EventType.Diamonds && a.subType == (int)CurrencyType.Diamonds) ||
+                          a.type == (int)EventType.UnlockRod)
             .Subscribe(FishingEvent);
     }
 
@@ -52,10 +52,10 @@ public class HomeGiftBtnPanel : MonoBehaviour
         ct_giftButton.gameObject.SetActive(false);
 
         // Init shows the buttons for the current events; later changes come through FishingEvent.
-        var eventid = fishingEventData.GetEvent((int)TriggerEvent.EventType.Activity, (int)TriggerEvent.ActivitySubStype.EventPackage);
+        var eventid = fishingEventData.GetEvent((int)EventPackTimerTypes.BuyDiamond, (int)CurrencyType.Diamonds);
         Show1A1(eventid);
-        var eventid1 = fishingEventData.GetEvent((int)TriggerEvent.EventType.BossEvent,
-            (int)TriggerEvent.BossEventSubType.Pack1A2);
+        var eventid1 = fishingEventData.GetEvent((int)EventPackTimerTypes.Fishingrod,
+            (int)fishingRodRecord.UnlockNewRod);
         Show1A2(eventid1);
         SetPiggyBankShow();
         SetBarginPackShow();
@@ -175,13 +175,13 @@ public class HomeGiftBtnPanel : MonoBehaviour
     //*******************************原有礼包设置开始********************************
     private void FishingEvent(TargetEvent targetEvent)
     {
-        // Any event-pack event that passed the Awake filter updates the 1A1 buttons; boss events
-        // also need the Pack1A2 subtype.
-        if (targetEvent.type == (int)TriggerEvent.EventType.Activity)
+        // Any diamond event that passed the Awake filter updates the 1A1 buttons; rod events also
+        // need the UnlockNewRod subtype.
+        if (targetEvent.type == (int)EventType.Diamonds)
         {
             Show1A1(targetEvent.id);
         }
-        else if (targetEvent.type == (int)TriggerEvent.EventType.BossEvent && targetEvent.subType == (int)TriggerEvent.BossEventSubType.Pack1A2)
+        else if (targetEvent.type == (int)EventType.UnlockRod && targetEvent.subType == (int)fishingRodRecord.UnlockNewRod)
         {
             Show1A2(targetEvent.id);
         }

@@ -328,6 +328,9 @@ namespace GameCore
 			return -1;
 		}
 
+		/// <summary>The eligible event of a fishing mini game (an EventFuncType).</summary>
+		public int GetEvent(int funcType) => GetEvent((int)TriggerEvent.EventType.FishingGame, funcType);
+
 		public int GetEvent(int type, int subType)
 		{
 			var eventTable = _tables.TbFishingEvent.DataList;

@@ -82,6 +82,33 @@ namespace GameCore
     }
 
     /// <summary>
+    /// The home gift buttons' names for the FishingEvent kinds of their packs (HomeGiftBtnPanel):
+    /// the 1A1 pack is an Activity event, the 1A2 pack the BossEvent Pack1A2 one.
+    /// </summary>
+    public enum EventType
+    {
+        Diamonds = TriggerEvent.EventType.Activity,
+        UnlockRod = TriggerEvent.EventType.BossEvent,
+    }
+
+    public enum EventPackTimerTypes
+    {
+        BuyDiamond = TriggerEvent.EventType.Activity,
+        Fishingrod = TriggerEvent.EventType.BossEvent,
+    }
+
+    public enum fishingRodRecord
+    {
+        UnlockNewRod = TriggerEvent.BossEventSubType.Pack1A2,
+    }
+
+    /// <summary>The fishing mini games by their FishingGame SubType (FishingEventData.GetEvent(int)).</summary>
+    public enum EventFuncType
+    {
+        FishingYacht = TriggerEvent.FishingGameSubType.EventWashing,
+    }
+
+    /// <summary>
     /// The FishingEvent Type of the daily/weekly task event, whose SubType is an EFishingEvent
     /// (the number is not known from the callers: 8 follows the EventType numbers).
     /// </summary>

@@ -18,14 +18,14 @@ namespace HotUpdate.Play
             OnArenaGet();
         }
 
-        private readonly int ModId = ArenaCMD.MOD_ID;
+        private readonly int ModId = (int)ProtoId.Arena;
 
         /// <summary>
         /// 获取数据接口
         /// </summary>
         public void OnArenaGet()
         {
-            ByteBuf buf = InitSendBuf(ModId, ArenaCMD.C2S_ARENA_GET);
+            ByteBuf buf = InitSendBuf(ModId, (int)ProtoArenaSend.ProtoArenaGet);
             DoSend(false);
         }
         
@@ -34,7 +34,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnArenaRefresh()
         {
-            ByteBuf buf = InitSendBuf(ModId, ArenaCMD.C2S_ARENA_MATCH_REFRESH);
+            ByteBuf buf = InitSendBuf(ModId, (int)ProtoArenaSend.ProtoArenaRefresh);
             DoSend(false);
         }
         
@@ -44,7 +44,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnArenaBuyChallengeCount(int count)
         {
-            ByteBuf buf = InitSendBuf(ModId, ArenaCMD.C2S_ARENA_BUY_CHALLENGE_COUNT);
+            ByteBuf buf = InitSendBuf(ModId, (int)ProtoArenaSend.ProtoArenaBuyChallengeCount);
             //购买数量
             SocketByteUtil.WriteInt32(buf, count);
             DoSend(false);
@@ -56,7 +56,7 @@ namespace HotUpdate.Play
         /// <param name="heroId"></param>
         public void OnArenaDungeonEnter(HeroId heroId)
         {
-            ByteBuf buf = InitSendBuf(ModId, ArenaCMD.C2S_ARENA_DUNGEON_ENTER);
+            ByteBuf buf = InitSendBuf(ModId, (int)ProtoArenaSend.ProtoArenaDungeonEnter);
             //Id
             heroId.Encode(buf);
             DoSend(false);
@@ -67,7 +67,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void OnArenaBattleRecord()
         {
-            ByteBuf buf = InitSendBuf(ModId, ArenaCMD.C2S_ARENA_BATTLE_RECORD);
+            ByteBuf buf = InitSendBuf(ModId, (int)ProtoArenaSend.ProtoArenaBattleRecord);
             DoSend(false);
         }
     }

@@ -15,7 +15,7 @@ namespace HotUpdate.Play
     {
         public sealed override int ModId
         {
-            get => ArenaCMD.MOD_ID;
+            get => (int)ProtoId.Arena;
         }
 
         /// <summary>
@@ -23,16 +23,16 @@ namespace HotUpdate.Play
         /// </summary>
         protected sealed override void OnInit()
         {
-            handlers.Add(ArenaCMD.S2C_ARENA_ERR, OnArenaErr);
-            handlers.Add(ArenaCMD.S2C_ARENA_GET_OK, OnArenaGetOk);
-            handlers.Add(ArenaCMD.S2C_ARENA_MATCH_REFRESH_ERR, OnArenaMatchRefreshErr);
-            handlers.Add(ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, OnArenaMatchRefreshSuc);
-            handlers.Add(ArenaCMD.S2C_ARENA_BUY_CHALLENGE_COUNT_ERR, OnArenaBuyChallengeCountErr);
-            handlers.Add(ArenaCMD.S2C_ARENA_BUY_CHALLENGE_COUNT_OK, OnArenaBuyChallengeCountOk);
-            handlers.Add(ArenaCMD.S2C_ARENA_DUNGEON_ENTER_ERR, OnArenaDungeonEnterErr);
-            handlers.Add(ArenaCMD.S2C_ARENA_FINISHED, OnArenaFinished);
-            handlers.Add(ArenaCMD.S2C_ARENA_BATTLE_RECORD_OK, OnArenaBattleRecordOk);
-            handlers.Add(ArenaCMD.S2C_ARENA_FIGHT_TIME, OnArenaFightTime);
+            handlers.Add(ProtoArenaAck.ProtoArenaErr, OnArenaErr);
+            handlers.Add(ProtoArenaAck.ProtoArenaGetOk, OnArenaGetOk);
+            handlers.Add(ProtoArenaAck.ProtoArenaMatchRefreshErr, OnArenaMatchRefreshErr);
+            handlers.Add(ProtoArenaAck.ProtoArenaMatchRefreshSuc, OnArenaMatchRefreshSuc);
+            handlers.Add(ProtoArenaAck.ProtoArenaBuyChallengeCountErr, OnArenaBuyChallengeCountErr);
+            handlers.Add(ProtoArenaAck.ProtoArenaBuyChallengeCountOk, OnArenaBuyChallengeCountOk);
+            handlers.Add(ProtoArenaAck.ProtoArenaDungeonEnterErr, OnArenaDungeonEnterErr);
+            handlers.Add(ProtoArenaAck.ProtoArenaFinished, OnArenaFinished);
+            handlers.Add(ProtoArenaAck.ProtoArenaBattleRecordOk, OnArenaBattleRecordOk);
+            handlers.Add(ProtoArenaAck.ProtoArenaFightTime, OnArenaFightTime);
         }
 
         /// <summary>

@@ -4,14 +4,14 @@ namespace HotUpdate.Play
 {
     public class BoonRequester : BaseRequester<BoonRequester>
     {
-        private readonly int ModId = BoonCMD.MOD_ID;
+        private readonly int ModId = (int)Cmd.Boon;
 
         /// <summary>
         /// Asks for the full state. The reply is handled in BoonResponser.OnWelfareInfoGetOk.
         /// </summary>
         public void GetBoonAll()
         {
-            InitSendBuf(ModId, BoonCMD.C2S_BOON_INFO_GET);
+            InitSendBuf(ModId, (int)Cmd.BoonSub.GetBoonAll);
             DoSend();
         }
 
@@ -19,19 +19,19 @@ namespace HotUpdate.Play
         {
             // isAuto is written as a single bool after the header, in the order the server reads
             // it.
-            SocketByteUtil.WriteBool(InitSendBuf(ModId, BoonCMD.C2S_SIGNIN_PRIZE_GET), isAuto);
+            SocketByteUtil.WriteBool(InitSendBuf(ModId, (int)Cmd.BoonSub.DailyCheckIn), isAuto);
             DoSend();
         }
 
         public void ReqGetLevelReward(int id)
         {
-            SocketByteUtil.WriteInt32(InitSendBuf(ModId, BoonCMD.C2S_LEVEL_PRIZE_GET), id);
+            SocketByteUtil.WriteInt32(InitSendBuf(ModId, (int)Cmd.BoonSub.GetLevelReward), id);
             DoSend();
         }
 
         public void ReqGetOnlineReward(int index)
         {
-            SocketByteUtil.WriteInt32(InitSendBuf(ModId, BoonCMD.C2S_ONLINE_PRIZE_GET), index);
+            SocketByteUtil.WriteInt32(InitSendBuf(ModId, (int)Cmd.BoonSub.GetOnlineReward), index);
             DoSend();
         }
     }

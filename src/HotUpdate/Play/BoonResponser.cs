@@ -13,19 +13,19 @@ namespace HotUpdate.Play
         {
             get
             {
-                return BoonCMD.MOD_ID;
+                return (int)Cmd.Boon;
             }
         }
 
         protected override void OnInit()
         {
-            this.handlers.Add(BoonCMD.S2C_BOON_INFO_GET_OK, OnWelfareInfoGetOk);
-            this.handlers.Add(BoonCMD.S2C_SIGNIN_PRIZE_GET_OK, OnDailySignPrizeGetOK);
-            this.handlers.Add(BoonCMD.S2C_SIGNIN_PRIZE_GET_ERR, OnDailySignPrizeGetError);
-            this.handlers.Add(BoonCMD.S2C_LEVEL_PRIZE_GET_OK, OnLevelRewardGetOK);
-            this.handlers.Add(BoonCMD.S2C_LEVEL_PRIZE_GET_ERR, OnLevelRewardGetError);
-            this.handlers.Add(BoonCMD.S2C_ONLINE_PRIZE_GET_OK, OnOnlineRewardGetOK);
-            this.handlers.Add(BoonCMD.S2C_ONLINE_PRIZE_GET_ERR, OnOnlineRewardGetError);
+            this.handlers.Add((int)Cmd.BoonSub.GetBoonAllOk, OnWelfareInfoGetOk);
+            this.handlers.Add((int)Cmd.BoonSub.DailyCheckInOk, OnDailySignPrizeGetOK);
+            this.handlers.Add((int)Cmd.BoonSub.DailyCheckInError, OnDailySignPrizeGetError);
+            this.handlers.Add((int)Cmd.BoonSub.GetLevelRewardOk, OnLevelRewardGetOK);
+            this.handlers.Add((int)Cmd.BoonSub.GetLevelRewardError, OnLevelRewardGetError);
+            this.handlers.Add((int)Cmd.BoonSub.GetOnlineRewardOk, OnOnlineRewardGetOK);
+            this.handlers.Add((int)Cmd.BoonSub.GetOnlineRewardError, OnOnlineRewardGetError);
         }
 
         /// <summary>

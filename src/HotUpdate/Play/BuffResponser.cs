@@ -6,13 +6,13 @@ namespace HotUpdate.Play
 {
     public class BuffResponser : BaseResponser
     {
-        public override int ModId => BuffCMD.MOD_ID;
+        public override int ModId => (int) ModuleConst.Buff;
 
         protected override void OnInit()
         {
-            handlers.Add(BuffCMD.S2C_BUFF_ADDED, OnAddBuff);
-            handlers.Add(BuffCMD.S2C_BUFF_REMOVED, OnRemoveBuff);
-            handlers.Add(BuffCMD.S2C_BUFF_TIME_CHANGED, OnBuffTimeChange);
+            handlers.Add((int) BuffCmdConst.Add, OnAddBuff);
+            handlers.Add((int) BuffCmdConst.Remove, OnRemoveBuff);
+            handlers.Add((int) BuffCmdConst.TimeChange, OnBuffTimeChange);
         }
         
         private void OnAddBuff(ByteBuf buf)

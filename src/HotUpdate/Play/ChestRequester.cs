@@ -6,12 +6,12 @@ namespace HotUpdate.Play
 {
     public class ChestRequester : BaseRequester<ChestRequester>
     {
-        private readonly int ModId = ChestCMD.MOD_ID;
+        private readonly int ModId = (int)ModuleConst.Box;
 
         public void Open(int id)
         {
             // Payload is the chest id only.
-            InitSendBuf(ModId, ChestCMD.C2S_CHEST_OPEN).WriteInt32(id);
+            InitSendBuf(ModId, (int)BoxCmdConst.OpenBox).WriteInt32(id);
             DoSend();
         }
     }

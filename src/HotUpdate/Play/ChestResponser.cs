@@ -6,15 +6,15 @@ namespace HotUpdate.Play
 {
     public class ChestResponser : BaseResponser
     {
-        public override int ModId => ChestCMD.MOD_ID;
+        public override int ModId => (int)ModuleConst.Box;
 
         protected override void OnInit()
         {
             // All four chest commands are registered but currently do nothing with the payload.
-            handlers.Add(ChestCMD.S2C_CHEST_ADD, OnChestAdd);
-            handlers.Add(ChestCMD.S2C_CHEST_OPEN_ERR, OnChestOpenErr);
-            handlers.Add(ChestCMD.S2C_CHEST_OPEN_OK, OnChestOpenOK);
-            handlers.Add(ChestCMD.S2C_CHEST_UNLOCK, OnChestUnlock);
+            handlers.Add((int)BoxCmdConst.Add, OnChestAdd);
+            handlers.Add((int)BoxCmdConst.OpenErr, OnChestOpenErr);
+            handlers.Add((int)BoxCmdConst.OpenOk, OnChestOpenOK);
+            handlers.Add((int)BoxCmdConst.Unlock, OnChestUnlock);
         }
 
         private void OnChestAdd(ByteBuf buf)

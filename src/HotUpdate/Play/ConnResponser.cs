@@ -5,12 +5,12 @@ namespace HotUpdate.Play
 {
     public class ConnResponser : BaseResponser
     {
-        public override int ModId => ConnCMD.MOD_ID;
+        public override int ModId => (int) ModuleConst.Conn;
 
         protected override void OnInit()
         {
             // Registered for the Conn reply; the handler reads nothing.
-            handlers.Add(ConnCMD.S2C_TICK, OnTick);
+            handlers.Add((int) PlayerConnCmdConst.Conn, OnTick);
         }
 
         private void OnTick(ByteBuf buf)

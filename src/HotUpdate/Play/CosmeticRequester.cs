@@ -6,7 +6,7 @@ namespace HotUpdate.Play
 {
     public class CosmeticRequester : BaseRequester<CosmeticRequester>
     {
-        private readonly int ModId = CosmeticCMD.MOD_ID;
+        private readonly int ModId = (int) ModuleConst.Cosmetic;
 
         public override void Initialize()
         {
@@ -16,7 +16,7 @@ namespace HotUpdate.Play
 
         public void OnGetInfo()
         {
-            InitSendBuf(ModId, CosmeticCMD.C2S_COSMETIC_GET_ALL);
+            InitSendBuf(ModId, (int) CosmeticCmdConst.GetInfo);
             DoSend();
         }
 
@@ -24,7 +24,7 @@ namespace HotUpdate.Play
         public void OnUpdatePhoto(DecorationType type, int id)
         {
             // Upgrades, or activates if not yet owned, per the responder's handling of UpdateOk.
-            ByteBuf buf = InitSendBuf(ModId, CosmeticCMD.C2S_COSMETIC_UPGRADE);
+            ByteBuf buf = InitSendBuf(ModId, (int)CosmeticCmdConst.UpdateCosmetic);
             buf.WriteInt32((int)type);
             buf.WriteInt32(id);
             DoSend();
@@ -33,7 +33,7 @@ namespace HotUpdate.Play
         //使用指定装饰
         public void OnUsePhoto(DecorationType type, int id)
         {
-            ByteBuf buf = InitSendBuf(ModId, CosmeticCMD.C2S_COSMETIC_USE);
+            ByteBuf buf = InitSendBuf(ModId, (int)CosmeticCmdConst.DressUp);
             buf.WriteInt32((int)type);
             buf.WriteInt32(id);
             DoSend();
@@ -42,7 +42,7 @@ namespace HotUpdate.Play
         //合成物品
         public void OnCollectPhoto(DecorationType type, int count)
         {
-            ByteBuf buf = InitSendBuf(ModId, CosmeticCMD.C2S_COSMETIC_COLLECT);
+            ByteBuf buf = InitSendBuf(ModId, (int)CosmeticCmdConst.Collect);
             buf.WriteInt32((int)type);
             // Sends a count rather than an id.
             buf.WriteInt32(count);

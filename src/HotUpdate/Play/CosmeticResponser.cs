@@ -8,19 +8,19 @@ namespace HotUpdate.Play
 {
     internal class CosmeticResponser : BaseResponser
     {
-        public override int ModId => CosmeticCMD.MOD_ID;
+        public override int ModId => (int)ModuleConst.Cosmetic;
 
         protected override void OnInit()
         {
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_GET_ALL_OK, OnGetAllInfo);
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_UPGRADE_ERR, OnUpdateErr);
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_UPGRADE_OK, OnUpdateOK);
+            handlers.Add((int)CosmeticCmdConst.Get, OnGetAllInfo);
+            handlers.Add((int)CosmeticCmdConst.UpdateErr, OnUpdateErr);
+            handlers.Add((int)CosmeticCmdConst.UpdateOk, OnUpdateOK);
 
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_USE_ERR, OnUseErr);
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_USE_OK, OnUseOK);
+            handlers.Add((int)CosmeticCmdConst.DressUpErr, OnUseErr);
+            handlers.Add((int)CosmeticCmdConst.DressUpOk, OnUseOK);
 
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_COLLECT_ERR, OnCollectErr);
-            handlers.Add(CosmeticCMD.S2C_COSMETIC_COLLECT_OK, OnCollectOK);
+            handlers.Add((int)CosmeticCmdConst.CollectErr, OnCollectErr);
+            handlers.Add((int)CosmeticCmdConst.CollectOk, OnCollectOK);
         }
 
         //获取装饰的信息

@@ -229,6 +229,8 @@ namespace HotUpdate.Play
         public bool isCanPop { get; set; }
 
         public long ChargeFirstBuyTime;
+        /// <summary>The popup check's switch (CheckSelf): nothing in the code turns it off.</summary>
+        bool aok = true;
         public long startTime;
         public long endTime;
         public int timeId;
@@ -528,6 +530,7 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckSelf()
         {
+            if (!aok) return false;
             if (ChargeFirstBuyTime == 0) return false; //未购买
 
             bool none = false;

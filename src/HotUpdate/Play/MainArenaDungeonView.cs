@@ -336,12 +336,12 @@ namespace HotUpdate.Play
             // Waits 2.5 s so the end of the battle can be seen before the result window opens.
             Timer.Once(2.5f, () => {
                 if(failed) {
-                    Ins.Window.Open<DungeonDefeatWindow>(SystemId.ARENA, UIRootType.UI, new DungeonDefeatWindow.Data() {
+                    Ins.Window.Open<DungeonDefeatWindow>((int)UITop.Left, UIRootType.UI, new DungeonDefeatWindow.Data() {
                         type = (int)DungeonType.Arena
                     });
                 }
                 else {
-                    Ins.Window.Open<DungeonVictoryWindow>(SystemId.ARENA, UIRootType.UI, new DungeonVictoryWindow.Data() {
+                    Ins.Window.Open<DungeonVictoryWindow>((int)UITop.Left, UIRootType.UI, new DungeonVictoryWindow.Data() {
                         type = (int)DungeonType.Arena
                     });
                 }

@@ -1172,7 +1172,7 @@ namespace HotUpdate.Play
                 case 6:
                     TipsUtils.ServerErrorCodeOpenTips("英雄移动失败：目标点与当前点一致", cel);
                     // Standing on the target point already completes a find goal.
-                    TaskModule.Ins.DoTask(TaskType.MAIN, 0);
+                    TaskModule.Ins.DoTask(TaskGoalType.Find, 0);
                     break;
                 default:
                     TipsUtils.ServerErrorCodeOpenTips("英雄移动失败：未定义的错误类型", cel);

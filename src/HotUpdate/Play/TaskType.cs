@@ -12,4 +12,10 @@ namespace HotUpdate.Play
         /// </summary>
         public const int SceneEnd = DUNGEON;
     }
+
+    /// <summary>A task goal under the task type that carries it: a find goal is the main task's.</summary>
+    public static class TaskGoalType
+    {
+        public const int Find = TaskType.MAIN;
+    }
 }
