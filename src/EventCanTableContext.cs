@@ -18,7 +18,6 @@ public class EventCanTableContext
     private readonly Tables _tables;
 
     public int CanCount => _tableMain.CanMax;
-    public int TicketItemId => _tableMain.ItemCan;
     public string MainPanelUrl => _tableMain.UIPanel;
     public string InfoPanelUrl => _tableMain.InfoPanel;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// An analytics event: it gathers its content with AddContent and is sent when disposed (the end
-/// of its using block). Sending writes the event to the log and keeps it in Sent; the player's
+/// of its using block). Sending writes the event to the log; the player's
 /// properties set with SetProps/SetUserProp(s) go with every later event.
 /// </summary>
 public class GEvent : IDisposable
@@ -21,43 +21,36 @@ public class GEvent : IDisposable
         AdRevenue,
     }
 
-    /// <summary>The events sent so far in this run, oldest first (at most MaxKept).</summary>
-    public static readonly List<GEvent> Sent = new List<GEvent>();
-    public const int MaxKept = 200;
-
     private static readonly Dictionary<string, object> props = new Dictionary<string, object>();
     private static readonly Dictionary<string, object> userProps = new Dictionary<string, object>();
 
     public string Name { get; }
     public Kind Type { get; }
-    /// <summary>Whether the event also goes to the attribution partner, not only to the game's own analytics.</summary>
-    public bool ThirdParty { get; }
     public Dictionary<string, object> Content { get; } = new Dictionary<string, object>();
     private bool sent;
 
-    private GEvent(Kind type, string name, bool thirdParty)
+    private GEvent(Kind type, string name)
     {
         Type = type;
         Name = name;
-        ThirdParty = thirdParty;
     }
 
-    public static GEvent GameEvent(string name, bool thirdParty = true) => new GEvent(Kind.Game, name, thirdParty);
+    public static GEvent GameEvent(string name, bool thirdParty = true) => new GEvent(Kind.Game, name);
 
-    public static GEvent TackEvent(string name, bool thirdParty = true) => new GEvent(Kind.Track, name, thirdParty);
+    public static GEvent TackEvent(string name, bool thirdParty = true) => new GEvent(Kind.Track, name);
 
-    public static GEvent RegistrationEvent() => new GEvent(Kind.Registration, "registration", true);
+    public static GEvent RegistrationEvent() => new GEvent(Kind.Registration, "registration");
 
-    public static GEvent CompleteRegistrationEvent() => new GEvent(Kind.CompleteRegistration, "complete_registration", true);
+    public static GEvent CompleteRegistrationEvent() => new GEvent(Kind.CompleteRegistration, "complete_registration");
 
-    public static GEvent LoginEvent() => new GEvent(Kind.Login, "login", true);
+    public static GEvent LoginEvent() => new GEvent(Kind.Login, "login");
 
-    public static GEvent RevenueEvent() => new GEvent(Kind.Revenue, "revenue", true);
+    public static GEvent RevenueEvent() => new GEvent(Kind.Revenue, "revenue");
 
     /// <summary>Sends an ad's paid revenue at once.</summary>
     public static void ADRevenueEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
     {
-        using (var e = new GEvent(Kind.AdRevenue, "ad_revenue", true))
+        using (var e = new GEvent(Kind.AdRevenue, "ad_revenue"))
         {
             e.AddContent("ad_unit_id", adUnitId).AddContent("ad_info", adInfo?.ToString());
         }
@@ -102,12 +95,6 @@ public class GEvent : IDisposable
         sent = true;
         foreach (var kv in props)
             Content.TryAdd(kv.Key, kv.Value);
-        lock (Sent)
-        {
-            Sent.Add(this);
-            if (Sent.Count > MaxKept)
-                Sent.RemoveAt(0);
-        }
         Debug.Log($"[GEvent] {Type} {Name} {string.Join(", ", Content.Select(kv => kv.Key + "=" + kv.Value))}");
     }
 }

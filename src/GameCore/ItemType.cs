@@ -2,8 +2,7 @@ namespace GameCore
 {
     /// <summary>
     /// The Type column of the item table (what PlayerItemData does with an item): currencies,
-    /// tokens, rods, item changes, fish card packs, event points, battle pass items, drop packages,
-    /// activity tokens, fish buffs and the account perks.
+    /// rods, item changes, fish card packs, fish buffs and the account perks.
     /// </summary>
     public static class ItemType
     {
@@ -16,10 +15,6 @@ namespace GameCore
         public const int Card = 5;
         /// <summary>Card packs by their older name (their sub-types are VirtualType).</summary>
         public const int Virtual = Card;
-        public const int EventScore = 6;
-        public const int BattlePass = 7;
-        public const int DropPackage = 9;
-        public const int ActivityToken = 10;
         public const int FishBuff = 11;
         public const int FishingBuff = FishBuff;
         public const int Benefit = 12;

@@ -73,8 +73,6 @@ namespace GameCore
 
         public float GetTimeElapsed() => isDone ? duration : Now - startTime;
 
-        public float GetTimeRemaining() => duration - GetTimeElapsed();
-
         private float Now => usesRealTime ? Time.realtimeSinceStartup : Time.time;
 
         private void Update()

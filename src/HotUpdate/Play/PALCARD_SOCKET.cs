@@ -29,12 +29,6 @@ namespace HotUpdate.Play
         public const int DUNGEON_DAILY_PRIZE_GET_OK = DungeonCMD.S2C_MAIN_DUNGEON_DAILY_PRIZE_GET_OK;
         public const int DUNGEON_GET_OK = DungeonCMD.S2C_MAIN_DUNGEON_LAST_INFO_GET_OK;
         public const int DUNGEON_FASTKILL_GET_OK = DungeonCMD.S2C_MAIN_DUNGEON_SEAKILL_OK;
-        // DungeonCMD has no replies for these; they take the numbers after its last reply (20).
-        public const int DUNGEON_INDIVIDUAL_ENTER_OK = 21;
-        public const int DUNGEON_INDIVIDUAL_ENTER_ERR = 22;
-        public const int DUNGEON_INDIVIDUAL_END = 23;
-        public const int DUNGEON_NEXT_OK = 24;
-        public const int DUNGEON_CONTINUE_OK = 25;
 
         public const int DUNGEON_INDIVIDUAL_ENTER_ERRTYPE_MAP = 1;
         public const int DUNGEON_INDIVIDUAL_ENTER_ERRTYPE_INDIVIDUAL = 2;

@@ -20,19 +20,11 @@ namespace HotUpdate.UIExtern
 
         private readonly List<TagData> tags = new List<TagData>();
         private readonly List<CacheBase> caches = new List<CacheBase>();
-        private string showText = "";
-
-        public List<TagData> Tags => tags;
 
         /// <summary>
         /// 使用者挂在文本上的数据（聊天里是这条消息的 ChatItemData）
         /// </summary>
         public object userCustom;
-
-        /// <summary>
-        /// 去掉标签后实际显示的文字
-        /// </summary>
-        public string ShowText => showText;
 
         public override string text
         {
@@ -103,7 +95,6 @@ namespace HotUpdate.UIExtern
                 tags.Add(tag);
             }
             if (last < (value ?? "").Length) sb.Append(value, last, value.Length - last);
-            showText = sb.ToString();
         }
 
         /// <summary>

@@ -23,8 +23,6 @@ namespace UnityEngine.StandIn
         public static event Action UpdateHook;
         /// <summary>Runs after the behaviours' LateUpdate each frame.</summary>
         public static event Action LateUpdateHook;
-        /// <summary>Runs at the end of each frame, after WaitForEndOfFrame coroutines.</summary>
-        public static event Action EndOfFrameHook;
 
         public static LoopSynchronizationContext Context { get; } = new LoopSynchronizationContext();
 
@@ -85,7 +83,6 @@ namespace UnityEngine.StandIn
                 RunDestroyQueue();
 
                 Coroutines.Resume(Coroutines.Phase.EndOfFrame);
-                RunHook(EndOfFrameHook);
                 RunDestroyQueue();
                 Compact();
             }
@@ -98,9 +95,6 @@ namespace UnityEngine.StandIn
             if (QuitRequested)
                 SendToAll("OnApplicationQuit", null);
         }
-
-        /// <summary>Sends OnApplicationPause(paused) to every behaviour, as Unity does when the app goes to or leaves the background.</summary>
-        public static void SetPaused(bool paused) => SendToAll("OnApplicationPause", new object[] { paused });
 
         /// <summary>Sends OnApplicationFocus(focused) to every behaviour and raises Application.focusChanged.</summary>
         public static void SetFocus(bool focused)
