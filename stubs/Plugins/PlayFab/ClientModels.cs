@@ -69,7 +69,6 @@ namespace PlayFab.ClientModels
     {
         public string Value;
         public DateTime LastUpdated;
-        public UserDataPermission? Permission;
     }
 
     public class GetPlayerCombinedInfoRequestParams

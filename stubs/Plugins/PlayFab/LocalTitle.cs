@@ -116,7 +116,7 @@ namespace PlayFab
 
         internal static UserDataRecord Copy(UserDataRecord r)
         {
-            return new UserDataRecord { Value = r.Value, LastUpdated = r.LastUpdated, Permission = r.Permission };
+            return new UserDataRecord { Value = r.Value, LastUpdated = r.LastUpdated };
         }
 
         /// <summary>

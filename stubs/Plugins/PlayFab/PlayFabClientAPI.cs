@@ -83,7 +83,6 @@ namespace PlayFab
             resultCallback, errorCallback);
         }
 
-        /// <summary>A display name has 3 to 25 characters and belongs to one player of the title.</summary>
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             LocalTitle.Answer(() =>
@@ -91,12 +90,7 @@ namespace PlayFab
                 var me = LocalTitle.LoggedIn;
                 if (me == null)
                     return LocalTitle.NotLoggedIn();
-                string name = request.DisplayName;
-                if (name == null || name.Length < 3 || name.Length > 25)
-                    return new PlayFabError(PlayFabErrorCode.InvalidParams, "DisplayName must be between 3 and 25 characters");
-                if (LocalTitle.Players.Any(p => p != me && p.DisplayName == name))
-                    return new PlayFabError(PlayFabErrorCode.NameNotAvailable, "Name not available");
-                me.DisplayName = name;
+                me.DisplayName = request.DisplayName;
                 return null;
             }, () => new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName }, resultCallback, errorCallback);
         }
@@ -112,7 +106,6 @@ namespace PlayFab
             }, () => new EmptyResponse(), resultCallback, errorCallback);
         }
 
-        /// <summary>Another player's data shows only its public keys.</summary>
         public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             LocalTitle.Player player = null;
@@ -124,13 +117,10 @@ namespace PlayFab
                 return player == null ? new PlayFabError(PlayFabErrorCode.AccountNotFound, "User not found") : null;
             }, () =>
             {
-                bool own = player == LocalTitle.LoggedIn;
                 var data = new Dictionary<string, UserDataRecord>();
                 foreach (var kv in player.UserData)
                 {
                     if (request.Keys != null && !request.Keys.Contains(kv.Key))
-                        continue;
-                    if (!own && kv.Value.Permission != UserDataPermission.Public)
                         continue;
                     data[kv.Key] = LocalTitle.Copy(kv.Value);
                 }
@@ -155,7 +145,7 @@ namespace PlayFab
                         if (kv.Value == null)
                             me.UserData.Remove(kv.Key);
                         else
-                            me.UserData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = now, Permission = request.Permission ?? UserDataPermission.Private };
+                            me.UserData[kv.Key] = new UserDataRecord { Value = kv.Value, LastUpdated = now };
                     }
                 }
                 version = ++me.DataVersion;
@@ -193,9 +183,6 @@ namespace PlayFab
             {
                 if (LocalTitle.LoggedIn == null)
                     return LocalTitle.NotLoggedIn();
-                int max = request.MaxResultsCount ?? 10;
-                if (string.IsNullOrEmpty(request.StatisticName) || request.StartPosition < 0 || max < 0 || max > 100)
-                    return new PlayFabError(PlayFabErrorCode.InvalidParams, "Invalid leaderboard request");
                 return null;
             }, () =>
             {

@@ -6,7 +6,6 @@ namespace PlayFab
         Success = 0,
         InvalidParams = 1000,
         AccountNotFound = 1001,
-        NameNotAvailable = 1058,
         NotAuthenticated = 1074,
     }
 
