@@ -367,10 +367,6 @@ public enum FishingChangeState
 }
 
 /// <summary>
-/// The numeric values do not follow the declared order; keep each number as it is, because the
-/// values themselves carry the meaning.
-/// </summary>
-/// <summary>
 /// fishing_state of the catch log: whether the fish was landed.
 /// </summary>
 public enum FishingResultType
@@ -387,6 +383,10 @@ public enum ItemIDEnum
     Onigiri = 1001,
 }
 
+/// <summary>
+/// The numeric values do not follow the declared order; keep each number as it is, because the
+/// values themselves carry the meaning.
+/// </summary>
 public enum FishingResult
 {
     Success = 1,

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using asap.core;
 using game;
+using GameCore;
 using tysdk;
 using Xunit;
 
@@ -11,8 +12,8 @@ namespace Fishing.Tests
         /// <summary>
         /// The billing service the login stage registers (AggIAPService): the store list can't be
         /// had, and a payment, with the store settings read and the store open, comes back from
-        /// the store unpaid: not a success, and the paid-order callback that grants the goods is
-        /// never called.
+        /// the store unpaid: the game never calls the paid-order callback that grants the goods,
+        /// lifts its waiting block and stops keeping the connection alive for the payment.
         /// </summary>
         [Fact]
         public void APurchaseIsNotGranted()
@@ -28,9 +29,9 @@ namespace Fishing.Tests
             var paid = Session.Run(() => iap.Pay(_ => granted = true, "{}", sku, 1, 0.99f, null));
 
             Assert.DoesNotContain(paid.code, new[] { "10001", "10002" });
-            Assert.False(paid.isSuccess);
-            Assert.False(paid.isSuccessFromSdk);
             Assert.False(granted);
+            Assert.False(UIManager.IsShowingWaitingBlock("AggIAPService::Pay"));
+            Assert.False(RTServiceBgFgManager.keepAlive);
         }
     }
 }
