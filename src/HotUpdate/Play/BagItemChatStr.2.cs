@@ -5,8 +5,9 @@ using System.Collections.Generic;
 namespace HotUpdate.Play
 {
 	/// <summary>
-	/// Static replacement state is shared by all callers. Cast applies the entries in cha and then
-	/// clears the class's state (Clear, in BagItemChatStr.cs).
+	/// Static replacement state is shared by all callers. Replac (through ReplacName) records
+	/// entries, and Cast applies them and then clears the class's state (Clear, in BagItemChatStr.cs,
+	/// empties cha too).
 	/// </summary>
 	public partial class BagItemChatStr
 	{
@@ -21,6 +22,34 @@ namespace HotUpdate.Play
 
 		public static List<BagItemChatReplace> cha = new List<BagItemChatReplace>();
 
+		/// <summary>
+		/// The part of Replac for a link without a position tag (an item link of EmojiDefine.GetLink,
+		/// "&lt;t=4_name_…&gt;"): the input shows "[name]" and cha keeps the link for Cast.
+		/// </summary>
+		static string ReplacName(string str, string addStr)
+		{
+			BagItemChatReplace bItemChatReplac = new BagItemChatReplace();
+
+			// addStr must hold at least one '_'. Part 1 becomes the shown "[name]" and the whole
+			// addStr is restored later by Cast.
+			var strArr = addStr.Split('_');
+
+			if (strArr.Length > 1)
+			{
+				string fs = "[" + strArr[1] + "]";
+				bItemChatReplac.str = addStr;
+				bItemChatReplac.replaceStr = fs;
+				// Stores the text length at insertion time, so Cast searches from there and skips
+				// earlier identical brackets.
+				bItemChatReplac.idx = str.Length;
+				cha.Add(bItemChatReplac);
+				return fs;
+			}
+			else
+			{
+				return addStr;
+			}
+		}
 		public static string Cast(string str)
 		{
 			// Runs last to first so later replacements are handled before earlier ones.
