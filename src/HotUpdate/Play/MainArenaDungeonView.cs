@@ -115,13 +115,13 @@ namespace HotUpdate.Play
                         if(GlobalModule.SelfData.faction != unit.Value.faction || unit.Value.actorId != ManagedSingleton<ActorData>.Ins.GetActorsByTeam(ManagedSingleton<ArenaData>.Ins.ArenaMountainDB.fightTeamId)[1].db.id) {
                             continue;
                         }
-                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(unit.Value.Guid, UnitType.HERO);
+                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(unit.Value.Guid);
                         guid = unit.Value.actorId;
                         RefreshChosse();
                         CramerInit = true;
                         return;
                     } else if(GlobalModule.SelfData.faction == unit.Value.faction) {
-                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(unit.Value.Guid, UnitType.HERO);
+                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(unit.Value.Guid);
                         guid = unit.Value.actorId;
                         RefreshChosse();
                         CramerInit = true;
@@ -201,13 +201,13 @@ namespace HotUpdate.Play
         public void SetView() {
             ActorsData = new Dictionary<int, HeroData>(ManagedSingleton<ArenaData>.Ins.ActorsData);
             if(ActorsData.ContainsKey(guid)) {
-                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(ActorsData[guid].Guid, UnitType.HERO);
+                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(ActorsData[guid].Guid);
                 return;
             }
             // Reached only when guid is not in the dictionary. An empty dictionary leaves the
             // focus as it was.
             if(ActorsData == null || ActorsData.Count != 0) {
-                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(ActorsData.First().Value.Guid, UnitType.HERO);
+                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(ActorsData.First().Value.Guid);
             }
         }
 
@@ -276,14 +276,14 @@ namespace HotUpdate.Play
                     // Same first-focus rule as in OnShow, applied to the newly arrived hero.
                     if(ManagedSingleton<ActorData>.Ins.CellIsOpen(1) && ManagedSingleton<ActorData>.Ins.GetActorsByTeam(ManagedSingleton<ArenaData>.Ins.ArenaMountainDB.fightTeamId) != null && ManagedSingleton<ActorData>.Ins.GetActorsByTeam(ManagedSingleton<ArenaData>.Ins.ArenaMountainDB.fightTeamId)[1] != null) {
                         if(heroData.faction == GlobalModule.SelfData.faction && heroData.actorId == ManagedSingleton<ActorData>.Ins.GetActorsByTeam(ManagedSingleton<ArenaData>.Ins.ArenaMountainDB.fightTeamId)[1].db.id) {
-                            SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(heroData.Guid, UnitType.HERO);
+                            SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(heroData.Guid);
                             guid = heroData.actorId;
                             RefreshChosse();
                             CramerInit = true;
                             return;
                         }
                     } else if(heroData.faction == GlobalModule.SelfData.faction) {
-                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(heroData.Guid, UnitType.HERO);
+                        SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(heroData.Guid);
                         guid = heroData.actorId;
                         RefreshChosse();
                         CramerInit = true;
@@ -314,7 +314,7 @@ namespace HotUpdate.Play
                     continue;
                 }
                 guid = pair.Value.actorId;
-                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(pair.Value.Guid, UnitType.HERO);
+                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(pair.Value.Guid);
                 RefreshChosse();
                 return;
             }

@@ -92,7 +92,7 @@ namespace HotUpdate.Play
             // state.
             cardDungeon.UpdateData(!failed);
             if(failed) {
-                TipsUtils.OpenDungeonDefeatWindow(79, (int)DungeonType.Card, $"{Ins.Lang.DBGet(cardDungeon.db.BaseName)} - {cardDungeon.enterLevel}", cardDungeon.db.BaseStrong.ToIntArr('='));
+                TipsUtils.OpenDungeonDefeatWindow((UITop)79, (int)DungeonType.Card, $"{Ins.Lang.DBGet(cardDungeon.db.BaseName)} - {cardDungeon.enterLevel}", cardDungeon.db.BaseStrong.ToIntArr('='));
             }
             else {
                 WindowManager.Ins.Open<DungeonVictoryWindow>(79, UIRootType.UI, new DungeonVictoryWindow.Data() {

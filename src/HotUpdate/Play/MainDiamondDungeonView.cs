@@ -41,7 +41,7 @@ namespace HotUpdate.Play
             // The data is updated before either result window opens.
             diamondDungeon.UpdateData(!failed);
             if(failed) {
-                TipsUtils.OpenDungeonDefeatWindow(57, (int)DungeonType.Material, $"{Ins.Lang.DBGet(diamondDungeon.db.BaseName)} - {diamondDungeon.enterLevel}", diamondDungeon.db.BaseStrong.ToIntArr('='));
+                TipsUtils.OpenDungeonDefeatWindow((UITop)57, (int)DungeonType.Material, $"{Ins.Lang.DBGet(diamondDungeon.db.BaseName)} - {diamondDungeon.enterLevel}", diamondDungeon.db.BaseStrong.ToIntArr('='));
             }
             else {
                 WindowManager.Ins.Open<DungeonVictoryWindow>(57, UIRootType.UI, new DungeonVictoryWindow.Data() {

@@ -346,6 +346,10 @@ namespace HotUpdate.Play
             });
         }
 
+        /// <summary>Opens the common defeat window (below) for a system id named as a UITop.</summary>
+        public static void OpenDungeonDefeatWindow(UITop systemId, int type, string name, int[] strongWayIds) =>
+            OpenDungeonDefeatWindow((int)systemId, type, name, strongWayIds);
+
         /// <summary>
         /// 打开通用的挑战失败界面
         /// </summary>

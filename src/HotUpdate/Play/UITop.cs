@@ -1,7 +1,8 @@
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// The system id under which MainArenaDungeonView opens its result windows: the arena's.
+    /// A system id as the dungeon views name it when they open their result windows (Left: the
+    /// arena's; the card and diamond dungeons cast their own numbers).
     /// </summary>
     public enum UITop
     {

@@ -86,6 +86,9 @@ namespace HotUpdate.Play
             }
         }
 
+        /// <summary>A hero by its guid (the arena view focuses its heroes so).</summary>
+        public UnitData GetUnit(long guid) => GetUnit(guid, UnitType.HERO);
+
         //外部调用用
         public UnitData GetUnit(long guid, int type)
         {
