@@ -22,12 +22,32 @@ namespace Host
                 Console.Error.WriteLine("usage: host rpg|fishing [frames]");
                 return 2;
             }
+            if (which == "rpg")
+                StartRpgServer();
             var start = Start(which);
             if (start == null)
                 return 1;
             EngineLoop.RunFrames(frames);
             Console.WriteLine($"[host] {which}: created {start.GetType().FullName} and ran {frames} frames");
             return 0;
+        }
+
+        /// <summary>
+        /// Starts the stand-in of the RPG's backend and game server (stubs/RpgServer) where the
+        /// program's run settings point (the backstage address).
+        /// </summary>
+        private static void StartRpgServer()
+        {
+            string url = AOT.Launcher.LoadRunSetting().backstage;
+            try
+            {
+                new StandIns.RpgServer(url);
+                Console.WriteLine($"[host] rpg: the backend and game server stand-in listens at {url}");
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine($"[host] rpg: the server stand-in cannot listen at {url}: {e.Message}");
+            }
         }
 
         /// <summary>

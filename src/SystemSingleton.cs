@@ -89,7 +89,8 @@ public class SystemSingleton<T> : ManagedSingleton<T> where T : class, new()
         }
     }
 
-    protected void LoadDB<T0>(string path, bool analyseAtUse = true, int size = 10) where T0 : IDB, new()
+    // A table loaded without saying so is parsed whole, as its module's DB.GetAll needs (SkillInfoDB, ArenaDB, TrainDB, HireCellDB, DailySignDB, TeamMountainDB).
+    protected void LoadDB<T0>(string path, bool analyseAtUse = false, int size = 10) where T0 : IDB, new()
     {
         // Each load adds to the total before the async request starts, so FinishDBLoaded waits for
         // every table queued so far.
@@ -97,7 +98,7 @@ public class SystemSingleton<T> : ManagedSingleton<T> where T : class, new()
         DB.LoadDBAsync<T0, DefaultDBS<T0>>(path, analyseAtUse, size, OnDBLoaded);
     }
 
-    protected void LoadGroupDB<T0, T1>(string path, bool analyseAtUse = true, int size = 10) where T0 : IDB, new() where T1 : T0, new()
+    protected void LoadGroupDB<T0, T1>(string path, bool analyseAtUse = false, int size = 10) where T0 : IDB, new() where T1 : T0, new()
     {
         totalCount++;
         DB.LoadGroupDBAsync<T0, T1, DefaultDBS<T1>>(path, analyseAtUse, size, OnDBLoaded);

@@ -39,5 +39,9 @@ namespace AOT
         /// 后台默认公告（title、content），没有时为 null
         /// </summary>
         public static JsonData defaultNotice;
+        /// <summary>
+        /// 后台地址（以 / 结尾），为空时后台请求都失败
+        /// </summary>
+        public static string backstage = string.Empty;
     }
 }

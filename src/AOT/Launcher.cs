@@ -32,6 +32,10 @@ namespace AOT
             Ins = this;
             DontDestroyOnLoad(gameObject);
             runSetting = LoadRunSetting();
+            AppData.backstage = runSetting.backstage;
+            AppData.appId = runSetting.appId;
+            AppData.pid = runSetting.pid;
+            AppData.qid = runSetting.qid;
             Type bootstraps = typeof(Launcher).Assembly.GetType(BOOTSTRAPS);
             if (bootstraps == null)
             {
@@ -54,7 +58,7 @@ namespace AOT
             QuitHelper.OnQuitting();
         }
 
-        private static AppsRunSetting LoadRunSetting()
+        public static AppsRunSetting LoadRunSetting()
         {
             TextAsset asset = Resources.Load<TextAsset>(RUN_SETTING);
             if (asset == null)

@@ -1,5 +1,11 @@
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using StandIns;
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 namespace Rpg.Tests
 {
@@ -19,6 +25,39 @@ namespace Rpg.Tests
                 EngineLoop.RunFrames(60);
             }
             return start;
+        }
+
+        /// <summary>
+        /// The stand-in of the backend and game server (stubs/RpgServer) on a free port, the program's
+        /// backend address pointed at it, and its hero logged in (once per run) as a player logs in:
+        /// the account typed on the login page and the page's login button, until the hero's map is
+        /// entered. Tests then talk to the
+        /// logged-in client through Server.Send and Server.Received.
+        /// </summary>
+        public static RpgServer LoggedIn()
+        {
+            Ensure();
+            if (Server == null)
+            {
+                Server = RpgServer.OnFreePort();
+                HttpRequester.Host = Server.Url;
+                Login(Account);
+                RunUntil(() => Server.Received.Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY), 600);
+                EngineLoop.RunFrames(10);
+            }
+            return Server;
+        }
+
+        public static RpgServer Server { get; private set; }
+
+        public const string Account = "tester";
+
+        /// <summary>Types the account on the login page and presses its login button.</summary>
+        public static void Login(string account)
+        {
+            Transform login = GameObject.Find(HomePage.PREFAB).transform.Find("Login");
+            login.Find("Account").GetComponent<InputField>().text = account;
+            login.Find("LoginButton").GetComponent<Button>().onClick.Invoke();
         }
 
         /// <summary>Runs frames until the condition holds (false after maxFrames), letting network callbacks arrive.</summary>

@@ -17,8 +17,6 @@ namespace UnityEngine.StandIn
         /// <summary>Set by Application.Quit: RunFrames returns after the current frame.</summary>
         public static bool QuitRequested { get; private set; }
 
-        /// <summary>Runs after the behaviours' FixedUpdate in each fixed step, for stand-ins that work on the loop.</summary>
-        public static event Action FixedUpdateHook;
         /// <summary>Runs after the behaviours' Update (before coroutines and await continuations) each frame.</summary>
         public static event Action UpdateHook;
         /// <summary>Runs after the behaviours' LateUpdate each frame.</summary>
@@ -67,7 +65,6 @@ namespace UnityEngine.StandIn
                     steps++;
                     Time.BeginFixedStep();
                     Broadcast(m => m.FixedUpdate, true);
-                    RunHook(FixedUpdateHook);
                     Coroutines.Resume(Coroutines.Phase.Fixed);
                     Time.EndFixedStep();
                 }

@@ -1,0 +1,56 @@
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using StandIns;
+using UnityEngine;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    public class LoginTests
+    {
+        /// <summary>
+        /// The login job, from AOT.Launcher and the login page, with the stand-in as backend and game
+        /// server: the account typed and the page's button → client/init2 → client/serverinfo → the
+        /// socket → login → the hero the server keeps → the main view → the hero's map entered and the
+        /// hero in it (after S2C_ENTER_SCENE) → client/entergame reported. Logging out (the account
+        /// view's quit button) brings the login page back; an empty account leaves it up; the same
+        /// account logs in again and gets the same hero back, no longer new (S2C_LOGIN_OK).
+        /// </summary>
+        [Fact]
+        public void AnAccountTypedOnTheLoginPageEntersItsHerosMapAndGetsTheSameHeroNextTime()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            RpgServer.Hero hero = server.HeroOf(RpgStart.Account);
+            SelfData self = GlobalModule.SelfData;
+            Assert.True(RpgStart.RunUntil(() => InMap(hero)));
+            Assert.Equal(hero.Name, self.Name);
+            Assert.NotNull(Singleton<ViewManager>.Ins.Get<MainView>());
+            Assert.True(RpgStart.RunUntil(() => server.Reports.Any(r => r.account == RpgStart.Account && r.roleId == self.HeroId.Id.ToString())));
+
+            var account = Singleton<ViewManager>.Ins.Open<SettingAccountView>(UIRootType.UI);
+            Assert.True(RpgStart.RunUntil(() => account.State == ViewState.Showed));
+            account.Transform.Find("MainArea/btn_group/quit_btn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Transform login = GameObject.Find(HomePage.PREFAB).transform.Find("Login");
+            Assert.True(RpgStart.RunUntil(() => login.gameObject.activeInHierarchy));
+            RpgStart.Login(string.Empty);
+            Assert.True(login.gameObject.activeInHierarchy);
+
+            server.Received.Clear();
+            RpgStart.Login(RpgStart.Account);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == LoginCMD.MOD_ID) && Singleton<GameStateModule>.Ins.State == GameState.Game, 600));
+            Assert.Equal(hero.Id, self.HeroId.Id);
+            Assert.False(self.IsNewHero);
+        }
+
+        /// <summary>The hero's map is open and the hero stands in it.</summary>
+        private static bool InMap(RpgServer.Hero hero)
+        {
+            SelfData self = GlobalModule.SelfData;
+            return Singleton<SceneModule>.Ins.MapDB?.BaseID == hero.SceneId && Singleton<SceneModule>.Ins.MapInited
+                && Singleton<UnitManager>.Ins.GetUnits(self.Type)?.ContainsKey(self.Guid) == true;
+        }
+    }
+}
