@@ -46,6 +46,8 @@ namespace Host
             }
             if (which == "rpg")
                 CreateRpgScene();
+            else
+                CreateFishingScene();
             var go = new GameObject(type.Name);
             return go.AddComponent(type);
         }
@@ -97,6 +99,29 @@ namespace Host
             new GameObject("SceneLight").AddComponent<Light>();
             new GameObject("UIModelLight").AddComponent<Light>();
             new GameObject("PostProcess").AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
+        }
+
+        /// <summary>
+        /// The fishing game's own server (its stand-in) at the address of Assets/Fishing/config.json,
+        /// started before the game; the tests start one at an address of their own.
+        /// </summary>
+        public static FishingServer.Server FishingServer { get; set; }
+
+        /// <summary>
+        /// The objects of the fishing game's scene that its code finds: the main camera (Camera.main,
+        /// read every frame by the fishing scene) and the UI's EventSystem (the touch's raycast).
+        /// </summary>
+        private static void CreateFishingScene()
+        {
+            if (FishingServer == null)
+            {
+                var config = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(EngineLoop.AssetsRoot, "Fishing", "config.json")));
+                FishingServer = global::FishingServer.Server.Start((string)config["EventApiURL"]);
+            }
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         }
 
         private static GameObject Child(GameObject parent, string name)

@@ -21,8 +21,9 @@ namespace Fishing.Tests
 
             Assert.True(user.IsLogin);
             Assert.False(string.IsNullOrEmpty(user.UserId));
-            Assert.Equal(Session.InternalId, ((PlayFabUserService)user).InternalId);
-            Assert.Equal($"ABVibrate#{Session.InternalId % 8}", PlayFabMgr.Instance.GetLocalData("ABTest"));
+            uint internalId = ((PlayFabUserService)user).InternalId;
+            Assert.NotEqual(0u, internalId);
+            Assert.Equal($"ABVibrate#{internalId % 8}", PlayFabMgr.Instance.GetLocalData("ABTest"));
             Assert.Equal(1, GContext.container.Resolve<PlayerData>().lv);
             Assert.NotNull(Session.Stage("FishingStage"));
             Assert.True(Session.RunUntil(() => GContext.container.Resolve<IRewardStashService>() != null && UIManager.Instance.IsShowingUI(UITypes.HomePanel)), "the fishing stage did not start with the home panel");

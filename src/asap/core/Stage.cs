@@ -67,8 +67,6 @@ namespace asap.core
 
         public string StageId { get; internal set; }
 
-        public IAct CurrentAct => currentAct;
-
         private AGameAct currentAct;
 
         protected IContainer Container => GContext.container;
