@@ -96,6 +96,7 @@ public class HotUpateBoostrap
         GContext.container.Register<ILocalNotificationService,LocalNotificationService>().AsSingleton();
         GContext.container.Register<ICustomServerMgr,CustomServerMgr>().AsSingleton();
         GContext.container.Register<IInGameMailService,InGameMailService>().AsSingleton();
+        GContext.container.Register<RedeemCodeService>().AsSingleton();
         GContext.container.Register<IRTService,SignalRService>().AsSingleton();
         GContext.container.RegisterInstance(new AvatarService());
         

@@ -86,6 +86,9 @@ namespace GameCore
 				Debug.LogError(e);
 			}
 
+			if(userDatas.TryGetValue("DailyTaskToWeeklyEvent", out value))
+				GContext.container.Resolve<TaskData>().SetDailyTaskToWeeklyEvent(value);
+
 			if(userDatas.TryGetValue("FixedTimeEventDic", out value))
 			{
 				fixedTimeEventDic =
@@ -472,6 +475,10 @@ namespace GameCore
 						break;
 					case (int) TriggerEvent.EventType.MergeGame:
 						SetEvent7(t);
+						break;
+					case EventID.FishingEventRV:
+						if (t.SubType == (int) EFishingEvent.WeeklyTask)
+							GContext.container.Resolve<TaskData>().SetTaskToWeeklyEvent(t);
 						break;
 				}
 

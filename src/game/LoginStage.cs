@@ -121,6 +121,7 @@ namespace game
                 GContext.container.Register<FriendService>().AsSingleton();
                 GContext.container.Register<EventPotionDataManager>().AsSingleton();
                 GContext.container.Register<EventPinballDataManager>().AsSingleton();
+                GContext.container.Register<TaskData>().AsSingleton();
                 UnityEngine.Debug.Log("LoginStage StartAsync step 2");
             }
 

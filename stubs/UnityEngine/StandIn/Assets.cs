@@ -1,4 +1,4 @@
-// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names), any other key a blank placeholder of the asked type (a prefab named like a MonoBehaviour class of the program carries that script).
+// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names; a .prefab file: a placeholder prefab holding the scripts its m_Script lines name), any other key a blank placeholder of the asked type (a prefab named like a MonoBehaviour class of the program carries that script).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,11 @@ namespace UnityEngine.StandIn
             string file = FindFile(key);
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
+            if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                var prefab = Prefab(NameOf(key), file);
+                return type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+            }
             if ((type == typeof(TextAsset) || type == typeof(Object)) && file != null)
                 return TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
             if (type == typeof(Object))
@@ -109,12 +114,23 @@ namespace UnityEngine.StandIn
         /// <summary>
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
+        /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
+        /// or on the child of the path ("a/b:") the line stands under.
         /// </summary>
-        private static GameObject Prefab(string name)
+        private static GameObject Prefab(string name, string file = null)
         {
             var go = new GameObject(name ?? "", true, true) { placeholder = true };
-            if (ScriptNamed(name) is Type script)
+            if (file == null && ScriptNamed(name) is Type script)
                 EngineLoop.AddComponent(go, script, true, true);
+            var at = go.transformRef;
+            foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
+            {
+                string l = line.Trim();
+                if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
+                    EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                else if (l.EndsWith(":") && !l.StartsWith("#"))
+                    at = go.transformRef.Find(l.TrimEnd(':'));
+            }
             return go;
         }
 
