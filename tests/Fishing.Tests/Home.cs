@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Fishing.Tests
+{
+    /// <summary>The home panel after the guest login, and a player's press on a button of a screen.</summary>
+    internal static class Home
+    {
+        public static HomePanel Panel()
+        {
+            Session.LoggedIn();
+            HomePanel home = null;
+            Xunit.Assert.True(Session.RunUntil(() => GameCore.UIManager.Instance.IsShowingUI(UITypes.HomePanel)
+                && (home = UnityEngine.Object.FindObjectOfType<HomePanel>()) != null), "no home panel");
+            Session.RunUntil(() => false, 10);
+            return home;
+        }
+
+        /// <summary>Presses the shown button at the path under the screen, then runs frames until done() (or a few frames).</summary>
+        public static void Press(Component screen, string path, Func<bool> done = null)
+        {
+            var button = (path == "" ? screen.transform : screen.transform.Find(path)).GetComponent<Button>();
+            Xunit.Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
+            button.onClick.Invoke();
+            if (done == null)
+                Session.RunUntil(() => false, 10);
+            else
+                Xunit.Assert.True(Session.RunUntil(done), "nothing came of pressing " + path);
+        }
+
+        public static T Shown<T>() where T : Component
+        {
+            T found = null;
+            Session.RunUntil(() => (found = UnityEngine.Object.FindObjectOfType<T>()) != null);
+            return found;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Linq;
+using asap.core;
+using GameCore;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    public class ShopTests
+    {
+        /// <summary>
+        /// The home panel's shop button opens the shop on its items tab; an offer the player can pay
+        /// takes its gems and gives its items, and one dearer than the player's gems is refused.
+        /// </summary>
+        [Fact]
+        public void TheShopSellsAnOfferForGemsAndRefusesOneThePlayerCannotPay()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var items = GContext.container.Resolve<PlayerItemData>();
+            player.AddDiamond(100 - player.diamond);
+            Home.Press(home, "safearea/LeftPanel/layout/btn_shop", () => UnityEngine.Object.FindObjectOfType<ItemShopSlot>() != null);
+            var slots = UnityEngine.Object.FindObjectsOfType<ItemShopSlot>();
+            var data = typeof(ItemShopSlot).GetField("_data", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            ItemShopSlot Offer(int cost) => slots.First(s => ((PlayerShopData.ItemShopData)data.GetValue(s)).DiamondCost == cost);
+
+            double before = items.GetItemCount(1003);
+            Home.Press(Offer(10), "btn_buy");
+            Assert.Equal(90, player.diamond);
+            Assert.Equal(before + 5, items.GetItemCount(1003));
+
+            Home.Press(Offer(999999), "btn_buy");
+            Assert.Equal(90, player.diamond);
+            Assert.Equal(before + 5, items.GetItemCount(1003));
+        }
+    }
+}
