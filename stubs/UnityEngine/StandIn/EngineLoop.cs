@@ -17,14 +17,10 @@ namespace UnityEngine.StandIn
         /// <summary>Set by Application.Quit: RunFrames returns after the current frame.</summary>
         public static bool QuitRequested { get; private set; }
 
-        /// <summary>Runs after the behaviours' FixedUpdate in each fixed step, for stand-ins that work on the loop.</summary>
-        public static event Action FixedUpdateHook;
         /// <summary>Runs after the behaviours' Update (before coroutines and await continuations) each frame.</summary>
         public static event Action UpdateHook;
         /// <summary>Runs after the behaviours' LateUpdate each frame.</summary>
         public static event Action LateUpdateHook;
-        /// <summary>Runs at the end of each frame, after WaitForEndOfFrame coroutines.</summary>
-        public static event Action EndOfFrameHook;
 
         public static LoopSynchronizationContext Context { get; } = new LoopSynchronizationContext();
 
@@ -67,7 +63,6 @@ namespace UnityEngine.StandIn
                     steps++;
                     Time.BeginFixedStep();
                     Broadcast(m => m.FixedUpdate, true);
-                    RunHook(FixedUpdateHook);
                     Coroutines.Resume(Coroutines.Phase.Fixed);
                     Time.EndFixedStep();
                 }
@@ -85,7 +80,6 @@ namespace UnityEngine.StandIn
                 RunDestroyQueue();
 
                 Coroutines.Resume(Coroutines.Phase.EndOfFrame);
-                RunHook(EndOfFrameHook);
                 RunDestroyQueue();
                 Compact();
             }
@@ -98,9 +92,6 @@ namespace UnityEngine.StandIn
             if (QuitRequested)
                 SendToAll("OnApplicationQuit", null);
         }
-
-        /// <summary>Sends OnApplicationPause(paused) to every behaviour, as Unity does when the app goes to or leaves the background.</summary>
-        public static void SetPaused(bool paused) => SendToAll("OnApplicationPause", new object[] { paused });
 
         /// <summary>Sends OnApplicationFocus(focused) to every behaviour and raises Application.focusChanged.</summary>
         public static void SetFocus(bool focused)
