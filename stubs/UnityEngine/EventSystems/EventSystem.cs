@@ -98,6 +98,9 @@ namespace UnityEngine.EventSystems
                     return a.distance.CompareTo(b.distance);
                 return a.index.CompareTo(b.index);
             });
+            // The device's finger hits the object it is pressed on, above all else.
+            if (StandIn.Touchscreen.Touching && StandIn.Touchscreen.Target != null && eventData.position == StandIn.Touchscreen.Position)
+                raycastResults.Insert(0, new RaycastResult { gameObject = StandIn.Touchscreen.Target, screenPosition = eventData.position });
         }
 
         /// <summary>Whether a UI object lies under the pointer (the mouse, or the touch with that finger id).</summary>
