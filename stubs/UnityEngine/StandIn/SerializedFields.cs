@@ -141,6 +141,14 @@ namespace UnityEngine.StandIn
                 return;
             foreach (var f in Serialized(mb.GetType()))
             {
+                // An empty array of objects the prefab held (a building's stage timelines) holds one placeholder.
+                if (f.FieldType.IsArray && f.GetValue(mb) is Array { Length: 0 } && PlaceholderChild(go, f.Name, f.FieldType.GetElementType()) is object element)
+                {
+                    var one = Array.CreateInstance(f.FieldType.GetElementType(), 1);
+                    one.SetValue(element, 0);
+                    f.SetValue(mb, one);
+                    continue;
+                }
                 var t = GameObject.PlaceholderType(f.FieldType);
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)
                     || t.ContainsGenericParameters || f.GetValue(mb) is Object existing && Object.IsAlive(existing))
@@ -150,23 +158,31 @@ namespace UnityEngine.StandIn
                 if (typeof(Component).IsAssignableFrom(t) && t.Assembly != engine && go.GetComponentInParent(t, true) is Component held)
                     value = held;
                 else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
-                {
-                    string childName = f.Name.TrimStart('_');
-                    if (childName.StartsWith("m_"))
-                        childName = childName.Substring(2);
-                    var child = new GameObject(childName, go.isAsset, true)
-                    {
-                        placeholder = true,
-                        placeholderDepth = go.placeholderDepth + 1
-                    };
-                    child.transformRef.SetParent(go.transformRef, false);
-                    value = t == typeof(GameObject) ? child : (object)child.GetComponent(t);
-                }
+                    value = PlaceholderChild(go, f.Name, t);
                 else
                     value = Assets.Blank(t, f.Name);
                 if (value != null)
                     f.SetValue(mb, value);
             }
+        }
+
+        /// <summary>A placeholder child named after the field, or the component of type t on it; null for a type no placeholder holds.</summary>
+        private static object PlaceholderChild(GameObject go, string fieldName, Type t)
+        {
+            t = GameObject.PlaceholderType(t);
+            if (t != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour)
+                || t == typeof(MonoBehaviour) || t.ContainsGenericParameters))
+                return null;
+            string childName = fieldName.TrimStart('_');
+            if (childName.StartsWith("m_"))
+                childName = childName.Substring(2);
+            var child = new GameObject(childName, go.isAsset, true)
+            {
+                placeholder = true,
+                placeholderDepth = go.placeholderDepth + 1
+            };
+            child.transformRef.SetParent(go.transformRef, false);
+            return t == typeof(GameObject) ? child : (object)child.GetComponent(t);
         }
 
         // ---- copying (Instantiate) ----
