@@ -141,6 +141,9 @@ namespace UnityEngine.StandIn
                 return;
             foreach (var f in Serialized(mb.GetType()))
             {
+                // A field hidden from the inspector was set by nobody in the prefab: it stays empty.
+                if (f.IsDefined(typeof(HideInInspector), false))
+                    continue;
                 // An empty array of objects the prefab held (a building's stage timelines) holds one placeholder.
                 if (f.FieldType.IsArray && f.GetValue(mb) is Array { Length: 0 } && PlaceholderChild(go, f.Name, f.FieldType.GetElementType()) is object element)
                 {
