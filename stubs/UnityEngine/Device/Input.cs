@@ -67,8 +67,9 @@ namespace UnityEngine.StandIn
     /// <summary>
     /// The device's one finger, which a caller (a test, a driver) presses on a UI object at a screen
     /// position, holds and releases; the press and the release count from the next frame. Input
-    /// reads it, and the event system's raycast at its position hits the object it was pressed on
-    /// (nothing is laid out or drawn here to find that object).
+    /// reads it, the event system's raycast at its position hits the object it was pressed on
+    /// (nothing is laid out or drawn here to find that object), and the event system tells that
+    /// object of the press and the release, as its input module does.
     /// </summary>
     public static class Touchscreen
     {
@@ -81,18 +82,33 @@ namespace UnityEngine.StandIn
         /// <summary>Down while held, and in the frame it is released.</summary>
         internal static bool Touching => (Held && Time.frameCount >= PressFrame) || (!Held && Time.frameCount == ReleaseFrame);
 
+        /// <summary>Presses the finger on target; the event system tells it (OnPointerDown) in the next frame.</summary>
         public static void Press(GameObject target, Vector2 position)
         {
             Target = target;
             Position = position;
             Held = true;
             PressFrame = Time.frameCount + 1;
+            Tell(EventSystems.ExecuteEvents.pointerDownHandler);
         }
 
+        /// <summary>Lifts the finger; the pressed object gets OnPointerUp and OnPointerClick in the next frame.</summary>
         public static void Release()
         {
             Held = false;
             ReleaseFrame = Time.frameCount + 1;
+            Tell(EventSystems.ExecuteEvents.pointerUpHandler);
+            Tell(EventSystems.ExecuteEvents.pointerClickHandler);
+        }
+
+        private static void Tell<T>(EventSystems.ExecuteEvents.EventFunction<T> handler) where T : EventSystems.IEventSystemHandler
+        {
+            var target = Target;
+            EngineLoop.NextFrame(() =>
+            {
+                if (target != null && EventSystems.EventSystem.current is EventSystems.EventSystem events)
+                    EventSystems.ExecuteEvents.ExecuteHierarchy(target, new EventSystems.PointerEventData(events) { position = Position, pressPosition = Position }, handler);
+            });
         }
     }
 }

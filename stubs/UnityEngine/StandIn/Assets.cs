@@ -123,15 +123,32 @@ namespace UnityEngine.StandIn
             if (file == null && ScriptNamed(name) is Type script)
                 EngineLoop.AddComponent(go, script, true, true);
             var at = go.transformRef;
+            Component heldScript = null;
             foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
             {
                 string l = line.Trim();
                 if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
-                    EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                    heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
                 else if (l.EndsWith(":") && !l.StartsWith("#"))
                     at = go.transformRef.Find(l.TrimEnd(':'));
+                else if (heldScript != null && l.Contains(": {x: "))
+                    SetVector(heldScript, l);
             }
             return go;
+        }
+
+        /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
+        private static void SetVector(Component script, string line)
+        {
+            string name = line.Substring(0, line.IndexOf(':'));
+            var parts = line.Substring(line.IndexOf('{') + 1).TrimEnd('}').Split(',');
+            float Part(int i) => float.Parse(parts[i].Substring(parts[i].IndexOf(':') + 1), System.Globalization.CultureInfo.InvariantCulture);
+            for (var t = script.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) is System.Reflection.FieldInfo f)
+                {
+                    f.SetValue(script, f.FieldType == typeof(Vector2) ? new Vector2(Part(0), Part(1)) : (object)new Vector3(Part(0), Part(1), Part(2)));
+                    return;
+                }
         }
 
         private static Dictionary<string, Type> scripts;
