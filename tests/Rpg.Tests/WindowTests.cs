@@ -42,5 +42,35 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => windows.Get<PopConfirmWindow>().State == ViewState.Hidden));
             Assert.False(windows.Get<PopConfirmWindow>().View.activeSelf);
         }
+    
+
+        /// <summary>A view that plays its own open/close animation and then finishes with base.OnOpenAnim(DoOpen), as BossComingWindow does.</summary>
+        public class AnimatedView : UIView
+        {
+            public int opens, closes;
+            public AnimatedView() { LoadViewPrefab("PopWindows/AnimatedView.prefab"); }
+            protected override void DoOpen() { opens++; }
+            protected override void DoClose() { closes++; }
+            protected override void OnOpenAnim(System.Action onAnimEnd) { Timer.Once(0.1f, () => base.OnOpenAnim(DoOpen)); }
+            protected override void OnCloseAnim(System.Action onAnimEnd) { Timer.Once(0.1f, () => base.OnCloseAnim(DoClose)); }
+        }
+
+        /// <summary>
+        /// The view lifecycle: DoOpen runs once after the open animation and DoClose once after the close
+        /// animation, for a view that finishes its own animation with base.OnOpenAnim(DoOpen).
+        /// </summary>
+        [Fact]
+        public void DoOpenAndDoCloseRunOnceAfterTheAnimations()
+        {
+            RpgStart.Ensure();
+            var views = Singleton<ViewManager>.Ins;
+            AnimatedView view = views.Open<AnimatedView>(UIRootType.PopUI);
+            Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Showed));
+            Assert.Equal(1, view.opens);
+            views.Close(view);
+            Assert.Equal(0, view.closes);
+            Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden));
+            Assert.Equal((1, 1), (view.opens, view.closes));
+        }
     }
 }

@@ -12,8 +12,8 @@ namespace HotUpdate.UI
     /// <summary>
     /// 界面基类。子类在构造函数里调用 LoadViewPrefab，预制体加载完成后 OnInited、OnFixedLanguage，
     /// 再派发 View_Inited 由 UIController 显示。
-    /// 显示：Show -> OnRegister/OnRegisterHD -> DoOpen -> OnShow -> DoAdapt -> OnOpenAnim -> Showed，
-    /// 隐藏：Hide -> DoClose -> OnUnRegister/OnUnRegisterHD -> OnHide -> OnCloseAnim -> Hidden。
+    /// 显示：Show -> OnRegister/OnRegisterHD -> OnShow -> DoAdapt -> OnOpenAnim -> DoOpen -> Showed，
+    /// 隐藏：Hide -> OnUnRegister/OnUnRegisterHD -> OnHide -> OnCloseAnim -> DoClose -> Hidden。
     /// </summary>
     public class BaseView
     {
@@ -325,10 +325,19 @@ namespace HotUpdate.UI
             UIBigImager.Ins?.LoadImage(this);
             OnRegister();
             OnRegisterHD();
-            DoOpen();
             OnShow();
             DoAdapt(Device.NotchTopHeight, Device.NotchBotHeight);
-            OnOpenAnim(OnOpenAnimEnd);
+            OnOpenAnim(OpenEnd);
+        }
+
+        /// <summary>
+        /// 打开动画结束：DoOpen 后完成打开
+        /// </summary>
+        private void OpenEnd()
+        {
+            if (State != ViewState.Showing) return;
+            DoOpen();
+            OnOpenAnimEnd();
         }
 
         private void OnOpenAnimEnd()
@@ -374,11 +383,20 @@ namespace HotUpdate.UI
             }
             State = ViewState.Hiding;
             closeCallback = callback;
-            DoClose();
             OnUnRegister();
             OnUnRegisterHD();
             OnHide();
-            OnCloseAnim(OnCloseAnimEnd);
+            OnCloseAnim(CloseEnd);
+        }
+
+        /// <summary>
+        /// 关闭动画结束：DoClose 后完成关闭
+        /// </summary>
+        private void CloseEnd()
+        {
+            if (State != ViewState.Hiding) return;
+            DoClose();
+            OnCloseAnimEnd();
         }
 
         private void OnCloseAnimEnd()
@@ -495,21 +513,21 @@ namespace HotUpdate.UI
         protected virtual void DoAdapt(float topHeight, float botHeight) { }
 
         /// <summary>
-        /// 打开动画，结束时必须调用 onAnimEnd；子类播完自己的动画后调用 base.OnOpenAnim(后续)，这里完成打开再调用后续
+        /// 打开动画，结束时必须调用 onAnimEnd（DoOpen 并完成打开）；子类播完自己的动画后也可调用 base.OnOpenAnim(DoOpen)，这里调用后续再完成打开
         /// </summary>
         protected virtual void OnOpenAnim(Action onAnimEnd)
         {
-            OnOpenAnimEnd();
             onAnimEnd();
+            OnOpenAnimEnd();
         }
 
         /// <summary>
-        /// 关闭动画，结束时必须调用 onAnimEnd；子类播完自己的动画后调用 base.OnCloseAnim(后续)，这里完成关闭再调用后续
+        /// 关闭动画，结束时必须调用 onAnimEnd（DoClose 并完成关闭）；子类播完自己的动画后也可调用 base.OnCloseAnim(DoClose)，这里调用后续再完成关闭
         /// </summary>
         protected virtual void OnCloseAnim(Action onAnimEnd)
         {
-            OnCloseAnimEnd();
             onAnimEnd();
+            OnCloseAnimEnd();
         }
         #endregion
     }
