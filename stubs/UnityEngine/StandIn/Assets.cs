@@ -1,4 +1,4 @@
-// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names), any other key a blank placeholder of the asked type (a prefab named like a MonoBehaviour class of the program carries that script).
+// Stand-in for Unity: asset loading; a key naming a file under Assets/ gives a TextAsset of it (a .asset file: the ScriptableObject its m_Script names; a .prefab file: the view data of a placeholder prefab), any other key a blank placeholder of the asked type (a prefab named like a MonoBehaviour class of the program carries that script).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,8 @@ namespace UnityEngine.StandIn
             string file = FindFile(key);
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
+            if (file != null && file.EndsWith(".prefab") && (type == typeof(GameObject) || type == typeof(Object)))
+                return ViewData(Prefab(NameOf(key)), file);
             if ((type == typeof(TextAsset) || type == typeof(Object)) && file != null)
                 return TextAsset.FromBytes(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
             if (type == typeof(Object))
@@ -40,6 +42,30 @@ namespace UnityEngine.StandIn
                             return t;
                 }
             return null;
+        }
+
+        /// <summary>
+        /// The view data of a placeholder prefab, what the prefab held that its placeholder can't grow: each line
+        /// "child/path: Namespace.Type, ..." makes that child (in line order) and adds the components; '#' starts a comment.
+        /// </summary>
+        private static GameObject ViewData(GameObject prefab, string file)
+        {
+            foreach (var raw in File.ReadLines(file))
+            {
+                string line = raw.Split('#')[0].Trim();
+                int colon = line.IndexOf(':');
+                if (colon < 0)
+                    continue;
+                var child = prefab.transform.Find(line.Substring(0, colon).Trim()).gameObject;
+                foreach (var name in line.Substring(colon + 1).Split(','))
+                    foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+                        if (a.GetType(name.Trim()) is Type t)
+                        {
+                            EngineLoop.AddComponent(child, t, true, true);
+                            break;
+                        }
+            }
+            return prefab;
         }
 
         public static T Load<T>(string key) where T : Object => Load(typeof(T), key) as T;
