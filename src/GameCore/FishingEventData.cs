@@ -86,6 +86,9 @@ namespace GameCore
 				Debug.LogError(e);
 			}
 
+			if(userDatas.TryGetValue("DailyTaskToWeeklyEvent", out value))
+				GContext.container.Resolve<TaskData>().SetDailyTaskToWeeklyEvent(value);
+
 			if(userDatas.TryGetValue("FixedTimeEventDic", out value))
 			{
 				fixedTimeEventDic =
@@ -328,6 +331,9 @@ namespace GameCore
 			return -1;
 		}
 
+		/// <summary>The eligible event of a fishing mini game (an EventFuncType).</summary>
+		public int GetEvent(int funcType) => GetEvent((int)TriggerEvent.EventType.FishingGame, funcType);
+
 		public int GetEvent(int type, int subType)
 		{
 			var eventTable = _tables.TbFishingEvent.DataList;
@@ -472,6 +478,10 @@ namespace GameCore
 						break;
 					case (int) TriggerEvent.EventType.MergeGame:
 						SetEvent7(t);
+						break;
+					case EventID.FishingEventRV:
+						if (t.SubType == (int) EFishingEvent.WeeklyTask)
+							GContext.container.Resolve<TaskData>().SetTaskToWeeklyEvent(t);
 						break;
 				}
 
