@@ -10,6 +10,7 @@ namespace UnityEngine.StandIn
     {
         private static Dictionary<string, string> byPath;
         private static Dictionary<string, string> byName;
+        private static Dictionary<string, string> dataByName;
 
         /// <summary>
         /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
@@ -18,7 +19,7 @@ namespace UnityEngine.StandIn
         public static Object Load(Type type, string key)
         {
             type ??= typeof(Object);
-            string file = FindFile(key);
+            string file = FindFile(key) ?? (type == typeof(TextAsset) ? DataFile(key) : null);
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
             if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
@@ -69,6 +70,16 @@ namespace UnityEngine.StandIn
             return byName.TryGetValue(name, out f) ? f : null;
         }
 
+        /// <summary>
+        /// The one data file (not view data: .prefab, .asset) of the key's bare file name, where view data shares that name
+        /// (Db/selectChest.bytes beside UI/SelectChest/SelectChest.prefab), or null.
+        /// </summary>
+        private static string DataFile(string key)
+        {
+            string name = StripExtension(Path.GetFileName(Normalize(key)));
+            return dataByName.TryGetValue(name, out var f) ? f : null;
+        }
+
         private static string Normalize(string key) => key.Replace('\\', '/').TrimStart('/').ToLowerInvariant();
 
         private static string StripExtension(string path)
@@ -91,6 +102,7 @@ namespace UnityEngine.StandIn
                 return;
             var paths = new Dictionary<string, string>();
             var names = new Dictionary<string, string>();
+            var data = new Dictionary<string, string>();
             var root = EngineLoop.AssetsRoot;
             if (Directory.Exists(root))
                 foreach (var file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
@@ -103,11 +115,17 @@ namespace UnityEngine.StandIn
                         names[name] = null;
                     else
                         names[name] = file;
+                    if (!rel.EndsWith(".prefab") && !rel.EndsWith(".asset"))
+                        data[name] = data.ContainsKey(name) ? null : file;
                 }
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
                     names.Remove(kv.Key);
+            foreach (var kv in new List<KeyValuePair<string, string>>(data))
+                if (kv.Value == null)
+                    data.Remove(kv.Key);
             byName = names;
+            dataByName = data;
             byPath = paths;
         }
 
