@@ -99,10 +99,14 @@ namespace UnityEngine.StandIn
                     paths[rel] = file;
                     paths.TryAdd(StripExtension(rel), file);
                     string name = StripExtension(Path.GetFileName(rel));
-                    if (names.ContainsKey(name) && names[name] != file)
-                        names[name] = null;
-                    else
+                    // A bare name two files share names neither, but a prefab's view data leaves it to the
+                    // other file (a table named like a window's prefab), being found by its path.
+                    if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
+                    else if (had != null && IsViewData(had) != IsViewData(file))
+                        names[name] = IsViewData(had) ? file : had;
+                    else
+                        names[name] = null;
                 }
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
@@ -110,6 +114,8 @@ namespace UnityEngine.StandIn
             byName = names;
             byPath = paths;
         }
+
+        private static bool IsViewData(string file) => file.EndsWith(".prefab");
 
         /// <summary>
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
