@@ -1,0 +1,75 @@
+using System.Linq;
+using AOT;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using Proto;
+using StandIns;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>The feature windows, opened after the login from the main view's own buttons.</summary>
+    public class FeatureWindowTests
+    {
+        private static void Click(BaseView view, string path)
+        {
+            view.Transform.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The child at the path that the window itself made (Find on a placeholder would grow it).</summary>
+        private static Transform Made(Transform root, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform next = null;
+                for (int i = 0; root != null && i < root.childCount && next == null; i++)
+                {
+                    next = root.GetChild(i).name == name ? root.GetChild(i) : null;
+                }
+                root = next;
+            }
+            return root;
+        }
+
+        /// <summary>
+        /// The bag: the main view's player icon opens the role window, whose head button opens the bag;
+        /// the bag asks the server to sort it, and the server's bag (an item of each kind) fills its two
+        /// grids, consumables first; an item's button opens its tip, whose use button sends the use.
+        /// </summary>
+        [Fact]
+        public void TheBagShowsTheServersItemsAndAnItemsButtonSendsItsUse()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            var windows = Singleton<WindowManager>.Ins;
+            Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.Inited == true));
+            server.Received.Clear();
+            Click(Singleton<ViewManager>.Ins.Get<RoleBaseView>(), "TopContain/HeadIcon_Grp");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<BagMainWindow>()?.State == ViewState.Showed));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 5 && r.MessageId == 1)));
+
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 3 });
+            bag.Idx.Add(1);
+            bag.Item.Add(new ItemProto { Id = 1002, Count = 2 });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            BagMainWindow window = windows.Get<BagMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Made(window.Transform, "PopArea/mask/content/Cell2/Content/BagPropItem1") != null));
+            Transform consumable = Made(window.Transform, "PopArea/mask/content/Cell1/Content/BagPropItem1/All");
+            Assert.Equal("2", consumable.Find("PrizeNum").GetComponent<Text>().text);
+            Assert.Equal("3", Made(window.Transform, "PopArea/mask/content/Cell2/Content/BagPropItem1/All/PrizeNum").GetComponent<Text>().text);
+
+            consumable.Find("PrizeIcon").GetComponent<Button>().onClick.Invoke();
+            Assert.True(RpgStart.RunUntil(() => windows.Get<BagPropTipPop>()?.State == ViewState.Showed));
+            Click(windows.Get<BagPropTipPop>(), "BagEquipInfoGroup/Progress/Ways_Btn2");
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 5 && r.MessageId == 6)));
+            Click(window, "PopArea/close");
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+            Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
+        }
+    }
+}
