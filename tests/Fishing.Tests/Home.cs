@@ -22,7 +22,9 @@ namespace Fishing.Tests
         {
             var button = (path == "" ? screen.transform : screen.transform.Find(path)).GetComponent<Button>();
             Xunit.Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
-            button.onClick.Invoke();
+            // The press reaches the button in a frame, as the player's touch does.
+            UnityEngine.StandIn.EngineLoop.NextFrame(() => button.onClick.Invoke());
+            Session.RunUntil(() => false, 1);
             if (done == null)
                 Session.RunUntil(() => false, 10);
             else

@@ -115,7 +115,7 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under.
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field.
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -123,15 +123,28 @@ namespace UnityEngine.StandIn
             if (file == null && ScriptNamed(name) is Type script)
                 EngineLoop.AddComponent(go, script, true, true);
             var at = go.transformRef;
+            Component last = null;
             foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
             {
                 string l = line.Trim();
                 if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
-                    EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                    last = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                else if (l.EndsWith("]") && last != null)
+                    SetList(last, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
                 else if (l.EndsWith(":") && !l.StartsWith("#"))
                     at = go.transformRef.Find(l.TrimEnd(':'));
             }
             return go;
+        }
+
+        /// <summary>A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's object.</summary>
+        private static void SetList(Component script, Transform at, string field, string[] paths)
+        {
+            var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            foreach (var path in paths)
+                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
+            f.SetValue(script, list);
         }
 
         private static Dictionary<string, Type> scripts;
