@@ -24,7 +24,11 @@ namespace game
     public enum ClubState
     {
         None,
-        NO_JOINED,
+        /// <summary>
+        /// The state (0) the club service publishes after its info changes: the social panel then
+        /// asks the service which page to show, the club info popup closes (None).
+        /// </summary>
+        NO_JOINED = None,
         APPLICATION,
         JOINED,
         Search,

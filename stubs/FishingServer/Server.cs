@@ -109,7 +109,9 @@ namespace FishingServer
                             return JsonConvert.SerializeObject(new { success = false });
                         mail["State"] = state["state"];
                     }
-                    return JsonConvert.SerializeObject(new { success = true, states = req["mailStates"] });
+                    // The states are not echoed: the game's answer type reads each through MailStateInfo's
+                    // only constructor (a mail and a new state), which no answer can fill.
+                    return JsonConvert.SerializeObject(new { success = true });
                 case "order/unreceive":
                     return JsonConvert.SerializeObject(new { orders = new Dictionary<string, string>() });
                 case "friend/GetHomePage":

@@ -20,6 +20,8 @@ namespace Fishing.Tests
         /// <summary>Presses the shown button at the path under the screen, then runs frames until done() (or a few frames).</summary>
         public static void Press(Component screen, string path, Func<bool> done = null)
         {
+            // The screen is up a few frames (its Start has run) before the player presses.
+            Session.RunUntil(() => false, 5);
             var button = (path == "" ? screen.transform : screen.transform.Find(path)).GetComponent<Button>();
             Xunit.Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
             // The press reaches the button in a frame, as the player's touch does.
