@@ -121,7 +121,7 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under.
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field.
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -135,12 +135,24 @@ namespace UnityEngine.StandIn
                 string l = line.Trim();
                 if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
                     heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                else if (l.EndsWith("]") && heldScript != null)
+                    SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
                 else if (l.EndsWith(":") && !l.StartsWith("#"))
                     at = go.transformRef.Find(l.TrimEnd(':'));
                 else if (heldScript != null && l.Contains(": {x: "))
                     SetVector(heldScript, l);
             }
             return go;
+        }
+
+        /// <summary>A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's object.</summary>
+        private static void SetList(Component script, Transform at, string field, string[] paths)
+        {
+            var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            foreach (var path in paths)
+                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
+            f.SetValue(script, list);
         }
 
         /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
