@@ -45,10 +45,10 @@ namespace Rpg.Tests
             var windows = Singleton<WindowManager>.Ins;
             Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.Inited == true));
-            server.Received.Clear();
+            int seen = server.Received.Count;
             Click(Singleton<ViewManager>.Ins.Get<RoleBaseView>(), "TopContain/HeadIcon_Grp");
             Assert.True(RpgStart.RunUntil(() => windows.Get<BagMainWindow>()?.State == ViewState.Showed));
-            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 5 && r.MessageId == 1)));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(seen).Any(r => r.ModId == 5 && r.MessageId == 1)));
 
             var bag = new InventoryProto { Size = 100 };
             bag.Idx.Add(0);
@@ -65,7 +65,7 @@ namespace Rpg.Tests
             consumable.Find("PrizeIcon").GetComponent<Button>().onClick.Invoke();
             Assert.True(RpgStart.RunUntil(() => windows.Get<BagPropTipPop>()?.State == ViewState.Showed));
             Click(windows.Get<BagPropTipPop>(), "BagEquipInfoGroup/Progress/Ways_Btn2");
-            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 5 && r.MessageId == 6)));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(seen).Any(r => r.ModId == 5 && r.MessageId == 6)));
             Click(window, "PopArea/close");
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
             Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");

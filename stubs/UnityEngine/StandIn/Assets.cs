@@ -12,8 +12,8 @@ namespace UnityEngine.StandIn
         private static Dictionary<string, string> byName;
 
         /// <summary>
-        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/ or
-        /// to a folder under it, with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
+        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
+        /// with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
         /// </summary>
         public static Object Load(Type type, string key)
         {
@@ -65,9 +65,6 @@ namespace UnityEngine.StandIn
             string noExt = StripExtension(k);
             if (byPath.TryGetValue(noExt, out f))
                 return f;
-            foreach (var path in byPath)
-                if (path.Key.EndsWith("/" + k))
-                    return path.Value;
             string name = StripExtension(Path.GetFileName(k));
             return byName.TryGetValue(name, out f) ? f : null;
         }
