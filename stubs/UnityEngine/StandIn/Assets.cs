@@ -12,8 +12,8 @@ namespace UnityEngine.StandIn
         private static Dictionary<string, string> byName;
 
         /// <summary>
-        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
-        /// with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
+        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/ or
+        /// to a folder under it, with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
         /// </summary>
         public static Object Load(Type type, string key)
         {
@@ -65,6 +65,9 @@ namespace UnityEngine.StandIn
             string noExt = StripExtension(k);
             if (byPath.TryGetValue(noExt, out f))
                 return f;
+            foreach (var path in byPath)
+                if (path.Key.EndsWith("/" + k))
+                    return path.Value;
             string name = StripExtension(Path.GetFileName(k));
             return byName.TryGetValue(name, out f) ? f : null;
         }
@@ -99,10 +102,14 @@ namespace UnityEngine.StandIn
                     paths[rel] = file;
                     paths.TryAdd(StripExtension(rel), file);
                     string name = StripExtension(Path.GetFileName(rel));
-                    if (names.ContainsKey(name) && names[name] != file)
-                        names[name] = null;
-                    else
+                    // A bare name two files share names neither, but a prefab's view data leaves it to the
+                    // other file (a table named like a window's prefab), being found by its path.
+                    if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
+                    else if (had != null && IsViewData(had) != IsViewData(file))
+                        names[name] = IsViewData(had) ? file : had;
+                    else
+                        names[name] = null;
                 }
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
@@ -110,6 +117,8 @@ namespace UnityEngine.StandIn
             byName = names;
             byPath = paths;
         }
+
+        private static bool IsViewData(string file) => file.EndsWith(".prefab");
 
         /// <summary>
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
