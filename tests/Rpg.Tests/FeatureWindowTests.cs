@@ -1,5 +1,6 @@
 using System.Linq;
 using AOT;
+using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
 using Proto;
@@ -70,6 +71,36 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
             Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
             Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
+        }
+    
+
+        /// <summary>
+        /// Mail: the server's mail message (two mails with prizes); the main menu's button, then its
+        /// mailbox button, opens the mail window listing them; its get-all button asks for both prizes.
+        /// </summary>
+        [Fact]
+        public void TheMailWindowListsTheServersMailsAndGetAllAsksForTheirPrizes()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            var mails = new MailsProto();
+            mails.Mail.Add(new MailProto { Id = 1, Type = 1, Prize = new PrizeProto() });
+            mails.Mail.Add(new MailProto { Id = 2, Type = 1, Prize = new PrizeProto() });
+            server.Send(RpgStart.Account, 14, 2, mails, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
+            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
+            Click(menu, "MenuBtn");
+            Click(menu, "Container/Mailbox_Btn");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
+            MailWindow window = windows.Get<MailWindow>();
+            // The list has the mails: its empty background is hidden and the get-all bar shown.
+            Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
+            Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
+            server.Received.Clear();
+            Click(window, "BotContainer/PopView/Viewport/Content/GetAllBtn");
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 14 && r.MessageId == 3 && r.Body.Length >= 2)));
+            Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
     }
 }
