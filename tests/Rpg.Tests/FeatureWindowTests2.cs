@@ -1,0 +1,92 @@
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using HotUpdate.UIExtern;
+using StandIns;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>The guild and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    public class FeatureWindowTests2
+    {
+        /// <summary>
+        /// Logged in, with the guild module's start answered as the game server answers a hero in no
+        /// guild (22/7, error 1): the module start queue moves on past the guild, so the main view's
+        /// guild and event hall entries exist.
+        /// </summary>
+        private static RpgServer Started()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            if (Entry("门派") == null)
+            {
+                Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_GET)));
+                server.Send(RpgStart.Account, GuildCMD.MOD_ID, 7, 1);
+                Assert.True(RpgStart.RunUntil(() => Entry("活动大厅") != null));
+            }
+            return server;
+        }
+
+        /// <summary>The shown button of that name (a main view entry is named after its system row's objName).</summary>
+        private static Button Entry(string name, Transform under = null)
+        {
+            return (under == null ? Object.FindObjectsOfType<Button>() : under.GetComponentsInChildren<Button>())
+                .FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy);
+        }
+
+        private static void Press(string name, Transform under = null)
+        {
+            Button button = Entry(name, under);
+            Assert.NotNull(button);
+            button.onClick.Invoke();
+        }
+
+        /// <summary>The view once shown (false after a while).</summary>
+        private static T Shown<T>(System.Func<T> get) where T : BaseView
+        {
+            Assert.True(RpgStart.RunUntil(() => get()?.State == ViewState.Showed));
+            return get();
+        }
+
+        private static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
+
+        private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
+
+        /// <summary>The dungeon entry of the main view's bottom bar opens the dungeon window on its material dungeons; the back key closes it.</summary>
+        [Fact]
+        public void TheDungeonEntryOpensTheDungeonWindow()
+        {
+            Started();
+            Press("副本");
+            DungeonMainWindow window = Window<DungeonMainWindow>();
+            View<DungeonMaterialVeiw>();
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>
+        /// The guild entry, for a hero in no guild, opens the guild create window on its recommended
+        /// list, which asks the server (22/0) and shows the guilds of its answer (22/6); the window's
+        /// quit button closes it.
+        /// </summary>
+        [Fact]
+        public void TheGuildEntryShowsTheGuildsTheServerRecommends()
+        {
+            RpgServer server = Started();
+            server.Received.Clear();
+            Press("门派");
+            GuildCreateMainWindow window = Window<GuildCreateMainWindow>();
+            View<GuildRecommendView>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 0)));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 6, false,
+                1, 1, 7, "青云门", 3, 12, 5000L, "欢迎", 0, 0L, 1, 9, 1, 1, "掌门", 1, 0, false);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildCreateData>.Ins.GetGuildList().Any(g => g.name == "青云门")));
+            Press("QuiBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+    }
+}
