@@ -12,8 +12,8 @@ namespace UnityEngine.StandIn
         private static Dictionary<string, string> byName;
 
         /// <summary>
-        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/ or
-        /// to a folder under it, with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
+        /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
+        /// with or without its extension, or the bare file name); otherwise a blank placeholder of the type.
         /// </summary>
         public static Object Load(Type type, string key)
         {
@@ -65,9 +65,6 @@ namespace UnityEngine.StandIn
             string noExt = StripExtension(k);
             if (byPath.TryGetValue(noExt, out f))
                 return f;
-            foreach (var path in byPath)
-                if (path.Key.EndsWith("/" + k))
-                    return path.Value;
             string name = StripExtension(Path.GetFileName(k));
             return byName.TryGetValue(name, out f) ? f : null;
         }
@@ -102,10 +99,14 @@ namespace UnityEngine.StandIn
                     paths[rel] = file;
                     paths.TryAdd(StripExtension(rel), file);
                     string name = StripExtension(Path.GetFileName(rel));
-                    if (names.ContainsKey(name) && names[name] != file)
-                        names[name] = null;
-                    else
+                    // A bare name two files share names neither, but a prefab's view data leaves it to the
+                    // other file (a table named like a window's prefab), being found by its path.
+                    if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
+                    else if (had != null && IsViewData(had) != IsViewData(file))
+                        names[name] = IsViewData(had) ? file : had;
+                    else
+                        names[name] = null;
                 }
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
@@ -114,11 +115,13 @@ namespace UnityEngine.StandIn
             byPath = paths;
         }
 
+        private static bool IsViewData(string file) => file.EndsWith(".prefab");
+
         /// <summary>
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under.
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field.
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -132,12 +135,24 @@ namespace UnityEngine.StandIn
                 string l = line.Trim();
                 if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
                     heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                else if (l.EndsWith("]") && heldScript != null)
+                    SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
                 else if (l.EndsWith(":") && !l.StartsWith("#"))
                     at = go.transformRef.Find(l.TrimEnd(':'));
                 else if (heldScript != null && l.Contains(": {x: "))
                     SetVector(heldScript, l);
             }
             return go;
+        }
+
+        /// <summary>A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's object.</summary>
+        private static void SetList(Component script, Transform at, string field, string[] paths)
+        {
+            var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            foreach (var path in paths)
+                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
+            f.SetValue(script, list);
         }
 
         /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
