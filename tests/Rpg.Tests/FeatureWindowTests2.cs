@@ -77,11 +77,11 @@ namespace Rpg.Tests
         public void TheGuildEntryShowsTheGuildsTheServerRecommends()
         {
             RpgServer server = Started();
-            server.Received.Clear();
+            int asked = server.Received.Count;
             Press("门派");
             GuildCreateMainWindow window = Window<GuildCreateMainWindow>();
             View<GuildRecommendView>();
-            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 0)));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 0)));
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 6, false,
                 1, 1, 7, "青云门", 3, 12, 5000L, "欢迎", 0, 0L, 1, 9, 1, 1, "掌门", 1, 0, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildCreateData>.Ins.GetGuildList().Any(g => g.name == "青云门")));
