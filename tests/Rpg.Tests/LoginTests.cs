@@ -17,7 +17,7 @@ namespace Rpg.Tests
         /// socket → login → the hero the server keeps → the main view → the hero's map entered and the
         /// hero in it (after S2C_ENTER_SCENE) → client/entergame reported. Logging out (the account
         /// view's quit button) brings the login page back; an empty account leaves it up; the same
-        /// account logs in again and gets the same hero back, no longer new (S2C_LOGIN_OK).
+        /// account logs in again and gets the same hero back, no longer new (S2C_LOGIN_OK), and enters its map again.
         /// </summary>
         [Fact]
         public void AnAccountTypedOnTheLoginPageEntersItsHerosMapAndGetsTheSameHeroNextTime()
@@ -43,6 +43,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == LoginCMD.MOD_ID) && Singleton<GameStateModule>.Ins.State == GameState.Game, 600));
             Assert.Equal(hero.Id, self.HeroId.Id);
             Assert.False(self.IsNewHero);
+            Assert.True(RpgStart.RunUntil(() => InMap(hero), 600));
         }
 
         /// <summary>The hero's map is open and the hero stands in it.</summary>
