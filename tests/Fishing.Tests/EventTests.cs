@@ -25,5 +25,23 @@ namespace Fishing.Tests
             Assert.False(panel.transform.Find("reward").gameObject.activeSelf);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventSignupPopupPanel));
         }
+
+        /// <summary>
+        /// The battle pass is open for a new player: the home panel's battle-pass button opens its
+        /// panel, which lists the pass's three levels from level 1.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassOpensWithItsLevels()
+        {
+            var home = Home.Panel();
+            Home.Press(home, "safearea/RightPanel/layout/btn_battlePass", () => UnityEngine.Object.FindObjectOfType<BattlePassRecordPanel>() != null);
+            Session.RunUntil(() => false, 10);
+            var pass = GContext.container.Resolve<BattlePassDataProvider>();
+            Assert.Equal(3, pass.BPMaxLevel);
+            Assert.Equal(1, pass.GetBPCurLevel);
+            var bars = UnityEngine.Object.FindObjectOfType<BattlePassRecordPanel>().GetComponentInChildren<PanelScroll>().content;
+            Assert.Equal(3, System.Array.FindAll(bars.GetComponentsInChildren<BPRewardBar>(), bar => bar.gameObject.activeSelf).Length);
+            Home.Press(UnityEngine.Object.FindObjectOfType<BattlePassPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
+        }
     }
 }
