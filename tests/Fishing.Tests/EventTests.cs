@@ -43,5 +43,27 @@ namespace Fishing.Tests
             Assert.Equal(3, System.Array.FindAll(bars.GetComponentsInChildren<BPRewardBar>(), bar => bar.gameObject.activeSelf).Length);
             Home.Press(UnityEngine.Object.FindObjectOfType<BattlePassPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
         }
+
+        /// <summary>
+        /// The wheel is open for a new player: the home panel's wheel button opens it, and a spin
+        /// takes one of the two tickets and grants its slot's drop (every slot holds drop 1: 50 gems).
+        /// </summary>
+        [Fact]
+        public void ASpinOfTheWheelTakesATicketAndGrantsItsDrop()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            shop.AddTurntableCoupon(2);
+            int gems = player.diamond;
+            Home.Press(home, "safearea/RightPanel/layout/btn_event", () => UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>();
+
+            // The wheel takes the player's input again when it has stopped (its StopClick cover is hidden).
+            Home.Press(panel, "root/turntable/btn_draw/btn_green",
+                () => player.diamond == gems + 50 && !panel.transform.Find("StopClick").gameObject.activeSelf);
+            Assert.Equal(1, (int)shop.TurntableCoupon);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+        }
     }
 }
