@@ -51,19 +51,44 @@ namespace Fishing.Tests
         [Fact]
         public void ASpinOfTheWheelTakesATicketAndGrantsItsDrop()
         {
-            var home = Home.Panel();
+            var panel = Wheel(2);
             var player = GContext.container.Resolve<PlayerData>();
             var shop = GContext.container.Resolve<PlayerShopData>();
-            shop.AddTurntableCoupon(2);
             int gems = player.diamond;
-            Home.Press(home, "safearea/RightPanel/layout/btn_event", () => UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>() != null);
-            var panel = UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>();
 
             // The wheel takes the player's input again when it has stopped (its StopClick cover is hidden).
             Home.Press(panel, "root/turntable/btn_draw/btn_green",
                 () => player.diamond == gems + 50 && !panel.transform.Find("StopClick").gameObject.activeSelf);
             Assert.Equal(1, (int)shop.TurntableCoupon);
             Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+        }
+
+        /// <summary>
+        /// A spin without a ticket offers tickets instead: the lack-of-ticket popup sells the wheel
+        /// level's 10 tickets for gems, the first time at its first discount (half of 10 gems).
+        /// </summary>
+        [Fact]
+        public void ASpinWithoutATicketOffersTicketsForGems()
+        {
+            var panel = Wheel(0);
+            var player = GContext.container.Resolve<PlayerData>();
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            player.AddDiamond(20 - player.diamond);
+            Home.Press(panel, "root/turntable/btn_draw/btn_green", () => UnityEngine.Object.FindObjectOfType<LackOfTicketPopupPanel>() != null);
+
+            Home.Press(UnityEngine.Object.FindObjectOfType<LackOfTicketPopupPanel>(), "btnDiscount", () => shop.TurntableCoupon == 10);
+            Assert.Equal(15, player.diamond);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+        }
+
+        /// <summary>The wheel opened by the home panel's wheel button, the player holding the given tickets.</summary>
+        private static FishingTurntablePanel Wheel(int tickets)
+        {
+            var home = Home.Panel();
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            shop.AddTurntableCoupon(tickets - shop.TurntableCoupon);
+            Home.Press(home, "safearea/RightPanel/layout/btn_event", () => UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>() != null);
+            return UnityEngine.Object.FindObjectOfType<FishingTurntablePanel>();
         }
     }
 }
