@@ -3,7 +3,6 @@ using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
-using HotUpdate.UIExtern;
 using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The guild and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    /// <summary>The guild, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
     public class FeatureWindowTests2
     {
         /// <summary>
@@ -86,6 +85,18 @@ namespace Rpg.Tests
                 1, 1, 7, "青云门", 3, 12, 5000L, "欢迎", 0, 0L, 1, 9, 1, 1, "掌门", 1, 0, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildCreateData>.Ins.GetGuildList().Any(g => g.name == "青云门")));
             Press("QuiBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>The event hall entry opens the event hall on its arena tab (the legend arena of the arena module); its close button closes it.</summary>
+        [Fact]
+        public void TheEventHallEntryShowsTheArena()
+        {
+            Started();
+            Press("活动大厅");
+            EventHallWindow window = Window<EventHallWindow>();
+            View<ArenaMainWindow>();
+            Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
     }
