@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The guild, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    /// <summary>The guild, pet, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
     public class FeatureWindowTests2
     {
         /// <summary>
@@ -98,6 +98,19 @@ namespace Rpg.Tests
             View<ArenaMainWindow>();
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>The growth entry opens the growth window; its pet tab shows the pet view; the back key closes the window.</summary>
+        [Fact]
+        public void ThePetTabOfTheGrowthWindowShowsThePets()
+        {
+            Started();
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            View<PetView>();
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
     }
 }

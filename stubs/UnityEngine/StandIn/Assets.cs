@@ -10,6 +10,8 @@ namespace UnityEngine.StandIn
     {
         private static Dictionary<string, string> byPath;
         private static Dictionary<string, string> byName;
+        /// <summary>The view data (.prefab) by a bare name that one prefab alone holds.</summary>
+        private static Dictionary<string, string> views;
 
         /// <summary>
         /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
@@ -19,6 +21,10 @@ namespace UnityEngine.StandIn
         {
             type ??= typeof(Object);
             string file = FindFile(key);
+            // A prefab asked for by the bare name it shares with a table (a bundle's pet: the pet view's prefab, not Db/pet.bytes).
+            if (file != null && !IsViewData(file) && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                && views.TryGetValue(Path.GetFileNameWithoutExtension(file).ToLowerInvariant(), out var view))
+                file = view;
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
             if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
@@ -91,6 +97,7 @@ namespace UnityEngine.StandIn
                 return;
             var paths = new Dictionary<string, string>();
             var names = new Dictionary<string, string>();
+            var prefabs = new Dictionary<string, string>();
             var root = EngineLoop.AssetsRoot;
             if (Directory.Exists(root))
                 foreach (var file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
@@ -101,6 +108,8 @@ namespace UnityEngine.StandIn
                     string name = StripExtension(Path.GetFileName(rel));
                     // A bare name two files share names neither, but a prefab's view data leaves it to the
                     // other file (a table named like a window's prefab), being found by its path.
+                    if (IsViewData(file))
+                        prefabs[name] = prefabs.ContainsKey(name) ? null : file;
                     if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
                     else if (had != null && IsViewData(had) != IsViewData(file))
@@ -111,6 +120,10 @@ namespace UnityEngine.StandIn
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
                     names.Remove(kv.Key);
+            foreach (var kv in new List<KeyValuePair<string, string>>(prefabs))
+                if (kv.Value == null)
+                    prefabs.Remove(kv.Key);
+            views = prefabs;
             byName = names;
             byPath = paths;
         }
