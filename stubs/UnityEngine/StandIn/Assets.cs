@@ -10,6 +10,7 @@ namespace UnityEngine.StandIn
     {
         private static Dictionary<string, string> byPath;
         private static Dictionary<string, string> byName;
+        private static Dictionary<string, string> viewData;
 
         /// <summary>
         /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
@@ -19,6 +20,9 @@ namespace UnityEngine.StandIn
         {
             type ??= typeof(Object);
             string file = FindFile(key);
+            if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && file != null && !IsViewData(file)
+                && viewData.TryGetValue(StripExtension(Path.GetFileName(Normalize(key))), out var data) && data != null)
+                file = data;
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
             if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
@@ -91,6 +95,7 @@ namespace UnityEngine.StandIn
                 return;
             var paths = new Dictionary<string, string>();
             var names = new Dictionary<string, string>();
+            var views = new Dictionary<string, string>();
             var root = EngineLoop.AssetsRoot;
             if (Directory.Exists(root))
                 foreach (var file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
@@ -99,8 +104,11 @@ namespace UnityEngine.StandIn
                     paths[rel] = file;
                     paths.TryAdd(StripExtension(rel), file);
                     string name = StripExtension(Path.GetFileName(rel));
+                    if (IsViewData(file))
+                        views[name] = views.ContainsKey(name) ? null : file;
                     // A bare name two files share names neither, but a prefab's view data leaves it to the
-                    // other file (a table named like a window's prefab), being found by its path.
+                    // other file (a table named like a window's prefab); a prefab asked for by it still
+                    // gets the view data.
                     if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
                     else if (had != null && IsViewData(had) != IsViewData(file))
@@ -112,6 +120,7 @@ namespace UnityEngine.StandIn
                 if (kv.Value == null)
                     names.Remove(kv.Key);
             byName = names;
+            viewData = views;
             byPath = paths;
         }
 
