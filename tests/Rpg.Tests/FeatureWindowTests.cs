@@ -96,9 +96,9 @@ namespace Rpg.Tests
             // The list has the mails: its empty background is hidden and the get-all bar shown.
             Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
             Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
-            server.Received.Clear();
+            int seen = server.Received.Count;
             Click(window, "BotContainer/PopView/Viewport/Content/GetAllBtn");
-            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 14 && r.MessageId == 3 && r.Body.Length >= 2)));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(seen).Any(r => r.ModId == 14 && r.MessageId == 3 && r.Body.Length >= 2)));
             Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
