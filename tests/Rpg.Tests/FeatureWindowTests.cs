@@ -102,5 +102,22 @@ namespace Rpg.Tests
             Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
+
+        /// <summary>
+        /// The role window: the main view's player icon opens it on its role tab, which shows the name
+        /// of the hero the server keeps; its close button closes it.
+        /// </summary>
+        [Fact]
+        public void TheRoleWindowShowsTheHerosNameAndCloses()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
+            Text name = Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("TopContain/ChangeName_Grp/Name_Txt").GetComponent<Text>();
+            Assert.Equal(server.HeroOf(RpgStart.Account).Name, name.text);
+            Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
+        }
     }
 }
