@@ -10,8 +10,7 @@ namespace UnityEngine.StandIn
     {
         private static Dictionary<string, string> byPath;
         private static Dictionary<string, string> byName;
-        /// <summary>The view data (.prefab) by a bare name that one prefab alone holds.</summary>
-        private static Dictionary<string, string> views;
+        private static Dictionary<string, string> viewData;
 
         /// <summary>
         /// Loads an asset: a TextAsset (or an untyped load) of a file found under Assets/ by the key (path relative to Assets/,
@@ -21,10 +20,9 @@ namespace UnityEngine.StandIn
         {
             type ??= typeof(Object);
             string file = FindFile(key);
-            // A prefab asked for by the bare name it shares with a table (a bundle's pet: the pet view's prefab, not Db/pet.bytes).
-            if (file != null && !IsViewData(file) && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-                && views.TryGetValue(Path.GetFileNameWithoutExtension(file).ToLowerInvariant(), out var view))
-                file = view;
+            if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && file != null && !IsViewData(file)
+                && viewData.TryGetValue(StripExtension(Path.GetFileName(Normalize(key))), out var data) && data != null)
+                file = data;
             if (file != null && file.EndsWith(".asset") && ScriptOf(file) is Type script && type.IsAssignableFrom(script))
                 return Blank(script, NameOf(key));
             if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
@@ -97,7 +95,7 @@ namespace UnityEngine.StandIn
                 return;
             var paths = new Dictionary<string, string>();
             var names = new Dictionary<string, string>();
-            var prefabs = new Dictionary<string, string>();
+            var views = new Dictionary<string, string>();
             var root = EngineLoop.AssetsRoot;
             if (Directory.Exists(root))
                 foreach (var file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
@@ -106,10 +104,11 @@ namespace UnityEngine.StandIn
                     paths[rel] = file;
                     paths.TryAdd(StripExtension(rel), file);
                     string name = StripExtension(Path.GetFileName(rel));
-                    // A bare name two files share names neither, but a prefab's view data leaves it to the
-                    // other file (a table named like a window's prefab), being found by its path.
                     if (IsViewData(file))
-                        prefabs[name] = prefabs.ContainsKey(name) ? null : file;
+                        views[name] = views.ContainsKey(name) ? null : file;
+                    // A bare name two files share names neither, but a prefab's view data leaves it to the
+                    // other file (a table named like a window's prefab); a prefab asked for by it still
+                    // gets the view data.
                     if (!names.TryGetValue(name, out var had) || had == file)
                         names[name] = file;
                     else if (had != null && IsViewData(had) != IsViewData(file))
@@ -120,11 +119,8 @@ namespace UnityEngine.StandIn
             foreach (var kv in new List<KeyValuePair<string, string>>(names))
                 if (kv.Value == null)
                     names.Remove(kv.Key);
-            foreach (var kv in new List<KeyValuePair<string, string>>(prefabs))
-                if (kv.Value == null)
-                    prefabs.Remove(kv.Key);
-            views = prefabs;
             byName = names;
+            viewData = views;
             byPath = paths;
         }
 
