@@ -18,7 +18,7 @@ namespace Rpg.Tests
         /// guild (22/7, error 1): the module start queue moves on past the guild, so the main view's
         /// guild and event hall entries exist.
         /// </summary>
-        private static RpgServer Started()
+        internal static RpgServer Started()
         {
             RpgServer server = RpgStart.LoggedIn();
             if (Entry("门派") == null)
@@ -31,7 +31,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The shown button of that name (a main view entry is named after its system row's objName).</summary>
-        private static Button Entry(string name, Transform under = null)
+        internal static Button Entry(string name, Transform under = null)
         {
             return (under == null ? Object.FindObjectsOfType<Button>() : under.GetComponentsInChildren<Button>())
                 .FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy);

@@ -90,13 +90,14 @@ namespace HotUpdate.Play
             var limitCount = buf.ReadInt32();
             var costType = buf.ReadInt32();
             var proto = MessageUtils.DeSerialize<BuyHistoryProto>(buf);
+            // Assumes the offer is already in ShopData; an unknown id would throw here. The history
+            // is stored before the events, so the offer's card refreshes with the new count.
+            var commodityInfo = ShopData.Ins.GetCommodityInfoById(commodityId);
+            commodityInfo.historyProto = proto;
             EventModule.Ins.TriggerEvent(EventId.Shop_Commodity_Buy_Ok, arg1: commodityId);
             // Two events fire, a general one carrying the id and a per-offer dynamic one, so
             // listeners can subscribe to either.
             EventModule.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ShopCommodityBuyEventKey, commodityId));
-            // Assumes the offer is already in ShopData; an unknown id would throw here.
-            var commodityInfo = ShopData.Ins.GetCommodityInfoById(commodityId);
-            commodityInfo.historyProto = proto;
             var prize = CommonUtil.GetPrizeItemData(commodityInfo.config.proto.Prize);
             // The selected choice item is added to the shown reward only when its id equals the
             // reported costType.
