@@ -43,6 +43,34 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1).historyProto?.Count == 1));
             Assert.True(RpgStart.RunUntil(() => offer.GetComponentsInChildren<Text>().Any(t => t.name == "CostNum" && t.text == "10")));
             Assert.DoesNotContain(offer.GetComponentsInChildren<Text>(), t => t.name == "FreeTxt");
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
+        /// Chat: the main view's chat bar opens the chat window on the world channel; a message typed
+        /// and sent goes out as the chat request (15/1); a world message the server sends (15/3, from
+        /// another hero) is listed with its sender's name.
+        /// </summary>
+        [Fact]
+        public void TheChatSendsATypedMessageAndShowsOneReceived()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            Entry("ChatBg_Btn").onClick.Invoke();
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<ChatWindow>()?.State == ViewState.Showed));
+            ChatWindow window = windows.Get<ChatWindow>();
+            window.inputField.text = "你好";
+            int asked = server.Received.Count;
+            window.Transform.GetComponentsInChildren<Button>().First(b => b.name == "Send_Btn" || b.name == "SendBtn").onClick.Invoke();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 15 && r.MessageId == 1
+                && System.Text.Encoding.UTF8.GetString(r.Body).Contains("你好"))));
+            var sender = new Proto.ChatHeroProfileProto { TargetID = new Proto.HeroIDProto { PlatformID = 1, ServerID = 1, HeroID = 77 }, TargetName = Google.Protobuf.ByteString.CopyFromUtf8("路人"), Level = 5 };
+            server.Send(RpgStart.Account, 15, 3, 1, "大家好", sender, false);
+            Assert.True(RpgStart.RunUntil(() => window.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "cback" && t.text == "大家好")));
+            Assert.Contains(window.Transform.GetComponentsInChildren<Text>(), t => t.name == "name" && t.text == "路人");
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
     }
 }
