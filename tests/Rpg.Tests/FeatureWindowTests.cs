@@ -1,0 +1,123 @@
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using Proto;
+using StandIns;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>The feature windows, opened after the login from the main view's own buttons.</summary>
+    public class FeatureWindowTests
+    {
+        private static void Click(BaseView view, string path)
+        {
+            view.Transform.Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>The child at the path that the window itself made (Find on a placeholder would grow it).</summary>
+        private static Transform Made(Transform root, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform next = null;
+                for (int i = 0; root != null && i < root.childCount && next == null; i++)
+                {
+                    next = root.GetChild(i).name == name ? root.GetChild(i) : null;
+                }
+                root = next;
+            }
+            return root;
+        }
+
+        /// <summary>
+        /// The bag: the main view's player icon opens the role window, whose head button opens the bag;
+        /// the bag asks the server to sort it, and the server's bag (an item of each kind) fills its two
+        /// grids, consumables first; an item's button opens its tip, whose use button sends the use.
+        /// </summary>
+        [Fact]
+        public void TheBagShowsTheServersItemsAndAnItemsButtonSendsItsUse()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            var windows = Singleton<WindowManager>.Ins;
+            Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.Inited == true));
+            int seen = server.Received.Count;
+            Click(Singleton<ViewManager>.Ins.Get<RoleBaseView>(), "TopContain/HeadIcon_Grp");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<BagMainWindow>()?.State == ViewState.Showed));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(seen).Any(r => r.ModId == 5 && r.MessageId == 1)));
+
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 3 });
+            bag.Idx.Add(1);
+            bag.Item.Add(new ItemProto { Id = 1002, Count = 2 });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            BagMainWindow window = windows.Get<BagMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Made(window.Transform, "PopArea/mask/content/Cell2/Content/BagPropItem1") != null));
+            Transform consumable = Made(window.Transform, "PopArea/mask/content/Cell1/Content/BagPropItem1/All");
+            Assert.Equal("2", consumable.Find("PrizeNum").GetComponent<Text>().text);
+            Assert.Equal("3", Made(window.Transform, "PopArea/mask/content/Cell2/Content/BagPropItem1/All/PrizeNum").GetComponent<Text>().text);
+
+            consumable.Find("PrizeIcon").GetComponent<Button>().onClick.Invoke();
+            Assert.True(RpgStart.RunUntil(() => windows.Get<BagPropTipPop>()?.State == ViewState.Showed));
+            Click(windows.Get<BagPropTipPop>(), "BagEquipInfoGroup/Progress/Ways_Btn2");
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(seen).Any(r => r.ModId == 5 && r.MessageId == 6)));
+            Click(window, "PopArea/close");
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+            Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
+        }
+    
+
+        /// <summary>
+        /// Mail: the server's mail message (two mails with prizes); the main menu's button, then its
+        /// mailbox button, opens the mail window listing them; its get-all button asks for both prizes.
+        /// </summary>
+        [Fact]
+        public void TheMailWindowListsTheServersMailsAndGetAllAsksForTheirPrizes()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            var mails = new MailsProto();
+            mails.Mail.Add(new MailProto { Id = 1, Type = 1, Prize = new PrizeProto() });
+            mails.Mail.Add(new MailProto { Id = 2, Type = 1, Prize = new PrizeProto() });
+            server.Send(RpgStart.Account, 14, 2, mails, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
+            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
+            Click(menu, "MenuBtn");
+            Click(menu, "Container/Mailbox_Btn");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
+            MailWindow window = windows.Get<MailWindow>();
+            // The list has the mails: its empty background is hidden and the get-all bar shown.
+            Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
+            Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Click(window, "BotContainer/PopView/Viewport/Content/GetAllBtn");
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 14 && r.MessageId == 3 && r.Body.Length >= 2)));
+            Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>
+        /// The role window: the main view's player icon opens it on its role tab, which shows the name
+        /// of the hero the server keeps; its close button closes it.
+        /// </summary>
+        [Fact]
+        public void TheRoleWindowShowsTheHerosNameAndCloses()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
+            Text name = Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("TopContain/ChangeName_Grp/Name_Txt").GetComponent<Text>();
+            Assert.Equal(server.HeroOf(RpgStart.Account).Name, name.text);
+            Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
+        }
+    }
+}
