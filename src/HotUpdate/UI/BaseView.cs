@@ -131,6 +131,7 @@ namespace HotUpdate.UI
         private int loadToken;
         private readonly Dictionary<Image, ImageAsset> imageAssets = new Dictionary<Image, ImageAsset>();
         private readonly List<int> assets = new List<int>();
+        private int pendingLoads;
 
         #region 加载
         /// <summary>
@@ -163,6 +164,18 @@ namespace HotUpdate.UI
             Transform = View.transform;
             RectTransform = Transform as RectTransform;
             State = ViewState.Loaded;
+            if (pendingLoads == 0)
+            {
+                OnLoadsDone();
+            }
+        }
+
+        /// <summary>
+        /// The view inits once its prefab and the items its constructor asked for (LoadItemPrefab)
+        /// have all arrived, as the views use those items from OnInited and their first show on.
+        /// </summary>
+        private void OnLoadsDone()
+        {
             Inited = true;
             OnInited();
             OnFixedLanguage();
@@ -247,6 +260,8 @@ namespace HotUpdate.UI
         /// </summary>
         public void LoadRes<T>(string path, Action<T> callback) where T : Object
         {
+            bool beforeInit = !Inited;
+            pendingLoads += beforeInit ? 1 : 0;
             int id = Singleton<AssetModule>.Ins.LoadAsync<T>(path, (serId, asset) =>
             {
                 if (asset == null)
@@ -254,6 +269,10 @@ namespace HotUpdate.UI
                     LogUtil.LogError($"{Name} 资源加载失败：{path}");
                 }
                 callback?.Invoke(asset);
+                if (beforeInit && --pendingLoads == 0 && !Inited && View != null && State != ViewState.Desotryed)
+                {
+                    OnLoadsDone();
+                }
             });
             if (id > 0)
             {
