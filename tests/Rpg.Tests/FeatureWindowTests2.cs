@@ -3,7 +3,6 @@ using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
-using HotUpdate.UIExtern;
 using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The guild and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    /// <summary>The guild, pet, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
     public class FeatureWindowTests2
     {
         /// <summary>
@@ -19,7 +18,7 @@ namespace Rpg.Tests
         /// guild (22/7, error 1): the module start queue moves on past the guild, so the main view's
         /// guild and event hall entries exist.
         /// </summary>
-        private static RpgServer Started()
+        internal static RpgServer Started()
         {
             RpgServer server = RpgStart.LoggedIn();
             if (Entry("门派") == null)
@@ -32,7 +31,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The shown button of that name (a main view entry is named after its system row's objName).</summary>
-        private static Button Entry(string name, Transform under = null)
+        internal static Button Entry(string name, Transform under = null)
         {
             return (under == null ? Object.FindObjectsOfType<Button>() : under.GetComponentsInChildren<Button>())
                 .FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy);
@@ -87,6 +86,31 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildCreateData>.Ins.GetGuildList().Any(g => g.name == "青云门")));
             Press("QuiBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>The event hall entry opens the event hall on its arena tab (the legend arena of the arena module); its close button closes it.</summary>
+        [Fact]
+        public void TheEventHallEntryShowsTheArena()
+        {
+            Started();
+            Press("活动大厅");
+            EventHallWindow window = Window<EventHallWindow>();
+            View<ArenaMainWindow>();
+            Press("Close_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>The growth entry opens the growth window; its pet tab shows the pet view; the back key closes the window.</summary>
+        [Fact]
+        public void ThePetTabOfTheGrowthWindowShowsThePets()
+        {
+            Started();
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            View<PetView>();
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
     }
 }
