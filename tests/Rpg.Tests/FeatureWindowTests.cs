@@ -76,7 +76,7 @@ namespace Rpg.Tests
 
         /// <summary>
         /// Mail: the server's mail message (two mails with prizes); the main menu's button, then its
-        /// mailbox button, opens the mail window listing them; its get-all button asks for both prizes.
+        /// mailbox button, opens the mail window listing them as cells; its get-all button asks for both prizes.
         /// </summary>
         [Fact]
         public void TheMailWindowListsTheServersMailsAndGetAllAsksForTheirPrizes()
@@ -93,7 +93,10 @@ namespace Rpg.Tests
             var windows = Singleton<WindowManager>.Ins;
             Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
             MailWindow window = windows.Get<MailWindow>();
-            // The list has the mails: its empty background is hidden and the get-all bar shown.
+            // The list draws a cell a mail, with its title (mail 1's row), its empty background hidden and the get-all bar shown.
+            var cells = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            Assert.Equal(new[] { 1, 2 }, cells.Select(c => ((HotUpdate.Play.MailInfo)c.Data).id));
+            Assert.All(cells, c => Assert.Equal("系统邮件", c.transform.Find("mailtilte_tex").GetComponent<Text>().text));
             Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
             Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
             int asked = server.Received.Count;

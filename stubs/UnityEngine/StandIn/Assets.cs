@@ -130,7 +130,9 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field.
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field,
+        /// a "member: value" line sets that number or reference (an engine UI script, such as a cell's LayoutElement, is named
+        /// by its class name too).
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -142,7 +144,7 @@ namespace UnityEngine.StandIn
             foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
             {
                 string l = line.Trim();
-                if (l.StartsWith("m_Script:") && ScriptNamed(l.Substring(9).Trim()) is Type held)
+                if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())) is Type held)
                     heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
                 else if (l.EndsWith("]") && heldScript != null)
                     SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
@@ -150,6 +152,8 @@ namespace UnityEngine.StandIn
                     at = go.transformRef.Find(l.TrimEnd(':'));
                 else if (heldScript != null && l.Contains(": {x: "))
                     SetVector(heldScript, l);
+                else if (heldScript != null && l.Contains(": ") && !l.StartsWith("#"))
+                    SetValue(heldScript, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf(':') + 1).Trim());
             }
             return go;
         }
@@ -162,6 +166,39 @@ namespace UnityEngine.StandIn
             foreach (var path in paths)
                 list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
             f.SetValue(script, list);
+        }
+
+        /// <summary>
+        /// A "member: value" line (a member of a [Serializable] field as "field.member"): a number the prefab held (a layout
+        /// element's preferredHeight), or the asset it referred to, as the key loads it (a scroll rect's cell prefab: its view
+        /// data if a .prefab file has that name, else a blank placeholder).
+        /// </summary>
+        private static void SetValue(Component script, string path, string value)
+        {
+            object owner = script;
+            var names = path.Trim().Split('.');
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            for (int i = 0; i < names.Length; i++)
+                for (var t = owner.GetType(); t != null; t = t.BaseType)
+                {
+                    var f = t.GetField(names[i], flags);
+                    var p = f == null ? t.GetProperty(names[i], flags) : null;
+                    if (f == null && p == null)
+                        continue;
+                    if (i < names.Length - 1)
+                        owner = f != null ? f.GetValue(owner) : p.GetValue(owner);
+                    else
+                    {
+                        var type = f != null ? f.FieldType : p.PropertyType;
+                        object v = type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
+                        if (f != null)
+                            f.SetValue(owner, v);
+                        else
+                            p.SetValue(owner, v);
+                    }
+                    break;
+                }
         }
 
         /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
