@@ -94,9 +94,9 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
             MailWindow window = windows.Get<MailWindow>();
             // The list draws a cell a mail, with its title (mail 1's row), its empty background hidden and the get-all bar shown.
-            var cells = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            var cells = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(new[] { 1, 2 }, cells.Select(c => ((HotUpdate.Play.MailInfo)c.Data).id));
-            Assert.All(cells, c => Assert.Equal("系统邮件", c.transform.Find("mailtilte_tex").GetComponent<Text>().text));
+            Assert.All(cells, c => Assert.Equal("系统邮件", c.Transform.Find("mailtilte_tex").GetComponent<Text>().text));
             Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
             Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
             int asked = server.Received.Count;

@@ -69,7 +69,7 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The guild entry, for a hero in no guild, opens the guild create window on its recommended
-        /// list, which asks the server (22/0) and shows the guilds of its answer (22/6); the window's
+        /// list, which asks the server (22/0) and draws a cell for each guild of its answer (22/6); the window's
         /// quit button closes it.
         /// </summary>
         [Fact]
@@ -82,8 +82,10 @@ namespace Rpg.Tests
             View<GuildRecommendView>();
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 0)));
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 6, false,
-                1, 1, 7, "青云门", 3, 12, 5000L, "欢迎", 0, 0L, 1, 9, 1, 1, "掌门", 1, 0, false);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildCreateData>.Ins.GetGuildList().Any(g => g.name == "青云门")));
+                1, 1, 7, "青云门", 1, 12, 5000L, "欢迎", 0, 0L, 1, 9, 1, 1, "掌门", 1, 0, false);
+            var list = Singleton<ViewManager>.Ins.Get<GuildRecommendView>().Transform.Find("GuildGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal("青云门", list.GetAllCellItemDelegate()[0].Transform.Find("Name").GetComponent<Text>().text);
             Press("QuiBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
