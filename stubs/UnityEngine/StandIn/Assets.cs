@@ -158,13 +158,17 @@ namespace UnityEngine.StandIn
             return go;
         }
 
-        /// <summary>A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's object.</summary>
+        /// <summary>
+        /// A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's
+        /// object; of assets (sprites), those the keys load.
+        /// </summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
         {
             var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            var element = f.FieldType.GetGenericArguments()[0];
             foreach (var path in paths)
-                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
+                list.Add(typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
             f.SetValue(script, list);
         }
 
