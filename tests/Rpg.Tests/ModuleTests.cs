@@ -3,6 +3,7 @@ using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.Socket;
+using Google.Protobuf;
 using Proto;
 using StandIns;
 using Xunit;
@@ -42,6 +43,47 @@ namespace Rpg.Tests
             mails.Mail.Add(new MailProto { Id = 7, Type = 1, Time = 1 });
             server.Send(RpgStart.Account, MailCMD.MOD_ID, MailCMD.S2C_MAIL_GET_ALL_OK, mails, 1, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MailData>.Ins.GetMailInfoById(7) != null));
+        }
+
+        /// <summary>
+        /// With every system open, a team snapshot the server sends (9/49: the hero in a team of two on team
+        /// scene 4001, stage 1 layer 1) reaches TeamData, and leaving (9/2) clears it; a guild snapshot (22/8: the
+        /// hero leading a guild of two, its lottery, practice and wine fields) reaches GuildInfoData, and
+        /// being put out (22/26) clears it.
+        /// </summary>
+        [Fact]
+        public void ATeamAndAGuildTheServerSendsReachTheirData()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            server.Send(RpgStart.Account, 1, 11);
+            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(TeamCMD.MOD_ID)));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            HeroIDProto me = new HeroIDProto { HeroID = self.Id, PlatformID = self.PlatformId, ServerID = self.ServerId };
+            HeroIDProto other = new HeroIDProto { HeroID = self.Id + 1, PlatformID = self.PlatformId, ServerID = self.ServerId };
+            HeroProfileProto Profile(HeroIDProto id) => new HeroProfileProto { Id = id, Name = ByteString.CopyFromUtf8("hero" + id.HeroID), Level = 1, Power = new BigIntProto() };
+
+            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
+            team.Member.Add(new TeamMemberClientProto { Member = Profile(other), TeamUp = new TeamUpClientProto() });
+            team.Member.Add(new TeamMemberClientProto { Member = Profile(me), TeamUp = new TeamUpClientProto() });
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_INFO_OK, team);
+            TeamData teamData = ManagedSingleton<TeamData>.Ins;
+            Assert.True(RpgStart.RunUntil(() => teamData.TeamID == 5));
+            Assert.True(!teamData.IsLeader && teamData.SceneCfgID == 4001 && teamData.GetMember(self) != null);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
+            Assert.True(RpgStart.RunUntil(() => teamData.MemberList[0] == null && !teamData.HasTeam));
+
+            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 }, Name = ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = Profile(me), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            guild.Member.Add(new GuildMemberProto { HeroProfile = Profile(other), TrainRoomDailyHurt = new BigIntProto() });
+            // the snapshot, then the lottery (pool money, draws, prize, no boxes, no draws' info), practice
+            // (times, challenges, best hurt), wine (drinks, one slot), no guardian stats
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            GuildInfoData guildData = ManagedSingleton<GuildInfoData>.Ins;
+            Assert.True(RpgStart.RunUntil(() => guildData.ID != null));
+            Assert.True(guildData.Name == "guild" && guildData.MenberCount == 2 && guildData.Leader == guildData.MGuildMemberInfo
+                && ManagedSingleton<GuildWineData>.Ins.GuildWineArr[0].attr == 10);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => guildData.ID == null && guildData.MGuildMemberInfo == null));
         }
     }
 }
