@@ -88,27 +88,45 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
 
-        /// <summary>The event hall entry opens the event hall on its arena tab (the legend arena of the arena module); its close button closes it.</summary>
+        /// <summary>
+        /// The server's arena data (28/1: season start, challenge, free and bought counts, score 1200,
+        /// fights and wins); the event hall entry opens the event hall on its arena tab, whose legend
+        /// arena shows that score and asks for its season rank (34/0); its close button closes it.
+        /// </summary>
         [Fact]
         public void TheEventHallEntryShowsTheArena()
         {
-            Started();
+            RpgServer server = Started();
+            server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_GET_OK, 0L, 5, 5, 0, 1200, 3, 2);
+            Assert.True(RpgStart.RunUntil(() => ArenaData.Ins.Score == 1200));
+            int asked = server.Received.Count;
             Press("活动大厅");
             EventHallWindow window = Window<EventHallWindow>();
-            View<ArenaMainWindow>();
+            Transform legend = View<ArenaMainWindow>().Transform.Find("Container/Viewport/Content/ArenaItem3");
+            // The score label is the language table's "积分：" (not held there: empty) and the score.
+            Assert.Equal("1200", legend.Find("ScoreTxt").GetComponent<Text>().text);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
 
-        /// <summary>The growth entry opens the growth window; its pet tab shows the pet view; the back key closes the window.</summary>
+        /// <summary>
+        /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
+        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell;
+        /// the back key closes the window.
+        /// </summary>
         [Fact]
         public void ThePetTabOfTheGrowthWindowShowsThePets()
         {
-            Started();
+            RpgServer server = Started();
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 5));
             Press("成长");
             GrowUpMainWindow window = Window<GrowUpMainWindow>();
             window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
-            View<PetView>();
+            Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
+            Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
+            Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
