@@ -75,15 +75,18 @@ namespace Rpg.Tests
     
 
         /// <summary>
-        /// Mail: the server's mail message (two mails with prizes); the main menu's button, then its
-        /// mailbox button, opens the mail window listing them as cells; its get-all button asks for both prizes.
+        /// Mail: the server's mail message (two mails with prizes, the first holding 5 of item 1001); the main
+        /// menu's button, then its mailbox button, opens the mail window listing them as cells, the first
+        /// with its prize; its get-all button asks for both prizes.
         /// </summary>
         [Fact]
         public void TheMailWindowListsTheServersMailsAndGetAllAsksForTheirPrizes()
         {
             RpgServer server = RpgStart.LoggedIn();
             var mails = new MailsProto();
-            mails.Mail.Add(new MailProto { Id = 1, Type = 1, Prize = new PrizeProto() });
+            var prize = new PrizeProto();
+            prize.Item.Add(new ItemProto { Id = 1001, Count = 5 });
+            mails.Mail.Add(new MailProto { Id = 1, Type = 1, Prize = prize });
             mails.Mail.Add(new MailProto { Id = 2, Type = 1, Prize = new PrizeProto() });
             server.Send(RpgStart.Account, 14, 2, mails, 1, true);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
@@ -97,6 +100,8 @@ namespace Rpg.Tests
             var cells = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(new[] { 1, 2 }, cells.Select(c => ((HotUpdate.Play.MailInfo)c.Data).id));
             Assert.All(cells, c => Assert.Equal("系统邮件", c.Transform.Find("mailtilte_tex").GetComponent<Text>().text));
+            var prizes = cells[0].Transform.Find("mails_img/mailPrize_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
+            Assert.Equal("5", Assert.Single(prizes).Transform.Find("prizeNum_tex").GetComponent<Text>().text);
             Assert.False(window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam").gameObject.activeSelf);
             Assert.True(window.Transform.Find("BotContainer/PopView/Viewport/Content/GetAllBtn").gameObject.activeSelf);
             int asked = server.Received.Count;
