@@ -130,7 +130,7 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field.
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list or array field.
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -154,14 +154,25 @@ namespace UnityEngine.StandIn
             return go;
         }
 
-        /// <summary>A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's object.</summary>
+        /// <summary>A list or array field of the script ("field: [a, b]"): the components of its element type on those objects (paths from the script's object, ".." its parent).</summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
         {
             var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var path in paths)
-                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(f.FieldType.GetGenericArguments()[0]));
-            f.SetValue(script, list);
+                list.Add(at.Find(path.Trim()).gameObjectRef.GetComponent(element));
+            if (f.FieldType.IsArray)
+            {
+                // The placeholder that the empty array grew gives way to the objects named here.
+                foreach (Component grown in (Array)f.GetValue(script) ?? Array.Empty<Component>())
+                    UnityEngine.Object.DestroyImmediate(grown.gameObjectRef);
+                var array = Array.CreateInstance(element, list.Count);
+                list.CopyTo(array, 0);
+                f.SetValue(script, array);
+            }
+            else
+                f.SetValue(script, list);
         }
 
         /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
