@@ -16,7 +16,7 @@ namespace Fishing.Tests
         public void TheVipPopupListsTheTiersAndATiersBenefits()
         {
             Home.Panel();
-            UIManager.Instance.ShowUI(UITypes.VipPopupPanel);
+            Session.Run(async () => await UIManager.Instance.ShowUI(UITypes.VipPopupPanel));
             var vip = Home.Shown<VipPopupPanel>();
             Session.RunUntil(() => false, 10);
             var tiers = vip.vipScrollPanel.GetComponentsInChildren<VipItem>().Where(t => t.gameObject.activeSelf).ToList();
@@ -44,7 +44,7 @@ namespace Fishing.Tests
             int energy = player.Energy, gems = player.diamond;
             player.SetEnergy(0);
             player.AddDiamond(15 - player.diamond);
-            UIManager.Instance.ShowUI(UITypes.LackOfResourcePopupPanel);
+            Session.Run(async () => await UIManager.Instance.ShowUI(UITypes.LackOfResourcePopupPanel));
             var offer = Home.Shown<LackOfResourcePopupPanel>().GetComponentInChildren<EnergyShopSlot>();
 
             Home.Press(offer, "position/btn_purchase/btn_green", () => player.Energy == 10);
