@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.StandIn
@@ -130,7 +131,7 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list field,
+        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list or array field,
         /// a "member: value" line sets that number or reference (an engine UI script, such as a cell's LayoutElement, is named
         /// by its class name too).
         /// </summary>
@@ -159,17 +160,27 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
-        /// A list field of the script ("field: [a, b]"): the components of its element type on those children of the script's
-        /// object; of assets (sprites), those the keys load.
+        /// A list or array field of the script ("field: [a, b]"): the components of its element type on those objects (paths
+        /// from the script's object, ".." its parent); of assets (sprites), those the keys load.
         /// </summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
         {
             var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
-            var element = f.FieldType.GetGenericArguments()[0];
+            var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var path in paths)
                 list.Add(typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
-            f.SetValue(script, list);
+            if (f.FieldType.IsArray)
+            {
+                // The placeholder that the empty array grew gives way to the objects named here.
+                foreach (var grown in ((Array)f.GetValue(script) ?? Array.Empty<Component>()).OfType<Component>())
+                    UnityEngine.Object.DestroyImmediate(grown.gameObjectRef);
+                var array = Array.CreateInstance(element, list.Count);
+                list.CopyTo(array, 0);
+                f.SetValue(script, array);
+            }
+            else
+                f.SetValue(script, list);
         }
 
         /// <summary>
