@@ -1,3 +1,4 @@
+using System.Linq;
 using asap.core;
 using GameCore;
 using Xunit;
@@ -8,19 +9,29 @@ namespace Fishing.Tests
     {
         /// <summary>
         /// With no energy left (and the shop open) the home panel's play button is refused: no
-        /// energy pack is on offer, so the lack-of-resource popup shows instead of the fishing panel.
+        /// energy pack is on offer, so the lack-of-resource popup shows instead of the fishing panel;
+        /// its mask closes it.
         /// </summary>
         [Fact]
         public void PlayWithoutEnergyIsRefusedWithItsPopup()
         {
             var home = Home.Panel();
             var player = GContext.container.Resolve<PlayerData>();
-            int energy = player.Energy;
+            var packs = GContext.container.Resolve<TriggerPackData>();
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            // Full energy stops its recovery (a catch leaves it running), which would refill a hook.
+            Assert.True(Session.RunUntil(() => player.Energy >= player.MaxEnergy), "the energy did not recover");
+            int energy = player.Energy, packsAdded = shop.GetShopPackBuyCount(2);
+            var packList = packs.triggerPackList.ToList();
             player.SetEnergy(0);
             Home.Press(home, "DownMiddlePanel/btn_play", () => UIManager.Instance.IsShowingUI(UITypes.LackOfResourcePopupPanel));
             Assert.False(UIManager.Instance.IsShowingUI(UITypes.FishingPanel));
-            // The session is shared: the other tests play with the new player's energy.
+            Home.Press(UnityEngine.Object.FindObjectOfType<LackOfResourcePopupPanel>(), "mask", () => !UIManager.Instance.IsShowingUI(UITypes.LackOfResourcePopupPanel));
+            // The session is shared: the other tests play with the new player's energy and packs.
             player.SetEnergy(energy);
+            packs.triggerPackList.Clear();
+            packs.triggerPackList.AddRange(packList);
+            shop.AddShopPackDailyBuyCount(2, packsAdded - shop.GetShopPackBuyCount(2));
         }
     }
 }
