@@ -52,6 +52,8 @@ namespace Fishing.Tests
 
             Assert.False(Session.Run(() => mail.TakeReward(gift)));
             Assert.Equal(gems + 50, player.diamond);
+            Home.Press(UnityEngine.Object.FindObjectOfType<FishingMailInfoPopupPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingMailInfoPopupPanel));
+            Home.Press(UnityEngine.Object.FindObjectOfType<FishingMailPopupPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingMailPopupPanel));
         }
     }
 }

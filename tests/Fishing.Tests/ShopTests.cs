@@ -31,6 +31,7 @@ namespace Fishing.Tests
             Home.Press(Offer(999999), "btn_buy");
             Assert.Equal(90, player.diamond);
             Assert.Equal(before + 5, items.GetItemCount(1003));
+            Home.Press(Home.Shown<LackOfResourceConfirmPopupPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.LackOfResourceConfirmPopupPanel));
             Home.Press(UnityEngine.Object.FindObjectOfType<FishingShopPanel>(), "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
     }

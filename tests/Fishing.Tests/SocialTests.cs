@@ -31,6 +31,7 @@ namespace Fishing.Tests
             create.transform.Find("root/info/name/InputField_name").GetComponent<TMP_InputField>().text = "Anglers";
             Home.Press(create, "root/btn_creat/btn_green", () => clubs.IsClubJoined());
             Assert.Equal("Anglers", clubs.myClubInfo.clubSettingData.clubName);
+            Home.Press(Home.Shown<ClubPromoteNoticePopupPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.ClubPromoteNoticePopupPanel));
 
             social.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
             Session.RunUntil(() => false, 10);
