@@ -41,6 +41,8 @@ namespace Fishing.Tests
         {
             Home.Panel();
             var player = GContext.container.Resolve<PlayerData>();
+            // Full energy stops its recovery (a catch leaves it running), which would refill a hook.
+            Assert.True(Session.RunUntil(() => player.Energy >= player.MaxEnergy), "the energy did not recover");
             int energy = player.Energy, gems = player.diamond;
             player.SetEnergy(0);
             player.AddDiamond(15 - player.diamond);
