@@ -55,14 +55,25 @@ namespace Rpg.Tests
 
         private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 
-        /// <summary>The dungeon entry of the main view's bottom bar opens the dungeon window on its material dungeons; the back key closes it.</summary>
+        /// <summary>
+        /// The silver dungeon module asks for its dungeon (27/0) and the server answers (layer 1, 2
+        /// free times, no challenge); the dungeon entry of the main view's bottom bar opens the dungeon
+        /// window on its material dungeons, whose silver entry shows its name and the free times left
+        /// of its 2 a day; the back key closes it.
+        /// </summary>
         [Fact]
         public void TheDungeonEntryOpensTheDungeonWindow()
         {
-            Started();
+            RpgServer server = Started();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 27 && r.MessageId == 0)));
+            server.Send(RpgStart.Account, 27, 0, 1, 2, 0);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.GetMaterialDungeonInfo(DungeonType.InfiniteWealth)?.times == 2));
             Press("副本");
             DungeonMainWindow window = Window<DungeonMainWindow>();
-            View<DungeonMaterialVeiw>();
+            Transform silver = View<DungeonMaterialVeiw>().Transform.GetComponentsInChildren<Transform>().First(t => t.name == "DungeonItem10");
+            Assert.Equal("银两副本", silver.Find("Top/Name").GetComponent<Text>().text);
+            // The free-times text is the language table's "剩余免费次数" (not held there: empty), then left/free.
+            Assert.Equal("2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
