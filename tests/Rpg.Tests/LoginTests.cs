@@ -1,6 +1,7 @@
 using System.Linq;
 using AOT;
 using HotUpdate;
+using HotUpdate.Event;
 using HotUpdate.Play;
 using HotUpdate.UI;
 using StandIns;
@@ -44,6 +45,31 @@ namespace Rpg.Tests
             Assert.Equal(hero.Id, self.HeroId.Id);
             Assert.False(self.IsNewHero);
             Assert.True(RpgStart.RunUntil(() => InMap(hero), 600));
+        }
+
+        /// <summary>
+        /// In the hero's map, the server's kill of the hero (12/0: revive time, no killer, free, no
+        /// counts) and its revive where the hero stands (12/2: hero id, x, y, hp and max hp) revive
+        /// the hero's own unit: Hero_Revive is raised for the hero, alive at that place.
+        /// </summary>
+        [Fact]
+        public void TheServersKillAndReviveOfTheHeroReviveItInItsMap()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            RpgServer.Hero hero = server.HeroOf(RpgStart.Account);
+            SelfData self = GlobalModule.SelfData;
+            object revived = null;
+            System.Action<object> seen = data => revived = data;
+            EventModule.Ins.WatchEvent(Events.Hero_Revive, seen);
+            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, 0, 5000L, false, true, 0, 0, 0);
+            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, 2, self.HeroId.Id, self.HeroId.PlatformId, self.HeroId.ServerId,
+                hero.X, hero.Y, 100L, 0, 100L, 0);
+            bool done = RpgStart.RunUntil(() => revived != null);
+            EventModule.Ins.RemoveEvent(Events.Hero_Revive, seen);
+            Assert.True(done);
+            Assert.Same(self, revived);
+            Assert.False(self.IsDead);
+            Assert.Equal((hero.X, hero.Y), (self.x, self.y));
         }
 
         /// <summary>The hero's map is open and the hero stands in it.</summary>
