@@ -145,8 +145,8 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
-        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell;
-        /// the back key closes the window.
+        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
+        /// and its level in its cell of the pet list; the back key closes the window.
         /// </summary>
         [Fact]
         public void ThePetTabOfTheGrowthWindowShowsThePets()
@@ -160,6 +160,10 @@ namespace Rpg.Tests
             Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
             Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
             Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
+            // The pet list draws a cell a pet of the table, pet 1 at its level.
+            Transform pet = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "PetItem1");
+            Assert.NotNull(pet);
+            Assert.Equal("5", pet.Find("Info_Grp/LvGrp/Lv_Txt").GetComponent<Text>().text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
