@@ -3,10 +3,12 @@ namespace game
     /// <summary>
     /// How the reward popup shows a ShowData: the item layouts (one item or many, restored or new),
     /// fish boxes, new rods, card holders, albums, unlocks and upgrades; Open asks the stage to show
-    /// the next queued reward and Destroy to close the popup.
+    /// the next queued reward and Destroy to close the popup. Open is the zero value: ShowData is a
+    /// struct, so the callers' new ShowData() holds it.
     /// </summary>
     public enum RewardType
     {
+        Open,
         Normal,
         NormalOne,
         NormalRestore,
@@ -19,7 +21,6 @@ namespace game
         FeaturesUnlock,
         BenefitUpgrade,
         FishCardUpgrade,
-        Open,
         Destroy,
     }
 }

@@ -1,0 +1,45 @@
+using System.Linq;
+using asap.core;
+using GameCore;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    public class FaceTests
+    {
+        /// <summary>
+        /// The events that open for a new player bring their pop-ups onto the home panel after the
+        /// login, one at a time: the album (event 12) shows its theme's album with none of its three
+        /// pictures, and once it is closed, the daily tasks (event 13) list the day's three tasks
+        /// with their progress; closing that leaves the home panel.
+        /// </summary>
+        [Fact]
+        public void TheHomePanelShowsTheAlbumThenTheDailyTasks()
+        {
+            Home.Panel();
+            var album = Home.Shown<FishingAlbumPanel>();
+            Assert.NotNull(album);
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("0/3", album.text_progress.text);
+            Assert.Single(album.content.GetComponentsInChildren<AlbumItem>(), item => item.gameObject.activeSelf);
+            Home.Press(album, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingAlbumPanel));
+
+            var tasks = Home.Shown<EventDailyTaskPopupPanel>();
+            Assert.NotNull(tasks);
+            Session.RunUntil(() => false, 5);
+            var taskData = GContext.container.Resolve<TaskData>();
+            Assert.Equal(new[] { 1, 2, 3 }, taskData.TaskList);
+            var rows = tasks.GetComponentsInChildren<DailyTaskItem>();
+            var needs = new[] { 3, 10, 5 };
+            for (int i = 0; i < rows.Length; i++)
+            {
+                var item = taskData.TaskDic[taskData.TaskList[i]];
+                if (item.state == 0)
+                    Assert.Equal($"{item.count}/{needs[i]}", rows[i].transform.Find("normal/bg_bar/text_progress").GetComponent<TMPro.TMP_Text>().text);
+            }
+            Assert.Equal(3, rows.Length);
+            Home.Press(tasks, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventDailyTaskPopupPanel));
+            Assert.True(UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+    }
+}
