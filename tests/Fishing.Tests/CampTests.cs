@@ -25,8 +25,8 @@ namespace Fishing.Tests
             var camp = Home.Shown<CampPanel>();
             Session.RunUntil(() => false, 10);
             var build = camp.transform.Find("safearea/DownPanel/btn_construct").gameObject;
+            // A tap, lifted before the step ends: a finger still down when it ends builds on (a hold).
             Touchscreen.Press(build, new Vector2(540, 200));
-            Session.RunUntil(() => false, 2);
             Touchscreen.Release();
             Assert.True(Session.RunUntil(() => player.lv > lv), "the build step did not raise the level");
             var upgrading = typeof(CampPanel).GetField("_isUpgrading", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
