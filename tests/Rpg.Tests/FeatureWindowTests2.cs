@@ -3,6 +3,7 @@ using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
+using Proto;
 using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,14 +56,25 @@ namespace Rpg.Tests
 
         private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 
-        /// <summary>The dungeon entry of the main view's bottom bar opens the dungeon window on its material dungeons; the back key closes it.</summary>
+        /// <summary>
+        /// The silver dungeon module asks for its dungeon (27/0) and the server answers (layer 1, 2
+        /// free times, no challenge); the dungeon entry of the main view's bottom bar opens the dungeon
+        /// window on its material dungeons, whose silver entry shows its name and the free times left
+        /// of its 2 a day; the back key closes it.
+        /// </summary>
         [Fact]
         public void TheDungeonEntryOpensTheDungeonWindow()
         {
-            Started();
+            RpgServer server = Started();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 27 && r.MessageId == 0)));
+            server.Send(RpgStart.Account, 27, 0, 1, 2, 0);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.GetMaterialDungeonInfo(DungeonType.InfiniteWealth)?.times == 2));
             Press("副本");
             DungeonMainWindow window = Window<DungeonMainWindow>();
-            View<DungeonMaterialVeiw>();
+            Transform silver = View<DungeonMaterialVeiw>().Transform.GetComponentsInChildren<Transform>().First(t => t.name == "DungeonItem10");
+            Assert.Equal("银两副本", silver.Find("Top/Name").GetComponent<Text>().text);
+            // The free-times text is the language table's "剩余免费次数" (not held there: empty), then left/free.
+            Assert.Equal("2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
@@ -113,9 +125,30 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server's savings pot (91/0: 250 paid in, 100 of item 1001 a batch of 10 of item 1002,
+        /// 5 to start, 100 at most); the main view's savings entry opens the savings window, which
+        /// shows its name, the 250 paid in and 25 of 100 saved; the back key closes it.
+        /// </summary>
+        [Fact]
+        public void TheSavingsEntryShowsTheServersSavingsPot()
+        {
+            RpgServer server = Started();
+            server.Send(RpgStart.Account, 91, 0, new StorageProto { Id = 1, Count = 250 }, 0, 0L, 4102444800000L, 1, 0, "存钱罐", 100,
+                1, 1001, 100, 1, 1002, 5, 1, 1002, 10, 5, "", "", "", "bg", "box1=box2");
+            Assert.True(RpgStart.RunUntil(() => BannkData.Ins.HasCostNum == 250));
+            Press("Bannk");
+            BannkMainWindow window = Window<BannkMainWindow>();
+            Assert.Equal("存钱罐", window.Transform.Find("MainArea/Title_Txt").GetComponent<Text>().text);
+            Assert.Equal("250", window.Transform.Find("MainArea/Cost/Num").GetComponent<Text>().text);
+            Assert.Equal("25/100", window.Transform.Find("MainArea/progressbar/BarTxt").GetComponent<Text>().text);
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
-        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell;
-        /// the back key closes the window.
+        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
+        /// and its level in its cell of the pet list; the back key closes the window.
         /// </summary>
         [Fact]
         public void ThePetTabOfTheGrowthWindowShowsThePets()
@@ -129,6 +162,10 @@ namespace Rpg.Tests
             Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
             Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
             Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
+            // The pet list draws a cell a pet of the table, pet 1 at its level.
+            Transform pet = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "PetItem1");
+            Assert.NotNull(pet);
+            Assert.Equal("5", pet.Find("Info_Grp/LvGrp/Lv_Txt").GetComponent<Text>().text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
