@@ -79,7 +79,7 @@ namespace HotUpdate.Play
             qlGroupDic.Remove(cid);
             qunliao.Remove(cid);
             members.Remove(cid);
-            if (cid.Equals(curQLGroup))
+            if (curQLGroup != null && cid.Equals(curQLGroup))
             {
                 curQLGroup = null;
             }
