@@ -85,5 +85,27 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
             Assert.True(RpgStart.RunUntil(() => guildData.ID == null && guildData.MGuildMemberInfo == null));
         }
+
+        /// <summary>
+        /// With every system open, server messages with the fields their handlers read reach the
+        /// modules' data: the rune dungeon's info (layer 2, 3 attempts) over its table's first row,
+        /// and the meridian stage 1 with its stage row.
+        /// </summary>
+        [Fact]
+        public void ProperServerMessagesReachTheDungeonAndMeridianData()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            server.Send(RpgStart.Account, 1, 11);
+            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(RuneDungeonCMD.MOD_ID) && SocketModule.Ins.IsAddResponsers(MeridianCMD.MOD_ID), 600));
+            server.Send(RpgStart.Account, RuneDungeonCMD.MOD_ID, RuneDungeonCMD.S2C_RUNE_DUNGEON_GET_OK, 2, 3, 0);
+            var meridian = new MeridianProto { Stage = 1 };
+            meridian.Level.Add(0);
+            server.Send(RpgStart.Account, MeridianCMD.MOD_ID, MeridianCMD.S2C_MERIDIAN_INFO_GET_OK, meridian);
+            RuneDungeonInfo rune = DungeonData.Ins.GetDungeonInfo<RuneDungeonInfo>(DungeonId.Rune);
+            Assert.True(RpgStart.RunUntil(() => rune.Layer == 2 && ManagedSingleton<MeridianData>.Ins.Stage == 1));
+            Assert.Equal(3, rune.times);
+            Assert.Equal(1001, rune.costId);
+            Assert.Equal(10, ManagedSingleton<MeridianData>.Ins.MaxLevel);
+        }
     }
 }
