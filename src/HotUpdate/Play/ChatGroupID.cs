@@ -42,9 +42,8 @@ namespace HotUpdate.Play
 
 		public override bool Equals(object obj)
 		{
-			// Casts directly, so a non-ChatGroupID argument throws, and null dereferences.
-			ChatGroupID p = (ChatGroupID)obj;
-			return p.ChatGroupId == this.ChatGroupId
+			ChatGroupID p = obj as ChatGroupID;
+			return p != null && p.ChatGroupId == this.ChatGroupId
 				&& p.ServerId == this.ServerId
 				&& p.PlatformId == this.PlatformId;
 		}

@@ -79,7 +79,7 @@ namespace HotUpdate.Play
             qlGroupDic.Remove(cid);
             qunliao.Remove(cid);
             members.Remove(cid);
-            if (curQLGroup != null && cid.Equals(curQLGroup))
+            if (cid.Equals(curQLGroup))
             {
                 curQLGroup = null;
             }
