@@ -19,11 +19,8 @@ namespace Fishing.Tests
             var player = GContext.container.Resolve<PlayerData>();
             var packs = GContext.container.Resolve<TriggerPackData>();
             var shop = GContext.container.Resolve<PlayerShopData>();
-            // Full energy stops its recovery (a catch leaves it running), which would refill a hook.
-            Assert.True(Session.RunUntil(() => player.Energy >= player.MaxEnergy), "the energy did not recover");
-            int energy = player.Energy, packsAdded = shop.GetShopPackBuyCount(2);
+            int energy = Home.EmptyEnergy(player), packsAdded = shop.GetShopPackBuyCount(2);
             var packList = packs.triggerPackList.ToList();
-            player.SetEnergy(0);
             Home.Press(home, "DownMiddlePanel/btn_play", () => UIManager.Instance.IsShowingUI(UITypes.LackOfResourcePopupPanel));
             Assert.False(UIManager.Instance.IsShowingUI(UITypes.FishingPanel));
             Home.Press(UnityEngine.Object.FindObjectOfType<LackOfResourcePopupPanel>(), "mask", () => !UIManager.Instance.IsShowingUI(UITypes.LackOfResourcePopupPanel));

@@ -1,4 +1,5 @@
 using System;
+using GameCore;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,6 +32,16 @@ namespace Fishing.Tests
                 Session.RunUntil(() => false, 10);
             else
                 Xunit.Assert.True(Session.RunUntil(done), "nothing came of pressing " + path);
+        }
+
+        /// <summary>Empties the player's energy once it is full, and returns the energy to put back.</summary>
+        public static int EmptyEnergy(PlayerData player)
+        {
+            // Full energy stops its recovery (a catch leaves it running), which would refill a hook.
+            Xunit.Assert.True(Session.RunUntil(() => player.Energy >= player.MaxEnergy), "the energy did not recover");
+            int energy = player.Energy;
+            player.SetEnergy(0);
+            return energy;
         }
 
         public static T Shown<T>() where T : Component

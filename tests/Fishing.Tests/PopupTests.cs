@@ -41,10 +41,7 @@ namespace Fishing.Tests
         {
             Home.Panel();
             var player = GContext.container.Resolve<PlayerData>();
-            // Full energy stops its recovery (a catch leaves it running), which would refill a hook.
-            Assert.True(Session.RunUntil(() => player.Energy >= player.MaxEnergy), "the energy did not recover");
-            int energy = player.Energy, gems = player.diamond;
-            player.SetEnergy(0);
+            int energy = Home.EmptyEnergy(player), gems = player.diamond;
             player.AddDiamond(15 - player.diamond);
             Session.Run(async () => await UIManager.Instance.ShowUI(UITypes.LackOfResourcePopupPanel));
             var offer = Home.Shown<LackOfResourcePopupPanel>().GetComponentInChildren<EnergyShopSlot>();

@@ -2,6 +2,7 @@ using System.Linq;
 using AOT;
 using HotUpdate;
 using HotUpdate.Play;
+using HotUpdate.Socket;
 using HotUpdate.UI;
 using Proto;
 using StandIns;
@@ -29,6 +30,33 @@ namespace Rpg.Tests
                 Assert.True(RpgStart.RunUntil(() => Entry("活动大厅") != null));
             }
             return server;
+        }
+
+        /// <summary>Started, and every system opened by the server (1/11): the modules of these ids register their responders within those frames.</summary>
+        internal static RpgServer AllSystemsOpen(int maxFrames, params int[] modIds)
+        {
+            RpgServer server = Started();
+            server.Send(RpgStart.Account, 1, 11);
+            Assert.True(RpgStart.RunUntil(() => modIds.All(SocketModule.Ins.IsAddResponsers), maxFrames));
+            return server;
+        }
+
+        /// <summary>The profile of the hero of this id on the hero's own platform and server.</summary>
+        internal static HeroProfileProto Profile(int heroId)
+        {
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var id = new HeroIDProto { HeroID = heroId, PlatformID = self.PlatformId, ServerID = self.ServerId };
+            return new HeroProfileProto { Id = id, Name = Google.Protobuf.ByteString.CopyFromUtf8("hero" + heroId), Level = 1, Power = new BigIntProto() };
+        }
+
+        /// <summary>A team of two on team scene 4001, layer 1: another hero, then the hero.</summary>
+        internal static TeamClientProto TeamOfTwo()
+        {
+            int self = GlobalModule.SelfData.HeroId.Id;
+            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
+            foreach (int id in new[] { self + 1, self })
+                team.Member.Add(new TeamMemberClientProto { Member = Profile(id), TeamUp = new TeamUpClientProto() });
+            return team;
         }
 
         /// <summary>The shown button of that name (a main view entry is named after its system row's objName).</summary>

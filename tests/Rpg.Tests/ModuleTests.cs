@@ -54,18 +54,9 @@ namespace Rpg.Tests
         [Fact]
         public void ATeamAndAGuildTheServerSendsReachTheirData()
         {
-            RpgServer server = FeatureWindowTests2.Started();
-            server.Send(RpgStart.Account, 1, 11);
-            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(TeamCMD.MOD_ID)));
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TeamCMD.MOD_ID);
             HeroId self = GlobalModule.SelfData.HeroId;
-            HeroIDProto me = new HeroIDProto { HeroID = self.Id, PlatformID = self.PlatformId, ServerID = self.ServerId };
-            HeroIDProto other = new HeroIDProto { HeroID = self.Id + 1, PlatformID = self.PlatformId, ServerID = self.ServerId };
-            HeroProfileProto Profile(HeroIDProto id) => new HeroProfileProto { Id = id, Name = ByteString.CopyFromUtf8("hero" + id.HeroID), Level = 1, Power = new BigIntProto() };
-
-            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
-            team.Member.Add(new TeamMemberClientProto { Member = Profile(other), TeamUp = new TeamUpClientProto() });
-            team.Member.Add(new TeamMemberClientProto { Member = Profile(me), TeamUp = new TeamUpClientProto() });
-            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_INFO_OK, team);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_INFO_OK, FeatureWindowTests2.TeamOfTwo());
             TeamData teamData = ManagedSingleton<TeamData>.Ins;
             Assert.True(RpgStart.RunUntil(() => teamData.TeamID == 5));
             Assert.True(!teamData.IsLeader && teamData.SceneCfgID == 4001 && teamData.GetMember(self) != null);
@@ -73,8 +64,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => teamData.MemberList[0] == null && !teamData.HasTeam));
 
             var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 }, Name = ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = Profile(me), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            guild.Member.Add(new GuildMemberProto { HeroProfile = Profile(other), TrainRoomDailyHurt = new BigIntProto() });
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id + 1), TrainRoomDailyHurt = new BigIntProto() });
             // the snapshot, then the lottery (pool money, draws, prize, no boxes, no draws' info), practice
             // (times, challenges, best hurt), wine (drinks, one slot), no guardian stats
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
@@ -94,9 +85,7 @@ namespace Rpg.Tests
         [Fact]
         public void ProperServerMessagesReachTheDungeonAndMeridianData()
         {
-            RpgServer server = FeatureWindowTests2.Started();
-            server.Send(RpgStart.Account, 1, 11);
-            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(RuneDungeonCMD.MOD_ID) && SocketModule.Ins.IsAddResponsers(MeridianCMD.MOD_ID), 600));
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, RuneDungeonCMD.MOD_ID, MeridianCMD.MOD_ID);
             server.Send(RpgStart.Account, RuneDungeonCMD.MOD_ID, RuneDungeonCMD.S2C_RUNE_DUNGEON_GET_OK, 2, 3, 0);
             var meridian = new MeridianProto { Stage = 1 };
             meridian.Level.Add(0);

@@ -1,6 +1,5 @@
 using System.Linq;
 using AOT;
-using Google.Protobuf;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.Socket;
@@ -23,18 +22,9 @@ namespace Rpg.Tests
         [Fact]
         public void EnteringATeamOpensTheStageWindowWithItsMembers()
         {
-            RpgServer server = FeatureWindowTests2.Started();
-            server.Send(RpgStart.Account, 1, 11);
-            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(TeamCMD.MOD_ID)));
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TeamCMD.MOD_ID);
             HeroId self = GlobalModule.SelfData.HeroId;
-            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
-            foreach (var id in new[] { self.Id + 1, self.Id })
-                team.Member.Add(new TeamMemberClientProto { TeamUp = new TeamUpClientProto(), Member = new HeroProfileProto
-                {
-                    Id = new HeroIDProto { HeroID = id, PlatformID = self.PlatformId, ServerID = self.ServerId },
-                    Name = ByteString.CopyFromUtf8("hero" + id), Level = 1, Power = new BigIntProto()
-                } });
-            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, team);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, FeatureWindowTests2.TeamOfTwo());
             TeamStageWindow window = null;
             Assert.True(RpgStart.RunUntil(() => (window = Singleton<WindowManager>.Ins.Get<TeamStageWindow>())?.State == ViewState.Showed));
             string[] names = window.Transform.Find("Container/Team").GetComponentsInChildren<Text>().Where(t => t.name == "Name").Select(t => t.text).ToArray();
