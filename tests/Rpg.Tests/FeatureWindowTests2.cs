@@ -174,6 +174,29 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The main menu's settings button opens the settings window on its game settings; the low
+        /// resolution chosen there is saved when the window's close button closes it (2/0: the
+        /// resolution's two bits of the packed levels, 0).
+        /// </summary>
+        [Fact]
+        public void TheSettingsWindowSavesAChangedSetting()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            SettingMainWindow window = Window<SettingMainWindow>();
+            View<SettingBaseView>().Transform.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            int asked = server.Received.Count;
+            Press("Close_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 2 && r.MessageId == 0)));
+            byte[] body = server.Received.Skip(asked).Last(r => r.ModId == 2 && r.MessageId == 0).Body;
+            var saved = ClientsimpleProto.Parser.ParseFrom(new Google.Protobuf.CodedInputStream(body).ReadBytes());
+            Assert.Equal(0, (saved.IntValue[1] >> ((int)SettingType.Resolution - 32) * 2) & 3);
+        }
+
+        /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
         /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
         /// and its level in its cell of the pet list; the back key closes the window.

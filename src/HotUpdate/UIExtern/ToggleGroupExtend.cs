@@ -6,14 +6,20 @@ namespace HotUpdate.UIExtern
     public static class ToggleGroupExtend
     {
         /// <summary>
-        /// 关掉组内所有开关，不发通知；之后再打开任意一个都会重新通知
+        /// 关掉组内所有开关，关掉的开关通知 onChildSwitch(序号, false, data)（不受 allowSwitchOff 限制，
+        /// 各界面借此关掉页签的子界面）；之后再打开任意一个都会重新通知
         /// </summary>
         public static void SetAllToggleExOff(this ToggleGroupEX group)
         {
             if (group == null) return;
-            foreach (var toggle in group.childs)
+            for (int i = 0; i < group.childs.Count; i++)
             {
-                toggle.SetIsOnWithoutNotify(false);
+                ToggleEX toggle = group.childs[i];
+                if (toggle.isOn)
+                {
+                    toggle.SetIsOnWithoutNotify(false);
+                    group.onChildSwitch?.Invoke(i, false, toggle.data);
+                }
             }
         }
 
