@@ -197,6 +197,58 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// Friends, with every system open and the friend module started (its first list, 201/0, answered
+        /// with none where the server has not yet): the main menu's friend button opens the friend window,
+        /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens
+        /// the add window on the two players the server recommends (201/5 → 201/11); the first one's add
+        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends.
+        /// </summary>
+        [Fact]
+        public void AFriendAddedFromTheRecommendedIsDrawnInTheFriendList()
+        {
+            RpgServer server = AllSystemsOpen(600, (int)EModId.Friend);
+            const int mod = (int)EModId.Friend;
+            SystemEnter entry = SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.FRIEND_MAIN);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == mod && r.MessageId == 0)));
+            if (!RpgStart.RunUntil(() => entry.Initialized, 30))
+            {
+                server.Send(RpgStart.Account, mod, (int)EFriendResp.Get_Ok);
+            }
+            Assert.True(RpgStart.RunUntil(() => entry.Initialized));
+            // a player's record: hero id, name, level, power, frame, vip, head, stage 1-1, awaken, no
+            // guild, title, team, meridian, zone, section; a friend's also not blacklisted, online
+            HeroId self = GlobalModule.SelfData.HeroId;
+            System.Func<int, bool, object[]> player = (id, friend) => new object[] { id, self.PlatformId, self.ServerId, "hero" + id,
+                12, 900L, 0, 0, 0, 0, 1, 1, 0, false, 0, 0, 0, 0, 0 }.Concat(friend ? new object[] { false, true } : new object[0]).ToArray();
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            int asked = server.Received.Count;
+            Press("MenuBtn", menu);
+            Press("friend_btn", menu);
+            FriendWindow window = Window<FriendWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 0)));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Get_Ok, player(self.Id + 1, true));
+            var list = window.Transform.Find("mainArea/list_view").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+
+            Press("friend_add_btn", window.Transform);
+            FriendAddWindow add = Window<FriendAddWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 5)));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Recommend_Ok, player(self.Id + 2, false).Concat(player(self.Id + 3, false)).ToArray());
+            var recommended = add.Transform.Find("PopArea/bg_img/list_scroll").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => recommended.GetAllCellItemDelegate().Count == 2));
+            Press("add_btn", recommended.GetAllCellItemDelegate()[0].Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 2)));
+            Assert.Equal(self.Id + 2, new Google.Protobuf.CodedInputStream(server.Received.Last(r => r.ModId == mod && r.MessageId == 2).Body).ReadInt32());
+            Press("close_btn", add.Transform);
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Ok, player(self.Id + 2, true));
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 2));
+            Assert.Equal(new[] { "hero" + (self.Id + 1), "hero" + (self.Id + 2) },
+                list.GetAllCellItemDelegate().Select(c => c.Transform.Find("name_txt").GetComponent<Text>().text.Trim()).OrderBy(n => n));
+            Press("closeBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
         /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
         /// and its level in its cell of the pet list; the back key closes the window.
