@@ -113,10 +113,12 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The role window: the main view's player icon opens it on its role tab, which shows the name
-        /// of the hero the server keeps; its close button closes it.
+        /// of the hero the server keeps; its rename button opens the rename window, which shows the
+        /// rename's cost (one of item 1001) and closes by its close button; the role window's close
+        /// button closes it.
         /// </summary>
         [Fact]
-        public void TheRoleWindowShowsTheHerosNameAndCloses()
+        public void TheRoleWindowShowsTheHerosNameAndTheRenameCost()
         {
             RpgServer server = RpgStart.LoggedIn();
             Click(Singleton<ViewManager>.Ins.Get<MainView>(), "TopContainer/Player_Group/PlayerIcon");
@@ -124,6 +126,11 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
             Text name = Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("TopContain/ChangeName_Grp/Name_Txt").GetComponent<Text>();
             Assert.Equal(server.HeroOf(RpgStart.Account).Name, name.text);
+            Click(Singleton<ViewManager>.Ins.Get<RoleBaseView>(), "TopContain/ChangeName_Grp/ChangeNameBtn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleChangeNameWindow>()?.State == ViewState.Showed));
+            Assert.Equal("1", windows.Get<RoleChangeNameWindow>().Transform.Find("MainArea/TopContain/Gold_Grp/GoldNum_Txt").GetComponent<Text>().text);
+            Click(windows.Get<RoleChangeNameWindow>(), "MainArea/TopContain/CloseBtn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleChangeNameWindow>().State != ViewState.Showed));
             Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
             Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
         }

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The guild, pet, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    /// <summary>The guild, pet, actor, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
     public class FeatureWindowTests2
     {
         /// <summary>
@@ -175,11 +175,13 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
-        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
-        /// and its level in its cell of the pet list; the back key closes the window.
+        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell,
+        /// and a cell a pet of the table (pets 1 and 2) with pet 1's level; pet 1's cell opens its info
+        /// window (its attack at level 5), whose upgrade button sends the upgrade (19/1), and the
+        /// server's answer (19/2: level 6) shows; the back key closes the window.
         /// </summary>
         [Fact]
-        public void ThePetTabOfTheGrowthWindowShowsThePets()
+        public void ThePetTabOfTheGrowthWindowShowsThePetsAndUpgradesOne()
         {
             RpgServer server = Started();
             server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
@@ -190,12 +192,64 @@ namespace Rpg.Tests
             Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
             Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
             Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
-            // The pet list draws a cell a pet of the table, pet 1 at its level.
-            Transform pet = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "PetItem1");
-            Assert.NotNull(pet);
+            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            Assert.Equal(new[] { "PetItem1", "PetItem2" }, pets.Select(p => p.name).OrderBy(n => n));
+            Transform pet = pets.First(p => p.name == "PetItem1").transform;
             Assert.Equal("5", pet.Find("Info_Grp/LvGrp/Lv_Txt").GetComponent<Text>().text);
+            pet.GetComponent<Button>().onClick.Invoke();
+            PetInfoWindow info = View<PetInfoWindow>();
+            // Attack (attribute 4): 100 at level 1 and 20 a level.
+            Assert.Equal("攻击<color=#ff8e32>180.00</color>", info.Transform.Find("MainArea/UpEffectGroup/UpEffectDes_Txt").GetComponent<Text>().text);
+            int asked = server.Received.Count;
+            Press("Right_Btn", info.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == PetCMD.MOD_ID && r.MessageId == PetCMD.C2S_PET_UPGRADE)));
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
+            Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => level.text == "Lv.6"));
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>
+        /// The server's actors (46/0: actor 1 in team 0's first cell), the hero's worn equips (5/22:
+        /// sword 4001 at +1 in slot 0) and equip bag (5/3: another at +2); the actor entry opens the
+        /// actor window, whose first equip slot shows the worn sword and whose spare list the other;
+        /// its icon opens its tip, whose wear button sends the wear of its bag slot (5/11), and the
+        /// server's answer (5/24) puts it in the slot; the back key closes the window.
+        /// </summary>
+        [Fact]
+        public void TheActorWindowShowsTheHerosEquipsAndWearsOne()
+        {
+            RpgServer server = Started();
+            if (ManagedSingleton<ActorData>.Ins.MainTeam?[0] == null)
+            {
+                var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1, Leaders = 1 }, AssistTeam = new ActorTeamProto() };
+                server.Send(RpgStart.Account, ActorCMD.MOD_ID, 0, new ActorsProto(), actor);
+            }
+            var worn = new EquipsProto();
+            worn.Idx.Add(0);
+            worn.Equip.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 1 } });
+            server.Send(RpgStart.Account, 5, 22, worn);
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(3);
+            bag.Item.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 2 } });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.EquipList.Count(e => e.itemId == 4001) >= 2));
+            Press("古神");
+            ActorMainWindow window = Window<ActorMainWindow>();
+            Text slot = window.Transform.Find("MainArea/TopContainer/EquipTeam").GetChild(0).Find("level").GetComponent<Text>();
+            Assert.Equal("+1", slot.text);
+            var spare = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().First(c => c.Data != null);
+            Assert.Equal("+2", spare.Transform.Find("Info/level").GetComponent<Text>().text);
+            Press("PrizeIcon", spare.Transform);
+            NewEquipTipWindow tip = Window<NewEquipTipWindow>();
+            int asked = server.Received.Count;
+            Press("Ways_Btn2", tip.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 5 && r.MessageId == 11)));
+            server.Send(RpgStart.Account, 5, 24, 3);
+            Assert.True(RpgStart.RunUntil(() => slot.text == "+2"));
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
     }
 }
