@@ -1,8 +1,8 @@
 namespace GameCore
 {
-    /// <summary>Sub-types of the currency items (item Type 1), as PlayerItemData.AddCurrency reads them.</summary>
+    /// <summary>The 1A1 diamond pack's Activity sub-type, the event pack (HomeGiftBtnPanel).</summary>
     public enum CurrencyType
     {
-        Diamonds = 5,
+        Diamonds = (int)TriggerEvent.ActivitySubStype.EventPackage,
     }
 }
