@@ -5,9 +5,8 @@ using System.Collections.Generic;
 namespace HotUpdate.Play
 {
 	/// <summary>
-	/// Static replacement state is shared by all callers. Replac (through ReplacName) records
-	/// entries, and Cast applies them and then clears the class's state (Clear, in BagItemChatStr.cs,
-	/// empties cha too).
+	/// Static replacement state is shared by all callers. ReplacName records entries, and Cast
+	/// applies them and then clears the class's state (Clear, in BagItemChatStr.cs, empties cha too).
 	/// </summary>
 	public partial class BagItemChatStr
 	{
@@ -23,10 +22,10 @@ namespace HotUpdate.Play
 		public static List<BagItemChatReplace> cha = new List<BagItemChatReplace>();
 
 		/// <summary>
-		/// The part of Replac for a link without a position tag (an item link of EmojiDefine.GetLink,
-		/// "&lt;t=4_name_…&gt;"): the input shows "[name]" and cha keeps the link for Cast.
+		/// This piece's Replac, named apart from the other file's Replac (same signature): a link such
+		/// as "&lt;t=4_name_…&gt;" (EmojiDefine.GetLink) shows as "[name]", and cha keeps it for Cast.
 		/// </summary>
-		static string ReplacName(string str, string addStr)
+		public static string ReplacName(string str, string addStr)
 		{
 			BagItemChatReplace bItemChatReplac = new BagItemChatReplace();
 

@@ -45,9 +45,9 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Returns the text to append to the input. A string with no item tag goes to ReplacName
-        /// (a '_' link shows as "[name]", anything else unchanged). A tagged string is parsed into
-        /// an item and its showStr is returned, after the position maps are updated.
+        /// Returns the text to append to the input. A string with no item tag is returned
+        /// unchanged. A tagged string is parsed into an item and its showStr is returned, after the
+        /// position maps are updated.
         /// </summary>
         public static string Replac(string oldStr, string replac)
         {
@@ -127,8 +127,7 @@ namespace HotUpdate.Play
                 return bagItem.showStr;
             }
 
-            // Untagged text leaves the maps as they were; a link in it shows as its name (ReplacName).
-            replac = ReplacName(oldStr, replac);
+            // Untagged text passes straight through and the maps are left as they were.
             return replac;
         }
 
