@@ -18,6 +18,20 @@ namespace HotUpdate
         public string headIcon;            //头像
         
         public abstract int Type { get; }
+
+        #region 类型（UnitManager 使用的名字，值即 UnitType 的）
+        public const int TypeSelf = Play.UnitType.LEADER;
+        public const int TypeHero = Play.UnitType.HERO;
+        public const int TypeMonster = Play.UnitType.MONSTER;
+        public const int TypeDropItem = Play.UnitType.DROP_ITEM;
+        public const int TypePet = Play.UnitType.PET;
+        public const int TypeGodProtect = Play.UnitType.GOD_PROTECT;
+        public const int TypeBox = Play.UnitType.BOX;
+        public const int TypeBonfireBox = Play.UnitType.BONFIRE_BOX;
+        public const int TypeEscort = Play.UnitType.ESCORT;
+        public const int TypeTombstone = Play.UnitType.TOMBSTONE;
+        public const int TypeTrigger = Play.UnitType.TRIGGER;
+        #endregion
         
         /// <summary>
         /// 是否正在关注

@@ -77,6 +77,11 @@ namespace HotUpdate.Event
             _ = UnityEvents;
         }
 
+        /// <summary>
+        /// 带参数当场派发：args0 即 arg1（商店回包这样写）
+        /// </summary>
+        public void TriggerEvent(EventCode code, object args0) => TriggerEvent(code, arg1: args0);
+
         private void Execute(EventCode code, object data, Action callback)
         {
             if (code != null && handlers.TryGetValue(code, out var list))

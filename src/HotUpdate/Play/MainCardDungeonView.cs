@@ -77,7 +77,7 @@ namespace HotUpdate.Play
                 RefreshProgress();
                 // Fifth herd step: all open windows are closed.
                 if(progress == 5) {
-                    WindowManager.Ins.CloseAll();
+                    ViewManager.Ins.Window.CloseAll();
                 }
             }
             else if(targetInfo.Type == (int)TaskTargetType.GetCardDungeonGrophyMonster) {
@@ -95,7 +95,7 @@ namespace HotUpdate.Play
                 TipsUtils.OpenDungeonDefeatWindow((UITop)79, (int)DungeonType.Card, $"{Ins.Lang.DBGet(cardDungeon.db.BaseName)} - {cardDungeon.enterLevel}", cardDungeon.db.BaseStrong.ToIntArr('='));
             }
             else {
-                WindowManager.Ins.Open<DungeonVictoryWindow>(79, UIRootType.UI, new DungeonVictoryWindow.Data() {
+                ViewManager.Ins.Window.Open<DungeonVictoryWindow>(79, UIRootType.UI, new DungeonVictoryWindow.Data() {
                     dungeonInfo = cardDungeon,
                     type = (int)DungeonType.Card,
                     level = cardDungeon.enterLevel,
@@ -118,11 +118,11 @@ namespace HotUpdate.Play
         }
 
         void RefreshBlessOk(object data) {
-            DungeonBlessChooseWindow window = WindowManager.Ins.Get<DungeonBlessChooseWindow>();
+            DungeonBlessChooseWindow window = ViewManager.Ins.Window.Get<DungeonBlessChooseWindow>();
             // Opens the bless chooser only if it is not already open, so a repeat refresh does not
             // open it twice.
-            if(window == null || window.State != ViewState.Showed) {
-                WindowManager.Ins.Open<DungeonBlessChooseWindow>(UIRootType.UI, data as List<int>);
+            if(window == null || window.State != ViewState.Open) {
+                ViewManager.Ins.Window.Open<DungeonBlessChooseWindow>(UIRootType.UI, data as List<int>);
             }
         }
     }

@@ -83,6 +83,12 @@ namespace HotUpdate.Play
         #region Public method
 
         /// <summary>
+        /// tag 即 id：按 tag 排入，isAllowRepeat 为 false 时同一 tag 不重复排入
+        /// </summary>
+        public void OpenWindowByQueue<T>(Action callback, int tag, bool isAllowRepeat) =>
+            OpenWindowByQueue<T>(callback, false, tag, isAllowRepeat);
+
+        /// <summary>
         /// isAllowRepeat 为 false 时，同一窗口同一 id 已在队列中就不再排入
         /// </summary>
         public void OpenWindowByQueue<T>(Action callback, bool ignore = false, int id = 0, bool isAllowRepeat = true)

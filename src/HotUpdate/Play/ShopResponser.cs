@@ -90,11 +90,10 @@ namespace HotUpdate.Play
             var limitCount = buf.ReadInt32();
             var costType = buf.ReadInt32();
             var proto = MessageUtils.DeSerialize<BuyHistoryProto>(buf);
-            // Assumes the offer is already in ShopData; an unknown id would throw here. The history
-            // is stored before the events, so the offer's card refreshes with the new count.
+            // Assumes the offer is already in ShopData; an unknown id would throw here.
             var commodityInfo = ShopData.Ins.GetCommodityInfoById(commodityId);
             commodityInfo.historyProto = proto;
-            EventModule.Ins.TriggerEvent(EventId.Shop_Commodity_Buy_Ok, arg1: commodityId);
+            EventModule.Ins.TriggerEvent(EventId.Shop_Commodity_Buy_Ok, args0: commodityId);
             // Two events fire, a general one carrying the id and a per-offer dynamic one, so
             // listeners can subscribe to either.
             EventModule.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ShopCommodityBuyEventKey, commodityId));
@@ -176,7 +175,7 @@ namespace HotUpdate.Play
                     break;
             }
 
-            EventModule.Ins.TriggerEvent(EventId.Shop_PrivilegeActive, arg1: privilegeType);
+            EventModule.Ins.TriggerEvent(EventId.Shop_PrivilegeActive, args0: privilegeType);
         }
         /// <summary>
         /// Sent when an offer becomes active; it queues the pop-up window that matches the offer's
@@ -230,7 +229,7 @@ namespace HotUpdate.Play
                         // Actor pop-ups are de-duplicated per offer id; the other types may queue
                         // repeats.
                         WindowManager.Ins.Open<ShopActorPopWindow>(UIRootType.PopUI, info);
-                    }, isAllowRepeat: false, id: info.id);
+                    }, isAllowRepeat: false, tag: info.id);
                     break;
                 case (int)ShopPopType.VipPop:
                     QueueWindowModule.Ins.OpenWindowByQueue<ShopVipPopWindow>(() =>
@@ -260,7 +259,7 @@ namespace HotUpdate.Play
 
             if (info.config.proto.ShopType == (int)ShopType.LimitTime)
             {
-                EventModule.Ins.TriggerEvent(EventId.Shop_LimitTime_Active, arg1: info);
+                EventModule.Ins.TriggerEvent(EventId.Shop_LimitTime_Active, args0: info);
             }
         }
     }

@@ -36,17 +36,17 @@ namespace HotUpdate.Play
 
         public UnitManager()
         {
-            AddUnitType(UnitType.LEADER);
-            AddUnitType(UnitType.HERO);
-            AddUnitType(UnitType.MONSTER);
-            AddUnitType(UnitType.DROP_ITEM);
-            AddUnitType(UnitType.PET);
-            AddUnitType(UnitType.GOD_PROTECT);
-            AddUnitType(UnitType.BOX);
-            AddUnitType(UnitType.BONFIRE_BOX);
-            AddUnitType(UnitType.ESCORT);
-            AddUnitType(UnitType.TOMBSTONE);
-            AddUnitType(UnitType.TRIGGER);
+            AddUnitType(UnitData.TypeSelf);
+            AddUnitType(UnitData.TypeHero);
+            AddUnitType(UnitData.TypeMonster);
+            AddUnitType(UnitData.TypeDropItem);
+            AddUnitType(UnitData.TypePet);
+            AddUnitType(UnitData.TypeGodProtect);
+            AddUnitType(UnitData.TypeBox);
+            AddUnitType(UnitData.TypeBonfireBox);
+            AddUnitType(UnitData.TypeEscort);
+            AddUnitType(UnitData.TypeTombstone);
+            AddUnitType(UnitData.TypeTrigger);
 
             // The numbers are pool sizes warmed up in advance.
             UnitDataFactory.InitFactory<HeroData>(30);
@@ -170,7 +170,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            if (data.Type == UnitType.PET && !(data as PetData).specialCast)
+            if (data.Type == UnitData.TypePet && !(data as PetData).specialCast)
             {
                 var ownerPets = GetPetByOwner((data as PetData).OwnerId);
                 if (ownerPets != null)
@@ -206,7 +206,7 @@ namespace HotUpdate.Play
                 scene.SelectedUnit = null;
             }
 
-            if (data.Type == UnitType.MONSTER)
+            if (data.Type == UnitData.TypeMonster)
             {
                 // Chat keys are monster guids narrowed to int, matching CreateUnit.
                 int monGuid = (int)guid;
@@ -252,7 +252,7 @@ namespace HotUpdate.Play
 
             foreach (var item in units)
             {
-                if (excludeOurSelf && item.Key == UnitType.LEADER)
+                if (excludeOurSelf && item.Key == UnitData.TypeSelf)
                 {
                     continue;
                 }
@@ -277,7 +277,7 @@ namespace HotUpdate.Play
 
             foreach (var item in unitLists)
             {
-                if (excludeOurSelf && item.Key == UnitType.LEADER)
+                if (excludeOurSelf && item.Key == UnitData.TypeSelf)
                 {
                     continue;
                 }
@@ -334,7 +334,7 @@ namespace HotUpdate.Play
                         Singleton<ForceLockSearcher>.Ins.Reset();
                     }
 
-                    if (data.Type == UnitType.MONSTER)
+                    if (data.Type == UnitData.TypeMonster)
                     {
                         var monsterData = data as MonsterData;
                         if (monsterData.Db != null)
@@ -359,7 +359,7 @@ namespace HotUpdate.Play
                         return;
                     }
 
-                    if (data.Type == UnitType.PET)
+                    if (data.Type == UnitData.TypePet)
                     {
                         // Special-cast pets are not tracked per owner.
                         if (!(data as PetData).specialCast)
@@ -407,18 +407,18 @@ namespace HotUpdate.Play
         /// </summary>
         public void CreateDropItem(DropItemData data)
         {
-            var dropitems = units[UnitType.DROP_ITEM];
+            var dropitems = units[UnitData.TypeDropItem];
             if (dropitems.TryGetValue(data.Guid, out var dropItem))
             {
                 dropItem.Release();
-                unitLists[UnitType.DROP_ITEM].Remove(dropItem);
+                unitLists[UnitData.TypeDropItem].Remove(dropItem);
                 dropitems[data.Guid] = data;
-                unitLists[UnitType.DROP_ITEM].Add(data);
+                unitLists[UnitData.TypeDropItem].Add(data);
             }
             else
             {
                 dropitems.Add(data.Guid, data);
-                unitLists[UnitType.DROP_ITEM].Add(data);
+                unitLists[UnitData.TypeDropItem].Add(data);
             }
 
             data.CreateUnit();

@@ -21,6 +21,9 @@ namespace HotUpdate.Play
             pvType = typeof(PlatformView);
         }
 
+        /// <summary>The window manager under the name MainCardDungeonView uses.</summary>
+        public WindowManager Window => Singleton<WindowManager>.Ins;
+
         public bool IsShowed<T>()where T:UIView,new()
         {
             return controller.IsShowedView(TypeUtil.GetTypeName(typeof(T)));

@@ -15,5 +15,7 @@ public enum ViewState
     Loaded,
     Loading,
     Desotryed,
+    /// <summary>Showed under the name MainCardDungeonView uses.</summary>
+    Open = Showed,
 }
 }
