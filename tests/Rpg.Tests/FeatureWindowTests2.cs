@@ -80,7 +80,7 @@ namespace Rpg.Tests
             return get();
         }
 
-        private static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
+        internal static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
 
         private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 

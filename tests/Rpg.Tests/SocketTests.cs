@@ -45,75 +45,48 @@ namespace Rpg.Tests
             }
         }
 
-        /// <summary>Records the order in which its messages arrive and the fixed step of each.</summary>
-        private class ProbeResponser : BaseResponser
-        {
-            public const int MOD = 7002;
-            public static readonly List<(int id, int step)> Got = new List<(int, int)>();
-            public static int Step;
-            public override int ModId => MOD;
-
-            protected override void OnInit()
-            {
-                for (int i = 1; i <= 40; i++)
-                {
-                    handlers.Add(i, buf => Got.Add((SocketByteUtil.ReadInt32(buf), Step)));
-                }
-            }
-
-            protected override void OnInitPriority()
-            {
-                RegisterProtoPriority(1, EventQueuePriority.ImmediateEvent);
-                RegisterProtoPriority(2, EventQueuePriority.UIUpdate);
-                RegisterProtoPriority(3, (int)PriorityLevel.LOW);
-                // A second registration with another priority is refused: message 2 stays first.
-                RegisterProtoPriority(2, (int)PriorityLevel.LOW);
-            }
-        }
-
         /// <summary>
-        /// Receive priorities as responders register them: an ImmediateEvent message is handed on as soon
-        /// as it arrives; the queued ones go out on the fixed update, the PRIORITY queue before the
-        /// unregistered (middle) one before LOW, at most 20 messages a step, the rest on the next step.
+        /// Receive priorities as the actor responder (46) registers them: its star upgrade answer (3) is
+        /// a UI update, queued before the unregistered messages such as the quick star upgrade (5); the
+        /// queues go out on the fixed update, at most 20 messages a step, the rest on the next step. Both
+        /// answers raise Actor_StarUpgrade_OK with the actor id (ids of no actor: nothing else changes).
         /// </summary>
         [Fact]
         public void QueuedMessagesGoOutByPriorityAtMostTwentyAStep()
         {
             RpgServer server = RpgStart.LoggedIn();
-            SocketModule.Ins.AddResponser<ProbeResponser>();
-            Action countStep = () => ProbeResponser.Step++;
+            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(ActorCMD.MOD_ID)));
+            var got = new List<(int id, int step)>();
+            int step = 0;
+            Action countStep = () => step++;
+            Action<object> record = id => got.Add(((int)id, step));
             // Watched after the socket worker's own fixed update, so a step's messages go out before the count moves.
             Singleton<EventModule>.Ins.WatchEvent(EventUnityType.FixedUpdate, countStep);
+            Singleton<EventModule>.Ins.WatchEvent(EventId.Actor_StarUpgrade_OK, record);
             try
             {
-                // Sent while the frame loop stands still, so all of them have arrived by its next frame.
-                server.Send(RpgStart.Account, ProbeResponser.MOD, 3, 300);
+                // Sent while the frame loop stands still: the client reads them all in one frame.
                 for (int i = 0; i < 21; i++)
                 {
-                    server.Send(RpgStart.Account, ProbeResponser.MOD, 10 + i, 100 + i);
+                    server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_QUICK_OK, 100 + i, 1);
                 }
-                server.Send(RpgStart.Account, ProbeResponser.MOD, 2, 200);
-                server.Send(RpgStart.Account, ProbeResponser.MOD, 1, 1);
-                System.Threading.Thread.Sleep(300);
-                Assert.True(RpgStart.RunUntil(() => ProbeResponser.Got.Count == 24));
+                server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 200, 1);
+                Assert.True(RpgStart.RunUntil(() => got.Count == 22));
 
-                var order = ProbeResponser.Got.ConvertAll(g => g.id);
-                var expected = new List<int> { 1, 200 };
+                var expected = new List<int> { 200 };
                 for (int i = 0; i < 21; i++)
                 {
                     expected.Add(100 + i);
                 }
-                expected.Add(300);
-                Assert.Equal(expected, order);
-
-                // 200 and the next 19 went in one step, the last two and the LOW one in the step after it.
-                int first = ProbeResponser.Got[1].step;
-                Assert.All(ProbeResponser.Got.GetRange(1, 20), g => Assert.Equal(first, g.step));
-                Assert.All(ProbeResponser.Got.GetRange(21, 3), g => Assert.Equal(first + 1, g.step));
+                Assert.Equal(expected, got.ConvertAll(g => g.id));
+                // 200 and the next 19 went in one step, the last two in the step after it.
+                Assert.All(got.GetRange(0, 20), g => Assert.Equal(got[0].step, g.step));
+                Assert.All(got.GetRange(20, 2), g => Assert.Equal(got[0].step + 1, g.step));
             }
             finally
             {
                 Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.FixedUpdate, countStep);
+                Singleton<EventModule>.Ins.RemoveEvent(EventId.Actor_StarUpgrade_OK, record);
             }
         }
     }

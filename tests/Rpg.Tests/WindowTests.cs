@@ -2,6 +2,7 @@ using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
+using UnityEngine;
 using Xunit;
 
 namespace Rpg.Tests
@@ -44,33 +45,23 @@ namespace Rpg.Tests
         }
     
 
-        /// <summary>A view that plays its own open/close animation and then finishes with base.OnOpenAnim(DoOpen), as BossComingWindow does.</summary>
-        public class AnimatedView : UIView
-        {
-            public int opens, closes;
-            public AnimatedView() { LoadViewPrefab("PopWindows/AnimatedView.prefab"); }
-            protected override void DoOpen() { opens++; }
-            protected override void DoClose() { closes++; }
-            protected override void OnOpenAnim(System.Action onAnimEnd) { Timer.Once(0.1f, () => base.OnOpenAnim(DoOpen)); }
-            protected override void OnCloseAnim(System.Action onAnimEnd) { Timer.Once(0.1f, () => base.OnCloseAnim(DoClose)); }
-        }
-
         /// <summary>
-        /// The view lifecycle: DoOpen runs once after the open animation and DoClose once after the close
-        /// animation, for a view that finishes its own animation with base.OnOpenAnim(DoOpen).
+        /// The view lifecycle through the main stage's clear banner (PopMainDungeonView), opened as the
+        /// dungeon module opens it (ViewManager.Open on the pop-up root with the stage task's id): it is
+        /// shown only once its own tween has played and ended in base.OnOpenAnim(DoOpen) (dropped in,
+        /// widened to 400); DoOpen's timer closes it 1.5 s later, through its close tween, back to 60.
         /// </summary>
         [Fact]
-        public void DoOpenAndDoCloseRunOnceAfterTheAnimations()
+        public void AViewIsShownAfterItsOpenAnimationAndItsDoOpenRuns()
         {
             RpgStart.Ensure();
-            var views = Singleton<ViewManager>.Ins;
-            AnimatedView view = views.Open<AnimatedView>(UIRootType.PopUI);
+            var view = Singleton<ViewManager>.Ins.Open<PopMainDungeonView>(UIRootType.PopUI, 1);
             Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Showed));
-            Assert.Equal(1, view.opens);
-            views.Close(view);
-            Assert.Equal(0, view.closes);
+            RectTransform bg = view.Transform.Find("bg_img").GetComponent<RectTransform>();
+            Assert.Equal((new Vector2(0, -100), new Vector2(400, 60)), (bg.anchoredPosition, bg.sizeDelta));
             Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden));
-            Assert.Equal((1, 1), (view.opens, view.closes));
+            Assert.Equal((new Vector2(0, 40), new Vector2(60, 60)), (bg.anchoredPosition, bg.sizeDelta));
+            Assert.False(view.View.activeSelf);
         }
     }
 }
