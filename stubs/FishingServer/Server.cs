@@ -49,8 +49,6 @@ namespace FishingServer
             listener.Prefixes.Add(baseUrl);
         }
 
-        public void Stop() => listener.Close();
-
         private async Task Serve()
         {
             while (listener.IsListening)
