@@ -89,7 +89,8 @@ public class SystemSingleton<T> : ManagedSingleton<T> where T : class, new()
         }
     }
 
-    // A table loaded without saying so is parsed whole, as its module's DB.GetAll needs (SkillInfoDB, ArenaDB, TrainDB, HireCellDB, DailySignDB, TeamMountainDB).
+    // A table loaded without saying so is parsed whole, as its module's DB.GetAll needs
+    // (SkillInfoDB, ArenaDB, TrainDB, HireCellDB, DailySignDB, TeamMountainDB).
     protected void LoadDB<T0>(string path, bool analyseAtUse = false, int size = 10) where T0 : IDB, new()
     {
         // Each load adds to the total before the async request starts, so FinishDBLoaded waits for

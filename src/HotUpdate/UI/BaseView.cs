@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 namespace HotUpdate.UI
 {
     /// <summary>
-    /// 界面基类。子类在构造函数里调用 LoadViewPrefab，预制体加载完成后 OnInited、OnFixedLanguage，
-    /// 再派发 View_Inited 由 UIController 显示。
+    /// 界面基类。子类在构造函数里调用 LoadViewPrefab（和 LoadItemPrefab），预制体和列表项预制体都加载完成后
+    /// OnInited、OnFixedLanguage，再派发 View_Inited 由 UIController 显示。
     /// 显示：Show -> OnRegister/OnRegisterHD -> OnShow -> DoAdapt -> OnOpenAnim -> DoOpen -> Showed，
     /// 隐藏：Hide -> OnUnRegister/OnUnRegisterHD -> OnHide -> OnCloseAnim -> DoClose -> Hidden。
     /// </summary>
@@ -171,8 +171,8 @@ namespace HotUpdate.UI
         }
 
         /// <summary>
-        /// The view inits once its prefab and the items its constructor asked for (LoadItemPrefab)
-        /// have all arrived, as the views use those items from OnInited and their first show on.
+        /// 预制体和构造函数里请求的列表项预制体（LoadItemPrefab）都到齐后才初始化：
+        /// 界面从 OnInited 和第一次显示起就要用这些列表项
         /// </summary>
         private void OnLoadsDone()
         {
