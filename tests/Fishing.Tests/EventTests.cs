@@ -81,6 +81,51 @@ namespace Fishing.Tests
             Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
         }
 
+        /// <summary>
+        /// The wheel's ad button offers its ad reward (tbwheelad row 1: item drop package 1, 50
+        /// gems); below the VIP level that makes it free, the reward waits on an ad, and with no ad
+        /// to be had nothing is granted.
+        /// </summary>
+        [Fact]
+        public void TheWheelsAdOfferShowsItsRewardAndWaitsOnAnAd()
+        {
+            var panel = Wheel(1);
+            var player = GContext.container.Resolve<PlayerData>();
+            int gems = player.diamond;
+            Home.Press(panel, "root/turntable/btn_advert", () => UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>() != null);
+            var offer = UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("50", offer.GetComponentInChildren<RewardItemNew>().text_num.text);
+
+            Home.Press(offer, "btnWatch");
+            Assert.Equal(gems, player.diamond);
+            Home.Press(offer, "btnClose", () => UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>() == null);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+        }
+
+        /// <summary>
+        /// The battle pass's activate button offers its two paid tiers at their store prices
+        /// (tbiapitemlist rows 3 and 4); a buy comes back from the store unpaid, and the pass stays
+        /// locked.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassOffersItsPaidTiersAndStaysLockedUnpaid()
+        {
+            var home = Home.Panel();
+            Home.Press(home, "safearea/RightPanel/layout/btn_battlePass", () => UnityEngine.Object.FindObjectOfType<BattlePassRecordPanel>() != null);
+            Home.Press(UnityEngine.Object.FindObjectOfType<BattlePassRecordPanel>(), "btn_activateBattlePass",
+                () => UnityEngine.Object.FindObjectOfType<BattlePassActivePopupPanel>() != null);
+            var offer = UnityEngine.Object.FindObjectOfType<BattlePassActivePopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$4.99", offer.transform.Find("txt_normalCost").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal("US$9.99", offer.transform.Find("txt_specialCost").GetComponent<TMPro.TMP_Text>().text);
+
+            Home.Press(offer, "btn_buyNormal");
+            Assert.False(GContext.container.Resolve<BattlePassDataProvider>().IsUnlockVip);
+            Home.Press(offer, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassActivePopupPanel));
+            Home.Press(UnityEngine.Object.FindObjectOfType<BattlePassPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
+        }
+
         /// <summary>The wheel opened by the home panel's wheel button, the player holding the given tickets.</summary>
         private static FishingTurntablePanel Wheel(int tickets)
         {
