@@ -77,7 +77,7 @@ namespace Rpg.Tests
         /// <summary>
         /// Mail: the server's mail message (two mails with prizes, the first holding 5 of item 1001); the main
         /// menu's button, then its mailbox button, opens the mail window listing them as cells, the first
-        /// with its prize; its get-all button asks for both prizes.
+        /// with its prize; its get-all button asks for both prizes, and the server's claim shows them claimed.
         /// </summary>
         [Fact]
         public void TheMailWindowListsTheServersMailsAndGetAllAsksForTheirPrizes()
@@ -107,6 +107,11 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Click(window, "BotContainer/PopView/Viewport/Content/GetAllBtn");
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 14 && r.MessageId == 3 && r.Body.Length >= 2)));
+            // The server's claim of both (14/5): each mail cell shows its claimed badge, the prize its received mask.
+            server.Send(RpgStart.Account, 14, 5, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => cells.All(c => c.Transform.Find("mails_img/PullChen_Img").gameObject.activeSelf)));
+            prizes = cells[0].Transform.Find("mails_img/mailPrize_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
+            Assert.True(Assert.Single(prizes).Transform.Find("Menban_Img").gameObject.activeSelf);
             Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }

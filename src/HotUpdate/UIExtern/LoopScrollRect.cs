@@ -528,9 +528,9 @@ namespace HotUpdate.UIExtern
         {
             var list = new List<LoopScrollCellItemDelegate>();
             if (content == null) return list;
-            foreach (LoopScrollCellItem item in content.GetComponentsInChildren<LoopScrollCellItem>(true))
+            foreach (Transform child in content)
             {
-                if (item.delegater != null)
+                if (child.TryGetComponent(out LoopScrollCellItem item) && item.delegater != null)
                 {
                     list.Add(item.delegater);
                 }
