@@ -88,10 +88,13 @@ namespace Rpg.Tests
         /// The silver dungeon module asks for its dungeon (27/0) and the server answers (layer 1, 2
         /// free times, no challenge); the dungeon entry of the main view's bottom bar opens the dungeon
         /// window on its material dungeons, whose silver entry shows its name and the free times left
-        /// of its 2 a day; the back key closes it.
+        /// of its 2 a day. The silver entry opens its page, whose level row centres level 1 (the
+        /// layer); the entrance asks to enter that level (27/1), and the server's scene entry (4/0:
+        /// the silver dungeon's map, 10001) shows the dungeon's view with its rule text (ruleDescribe
+        /// 45); the server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
-        public void TheDungeonEntryOpensTheDungeonWindow()
+        public void TheDungeonEntryOpensTheDungeonWindowAndTheSilverEntranceEntersTheCentredLevel()
         {
             RpgServer server = Started();
             Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 27 && r.MessageId == 0)));
@@ -103,8 +106,19 @@ namespace Rpg.Tests
             Assert.Equal("银两副本", silver.Find("Top/Name").GetComponent<Text>().text);
             // The free-times text is the language table's "剩余免费次数" (not held there: empty), then left/free.
             Assert.Equal("2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+            Press("DungeonItem10");
+            DungeonPageWindow page = Window<DungeonPageWindow>();
+            int asked = server.Received.Count;
+            Assert.True(RpgStart.RunUntil(() => page.Transform.GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>()
+                .Any(c => ((DungeonLevelItem)c.delegater).Level == 1 && c.transform.Find("Trans").localScale.x == 1.5f)));
+            Press("EntranceBtn", page.Transform);
+            // The level is written as the client writes an int: 1 is the one byte 1.
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 27 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10001, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal("击败副本中的怪物获得银两", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && Entry("副本") != null));
         }
 
         /// <summary>

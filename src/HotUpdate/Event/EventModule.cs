@@ -136,6 +136,14 @@ namespace HotUpdate.Event
         {
             if (unityEvents != null) unityEvents.RemoveEvent(type, action);
         }
+
+        /// <summary>
+        /// 派发不来自 Unity 回调的事件（如滚动列表的位置改变）
+        /// </summary>
+        public void TriggerEvent(EventUnityType type, object data = null)
+        {
+            if (unityEvents != null) unityEvents.InvokeEventCaller(type, data);
+        }
         #endregion
 
         public override void Clean()

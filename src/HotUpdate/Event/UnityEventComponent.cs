@@ -15,7 +15,7 @@ namespace HotUpdate.Event
         /// <summary>
         /// Missing key means nobody ever subscribed, so nothing runs and nothing is allocated.
         /// </summary>
-        void InvokeEventCaller(EventUnityType type, object data)
+        internal void InvokeEventCaller(EventUnityType type, object data)
         {
             if (handlers.TryGetValue(type, out var handlerList))
             {

@@ -17,8 +17,7 @@ namespace HotUpdate.UIExtern
             base.Awake();
             // Sets the fill direction sign used by the base class for horizontal layout.
             directionSign = 1;
-            GridLayoutGroup layout = Content.GetComponent<GridLayoutGroup>();
-            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedRowCount)
+            if (gridLayout != null && gridLayout.constraint != GridLayoutGroup.Constraint.FixedRowCount)
             {
                 LogUtil.LogError("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
             }

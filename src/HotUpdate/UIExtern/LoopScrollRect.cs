@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using HotUpdate.Event;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -178,6 +179,7 @@ namespace HotUpdate.UIExtern
                 c.TryGetComponent(out gridLayout);
                 c.TryGetComponent(out lineLayout);
             }
+            onValueChanged.AddListener(_ => EventModule.Ins.TriggerEvent(EventUnityType.ScrollRectScrollChanged));
         }
 
         #region 数据
@@ -541,7 +543,7 @@ namespace HotUpdate.UIExtern
 
         #region 滚动
         /// <summary>
-        /// 以 speed（每秒像素）滚到第 idx 个数据在视野开头，完成后回调
+        /// 以 speed（每秒像素）滚到第 idx 个数据在视野中间（数据的两端停在视野边上），完成后回调
         /// </summary>
         public void SrollToCell(int idx, int speed = 1000, Action doneCallback = null)
         {
@@ -571,10 +573,20 @@ namespace HotUpdate.UIExtern
             RectTransform cell = FindCell(scrollTarget);
             if (cell != null)
             {
-                // cell 开头到视野开头的距离
+                // cell 中间到视野中间的距离；第一个、最后一个数据的 cell 不离开视野的边
                 Bounds view = viewBounds;
                 Bounds cellBounds = GetCellBounds(cell);
-                float distance = directionSign == 1 ? cellBounds.min.x - view.min.x : view.max.y - cellBounds.max.y;
+                float distance = directionSign == 1 ? cellBounds.center.x - view.center.x : view.center.y - cellBounds.center.y;
+                if (itemTypeStart == 0)
+                {
+                    Bounds first = GetCellBounds(content.GetChild(0) as RectTransform);
+                    distance = Mathf.Max(distance, Mathf.Min(0, directionSign == 1 ? first.min.x - view.min.x : view.max.y - first.max.y));
+                }
+                if (itemTypeEnd >= totalCount)
+                {
+                    Bounds last = GetCellBounds(content.GetChild(content.childCount - 1) as RectTransform);
+                    distance = Mathf.Min(distance, Mathf.Max(0, directionSign == 1 ? last.max.x - view.max.x : view.min.y - last.min.y));
+                }
                 move = Mathf.Clamp(distance, -step, step);
                 if (Mathf.Abs(distance) < 1f) move = distance;
             }
@@ -623,11 +635,12 @@ namespace HotUpdate.UIExtern
             {
                 StepScroll(Time.unscaledDeltaTime);
             }
-            base.LateUpdate();
+            // 先补齐视野里的 cell，回弹只看补过的 content
             if (UpdateItems(viewBounds, contentBounds))
             {
                 RebuildLayout();
             }
+            base.LateUpdate();
         }
         #endregion
     }

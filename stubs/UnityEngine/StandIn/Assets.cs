@@ -132,8 +132,8 @@ namespace UnityEngine.StandIn
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
         /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list or array field,
-        /// a "member: value" line sets that number or reference (an engine UI script, such as a cell's LayoutElement, is named
-        /// by its class name too).
+        /// a "member: value" line sets that number, enum value or reference (an engine UI script, such as a cell's LayoutElement, is named
+        /// by its class name too; "m_Script: RectTransform" names the object's own rect, whose vector properties its lines set).
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -145,7 +145,9 @@ namespace UnityEngine.StandIn
             foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
             {
                 string l = line.Trim();
-                if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())) is Type held)
+                if (l == "m_Script: RectTransform")
+                    heldScript = at;
+                else if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())) is Type held)
                     heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
                 else if (l.EndsWith("]") && heldScript != null)
                     SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
@@ -206,7 +208,7 @@ namespace UnityEngine.StandIn
                     else
                     {
                         var type = f != null ? f.FieldType : p.PropertyType;
-                        object v = type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
+                        object v = type.IsEnum ? Enum.Parse(type, value) : type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
                         if (f != null)
                             f.SetValue(owner, v);
                         else
@@ -216,7 +218,7 @@ namespace UnityEngine.StandIn
                 }
         }
 
-        /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it.</summary>
+        /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it (of a rect: its property).</summary>
         private static void SetVector(Component script, string line)
         {
             string name = line.Substring(0, line.IndexOf(':'));
@@ -226,6 +228,11 @@ namespace UnityEngine.StandIn
                 if (t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) is System.Reflection.FieldInfo f)
                 {
                     f.SetValue(script, f.FieldType == typeof(Vector2) ? new Vector2(Part(0), Part(1)) : (object)new Vector3(Part(0), Part(1), Part(2)));
+                    return;
+                }
+                else if (script is RectTransform && t.GetProperty(name) is System.Reflection.PropertyInfo p)
+                {
+                    p.SetValue(script, new Vector2(Part(0), Part(1)));
                     return;
                 }
         }
