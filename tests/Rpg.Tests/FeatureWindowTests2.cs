@@ -167,6 +167,48 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The arena's challenge: with the server's actor 1 in team 0 (46/0) and its arena data, the
+        /// event hall's peak arena card opens the arena, which asks for the day's rank (34/0) and
+        /// draws the names of the server's two ranked heroes; its prepare button opens the lineup,
+        /// whose challenge button opens the match window, which asks for an opponent (28/1). The
+        /// server's opponent (28/3) is revealed by name and the window asks to fight it (28/3).
+        /// </summary>
+        [Fact]
+        public void TheArenasChallengeMatchesTheOpponentTheServerSends()
+        {
+            RpgServer server = AllSystemsOpen(300, ActorEquipCMD.MOD_ID);
+            var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1 }, AssistTeam = new ActorTeamProto() };
+            server.Send(RpgStart.Account, 46, 0, new ActorsProto(), actor);
+            server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_GET_OK, 0L, 5, 5, 0, 1200, 3, 2);
+            Assert.True(RpgStart.RunUntil(() => ArenaData.Ins.Score == 1200 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            int asked = server.Received.Count;
+            Press("ArenaItem3", View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = Window<ArenaRankWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
+            // The day's arena rank (type 5): rank, likes, profile and score of each.
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.ArenaDay, 0, 0, 0, 1, 0, Profile(5001), 1500, 2, 0, Profile(5002), 1300);
+            Assert.True(RpgStart.RunUntil(() => arena.Transform.Find("TopGroup/No2/Name").GetComponent<Text>().text == "hero5002"));
+            Assert.Equal("hero5001", arena.Transform.Find("TopGroup/No1/Name").GetComponent<Text>().text);
+            Press("PrepareBtn", arena.Transform);
+            ArenaSelectPopWindow lineup = Window<ArenaSelectPopWindow>();
+            asked = server.Received.Count;
+            Press("ChallengeBtn", lineup.Transform);
+            ArenaMatchWindow match = Window<ArenaMatchWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == ArenaCMD.MOD_ID && r.MessageId == ArenaCMD.C2S_ARENA_MATCH_REFRESH)));
+            var opponent = new ArenaProto { HeroProfile = Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
+            server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == ArenaCMD.MOD_ID && r.MessageId == ArenaCMD.C2S_ARENA_DUNGEON_ENTER)));
+            Assert.Equal("hero5001", match.Transform.Find("bottom_group/enemy_head_bg_img/enemy_name_txt").GetComponent<Text>().text);
+            foreach (BaseView view in new BaseView[] { match, lineup, arena, hall })
+            {
+                Singleton<UIController>.Ins.CloseWindow(true);
+                Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden || view.State == ViewState.Desotryed));
+            }
+        }
+
+        /// <summary>
         /// The server's savings pot (91/0: 250 paid in, 100 of item 1001 a batch of 10 of item 1002,
         /// 5 to start, 100 at most); the main view's savings entry opens the savings window, which
         /// shows its name, the 250 paid in and 25 of 100 saved; the back key closes it.
