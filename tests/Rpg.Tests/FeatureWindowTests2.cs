@@ -88,10 +88,13 @@ namespace Rpg.Tests
         /// The silver dungeon module asks for its dungeon (27/0) and the server answers (layer 1, 2
         /// free times, no challenge); the dungeon entry of the main view's bottom bar opens the dungeon
         /// window on its material dungeons, whose silver entry shows its name and the free times left
-        /// of its 2 a day; the back key closes it.
+        /// of its 2 a day. The silver entry opens its page, whose level row centres level 1 (the
+        /// layer); the entrance asks to enter that level (27/1), and the server's scene entry (4/0:
+        /// the silver dungeon's map, 10001) shows the dungeon's view with its rule text (ruleDescribe
+        /// 45); the server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
-        public void TheDungeonEntryOpensTheDungeonWindow()
+        public void TheDungeonEntryOpensTheDungeonWindowAndTheSilverEntranceEntersTheCentredLevel()
         {
             RpgServer server = Started();
             Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == 27 && r.MessageId == 0)));
@@ -103,8 +106,19 @@ namespace Rpg.Tests
             Assert.Equal("银两副本", silver.Find("Top/Name").GetComponent<Text>().text);
             // The free-times text is the language table's "剩余免费次数" (not held there: empty), then left/free.
             Assert.Equal("2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+            Press("DungeonItem10");
+            DungeonPageWindow page = Window<DungeonPageWindow>();
+            int asked = server.Received.Count;
+            Assert.True(RpgStart.RunUntil(() => page.Transform.GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>()
+                .Any(c => ((DungeonLevelItem)c.delegater).Level == 1 && c.transform.Find("Trans").localScale.x == 1.5f)));
+            Press("EntranceBtn", page.Transform);
+            // The level is written as the client writes an int: 1 is the one byte 1.
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 27 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10001, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal("击败副本中的怪物获得银两", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && Entry("副本") != null));
         }
 
         /// <summary>
@@ -150,6 +164,48 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
+        /// The arena's challenge: with the server's actor 1 in team 0 (46/0) and its arena data, the
+        /// event hall's peak arena card opens the arena, which asks for the day's rank (34/0) and
+        /// draws the names of the server's two ranked heroes; its prepare button opens the lineup,
+        /// whose challenge button opens the match window, which asks for an opponent (28/1). The
+        /// server's opponent (28/3) is revealed by name and the window asks to fight it (28/3).
+        /// </summary>
+        [Fact]
+        public void TheArenasChallengeMatchesTheOpponentTheServerSends()
+        {
+            RpgServer server = AllSystemsOpen(300, ActorEquipCMD.MOD_ID);
+            var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1 }, AssistTeam = new ActorTeamProto() };
+            server.Send(RpgStart.Account, 46, 0, new ActorsProto(), actor);
+            server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_GET_OK, 0L, 5, 5, 0, 1200, 3, 2);
+            Assert.True(RpgStart.RunUntil(() => ArenaData.Ins.Score == 1200 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            int asked = server.Received.Count;
+            Press("ArenaItem3", View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = Window<ArenaRankWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
+            // The day's arena rank (type 5): rank, likes, profile and score of each.
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.ArenaDay, 0, 0, 0, 1, 0, Profile(5001), 1500, 2, 0, Profile(5002), 1300);
+            Assert.True(RpgStart.RunUntil(() => arena.Transform.Find("TopGroup/No2/Name").GetComponent<Text>().text == "hero5002"));
+            Assert.Equal("hero5001", arena.Transform.Find("TopGroup/No1/Name").GetComponent<Text>().text);
+            Press("PrepareBtn", arena.Transform);
+            ArenaSelectPopWindow lineup = Window<ArenaSelectPopWindow>();
+            asked = server.Received.Count;
+            Press("ChallengeBtn", lineup.Transform);
+            ArenaMatchWindow match = Window<ArenaMatchWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == ArenaCMD.MOD_ID && r.MessageId == ArenaCMD.C2S_ARENA_MATCH_REFRESH)));
+            var opponent = new ArenaProto { HeroProfile = Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
+            server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == ArenaCMD.MOD_ID && r.MessageId == ArenaCMD.C2S_ARENA_DUNGEON_ENTER)));
+            Assert.Equal("hero5001", match.Transform.Find("bottom_group/enemy_head_bg_img/enemy_name_txt").GetComponent<Text>().text);
+            foreach (BaseView view in new BaseView[] { match, lineup, arena, hall })
+            {
+                Singleton<UIController>.Ins.CloseWindow(true);
+                Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden || view.State == ViewState.Desotryed));
+            }
         }
 
         /// <summary>
