@@ -19,7 +19,7 @@ namespace Host
             int frames = args.Length > 1 && int.TryParse(args[1], out int n) ? n : DefaultFrames;
             if (which != "rpg" && which != "fishing")
             {
-                Console.Error.WriteLine("usage: host rpg|fishing [frames]");
+                Console.Error.WriteLine("usage: host rpg|fishing [frames] [rpg account]");
                 return 2;
             }
             if (which == "rpg")
@@ -27,8 +27,19 @@ namespace Host
             var start = Start(which);
             if (start == null)
                 return 1;
-            EngineLoop.RunFrames(frames);
+            bool login = which == "rpg" && args.Length > 2;
+            if (login)
+                LoginRpg(args[2]);
+            // After a login each frame takes a little real time, as a device's does, so the server's answers arrive.
+            for (int i = 0; i < frames; i++)
+            {
+                EngineLoop.RunFrames(1);
+                if (login)
+                    System.Threading.Thread.Sleep(5);
+            }
             Console.WriteLine($"[host] {which}: created {start.GetType().FullName} and ran {frames} frames");
+            if (login)
+                Console.WriteLine($"[host] rpg: the module start queue {(AOT.Singleton<HotUpdate.Play.ModuleInitManager>.Ins.IsLoadFinished ? "ran to its end" : "has not ended")}");
             return 0;
         }
 
@@ -48,6 +59,24 @@ namespace Host
             {
                 Console.Error.WriteLine($"[host] rpg: the server stand-in cannot listen at {url}: {e.Message}");
             }
+        }
+
+        /// <summary>
+        /// Waits for the RPG's login page, then types the account there and presses its login
+        /// button, as a player does.
+        /// </summary>
+        public static void LoginRpg(string account)
+        {
+            GameObject page = null;
+            for (int i = 0; i < 600 && page == null; i++)
+            {
+                EngineLoop.RunFrames(1);
+                page = GameObject.Find(AOT.HomePage.PREFAB);
+            }
+            Transform login = page.transform.Find("Login");
+            login.Find("Account").GetComponent<UnityEngine.UI.InputField>().text = account;
+            login.Find("LoginButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Console.WriteLine($"[host] rpg: {account} typed on the login page, login pressed");
         }
 
         /// <summary>

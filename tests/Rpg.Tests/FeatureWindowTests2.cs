@@ -16,19 +16,13 @@ namespace Rpg.Tests
     public class FeatureWindowTests2
     {
         /// <summary>
-        /// Logged in, with the guild module's start answered as the game server answers a hero in no
-        /// guild (22/7, error 1): the module start queue moves on past the guild, so the main view's
-        /// guild and event hall entries exist.
+        /// Logged in, and the module start queue run to its end on the stand-in's answers (the guild
+        /// module's start: no guild), so the main view's guild and event hall entries exist.
         /// </summary>
         internal static RpgServer Started()
         {
             RpgServer server = RpgStart.LoggedIn();
-            if (Entry("门派") == null)
-            {
-                Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_GET)));
-                server.Send(RpgStart.Account, GuildCMD.MOD_ID, 7, 1);
-                Assert.True(RpgStart.RunUntil(() => Entry("活动大厅") != null));
-            }
+            Assert.True(RpgStart.RunUntil(() => ModuleInitManager.Ins.IsLoadFinished && Entry("活动大厅") != null));
             return server;
         }
 

@@ -1,11 +1,9 @@
 using System.Linq;
-using AOT;
 using HotUpdate;
 using HotUpdate.Play;
 using StandIns;
 using UnityEngine;
 using UnityEngine.StandIn;
-using UnityEngine.UI;
 
 namespace Rpg.Tests
 {
@@ -53,12 +51,7 @@ namespace Rpg.Tests
         public const string Account = "tester";
 
         /// <summary>Types the account on the login page and presses its login button.</summary>
-        public static void Login(string account)
-        {
-            Transform login = GameObject.Find(HomePage.PREFAB).transform.Find("Login");
-            login.Find("Account").GetComponent<InputField>().text = account;
-            login.Find("LoginButton").GetComponent<Button>().onClick.Invoke();
-        }
+        public static void Login(string account) => Host.Program.LoginRpg(account);
 
         /// <summary>Runs frames until the condition holds (false after maxFrames), letting network callbacks arrive.</summary>
         public static bool RunUntil(System.Func<bool> done, int maxFrames = 300)
