@@ -191,5 +191,34 @@ namespace Rpg.Tests
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
+
+        /// <summary>
+        /// The main menu's rank button opens the ranking window on its level tab, which asks the
+        /// server for the level ranking (34/0); the server's answer (34/1: two other heroes, at
+        /// layers 5-1 and 3-1) puts them first and second on the podium; the reward tab shows the
+        /// level rewards; the back key closes the window.
+        /// </summary>
+        [Fact]
+        public void TheRankButtonShowsTheServersLevelRanking()
+        {
+            RpgServer server = Started();
+            int asked = server.Received.Count;
+            Press("MenuBtn");
+            Press("Rank_btn");
+            RankingWindow window = Window<RankingWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
+            int self = GlobalModule.SelfData.HeroId.Id;
+            // server type, rank type, page, count, total; then each entry: rank, likes, profile, layer, wave
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 1, (int)RankingType.Dungeon, 1, 100, 2,
+                1, 0, Profile(self + 1), 5, 1, 2, 0, Profile(self + 2), 3, 1);
+            Transform top = window.Transform.Find("TabInfo/RankingView/TopGroup");
+            Assert.True(RpgStart.RunUntil(() => top.Find("No2/Name").GetComponent<Text>().text.EndsWith("hero" + (self + 2))));
+            Assert.EndsWith("hero" + (self + 1), top.Find("No1/Name").GetComponent<Text>().text);
+            Assert.Equal("5-1", top.Find("No1/DungeonItem/Dungeon_Txt").GetComponent<Text>().text);
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Tab3").isOn = true;
+            View<RankRewardView>();
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
     }
 }

@@ -206,7 +206,7 @@ namespace UnityEngine.StandIn
                     else
                     {
                         var type = f != null ? f.FieldType : p.PropertyType;
-                        object v = type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
+                        object v = type.IsEnum ? Enum.Parse(type, value) : type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
                         if (f != null)
                             f.SetValue(owner, v);
                         else
