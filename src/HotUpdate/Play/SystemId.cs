@@ -748,7 +748,7 @@ namespace HotUpdate.Play
         public const int 任务循环 = LOOPTASK;
         public const int Awaken = AWAKEN;
         public const int ClimbTower = CLIMB_MOUNTAIN;
-        public const int DAY_PRIZE = ONLINEGIFT;
+        public const int DAY_PRIZE = DAILYCHECKIN;
         public const int Encounter = ENCOUNTER;
         public const int FRIEND_MAIN = FRIEND;
         public const int LOW_HOOK_MODEL = LOWONHOOK;
