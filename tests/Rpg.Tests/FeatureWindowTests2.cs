@@ -16,19 +16,13 @@ namespace Rpg.Tests
     public class FeatureWindowTests2
     {
         /// <summary>
-        /// Logged in, with the guild module's start answered as the game server answers a hero in no
-        /// guild (22/7, error 1): the module start queue moves on past the guild, so the main view's
-        /// guild and event hall entries exist.
+        /// Logged in, and the module start queue run to its end on the stand-in's answers (the guild
+        /// module's start: no guild), so the main view's guild and event hall entries exist.
         /// </summary>
         internal static RpgServer Started()
         {
             RpgServer server = RpgStart.LoggedIn();
-            if (Entry("门派") == null)
-            {
-                Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_GET)));
-                server.Send(RpgStart.Account, GuildCMD.MOD_ID, 7, 1);
-                Assert.True(RpgStart.RunUntil(() => Entry("活动大厅") != null));
-            }
+            Assert.True(RpgStart.RunUntil(() => ModuleInitManager.Ins.IsLoadFinished && Entry("活动大厅") != null));
             return server;
         }
 
@@ -379,6 +373,35 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 5 && r.MessageId == 11)));
             server.Send(RpgStart.Account, 5, 24, 3);
             Assert.True(RpgStart.RunUntil(() => slot.text == "+2"));
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
+        /// The main menu's rank button opens the ranking window on its level tab, which asks the
+        /// server for the level ranking (34/0); the server's answer (34/1: two other heroes, at
+        /// layers 5-1 and 3-1) puts them first and second on the podium; the reward tab shows the
+        /// level rewards; the back key closes the window.
+        /// </summary>
+        [Fact]
+        public void TheRankButtonShowsTheServersLevelRanking()
+        {
+            RpgServer server = Started();
+            int asked = server.Received.Count;
+            Press("MenuBtn");
+            Press("Rank_btn");
+            RankingWindow window = Window<RankingWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
+            int self = GlobalModule.SelfData.HeroId.Id;
+            // server type, rank type, page, count, total; then each entry: rank, likes, profile, layer, wave
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 1, (int)RankingType.Dungeon, 1, 100, 2,
+                1, 0, Profile(self + 1), 5, 1, 2, 0, Profile(self + 2), 3, 1);
+            Transform top = window.Transform.Find("TabInfo/RankingView/TopGroup");
+            Assert.True(RpgStart.RunUntil(() => top.Find("No2/Name").GetComponent<Text>().text.EndsWith("hero" + (self + 2))));
+            Assert.EndsWith("hero" + (self + 1), top.Find("No1/Name").GetComponent<Text>().text);
+            Assert.Equal("5-1", top.Find("No1/DungeonItem/Dungeon_Txt").GetComponent<Text>().text);
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Tab3").isOn = true;
+            View<RankRewardView>();
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
