@@ -8,7 +8,8 @@ namespace Fishing.Tests
     {
         /// <summary>
         /// The new players' seven-day sign-in is open for a new player: the home panel's sign-in
-        /// button opens it, and its claim button takes the first day's reward (drop 1: 50 gems).
+        /// button opens it, and its claim button takes the first day's reward (drop 1: 50 gems), which
+        /// the reward pop-up shows until its close button is tapped.
         /// </summary>
         [Fact]
         public void TheSignInGivesTheFirstDaysReward()
@@ -23,6 +24,7 @@ namespace Fishing.Tests
             Home.Press(panel, "reward/btn_play/btn_green", () => player.diamond == gems + 50);
             Assert.Equal(1, signIn.newSignEvent.index);
             Assert.False(panel.transform.Find("reward").gameObject.activeSelf);
+            Home.CloseReward(1005);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventSignupPopupPanel));
         }
 
@@ -78,6 +80,7 @@ namespace Fishing.Tests
 
             Home.Press(UnityEngine.Object.FindObjectOfType<LackOfTicketPopupPanel>(), "btnDiscount", () => shop.TurntableCoupon == 10);
             Assert.Equal(15, player.diamond);
+            Home.CloseReward(1004);
             Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
         }
 

@@ -44,6 +44,24 @@ namespace Fishing.Tests
             return energy;
         }
 
+        /// <summary>
+        /// The reward pop-up that a grant brings: it shows the item, and a tap on its close button (the grid's once every item
+        /// is shown; the one-at-a-time view's next button after the last item) closes it.
+        /// </summary>
+        public static void CloseReward(int itemId)
+        {
+            RewardPopupPanel popup = null;
+            Xunit.Assert.True(Session.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<RewardPopupPanel>()) != null
+                && Array.Exists(popup.GetComponentsInChildren<RewardItemNew>(), item => item.id == itemId)), "the reward pop-up does not show item " + itemId);
+            var close = popup.reward.gameObject.activeSelf ? popup.transform.Find("reward/receive/btn_play/btn_green") : popup.reward1.btn_next.transform;
+            Xunit.Assert.True(Session.RunUntil(() => close.gameObject.activeInHierarchy), "the reward pop-up's close button is not shown");
+            // The view is up a few frames (its Start has run) before the player taps.
+            Session.RunUntil(() => false, 5);
+            UnityEngine.StandIn.Touchscreen.Press(close.gameObject, new Vector2(540, 300));
+            UnityEngine.StandIn.Touchscreen.Release();
+            Xunit.Assert.True(Session.RunUntil(() => !GameCore.UIManager.Instance.IsShowingUI(UITypes.RewardPopupPanel)), "the reward pop-up did not close");
+        }
+
         public static T Shown<T>() where T : Component
         {
             T found = null;

@@ -49,6 +49,7 @@ namespace Fishing.Tests
             int gems = player.diamond;
             Home.Press(UnityEngine.Object.FindObjectOfType<FishingMailInfoPopupPanel>(), "root/btn_receive/btn_green", () => player.diamond == gems + 50);
             Assert.True(gift.HasReward);
+            Home.CloseReward(1005);
 
             Assert.False(Session.Run(() => mail.TakeReward(gift)));
             Assert.Equal(gems + 50, player.diamond);

@@ -48,6 +48,7 @@ namespace Fishing.Tests
 
             Home.Press(offer, "position/btn_purchase/btn_green", () => player.Energy == 10);
             Assert.Equal(5, player.diamond);
+            Home.CloseReward(1001);
             Home.Press(offer, "position/btn_purchase/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.LackOfResourceConfirmPopupPanel));
             Assert.Equal(10, player.Energy);
             Assert.Equal(5, player.diamond);

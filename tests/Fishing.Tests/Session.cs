@@ -70,8 +70,15 @@ namespace Fishing.Tests
             AggLoginAct act = null;
             Assert(RunUntil(() => (act = Stage("LoginStage")?.GetComponentInChildren<AggLoginAct>(true)) != null), "no login act");
             var guest = (Button)typeof(AggLoginAct).GetField("guestBtn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(act);
-            // The player presses Guest once the login panel is up (before that the button does nothing).
-            Assert(RunUntil(() => { guest.onClick.Invoke(); return Stage("FishingStage") != null; }), "the next stage was not asked for");
+            Assert(guest.gameObject.activeInHierarchy, "the guest button is not shown");
+            // The player taps Guest until the login panel answers (before it is up the button does nothing).
+            Assert(RunUntil(() =>
+            {
+                Touchscreen.Press(guest.gameObject, new UnityEngine.Vector2(540, 600));
+                Touchscreen.Release();
+                RunUntil(() => false, 2);
+                return Stage("FishingStage") != null;
+            }), "the next stage was not asked for");
             return user = GContext.container.Resolve<IUserService>();
         }
 

@@ -27,6 +27,7 @@ namespace Fishing.Tests
             Home.Press(Offer(10), "btn_buy");
             Assert.Equal(90, player.diamond);
             Assert.Equal(before + 5, items.GetItemCount(1003));
+            Home.CloseReward(1003);
 
             Home.Press(Offer(999999), "btn_buy");
             Assert.Equal(90, player.diamond);

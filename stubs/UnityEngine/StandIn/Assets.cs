@@ -131,7 +131,7 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under; a "field: [a, b]" line after a script fills that list or array field,
+        /// or on the child of the path ("a/b:") the line stands under (a script that a field of its parent grew there is that one); a "field: [a, b]" line after a script fills that list or array field,
         /// a "member: value" line sets that number or reference (an engine UI script, such as a cell's LayoutElement, is named
         /// by its class name too).
         /// </summary>
@@ -146,7 +146,7 @@ namespace UnityEngine.StandIn
             {
                 string l = line.Trim();
                 if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())) is Type held)
-                    heldScript = EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
+                    heldScript = Array.Find(at.gameObjectRef.GetComponents(held), c => c.GetType() == held) ?? EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
                 else if (l.EndsWith("]") && heldScript != null)
                     SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
                 else if (l.EndsWith(":") && !l.StartsWith("#"))
@@ -161,11 +161,22 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// A list or array field of the script ("field: [a, b]"): the components of its element type on those objects (paths
-        /// from the script's object, ".." its parent); of assets (sprites), those the keys load.
+        /// from the script's object, ".." its parent); of assets (sprites), those the keys load. A reference field ("field: [a]")
+        /// takes the object at the path.
         /// </summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
         {
             var f = script.GetType().GetField(field.Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (!f.FieldType.IsArray && !typeof(System.Collections.IList).IsAssignableFrom(f.FieldType))
+            {
+                // One reference ("field: [path]"): the object at that path, in place of the placeholder the field grew.
+                var one = at.Find(paths[0].Trim());
+                var grown = (f.GetValue(script) as Component)?.gameObjectRef ?? f.GetValue(script) as GameObject;
+                if (grown != null && grown.transformRef.parentRef == at && grown != one.gameObjectRef)
+                    UnityEngine.Object.DestroyImmediate(grown);
+                f.SetValue(script, f.FieldType == typeof(GameObject) ? one.gameObjectRef : (object)one.gameObjectRef.GetComponent(f.FieldType));
+                return;
+            }
             var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
             var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var path in paths)
