@@ -131,9 +131,9 @@ namespace UnityEngine.StandIn
         /// A placeholder prefab; named like a MonoBehaviour class of the program (by its simple name, one class only), it carries
         /// that script on its root, as the prefab of a panel carries the panel's script (its lifecycle runs on the instances).
         /// With a .prefab file (view data) it holds the scripts that the file's "m_Script: Type" lines name instead: on the root,
-        /// or on the child of the path ("a/b:") the line stands under (a script that a field of its parent grew there is that one); a "field: [a, b]" line after a script fills that list or array field,
-        /// a "member: value" line sets that number or reference (an engine UI script, such as a cell's LayoutElement, is named
-        /// by its class name too).
+        /// or on the child of the path ("a/b:") the line stands under (a script that a field of its parent grew there is that
+        /// one); a "field: [a, b]" line after a script fills that list or array field, a "member: value" line sets that number
+        /// or reference (an engine script, such as a cell's LayoutElement or an Animation, is named by its class name too).
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -145,7 +145,8 @@ namespace UnityEngine.StandIn
             foreach (var line in file == null ? Array.Empty<string>() : File.ReadAllLines(file))
             {
                 string l = line.Trim();
-                if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())) is Type held)
+                if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())
+                    ?? typeof(Object).Assembly.GetType("UnityEngine." + l.Substring(9).Trim())) is Type held)
                     heldScript = Array.Find(at.gameObjectRef.GetComponents(held), c => c.GetType() == held) ?? EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
                 else if (l.EndsWith("]") && heldScript != null)
                     SetList(heldScript, at, l.Substring(0, l.IndexOf(':')), l.Substring(l.IndexOf('[') + 1).TrimEnd(']').Split(','));
