@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The guild, pet, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
+    /// <summary>The guild, pet, actor, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
     public class FeatureWindowTests2
     {
         /// <summary>
@@ -80,7 +80,7 @@ namespace Rpg.Tests
             return get();
         }
 
-        private static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
+        internal static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
 
         private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 
@@ -174,12 +174,89 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
-        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell
-        /// and its level in its cell of the pet list; the back key closes the window.
+        /// The main menu's settings button opens the settings window on its game settings; the low
+        /// resolution chosen there is saved when the window's close button closes it (2/0: the
+        /// resolution's two bits of the packed levels, 0).
         /// </summary>
         [Fact]
-        public void ThePetTabOfTheGrowthWindowShowsThePets()
+        public void TheSettingsWindowSavesAChangedSetting()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            SettingMainWindow window = Window<SettingMainWindow>();
+            View<SettingBaseView>().Transform.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            int asked = server.Received.Count;
+            Press("Close_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 2 && r.MessageId == 0)));
+            byte[] body = server.Received.Skip(asked).Last(r => r.ModId == 2 && r.MessageId == 0).Body;
+            var saved = ClientsimpleProto.Parser.ParseFrom(new Google.Protobuf.CodedInputStream(body).ReadBytes());
+            Assert.Equal(0, (saved.IntValue[1] >> ((int)SettingType.Resolution - 32) * 2) & 3);
+        }
+
+        /// <summary>
+        /// Friends, with every system open and the friend module started (its first list, 201/0, answered
+        /// with none where the server has not yet): the main menu's friend button opens the friend window,
+        /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens
+        /// the add window on the two players the server recommends (201/5 → 201/11); the first one's add
+        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends.
+        /// </summary>
+        [Fact]
+        public void AFriendAddedFromTheRecommendedIsDrawnInTheFriendList()
+        {
+            RpgServer server = AllSystemsOpen(600, (int)EModId.Friend);
+            const int mod = (int)EModId.Friend;
+            SystemEnter entry = SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.FRIEND_MAIN);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == mod && r.MessageId == 0)));
+            if (!RpgStart.RunUntil(() => entry.Initialized, 30))
+            {
+                server.Send(RpgStart.Account, mod, (int)EFriendResp.Get_Ok);
+            }
+            Assert.True(RpgStart.RunUntil(() => entry.Initialized));
+            // a player's record: hero id, name, level, power, frame, vip, head, stage 1-1, awaken, no
+            // guild, title, team, meridian, zone, section; a friend's also not blacklisted, online
+            HeroId self = GlobalModule.SelfData.HeroId;
+            System.Func<int, bool, object[]> player = (id, friend) => new object[] { id, self.PlatformId, self.ServerId, "hero" + id,
+                12, 900L, 0, 0, 0, 0, 1, 1, 0, false, 0, 0, 0, 0, 0 }.Concat(friend ? new object[] { false, true } : new object[0]).ToArray();
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            int asked = server.Received.Count;
+            Press("MenuBtn", menu);
+            Press("friend_btn", menu);
+            FriendWindow window = Window<FriendWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 0)));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Get_Ok, player(self.Id + 1, true));
+            var list = window.Transform.Find("mainArea/list_view").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+
+            Press("friend_add_btn", window.Transform);
+            FriendAddWindow add = Window<FriendAddWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 5)));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Recommend_Ok, player(self.Id + 2, false).Concat(player(self.Id + 3, false)).ToArray());
+            var recommended = add.Transform.Find("PopArea/bg_img/list_scroll").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => recommended.GetAllCellItemDelegate().Count == 2));
+            Press("add_btn", recommended.GetAllCellItemDelegate()[0].Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 2)));
+            Assert.Equal(self.Id + 2, new Google.Protobuf.CodedInputStream(server.Received.Last(r => r.ModId == mod && r.MessageId == 2).Body).ReadInt32());
+            Press("close_btn", add.Transform);
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Ok, player(self.Id + 2, true));
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 2));
+            Assert.Equal(new[] { "hero" + (self.Id + 1), "hero" + (self.Id + 2) },
+                list.GetAllCellItemDelegate().Select(c => c.Transform.Find("name_txt").GetComponent<Text>().text.Trim()).OrderBy(n => n));
+            Press("closeBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
+        /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
+        /// the growth window, whose pet tab shows that pet's name and level in the team's first cell,
+        /// and a cell a pet of the table (pets 1 and 2) with pet 1's level; pet 1's cell opens its info
+        /// window (its attack at level 5), whose upgrade button sends the upgrade (19/1), and the
+        /// server's answer (19/2: level 6) shows; the back key closes the window.
+        /// </summary>
+        [Fact]
+        public void ThePetTabOfTheGrowthWindowShowsThePetsAndUpgradesOne()
         {
             RpgServer server = Started();
             server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
@@ -190,12 +267,64 @@ namespace Rpg.Tests
             Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
             Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
             Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
-            // The pet list draws a cell a pet of the table, pet 1 at its level.
-            Transform pet = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "PetItem1");
-            Assert.NotNull(pet);
+            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            Assert.Equal(new[] { "PetItem1", "PetItem2" }, pets.Select(p => p.name).OrderBy(n => n));
+            Transform pet = pets.First(p => p.name == "PetItem1").transform;
             Assert.Equal("5", pet.Find("Info_Grp/LvGrp/Lv_Txt").GetComponent<Text>().text);
+            pet.GetComponent<Button>().onClick.Invoke();
+            PetInfoWindow info = View<PetInfoWindow>();
+            // Attack (attribute 4): 100 at level 1 and 20 a level.
+            Assert.Equal("攻击<color=#ff8e32>180.00</color>", info.Transform.Find("MainArea/UpEffectGroup/UpEffectDes_Txt").GetComponent<Text>().text);
+            int asked = server.Received.Count;
+            Press("Right_Btn", info.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == PetCMD.MOD_ID && r.MessageId == PetCMD.C2S_PET_UPGRADE)));
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
+            Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => level.text == "Lv.6"));
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>
+        /// The server's actors (46/0: actor 1 in team 0's first cell), the hero's worn equips (5/22:
+        /// sword 4001 at +1 in slot 0) and equip bag (5/3: another at +2); the actor entry opens the
+        /// actor window, whose first equip slot shows the worn sword and whose spare list the other;
+        /// its icon opens its tip, whose wear button sends the wear of its bag slot (5/11), and the
+        /// server's answer (5/24) puts it in the slot; the back key closes the window.
+        /// </summary>
+        [Fact]
+        public void TheActorWindowShowsTheHerosEquipsAndWearsOne()
+        {
+            RpgServer server = Started();
+            if (ManagedSingleton<ActorData>.Ins.MainTeam?[0] == null)
+            {
+                var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1, Leaders = 1 }, AssistTeam = new ActorTeamProto() };
+                server.Send(RpgStart.Account, ActorCMD.MOD_ID, 0, new ActorsProto(), actor);
+            }
+            var worn = new EquipsProto();
+            worn.Idx.Add(0);
+            worn.Equip.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 1 } });
+            server.Send(RpgStart.Account, 5, 22, worn);
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(3);
+            bag.Item.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 2 } });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.EquipList.Count(e => e.itemId == 4001) >= 2));
+            Press("古神");
+            ActorMainWindow window = Window<ActorMainWindow>();
+            Text slot = window.Transform.Find("MainArea/TopContainer/EquipTeam").GetChild(0).Find("level").GetComponent<Text>();
+            Assert.Equal("+1", slot.text);
+            var spare = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().First(c => c.Data != null);
+            Assert.Equal("+2", spare.Transform.Find("Info/level").GetComponent<Text>().text);
+            Press("PrizeIcon", spare.Transform);
+            NewEquipTipWindow tip = Window<NewEquipTipWindow>();
+            int asked = server.Received.Count;
+            Press("Ways_Btn2", tip.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 5 && r.MessageId == 11)));
+            server.Send(RpgStart.Account, 5, 24, 3);
+            Assert.True(RpgStart.RunUntil(() => slot.text == "+2"));
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
     }
 }
