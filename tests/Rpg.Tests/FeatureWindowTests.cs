@@ -119,8 +119,10 @@ namespace Rpg.Tests
         /// <summary>
         /// The role window: the main view's player icon opens it on its role tab, which shows the name
         /// of the hero the server keeps; its rename button opens the rename window, which shows the
-        /// rename's cost (one of item 1001) and closes by its close button; the role window's close
-        /// button closes it.
+        /// rename's cost (one of item 1001) and closes by its close button. With the item in the server's
+        /// bag (5/1), a name typed into the window's input and its confirm button send the rename (2/5);
+        /// the server's rename (2/21) closes the window and the role tab shows the new name (the server
+        /// keeps the old one, so its rename back restores it); the role window's close button closes it.
         /// </summary>
         [Fact]
         public void TheRoleWindowShowsTheHerosNameAndTheRenameCost()
@@ -136,6 +138,23 @@ namespace Rpg.Tests
             Assert.Equal("1", windows.Get<RoleChangeNameWindow>().Transform.Find("MainArea/TopContain/Gold_Grp/GoldNum_Txt").GetComponent<Text>().text);
             Click(windows.Get<RoleChangeNameWindow>(), "MainArea/TopContain/CloseBtn");
             Assert.True(RpgStart.RunUntil(() => windows.Get<RoleChangeNameWindow>().State != ViewState.Showed));
+
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 1 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetBagItemCount(1001) == 1));
+            Click(Singleton<ViewManager>.Ins.Get<RoleBaseView>(), "TopContain/ChangeName_Grp/ChangeNameBtn");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleChangeNameWindow>().State == ViewState.Showed));
+            windows.Get<RoleChangeNameWindow>().Transform.Find("MainArea/TopContain/NameBg_Input").GetComponent<InputField>().text = "新名字";
+            int asked = server.Received.Count;
+            Click(windows.Get<RoleChangeNameWindow>(), "MainArea/TopContain/ChangeNameBtn");
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 2 && r.MessageId == 5
+                && System.Text.Encoding.UTF8.GetString(r.Body).Contains("新名字"))));
+            server.Send(RpgStart.Account, 2, 21, "新名字");
+            Assert.True(RpgStart.RunUntil(() => windows.Get<RoleChangeNameWindow>().State != ViewState.Showed && name.text == "新名字"));
+            server.Send(RpgStart.Account, 2, 21, server.HeroOf(RpgStart.Account).Name);
+            Assert.True(RpgStart.RunUntil(() => name.text == server.HeroOf(RpgStart.Account).Name));
             Click(windows.Get<RoleBaseMainWindow>(), "MainContain/BotArea/BotGrp/Close_Btn");
             Assert.True(RpgStart.RunUntil(() => windows.Get<RoleBaseMainWindow>().State == ViewState.Hidden));
         }

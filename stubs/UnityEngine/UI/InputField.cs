@@ -75,16 +75,17 @@ namespace UnityEngine.UI
         private SubmitEvent endEdit = new SubmitEvent();
         private SubmitEvent submit = new SubmitEvent();
 
-        private Text textComponentValue;
+        /// <summary>The label, under the name Unity serializes it by (view data names it so).</summary>
+        private Text m_TextComponent;
         private Graphic placeholderValue;
 
         /// <summary>The label showing the text.</summary>
         public Text textComponent
         {
-            get => textComponentValue ??= Placeholders.Grow<Text>(this, "Text");
+            get => m_TextComponent ??= Placeholders.Grow<Text>(this, "Text");
             set
             {
-                textComponentValue = value;
+                m_TextComponent = value;
                 UpdateLabel();
             }
         }
