@@ -161,7 +161,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The arena's challenge: with the server's actor 1 in team 0 (46/0) and its arena data, the
+        /// The arena's challenge: with the server's actor 1 in team 0 (its answer to 46/0) and its arena data, the
         /// event hall's peak arena card opens the arena, which asks for the day's rank (34/0) and
         /// draws the names of the server's two ranked heroes; its prepare button opens the lineup,
         /// whose challenge button opens the match window, which asks for an opponent (28/1). The
@@ -171,8 +171,6 @@ namespace Rpg.Tests
         public void TheArenasChallengeMatchesTheOpponentTheServerSends()
         {
             RpgServer server = AllSystemsOpen(300, ActorEquipCMD.MOD_ID);
-            var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1 }, AssistTeam = new ActorTeamProto() };
-            server.Send(RpgStart.Account, 46, 0, new ActorsProto(), actor);
             server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_GET_OK, 0L, 5, 5, 0, 1200, 3, 2);
             Assert.True(RpgStart.RunUntil(() => ArenaData.Ins.Score == 1200 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             Press("活动大厅");
@@ -336,7 +334,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's actors (46/0: actor 1 in team 0's first cell), the hero's worn equips (5/22:
+        /// The server's actors (its answer to 46/0: actor 1 in team 0's first cell), the hero's worn equips (5/22:
         /// sword 4001 at +1 in slot 0) and equip bag (5/3: another at +2); the actor entry opens the
         /// actor window, whose first equip slot shows the worn sword and whose spare list the other;
         /// its icon opens its tip, whose wear button sends the wear of its bag slot (5/11), and the
@@ -346,11 +344,6 @@ namespace Rpg.Tests
         public void TheActorWindowShowsTheHerosEquipsAndWearsOne()
         {
             RpgServer server = Started();
-            if (ManagedSingleton<ActorData>.Ins.MainTeam?[0] == null)
-            {
-                var actor = new ActorCardProto { Id = 1, Star = 1, Level = 1, Team = new ActorTeamProto { TeamID = 1, Leaders = 1 }, AssistTeam = new ActorTeamProto() };
-                server.Send(RpgStart.Account, ActorCMD.MOD_ID, 0, new ActorsProto(), actor);
-            }
             var worn = new EquipsProto();
             worn.Idx.Add(0);
             worn.Equip.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 1 } });
