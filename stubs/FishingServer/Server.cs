@@ -1,15 +1,25 @@
 // Stand-in for the fishing game's own server (the config's EventApiURL and StaticResURL): a plain
-// HTTP listener on this machine that keeps its accounts, mailboxes and clubs in memory and answers
+// ASP.NET Core app on this machine that keeps its accounts, mailboxes and clubs in memory and answers
 // the routes the game calls from what it holds; it plays no game rules. A player is known by the
 // session cookie that account/Login sets (the game's CustomServerMgr keeps the cookies). The mails
 // a new player finds are read from mails.json beside this file. Every other route answers 404.
+// The game's real-time hub (SignalRService) is ASP.NET Core's own SignalR server at gamehub on the
+// same address: the session cookie names the player of each hub connection, and a mail that reaches
+// a player's mailbox through mail/send is announced to that player by FetchMailEvt. Nothing else is
+// pushed (no order is ever confirmed by SC_OrderConfirmEvt), and the hub has no methods to invoke
+// (CS_OrderConfirmMessage is refused).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -29,7 +39,19 @@ namespace FishingServer
 
         private const string SessionCookie = "session";
 
-        private readonly HttpListener listener = new HttpListener();
+        /// <summary>The game's real-time hub: the server pushes on it; nothing the game plays invokes it.</summary>
+        private class GameHub : Hub
+        {
+        }
+
+        /// <summary>A hub connection's player is the one its session cookie names.</summary>
+        private class SessionUser : IUserIdProvider
+        {
+            public string GetUserId(HubConnectionContext connection) => connection.GetHttpContext()?.Request.Cookies[SessionCookie];
+        }
+
+        private readonly WebApplication app;
+        private readonly IHubContext<GameHub> hub;
         private readonly string baseUrl;
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         private readonly List<JObject> clubs = new List<JObject>();
@@ -38,41 +60,40 @@ namespace FishingServer
         public static Server Start(string baseUrl)
         {
             var server = new Server(baseUrl.EndsWith("/") ? baseUrl : baseUrl + "/");
-            server.listener.Start();
-            Task.Run(server.Serve);
+            server.app.StartAsync().GetAwaiter().GetResult();
             return server;
         }
 
         private Server(string baseUrl)
         {
             this.baseUrl = baseUrl;
-            listener.Prefixes.Add(baseUrl);
+            var builder = WebApplication.CreateSlimBuilder();
+            builder.WebHost.UseUrls(new Uri(baseUrl).GetLeftPart(UriPartial.Authority));
+            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.Services.AddSignalR();
+            builder.Services.AddSingleton<IUserIdProvider, SessionUser>();
+            app = builder.Build();
+            hub = app.Services.GetRequiredService<IHubContext<GameHub>>();
+            app.MapHub<GameHub>(new Uri(baseUrl).AbsolutePath + "gamehub");
+            app.Map("{**route}", Serve);
         }
 
-        private async Task Serve()
+        private async Task Serve(HttpContext ctx)
         {
-            while (listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = await listener.GetContextAsync(); }
-                catch (Exception) { return; }
-                string route = ctx.Request.Url.AbsolutePath.Substring(new Uri(baseUrl).AbsolutePath.Length);
-                string body;
-                using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
-                    body = await reader.ReadToEndAsync();
-                string answer;
-                lock (accounts)
-                    answer = Answer(route, string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body), ctx);
-                ctx.Response.StatusCode = answer == null ? 404 : 200;
-                var bytes = Encoding.UTF8.GetBytes(answer ?? "");
-                await ctx.Response.OutputStream.WriteAsync(bytes, 0, bytes.Length);
-                ctx.Response.Close();
-            }
+            string route = ctx.Request.Path.Value.Substring(new Uri(baseUrl).AbsolutePath.Length);
+            string body;
+            using (var reader = new StreamReader(ctx.Request.Body, Encoding.UTF8))
+                body = await reader.ReadToEndAsync();
+            string answer;
+            lock (accounts)
+                answer = Answer(route, string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body), ctx);
+            ctx.Response.StatusCode = answer == null ? 404 : 200;
+            await ctx.Response.WriteAsync(answer ?? "");
         }
 
-        private string Answer(string route, JObject req, HttpListenerContext ctx)
+        private string Answer(string route, JObject req, HttpContext ctx)
         {
-            var me = accounts.Values.FirstOrDefault(a => a.internalId.ToString() == ctx.Request.Cookies[SessionCookie]?.Value);
+            var me = accounts.Values.FirstOrDefault(a => a.internalId.ToString() == ctx.Request.Cookies[SessionCookie]);
             if (route == "account/Login")
                 return Login(req, ctx);
             if (route.EndsWith("iapcfg.json"))
@@ -97,6 +118,7 @@ namespace FishingServer
                         ["SendTime"] = DateTime.UtcNow, ["ExpireTime"] = DateTime.UtcNow.AddDays((int)info["expireDays"]),
                     }).ToList();
                     me.mails.AddRange(sent);
+                    hub.Clients.User(me.internalId.ToString()).SendAsync("FetchMailEvt", JsonConvert.SerializeObject(new { TimeStamp = DateTime.UtcNow }));
                     return JsonConvert.SerializeObject(new { success = true, mails = sent });
                 case "mail/updateState":
                     // Reading, claiming and deleting a mail all set its state here.
@@ -149,7 +171,7 @@ namespace FishingServer
         /// A new playerId gets the next internal id and the new player's mails; a known one its own
         /// account back. The session cookie names the account for the requests after.
         /// </summary>
-        private string Login(JObject req, HttpListenerContext ctx)
+        private string Login(JObject req, HttpContext ctx)
         {
             string playerId = (string)req["playerId"];
             if (string.IsNullOrEmpty(playerId))
@@ -162,7 +184,7 @@ namespace FishingServer
             }
             if (req["playerProfile"] is JObject profile)
                 account.profile = profile;
-            ctx.Response.Cookies.Add(new Cookie(SessionCookie, account.internalId.ToString(), "/"));
+            ctx.Response.Cookies.Append(SessionCookie, account.internalId.ToString(), new CookieOptions { Path = "/" });
             return JsonConvert.SerializeObject(new { state = 0, account.createTime, svrTime = DateTime.UtcNow, newCreate, account.internalId });
         }
 

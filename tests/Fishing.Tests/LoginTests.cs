@@ -11,8 +11,9 @@ namespace Fishing.Tests
         /// The login stage's act, on a device with no saved account, opens the login panel; the
         /// guest button signs in through the account SDK and PlayFab, the game's server gives the
         /// player's number, the player's record is loaded (a new player is put in the A/B group
-        /// InternalId % 8) and the login stage asks for the fishing stage, which starts (its last
-        /// step registers the reward stash) and opens the home panel.
+        /// InternalId % 8), the real-time hub (SignalR) is connected, and the login stage asks for
+        /// the fishing stage, which starts (its last step registers the reward stash) and opens the
+        /// home panel.
         /// </summary>
         [Fact]
         public void GuestLoginLoadsThePlayerAndMovesOnToFishing()
@@ -25,6 +26,7 @@ namespace Fishing.Tests
             Assert.NotEqual(0u, internalId);
             Assert.Equal($"ABVibrate#{internalId % 8}", PlayFabMgr.Instance.GetLocalData("ABTest"));
             Assert.Equal(1, GContext.container.Resolve<PlayerData>().lv);
+            Assert.True(GContext.container.Resolve<IRTService>().IsConnected);
             Assert.NotNull(Session.Stage("FishingStage"));
             Assert.True(Session.RunUntil(() => GContext.container.Resolve<IRewardStashService>() != null && UIManager.Instance.IsShowingUI(UITypes.HomePanel)), "the fishing stage did not start with the home panel");
         }
