@@ -26,12 +26,24 @@ namespace Rpg.Tests
             return server;
         }
 
-        /// <summary>Started, and every system opened by the server (1/11): the modules of these ids register their responders within those frames.</summary>
+        /// <summary>
+        /// Started, and every system opened by the server (1/11): the modules of these ids register their
+        /// responders within those frames. The daily check-in pops up the first time, once the hero's state
+        /// arrives (24/0: not signed in today); the back key closes it.
+        /// </summary>
         internal static RpgServer AllSystemsOpen(int maxFrames, params int[] modIds)
         {
             RpgServer server = Started();
             server.Send(RpgStart.Account, 1, 11);
-            Assert.True(RpgStart.RunUntil(() => modIds.All(SocketModule.Ins.IsAddResponsers), maxFrames));
+            Assert.True(RpgStart.RunUntil(() => modIds.All(SocketModule.Ins.IsAddResponsers)
+                && SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.DAY_PRIZE).Initialized, maxFrames));
+            DailyCheckInWindow checkIn = Singleton<WindowManager>.Ins.Get<DailyCheckInWindow>();
+            if (checkIn != null && checkIn.State != ViewState.Hidden && checkIn.State != ViewState.Desotryed)
+            {
+                Assert.True(RpgStart.RunUntil(() => checkIn.State == ViewState.Showed));
+                Singleton<UIController>.Ins.CloseWindow(true);
+                Assert.True(RpgStart.RunUntil(() => checkIn.State == ViewState.Hidden || checkIn.State == ViewState.Desotryed));
+            }
             return server;
         }
 
@@ -397,6 +409,39 @@ namespace Rpg.Tests
             View<RankRewardView>();
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
+        /// The daily check-in, with every system open (the hero's state, 24/0: day 0 of loop 0, not signed
+        /// in today): the main menu's daily button opens the check-in window, whose seven cards show each
+        /// day's 100 bound gold, today's (the first) highlighted; its get button sends the sign-in (24/3:
+        /// not automatic), and the server's answer (24/6: 100 of item 1) closes the window and shows that
+        /// prize; the back key closes the prize window.
+        /// </summary>
+        [Fact]
+        public void TheDailyButtonSignsInAndShowsTheServersPrize()
+        {
+            RpgServer server = AllSystemsOpen(300);
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Daily_btn", menu);
+            DailyCheckInWindow window = Window<DailyCheckInWindow>();
+            Transform cards = window.Transform.Find("MainArea/CheckIn_Grp");
+            Assert.Equal(Enumerable.Repeat("100", 7), Enumerable.Range(1, 7).Select(i => cards.Find($"CheckInItem{i}/Total_Txt").GetComponent<Text>().text));
+            Assert.Equal(new[] { true, false }, new[] { 1, 2 }.Select(i => cards.Find($"CheckInItem{i}/HD").gameObject.activeSelf));
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == BoonCMD.MOD_ID
+                && r.MessageId == BoonCMD.C2S_SIGNIN_PRIZE_GET && r.Body.SequenceEqual(new byte[] { 0 }))));
+            var prize = new PrizeProto();
+            prize.Type.Add(1);
+            prize.Value.Add(100);
+            server.Send(RpgStart.Account, BoonCMD.MOD_ID, BoonCMD.S2C_SIGNIN_PRIZE_GET_OK, prize);
+            CommonPrizeWindow shown = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Assert.True(RpgStart.RunUntil(() => shown.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => shown.State == ViewState.Hidden || shown.State == ViewState.Desotryed));
         }
     }
 }

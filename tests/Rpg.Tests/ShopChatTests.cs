@@ -27,7 +27,7 @@ namespace Rpg.Tests
             RpgServer server = FeatureWindowTests2.Started();
             server.Send(RpgStart.Account, 6, 4, true, new Proto.ShopClientProto { Id = 1, ShopType = (int)ShopType.Recommend, PackName = "新手礼包", FreeCount = 1, CostTypes = "1=10", Prize = new Proto.PrizeProto() });
             server.Send(RpgStart.Account, 6, 2, new Proto.ShopDataProto());
-            Assert.True(RpgStart.RunUntil(() => Entry("商店") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1) != null && Entry("商店") != null));
             Entry("商店").onClick.Invoke();
             var windows = Singleton<WindowManager>.Ins;
             Assert.True(RpgStart.RunUntil(() => windows.Get<ShopMainWindow>()?.State == ViewState.Showed));

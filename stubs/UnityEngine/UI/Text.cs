@@ -4,7 +4,8 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic, ILayoutElement
     {
         private string textValue = "";
-        private Font fontValue;
+        // Serialized, as a prefab's label holds its font: a placeholder's label holds a blank one.
+        [SerializeField] private Font fontValue;
         private int fontSizeValue = 14;
         private FontStyle fontStyleValue = FontStyle.Normal;
         private TextAnchor alignmentValue = TextAnchor.UpperLeft;
