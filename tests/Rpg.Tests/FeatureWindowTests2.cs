@@ -41,8 +41,7 @@ namespace Rpg.Tests
             if (checkIn != null && checkIn.State != ViewState.Hidden && checkIn.State != ViewState.Desotryed)
             {
                 Assert.True(RpgStart.RunUntil(() => checkIn.State == ViewState.Showed));
-                Singleton<UIController>.Ins.CloseWindow(true);
-                Assert.True(RpgStart.RunUntil(() => checkIn.State == ViewState.Hidden || checkIn.State == ViewState.Desotryed));
+                Back(checkIn);
             }
             return server;
         }
@@ -87,6 +86,13 @@ namespace Rpg.Tests
         }
 
         internal static T Window<T>() where T : Window, new() => Shown(() => Singleton<WindowManager>.Ins.Get<T>());
+
+        /// <summary>The back key closes the top window: this view is hidden or gone (false after a while).</summary>
+        internal static void Back(BaseView view)
+        {
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden || view.State == ViewState.Desotryed));
+        }
 
         private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 
@@ -207,8 +213,7 @@ namespace Rpg.Tests
             Assert.Equal("hero5001", match.Transform.Find("bottom_group/enemy_head_bg_img/enemy_name_txt").GetComponent<Text>().text);
             foreach (BaseView view in new BaseView[] { match, lineup, arena, hall })
             {
-                Singleton<UIController>.Ins.CloseWindow(true);
-                Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden || view.State == ViewState.Desotryed));
+                Back(view);
             }
         }
 
@@ -229,8 +234,7 @@ namespace Rpg.Tests
             Assert.Equal("存钱罐", window.Transform.Find("MainArea/Title_Txt").GetComponent<Text>().text);
             Assert.Equal("250", window.Transform.Find("MainArea/Cost/Num").GetComponent<Text>().text);
             Assert.Equal("25/100", window.Transform.Find("MainArea/progressbar/BarTxt").GetComponent<Text>().text);
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Back(window);
         }
 
         /// <summary>
@@ -378,8 +382,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 5 && r.MessageId == 11)));
             server.Send(RpgStart.Account, 5, 24, 3);
             Assert.True(RpgStart.RunUntil(() => slot.text == "+2"));
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Back(window);
         }
 
         /// <summary>
@@ -407,8 +410,7 @@ namespace Rpg.Tests
             Assert.Equal("5-1", top.Find("No1/DungeonItem/Dungeon_Txt").GetComponent<Text>().text);
             window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Tab3").isOn = true;
             View<RankRewardView>();
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            Back(window);
         }
 
         /// <summary>
@@ -440,8 +442,7 @@ namespace Rpg.Tests
             CommonPrizeWindow shown = Window<CommonPrizeWindow>();
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
             Assert.True(RpgStart.RunUntil(() => shown.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => shown.State == ViewState.Hidden || shown.State == ViewState.Desotryed));
+            Back(shown);
         }
     }
 }

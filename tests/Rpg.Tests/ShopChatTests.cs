@@ -43,8 +43,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1).historyProto?.Count == 1));
             Assert.True(RpgStart.RunUntil(() => offer.GetComponentsInChildren<Text>().Any(t => t.name == "CostNum" && t.text == "10")));
             Assert.DoesNotContain(offer.GetComponentsInChildren<Text>(), t => t.name == "FreeTxt");
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(window);
         }
 
         /// <summary>
@@ -69,8 +68,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 15, 3, 1, "大家好", sender, false);
             Assert.True(RpgStart.RunUntil(() => window.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "cback" && t.text == "大家好")));
             Assert.Contains(window.Transform.GetComponentsInChildren<Text>(), t => t.name == "name" && t.text == "路人");
-            Singleton<UIController>.Ins.CloseWindow(true);
-            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(window);
         }
     }
 }
