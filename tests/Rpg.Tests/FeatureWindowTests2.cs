@@ -261,8 +261,8 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// Friends, with every system open and the friend module started (its first list, 201/0, answered
-        /// with none where the server has not yet): the main menu's friend button opens the friend window,
+        /// Friends, with every system open and the friend module started (the stand-in answers its first
+        /// list, 201/0, with none): the main menu's friend button opens the friend window,
         /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens
         /// the add window on the two players the server recommends (201/5 → 201/11); the first one's add
         /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends.
@@ -273,11 +273,6 @@ namespace Rpg.Tests
             RpgServer server = AllSystemsOpen(600, (int)EModId.Friend);
             const int mod = (int)EModId.Friend;
             SystemEnter entry = SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.FRIEND_MAIN);
-            Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == mod && r.MessageId == 0)));
-            if (!RpgStart.RunUntil(() => entry.Initialized, 30))
-            {
-                server.Send(RpgStart.Account, mod, (int)EFriendResp.Get_Ok);
-            }
             Assert.True(RpgStart.RunUntil(() => entry.Initialized));
             // a player's record: hero id, name, level, power, frame, vip, head, stage 1-1, awaken, no
             // guild, title, team, meridian, zone, section; a friend's also not blacklisted, online
