@@ -17,7 +17,8 @@ namespace HotUpdate.UIExtern
             base.Awake();
             // Sets the fill direction sign used by the base class for horizontal layout.
             directionSign = 1;
-            if (gridLayout != null && gridLayout.constraint != GridLayoutGroup.Constraint.FixedRowCount)
+            GridLayoutGroup layout = Content.GetComponent<GridLayoutGroup>();
+            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedRowCount)
             {
                 LogUtil.LogError("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
             }
