@@ -184,7 +184,7 @@ namespace HotUpdate.Play
         {
             // Clears the old highlight before setting the new one so only one cell shows selected.
             actor_scroll.SetUnSelected();
-            actor_scroll.SetSelectedId(index);
+            actor_scroll.SetSelectedId(index, false);
             curSelectCellIdx = index;
             UpdateBtnStatus();
         }
