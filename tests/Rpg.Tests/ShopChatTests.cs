@@ -19,7 +19,8 @@ namespace Rpg.Tests
         /// The shop: the server's offer config (6/4, one recommended offer with one free claim) and buy
         /// history (6/2) fill the shop data; the main view's shop entry opens the shop on its
         /// recommended tab, among its 8 tabs, showing the offer; its free button sends the buy (6/0);
-        /// the server's buy answer (6/1) gives the offer its history: its free claim is used up and its price shows.
+        /// the server's buy answer (6/1) gives the offer its history: its free claim is used up and its price shows;
+        /// the shop closed, its prize shows.
         /// </summary>
         [Fact]
         public void TheShopShowsItsTabsAndAnOfferAndItsBuyIsAnswered()
@@ -44,6 +45,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => offer.GetComponentsInChildren<Text>().Any(t => t.name == "CostNum" && t.text == "10")));
             Assert.DoesNotContain(offer.GetComponentsInChildren<Text>(), t => t.name == "FreeTxt");
             FeatureWindowTests2.Back(window);
+            // the offer's prize, queued while the shop was shown
+            FeatureWindowTests2.Back(FeatureWindowTests2.Window<CommonPrizeWindow>());
         }
 
         /// <summary>

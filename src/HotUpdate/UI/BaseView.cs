@@ -429,13 +429,15 @@ namespace HotUpdate.UI
                 fullScreenCounted = false;
                 Singleton<UIController>.Ins.FullScreenCount--;
             }
+            // The controller's own bookkeeping (the window leaves the opened list) comes before the
+            // close event, so a listener such as the window queue sees this window closed.
+            var callback = closeCallback;
+            closeCallback = null;
+            callback?.Invoke(this);
             Singleton<EventModule>.Ins.TriggerEvent(CoreEventCode.View_Close, null, this);
             var closeAC = CloseAC;
             CloseAC = null;
             closeAC?.Invoke();
-            var callback = closeCallback;
-            closeCallback = null;
-            callback?.Invoke(this);
             if (Disposable)
             {
                 if (this is BaseWindow window)

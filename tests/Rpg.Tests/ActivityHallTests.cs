@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using Proto;
+using StandIns;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>
+    /// The event hall (high arena, arena shop, challenge and rank prizes, the battlefield tab), the
+    /// stronghold, the savings pot, the shops, the gods fight and the charge windows, each opened from
+    /// its entry with every system open, first on the stand-in's own answers, then with the server's data.
+    /// </summary>
+    public class ActivityHallTests : IDisposable
+    {
+        private readonly List<string> errors = new List<string>();
+
+        public ActivityHallTests()
+        {
+            Application.logMessageReceived += OnLog;
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+        }
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            // an exception, thrown or caught and logged by the view that ran the code
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition);
+        }
+
+        /// <summary>No exception logged so far.</summary>
+        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
+
+        /// <summary>Every system open; exceptions are counted from here.</summary>
+        private RpgServer Open()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            errors.Clear();
+            return server;
+        }
+
+        private static void Press(string name, Transform under = null)
+        {
+            Button button = FeatureWindowTests2.Entry(name, under);
+            Assert.NotNull(button);
+            button.onClick.Invoke();
+        }
+
+        private static T View<T>() where T : UIView, new()
+        {
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<T>()?.State == ViewState.Showed));
+            return Singleton<ViewManager>.Ins.Get<T>();
+        }
+
+        private static T Window<T>() where T : Window, new() => FeatureWindowTests2.Window<T>();
+
+        private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
+
+        /// <summary>The request the client sent after the asked-th one (false after a while).</summary>
+        private static bool Sent(RpgServer server, int asked, int modId, int messageId)
+        {
+            return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
+        }
+
+        private static PrizeProto Prize(int type, int value)
+        {
+            var prize = new PrizeProto();
+            prize.Type.Add(type);
+            prize.Value.Add(value);
+            return prize;
+        }
+
+        /// <summary>The prize window (queued while another window is shown) shows this number.</summary>
+        private static CommonPrizeWindow PrizeShown(string number)
+        {
+            CommonPrizeWindow shown = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => shown.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == number)));
+            return shown;
+        }
+
+        /// <summary>
+        /// The high arena: the event hall's high arena card opens its entrance, which shows the hero's
+        /// first section from the stand-in's answers (no season, no fights). With the server's arena
+        /// data (one fight), the one-fight prize's button opens its prize, whose get button claims it
+        /// (33/1); the windows closed, the server's prize (33/3) is shown.
+        /// </summary>
+        [Fact]
+        public void TheHighArenaShowsTheSectionAndClaimsTheFightPrize()
+        {
+            RpgServer server = Open();
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            Press("ArenaItem2", View<ArenaMainWindow>().Transform);
+            HighArenaEntranceWindow arena = Window<HighArenaEntranceWindow>();
+            Assert.Equal("段位一", TextAt(arena.Transform, "Container/content/iconbg/name"));
+            NoExceptions();
+            server.Send(RpgStart.Account, 33, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 1, 2, false, false, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => Arena3V3Data.Ins.FightCount == 1));
+            int asked = server.Received.Count;
+            Press("rewardBtn", arena.Transform);
+            HighArenaEveryDayReward reward = Window<HighArenaEveryDayReward>();
+            Press("Ok_Btn", reward.Transform);
+            Assert.True(Sent(server, asked, 33, 1));
+            FeatureWindowTests2.Back(reward);
+            FeatureWindowTests2.Back(arena);
+            FeatureWindowTests2.Back(hall);
+            server.Send(RpgStart.Account, 33, 3, Prize(1, 100));
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The arena shop: with the server's arena offer (6/4: 1 of item 1 for 10 of currency 5, once)
+        /// and 100 of currency 5 (2/1), the event hall's peak arena card opens the arena, whose shop
+        /// button opens the arena shop (its daily goods asked, 76/1: none), showing the offer; its buy
+        /// button sends the buy (6/0), and the server's answer (6/1: bought once) shows it sold out and,
+        /// the windows closed, its prize.
+        /// </summary>
+        [Fact]
+        public void TheArenaShopBuysTheServersOffer()
+        {
+            RpgServer server = Open();
+            var offer = new ShopClientProto { Id = 701, ShopType = (int)ShopType.Arena, LimitCount = "1=1", CostTypes = "5=10", Prize = Prize(1, 1) };
+            server.Send(RpgStart.Account, 6, 4, true, offer);
+            server.Send(RpgStart.Account, 2, 1, 5, 100L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(701) != null && BagData.Ins.GetValues(5) == 100));
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            Press("ArenaItem3", View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = Window<ArenaRankWindow>();
+            int asked = server.Received.Count;
+            Press("ShopBtn", arena.Transform);
+            ArenaShopWindow shop = Window<ArenaShopWindow>();
+            Assert.True(Sent(server, asked, 76, 1));
+            Assert.Equal("10", TextAt(shop.Transform, "MainArea/TopContainer/TopBtn/Cost/CostNum"));
+            NoExceptions();
+            asked = server.Received.Count;
+            Press("TopBtn", shop.Transform);
+            Assert.True(Sent(server, asked, 6, 0));
+            server.Send(RpgStart.Account, 6, 1, 701, 0, 1, new BuyHistoryProto { ShopItemID = 701, Count = 1 });
+            Assert.True(RpgStart.RunUntil(() => shop.Transform.Find("MainArea/TopContainer/TopBtn/OverTxt").gameObject.activeSelf));
+            FeatureWindowTests2.Back(shop);
+            FeatureWindowTests2.Back(arena);
+            FeatureWindowTests2.Back(hall);
+            FeatureWindowTests2.Back(PrizeShown("1"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The arena's prizes: its challenge prize button lists the daily challenge prize (prize 1:
+        /// 100 of item 1), and its prize button lists the weekly rank prizes.
+        /// </summary>
+        [Fact]
+        public void TheArenaShowsItsChallengeAndRankPrizes()
+        {
+            Open();
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            Press("ArenaItem3", View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = Window<ArenaRankWindow>();
+            Press("ChallentPrize", arena.Transform);
+            CommonPrizePopWindow challenge = Window<CommonPrizePopWindow>();
+            Assert.True(RpgStart.RunUntil(() => challenge.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            FeatureWindowTests2.Back(challenge);
+            Press("PrizeBtn", arena.Transform);
+            ArenaRankPrizeWindow prizes = Window<ArenaRankPrizeWindow>();
+            var list = prizes.Transform.Find("RankPrizeGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count > 0));
+            NoExceptions();
+            FeatureWindowTests2.Back(prizes);
+            FeatureWindowTests2.Back(arena);
+            FeatureWindowTests2.Back(hall);
+        }
+    }
+}
