@@ -71,7 +71,7 @@ namespace Rpg.Tests
                 .FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy);
         }
 
-        private static void Press(string name, Transform under = null)
+        internal static void Press(string name, Transform under = null)
         {
             Button button = Entry(name, under);
             Assert.NotNull(button);
@@ -94,7 +94,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => view.State == ViewState.Hidden || view.State == ViewState.Desotryed));
         }
 
-        private static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
+        internal static T View<T>() where T : UIView, new() => Shown(() => Singleton<ViewManager>.Ins.Get<T>());
 
         /// <summary>
         /// The silver dungeon module asks for its dungeon (27/0) and the server answers (layer 1, 2
