@@ -29,6 +29,31 @@ namespace Rpg.Tests
             return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
         }
 
+        /// <summary>A bag of that many of the item, as the server sends it (5/1).</summary>
+        private static void Bag(RpgServer server, int itemId, int count)
+        {
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = itemId, Count = count });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetBagItemCount(itemId) == count));
+        }
+
+        /// <summary>
+        /// With every system open and the modules of 天道 started on the stand-in's answers, the main view's 天道
+        /// entry opens the 天道 window, whose button of that name opens the window of its part.
+        /// </summary>
+        private static T Heaven<T>(string button) where T : HotUpdate.Play.Window, new()
+        {
+            FeatureWindowTests2.AllSystemsOpen(600, 53, 70, 75, 63, 58);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("天道法则") != null
+                && new[] { 33, 34, 54, 90, 91 }.All(id => SystemOpener.Ins.GetSystemEnterBySystemId(id).Initialized)));
+            Press("天道法则");
+            HeavenWindow heaven = Window<HeavenWindow>();
+            Press(button, heaven.Transform);
+            return Window<T>();
+        }
+
         /// <summary>
         /// Summon: the server's summon state (51/0: each of the five kinds at level 1) and settings (51/3: a
         /// summon of each for one of item 1001, a hundred draws at most), and ten of item 1001 in the bag; the
@@ -55,11 +80,8 @@ namespace Rpg.Tests
                 settings.Call.Add(call);
             }
             server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_CONFIG_OK, settings);
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 1001, Count = 10 });
-            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null && ManagedSingleton<BagData>.Ins.GetBagItemCount(1001) == 10));
+            Bag(server, 1001, 10);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
             Press("召唤");
             CallMainWindow window = Window<CallMainWindow>();
             CallActorView page = View<CallActorView>();
@@ -82,6 +104,85 @@ namespace Rpg.Tests
                 Assert.True(RpgStart.RunUntil(() => kindPage()?.State == ViewState.Showed), tab);
             }
             FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>
+        /// The treasure (天道's 圣物): the 天道 window's treasure button opens the treasure window on treasure 1,
+        /// locked; with its cost (one of currency 1) held (the server's value, 2/1: 10) its unlock button asks to
+        /// upgrade it (53/1), and the server's upgrade (53/2: level 1) shows the level.
+        /// </summary>
+        [Fact]
+        public void TheTreasureUnlockShowsTheServersLevel()
+        {
+            TreasureWindow window = Heaven<TreasureWindow>("Treasure");
+            RpgServer server = RpgStart.Server;
+            server.Send(RpgStart.Account, 2, 1, 1, 10L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetValues(1).ToLong() == 10));
+            Assert.Equal("圣物", window.Transform.Find("MainArea/show_group/treasure_name_txt").GetComponent<Text>().text);
+            int asked = server.Received.Count;
+            Press("unlock_btn", window.Transform);
+            Assert.True(Asked(server, asked, 53, 1));
+            Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 53 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 53, 2, 1, 1);
+            Text level = window.Transform.Find("MainArea/show_group/level_bg_img/level_txt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => level.text == "1" && FeatureWindowTests2.Entry("upgrade_btn", window.Transform) != null));
+            FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>The faith (天道's 神佑): the 天道 window's bless button opens the guardians' window.</summary>
+        [Fact]
+        public void TheBlessButtonOpensTheGuardians()
+        {
+            FeatureWindowTests2.Back(Heaven<GodProtectWindow>("Bless"));
+        }
+
+        /// <summary>
+        /// The meditation (天道's 冥想): with three plays the server gives (75/9), the 天道 window's meditation
+        /// button opens the meditation board, paused, showing 3 of 5 plays; its resume button starts a game
+        /// (75/1), and the server's start (75/2: two plays left) shows 2 of 5.
+        /// </summary>
+        [Fact]
+        public void AMeditationStartShowsThePlaysTheServerLeaves()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 75);
+            server.Send(RpgStart.Account, 75, 9, 3, 0L);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
+            MeditationWindow window = Heaven<MeditationWindow>("Meditation");
+            Text plays = window.Transform.Find("Top/GameInfo/TimeDesTxt/TimeTxt").GetComponent<Text>();
+            Assert.Equal("3/5", plays.text);
+            int asked = server.Received.Count;
+            Press("ResumeBtn", window.Transform);
+            Assert.True(Asked(server, asked, 75, 1));
+            server.Send(RpgStart.Account, 75, 2, 2, 0L);
+            Assert.True(RpgStart.RunUntil(() => plays.text == "2/5"));
+            FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>
+        /// The experience (天道's 修炼 button, 历练): it opens the experience window on type 1 at level 0 of 10;
+        /// with its cost (one of item 3031) in the bag the train button asks to start it (63/1), and the
+        /// server's start (63/2: type 1, a minute to go) shows it going on.
+        /// </summary>
+        [Fact]
+        public void AnExperienceStartShowsItGoingOn()
+        {
+            CultivateWindow window = Heaven<CultivateWindow>("Cultivate");
+            RpgServer server = RpgStart.Server;
+            Bag(server, 3031, 1);
+            Assert.Equal("0/10", window.Transform.Find("BotContainer/Tip_Des/Info/CultivateIcon/Level_Ima/Level_Txt").GetComponent<Text>().text);
+            int asked = server.Received.Count;
+            Press("CultivateBtn", window.Transform);
+            Assert.True(Asked(server, asked, 63, 1));
+            server.Send(RpgStart.Account, 63, 2, 1, ServerTime.Ins.Time + 60000);
+            Assert.True(RpgStart.RunUntil(() => window.Transform.Find("BotContainer/Tip_Des/CultivatIng").gameObject.activeInHierarchy));
+            FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>The hire (天道's 派遣): the 天道 window's hire button opens the hire window.</summary>
+        [Fact]
+        public void TheHireButtonOpensTheHireWindow()
+        {
+            FeatureWindowTests2.Back(Heaven<HireWindow>("Hire"));
         }
     }
 }
