@@ -1,0 +1,60 @@
+using System.Reflection;
+using asap.core;
+using GameCore;
+using TMPro;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    public class EventPackTests
+    {
+        /// <summary>
+        /// The collecting target (event 310) is on for a new player: its bubble shows on the home panel,
+        /// every caught fish brings a token, and the third token completes the first tier (3 tokens),
+        /// whose drop (50 gems) the reward pop-up shows; the bubble opens the target's panel, which
+        /// shows the first tier's reward taken and the next tier's.
+        /// </summary>
+        [Fact]
+        public void CaughtTokensCompleteTheCollectingTargetsFirstTier()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            var player = GContext.container.Resolve<PlayerData>();
+            Assert.True(home.transform.Find("safearea/MiddlePanel").gameObject.activeInHierarchy);
+            Assert.Equal(3101, events.collectingTarget.TaskID);
+            int gems = player.diamond;
+            for (int i = 0; i < 5 && events.collectingTarget.TaskID == 3101; i++)
+                Catch(Home.Panel());
+            Assert.Equal(3102, events.collectingTarget.TaskID);
+            Assert.Equal(gems + 50, player.diamond);
+            Home.CloseReward(1005);
+            home = Home.Panel();
+            Assert.Equal("0/100", home.transform.Find("safearea/MiddlePanel/0/text_progress").GetComponent<TMP_Text>().text);
+
+            Home.Press(home, "safearea/MiddlePanel/0", () => Object.FindObjectOfType<FishingTargetPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<FishingTargetPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            // The bar's middle third is the second tier, 0 of its 100 tokens; the first tier's reward is taken.
+            Assert.Equal(0.3f, panel.transform.Find("root/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Assert.True(panel.transform.Find("root/bg_bar/layout_reward/reward1/received").gameObject.activeSelf);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTargetPopupPanel));
+        }
+
+        /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
+        private static void Catch(HomePanel home)
+        {
+            Home.Press(home, "DownMiddlePanel/btn_play", () => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true);
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel)), "no catch");
+            Touchscreen.Release();
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Session.RunUntil(() => false, 10);
+            var play = (Button)typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
+            EngineLoop.NextFrame(() => play.onClick.Invoke());
+            Assert.True(Session.RunUntil(() => UIManager.Instance.IsShowingUI(UITypes.HomePanel)), "not back home");
+        }
+    }
+}
