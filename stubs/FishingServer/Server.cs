@@ -7,7 +7,8 @@
 // same address: the session cookie names the player of each hub connection, and a mail that reaches
 // a player's mailbox through mail/send is announced to that player by FetchMailEvt. Nothing else is
 // pushed (no order is ever confirmed by SC_OrderConfirmEvt), and the hub has no methods to invoke
-// (CS_OrderConfirmMessage is refused).
+// (CS_OrderConfirmMessage is refused). The rank event's board (event/UpdateScore, GetLeaderboards) keeps
+// the scores sent and lists those players by score; event/GetRewards has none to give.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,6 +36,7 @@ namespace FishingServer
             public JObject profile = new JObject();
             public List<JObject> mails;
             public JObject club;
+            public float? eventScore;
         }
 
         private const string SessionCookie = "session";
@@ -155,6 +157,25 @@ namespace FishingServer
                 case "club/GetPictureList":
                     // The events that other players' visits leave: none are kept.
                     return JsonConvert.SerializeObject(new { eventPopupDatas = new object[0] });
+                case "event/UpdateScore":
+                case "event/GetLeaderboards":
+                    // The rank event's board: the score a player sends is kept, and the board lists the players
+                    // who sent one, highest score first. No event is closed here, so no rank rewards are due.
+                    float? preScore = me.eventScore;
+                    int preRank = EventBoard().IndexOf(me) + 1;
+                    if (req["Score"] != null && req["Score"].Type != JTokenType.Null)
+                        me.eventScore = (float)req["Score"];
+                    var board = EventBoard();
+                    if (route == "event/UpdateScore")
+                        return JsonConvert.SerializeObject(new { state = 0, rank = board.IndexOf(me) + 1, preRank, score = me.eventScore, preScore = preScore ?? 0 });
+                    return JsonConvert.SerializeObject(new
+                    {
+                        state = 0,
+                        capacity = board.Count,
+                        data = board.Select((a, i) => new { id = a.playerId, rank = i + 1, score = a.eventScore, isMe = a == me, displayName = (string)a.profile["DisplayName"], avatarUrl = (string)a.profile["Avatar"] }),
+                    });
+                case "event/GetRewards":
+                    return JsonConvert.SerializeObject(new { success = true, rewardDatas = new object[0] });
                 case "club/GetSelfClub":
                     // The club's maker is its owner and only member.
                     return JsonConvert.SerializeObject(new
@@ -187,6 +208,8 @@ namespace FishingServer
             ctx.Response.Cookies.Append(SessionCookie, account.internalId.ToString(), new CookieOptions { Path = "/" });
             return JsonConvert.SerializeObject(new { state = 0, account.createTime, svrTime = DateTime.UtcNow, newCreate, account.internalId });
         }
+
+        private List<Account> EventBoard() => accounts.Values.Where(a => a.eventScore != null).OrderByDescending(a => a.eventScore).ToList();
 
         private static int Level(Account a) => (int?)a.profile["Level"] ?? 0;
 

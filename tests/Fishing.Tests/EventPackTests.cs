@@ -43,6 +43,34 @@ namespace Fishing.Tests
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTargetPopupPanel));
         }
 
+        /// <summary>
+        /// The rank event (event 311) is on for a new player: the home panel's rank button shows its time left; points
+        /// that arrive (5 of the first target's 10, as a mini-game's drop grants them) are sent to the board, which the
+        /// server's stand-in keeps (the player ranks first); the button opens the event's panel, whose bar shows the
+        /// points toward the first target and whose board shows the player's row.
+        /// </summary>
+        [Fact]
+        public void TheRankEventsPointsGoToItsBoardAndPanel()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            var board = GContext.container.Resolve<LeadboardData>();
+            Assert.True(home.btn_rank.gameObject.activeInHierarchy);
+            Assert.NotEqual("", home.transform.Find("safearea/RightPanel/layout/btn_rank/text_time").GetComponent<TMP_Text>().text);
+            EngineLoop.NextFrame(() => GContext.container.Resolve<PlayerItemData>().AddItemCount(3102, 5));
+            Assert.True(Session.RunUntil(() => board.GetMeRank() == 1), "the score was not ranked");
+            Assert.Equal(5, events.GetAllRankTarget());
+
+            Home.Press(home, "safearea/RightPanel/layout/btn_rank", () => Object.FindObjectOfType<EventRankPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<EventRankPopupPanel>();
+            EventLeadboardItem mine = null;
+            Assert.True(Session.RunUntil(() => (mine = System.Array.Find(panel.GetComponentsInChildren<EventLeadboardItem>(), row => row.data?.isMe == true)) != null), "no row of the player");
+            Assert.Equal(1, mine.data.rank);
+            Assert.Equal(5, mine.data.value.count);
+            Assert.Equal(5f / 30, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventRankPopupPanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {
