@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using asap.core;
+using GameCore;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    /// <summary>The mini games with acts of their own, each started from the home panel's button for it.</summary>
+    public class MiniGameTests : IDisposable
+    {
+        private readonly List<string> exceptions = new List<string>();
+
+        public MiniGameTests() => Application.logMessageReceived += OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception)
+                exceptions.Add(condition + "\n" + stack);
+        }
+
+        /// <summary>No exception was logged while the game ran.</summary>
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            Assert.Empty(exceptions);
+        }
+
+        private static TMPro.TMP_Text Text(Component screen, string path) => screen.transform.Find(path).GetComponent<TMPro.TMP_Text>();
+
+        /// <summary>
+        /// The challenge (event 320): its home button offers the match on a map of the player's (101); the entry's
+        /// button matches the player with nine robots and moves to the challenge act, whose panel shows the first
+        /// stage's score (0/100) and whose enter button goes home to fish on that map; a catch there adds its points
+        /// to the score, which the challenge's home button shows on its stage bar.
+        /// </summary>
+        [Fact]
+        public void AChallengeCountsTheCatchesOnItsMap()
+        {
+            var home = Home.Panel();
+            var challenge = GContext.container.Resolve<FishingChallengeCenter>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_challange", () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
+            Home.Press(UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>(), "root/btn_enter/btn_green",
+                () => UnityEngine.Object.FindObjectOfType<EventChallangePanel>() != null);
+            Assert.Equal(1, challenge.ChallengeState());
+            Assert.Equal(101, challenge.challengeData.mapId);
+            Assert.Equal(9, challenge.challengeData.robotAccountList.Count);
+            var panel = UnityEngine.Object.FindObjectOfType<EventChallangePanel>();
+            Assert.True(Session.RunUntil(() => Text(panel, "root/title/bg_bar/text_progress").text == "0/100"), "the panel shows no score");
+            Home.Press(panel, "root/btn_enter/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+
+            Catch();
+            int score = challenge.challengeData.score;
+            Assert.True(score > 0, "the catch added no points");
+            // Back home, the challenge's button fills its stage bar to the score.
+            var bar = Home.Panel().transform.Find("safearea/RightPanel/layout/btn_challange/reward/bg_bar/bar").GetComponent<Image>();
+            Assert.True(Session.RunUntil(() => Mathf.Approximately(bar.fillAmount, score / 100f)), "the home button does not show the score");
+        }
+
+        /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
+        private static void Catch()
+        {
+            var home = Home.Panel();
+            var fishing = GContext.container.Resolve<FishingData>();
+            Tap(home.transform.Find("DownMiddlePanel/btn_play").GetComponent<Button>(), () => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true);
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel)), "no catch");
+            Touchscreen.Release();
+            var reward = UnityEngine.Object.FindObjectOfType<FishingRewardPanel>();
+            Session.RunUntil(() => false, 10);
+            var play = (Button)typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(reward);
+            Tap(play, () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        private static void Tap(Button button, Func<bool> done)
+        {
+            EngineLoop.NextFrame(() => button.onClick.Invoke());
+            Assert.True(Session.RunUntil(done), "nothing came of pressing " + button.name);
+        }
+    }
+}
