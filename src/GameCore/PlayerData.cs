@@ -143,6 +143,7 @@ namespace GameCore
             container.Resolve<PlayerShopData>()?.InitData(datas);
             container.Resolve<CampData>()?.InitData(datas);
             container.Resolve<FishingEventData>()?.InitData(datas);
+            container.Resolve<Script.RuntimeScript.DiggingGameManager>()?.InitServerData(datas);
 
             var signin = container.Resolve<SigninData>();
             if (signin != null)

@@ -61,6 +61,29 @@ namespace Fishing.Tests
             Assert.True(Session.RunUntil(() => Mathf.Approximately(bar.fillAmount, score / 100f)), "the home button does not show the score");
         }
 
+        /// <summary>
+        /// The sand dig (event 321): its home button enters the dig act, whose board is built from its stage's layout
+        /// (Clamp3201: four sand cells) and whose panel shows the player's shovels (the event's welcome gift of five) and
+        /// the stage's reward (500 coins); its close button goes home. (A dig is a tap on a cell found by a physics ray,
+        /// which the engine stand-in does not cast.)
+        /// </summary>
+        [Fact]
+        public void TheSandDigShowsItsShovelsAndStageReward()
+        {
+            var home = Home.Panel();
+            Home.Press(home, "safearea/RightPanel/layout/btn_sanddig", () => UnityEngine.Object.FindObjectOfType<EventSandDigPanelLogic>() != null);
+            var dig = GContext.container.Resolve<Script.RuntimeScript.DiggingGameManager>();
+            Assert.True(Session.RunUntil(() => dig.GameState == Script.RuntimeScript.SandDigGameState.Going), "the board was not built");
+            Assert.Equal(4, dig.BroadLogic.GetAllGrids().Count);
+            var panel = UnityEngine.Object.FindObjectOfType<EventSandDigPanelLogic>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal(5, dig.DataModel.GetDigCount());
+            Assert.Equal("5", Text(panel, "root/icon_ticket/Txt_num").text);
+            var reward = panel.transform.Find("root/title/bg_bar/layout_reward/Obj_reward1").GetComponent<RewardItemNew>();
+            Assert.Equal(1002, reward.id);
+            Home.Press(panel, "root/Btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {

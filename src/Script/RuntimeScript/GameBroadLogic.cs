@@ -152,13 +152,7 @@ namespace Script.RuntimeScript
                     data.AlreadyOpen = true;
                     continue;
                 }
-                var go = new GameObject(data.Config?.ItemGridResource ?? "GridProp");
-                go.transform.SetParent(parent, false);
-                go.transform.localPosition = data.ParentGird != null ? data.ParentGird.LocalPos : new Vector3(temp.x, temp.y, 0f);
-                loaded.Add(go);
-                var item = go.AddComponent<GridPropItem>();
-                gridProps.Add(item);
-                item.Init(data, delay);
+                _ = PlaceGridProp(data, parent, data.ParentGird != null ? data.ParentGird.LocalPos : new Vector3(temp.x, temp.y, 0f), delay);
                 delay += 0.1f;
             }
         }
@@ -212,6 +206,18 @@ namespace Script.RuntimeScript
             grids.Clear();
             props.Clear();
             gridProps.Clear();
+        }
+
+        /// <summary>A buried prop: its grid resource's prefab, which holds the prop's GridPropItem.</summary>
+        private async Task PlaceGridProp(GridPropData data, Transform parent, Vector3 localPos, float delay)
+        {
+            var go = await LoadGameObject(data.Config?.ItemGridResource, parent);
+            if (go == null)
+                return;
+            go.transform.localPosition = localPos;
+            var item = go.GetComponent<GridPropItem>();
+            gridProps.Add(item);
+            item.Init(data, delay);
         }
 
         private async Task Place(string address, Transform parent, Vector3 localPos)
