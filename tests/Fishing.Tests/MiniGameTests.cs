@@ -84,6 +84,50 @@ namespace Fishing.Tests
             Home.Press(panel, "root/Btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
 
+        /// <summary>
+        /// The showdown (event 322): its home button enters the poker act, whose panel shows the event's ten welcome chips
+        /// and the pot (100 coins); a deal takes a chip, guesses on the next card run until one fails (or all seven tiers
+        /// are won), the round's coins are paid, and closing the round's reward adds its points (10 a round) to the points
+        /// task, which the panel shows against its target (tbpokerpointreward 151001: 100). A deal without chips is refused.
+        /// </summary>
+        [Fact]
+        public void AShowdownRoundTakesAChipAndPaysCoinsAndPoints()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var chips = GContext.container.Resolve<SmallGameData>();
+            var points = GContext.container.Resolve<PokerScoreData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_showdown", () => UnityEngine.Object.FindObjectOfType<EventShowDownPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<EventShowDownPanel>();
+            var ticket = Text(panel, "root/btn_deal/btn_1/Ani_Container/icon_ticket/text_num");
+            Assert.True(Session.RunUntil(() => ticket.text == "10"), "the panel does not show the chips");
+            Assert.Equal("100", panel.text_num.text);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "root/btn_deal/btn_1", () => chips.GetCasinoToken() == 9);
+            Assert.Equal("9", ticket.text);
+            var larger = panel.transform.Find("root/btn_larger").GetComponent<CanvasGroup>();
+            for (int i = 0; i < 8 && player.gold == gold; i++)
+            {
+                // The player guesses once the guess buttons take input again, until the round ends.
+                Assert.True(Session.RunUntil(() => larger.blocksRaycasts || player.gold > gold), "the round stalled");
+                if (player.gold == gold)
+                    Home.Press(panel, "root/btn_larger/btn_3", () => !larger.blocksRaycasts);
+            }
+            Assert.True(player.gold >= gold + 100, "the round paid no coins");
+            Home.Press(panel, "root/RewardPanel/root_success/reward/btn_play/btn_green", () => points.Score == 10);
+            Assert.True(Session.RunUntil(() => Text(panel, "root/middle/btn_bubble_task/text_progress").text == "10/100"), "the points task does not show the points");
+
+            // Without chips the deal is refused: nothing is taken and no card is dealt.
+            var deal = panel.transform.Find("root/btn_deal").GetComponent<CanvasGroup>();
+            Assert.True(Session.RunUntil(() => deal.blocksRaycasts), "the panel did not return to the deal");
+            chips.AddCasinoToken(-chips.GetCasinoToken());
+            Home.Press(panel, "root/btn_deal/btn_1");
+            Assert.Equal(0, chips.GetCasinoToken());
+            Assert.True(deal.blocksRaycasts);
+            Home.Press(panel, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {
