@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using asap.core;
+using GameCore;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    /// <summary>The mini games with acts of their own, each started from the home panel's button for it.</summary>
+    public class MiniGameTests : IDisposable
+    {
+        private readonly List<string> exceptions = new List<string>();
+
+        public MiniGameTests() => Application.logMessageReceived += OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception)
+                exceptions.Add(condition + "\n" + stack);
+        }
+
+        /// <summary>No exception was logged while the game ran.</summary>
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            Assert.Empty(exceptions);
+        }
+
+        private static TMPro.TMP_Text Text(Component screen, string path) => screen.transform.Find(path).GetComponent<TMPro.TMP_Text>();
+
+        /// <summary>
+        /// The challenge (event 320): its home button offers the match on a map of the player's (101); the entry's
+        /// button matches the player with nine robots and moves to the challenge act, whose panel shows the first
+        /// stage's score (0/100) and whose enter button goes home to fish on that map; a catch there adds its points
+        /// to the score, which the challenge's home button shows on its stage bar.
+        /// </summary>
+        [Fact]
+        public void AChallengeCountsTheCatchesOnItsMap()
+        {
+            var home = Home.Panel();
+            var challenge = GContext.container.Resolve<FishingChallengeCenter>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_challange", () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
+            Home.Press(UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>(), "root/btn_enter/btn_green",
+                () => UnityEngine.Object.FindObjectOfType<EventChallangePanel>() != null);
+            Assert.Equal(1, challenge.ChallengeState());
+            Assert.Equal(101, challenge.challengeData.mapId);
+            Assert.Equal(9, challenge.challengeData.robotAccountList.Count);
+            var panel = UnityEngine.Object.FindObjectOfType<EventChallangePanel>();
+            Assert.True(Session.RunUntil(() => Text(panel, "root/title/bg_bar/text_progress").text == "0/100"), "the panel shows no score");
+            Home.Press(panel, "root/btn_enter/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+
+            Catch();
+            int score = challenge.challengeData.score;
+            Assert.True(score > 0, "the catch added no points");
+            // Back home, the challenge's button fills its stage bar to the score.
+            var bar = Home.Panel().transform.Find("safearea/RightPanel/layout/btn_challange/reward/bg_bar/bar").GetComponent<Image>();
+            Assert.True(Session.RunUntil(() => Mathf.Approximately(bar.fillAmount, score / 100f)), "the home button does not show the score");
+        }
+
+        /// <summary>
+        /// The sand dig (event 321): its home button enters the dig act, whose board is built from its stage's layout
+        /// (Clamp3201: four sand cells) and whose panel shows the player's shovels (the event's welcome gift of five) and
+        /// the stage's reward (500 coins); its close button goes home. (A dig is a tap on a cell found by a physics ray,
+        /// which the engine stand-in does not cast.)
+        /// </summary>
+        [Fact]
+        public void TheSandDigShowsItsShovelsAndStageReward()
+        {
+            var home = Home.Panel();
+            Home.Press(home, "safearea/RightPanel/layout/btn_sanddig", () => UnityEngine.Object.FindObjectOfType<EventSandDigPanelLogic>() != null);
+            var dig = GContext.container.Resolve<Script.RuntimeScript.DiggingGameManager>();
+            Assert.True(Session.RunUntil(() => dig.GameState == Script.RuntimeScript.SandDigGameState.Going), "the board was not built");
+            Assert.Equal(4, dig.BroadLogic.GetAllGrids().Count);
+            var panel = UnityEngine.Object.FindObjectOfType<EventSandDigPanelLogic>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal(5, dig.DataModel.GetDigCount());
+            Assert.Equal("5", Text(panel, "root/icon_ticket/Txt_num").text);
+            var reward = panel.transform.Find("root/title/bg_bar/layout_reward/Obj_reward1").GetComponent<RewardItemNew>();
+            Assert.Equal(1002, reward.id);
+            Home.Press(panel, "root/Btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        /// <summary>
+        /// The showdown (event 322): its home button enters the poker act, whose panel shows the event's ten welcome chips
+        /// and the pot (100 coins); a deal takes a chip, guesses on the next card run until one fails (or all seven tiers
+        /// are won), the round's coins are paid, and closing the round's reward adds its points (10 a round) to the points
+        /// task, which the panel shows against its target (tbpokerpointreward 151001: 100). A deal without chips is refused.
+        /// </summary>
+        [Fact]
+        public void AShowdownRoundTakesAChipAndPaysCoinsAndPoints()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var chips = GContext.container.Resolve<SmallGameData>();
+            var points = GContext.container.Resolve<PokerScoreData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_showdown", () => UnityEngine.Object.FindObjectOfType<EventShowDownPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<EventShowDownPanel>();
+            var ticket = Text(panel, "root/btn_deal/btn_1/Ani_Container/icon_ticket/text_num");
+            Assert.True(Session.RunUntil(() => ticket.text == "10"), "the panel does not show the chips");
+            Assert.Equal("100", panel.text_num.text);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "root/btn_deal/btn_1", () => chips.GetCasinoToken() == 9);
+            Assert.Equal("9", ticket.text);
+            var larger = panel.transform.Find("root/btn_larger").GetComponent<CanvasGroup>();
+            for (int i = 0; i < 8 && player.gold == gold; i++)
+            {
+                // The player guesses once the guess buttons take input again, until the round ends.
+                Assert.True(Session.RunUntil(() => larger.blocksRaycasts || player.gold > gold), "the round stalled");
+                if (player.gold == gold)
+                    Home.Press(panel, "root/btn_larger/btn_3", () => !larger.blocksRaycasts);
+            }
+            Assert.True(player.gold >= gold + 100, "the round paid no coins");
+            Home.Press(panel, "root/RewardPanel/root_success/reward/btn_play/btn_green", () => points.Score == 10);
+            Assert.True(Session.RunUntil(() => Text(panel, "root/middle/btn_bubble_task/text_progress").text == "10/100"), "the points task does not show the points");
+
+            // Without chips the deal is refused: nothing is taken and no card is dealt.
+            var deal = panel.transform.Find("root/btn_deal").GetComponent<CanvasGroup>();
+            Assert.True(Session.RunUntil(() => deal.blocksRaycasts), "the panel did not return to the deal");
+            chips.AddCasinoToken(-chips.GetCasinoToken());
+            Home.Press(panel, "root/btn_deal/btn_1");
+            Assert.Equal(0, chips.GetCasinoToken());
+            Assert.True(deal.blocksRaycasts);
+            Home.Press(panel, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
+        private static void Catch()
+        {
+            var home = Home.Panel();
+            var fishing = GContext.container.Resolve<FishingData>();
+            Tap(home.transform.Find("DownMiddlePanel/btn_play").GetComponent<Button>(), () => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true);
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel)), "no catch");
+            Touchscreen.Release();
+            var reward = UnityEngine.Object.FindObjectOfType<FishingRewardPanel>();
+            Session.RunUntil(() => false, 10);
+            var play = (Button)typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(reward);
+            Tap(play, () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        private static void Tap(Button button, Func<bool> done)
+        {
+            EngineLoop.NextFrame(() => button.onClick.Invoke());
+            Assert.True(Session.RunUntil(done), "nothing came of pressing " + button.name);
+        }
+    }
+}
