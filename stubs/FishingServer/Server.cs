@@ -35,6 +35,10 @@ namespace FishingServer
             public JObject profile = new JObject();
             public List<JObject> mails;
             public JObject club;
+            // The raids (bomb/*, aquarium/*): the camp shown to raiders, who raided the player (type, raider), the aquarium.
+            public int campID;
+            public List<(int type, string raider)> raids = new List<(int, string)>();
+            public JObject aquarium;
         }
 
         private const string SessionCookie = "session";
@@ -163,6 +167,51 @@ namespace FishingServer
                         role = 0,
                         playerIDs = me.club == null ? null : new Dictionary<long, string> { [me.internalId] = me.playerId },
                     });
+            }
+            return Raids(route, req, me);
+        }
+
+        /// <summary>
+        /// The raids of the catch games from what the players sent: their camps (bomb/SetCampID, GetCampID), who raided
+        /// whom (bomb/SetEnemyID records the raider on the raided player, GetEnemyID lists the player's raiders of a type
+        /// with their camps), the aquariums the players keep (aquarium/UpdateAquariumData, UpdateSlotData; GetAquariumData
+        /// gives a player's, code 1 where none is held) and a fish taken from one (aquarium/RobFish: the robber is the
+        /// slot's result).
+        /// </summary>
+        private string Raids(string route, JObject req, Account me)
+        {
+            Account Of(JToken id) => accounts.TryGetValue((string)id ?? "", out var a) ? a : null;
+            switch (route)
+            {
+                case "bomb/SetCampID":
+                    me.campID = (int)req["campID"];
+                    return JsonConvert.SerializeObject(new { code = 0 });
+                case "bomb/GetCampID":
+                    return JsonConvert.SerializeObject(new
+                    {
+                        campIDs = req["playerIDs"].Select(Of).Where(a => a != null && a.campID > 0).ToDictionary(a => a.playerId, a => a.campID),
+                    });
+                case "bomb/SetEnemyID":
+                    Of(req["enemyID"])?.raids.Add(((int)req["enemyType"], me.playerId));
+                    return JsonConvert.SerializeObject(new { code = 0 });
+                case "bomb/GetEnemyID":
+                    var raiders = me.raids.Where(r => r.type == (int)req["enemyType"]).Select(r => r.raider).Distinct().ToList();
+                    return JsonConvert.SerializeObject(new { enemyType = (int)req["enemyType"], enemyIDs = raiders, campID = raiders.Select(id => Of(id)?.campID ?? 0) });
+                case "aquarium/UpdateAquariumData":
+                    me.aquarium = (JObject)req["data"];
+                    return JsonConvert.SerializeObject(new { code = 0 });
+                case "aquarium/UpdateSlotData":
+                    if (me.aquarium != null)
+                        me.aquarium["slotDatas"] = req["slotDatas"];
+                    return JsonConvert.SerializeObject(new { code = me.aquarium == null ? 1 : 0 });
+                case "aquarium/GetAquariumData":
+                    var owner = Of(req["playFabId"]);
+                    return JsonConvert.SerializeObject(owner?.aquarium == null ? (object)new { code = 1 } : new { code = 0, playFabId = owner.playerId, data = owner.aquarium });
+                case "aquarium/RobFish":
+                    var robbed = Of(req["playFabId"])?.aquarium?["aquariumResultDatas"]?.ElementAtOrDefault((int)req["slotIndex"]) as JObject;
+                    if (robbed != null && (bool)req["isRob"])
+                        robbed.Replace(new JObject { ["playerID"] = me.playerId, ["avatar"] = me.profile["Avatar"], ["displayName"] = me.profile["DisplayName"] });
+                    return JsonConvert.SerializeObject(new { code = robbed == null ? 1 : 0 });
             }
             return null;
         }

@@ -1,0 +1,81 @@
+using System.Reflection;
+using asap.core;
+using cfg;
+using GameCore;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    /// <summary>The games that a catch starts, the partner event and the invitations.</summary>
+    public class CatchGameTests
+    {
+        /// <summary>
+        /// The player's next catch is the fixed fish list's row of the item (a new player's catch of that number): the fish
+        /// that the player catches first, as CatchTests catches one from the home panel, is the one before it, and the next
+        /// fish, rolled when that catch ends, is the item, caught the same way; returns once its catch is over. After it the
+        /// player's count of catches is past the fixed list, so that the fish rolled next is the map's.
+        /// </summary>
+        private static void Catch(int itemId)
+        {
+            Home.Panel();
+            var fishes = GContext.container.Resolve<PlayerFishData>();
+            var fixedFish = GContext.container.Resolve<Tables>().TbFixedFishList.DataList;
+            var count = typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic);
+            count.SetValue(fishes, fixedFish.FindIndex(row => row.FishID == itemId) - 1);
+            Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Session.RunUntil(() => false, 10);
+            var home = typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
+            EngineLoop.NextFrame(() => ((Button)home).onClick.Invoke());
+            Home.Panel();
+            Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
+            Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
+            count.SetValue(fishes, System.Math.Max(fishes.GetAnglingCount(), fixedFish.Count));
+        }
+
+        /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
+        private static void Reel(System.Func<bool> caught)
+        {
+            var play = Home.Panel().transform.Find("DownMiddlePanel/btn_play").GetComponent<Button>();
+            EngineLoop.NextFrame(() => play.onClick.Invoke());
+            Assert.True(Session.RunUntil(() => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true), "no bite");
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(caught), "no catch");
+            Touchscreen.Release();
+        }
+
+        /// <summary>Runs frames until the object of the type is shown.</summary>
+        private static T Shown<T>() where T : Component
+        {
+            T found = null;
+            Assert.True(Session.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null && found.gameObject.activeInHierarchy), typeof(T).Name + " is not shown");
+            return found;
+        }
+
+        /// <summary>
+        /// The island bomb heist: a catch of the bomb (item 3301, subtype 12) opens the game's entry panel, which loads the
+        /// small-game act; the island of a rival (a robot, as the server holds no other player) shows its building's three
+        /// targets, and a tap on one sets the bomb off: its reward (tbbombgameplay, the first reward play's row by tbbombinit)
+        /// is paid in coins, the reward panel shows it, and its button leads back to the fishing act and home.
+        /// </summary>
+        [Fact]
+        public void ABombCaughtBlowsUpARivalsBuildingForCoins()
+        {
+            Catch(3301);
+            var player = GContext.container.Resolve<PlayerData>();
+            var island = Shown<EventIslandBombHeistPanel>();
+            ulong gold = player.gold;
+            // The targets show over the building's bomb positions once the island is up.
+            var target = island.transform.Find("root/target1/btn_target").gameObject;
+            Assert.True(Session.RunUntil(() => !target.activeInHierarchy) && Session.RunUntil(() => target.activeInHierarchy), "no target");
+            Home.Press(island, "root/target1/btn_target", () => player.gold > gold);
+            var reward = Shown<EventBankHeistRewardPanel>();
+            var paid = reward.transform.Find("root/reward/text_num").GetComponent<TMPro.TMP_Text>();
+            Assert.True(Session.RunUntil(() => paid.text == (player.gold - gold).ToString()), "the reward panel does not show the coins paid");
+            Home.Press(reward, "root/reward/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+    }
+}
