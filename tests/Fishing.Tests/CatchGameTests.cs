@@ -77,5 +77,27 @@ namespace Fishing.Tests
             Assert.True(Session.RunUntil(() => paid.text == (player.gold - gold).ToString()), "the reward panel does not show the coins paid");
             Home.Press(reward, "root/reward/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
+
+        /// <summary>
+        /// The fish hunting: a catch of the hunt (item 3302, subtype 11) loads the hunting act on a rival's aquarium (a
+        /// robot's, tbrobot's one hatching slot, as the server holds no other player's aquarium), whose fish swim in map
+        /// 101's aquarium under the crossbow. The crossbow aims at the fish that a physics ray from its camera hits, which the
+        /// engine stand-in does not cast: the hunt button finds nothing aimed at and says so. Without a shot the settlement's
+        /// close button, which goes back to the fishing act, is not shown: the test presses it to go home.
+        /// </summary>
+        [Fact]
+        public void AHuntCaughtOpensARivalsAquariumUnderTheCrossbow()
+        {
+            Catch(3302);
+            var hunt = Shown<EventFishHuntingPanel>();
+            Assert.True(GContext.container.Resolve<SmallGameData>().opponentData.isRobot);
+            Assert.Single(GContext.container.Resolve<AquariumShooterFishManager>().serverData.slotDatas);
+            Assert.NotNull(Object.FindObjectOfType<FishMovement>());
+            var toast = LocalizationMgr.GetText("UI_AquariumPanel_46");
+            Home.Press(hunt, "root/btn_hunt", () => Object.FindObjectOfType<ToastPanel>()?.GetComponentInChildren<TMPro.TMP_Text>().text == toast);
+            var close = hunt.transform.Find("root/root_settlement/btn_play/btn_green").GetComponent<Button>();
+            EngineLoop.NextFrame(() => close.onClick.Invoke());
+            Home.Panel();
+        }
     }
 }
