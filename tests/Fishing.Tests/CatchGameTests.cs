@@ -33,7 +33,15 @@ namespace Fishing.Tests
             Home.Panel();
             Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
             Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
-            count.SetValue(fishes, System.Math.Max(fishes.GetAnglingCount(), fixedFish.Count));
+            PastTheFixedFish();
+        }
+
+        /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
+        private static void PastTheFixedFish()
+        {
+            var fishes = GContext.container.Resolve<PlayerFishData>();
+            int past = System.Math.Max(fishes.GetAnglingCount(), GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count);
+            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fishes, past);
         }
 
         /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
@@ -98,6 +106,30 @@ namespace Fishing.Tests
             var close = hunt.transform.Find("root/root_settlement/btn_play/btn_green").GetComponent<Button>();
             EngineLoop.NextFrame(() => close.onClick.Invoke());
             Home.Panel();
+        }
+
+        /// <summary>
+        /// The airdrop: the home panel's multiplier button (opened by event 330) sets the cast to x2, whose energy row drops
+        /// airdrop 2 (tbairdrop: always, its one drop); after a catch the reward panel's button calls the plane in, the
+        /// airdrop panel offers its claim, and the claim pays the crate's 500 coins (drop 3304) before the fishing goes on at
+        /// home. The multiplier button (the highest multiplier's) then goes back to x1.
+        /// </summary>
+        [Fact]
+        public void AnAirdropFallsAfterACatchAtTheHigherMultiplier()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "DownMiddlePanel/btn_play/beilv", () => player.GetMagnification() == 2);
+            Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
+            PastTheFixedFish();
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Home.Press(reward, "root_success/info/btn_play/btn_green", () => Object.FindObjectOfType<AirdropRewardPanel>() != null);
+            var airdrop = Object.FindObjectOfType<AirdropRewardPanel>();
+            Assert.True(Session.RunUntil(() => airdrop.transform.Find("receive").gameObject.activeSelf), "no claim offered");
+            ulong gold = player.gold;
+            Home.Press(airdrop, "receive/btn_play/btn_green", () => player.gold == gold + 500);
+            home = Home.Panel();
+            Home.Press(home, "DownMiddlePanel/btn_play/beilv_max", () => player.GetMagnification() == 1);
         }
     }
 }
