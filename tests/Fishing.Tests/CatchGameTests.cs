@@ -1,0 +1,135 @@
+using System.Reflection;
+using asap.core;
+using cfg;
+using GameCore;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Fishing.Tests
+{
+    /// <summary>The games that a catch starts, the partner event and the invitations.</summary>
+    public class CatchGameTests
+    {
+        /// <summary>
+        /// The player's next catch is the fixed fish list's row of the item (a new player's catch of that number): the fish
+        /// that the player catches first, as CatchTests catches one from the home panel, is the one before it, and the next
+        /// fish, rolled when that catch ends, is the item, caught the same way; returns once its catch is over. After it the
+        /// player's count of catches is past the fixed list, so that the fish rolled next is the map's.
+        /// </summary>
+        private static void Catch(int itemId)
+        {
+            Home.Panel();
+            var fishes = GContext.container.Resolve<PlayerFishData>();
+            var fixedFish = GContext.container.Resolve<Tables>().TbFixedFishList.DataList;
+            var count = typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic);
+            count.SetValue(fishes, fixedFish.FindIndex(row => row.FishID == itemId) - 1);
+            Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Session.RunUntil(() => false, 10);
+            var home = typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
+            EngineLoop.NextFrame(() => ((Button)home).onClick.Invoke());
+            Home.Panel();
+            Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
+            Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
+            PastTheFixedFish();
+        }
+
+        /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
+        private static void PastTheFixedFish()
+        {
+            var fishes = GContext.container.Resolve<PlayerFishData>();
+            int past = System.Math.Max(fishes.GetAnglingCount(), GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count);
+            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fishes, past);
+        }
+
+        /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
+        private static void Reel(System.Func<bool> caught)
+        {
+            var play = Home.Panel().transform.Find("DownMiddlePanel/btn_play").GetComponent<Button>();
+            EngineLoop.NextFrame(() => play.onClick.Invoke());
+            Assert.True(Session.RunUntil(() => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true), "no bite");
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(caught), "no catch");
+            Touchscreen.Release();
+        }
+
+        /// <summary>Runs frames until the object of the type is shown.</summary>
+        private static T Shown<T>() where T : Component
+        {
+            T found = null;
+            Assert.True(Session.RunUntil(() => (found = Object.FindObjectOfType<T>()) != null && found.gameObject.activeInHierarchy), typeof(T).Name + " is not shown");
+            return found;
+        }
+
+        /// <summary>
+        /// The island bomb heist: a catch of the bomb (item 3301, subtype 12) opens the game's entry panel, which loads the
+        /// small-game act; the island of a rival (a robot, as the server holds no other player) shows its building's three
+        /// targets, and a tap on one sets the bomb off: its reward (tbbombgameplay, the first reward play's row by tbbombinit)
+        /// is paid in coins, the reward panel shows it, and its button leads back to the fishing act and home.
+        /// </summary>
+        [Fact]
+        public void ABombCaughtBlowsUpARivalsBuildingForCoins()
+        {
+            Catch(3301);
+            var player = GContext.container.Resolve<PlayerData>();
+            var island = Shown<EventIslandBombHeistPanel>();
+            ulong gold = player.gold;
+            // The targets show over the building's bomb positions once the island is up.
+            var target = island.transform.Find("root/target1/btn_target").gameObject;
+            Assert.True(Session.RunUntil(() => !target.activeInHierarchy) && Session.RunUntil(() => target.activeInHierarchy), "no target");
+            Home.Press(island, "root/target1/btn_target", () => player.gold > gold);
+            var reward = Shown<EventBankHeistRewardPanel>();
+            var paid = reward.transform.Find("root/reward/text_num").GetComponent<TMPro.TMP_Text>();
+            Assert.True(Session.RunUntil(() => paid.text == (player.gold - gold).ToString()), "the reward panel does not show the coins paid");
+            Home.Press(reward, "root/reward/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        /// <summary>
+        /// The fish hunting: a catch of the hunt (item 3302, subtype 11) loads the hunting act on a rival's aquarium (a
+        /// robot's, tbrobot's one hatching slot, as the server holds no other player's aquarium), whose fish swim in map
+        /// 101's aquarium under the crossbow. The crossbow aims at the fish that a physics ray from its camera hits, which the
+        /// engine stand-in does not cast: the hunt button finds nothing aimed at and says so. Without a shot the settlement's
+        /// close button, which goes back to the fishing act, is not shown: the test presses it to go home.
+        /// </summary>
+        [Fact]
+        public void AHuntCaughtOpensARivalsAquariumUnderTheCrossbow()
+        {
+            Catch(3302);
+            var hunt = Shown<EventFishHuntingPanel>();
+            Assert.True(GContext.container.Resolve<SmallGameData>().opponentData.isRobot);
+            Assert.Single(GContext.container.Resolve<AquariumShooterFishManager>().serverData.slotDatas);
+            Assert.NotNull(Object.FindObjectOfType<FishMovement>());
+            var toast = LocalizationMgr.GetText("UI_AquariumPanel_46");
+            Home.Press(hunt, "root/btn_hunt", () => Object.FindObjectOfType<ToastPanel>()?.GetComponentInChildren<TMPro.TMP_Text>().text == toast);
+            var close = hunt.transform.Find("root/root_settlement/btn_play/btn_green").GetComponent<Button>();
+            EngineLoop.NextFrame(() => close.onClick.Invoke());
+            Home.Panel();
+        }
+
+        /// <summary>
+        /// The airdrop: the home panel's multiplier button (opened by event 330) sets the cast to x2, whose energy row drops
+        /// airdrop 2 (tbairdrop: always, its one drop); after a catch the reward panel's button calls the plane in, the
+        /// airdrop panel offers its claim, and the claim pays the crate's 500 coins (drop 3304) before the fishing goes on at
+        /// home. The multiplier button (the highest multiplier's) then goes back to x1.
+        /// </summary>
+        [Fact]
+        public void AnAirdropFallsAfterACatchAtTheHigherMultiplier()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "DownMiddlePanel/btn_play/beilv", () => player.GetMagnification() == 2);
+            Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
+            PastTheFixedFish();
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Home.Press(reward, "root_success/info/btn_play/btn_green", () => Object.FindObjectOfType<AirdropRewardPanel>() != null);
+            var airdrop = Object.FindObjectOfType<AirdropRewardPanel>();
+            Assert.True(Session.RunUntil(() => airdrop.transform.Find("receive").gameObject.activeSelf), "no claim offered");
+            ulong gold = player.gold;
+            Home.Press(airdrop, "receive/btn_play/btn_green", () => player.gold == gold + 500);
+            home = Home.Panel();
+            Home.Press(home, "DownMiddlePanel/btn_play/beilv_max", () => player.GetMagnification() == 1);
+        }
+    }
+}
