@@ -77,5 +77,89 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
+            /// <summary>
+        /// The actor window's magic weapon button opens the magic weapon window on its owned tab, which
+        /// lists weapon 1 as one to compose (its cost held: none); its icon opens its details, whose
+        /// button sends the compose (85/1: weapon 1), and the server's answer (85/2) closes the details
+        /// and takes the compose badge off the weapon's cell.
+        /// </summary>
+        [Fact]
+        public void TheMagicWeaponWindowComposesAWeapon()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("MagicWeapon_Btn", actors.Transform);
+            MagicWeaponMainWindow window = Window<MagicWeaponMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<MagicWeaponBagView>()?.State == ViewState.Showed));
+            System.Func<Transform> weapon = () => Cells(Singleton<ViewManager>.Ins.Get<MagicWeaponBagView>().Transform.Find("MainArea/magic_scroll"))
+                .Single(c => ((MagicWeaponInfo)c.Data).Id == 1).Transform;
+            Transform cell = weapon();
+            Assert.True(cell.Find("compose_bg_img").gameObject.activeSelf);
+            Press("icon_img", cell);
+            MagicWeaponDetailsWindow details = Window<MagicWeaponDetailsWindow>();
+            int asked = server.Received.Count;
+            Press("upgrade_btn", details.Transform);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 85, 1).Body);
+            server.Send(RpgStart.Account, 85, 2, 1);
+            Assert.True(RpgStart.RunUntil(() => Closed(details)));
+            Assert.True(RpgStart.RunUntil(() => !weapon().Find("compose_bg_img").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The actor window's first team slot opens the lineup on the hero's actor 1, of race 1 (the
+        /// first of the six race tabs, named from the race rows), with its three passives and its active
+        /// skill; the active skill's icon opens its tip by the skill's name; the back key closes them.
+        /// </summary>
+        [Fact]
+        public void TheLineupShowsTheActorAndItsSkillsTip()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300);
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            var cell = Cells(lineup.Transform.Find("DoMove/BotContainer/FixBot/Role_List")).Single();
+            Assert.Equal(1, ((ActorInfo)cell.Data).db.id);
+            Assert.Equal("剑客", lineup.Transform.Find("DoMove/BotContainer/Select_Grp/Career_Grp/RaceBtnGroup").GetChild(0).Find("Txt").GetComponent<Text>().text);
+            Press("Skill_Item1", lineup.Transform);
+            SkillInfoPopWindow tip = Window<SkillInfoPopWindow>();
+            Assert.Equal("斩击", tip.Transform.Find("ContentPanel/Title/NameTxt").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(tip);
+            FeatureWindowTests2.Back(lineup);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The server's bag (5/3: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
+        /// star 1, and its star-up button sends the star-up (46/1: actor 1); the server's answer (46/3:
+        /// star 2) shows star 2 and the star-up window. The server then puts the shared hero's actor back at star 1.
+        /// </summary>
+        [Fact]
+        public void TheLineupsStarUpShowsTheServersStar()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 10 });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 10));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            Text star = lineup.Transform.Find("DoMove/RightContainer/StarBg_Ima/Star_Tm").GetComponent<Text>();
+            Assert.Equal("1", star.text);
+            int asked = server.Received.Count;
+            Press("StarUp_Btn", lineup.Transform);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_STAR_UPGRADE).Body);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => star.text == "2"));
+            FeatureWindowTests2.Back(Window<ActorStarUpWindow>());
+            FeatureWindowTests2.Back(lineup);
+            FeatureWindowTests2.Back(actors);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
+        }
     }
 }
