@@ -7,6 +7,7 @@ using HotUpdate.UIExtern;
 using Proto;
 using StandIns;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -160,6 +161,37 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(actors);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 1);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
+        }
+            /// <summary>
+        /// The server's bag (5/3: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
+        /// 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
+        /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
+        /// server's answer (73/2: level 1) shows on the bead.
+        /// </summary>
+        [Fact]
+        public void TheAwakeningWindowUpgradesABead()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 1 });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            var awakening = new AwakenProto();
+            awakening.Level.Add(new int[9]);
+            server.Send(RpgStart.Account, 73, 0, awakening);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1 && AwakenData.Ins.GetInitData() == 1));
+            Press("觉醒");
+            AwakenWindow window = Window<AwakenWindow>();
+            Text level = window.Transform.Find("MainArea/center_group/bead_group/item1/content_group/level_img/level_txt").GetComponent<Text>();
+            Assert.Equal("0", level.text);
+            int asked = server.Received.Count;
+            Touchscreen.Press(window.Transform.Find("MainArea/upgrade_group/upgrade_btn").gameObject, new Vector2(540, 300));
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 73, 1).Body);
+            Touchscreen.Release();
+            server.Send(RpgStart.Account, 73, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => level.text == "1"));
+            FeatureWindowTests2.Back(window);
         }
     }
 }
