@@ -193,5 +193,89 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => level.text == "1"));
             FeatureWindowTests2.Back(window);
         }
+            /// <summary>
+        /// The stand-in answers the card module's start (66/0: the main team's six cells empty), so the
+        /// actor window's card button opens the card window; the server's card bag (5/1: card 2001)
+        /// fills its list, whose card opens its info, whose wear button sends the wear into the first
+        /// empty cell (66/2: team 0, cell 0, bag slot 0); the server's answer (66/4) shows it in the
+        /// team's first cell. The server then takes it off the shared hero's team (66/6).
+        /// </summary>
+        [Fact]
+        public void TheCardWindowWearsACardInTheFirstEmptyCell()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, PokerCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(29).Initialized));
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.card, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetCardByIndex(0) != null));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Card_Btn", actors.Transform);
+            CardWindow window = Window<CardWindow>();
+            Transform cell = window.Transform.Find("MainArea/MainPanel/MainTopGroup/CardCell1");
+            Assert.True(cell.Find("AddGroup").gameObject.activeSelf);
+            Press("CardBg_Ima", window.Transform.Find("MainArea/MainPanel/MainMiddleGroup/MidMask/CardList/Viewport/Content").GetComponentsInChildren<Transform>().First(t => t.name.StartsWith("RowCardItem") && t.gameObject.activeInHierarchy).GetChild(0));
+            CardInfoWindow info = Window<CardInfoWindow>();
+            int asked = server.Received.Count;
+            Press("Dismount_Btn", info.Transform);
+            Assert.Equal(new byte[] { 0, 0, 0 }, Sent(server, asked, PokerCMD.MOD_ID, PokerCMD.C2S_POKER_PUT_ON).Body);
+            server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_PUT_ON_OK, 0, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => !cell.Find("AddGroup").gameObject.activeSelf && Closed(info)));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+            server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_TAKE_OFF_OK, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => CardData.Ins.GetIndex(0) == -1));
+        }
+            /// <summary>
+        /// The stand-in answers the quenching module's start (98/0: no pill eaten), so the actor
+        /// window's quenching button opens the quenching window on race 1, whose pill (its cost, item
+        /// 1001, held: the server's bag) shows its attack; its eat button sends the eat (98/1: race 1,
+        /// one of pill 1), and the server's answer (98/2: one eaten) changes the attack shown.
+        /// </summary>
+        [Fact]
+        public void TheQuenchingWindowEatsAPill()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 98);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(145).Initialized));
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 1 });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("QuenchedBody_Btn", actors.Transform);
+            QuenchedBodyWindow window = Window<QuenchedBodyWindow>();
+            Text attack = window.Transform.Find("DoMove/BotContainer/BotGrp/AttrInfo/FightAttr").GetChild(0).Find("AttrValue").GetComponent<Text>();
+            Assert.Equal("+10.00A", attack.text);
+            int asked = server.Received.Count;
+            Press("LvUp_Btn", window.Transform);
+            Assert.Equal(new byte[] { 1, 1, 1 }, Sent(server, asked, 98, 1).Body);
+            server.Send(RpgStart.Account, 98, 2, 1, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => attack.text != "+10.00A"));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The stand-in answers the rune module's start (59/0: layer 0, no rune) and the encyclopedia's
+        /// (49/0: nothing collected), so both modules start: the actor window's encyclopedia button opens
+        /// the encyclopedia window, and its rune button's system is ready (its window is the rune
+        /// system's own).
+        /// </summary>
+        [Fact]
+        public void TheRuneAndEncyclopediaModulesStartOnTheServersAnswers()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300, RuneCMD.MOD_ID, 49);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(56).Initialized
+                && SystemOpener.Ins.GetSystemEnterBySystemId(7).Initialized));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("IllustationBtn", actors.Transform);
+            IllustrationMainWindow window = Window<IllustrationMainWindow>();
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
     }
 }

@@ -133,7 +133,7 @@ namespace UnityEngine.UI
 
         public Image captionImage
         {
-            get => captionImageValue;
+            get => captionImageValue ??= Placeholders.Grow<Image>(this, "Image");
             set
             {
                 captionImageValue = value;
