@@ -32,6 +32,15 @@ namespace Rpg.Tests
             return server.Received.Skip(from).Last(r => r.ModId == modId && r.MessageId == messageId);
         }
 
+        /// <summary>The server's bag of this type (5/1), its slot 0 holding the item.</summary>
+        private static void Bag(RpgServer server, BagType type, ItemProto item)
+        {
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(item);
+            server.Send(RpgStart.Account, 5, 1, (int)type, bag, 100, 1, true);
+        }
+
         /// <summary>The list's drawn cells that hold data.</summary>
         private static LoopScrollCellItemDelegate[] Cells(Transform list)
         {
@@ -55,10 +64,7 @@ namespace Rpg.Tests
         public void TheWeaponSpiritWindowWearsASpiritOnAnActor()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 88);
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 3001, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
-            server.Send(RpgStart.Account, 5, 1, (int)BagType.weaponSpirit, bag, 100, 1, true);
+            Bag(server, BagType.weaponSpirit, new ItemProto { Id = 3001, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.WeaponSpiritCount == 1));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
@@ -132,7 +138,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(actors);
         }
             /// <summary>
-        /// The server's bag (5/3: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
+        /// The server's bag (5/1: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
         /// star 1, and its star-up button sends the star-up (46/1: actor 1); the server's answer (46/3:
         /// star 2) shows star 2 and the star-up window. The server then puts the shared hero's actor back at star 1.
         /// </summary>
@@ -140,10 +146,7 @@ namespace Rpg.Tests
         public void TheLineupsStarUpShowsTheServersStar()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 1001, Count = 10 });
-            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 10 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 10));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
@@ -163,7 +166,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
         }
             /// <summary>
-        /// The server's bag (5/3: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
+        /// The server's bag (5/1: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
         /// 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
         /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
         /// server's answer (73/2: level 1) shows on the bead.
@@ -173,10 +176,7 @@ namespace Rpg.Tests
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 1001, Count = 1 });
-            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
             var awakening = new AwakenProto();
             awakening.Level.Add(new int[9]);
             server.Send(RpgStart.Account, 73, 0, awakening);
@@ -205,10 +205,7 @@ namespace Rpg.Tests
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, PokerCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(29).Initialized));
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } });
-            server.Send(RpgStart.Account, 5, 1, (int)BagType.card, bag, 100, 1, true);
+            Bag(server, BagType.card, new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetCardByIndex(0) != null));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
@@ -239,10 +236,7 @@ namespace Rpg.Tests
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 98);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(145).Initialized));
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 1001, Count = 1 });
-            server.Send(RpgStart.Account, 5, 3, (int)BagType.bag, true, bag, 100, 1, true);
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
