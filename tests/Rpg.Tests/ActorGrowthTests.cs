@@ -7,6 +7,7 @@ using HotUpdate.UIExtern;
 using Proto;
 using StandIns;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -29,6 +30,15 @@ namespace Rpg.Tests
         {
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(from).Any(r => r.ModId == modId && r.MessageId == messageId)));
             return server.Received.Skip(from).Last(r => r.ModId == modId && r.MessageId == messageId);
+        }
+
+        /// <summary>The server's bag of this type (5/1), its slot 0 holding the item.</summary>
+        private static void Bag(RpgServer server, BagType type, ItemProto item)
+        {
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(item);
+            server.Send(RpgStart.Account, 5, 1, (int)type, bag, 100, 1, true);
         }
 
         /// <summary>The list's drawn cells that hold data.</summary>
@@ -54,10 +64,7 @@ namespace Rpg.Tests
         public void TheWeaponSpiritWindowWearsASpiritOnAnActor()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 88);
-            var bag = new InventoryProto { Size = 100 };
-            bag.Idx.Add(0);
-            bag.Item.Add(new ItemProto { Id = 3001, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
-            server.Send(RpgStart.Account, 5, 1, (int)BagType.weaponSpirit, bag, 100, 1, true);
+            Bag(server, BagType.weaponSpirit, new ItemProto { Id = 3001, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.WeaponSpiritCount == 1));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
@@ -74,6 +81,193 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 88, 5, 0, 1);
             Assert.True(RpgStart.RunUntil(() => Closed(choice)));
             Assert.True(RpgStart.RunUntil(() => cell.Transform.Find("actor_bg_img").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The actor window's magic weapon button opens the magic weapon window on its owned tab, which
+        /// lists weapon 1 as one to compose (its cost held: none); its icon opens its details, whose
+        /// button sends the compose (85/1: weapon 1), and the server's answer (85/2) closes the details
+        /// and takes the compose badge off the weapon's cell.
+        /// </summary>
+        [Fact]
+        public void TheMagicWeaponWindowComposesAWeapon()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("MagicWeapon_Btn", actors.Transform);
+            MagicWeaponMainWindow window = Window<MagicWeaponMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<MagicWeaponBagView>()?.State == ViewState.Showed));
+            System.Func<Transform> weapon = () => Cells(Singleton<ViewManager>.Ins.Get<MagicWeaponBagView>().Transform.Find("MainArea/magic_scroll"))
+                .Single(c => ((MagicWeaponInfo)c.Data).Id == 1).Transform;
+            Transform cell = weapon();
+            Assert.True(cell.Find("compose_bg_img").gameObject.activeSelf);
+            Press("icon_img", cell);
+            MagicWeaponDetailsWindow details = Window<MagicWeaponDetailsWindow>();
+            int asked = server.Received.Count;
+            Press("upgrade_btn", details.Transform);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 85, 1).Body);
+            server.Send(RpgStart.Account, 85, 2, 1);
+            Assert.True(RpgStart.RunUntil(() => Closed(details)));
+            Assert.True(RpgStart.RunUntil(() => !weapon().Find("compose_bg_img").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The actor window's first team slot opens the lineup on the hero's actor 1, of race 1 (the
+        /// first of the six race tabs, named from the race rows), with its three passives and its active
+        /// skill; the active skill's icon opens its tip by the skill's name; the back key closes them.
+        /// </summary>
+        [Fact]
+        public void TheLineupShowsTheActorAndItsSkillsTip()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300);
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            var cell = Cells(lineup.Transform.Find("DoMove/BotContainer/FixBot/Role_List")).Single();
+            Assert.Equal(1, ((ActorInfo)cell.Data).db.id);
+            Assert.Equal("剑客", lineup.Transform.Find("DoMove/BotContainer/Select_Grp/Career_Grp/RaceBtnGroup").GetChild(0).Find("Txt").GetComponent<Text>().text);
+            Press("Skill_Item1", lineup.Transform);
+            SkillInfoPopWindow tip = Window<SkillInfoPopWindow>();
+            Assert.Equal("斩击", tip.Transform.Find("ContentPanel/Title/NameTxt").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(tip);
+            FeatureWindowTests2.Back(lineup);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The server's bag (5/1: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
+        /// star 1, and its star-up button sends the star-up (46/1: actor 1); the server's answer (46/3:
+        /// star 2) shows star 2 and the star-up window. The server then puts the shared hero's actor back at star 1.
+        /// </summary>
+        [Fact]
+        public void TheLineupsStarUpShowsTheServersStar()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 10 });
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 10));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            Text star = lineup.Transform.Find("DoMove/RightContainer/StarBg_Ima/Star_Tm").GetComponent<Text>();
+            Assert.Equal("1", star.text);
+            int asked = server.Received.Count;
+            Press("StarUp_Btn", lineup.Transform);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_STAR_UPGRADE).Body);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => star.text == "2"));
+            FeatureWindowTests2.Back(Window<ActorStarUpWindow>());
+            FeatureWindowTests2.Back(lineup);
+            FeatureWindowTests2.Back(actors);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
+        }
+            /// <summary>
+        /// The server's bag (5/1: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
+        /// 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
+        /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
+        /// server's answer (73/2: level 1) shows on the bead.
+        /// </summary>
+        [Fact]
+        public void TheAwakeningWindowUpgradesABead()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
+            var awakening = new AwakenProto();
+            awakening.Level.Add(new int[9]);
+            server.Send(RpgStart.Account, 73, 0, awakening);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1 && AwakenData.Ins.GetInitData() == 1));
+            Press("觉醒");
+            AwakenWindow window = Window<AwakenWindow>();
+            Text level = window.Transform.Find("MainArea/center_group/bead_group/item1/content_group/level_img/level_txt").GetComponent<Text>();
+            Assert.Equal("0", level.text);
+            int asked = server.Received.Count;
+            Touchscreen.Press(window.Transform.Find("MainArea/upgrade_group/upgrade_btn").gameObject, new Vector2(540, 300));
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 73, 1).Body);
+            Touchscreen.Release();
+            server.Send(RpgStart.Account, 73, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => level.text == "1"));
+            FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// The stand-in answers the card module's start (66/0: the main team's six cells empty), so the
+        /// actor window's card button opens the card window; the server's card bag (5/1: card 2001)
+        /// fills its list, whose card opens its info, whose wear button sends the wear into the first
+        /// empty cell (66/2: team 0, cell 0, bag slot 0); the server's answer (66/4) shows it in the
+        /// team's first cell. The server then takes it off the shared hero's team (66/6).
+        /// </summary>
+        [Fact]
+        public void TheCardWindowWearsACardInTheFirstEmptyCell()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, PokerCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(29).Initialized));
+            Bag(server, BagType.card, new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } });
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetCardByIndex(0) != null));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Card_Btn", actors.Transform);
+            CardWindow window = Window<CardWindow>();
+            Transform cell = window.Transform.Find("MainArea/MainPanel/MainTopGroup/CardCell1");
+            Assert.True(cell.Find("AddGroup").gameObject.activeSelf);
+            Press("CardBg_Ima", window.Transform.Find("MainArea/MainPanel/MainMiddleGroup/MidMask/CardList/Viewport/Content").GetComponentsInChildren<Transform>().First(t => t.name.StartsWith("RowCardItem") && t.gameObject.activeInHierarchy).GetChild(0));
+            CardInfoWindow info = Window<CardInfoWindow>();
+            int asked = server.Received.Count;
+            Press("Dismount_Btn", info.Transform);
+            Assert.Equal(new byte[] { 0, 0, 0 }, Sent(server, asked, PokerCMD.MOD_ID, PokerCMD.C2S_POKER_PUT_ON).Body);
+            server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_PUT_ON_OK, 0, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => !cell.Find("AddGroup").gameObject.activeSelf && Closed(info)));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+            server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_TAKE_OFF_OK, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => CardData.Ins.GetIndex(0) == -1));
+        }
+            /// <summary>
+        /// The stand-in answers the quenching module's start (98/0: no pill eaten), so the actor
+        /// window's quenching button opens the quenching window on race 1, whose pill (its cost, item
+        /// 1001, held: the server's bag) shows its attack; its eat button sends the eat (98/1: race 1,
+        /// one of pill 1), and the server's answer (98/2: one eaten) changes the attack shown.
+        /// </summary>
+        [Fact]
+        public void TheQuenchingWindowEatsAPill()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 98);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(145).Initialized));
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("QuenchedBody_Btn", actors.Transform);
+            QuenchedBodyWindow window = Window<QuenchedBodyWindow>();
+            Text attack = window.Transform.Find("DoMove/BotContainer/BotGrp/AttrInfo/FightAttr").GetChild(0).Find("AttrValue").GetComponent<Text>();
+            Assert.Equal("+10.00A", attack.text);
+            int asked = server.Received.Count;
+            Press("LvUp_Btn", window.Transform);
+            Assert.Equal(new byte[] { 1, 1, 1 }, Sent(server, asked, 98, 1).Body);
+            server.Send(RpgStart.Account, 98, 2, 1, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => attack.text != "+10.00A"));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The stand-in answers the rune module's start (59/0: layer 0, no rune) and the encyclopedia's
+        /// (49/0: nothing collected), so both modules start: the actor window's encyclopedia button opens
+        /// the encyclopedia window, and its rune button's system is ready (its window is the rune
+        /// system's own).
+        /// </summary>
+        [Fact]
+        public void TheRuneAndEncyclopediaModulesStartOnTheServersAnswers()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300, RuneCMD.MOD_ID, 49);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(56).Initialized
+                && SystemOpener.Ins.GetSystemEnterBySystemId(7).Initialized));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("IllustationBtn", actors.Transform);
+            IllustrationMainWindow window = Window<IllustrationMainWindow>();
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
