@@ -182,5 +182,78 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(arena);
             FeatureWindowTests2.Back(hall);
         }
+
+        /// <summary>
+        /// The event hall's battlefield tab lists the gods fight and the stronghold war (their rows'
+        /// times, from today's schedule); the gods fight's entry opens its entrance. With the
+        /// server's state (18/0: the gods fight started), its go button asks to enter (95/0) and closes,
+        /// and the server's refusal (95/0: already in) is shown as a tip; the server then ends it.
+        /// </summary>
+        [Fact]
+        public void TheBattlefieldTabOpensTheGodsFight()
+        {
+            RpgServer server = Open();
+            Press("活动大厅");
+            EventHallWindow hall = Window<EventHallWindow>();
+            hall.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
+            ActivityWindow battlefield = View<ActivityWindow>();
+            var list = battlefield.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 2));
+            Press("ActivityItem1", battlefield.Transform);
+            GodsFightEnteranceWindow gods = Window<GodsFightEnteranceWindow>();
+            Assert.Equal("21:30-21:30", TextAt(gods.Transform, "MainArea/TabInfo/TopGroup/showcontent/CountDown/TimeTxt"));
+            NoExceptions();
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.Start);
+            Assert.True(RpgStart.RunUntil(() => ActivityData.Ins.IsActivityStart((int)ActivityEnum.GodsFight)));
+            int asked = server.Received.Count;
+            Press("GoBtn", gods.Transform);
+            Assert.True(Sent(server, asked, ChickenWarCMD.MOD_ID, ChickenWarCMD.C2S_CHICKEN_WAR_SCENE_ENTER));
+            Assert.True(RpgStart.RunUntil(() => gods.State == ViewState.Hidden || gods.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, ChickenWarCMD.MOD_ID, ChickenWarCMD.S2C_CHICKEN_WAR_SCENE_ENTER_ERR, 4);
+            View<PopStrView>();
+            FeatureWindowTests2.Back(hall);
+            NoExceptions();
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            Assert.True(RpgStart.RunUntil(() => !ActivityData.Ins.IsActivityStart((int)ActivityEnum.GodsFight)));
+        }
+
+        /// <summary>
+        /// The stronghold war: the main view's activity icon opens it (the stand-in's answer, 100/2: not
+        /// open), whose last-round ranking button opens the ranking. With the server's data (the hero
+        /// leads a guild; the war takes sign-ups), its sign-up button asks the price (100/1), and the
+        /// server's answer (100/3) opens the sign-up; the server then dissolves the guild and reopens sign-ups.
+        /// </summary>
+        [Fact]
+        public void TheActivityIconOpensTheStronghold()
+        {
+            RpgServer server = Open();
+            int asked = server.Received.Count;
+            Press("6(Clone)");
+            StrongholdMainWindow stronghold = Window<StrongholdMainWindow>();
+            Assert.True(Sent(server, asked, 100, 0));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.ActivityItem != null));
+            Press("PerRankBtn", stronghold.Transform);
+            StrongholdRankWindow rank = Window<StrongholdRankWindow>();
+            NoExceptions();
+            FeatureWindowTests2.Back(rank);
+            // the server's data: the hero leads a guild (22/8), the war takes sign-ups (18/0: notice)
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 }, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Notice);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.Notice));
+            asked = server.Received.Count;
+            Press("SignUpBtn", stronghold.Transform);
+            Assert.True(Sent(server, asked, 100, 1));
+            server.Send(RpgStart.Account, 100, 3, 500);
+            StrongholdSignUpWindow signUp = Window<StrongholdSignUpWindow>();
+            NoExceptions();
+            FeatureWindowTests2.Back(signUp);
+            FeatureWindowTests2.Back(stronghold);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.SignUp));
+        }
     }
 }

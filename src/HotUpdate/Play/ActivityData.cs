@@ -25,6 +25,7 @@ namespace HotUpdate.Play
                     continue;
                 }
                 var item = new LimitActivityItem { db = db };
+                item.SetTimes();
                 items.Add(db.type, item);
                 itemList.Add(item);
             }

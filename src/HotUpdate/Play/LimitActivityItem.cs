@@ -37,6 +37,31 @@ namespace HotUpdate.Play
             get { return db != null ? db.id : 0; }
         }
 
+        /// <summary>
+        /// The times of today's periods from the row: period i signs up at signUpTime[i] for
+        /// signUpDuration minutes and starts at startTime[i] ("[year][month][day][hour][minute]"),
+        /// when it can be entered, for duration minutes.
+        /// </summary>
+        public void SetTimes()
+        {
+            long today = TimeUtil.GetMilliseconds(TimeUtil.GetDateMs(AOT.Singleton<ServerTime>.Ins.Time).Date);
+            signUpTime = At(today, db.signUpTime);
+            signUpEndTime = System.Array.ConvertAll(signUpTime, t => t + db.signUpDuration * 60000L);
+            startTime = At(today, db.startTime);
+            enterTime = (long[])startTime.Clone();
+            endTime = System.Array.ConvertAll(startTime, t => t + db.duration * 60000L);
+        }
+
+        private static long[] At(long day, string[] times)
+        {
+            // hhmm, as ActivityUtils packs a time: 2130 is 21:30
+            return times == null ? new long[0] : System.Array.ConvertAll(times, t =>
+            {
+                int hhmm = ActivityUtils.GetOneTimeInt(t);
+                return day + (hhmm / 100 * 60 + hhmm % 100) * 60000L;
+            });
+        }
+
         public long GetCurSignUpEndTime()
         {
             return GetCur(signUpEndTime);
