@@ -255,5 +255,37 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.SignUp));
         }
+
+        /// <summary>
+        /// The team shop: with the server's team shop offer (6/4: 1 of item 1 for 5 of currency 25) and
+        /// 100 of currency 25 (2/1), the dungeon window's team tab opens the team shop, which lists it;
+        /// its button sends the buy (6/0), and the server's answer (6/1) is shown, the windows closed,
+        /// as its prize.
+        /// </summary>
+        [Fact]
+        public void TheTeamShopBuysTheServersOffer()
+        {
+            RpgServer server = Open();
+            var offer = new ShopClientProto { Id = 1101, ShopType = (int)ShopType.TeamDungeon, CostTypes = "25=5", Prize = Prize(1, 1) };
+            server.Send(RpgStart.Account, 6, 4, true, offer);
+            server.Send(RpgStart.Account, 2, 1, 25, 100L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1101) != null && BagData.Ins.GetValues(25) == 100));
+            Press("副本");
+            DungeonMainWindow dungeon = Window<DungeonMainWindow>();
+            dungeon.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
+            Press("TreasureBtn", View<TeamDungeonVeiw>().Transform);
+            TeamShopWindow teamShop = Window<TeamShopWindow>();
+            Transform group = teamShop.Transform.Find("MainArea/Container/ScrollView/Viewport/Content/Group");
+            NoExceptions();
+            Transform row = group.Cast<Transform>().Single(t => t.gameObject.activeSelf);
+            int asked = server.Received.Count;
+            row.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Sent(server, asked, 6, 0));
+            FeatureWindowTests2.Back(teamShop);
+            FeatureWindowTests2.Back(dungeon);
+            server.Send(RpgStart.Account, 6, 1, 1101, 0, 1, new BuyHistoryProto { ShopItemID = 1101, Count = 1 });
+            FeatureWindowTests2.Back(PrizeShown("1"));
+            NoExceptions();
+        }
     }
 }
