@@ -287,5 +287,29 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(PrizeShown("1"));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The daily recharge's main-view icon (system 142, left top) shows only while the server holds
+        /// a package for a hero who bought the first charge on an earlier day: hidden on the stand-in's answer (97/1:
+        /// none), shown with the server's (a package of 6, its prize 100 of item 1, claimable, its
+        /// title and text), and it opens the daily recharge window; hidden again once the server has none.
+        /// </summary>
+        [Fact]
+        public void TheDailyRechargeIconShowsWithTheServersPackage()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("测试-每日充值"));
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var day = new DailyChargeProto { Id = 1 };
+            day.States.Add(1);
+            server.Send(RpgStart.Account, 97, 1, now - 2 * 86400000L, day, now - 3600000, now + 3600000, 1, 1, "礼包", 6, Prize(1, 100), 4, "每日充值", "", "", "每日礼包");
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") != null));
+            Press("测试-每日充值");
+            DailyRechargeWindow window = Window<DailyRechargeWindow>();
+            NoExceptions();
+            FeatureWindowTests2.Back(window);
+            server.Send(RpgStart.Account, 97, 1, 0L);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") == null));
+        }
     }
 }
