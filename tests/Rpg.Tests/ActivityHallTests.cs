@@ -227,6 +227,10 @@ namespace Rpg.Tests
         public void TheActivityIconOpensTheStronghold()
         {
             RpgServer server = Open();
+            // the icon turns between the activities on: the gods fight ended, it holds the stronghold
+            // alone once its next check (each second) has run
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            RpgStart.RunUntil(() => false, 45);
             int asked = server.Received.Count;
             Press("6(Clone)");
             StrongholdMainWindow stronghold = Window<StrongholdMainWindow>();
