@@ -54,21 +54,20 @@ namespace Rpg.Tests
             return Window<T>();
         }
 
+        private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
+
         /// <summary>
-        /// Summon: the server's summon state (51/0: each of the five kinds at level 1) and settings (51/3: a
-        /// summon of each for one of item 1001, a hundred draws at most), and ten of item 1001 in the bag; the
-        /// bottom bar's summon entry opens the summon window, whose strip shows a tab a kind (systems 59 to
-        /// 63) and opens the centred kind's page; the actor page's single summon asks for one draw of the
-        /// actor kind (51/1), and the server's draw (51/2: one of item 1001) is shown in the result window.
+        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1, once: the
+        /// client keeps it) and settings (51/3: a summon of each for one of item 1001, a hundred draws at most),
+        /// and ten of item 1001 in the bag, until the bottom bar's summon entry shows.
         /// </summary>
-        [Fact]
-        public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
+        private static RpgServer Summons()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, CallCMD.MOD_ID);
-            int[] kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
-            server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
+            if (ManagedSingleton<CallData>.Ins.GetCallClientDataByType(CallType.CallActor) == null)
+                server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, Kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
             var settings = new CallClientsProto();
-            foreach (int kind in kinds)
+            foreach (int kind in Kinds)
             {
                 var call = new CallClientProto { Id = kind + 1, Type = kind, Level = 1, MaxCount = 100, Cost = new CostProto() };
                 call.Cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
@@ -82,6 +81,31 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_CONFIG_OK, settings);
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
+            return server;
+        }
+
+        /// <summary>The summon window's tabs of the kinds after the actor's, each shown once the one before it is centred, pressed in turn.</summary>
+        private static void ToRuneKind(CallMainWindow window, System.Action<int> opened = null)
+        {
+            var tabs = window.Transform.Find("BotContainer/Tabs").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            foreach (int kind in Kinds.Skip(1))
+            {
+                Assert.True(RpgStart.RunUntil(() => tabs.GetAllCellItemDelegate().Any(c => c.Transform.name == "TabItem" + kind)));
+                tabs.GetAllCellItemDelegate().First(c => c.Transform.name == "TabItem" + kind).Transform.GetComponentInChildren<Button>().onClick.Invoke();
+                opened?.Invoke(kind);
+            }
+        }
+
+        /// <summary>
+        /// Summon: with the server's summons (Summons), the bottom bar's summon entry opens the summon window,
+        /// whose strip shows a tab a kind (systems 59 to 63) and opens the centred kind's page; the actor page's
+        /// single summon asks for one draw of the actor kind (51/1), and the server's draw (51/2: one of item
+        /// 1001) is shown in the result window.
+        /// </summary>
+        [Fact]
+        public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
+        {
+            RpgServer server = Summons();
             Press("召唤");
             CallMainWindow window = Window<CallMainWindow>();
             CallActorView page = View<CallActorView>();
@@ -94,16 +118,38 @@ namespace Rpg.Tests
             var cells = result.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(1001, ((ItemProto)Assert.Single(cells).Data).Id);
             FeatureWindowTests2.Back(result);
-            var tabs = window.Transform.Find("BotContainer/Tabs").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
-            // the other kinds' tabs, each shown once the one before it is centred, centre their kind and open its page
-            foreach ((string tab, System.Func<BaseView> kindPage) in new (string, System.Func<BaseView>)[] {
-                ("TabItem1", () => Singleton<ViewManager>.Ins.Get<CallEquipView>()), ("TabItem2", () => Singleton<ViewManager>.Ins.Get<CallPetView>()),
-                ("TabItem3", () => Singleton<ViewManager>.Ins.Get<CallCardView>()), ("TabItem4", () => Singleton<ViewManager>.Ins.Get<CallRuneView>()) })
-            {
-                tabs.GetAllCellItemDelegate().First(c => c.Transform.name == tab).Transform.GetComponentInChildren<Button>().onClick.Invoke();
-                Assert.True(RpgStart.RunUntil(() => kindPage()?.State == ViewState.Showed), tab);
-            }
+            // each other kind's tab centres its kind and opens its page
+            var pages = new System.Collections.Generic.Dictionary<int, System.Func<BaseView>> {
+                [CallType.CallEquip] = () => Singleton<ViewManager>.Ins.Get<CallEquipView>(), [CallType.CallPet] = () => Singleton<ViewManager>.Ins.Get<CallPetView>(),
+                [CallType.CallCard] = () => Singleton<ViewManager>.Ins.Get<CallCardView>(), [CallType.CallRune] = () => Singleton<ViewManager>.Ins.Get<CallRuneView>() };
+            ToRuneKind(window, kind => Assert.True(RpgStart.RunUntil(() => pages[kind]()?.State == ViewState.Showed), "kind " + kind));
             FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>
+        /// Runes: with the server's summons, the summon window's rune page's button opens the rune window on
+        /// the hero's layer (59/0: layer 1), whose one rune is locked; with its cost (one of item 1) in the bag
+        /// its activate button asks to raise it (59/1: rune 0), and the server's raise (59/2: level 1, done)
+        /// shows it active; closed, it opens the summon window on its rune kind again.
+        /// </summary>
+        [Fact]
+        public void TheRunePageOpensTheRunesAndARuneActivatedShowsItsLevel()
+        {
+            RpgServer server = Summons();
+            Bag(server, 1, 10);
+            Press("召唤");
+            ToRuneKind(Window<CallMainWindow>());
+            Press("GoRuneBtn", View<CallRuneView>().Transform);
+            RuneWindow window = Window<RuneWindow>();
+            int asked = server.Received.Count;
+            Press("ActiveBtn", window.Transform);
+            Assert.True(Asked(server, asked, RuneCMD.MOD_ID, RuneCMD.C2S_RUNE_UPGRADE));
+            server.Send(RpgStart.Account, RuneCMD.MOD_ID, RuneCMD.S2C_RUNE_UPGRADE_OK, 0, 1, true);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ActiveBtn", window.Transform) == null));
+            // closed, the rune window opens the summon window again on its rune kind (system 62)
+            FeatureWindowTests2.Back(window);
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<CallRuneView>()?.State == ViewState.Showed));
+            FeatureWindowTests2.Back(Window<CallMainWindow>());
         }
 
         /// <summary>
@@ -183,6 +229,39 @@ namespace Rpg.Tests
         public void TheHireButtonOpensTheHireWindow()
         {
             FeatureWindowTests2.Back(Heaven<HireWindow>("Hire"));
+        }
+            /// <summary>
+        /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
+        /// shows the server's first point (93/0: eight points unlit) and the attack its first level gives;
+        /// with its cost (one of item 1001) in the bag the light button asks to raise that point (93/1), and
+        /// the server's raise (93/2: point 1 at level 1) shows the attack it now gives.
+        /// </summary>
+        [Fact]
+        public void AMeridianPointRaisedShowsItsAttack()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, MeridianCMD.MOD_ID);
+            Bag(server, 1001, 10);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Press("经脉-洗炼");
+            MeridianMainWindow window = Window<MeridianMainWindow>();
+            MerdianView page = View<MerdianView>();
+            var attrs = page.Transform.Find("TabInfo/Content/Meridian/MeridianShowAtt/MeridianArrlist").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => attrs.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal(("0%", "+10.00"), Values(attrs));
+            int asked = server.Received.Count;
+            Press("AutoBtn", page.Transform);
+            Assert.True(Asked(server, asked, MeridianCMD.MOD_ID, 1));
+            server.Send(RpgStart.Account, MeridianCMD.MOD_ID, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => Values(attrs).Item1 == "+10.00"));
+            window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            View<MeridianStoneView>();
+            FeatureWindowTests2.Back(window);
+        }
+
+        private static (string, string) Values(HotUpdate.UIExtern.LoopScrollCellList attrs)
+        {
+            var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
+            return (info.value, info.nextValue);
         }
     }
 }
