@@ -234,7 +234,8 @@ namespace Rpg.Tests
         /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
         /// shows the server's first point (93/0: eight points unlit) and the attack its first level gives;
         /// with its cost (one of item 1001) in the bag the light button asks to raise that point (93/1), and
-        /// the server's raise (93/2: point 1 at level 1) shows the attack it now gives.
+        /// the server's raise (93/2: point 1 at level 1) shows the attack it now gives; its second tab opens the
+        /// stones (system 137).
         /// </summary>
         [Fact]
         public void AMeridianPointRaisedShowsItsAttack()
@@ -262,6 +263,52 @@ namespace Rpg.Tests
         {
             var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
             return (info.value, info.nextValue);
+        }
+
+        /// <summary>The main view's left top entries of 女娲 and 御神宠 open their windows.</summary>
+        [Fact]
+        public void TheGoddessAndGuardianPetEntriesOpenTheirWindows()
+        {
+            FeatureWindowTests2.AllSystemsOpen(600);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("女娲") != null && FeatureWindowTests2.Entry("御神宠") != null));
+            Press("女娲");
+            FeatureWindowTests2.Back(Window<GoddessBlessWindow>());
+            Press("御神宠");
+            FeatureWindowTests2.Back(Window<SavageLandWindow>());
+        }
+
+        /// <summary>
+        /// Assist (稳健签到): the server's assist event (92/0: event 1 for a day, six free gifts of 100 of item 1,
+        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the
+        /// first one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
+        /// </summary>
+        [Fact]
+        public void AnAssistGiftClaimedShowsItClaimed()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 92);
+            var fields = new System.Collections.Generic.List<object> { new AssistProto { Id = 1 }, ServerTime.Ins.Time, ServerTime.Ins.Time + 86400000L, 6 };
+            for (int gift = 1; gift <= 6; gift++)
+            {
+                var prize = new PrizeProto();
+                prize.Type.Add(1);
+                prize.Value.Add(100);
+                fields.AddRange(new object[] { gift, gift - 1, "礼" + gift, 0, prize, 8 });
+                fields.AddRange(Enumerable.Repeat<object>("", 8));
+            }
+            server.Send(RpgStart.Account, 92, 0, fields.ToArray());
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && FeatureWindowTests2.Entry("ASSIST") != null));
+            Press("ASSIST");
+            AssistMainWindow window = Window<AssistMainWindow>();
+            Transform first = window.Transform.Find("MainArea/Content/AssistGiftItem1");
+            Assert.Equal(6, window.Transform.Find("MainArea/Content").childCount);
+            Assert.False(first.Find("mash").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("btn", first);
+            Assert.True(Asked(server, asked, 92, 1));
+            Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 92 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 92, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
         }
     }
 }
