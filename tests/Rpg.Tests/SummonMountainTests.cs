@@ -310,5 +310,48 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
             FeatureWindowTests2.Back(window);
         }
+
+        /// <summary>The dungeon window's list (its material page) entry of that mountain opens its window.</summary>
+        private static T Mountain<T>(int type) where T : HotUpdate.Play.Window, new()
+        {
+            Press("副本");
+            Window<DungeonMainWindow>();
+            Press("DungeonItem" + type, View<DungeonMaterialVeiw>().Transform);
+            return Window<T>();
+        }
+
+        /// <summary>
+        /// The material mountains (协战御神 57, 末影 41, 神殿 39, 妙灵 58, 协神 79, 宠物 100) from the dungeon window's
+        /// list, each on the server's state for it (the stand-in's: its first layer) with its ticket (one of
+        /// item 1001) in the bag: its page's entrance asks to enter the centred level, the layer (its module's
+        /// 1), and the server's scene entry (4/0: its map) shows the dungeon's view with its rule text; the
+        /// server's return to the main city shows the main view again.
+        /// </summary>
+        [Theory]
+        [InlineData(11, 55, 10004, "击败副本中的怪物获得钻石")]
+        [InlineData(12, 54, 10003, "击败副本中的怪物获得咒术材料")]
+        [InlineData(14, 60, 10002, "击败副本中的怪物获得符印材料")]
+        [InlineData(16, 62, 10005, "击败副本中的怪物获得项链材料")]
+        [InlineData(18, 65, 10006, "击败副本中的怪物获得卡牌材料")]
+        [InlineData(20, 77, 10007, "击败副本中的怪物获得宠物材料")]
+        public void AMountainsEntranceEntersItsMap(int type, int modId, int map, string rule)
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
+            Bag(server, 1001, 10);
+            Assert.True(RpgStart.RunUntil(() => (ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type) as MaterialDungeonInfo)?.Layer > 0));
+            int layer = ((MaterialDungeonInfo)ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type)).Layer;
+            DungeonPageWindow page = Mountain<DungeonPageWindow>(type);
+            int asked = server.Received.Count;
+            Assert.True(RpgStart.RunUntil(() => page.Transform.GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>()
+                .Any(c => ((DungeonLevelItem)c.delegater).Level == layer && c.transform.Find("Trans").localScale.x == 1.5f)));
+            Press("EntranceBtn", page.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == 1 && r.Body.SequenceEqual(new[] { (byte)layer }))));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
+            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
     }
 }
