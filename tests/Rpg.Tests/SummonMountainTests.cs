@@ -353,5 +353,95 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
         }
+
+        /// <summary>
+        /// The guild job, with every system open: the main view's guild entry opens the guild create window,
+        /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
+        /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
+        /// hero leading 青云门, totem 1) fills it. The guild window is returned; the server's leave (22/26) ends it.
+        /// </summary>
+        private static GuildMainWindow Guild(RpgServer server)
+        {
+            Press("门派");
+            GuildCreateMainWindow create = Window<GuildCreateMainWindow>();
+            create.Transform.Find("MainArea/BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            GuildCreateView view = View<GuildCreateView>();
+            view.Transform.Find("Container/Name/NameInput").GetComponent<InputField>().text = "青云门";
+            int asked = server.Received.Count;
+            Press("CreateBtn", view.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 2));
+            Assert.Contains("青云门", System.Text.Encoding.UTF8.GetString(server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 2).Body));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            asked = server.Received.Count;
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 3, self.PlatformId, self.ServerId, 7, "青云门", 1);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 10);
+            GuildMainWindow window = Window<GuildMainWindow>();
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 },
+                Name = Google.Protobuf.ByteString.CopyFromUtf8("青云门"), Level = 1, Totem = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            // the snapshot, then the lottery, practice, wine (one slot) and guardian fields, as ModuleTests sends them
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.MenberCount == 1));
+            return window;
+        }
+
+        /// <summary>
+        /// A cult sign-in: in the guild the guild job made, the guild window's sign-in button opens the sign-in
+        /// window, whose sign-in button sends it (22/23), and the server's answer (22/66: level 1) counts the
+        /// hero signed in and, once the windows are closed, shows its prize (100 of item 1, guildlevel row 1's).
+        /// </summary>
+        [Fact]
+        public void ACultSignInShowsItsPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            GuildMainWindow guild = Guild(server);
+            Press("GuildDailyBtn", guild.Transform);
+            GuildDailyMainWindow window = Window<GuildDailyMainWindow>();
+            int asked = server.Received.Count;
+            Press("SignInBtn", window.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 23));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 66, 1);
+            Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"));
+            // the prize waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(guild);
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            FeatureWindowTests2.Back(prize);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+        }
+
+        /// <summary>
+        /// In the guild the guild job made, the guild window's buttons of its cult (information 70, wine 73,
+        /// lottery 74, shop 72, with the server's guild shop of one offer), guardian (102) and practice (105)
+        /// each open their window.
+        /// </summary>
+        [Fact]
+        public void TheGuildWindowsButtonsOpenTheCultGuardianAndPractice()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            var offer = new ShopClientProto { Id = 7201, ShopType = (int)ShopType.Guild, CostTypes = "4=10", Prize = new PrizeProto() };
+            offer.Prize.Type.Add(1);
+            offer.Prize.Value.Add(100);
+            if (ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Guild) == null)
+                server.Send(RpgStart.Account, 6, 4, true, offer);
+            GuildMainWindow guild = Guild(server);
+            foreach ((string button, System.Func<BaseView> opened) in new (string, System.Func<BaseView>)[] {
+                ("GuildInfoBtn", () => Singleton<WindowManager>.Ins.Get<GuildInfoMainWindow>()), ("GuildWineBtn", () => Singleton<WindowManager>.Ins.Get<GuildWineWindow>()),
+                ("GuildLotteryBtn", () => Singleton<WindowManager>.Ins.Get<GuildLotteryWindow>()), ("GuildShopBtn", () => Singleton<WindowManager>.Ins.Get<GuildShopWindow>()),
+                ("GuildGuardianBtn", () => Singleton<WindowManager>.Ins.Get<GuildGuardianMainWindow>()), ("GuildPracticeBtn", () => Singleton<WindowManager>.Ins.Get<GuildPracticeWindow>()) })
+            {
+                Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
+                Press(button, guild.Transform);
+                Assert.True(RpgStart.RunUntil(() => opened()?.State == ViewState.Showed), button);
+                FeatureWindowTests2.Back(opened());
+            }
+            FeatureWindowTests2.Back(guild);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+        }
     }
 }
