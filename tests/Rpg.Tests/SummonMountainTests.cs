@@ -54,21 +54,20 @@ namespace Rpg.Tests
             return Window<T>();
         }
 
+        private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
+
         /// <summary>
-        /// Summon: the server's summon state (51/0: each of the five kinds at level 1) and settings (51/3: a
-        /// summon of each for one of item 1001, a hundred draws at most), and ten of item 1001 in the bag; the
-        /// bottom bar's summon entry opens the summon window, whose strip shows a tab a kind (systems 59 to
-        /// 63) and opens the centred kind's page; the actor page's single summon asks for one draw of the
-        /// actor kind (51/1), and the server's draw (51/2: one of item 1001) is shown in the result window.
+        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1, once: the
+        /// client keeps it) and settings (51/3: a summon of each for one of item 1001, a hundred draws at most),
+        /// and ten of item 1001 in the bag, until the bottom bar's summon entry shows.
         /// </summary>
-        [Fact]
-        public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
+        private static RpgServer Summons()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, CallCMD.MOD_ID);
-            int[] kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
-            server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
+            if (ManagedSingleton<CallData>.Ins.GetCallClientDataByType(CallType.CallActor) == null)
+                server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, Kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
             var settings = new CallClientsProto();
-            foreach (int kind in kinds)
+            foreach (int kind in Kinds)
             {
                 var call = new CallClientProto { Id = kind + 1, Type = kind, Level = 1, MaxCount = 100, Cost = new CostProto() };
                 call.Cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
@@ -82,6 +81,31 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_CONFIG_OK, settings);
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
+            return server;
+        }
+
+        /// <summary>The summon window's tabs of the kinds after the actor's, each shown once the one before it is centred, pressed in turn.</summary>
+        private static void ToRuneKind(CallMainWindow window, System.Action<int> opened = null)
+        {
+            var tabs = window.Transform.Find("BotContainer/Tabs").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            foreach (int kind in Kinds.Skip(1))
+            {
+                Assert.True(RpgStart.RunUntil(() => tabs.GetAllCellItemDelegate().Any(c => c.Transform.name == "TabItem" + kind)));
+                tabs.GetAllCellItemDelegate().First(c => c.Transform.name == "TabItem" + kind).Transform.GetComponentInChildren<Button>().onClick.Invoke();
+                opened?.Invoke(kind);
+            }
+        }
+
+        /// <summary>
+        /// Summon: with the server's summons (Summons), the bottom bar's summon entry opens the summon window,
+        /// whose strip shows a tab a kind (systems 59 to 63) and opens the centred kind's page; the actor page's
+        /// single summon asks for one draw of the actor kind (51/1), and the server's draw (51/2: one of item
+        /// 1001) is shown in the result window.
+        /// </summary>
+        [Fact]
+        public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
+        {
+            RpgServer server = Summons();
             Press("召唤");
             CallMainWindow window = Window<CallMainWindow>();
             CallActorView page = View<CallActorView>();
@@ -94,16 +118,38 @@ namespace Rpg.Tests
             var cells = result.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(1001, ((ItemProto)Assert.Single(cells).Data).Id);
             FeatureWindowTests2.Back(result);
-            var tabs = window.Transform.Find("BotContainer/Tabs").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
-            // the other kinds' tabs, each shown once the one before it is centred, centre their kind and open its page
-            foreach ((string tab, System.Func<BaseView> kindPage) in new (string, System.Func<BaseView>)[] {
-                ("TabItem1", () => Singleton<ViewManager>.Ins.Get<CallEquipView>()), ("TabItem2", () => Singleton<ViewManager>.Ins.Get<CallPetView>()),
-                ("TabItem3", () => Singleton<ViewManager>.Ins.Get<CallCardView>()), ("TabItem4", () => Singleton<ViewManager>.Ins.Get<CallRuneView>()) })
-            {
-                tabs.GetAllCellItemDelegate().First(c => c.Transform.name == tab).Transform.GetComponentInChildren<Button>().onClick.Invoke();
-                Assert.True(RpgStart.RunUntil(() => kindPage()?.State == ViewState.Showed), tab);
-            }
+            // each other kind's tab centres its kind and opens its page
+            var pages = new System.Collections.Generic.Dictionary<int, System.Func<BaseView>> {
+                [CallType.CallEquip] = () => Singleton<ViewManager>.Ins.Get<CallEquipView>(), [CallType.CallPet] = () => Singleton<ViewManager>.Ins.Get<CallPetView>(),
+                [CallType.CallCard] = () => Singleton<ViewManager>.Ins.Get<CallCardView>(), [CallType.CallRune] = () => Singleton<ViewManager>.Ins.Get<CallRuneView>() };
+            ToRuneKind(window, kind => Assert.True(RpgStart.RunUntil(() => pages[kind]()?.State == ViewState.Showed), "kind " + kind));
             FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>
+        /// Runes: with the server's summons, the summon window's rune page's button opens the rune window on
+        /// the hero's layer (59/0: layer 1), whose one rune is locked; with its cost (one of item 1) in the bag
+        /// its activate button asks to raise it (59/1: rune 0), and the server's raise (59/2: level 1, done)
+        /// shows it active; closed, it opens the summon window on its rune kind again.
+        /// </summary>
+        [Fact]
+        public void TheRunePageOpensTheRunesAndARuneActivatedShowsItsLevel()
+        {
+            RpgServer server = Summons();
+            Bag(server, 1, 10);
+            Press("召唤");
+            ToRuneKind(Window<CallMainWindow>());
+            Press("GoRuneBtn", View<CallRuneView>().Transform);
+            RuneWindow window = Window<RuneWindow>();
+            int asked = server.Received.Count;
+            Press("ActiveBtn", window.Transform);
+            Assert.True(Asked(server, asked, RuneCMD.MOD_ID, RuneCMD.C2S_RUNE_UPGRADE));
+            server.Send(RpgStart.Account, RuneCMD.MOD_ID, RuneCMD.S2C_RUNE_UPGRADE_OK, 0, 1, true);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ActiveBtn", window.Transform) == null));
+            // closed, the rune window opens the summon window again on its rune kind (system 62)
+            FeatureWindowTests2.Back(window);
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<CallRuneView>()?.State == ViewState.Showed));
+            FeatureWindowTests2.Back(Window<CallMainWindow>());
         }
 
         /// <summary>
@@ -183,6 +229,219 @@ namespace Rpg.Tests
         public void TheHireButtonOpensTheHireWindow()
         {
             FeatureWindowTests2.Back(Heaven<HireWindow>("Hire"));
+        }
+            /// <summary>
+        /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
+        /// shows the server's first point (93/0: eight points unlit) and the attack its first level gives;
+        /// with its cost (one of item 1001) in the bag the light button asks to raise that point (93/1), and
+        /// the server's raise (93/2: point 1 at level 1) shows the attack it now gives; its second tab opens the
+        /// stones (system 137).
+        /// </summary>
+        [Fact]
+        public void AMeridianPointRaisedShowsItsAttack()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, MeridianCMD.MOD_ID);
+            Bag(server, 1001, 10);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Press("经脉-洗炼");
+            MeridianMainWindow window = Window<MeridianMainWindow>();
+            MerdianView page = View<MerdianView>();
+            var attrs = page.Transform.Find("TabInfo/Content/Meridian/MeridianShowAtt/MeridianArrlist").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => attrs.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal(("0%", "+10.00"), Values(attrs));
+            int asked = server.Received.Count;
+            Press("AutoBtn", page.Transform);
+            Assert.True(Asked(server, asked, MeridianCMD.MOD_ID, 1));
+            server.Send(RpgStart.Account, MeridianCMD.MOD_ID, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => Values(attrs).Item1 == "+10.00"));
+            window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            View<MeridianStoneView>();
+            FeatureWindowTests2.Back(window);
+        }
+
+        private static (string, string) Values(HotUpdate.UIExtern.LoopScrollCellList attrs)
+        {
+            var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
+            return (info.value, info.nextValue);
+        }
+
+        /// <summary>The main view's left top entries of 女娲 and 御神宠 open their windows.</summary>
+        [Fact]
+        public void TheGoddessAndGuardianPetEntriesOpenTheirWindows()
+        {
+            FeatureWindowTests2.AllSystemsOpen(600);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("女娲") != null && FeatureWindowTests2.Entry("御神宠") != null));
+            Press("女娲");
+            FeatureWindowTests2.Back(Window<GoddessBlessWindow>());
+            Press("御神宠");
+            FeatureWindowTests2.Back(Window<SavageLandWindow>());
+        }
+
+        /// <summary>
+        /// Assist (稳健签到): the server's assist event (92/0: event 1 for a day, six free gifts of 100 of item 1,
+        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the
+        /// first one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
+        /// </summary>
+        [Fact]
+        public void AnAssistGiftClaimedShowsItClaimed()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 92);
+            var fields = new System.Collections.Generic.List<object> { new AssistProto { Id = 1 }, ServerTime.Ins.Time, ServerTime.Ins.Time + 86400000L, 6 };
+            for (int gift = 1; gift <= 6; gift++)
+            {
+                var prize = new PrizeProto();
+                prize.Type.Add(1);
+                prize.Value.Add(100);
+                fields.AddRange(new object[] { gift, gift - 1, "礼" + gift, 0, prize, 8 });
+                fields.AddRange(Enumerable.Repeat<object>("", 8));
+            }
+            server.Send(RpgStart.Account, 92, 0, fields.ToArray());
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && FeatureWindowTests2.Entry("ASSIST") != null));
+            Press("ASSIST");
+            AssistMainWindow window = Window<AssistMainWindow>();
+            Transform first = window.Transform.Find("MainArea/Content/AssistGiftItem1");
+            Assert.Equal(6, window.Transform.Find("MainArea/Content").childCount);
+            Assert.False(first.Find("mash").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("btn", first);
+            Assert.True(Asked(server, asked, 92, 1));
+            Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 92 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 92, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+        }
+
+        /// <summary>The dungeon window's list (its material page) entry of that mountain opens its window.</summary>
+        private static T Mountain<T>(int type) where T : HotUpdate.Play.Window, new()
+        {
+            Press("副本");
+            Window<DungeonMainWindow>();
+            Press("DungeonItem" + type, View<DungeonMaterialVeiw>().Transform);
+            return Window<T>();
+        }
+
+        /// <summary>
+        /// The material mountains (协战御神 57, 末影 41, 神殿 39, 妙灵 58, 协神 79, 宠物 100) from the dungeon window's
+        /// list, each on the server's state for it (the stand-in's: its first layer) with its ticket (one of
+        /// item 1001) in the bag: its page's entrance asks to enter the centred level, the layer (its module's
+        /// 1), and the server's scene entry (4/0: its map) shows the dungeon's view with its rule text; the
+        /// server's return to the main city shows the main view again.
+        /// </summary>
+        [Theory]
+        [InlineData(11, 55, 10004, "击败副本中的怪物获得钻石")]
+        [InlineData(12, 54, 10003, "击败副本中的怪物获得咒术材料")]
+        [InlineData(14, 60, 10002, "击败副本中的怪物获得符印材料")]
+        [InlineData(16, 62, 10005, "击败副本中的怪物获得项链材料")]
+        [InlineData(18, 65, 10006, "击败副本中的怪物获得卡牌材料")]
+        [InlineData(20, 77, 10007, "击败副本中的怪物获得宠物材料")]
+        public void AMountainsEntranceEntersItsMap(int type, int modId, int map, string rule)
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
+            Bag(server, 1001, 10);
+            Assert.True(RpgStart.RunUntil(() => (ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type) as MaterialDungeonInfo)?.Layer > 0));
+            int layer = ((MaterialDungeonInfo)ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type)).Layer;
+            DungeonPageWindow page = Mountain<DungeonPageWindow>(type);
+            int asked = server.Received.Count;
+            Assert.True(RpgStart.RunUntil(() => page.Transform.GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>()
+                .Any(c => ((DungeonLevelItem)c.delegater).Level == layer && c.transform.Find("Trans").localScale.x == 1.5f)));
+            Press("EntranceBtn", page.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == 1 && r.Body.SequenceEqual(new[] { (byte)layer }))));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
+            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
+
+        /// <summary>
+        /// The guild job, with every system open: the main view's guild entry opens the guild create window,
+        /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
+        /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
+        /// hero leading 青云门, totem 1) fills it. The guild window is returned; the server's leave (22/26) ends it.
+        /// </summary>
+        private static GuildMainWindow Guild(RpgServer server)
+        {
+            Press("门派");
+            GuildCreateMainWindow create = Window<GuildCreateMainWindow>();
+            create.Transform.Find("MainArea/BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            GuildCreateView view = View<GuildCreateView>();
+            view.Transform.Find("Container/Name/NameInput").GetComponent<InputField>().text = "青云门";
+            int asked = server.Received.Count;
+            Press("CreateBtn", view.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 2));
+            Assert.Contains("青云门", System.Text.Encoding.UTF8.GetString(server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 2).Body));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            asked = server.Received.Count;
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 3, self.PlatformId, self.ServerId, 7, "青云门", 1);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 10);
+            GuildMainWindow window = Window<GuildMainWindow>();
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 },
+                Name = Google.Protobuf.ByteString.CopyFromUtf8("青云门"), Level = 1, Totem = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            // the snapshot, then the lottery, practice, wine (one slot) and guardian fields, as ModuleTests sends them
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.MenberCount == 1));
+            return window;
+        }
+
+        /// <summary>
+        /// A cult sign-in: in the guild the guild job made, the guild window's sign-in button opens the sign-in
+        /// window, whose sign-in button sends it (22/23), and the server's answer (22/66: level 1) counts the
+        /// hero signed in and, once the windows are closed, shows its prize (100 of item 1, guildlevel row 1's).
+        /// </summary>
+        [Fact]
+        public void ACultSignInShowsItsPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            GuildMainWindow guild = Guild(server);
+            Press("GuildDailyBtn", guild.Transform);
+            GuildDailyMainWindow window = Window<GuildDailyMainWindow>();
+            int asked = server.Received.Count;
+            Press("SignInBtn", window.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 23));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 66, 1);
+            Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"));
+            // the prize waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(guild);
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            FeatureWindowTests2.Back(prize);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+        }
+
+        /// <summary>
+        /// In the guild the guild job made, the guild window's buttons of its cult (information 70, wine 73,
+        /// lottery 74, shop 72, with the server's guild shop of one offer), guardian (102) and practice (105)
+        /// each open their window.
+        /// </summary>
+        [Fact]
+        public void TheGuildWindowsButtonsOpenTheCultGuardianAndPractice()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            var offer = new ShopClientProto { Id = 7201, ShopType = (int)ShopType.Guild, CostTypes = "4=10", Prize = new PrizeProto() };
+            offer.Prize.Type.Add(1);
+            offer.Prize.Value.Add(100);
+            if (ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Guild) == null)
+                server.Send(RpgStart.Account, 6, 4, true, offer);
+            GuildMainWindow guild = Guild(server);
+            foreach ((string button, System.Func<BaseView> opened) in new (string, System.Func<BaseView>)[] {
+                ("GuildInfoBtn", () => Singleton<WindowManager>.Ins.Get<GuildInfoMainWindow>()), ("GuildWineBtn", () => Singleton<WindowManager>.Ins.Get<GuildWineWindow>()),
+                ("GuildLotteryBtn", () => Singleton<WindowManager>.Ins.Get<GuildLotteryWindow>()), ("GuildShopBtn", () => Singleton<WindowManager>.Ins.Get<GuildShopWindow>()),
+                ("GuildGuardianBtn", () => Singleton<WindowManager>.Ins.Get<GuildGuardianMainWindow>()), ("GuildPracticeBtn", () => Singleton<WindowManager>.Ins.Get<GuildPracticeWindow>()) })
+            {
+                Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
+                Press(button, guild.Transform);
+                Assert.True(RpgStart.RunUntil(() => opened()?.State == ViewState.Showed), button);
+                FeatureWindowTests2.Back(opened());
+            }
+            FeatureWindowTests2.Back(guild);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
     }
 }
