@@ -71,6 +71,83 @@ namespace Fishing.Tests
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventRankPopupPanel));
         }
 
+        /// <summary>
+        /// The 1A1 pack (event 312) is on for a new player: the home panel's gift button opens its panel, which shows the
+        /// paid pack's reward (drop 1: 50 gems) at its store price and the free pack after it; the paid pack's buy comes
+        /// back unpaid, so neither pack is taken, and the free one is refused while the paid one is not bought.
+        /// </summary>
+        [Fact]
+        public void TheOneAndOnePackOffersItsPaidPackAndLocksTheFreeOne()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift10", () => Object.FindObjectOfType<GiftPopupPanel_10_sub>() != null);
+            var panel = Object.FindObjectOfType<GiftPopupPanel_10_sub>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$0.99", panel.transform.Find("gift1/Item/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.Equal("x50", panel.transform.Find("gift1/Item/reward/item1").GetComponent<RewardItemNew>().text_num.text);
+            Assert.True(panel.transform.Find("gift2/Item/btn_buy/btn_green/Ani_Container/p_text/lock").gameObject.activeSelf);
+            int gems = player.diamond;
+
+            Home.Press(panel, "gift1/Item/btn_buy/btn_green");
+            Home.Press(panel, "gift2/Item/btn_buy/btn_green");
+            Assert.Equal(0, events.Pack1A1Data.index);
+            Assert.Equal(gems, player.diamond);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_10));
+        }
+
+        /// <summary>
+        /// The rod selection pack (event 313): the home panel's button opens its offer, the pack's drop (50 gems) at its
+        /// store price, one buy of one left; the buy comes back unpaid and the offer stays, unbought.
+        /// </summary>
+        [Fact]
+        public void TheRodSelectionPackOffersItsRewardAndStaysUnbought()
+        {
+            var home = Home.Panel();
+            var pack = GContext.container.Resolve<RodSelectionPackData>();
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift_rodselection", () => Object.FindObjectOfType<GiftRodSelectionPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<GiftRodSelectionPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$2.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.Equal("x50", panel.transform.Find("root/reward_4/gift1").GetComponent<RewardItemNew>().text_num.text);
+            Assert.False(panel.transform.Find("root/reward_4/gift2").gameObject.activeSelf);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, pack.PurchaseCount);
+            Assert.True(UIManager.Instance.IsShowingUI(UITypes.GiftRodSelectionPopupPanel));
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftRodSelectionPopupPanel));
+        }
+
+        /// <summary>
+        /// The custom selection pack (event 314): the home panel's button opens its three empty slots at the pack's store
+        /// price; a slot's choice (the second of its drop: 1000 coins) is kept and shown, and the buy is refused until
+        /// every slot is chosen.
+        /// </summary>
+        [Fact]
+        public void TheCustomSelectionPackKeepsAChoiceAndWantsEverySlot()
+        {
+            var home = Home.Panel();
+            var pack = GContext.container.Resolve<SelectionPackData>();
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift_selection", () => Object.FindObjectOfType<GiftSelectionPackPanel>() != null);
+            var panel = Object.FindObjectOfType<GiftSelectionPackPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$3.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.True(panel.transform.Find("root/reward_3/gift2/empty").gameObject.activeSelf);
+
+            Home.Press(panel, "root/reward_3/gift2/empty", () => Object.FindObjectOfType<GiftSelectionPackCustomizePanel>() != null);
+            var choice = Object.FindObjectOfType<GiftSelectionPackCustomizePanel>();
+            Session.RunUntil(() => false, 5);
+            choice.transform.Find("root/Content_item/Item2").GetComponent<Toggle>().isOn = true;
+            Home.Press(choice, "root/btn_confrim/btn_green", () => !UIManager.Instance.IsShowingUI(UITypes.GiftSelectPackCustomizePanel));
+            Assert.Equal(1, pack.Selections[1]);
+            Assert.True(panel.transform.Find("root/reward_3/gift2/reward_1").gameObject.activeSelf);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, pack.PurchaseCount);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftSelectionPanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {

@@ -17,6 +17,21 @@ namespace Fishing.Tests
         public void TheHomePanelShowsTheAlbumThenTheDailyTasks()
         {
             Home.Panel();
+            // The event packs' gift pop-ups come first, lowest pack type first: the rod selection, the custom selection and
+            // the 1A1 pack (EventPackTests opens each from its home button; closing one there moves the queue on).
+            var gifts = new (UIType ui, System.Func<UnityEngine.Component> panel, string close)[]
+            {
+                (UITypes.GiftRodSelectionPopupPanel, () => UnityEngine.Object.FindObjectOfType<GiftRodSelectionPopupPanel>(), "root/btn_close"),
+                (UITypes.GiftSelectionPanel, () => UnityEngine.Object.FindObjectOfType<GiftSelectionPackPanel>(), "root/btn_close"),
+                (UITypes.GiftPopupPanel_10, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_10_sub>(), "btn_close"),
+            };
+            for (int i = 0; i < gifts.Length; i++)
+            {
+                var gift = gifts[i];
+                Session.RunUntil(() => gifts.Skip(i).Any(g => UIManager.Instance.IsShowingUI(g.ui)) || UIManager.Instance.IsShowingUI(UITypes.FishingAlbumPanel));
+                if (UIManager.Instance.IsShowingUI(gift.ui))
+                    Home.Press(gift.panel(), gift.close, () => !UIManager.Instance.IsShowingUI(gift.ui));
+            }
             var album = Home.Shown<FishingAlbumPanel>();
             Assert.NotNull(album);
             Session.RunUntil(() => false, 5);

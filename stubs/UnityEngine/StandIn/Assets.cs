@@ -165,7 +165,7 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// A list or array field of the script ("field: [a, b]"): the components of its element type on those objects (paths
-        /// from the script's object, ".." its parent); of assets (sprites), those the keys load. A reference field ("field: [a]")
+        /// from the script's object, ".." its parent), or the objects themselves; of assets (sprites), those the keys load. A reference field ("field: [a]")
         /// takes the object at the path.
         /// </summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
@@ -184,12 +184,13 @@ namespace UnityEngine.StandIn
             var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
             var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var path in paths)
-                list.Add(typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
+                list.Add(element == typeof(GameObject) ? at.Find(path.Trim()).gameObjectRef
+                    : typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
             if (f.FieldType.IsArray)
             {
                 // The placeholder that the empty array grew gives way to the objects named here.
-                foreach (var grown in ((Array)f.GetValue(script) ?? Array.Empty<Component>()).OfType<Component>())
-                    UnityEngine.Object.DestroyImmediate(grown.gameObjectRef);
+                foreach (var grown in ((Array)f.GetValue(script) ?? Array.Empty<Component>()).OfType<Object>())
+                    UnityEngine.Object.DestroyImmediate(grown as GameObject ?? ((Component)grown).gameObjectRef);
                 var array = Array.CreateInstance(element, list.Count);
                 list.CopyTo(array, 0);
                 f.SetValue(script, array);
