@@ -55,8 +55,9 @@ namespace GameCore
             NewUsersSignIn = 4,
             BattlePass = 5,
             EventPackage = 6,
-            BlackFriday = 7,
             Album = 8,
+            /// <summary>The sub-type that BlackFridayCouponData starts a coupon for.</summary>
+            BlackFriday = 9,
         }
 
         public enum FishingGameSubType

@@ -148,6 +148,33 @@ namespace Fishing.Tests
             Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftSelectionPanel));
         }
 
+        /// <summary>
+        /// The Black Friday coupon (event 315, tbeventcoupon row 3101: +50% for a day) is on for a new player: the home
+        /// panel's coupon button opens it, and its claim takes the player to the shop's diamond tab, whose gem offer (100
+        /// gems) shows the coupon's 150; the buy comes back unpaid, so the coupon stays for the next diamond buy.
+        /// </summary>
+        [Fact]
+        public void TheBlackFridayCouponRaisesTheGemOfferAndStaysUnbought()
+        {
+            var home = Home.Panel();
+            var coupon = GContext.container.Resolve<PlayerShopData>().CouponData;
+            var player = GContext.container.Resolve<PlayerData>();
+            Assert.True(coupon.IsActive);
+            Home.Press(home, "safearea/RightPanel/layout/btn_blackfriday/btn", () => Object.FindObjectOfType<BlackFridayCouponPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<BlackFridayCouponPopupPanel>();
+            Home.Press(panel, "btnClaim", () => Object.FindObjectOfType<DiamondShopSlot>()?.gameObject.activeInHierarchy == true);
+            var slot = Object.FindObjectOfType<DiamondShopSlot>();
+            Session.RunUntil(() => false, 5);
+            Assert.True(slot.transform.Find("position/friday").gameObject.activeSelf);
+            Assert.Equal("150", slot.transform.Find("position/friday/text_num1").GetComponent<TMP_Text>().text);
+            int gems = player.diamond;
+
+            Home.Press(slot, "position/btn_purchase/btn_green");
+            Assert.Equal(gems, player.diamond);
+            Assert.True(coupon.IsActive);
+            Home.Press(Object.FindObjectOfType<FishingShopPanel>(), "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {

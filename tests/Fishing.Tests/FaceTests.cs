@@ -17,10 +17,11 @@ namespace Fishing.Tests
         public void TheHomePanelShowsTheAlbumThenTheDailyTasks()
         {
             Home.Panel();
-            // The event packs' gift pop-ups come first, lowest pack type first: the rod selection, the custom selection and
-            // the 1A1 pack (EventPackTests opens each from its home button; closing one there moves the queue on).
+            // The gift pop-ups come first, lowest pack type first: the Black Friday coupon, the rod selection, the custom
+            // selection and the 1A1 pack (EventPackTests opens each from its home button; closing one there moves the queue on).
             var gifts = new (UIType ui, System.Func<UnityEngine.Component> panel, string close)[]
             {
+                (UITypes.BlackFridayPopupPanel, () => UnityEngine.Object.FindObjectOfType<BlackFridayCouponPopupPanel>(), "btnClose"),
                 (UITypes.GiftRodSelectionPopupPanel, () => UnityEngine.Object.FindObjectOfType<GiftRodSelectionPopupPanel>(), "root/btn_close"),
                 (UITypes.GiftSelectionPanel, () => UnityEngine.Object.FindObjectOfType<GiftSelectionPackPanel>(), "root/btn_close"),
                 (UITypes.GiftPopupPanel_10, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_10_sub>(), "btn_close"),
