@@ -175,6 +175,31 @@ namespace Fishing.Tests
             Home.Press(Object.FindObjectOfType<FishingShopPanel>(), "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
 
+        /// <summary>
+        /// The 1A2 rod pack (event 316) is on for a new player: the home panel's gift button opens its three packs at
+        /// their store prices, the first showing the player's best rod of the pack's choice (item 3103 in place of the
+        /// code's placeholder 330040000) and 50 gems; the first pack's buy comes back unpaid, and a later pack is
+        /// refused while the first is not bought.
+        /// </summary>
+        [Fact]
+        public void TheOneAndTwoPackShowsItsRodAndOffersItsPacksInTurn()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift11", () => Object.FindObjectOfType<GiftPopupPanel_11_sub>() != null);
+            var panel = Object.FindObjectOfType<GiftPopupPanel_11_sub>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal(3103, panel.transform.Find("gift2/Item/reward/item1").GetComponent<RewardItemNew>().id);
+            Assert.Equal("x50", panel.transform.Find("gift2/Item/reward/item2").GetComponent<RewardItemNew>().text_num.text);
+            Assert.Equal("US$1.99", panel.transform.Find("gift2/Item/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.True(panel.transform.Find("gift3/Item/btn_buy/btn_green/Ani_Container/p_text/lock").gameObject.activeSelf);
+
+            Home.Press(panel, "gift2/Item/btn_buy/btn_green");
+            Home.Press(panel, "gift3/Item/btn_buy/btn_green");
+            Assert.Equal(0, events.Pack1A2Data.index);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_11));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {

@@ -18,13 +18,15 @@ namespace Fishing.Tests
         {
             Home.Panel();
             // The gift pop-ups come first, lowest pack type first: the Black Friday coupon, the rod selection, the custom
-            // selection and the 1A1 pack (EventPackTests opens each from its home button; closing one there moves the queue on).
+            // selection, the 1A1 and the 1A2 packs (EventPackTests opens each from its home button; closing one there moves
+            // the queue on).
             var gifts = new (UIType ui, System.Func<UnityEngine.Component> panel, string close)[]
             {
                 (UITypes.BlackFridayPopupPanel, () => UnityEngine.Object.FindObjectOfType<BlackFridayCouponPopupPanel>(), "btnClose"),
                 (UITypes.GiftRodSelectionPopupPanel, () => UnityEngine.Object.FindObjectOfType<GiftRodSelectionPopupPanel>(), "root/btn_close"),
                 (UITypes.GiftSelectionPanel, () => UnityEngine.Object.FindObjectOfType<GiftSelectionPackPanel>(), "root/btn_close"),
                 (UITypes.GiftPopupPanel_10, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_10_sub>(), "btn_close"),
+                (UITypes.GiftPopupPanel_11, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_11_sub>(), "btn_close"),
             };
             for (int i = 0; i < gifts.Length; i++)
             {
