@@ -200,6 +200,35 @@ namespace Fishing.Tests
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_11));
         }
 
+        /// <summary>
+        /// The winter chain pack (event 317) is on for a new player: the home panel's entrance opens its six packs, taken
+        /// in turn; the first is free, and its claim grants its gems and tokens (the bar's 5 of 10) and moves the chain on;
+        /// the next pack, paid, shows its price and its buy comes back unpaid, so the chain stays.
+        /// </summary>
+        [Fact]
+        public void TheChainPacksFreePackIsClaimedAndTheNextStaysUnpaid()
+        {
+            var home = Home.Panel();
+            var chain = GContext.container.Resolve<FishingEventData>().ThanksGivingPackData;
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_wintersnow/btn", () => Object.FindObjectOfType<ThanksGivingPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<ThanksGivingPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal(0, chain.ChainProgress);
+            int gems = player.diamond;
+
+            Home.Press(panel, "root/content/slot1/Item/btn_buy/btn_green", () => player.diamond == gems + 20);
+            Assert.Equal(1, chain.ChainProgress);
+            Assert.Equal(5, chain.TokenProgress);
+            Home.CloseReward(1005);
+            Session.RunUntil(() => false, 30);
+            Assert.Equal("5/10", panel.transform.Find("textProgress").GetComponent<TMP_Text>().text);
+            Assert.Equal("US$1.99", panel.transform.Find("root/content/slot2/Item/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Home.Press(panel, "root/content/slot2/Item/btn_buy/btn_green");
+            Assert.Equal(1, chain.ChainProgress);
+            Home.Press(panel, "btnClose", () => !UIManager.Instance.IsShowingUI(UITypes.ChainPackPanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {
