@@ -229,6 +229,39 @@ namespace Fishing.Tests
             Home.Press(panel, "btnClose", () => !UIManager.Instance.IsShowingUI(UITypes.ChainPackPanel));
         }
 
+        /// <summary>
+        /// The battle pass's claims: once the player's pass exp (item 7003, as the pass's tasks grant it) reaches level
+        /// 2, the pass's claim-all button takes the free rewards of levels 1 and 2 (drop 1 each: 100 gems), which the
+        /// reward pop-up shows, and the rows show them taken.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassClaimsTheRewardsOfTheLevelsReached()
+        {
+            var home = Home.Panel();
+            var pass = GContext.container.Resolve<BattlePassDataProvider>();
+            var player = GContext.container.Resolve<PlayerData>();
+            EngineLoop.NextFrame(() => GContext.container.Resolve<PlayerItemData>().AddItemCount(7003, 100));
+            Assert.True(Session.RunUntil(() => pass.GetBPCurLevel == 2), "the pass did not reach level 2");
+            Home.Press(home, "safearea/RightPanel/layout/btn_battlePass", () => Object.FindObjectOfType<BattlePassRecordPanel>() != null);
+            var record = Object.FindObjectOfType<BattlePassRecordPanel>();
+            int gems = player.diamond;
+
+            Home.Press(record, "getall/btn_GetAllReward", () => player.diamond == gems + 100);
+            Assert.Equal(0, pass.GetAllToGetRewardCount());
+            Home.CloseReward(1005);
+            Session.RunUntil(() => false, 5);
+            Assert.True(record.gameObject.activeInHierarchy);
+            var rows = System.Array.FindAll(record.GetComponentsInChildren<BPRewardBar>(), bar => bar.data <= 2);
+            Assert.Equal(2, rows.Length);
+            Assert.All(rows, bar => Assert.True(bar.transform.Find("gift1/position/reward/received").gameObject.activeSelf));
+            Home.Press(Object.FindObjectOfType<BattlePassPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
+            // The session is shared: the other tests meet a new player's pass again.
+            var data = pass.Data.BattlePassRecord;
+            data.Level = 1;
+            data.Exp = 0;
+            data.NormalRewardGet.Clear();
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {

@@ -134,7 +134,8 @@ namespace UnityEngine.StandIn
         /// or on the child of the path ("a/b:") the line stands under (a script that a field of its parent grew there is that
         /// one); a "field: [a, b]" line after a script fills that list or array field, a "member: value" line sets that number,
         /// enum value or reference (an engine script, such as a cell's LayoutElement or an Animation, is named by its class name
-        /// too; "m_Script: RectTransform" names the object's own rect, whose vector properties its lines set).
+        /// too; "m_Script: RectTransform" names the object's own rect, whose vector properties its lines set; "m_IsActive: 0" leaves
+        /// the object inactive, as the prefab held it).
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -148,6 +149,8 @@ namespace UnityEngine.StandIn
                 string l = line.Trim();
                 if (l == "m_Script: RectTransform")
                     heldScript = at;
+                else if (l == "m_IsActive: 0")
+                    at.gameObjectRef.SetActiveSilently(false);
                 else if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())
                     ?? typeof(Object).Assembly.GetType("UnityEngine." + l.Substring(9).Trim())) is Type held)
                     heldScript = Array.Find(at.gameObjectRef.GetComponents(held), c => c.GetType() == held) ?? EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
