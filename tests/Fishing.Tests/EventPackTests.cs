@@ -262,6 +262,35 @@ namespace Fishing.Tests
             data.NormalRewardGet.Clear();
         }
 
+        /// <summary>
+        /// The monthly sign-in (event 9) is open for a new player: the more menu's sign-in button opens the daily week
+        /// (tbdailysign: 20 gems a day); the first day's claim grants its drop, shown in the reward pop-up, and the day
+        /// shows taken; a second claim today is refused.
+        /// </summary>
+        [Fact]
+        public void TheMonthlySignInGivesTheFirstDaysReward()
+        {
+            Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var signIn = GContext.container.Resolve<SigninData>();
+            Session.Run(async () => await UIManager.Instance.GetUIAsync(UITypes.FishingMorePanel));
+            var more = Home.Shown<FishingMorePanel>();
+            Home.Press(more, "bg/resource/btn_signin", () => Object.FindObjectOfType<DailySignupPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<DailySignupPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("x20", panel.transform.Find("root/day1/item").GetComponent<RewardItemNew>().text_num.text);
+            int gems = player.diamond;
+
+            Home.Press(panel, "root/day1", () => player.diamond == gems + 20);
+            Assert.Equal(1, signIn.dailySignEvent.index);
+            Assert.True(panel.transform.Find("root/day1/received").gameObject.activeSelf);
+            Home.CloseReward(1005);
+            Home.Press(panel, "root/day2");
+            Assert.Equal(gems + 20, player.diamond);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventSignupPopupPanel_2));
+            Home.Press(more, "Mask", () => !UIManager.Instance.IsShowingUI(UITypes.FishingMorePanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {
