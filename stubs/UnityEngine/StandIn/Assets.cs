@@ -134,8 +134,8 @@ namespace UnityEngine.StandIn
         /// or on the child of the path ("a/b:") the line stands under (a script that a field of its parent grew there is that
         /// one); a "field: [a, b]" line after a script fills that list or array field, a "member: value" line sets that number,
         /// enum value or reference (an engine script, such as a cell's LayoutElement or an Animation, is named by its class name
-        /// too; "m_Script: RectTransform" names the object's own rect, whose vector properties its lines set; "m_IsActive: 0" holds the
-        /// object inactive, as the prefab saved it).
+        /// too; "m_Script: RectTransform" names the object's own rect, whose vector properties its lines set; "m_IsActive: 0" leaves
+        /// the object inactive, as the prefab held it).
         /// </summary>
         private static GameObject Prefab(string name, string file = null)
         {
@@ -150,7 +150,7 @@ namespace UnityEngine.StandIn
                 if (l == "m_Script: RectTransform")
                     heldScript = at;
                 else if (l == "m_IsActive: 0")
-                    at.gameObjectRef.SetActive(false);
+                    at.gameObjectRef.SetActiveSilently(false);
                 else if (l.StartsWith("m_Script:") && (ScriptNamed(l.Substring(9).Trim()) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + l.Substring(9).Trim())
                     ?? typeof(Object).Assembly.GetType("UnityEngine." + l.Substring(9).Trim())) is Type held)
                     heldScript = Array.Find(at.gameObjectRef.GetComponents(held), c => c.GetType() == held) ?? EngineLoop.AddComponent(at.gameObjectRef, held, true, true);
@@ -168,7 +168,7 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// A list or array field of the script ("field: [a, b]"): the components of its element type on those objects (paths
-        /// from the script's object, ".." its parent); of assets (sprites), those the keys load. A reference field ("field: [a]")
+        /// from the script's object, ".." its parent), or the objects themselves; of assets (sprites), those the keys load. A reference field ("field: [a]")
         /// takes the object at the path.
         /// </summary>
         private static void SetList(Component script, Transform at, string field, string[] paths)
@@ -187,12 +187,13 @@ namespace UnityEngine.StandIn
             var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
             var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var path in paths)
-                list.Add(typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
+                list.Add(element == typeof(GameObject) ? at.Find(path.Trim()).gameObjectRef
+                    : typeof(Component).IsAssignableFrom(element) ? at.Find(path.Trim()).gameObjectRef.GetComponent(element) : Load(element, path.Trim()));
             if (f.FieldType.IsArray)
             {
                 // The placeholder that the empty array grew gives way to the objects named here.
-                foreach (var grown in ((Array)f.GetValue(script) ?? Array.Empty<Component>()).OfType<Component>())
-                    UnityEngine.Object.DestroyImmediate(grown.gameObjectRef);
+                foreach (var grown in ((Array)f.GetValue(script) ?? Array.Empty<Component>()).OfType<Object>())
+                    UnityEngine.Object.DestroyImmediate(grown as GameObject ?? ((Component)grown).gameObjectRef);
                 var array = Array.CreateInstance(element, list.Count);
                 list.CopyTo(array, 0);
                 f.SetValue(script, array);
