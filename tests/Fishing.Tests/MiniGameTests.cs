@@ -30,6 +30,11 @@ namespace Fishing.Tests
             Assert.Empty(exceptions);
         }
 
+        /// <summary>The act has gone and the fishing act's home panel is up again.</summary>
+        private static bool Back<TAct>() where TAct : Component =>
+            UnityEngine.Object.FindObjectOfType<TAct>() == null && UnityEngine.Object.FindObjectOfType<FishingAct>() != null
+            && UIManager.Instance.IsShowingUI(UITypes.HomePanel);
+
         private static TMPro.TMP_Text Text(Component screen, string path) => screen.transform.Find(path).GetComponent<TMPro.TMP_Text>();
 
         /// <summary>
@@ -51,7 +56,7 @@ namespace Fishing.Tests
             Assert.Equal(9, challenge.challengeData.robotAccountList.Count);
             var panel = UnityEngine.Object.FindObjectOfType<EventChallangePanel>();
             Assert.True(Session.RunUntil(() => Text(panel, "root/title/bg_bar/text_progress").text == "0/100"), "the panel shows no score");
-            Home.Press(panel, "root/btn_enter/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            Home.Press(panel, "root/btn_enter/btn_green", Back<FishingChallengeAct>);
 
             Catch();
             int score = challenge.challengeData.score;
@@ -81,7 +86,7 @@ namespace Fishing.Tests
             Assert.Equal("5", Text(panel, "root/icon_ticket/Txt_num").text);
             var reward = panel.transform.Find("root/title/bg_bar/layout_reward/Obj_reward1").GetComponent<RewardItemNew>();
             Assert.Equal(1002, reward.id);
-            Home.Press(panel, "root/Btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            Home.Press(panel, "root/Btn_close", Back<game.SandDigAct>);
         }
 
         /// <summary>
@@ -115,8 +120,9 @@ namespace Fishing.Tests
                     Home.Press(panel, "root/btn_larger/btn_3", () => !larger.blocksRaycasts);
             }
             Assert.True(player.gold >= gold + 100, "the round paid no coins");
-            Home.Press(panel, "root/RewardPanel/root_success/reward/btn_play/btn_green", () => points.Score == 10);
-            Assert.True(Session.RunUntil(() => Text(panel, "root/middle/btn_bubble_task/text_progress").text == "10/100"), "the points task does not show the points");
+            // A round gives 10 points, and the sixth and seventh tiers 10 more each.
+            Home.Press(panel, "root/RewardPanel/root_success/reward/btn_play/btn_green", () => points.Score >= 10);
+            Assert.True(Session.RunUntil(() => Text(panel, "root/middle/btn_bubble_task/text_progress").text == $"{points.Score}/100"), "the points task does not show the points");
 
             // Without chips the deal is refused: nothing is taken and no card is dealt.
             var deal = panel.transform.Find("root/btn_deal").GetComponent<CanvasGroup>();
@@ -125,7 +131,26 @@ namespace Fishing.Tests
             Home.Press(panel, "root/btn_deal/btn_1");
             Assert.Equal(0, chips.GetCasinoToken());
             Assert.True(deal.blocksRaycasts);
-            Home.Press(panel, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            Home.Press(panel, "root/btn_close", Back<SmallGameAct>);
+        }
+
+        /// <summary>
+        /// The pinball (event 323): its home button (view data: HomeBtnPinball) enters the pinball act, whose panel shows
+        /// the event's ten welcome balls and the first reward tier (50 points for 200 coins); its close button goes home.
+        /// (A ball is launched by pulling the firing pin, found by a 2D physics ray, and it scores by colliding; the engine
+        /// stand-in does neither.)
+        /// </summary>
+        [Fact]
+        public void ThePinballShowsItsBallsAndRewardTier()
+        {
+            var home = Home.Panel();
+            Home.Press(home, "safearea/RightPanel/layout/btn_pinball", () => UnityEngine.Object.FindObjectOfType<game.EventPinballPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<game.EventPinballPanel>();
+            Assert.True(Session.RunUntil(() => Text(panel, "root/icon_pinball/Txt_num").text == "10"), "the panel does not show the balls");
+            Assert.Equal(10, GContext.container.Resolve<game.EventPinballDataManager>().GetToken());
+            Assert.Equal("0/50", Text(panel, "root/title/bg_reward/bg_bar/text_num").text);
+            Assert.Equal(1002, panel.transform.Find("root/title/bg_reward/bg_bar/Obj_reward").GetComponent<RewardItemNew>().id);
+            Home.Press(panel, "root/Btn_close", Back<game.FishingPinballAct>);
         }
 
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
