@@ -521,6 +521,19 @@ public class EventFishingDuelPanel : BasePanel
         PlayLoopAudio();
         yield return new WaitForSeconds(2);
         StopLoopAudio();
+        EnterDuel();
+    }
+
+    /// <summary>
+    /// The match is made: the duel's map is drawn, the stake joined (tickets and the loss's trophies taken), and the
+    /// duel act loaded in this panel's place; the act shows the panel again when it ends.
+    /// </summary>
+    private void EnterDuel()
+    {
+        FDM.SetMapId(FDM.GetRandmMap());
+        FDM.OnJoin();
+        UIManager.Instance.DestroyUI(UITypes.EventFishingDuelPanel);
+        GContext.Publish(new UnloadActToNextAct(nameof(FishingDuelAct)));
     }
 
     private void SetRobot(Robot robot, int trophy)

@@ -123,6 +123,7 @@ public class FishingDuelAct : AGameAct
             }
         }
         FDM.enermyPTS = enermyPTS;
+        FDM.SendFishingData();
 
         IsCancelledEvent isCancelledEvent = new IsCancelledEvent();
         GContext.Publish(isCancelledEvent);

@@ -2,7 +2,8 @@
 // ASP.NET Core app on this machine that keeps its accounts, mailboxes and clubs in memory and answers
 // the routes the game calls from what it holds; it plays no game rules. A player is known by the
 // session cookie that account/Login sets (the game's CustomServerMgr keeps the cookies). The mails
-// a new player finds are read from mails.json beside this file. Every other route answers 404.
+// a new player finds are read from mails.json beside this file. A duel's record (duel/SetDuelFishingData)
+// is kept under its rank tier and player. Every other route answers 404.
 // The game's real-time hub (SignalRService) is ASP.NET Core's own SignalR server at gamehub on the
 // same address: the session cookie names the player of each hub connection, and a mail that reaches
 // a player's mailbox through mail/send is announced to that player by FetchMailEvt. Nothing else is
@@ -55,6 +56,7 @@ namespace FishingServer
         private readonly string baseUrl;
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         private readonly List<JObject> clubs = new List<JObject>();
+        private readonly Dictionary<int, Dictionary<string, string>> duels = new Dictionary<int, Dictionary<string, string>>();
 
         /// <summary>Starts listening at baseUrl (e.g. http://127.0.0.1:5292/).</summary>
         public static Server Start(string baseUrl)
@@ -163,6 +165,13 @@ namespace FishingServer
                         role = 0,
                         playerIDs = me.club == null ? null : new Dictionary<long, string> { [me.internalId] = me.playerId },
                     });
+                case "duel/SetDuelFishingData":
+                    // A duel's record (the player's catches, as the game serialized it) is kept under the
+                    // player's rank tier, the last one a player.
+                    if (!duels.TryGetValue((int)req["rankTier"], out var tier))
+                        duels[(int)req["rankTier"]] = tier = new Dictionary<string, string>();
+                    tier[(string)req["playerId"]] = (string)req["duelData"];
+                    return JsonConvert.SerializeObject(new { code = 0 });
             }
             return null;
         }

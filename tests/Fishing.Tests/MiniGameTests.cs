@@ -153,6 +153,52 @@ namespace Fishing.Tests
             Home.Press(panel, "root/Btn_close", Back<game.FishingPinballAct>);
         }
 
+        /// <summary>
+        /// The duel (event 324): its home button opens the duel lobby, which shows the five welcome tickets against the
+        /// stake (5/1) and the player's 100 trophies; the match button matches a robot and loads the duel act on the
+        /// drawn map (101), taking a ticket. There a catch scores its points; when the duel's time is up the robot,
+        /// which lands every fish of its two, has more, and the result shows the loss: the trophies drop by the tier's
+        /// 10, which the lobby shows again when its claim button leads back. A match without tickets is refused.
+        /// </summary>
+        [Fact]
+        public void ADuelTakesATicketAndScoresTrophies()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_fishingduel", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() != null);
+            var lobby = UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>();
+            Assert.True(Session.RunUntil(() => Text(lobby, "root/MiddlePanel/icon_ticket/text_num").text == "5/1"), "the lobby does not show the tickets");
+            Assert.Equal("100", Text(lobby, "root/MiddlePanel/rank/bg_bar/text_progress").text);
+
+            Home.Press(lobby, "root/MiddlePanel/btn_confirm/btn_green", () => UnityEngine.Object.FindObjectOfType<FishingDuelAct>() != null);
+            Assert.Equal(4, events.duelData.tickets);
+            Assert.Equal(101, events.duelData.mapId);
+            var area = Home.Shown<EventFishingDuelArea>();
+            var duel = GContext.container.Resolve<FishingDuelManager>();
+            Session.RunUntil(() => false, 10);
+            Tap(area.transform.Find("root/DownPanel/btn_play").GetComponent<Button>(), () => FishingPanel_Advanced.Instance?.drawButton?.gameObject.activeInHierarchy == true);
+            Touchscreen.Press(FishingPanel_Advanced.Instance.drawButton.gameObject, new Vector2(540, 300));
+            Assert.True(Session.RunUntil(() => duel.curPTS > 0), "the catch scored nothing");
+            Touchscreen.Release();
+            Assert.True(Session.RunUntil(() => area.GetComponentInChildren<EventFishingDuelTopArea>().text_point_myself.text == duel.curPTS.ToString()), "the duel does not show the points");
+
+            var result = Home.Shown<EventFishingDuelRewardPanel>();
+            Assert.True(duel.enermyPTS > duel.curPTS);
+            Assert.True(result.transform.Find("root_fail").gameObject.activeSelf);
+            Assert.Equal(90, events.duelData.progress);
+            Home.Press(result, "root_fail/btn_confirm/btn_green", Back<FishingDuelAct>);
+            lobby = Home.Shown<EventFishingDuelPanel>();
+            Assert.True(Session.RunUntil(() => Text(lobby, "root/MiddlePanel/rank/bg_bar/text_progress").text == "90"), "the lobby does not show the trophies");
+
+            // Without tickets the match is refused: the lobby stays, nothing is taken.
+            events.duelData.tickets = 0;
+            Home.Press(lobby, "root/MiddlePanel/btn_confirm/btn_green");
+            Assert.True(lobby.transform.Find("root/MiddlePanel").gameObject.activeSelf);
+            Assert.False(lobby.transform.Find("root/matchingPanel").gameObject.activeSelf);
+            Assert.Equal(0, events.GetDuelTickets());
+            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null);
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {
