@@ -185,8 +185,8 @@ namespace game
         }
 
         /// <summary>
-        /// Gives the rewards of the tiers the link invites have reached and not yet given; returns
-        /// how many tiers have been given.
+        /// Gives the rewards of the tiers the link invites have reached and not yet given, shown by the
+        /// reward pop-up; returns how many tiers have been given.
         /// </summary>
         public int OnReceiveLinkAward()
         {
@@ -197,6 +197,8 @@ namespace game
             var items = GContext.container.Resolve<PlayerItemData>();
             for (int i = claimed; i < reached; i++)
                 items?.AddItemByDrop(InviteTiers[i].DropID);
+            // The reward pop-up shows what was given, as other claims open it.
+            GContext.Publish(new ShowData());
             PlayFabMgr.Instance?.UpdateUserDataValue(InviteLinkRewardCountKey, reached.ToString());
             RedPointManager.Instance?.SetRedPointState(RedPointName.Home_Invite, false);
             return reached;

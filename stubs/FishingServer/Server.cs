@@ -5,7 +5,8 @@
 // a new player finds are read from mails.json beside this file. Every other route answers 404.
 // The game's real-time hub (SignalRService) is ASP.NET Core's own SignalR server at gamehub on the
 // same address: the session cookie names the player of each hub connection, and a mail that reaches
-// a player's mailbox through mail/send is announced to that player by FetchMailEvt. Nothing else is
+// a player's mailbox through mail/send is announced to that player by FetchMailEvt, and a player whose
+// invite link brought a new player is told to recount (NotifyFriendInvitedCount). Nothing else is
 // pushed (no order is ever confirmed by SC_OrderConfirmEvt), and the hub has no methods to invoke
 // (CS_OrderConfirmMessage is refused).
 using System;
@@ -39,6 +40,8 @@ namespace FishingServer
             public int campID;
             public List<(int type, string raider)> raids = new List<(int, string)>();
             public JObject aquarium;
+            // The players whose first login came through the player's invite link (friend/RecoreReferer).
+            public HashSet<string> invited = new HashSet<string>();
         }
 
         private const string SessionCookie = "session";
@@ -141,8 +144,17 @@ namespace FishingServer
                 case "friend/GetHomePage":
                     // No friend requests are kept, so nobody is a friend; the other players are recommended.
                     return JsonConvert.SerializeObject(new { Code = 1, Friends = new string[0], RecommendedList = accounts.Values.Where(a => a != me).Select(PlayerInfo) });
+                case "friend/GetInvitedList":
+                    return JsonConvert.SerializeObject(new { Code = 1, Friends = new string[0] });
                 case "friend/GetInvitedListCount":
-                    return JsonConvert.SerializeObject(new { DeepLinkInvitedCount = 0, FriendInvitedCount = 0 });
+                    // The players whose first login came through the player's invite link; no friend requests are kept.
+                    return JsonConvert.SerializeObject(new { DeepLinkInvitedCount = me.invited.Count, FriendInvitedCount = 0 });
+                case "friend/RecoreReferer":
+                    // A new player came through an invite link: the referrer counts them and is told to recount.
+                    if ((accounts.TryGetValue((string)req["refererUid"] ?? "", out var referrer) || accounts.TryGetValue((string)req["refererPid"] ?? "", out referrer))
+                        && referrer != me && referrer.invited.Add(me.playerId))
+                        hub.Clients.User(referrer.internalId.ToString()).SendAsync("NotifyFriendInvitedCount", JsonConvert.SerializeObject(new { TimeStamp = DateTime.UtcNow }));
+                    return "{}";
                 case "eventpartner/recommend":
                     var exclude = req["Exclude"]?.Select(id => (string)id).ToList() ?? new List<string>();
                     return JsonConvert.SerializeObject(new

@@ -131,5 +131,42 @@ namespace Fishing.Tests
             home = Home.Panel();
             Home.Press(home, "DownMiddlePanel/btn_play/beilv_max", () => player.GetMagnification() == 1);
         }
+
+        /// <summary>
+        /// The invitations: a new player whose game was opened by the player's invite link logs in to the game's server and
+        /// names the player as the referrer (friend/RecoreReferer, as the invited player's game sends it); the server tells
+        /// the player to recount, and GetInvitedListCount counts one. The friends tab's invite button opens the invite
+        /// popup, which shows 1 of the 3 invites of the last tier (tbinvite) and gives the reached first tier's reward
+        /// (drop 1: 50 gems, which the reward pop-up shows), once.
+        /// </summary>
+        [Fact]
+        public void AFriendInvitedByTheLinkGivesTheFirstTiersReward()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var friends = GContext.container.Resolve<game.FriendService>();
+            string server = GContext.container.Resolve<IConfig>().Get("EventApiURL", "");
+            using (var invited = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(server) })
+            {
+                void Post(string route, object body) => Assert.True(invited.PostAsync(route, new System.Net.Http.StringContent(
+                    Newtonsoft.Json.JsonConvert.SerializeObject(body))).Result.IsSuccessStatusCode, route);
+                Post("account/Login", new { playerId = "1A2B3C4D5E6F7081" });
+                Post("friend/RecoreReferer", new { refererPid = "", refererUid = GContext.container.Resolve<game.IUserService>().UserId, playerUid = "33" });
+            }
+            Assert.True(Session.RunUntil(() => friends.InviteLinkNumber == 1), "the invite is not counted");
+            int gems = player.diamond;
+            Home.Press(home, "safearea/DownPanel/btn_friend", () => Object.FindObjectOfType<FishingSocialPanel>() != null);
+            var social = Object.FindObjectOfType<FishingSocialPanel>();
+            Session.RunUntil(() => false, 10);
+            social.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
+            Home.Press(social, "root/friends/addfriends/btn_invite/btn_green", () => Object.FindObjectOfType<EventInviteFriends>() != null);
+            var popup = Object.FindObjectOfType<EventInviteFriends>();
+            Assert.True(Session.RunUntil(() => player.diamond == gems + 50), "no reward for the first tier");
+            Home.CloseReward(1005);
+            Assert.Equal("1/3", popup.transform.Find("root/bg_done/text_num").GetComponent<TMPro.TMP_Text>().text);
+            Home.Press(popup, "btn_close", () => Object.FindObjectOfType<EventInviteFriends>() == null);
+            Home.Press(social, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            Assert.Equal(gems + 50, player.diamond);
+        }
     }
 }
