@@ -1,12 +1,14 @@
 // Stand-in for the fishing game's own server (the config's EventApiURL and StaticResURL): a plain
-// ASP.NET Core app on this machine that keeps its accounts, mailboxes and clubs in memory and answers
+// ASP.NET Core app on this machine that keeps its accounts, mailboxes, clubs, the raids, the invite
+// links' players and the partner event in memory and answers
 // the routes the game calls from what it holds; it plays no game rules. A player is known by the
 // session cookie that account/Login sets (the game's CustomServerMgr keeps the cookies). The mails
 // a new player finds are read from mails.json beside this file. Every other route answers 404.
 // The game's real-time hub (SignalRService) is ASP.NET Core's own SignalR server at gamehub on the
 // same address: the session cookie names the player of each hub connection, and a mail that reaches
-// a player's mailbox through mail/send is announced to that player by FetchMailEvt, and a player whose
-// invite link brought a new player is told to recount (NotifyFriendInvitedCount). Nothing else is
+// a player's mailbox through mail/send is announced to that player by FetchMailEvt; a player whose
+// invite link brought a new player is told to recount (NotifyFriendInvitedCount); the partner event's
+// invitations and scores reach the other player (EventBuildPartnerEvt, EventBuildScoreEvt). Nothing else is
 // pushed (no order is ever confirmed by SC_OrderConfirmEvt), and the hub has no methods to invoke
 // (CS_OrderConfirmMessage is refused).
 using System;
@@ -42,6 +44,26 @@ namespace FishingServer
             public JObject aquarium;
             // The players whose first login came through the player's invite link (friend/RecoreReferer).
             public HashSet<string> invited = new HashSet<string>();
+            // The partner event (eventpartner/*) as the player's game left it.
+            public Partnering partnering = new Partnering();
+            public DateTime lastLogin;
+        }
+
+        /// <summary>The partner event's state of a player, as eventpartner/detail answers it (EventBuildInfo).</summary>
+        private class Partnering
+        {
+            public int TokenCount;
+            public int InvitationCount;
+            public bool IsBuildingRewardCollected;
+            public Dictionary<int, string> Partners = new Dictionary<int, string>();
+            public Dictionary<int, JObject> Bots = new Dictionary<int, JObject>();
+            public Dictionary<int, int> LastProgressReceived = new Dictionary<int, int>();
+            public List<string> InvitePartners = new List<string>(), RequestPartners = new List<string>(), RefusePartners = new List<string>();
+            // A slot's scores by player, shared by the two partners of the slot.
+            [JsonIgnore] public Dictionary<int, Dictionary<string, int>> Scores = new Dictionary<int, Dictionary<string, int>>();
+
+            public int FreeSlot(Partnering other = null) =>
+                Enumerable.Range(0, 4).Where(i => !Partners.ContainsKey(i) && (other == null || !other.Partners.ContainsKey(i))).DefaultIfEmpty(-1).First();
         }
 
         private const string SessionCookie = "session";
@@ -225,6 +247,115 @@ namespace FishingServer
                         robbed.Replace(new JObject { ["playerID"] = me.playerId, ["avatar"] = me.profile["Avatar"], ["displayName"] = me.profile["DisplayName"] });
                     return JsonConvert.SerializeObject(new { code = robbed == null ? 1 : 0 });
             }
+            return route.StartsWith("eventpartner/") ? Partner(route.Substring(13), req, me, Of) : null;
+        }
+
+        /// <summary>
+        /// The partner event from what the players sent (eventpartner/*, but recommend): the tickets (add-token; build spends
+        /// them), the invitations between two players (invite, accept, refuse; the other player hears of each on the hub,
+        /// EventBuildPartnerEvt), a robot partner (add-bot) and its score and plans (update-bot-score, update-bot-action), the
+        /// scores of a slot (build, score; a player partner hears of them, EventBuildScoreEvt), the stages taken
+        /// (update-progress) and the building's reward (set-reward-collected). A slot is the first free one.
+        /// </summary>
+        private string Partner(string route, JObject req, Account me, Func<JToken, Account> of)
+        {
+            var p = me.partnering;
+            var other = of(req["PartnerId"]);
+            int slot = (int?)req["SlotId"] ?? -1;
+            string Answer(int state, object more = null)
+            {
+                var answer = more == null ? new JObject() : JObject.FromObject(more);
+                answer["State"] = state;
+                return answer.ToString(Formatting.None);
+            }
+            void Push(Account to, string evt, object data) => hub.Clients.User(to.internalId.ToString()).SendAsync(evt, JsonConvert.SerializeObject(data));
+            void Score(int score)
+            {
+                if (p.Bots.TryGetValue(slot, out var bot))
+                    bot["ScorePlayer"] = score;
+                else if (p.Scores.TryGetValue(slot, out var scores))
+                {
+                    scores[me.playerId] = score;
+                    if (of(p.Partners.GetValueOrDefault(slot)) is Account partner)
+                        Push(partner, "EventBuildScoreEvt", new { partnerId = me.playerId, score });
+                }
+            }
+            switch (route)
+            {
+                case "detail":
+                    return JsonConvert.SerializeObject(new { State = 0, Info = p, p.Scores });
+                case "add-token":
+                    p.TokenCount += (int?)req["TokenAdd"] ?? 0;
+                    return JsonConvert.SerializeObject(new { State = 0, p.TokenCount });
+                case "invite":
+                    if (other == null)
+                        return Answer(2);
+                    if (other.partnering.FreeSlot() < 0)
+                        return Answer(5);
+                    other.partnering.RequestPartners.Add(me.playerId);
+                    p.InvitePartners.Add(other.playerId);
+                    p.InvitationCount++;
+                    Push(other, "EventBuildPartnerEvt", new { evtType = 0, partnerId = me.playerId, slotId = -1 });
+                    return Answer(0);
+                case "accept":
+                    if (other == null || !p.RequestPartners.Remove(other.playerId))
+                        return Answer(2);
+                    slot = p.FreeSlot(other.partnering);
+                    if (slot < 0)
+                        return Answer(5);
+                    p.Partners[slot] = other.playerId;
+                    other.partnering.Partners[slot] = me.playerId;
+                    other.partnering.InvitePartners.Remove(me.playerId);
+                    p.Scores[slot] = other.partnering.Scores[slot] = new Dictionary<string, int>();
+                    Push(other, "EventBuildPartnerEvt", new { evtType = 1, partnerId = me.playerId, slotId = slot });
+                    return Answer(0, new { SlotId = slot });
+                case "refuse":
+                    if (other == null || !p.RequestPartners.Remove(other.playerId))
+                        return Answer(2);
+                    p.RefusePartners.Add(other.playerId);
+                    other.partnering.InvitePartners.Remove(me.playerId);
+                    Push(other, "EventBuildPartnerEvt", new { evtType = -1, partnerId = me.playerId, slotId = -1 });
+                    return Answer(0);
+                case "add-bot":
+                    slot = p.FreeSlot();
+                    if (slot < 0)
+                        return Answer(5);
+                    p.Partners[slot] = (string)req["RobotId"];
+                    p.Bots[slot] = new JObject
+                    {
+                        ["Id"] = req["RobotId"], ["Level"] = req["Level"], ["Grade"] = req["ScoreGrade"], ["WakeStartTime"] = req["WakeStartTime"],
+                        ["WakingSeconds"] = req["WakingSeconds"], ["ScorePlayer"] = 0, ["ScoreBot"] = 0, ["TargetScore"] = 0, ["TargetProgress"] = 0,
+                    };
+                    return Answer(0, new { SlotId = slot });
+                case "update-bot-score":
+                case "update-bot-action":
+                    if (!p.Bots.TryGetValue(slot, out var robot))
+                        return Answer(1);
+                    if (route == "update-bot-score")
+                        robot["ScoreBot"] = req["NewScore"];
+                    else
+                        robot["ActionQueue"] = req["Queue"];
+                    return Answer(0);
+                case "build":
+                    if (p.TokenCount < (int)req["Cost"])
+                        return Answer(1);
+                    p.TokenCount -= (int)req["Cost"];
+                    Score((int)req["NewScore"]);
+                    if ((int?)req["LastProgressReceived"] is int taken)
+                        p.LastProgressReceived[slot] = taken;
+                    return Answer(0);
+                case "score":
+                    Score((int)req["Score"]);
+                    return Answer(0);
+                case "update-progress":
+                    if (p.LastProgressReceived.GetValueOrDefault(slot) > (int)req["NewProgress"])
+                        return Answer(2);
+                    p.LastProgressReceived[slot] = (int)req["NewProgress"];
+                    return Answer(0);
+                case "set-reward-collected":
+                    p.IsBuildingRewardCollected = true;
+                    return Answer(0, new { IsRewardCollected = true });
+            }
             return null;
         }
 
@@ -245,6 +376,7 @@ namespace FishingServer
             }
             if (req["playerProfile"] is JObject profile)
                 account.profile = profile;
+            account.lastLogin = DateTime.UtcNow;
             ctx.Response.Cookies.Append(SessionCookie, account.internalId.ToString(), new CookieOptions { Path = "/" });
             return JsonConvert.SerializeObject(new { state = 0, account.createTime, svrTime = DateTime.UtcNow, newCreate, account.internalId });
         }
@@ -252,7 +384,7 @@ namespace FishingServer
         private static int Level(Account a) => (int?)a.profile["Level"] ?? 0;
 
         private static object PlayerInfo(Account a) =>
-            new { PlayFabId = a.playerId, DisplayName = (string)a.profile["DisplayName"], AvatarUrl = (string)a.profile["Avatar"], Level = Level(a) };
+            new { PlayFabId = a.playerId, DisplayName = (string)a.profile["DisplayName"], AvatarUrl = (string)a.profile["Avatar"], Level = Level(a), lastLoginTime = a.lastLogin };
 
         private static List<JObject> NewPlayerMails()
         {

@@ -168,5 +168,45 @@ namespace Fishing.Tests
             Home.Press(social, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
             Assert.Equal(gems + 50, player.diamond);
         }
+
+        /// <summary>
+        /// The partner event (event 331, fishbowl 3301): the home panel's fishbowl button opens it on its main page of four
+        /// parts; an empty partner slot offers the recommended partners, robots as the server recommends no player, and the
+        /// invite of one pairs it to the first slot (the server's add-bot). With a ticket (item 3303, given as the game gives
+        /// it, which the server counts too) the slot's build page spins the wheel: the ticket is spent (the server's build)
+        /// and the player's share of the slot's score rises by the wheel's 2 points, as the page shows. Closing the build
+        /// page, then the main page, leads home.
+        /// </summary>
+        [Fact]
+        public void ThePartnerEventPairsWithARobotAndBuildsWithATicket()
+        {
+            var home = Home.Panel();
+            var partner = GContext.container.Resolve<EventPartnerData>();
+            Assert.True(Session.RunUntil(() => partner.IsEventActivated), "the partner event is not on");
+            Home.Press(home, "safearea/RightPanel/layout/btn_fishbowl/btn", () => Object.FindObjectOfType<EventPartnerPanel>() != null);
+            var panel = Object.FindObjectOfType<EventPartnerPanel>();
+            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() != null);
+            var invitations = Object.FindObjectOfType<EventPartnerInvitationPanel>();
+            EventPartnerScrollViewItem robot = null;
+            Assert.True(Session.RunUntil(() => (robot = System.Array.Find(invitations.GetComponentsInChildren<EventPartnerScrollViewItem>(),
+                item => item.gameObject.activeInHierarchy && item.transform.parent != invitations.transform)) != null), "no robot offered");
+            Home.Press(robot, robot.btnYes.name, () => partner.Components[0].IsMatched);
+            Assert.True(partner.Components[0].IsPartnerRobot);
+            Home.Press(invitations, "btnClose", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() == null);
+
+            // The welcome tickets are not the player's here: the event's data loads twice at the start, and the second
+            // answer of the server (before the first load's add-token) holds none.
+            GContext.container.Resolve<PlayerItemData>().AddItemCount(3303, 1);
+            Assert.True(Session.RunUntil(() => partner.TicketCount > 0), "no ticket");
+            int tickets = partner.TicketCount;
+            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerBuildPanel>()?.gameObject.activeInHierarchy == true);
+            var build = Object.FindObjectOfType<EventPartnerBuildPanel>();
+            Home.Press(build, "btnPlay", () => partner.Components[0].ScoreSelf == 2);
+            Assert.Equal(tickets - 1, partner.TicketCount);
+            Assert.True(Session.RunUntil(() => !build.transform.Find("maskGo").gameObject.activeSelf), "the wheel did not stop");
+            Assert.Equal("2", build.transform.Find("textScoreSelf").GetComponent<TMPro.TMP_Text>().text);
+            Home.Press(panel, "btnClose", () => panel.transform.Find("mainPanel").gameObject.activeSelf);
+            Home.Press(panel, "btnClose", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
     }
 }
