@@ -21,28 +21,21 @@ namespace Fishing.Tests
         private static void Catch(int itemId)
         {
             Home.Panel();
-            var fishes = GContext.container.Resolve<PlayerFishData>();
-            var fixedFish = GContext.container.Resolve<Tables>().TbFixedFishList.DataList;
-            var count = typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic);
-            count.SetValue(fishes, fixedFish.FindIndex(row => row.FishID == itemId) - 1);
+            SetCatches(GContext.container.Resolve<Tables>().TbFixedFishList.DataList.FindIndex(row => row.FishID == itemId) - 1);
             Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
-            var reward = Object.FindObjectOfType<FishingRewardPanel>();
-            Session.RunUntil(() => false, 10);
-            var home = typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
-            EngineLoop.NextFrame(() => ((Button)home).onClick.Invoke());
-            Home.Panel();
+            Home.Press(Object.FindObjectOfType<FishingRewardPanel>(), "root_success/info/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
             Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
             Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
             PastTheFixedFish();
         }
 
         /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
-        private static void PastTheFixedFish()
-        {
-            var fishes = GContext.container.Resolve<PlayerFishData>();
-            int past = System.Math.Max(fishes.GetAnglingCount(), GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count);
-            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fishes, past);
-        }
+        private static void PastTheFixedFish() => SetCatches(System.Math.Max(GContext.container.Resolve<PlayerFishData>().GetAnglingCount(),
+            GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count));
+
+        /// <summary>The player's count of catches, which picks the row of the fixed fish list that the next fish is rolled from.</summary>
+        private static void SetCatches(int count) =>
+            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GContext.container.Resolve<PlayerFishData>(), count);
 
         /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
         private static void Reel(System.Func<bool> caught)
