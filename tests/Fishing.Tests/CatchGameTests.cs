@@ -21,28 +21,21 @@ namespace Fishing.Tests
         private static void Catch(int itemId)
         {
             Home.Panel();
-            var fishes = GContext.container.Resolve<PlayerFishData>();
-            var fixedFish = GContext.container.Resolve<Tables>().TbFixedFishList.DataList;
-            var count = typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic);
-            count.SetValue(fishes, fixedFish.FindIndex(row => row.FishID == itemId) - 1);
+            SetCatches(GContext.container.Resolve<Tables>().TbFixedFishList.DataList.FindIndex(row => row.FishID == itemId) - 1);
             Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
-            var reward = Object.FindObjectOfType<FishingRewardPanel>();
-            Session.RunUntil(() => false, 10);
-            var home = typeof(FishingRewardPanel).GetField("playButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reward);
-            EngineLoop.NextFrame(() => ((Button)home).onClick.Invoke());
-            Home.Panel();
+            Home.Press(Object.FindObjectOfType<FishingRewardPanel>(), "root_success/info/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
             Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
             Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
             PastTheFixedFish();
         }
 
         /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
-        private static void PastTheFixedFish()
-        {
-            var fishes = GContext.container.Resolve<PlayerFishData>();
-            int past = System.Math.Max(fishes.GetAnglingCount(), GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count);
-            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fishes, past);
-        }
+        private static void PastTheFixedFish() => SetCatches(System.Math.Max(GContext.container.Resolve<PlayerFishData>().GetAnglingCount(),
+            GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count));
+
+        /// <summary>The player's count of catches, which picks the row of the fixed fish list that the next fish is rolled from.</summary>
+        private static void SetCatches(int count) =>
+            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GContext.container.Resolve<PlayerFishData>(), count);
 
         /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
         private static void Reel(System.Func<bool> caught)
@@ -130,6 +123,83 @@ namespace Fishing.Tests
             Home.Press(airdrop, "receive/btn_play/btn_green", () => player.gold == gold + 500);
             home = Home.Panel();
             Home.Press(home, "DownMiddlePanel/btn_play/beilv_max", () => player.GetMagnification() == 1);
+        }
+
+        /// <summary>
+        /// The invitations: a new player whose game was opened by the player's invite link logs in to the game's server and
+        /// names the player as the referrer (friend/RecoreReferer, as the invited player's game sends it); the server tells
+        /// the player to recount, and GetInvitedListCount counts one. The friends tab's invite button opens the invite
+        /// popup, which shows 1 of the 3 invites of the last tier (tbinvite) and gives the reached first tier's reward
+        /// (drop 1: 50 gems, which the reward pop-up shows), once.
+        /// </summary>
+        [Fact]
+        public void AFriendInvitedByTheLinkGivesTheFirstTiersReward()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var friends = GContext.container.Resolve<game.FriendService>();
+            string server = GContext.container.Resolve<IConfig>().Get("EventApiURL", "");
+            using (var invited = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(server) })
+            {
+                void Post(string route, object body) => Assert.True(invited.PostAsync(route, new System.Net.Http.StringContent(
+                    Newtonsoft.Json.JsonConvert.SerializeObject(body))).Result.IsSuccessStatusCode, route);
+                Post("account/Login", new { playerId = "1A2B3C4D5E6F7081" });
+                Post("friend/RecoreReferer", new { refererPid = "", refererUid = GContext.container.Resolve<game.IUserService>().UserId, playerUid = "33" });
+            }
+            Assert.True(Session.RunUntil(() => friends.InviteLinkNumber == 1), "the invite is not counted");
+            int gems = player.diamond;
+            Home.Press(home, "safearea/DownPanel/btn_friend", () => Object.FindObjectOfType<FishingSocialPanel>() != null);
+            var social = Object.FindObjectOfType<FishingSocialPanel>();
+            Session.RunUntil(() => false, 10);
+            social.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
+            Home.Press(social, "root/friends/addfriends/btn_invite/btn_green", () => Object.FindObjectOfType<EventInviteFriends>() != null);
+            var popup = Object.FindObjectOfType<EventInviteFriends>();
+            Assert.True(Session.RunUntil(() => player.diamond == gems + 50), "no reward for the first tier");
+            Home.CloseReward(1005);
+            Assert.Equal("1/3", popup.transform.Find("root/bg_done/text_num").GetComponent<TMPro.TMP_Text>().text);
+            Home.Press(popup, "btn_close", () => Object.FindObjectOfType<EventInviteFriends>() == null);
+            Home.Press(social, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            Assert.Equal(gems + 50, player.diamond);
+        }
+
+        /// <summary>
+        /// The partner event (event 331, fishbowl 3301): the home panel's fishbowl button opens it on its main page of four
+        /// parts; an empty partner slot offers the recommended partners, robots as the server recommends no player, and the
+        /// invite of one pairs it to the first slot (the server's add-bot). With a ticket (item 3303, given as the game gives
+        /// it, which the server counts too) the slot's build page spins the wheel: the ticket is spent (the server's build)
+        /// and the player's share of the slot's score rises by the wheel's 2 points, as the page shows. Closing the build
+        /// page, then the main page, leads home.
+        /// </summary>
+        [Fact]
+        public void ThePartnerEventPairsWithARobotAndBuildsWithATicket()
+        {
+            var home = Home.Panel();
+            var partner = GContext.container.Resolve<EventPartnerData>();
+            Assert.True(Session.RunUntil(() => partner.IsEventActivated), "the partner event is not on");
+            Home.Press(home, "safearea/RightPanel/layout/btn_fishbowl/btn", () => Object.FindObjectOfType<EventPartnerPanel>() != null);
+            var panel = Object.FindObjectOfType<EventPartnerPanel>();
+            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() != null);
+            var invitations = Object.FindObjectOfType<EventPartnerInvitationPanel>();
+            EventPartnerScrollViewItem robot = null;
+            Assert.True(Session.RunUntil(() => (robot = System.Array.Find(invitations.GetComponentsInChildren<EventPartnerScrollViewItem>(),
+                item => item.gameObject.activeInHierarchy && item.transform.parent != invitations.transform)) != null), "no robot offered");
+            Home.Press(robot, robot.btnYes.name, () => partner.Components[0].IsMatched);
+            Assert.True(partner.Components[0].IsPartnerRobot);
+            Home.Press(invitations, "btnClose", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() == null);
+
+            // The welcome tickets are not the player's here: the event's data loads twice at the start, and the second
+            // answer of the server (before the first load's add-token) holds none.
+            GContext.container.Resolve<PlayerItemData>().AddItemCount(3303, 1);
+            Assert.True(Session.RunUntil(() => partner.TicketCount > 0), "no ticket");
+            int tickets = partner.TicketCount;
+            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerBuildPanel>()?.gameObject.activeInHierarchy == true);
+            var build = Object.FindObjectOfType<EventPartnerBuildPanel>();
+            Home.Press(build, "btnPlay", () => partner.Components[0].ScoreSelf == 2);
+            Assert.Equal(tickets - 1, partner.TicketCount);
+            Assert.True(Session.RunUntil(() => !build.transform.Find("maskGo").gameObject.activeSelf), "the wheel did not stop");
+            Assert.Equal("2", build.transform.Find("textScoreSelf").GetComponent<TMPro.TMP_Text>().text);
+            Home.Press(panel, "btnClose", () => panel.transform.Find("mainPanel").gameObject.activeSelf);
+            Home.Press(panel, "btnClose", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
     }
 }
