@@ -276,10 +276,17 @@ namespace UnityEngine
         {
             type = PlaceholderType(type);
             if (!placeholder || destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
-                || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type))
+                || type.ContainsGenericParameters || typeof(Transform).IsAssignableFrom(type) || SecondLayoutGroup(type))
                 return null;
             return EngineLoop.AddComponent(this, type, true, true);
         }
+
+        /// <summary>
+        /// A layout group asked for where the object holds another kind (a grid beside a horizontal layout group): Unity
+        /// keeps one layout group an object, so the asker finds none.
+        /// </summary>
+        private bool SecondLayoutGroup(Type type) =>
+            typeof(UI.LayoutGroup).IsAssignableFrom(type) && components.Exists(c => !c.destroyed && c is UI.LayoutGroup);
 
         /// <summary>The component a placeholder holds for an abstract UI type: a text is a TextMeshProUGUI, another graphic an Image.</summary>
         internal static Type PlaceholderType(Type type)

@@ -21,21 +21,13 @@ namespace Fishing.Tests
         private static void Catch(int itemId)
         {
             Home.Panel();
-            SetCatches(GContext.container.Resolve<Tables>().TbFixedFishList.DataList.FindIndex(row => row.FishID == itemId) - 1);
+            Home.SetCatches(GContext.container.Resolve<Tables>().TbFixedFishList.DataList.FindIndex(row => row.FishID == itemId) - 1);
             Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
             Home.Press(Object.FindObjectOfType<FishingRewardPanel>(), "root_success/info/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
             Assert.Equal(itemId, GContext.container.Resolve<FishingData>().fishItem.ID);
             Reel(() => GContext.container.Resolve<FishingData>().IsShowRewardPanel);
-            PastTheFixedFish();
+            Home.PastTheFixedFish();
         }
-
-        /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
-        private static void PastTheFixedFish() => SetCatches(System.Math.Max(GContext.container.Resolve<PlayerFishData>().GetAnglingCount(),
-            GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count));
-
-        /// <summary>The player's count of catches, which picks the row of the fixed fish list that the next fish is rolled from.</summary>
-        private static void SetCatches(int count) =>
-            typeof(PlayerFishData).GetField("_fishingFrequency", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GContext.container.Resolve<PlayerFishData>(), count);
 
         /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
         private static void Reel(System.Func<bool> caught)
@@ -114,7 +106,7 @@ namespace Fishing.Tests
             var player = GContext.container.Resolve<PlayerData>();
             Home.Press(home, "DownMiddlePanel/btn_play/beilv", () => player.GetMagnification() == 2);
             Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
-            PastTheFixedFish();
+            Home.PastTheFixedFish();
             var reward = Object.FindObjectOfType<FishingRewardPanel>();
             Home.Press(reward, "root_success/info/btn_play/btn_green", () => Object.FindObjectOfType<AirdropRewardPanel>() != null);
             var airdrop = Object.FindObjectOfType<AirdropRewardPanel>();

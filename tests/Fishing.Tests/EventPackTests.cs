@@ -57,17 +57,19 @@ namespace Fishing.Tests
             var board = GContext.container.Resolve<LeadboardData>();
             Assert.True(home.btn_rank.gameObject.activeInHierarchy);
             Assert.NotEqual("", home.transform.Find("safearea/RightPanel/layout/btn_rank/text_time").GetComponent<TMP_Text>().text);
+            // the points that other tests' games brought stay in the score
+            int points = events.GetAllRankTarget() + 5;
             EngineLoop.NextFrame(() => GContext.container.Resolve<PlayerItemData>().AddItemCount(3102, 5));
             Assert.True(Session.RunUntil(() => board.GetMeRank() == 1), "the score was not ranked");
-            Assert.Equal(5, events.GetAllRankTarget());
+            Assert.Equal(points, events.GetAllRankTarget());
 
             Home.Press(home, "safearea/RightPanel/layout/btn_rank", () => Object.FindObjectOfType<EventRankPopupPanel>() != null);
             var panel = Object.FindObjectOfType<EventRankPopupPanel>();
             EventLeadboardItem mine = null;
             Assert.True(Session.RunUntil(() => (mine = System.Array.Find(panel.GetComponentsInChildren<EventLeadboardItem>(), row => row.data?.isMe == true)) != null), "no row of the player");
             Assert.Equal(1, mine.data.rank);
-            Assert.Equal(5, mine.data.value.count);
-            Assert.Equal(5f / 30, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Assert.True(Session.RunUntil(() => mine.data.value.count == points), "the board does not hold the points");
+            Assert.Equal(points / 30f, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventRankPopupPanel));
         }
 

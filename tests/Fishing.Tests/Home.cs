@@ -1,4 +1,6 @@
 using System;
+using asap.core;
+using cfg;
 using GameCore;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,8 +17,26 @@ namespace Fishing.Tests
             Xunit.Assert.True(Session.RunUntil(() => GameCore.UIManager.Instance.IsShowingUI(UITypes.HomePanel)
                 && (home = UnityEngine.Object.FindObjectOfType<HomePanel>()) != null), "no home panel");
             Session.RunUntil(() => false, 10);
+            if (!pastTheFixedFish)
+            {
+                // The fixed fish list scripts a new player's first catches, the catch games' items among them: the tests
+                // share one player, so their catches are the map's fish, and CatchGameTests picks the rows it catches.
+                pastTheFixedFish = true;
+                PastTheFixedFish();
+            }
             return home;
         }
+
+        private static bool pastTheFixedFish;
+
+        /// <summary>The player's count of catches is past the fixed fish list (the fish rolled next is the map's).</summary>
+        public static void PastTheFixedFish() => SetCatches(Math.Max(GContext.container.Resolve<PlayerFishData>().GetAnglingCount(),
+            GContext.container.Resolve<Tables>().TbFixedFishList.DataList.Count));
+
+        /// <summary>The player's count of catches, which picks the row of the fixed fish list that the next fish is rolled from.</summary>
+        public static void SetCatches(int count) =>
+            typeof(PlayerFishData).GetField("_fishingFrequency", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(GContext.container.Resolve<PlayerFishData>(), count);
 
         /// <summary>Presses the shown button at the path under the screen, then runs frames until done() (or a few frames).</summary>
         public static void Press(Component screen, string path, Func<bool> done = null)
