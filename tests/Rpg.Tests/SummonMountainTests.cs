@@ -355,6 +355,56 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): the
+        /// window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
+        /// scene entry (4/0: the layer's map, 8001) shows the dungeon's view with the climb's rule text; the
+        /// server's return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void TheClimbsChallengeEntersItsLayer()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 26);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonType.Climb)?.Layer == 1
+                && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonClimbSelectWindow window = Mountain<DungeonClimbSelectWindow>(DungeonType.Climb);
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 8001, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal("逐层挑战问道之山", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
+
+        /// <summary>
+        /// The ring mountain (离火之山 68) from the dungeon window's list, with its ticket (one of item 1) in the
+        /// bag: its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
+        /// scene entry (4/0: today's map) shows the dungeon's view with the ring's rule text; the server's
+        /// return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void TheRingsChallengeEntersTodaysMap()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 64);
+            Bag(server, 1, 10);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring) != null
+                && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonRingWindow window = Mountain<DungeonRingWindow>(DungeonType.Ring);
+            Press("EntranceBtn", window.Transform);
+            DungeonRingSelectPopWindow team = Window<DungeonRingSelectPopWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(Asked(server, asked, 64, 1));
+            int map = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring).GetCurDB().BaseID;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal("挑战离火之山的首领", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
+
+        /// <summary>
         /// The guild job, with every system open: the main view's guild entry opens the guild create window,
         /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
         /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
