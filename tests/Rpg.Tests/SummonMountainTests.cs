@@ -321,6 +321,20 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text; its return to the
+        /// main city shows the main view again.
+        /// </summary>
+        private static void EntersMap(RpgServer server, int map, string rule)
+        {
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
+            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
+
+        /// <summary>
         /// The material mountains (协战御神 57, 末影 41, 神殿 39, 妙灵 58, 协神 79, 宠物 100) from the dungeon window's
         /// list, each on the server's state for it (the stand-in's: its first layer) with its ticket (one of
         /// item 1001) in the bag: its page's entrance asks to enter the centred level, the layer (its module's
@@ -346,12 +360,7 @@ namespace Rpg.Tests
                 .Any(c => ((DungeonLevelItem)c.delegater).Level == layer && c.transform.Find("Trans").localScale.x == 1.5f)));
             Press("EntranceBtn", page.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == 1 && r.Body.SequenceEqual(new[] { (byte)layer }))));
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
-            MainDungeon dungeon = View<MainDungeon>();
-            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
-            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            EntersMap(server, map, rule);
         }
 
         /// <summary>
@@ -370,11 +379,7 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Press("ChallengeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 8001, 1, 1, 10, 10);
-            MainDungeon dungeon = View<MainDungeon>();
-            Assert.Equal("逐层挑战问道之山", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            EntersMap(server, 8001, "逐层挑战问道之山");
         }
 
         /// <summary>
@@ -397,11 +402,7 @@ namespace Rpg.Tests
             Press("ChallengeBtn", team.Transform);
             Assert.True(Asked(server, asked, 64, 1));
             int map = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring).GetCurDB().BaseID;
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
-            MainDungeon dungeon = View<MainDungeon>();
-            Assert.Equal("挑战离火之山的首领", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            EntersMap(server, map, "挑战离火之山的首领");
         }
 
         /// <summary>
