@@ -406,6 +406,29 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The five-element mountain (翠梢 42) from the dungeon window's list, on the stand-in's five elements: the
+        /// window's first element (金) opens its entry window, whose entrance opens the team window, whose
+        /// challenge asks to enter that element (56/1: 1), and the server's scene entry (4/0: its map, 9001)
+        /// shows the dungeon's view with the mountain's rule text.
+        /// </summary>
+        [Fact]
+        public void AnElementsChallengeEntersItsMap()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 56);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetWuXingDungeonInfo(1) != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonWuxingWindow window = Mountain<DungeonWuxingWindow>(DungeonType.Wuxing);
+            Assert.Equal("金之境", window.Transform.Find("MainArea/Container/WuxingGroup/Wuxing/Name").GetComponent<Text>().text);
+            Press("Icon1", window.Transform);
+            DungeonWuxingEnterWindow entry = Window<DungeonWuxingEnterWindow>();
+            Press("EntranceBtn", entry.Transform);
+            DungeonWuxingSelectWindow team = Window<DungeonWuxingSelectWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 56 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            EntersMap(server, 9001, "挑战五行之山的首领");
+        }
+
+        /// <summary>
         /// The guild job, with every system open: the main view's guild entry opens the guild create window,
         /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
         /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
