@@ -321,6 +321,20 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text; its return to the
+        /// main city shows the main view again.
+        /// </summary>
+        private static void EntersMap(RpgServer server, int map, string rule)
+        {
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
+            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+        }
+
+        /// <summary>
         /// The material mountains (协战御神 57, 末影 41, 神殿 39, 妙灵 58, 协神 79, 宠物 100) from the dungeon window's
         /// list, each on the server's state for it (the stand-in's: its first layer) with its ticket (one of
         /// item 1001) in the bag: its page's entrance asks to enter the centred level, the layer (its module's
@@ -346,12 +360,72 @@ namespace Rpg.Tests
                 .Any(c => ((DungeonLevelItem)c.delegater).Level == layer && c.transform.Find("Trans").localScale.x == 1.5f)));
             Press("EntranceBtn", page.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == 1 && r.Body.SequenceEqual(new[] { (byte)layer }))));
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
-            MainDungeon dungeon = View<MainDungeon>();
-            Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
-            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            EntersMap(server, map, rule);
+        }
+
+        /// <summary>
+        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): the
+        /// window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
+        /// scene entry (4/0: the layer's map, 8001) shows the dungeon's view with the climb's rule text; the
+        /// server's return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void TheClimbsChallengeEntersItsLayer()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 26);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonType.Climb)?.Layer == 1
+                && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonClimbSelectWindow window = Mountain<DungeonClimbSelectWindow>(DungeonType.Climb);
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            EntersMap(server, 8001, "逐层挑战问道之山");
+        }
+
+        /// <summary>
+        /// The ring mountain (离火之山 68) from the dungeon window's list, with its ticket (one of item 1) in the
+        /// bag: its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
+        /// scene entry (4/0: today's map) shows the dungeon's view with the ring's rule text; the server's
+        /// return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void TheRingsChallengeEntersTodaysMap()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 64);
+            Bag(server, 1, 10);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring) != null
+                && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonRingWindow window = Mountain<DungeonRingWindow>(DungeonType.Ring);
+            Press("EntranceBtn", window.Transform);
+            DungeonRingSelectPopWindow team = Window<DungeonRingSelectPopWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(Asked(server, asked, 64, 1));
+            int map = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring).GetCurDB().BaseID;
+            EntersMap(server, map, "挑战离火之山的首领");
+        }
+
+        /// <summary>
+        /// The five-element mountain (翠梢 42) from the dungeon window's list, on the stand-in's five elements: the
+        /// window's first element (金) opens its entry window, whose entrance opens the team window, whose
+        /// challenge asks to enter that element (56/1: 1), and the server's scene entry (4/0: its map, 9001)
+        /// shows the dungeon's view with the mountain's rule text.
+        /// </summary>
+        [Fact]
+        public void AnElementsChallengeEntersItsMap()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 56);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetWuXingDungeonInfo(1) != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            DungeonWuxingWindow window = Mountain<DungeonWuxingWindow>(DungeonType.Wuxing);
+            Assert.Equal("金之境", window.Transform.Find("MainArea/Container/WuxingGroup/Wuxing/Name").GetComponent<Text>().text);
+            Press("Icon1", window.Transform);
+            DungeonWuxingEnterWindow entry = Window<DungeonWuxingEnterWindow>();
+            Press("EntranceBtn", entry.Transform);
+            DungeonWuxingSelectWindow team = Window<DungeonWuxingSelectWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 56 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
+            EntersMap(server, 9001, "挑战五行之山的首领");
         }
 
         /// <summary>
