@@ -199,6 +199,35 @@ namespace Fishing.Tests
             Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null);
         }
 
+        /// <summary>
+        /// The shooting range (event 325): its entry (view data: ShootingRangeEntranceButton) enters the act its main row's
+        /// scene names, ShootingRangeAct, whose panel shows the event's five welcome rounds of ammo and the stage's top
+        /// prize (30 gems); the supply button opens the chain pack, whose first, free pack grants its five rounds and 200
+        /// coins; the close buttons go home. (A shot picks its target by a physics ray, which the engine stand-in does
+        /// not cast.)
+        /// </summary>
+        [Fact]
+        public void TheShootingRangesFreeChainPackGivesAmmo()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var range = GContext.container.Resolve<EventShootingRangeData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_shootingrange", () => UnityEngine.Object.FindObjectOfType<WinterShootingRangePanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<WinterShootingRangePanel>();
+            Assert.True(Session.RunUntil(() => Text(panel, "textAmmoCount").text == "5"), "the panel does not show the ammo");
+            Assert.Equal(1005, panel.transform.Find("rewards/reward1").GetComponent<RewardItemNew>().id);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "btnSupply", () => UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>() != null);
+            var chain = UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>();
+            Home.Press(chain, "content/item1/Item/btn_buy/btn_green", () => range.AmmoCount == 10);
+            Assert.Equal(gold + 200, player.gold);
+            Assert.Equal(1, range.ChainProgress);
+            Home.CloseReward(3205);
+            Home.Press(chain, "btnClose", () => UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>() == null);
+            Home.Press(panel, "btnClose", Back<ShootingRangeAct>);
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {
