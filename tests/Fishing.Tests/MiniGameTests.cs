@@ -228,6 +228,39 @@ namespace Fishing.Tests
             Home.Press(panel, "btnClose", Back<ShootingRangeAct>);
         }
 
+        /// <summary>
+        /// The drill (event 326): its entry (view data: EventBreakEntranceButton) enters the drill act, whose panel shows
+        /// the event's ten welcome tickets and each tunnel's gem task (0/2); drilling the first tunnel takes its ticket,
+        /// counts its gem to the task and grants its block of 50 coins, which the act's stash shows when it ends. A drill
+        /// without tickets is refused and offers the chain pack.
+        /// </summary>
+        [Fact]
+        public void ADrillTakesATicketAndCountsItsGem()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_drill", () => UnityEngine.Object.FindObjectOfType<EventDrillPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<EventDrillPanel>();
+            var drill = EventBreakAct.DrillModel;
+            Assert.True(Session.RunUntil(() => Text(panel, "root/task1/textProgress").text == "0/2"), "the panel does not show the task");
+            Assert.Equal("10", Text(panel, "textTicketCount").text);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "root/tunnel1/btnDrill", () => drill.TicketCount == 9);
+            Assert.Equal("9", Text(panel, "textTicketCount").text);
+            Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
+            Assert.Equal(gold + 50, player.gold);
+
+            // Without tickets the drill is refused, and the chain pack is offered.
+            drill.AddTicket(-drill.TicketCount);
+            Home.Press(panel, "root/tunnel1/btnDrill", () => UnityEngine.Object.FindObjectOfType<ChainPackPanel>() != null);
+            Assert.Equal(0, drill.TicketCount);
+            Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
+            Home.Press(UnityEngine.Object.FindObjectOfType<ChainPackPanel>(), "btnClose", () => UnityEngine.Object.FindObjectOfType<ChainPackPanel>() == null);
+            Home.Press(panel, "btnClose", Back<EventBreakAct>);
+            Home.CloseReward(1002);
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {
