@@ -261,6 +261,45 @@ namespace Fishing.Tests
             Home.CloseReward(1002);
         }
 
+        /// <summary>
+        /// The boat washing (event 327): its home button enters the washing act on the event's first step (tbeventwashing
+        /// 3201) with its ten welcome tokens, and the act loads its garage scene, Garage. The washing's controller and
+        /// panel come from that engine scene, which is not written, so the act stops there; the test goes home as the
+        /// panel's close button would.
+        /// </summary>
+        [Fact]
+        public void TheBoatWashingRunsToItsGarageScene()
+        {
+            var home = Home.Panel();
+            var washing = GContext.container.Resolve<game.EventWashingDataManager>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_washing", () => UnityEngine.Object.FindObjectOfType<game.FishingYachtAct>() != null);
+            Assert.True(Session.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Garage").isLoaded), "the garage scene was not loaded");
+            Assert.Equal(3201, washing.WashingData.StepID);
+            Assert.Equal(10, washing.GetToken());
+            EngineLoop.NextFrame(() => GContext.Publish(new game.UnloadActToNextAct("FishingAct")));
+            Assert.True(Session.RunUntil(Back<game.FishingYachtAct>), "the act did not end");
+        }
+
+        /// <summary>
+        /// The potion (event 328): its home button (view data: HomeBtnPotion) enters the potion act on the event's first
+        /// level (tbeventpotionstage 3201) with its ten welcome tokens, and the act loads its scene, potion, then waits for
+        /// the scene's controller and panel to report ready. They come from that engine scene, which is not written, so
+        /// the act stops there; the test goes home as the panel's close button would.
+        /// </summary>
+        [Fact]
+        public void ThePotionRunsToItsScene()
+        {
+            var home = Home.Panel();
+            var potion = GContext.container.Resolve<game.EventPotionDataManager>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_potion", () => UnityEngine.Object.FindObjectOfType<game.FishingPotionAct>() != null);
+            Assert.True(Session.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("potion").isLoaded), "the potion scene was not loaded");
+            Assert.Equal(3201, potion.PotionData.LevelID);
+            Assert.Equal(10, potion.GetToken());
+            Assert.False(game.FishingPotionAct.IsInitControllerComplete);
+            EngineLoop.NextFrame(() => GContext.Publish(new game.UnloadActToNextAct("FishingAct")));
+            Assert.True(Session.RunUntil(Back<game.FishingPotionAct>), "the act did not end");
+        }
+
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
         private static void Catch()
         {
