@@ -158,7 +158,8 @@ namespace Fishing.Tests
         /// stake (5/1) and the player's 100 trophies; the match button matches a robot and loads the duel act on the
         /// drawn map (101), taking a ticket. There a catch scores its points; when the duel's time is up the robot,
         /// which lands every fish of its two, has more, and the result shows the loss: the trophies drop by the tier's
-        /// 10, which the lobby shows again when its claim button leads back. A match without tickets is refused.
+        /// 10, which the lobby shows again when its claim button leads back; its shop lists the duel tokens' offers. A
+        /// match without tickets is refused.
         /// </summary>
         [Fact]
         public void ADuelTakesATicketAndScoresTrophies()
@@ -189,6 +190,15 @@ namespace Fishing.Tests
             Home.Press(result, "root_fail/btn_confirm/btn_green", Back<FishingDuelAct>);
             lobby = Home.Shown<EventFishingDuelPanel>();
             Assert.True(Session.RunUntil(() => Text(lobby, "root/MiddlePanel/rank/bg_bar/text_progress").text == "90"), "the lobby does not show the trophies");
+
+            // The lobby's shop lists the duel tokens' two offers at their prices.
+            Home.Press(lobby, "root/MiddlePanel/btn_advert", () => UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>() != null);
+            var shop = UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            var offers = Array.FindAll(shop.GetComponentsInChildren<PvpStoreItem>(), item => item.gameObject.activeSelf);
+            var price = typeof(PvpStoreItem).GetField("btn_buy_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Equal(new[] { "5", "10" }, Array.ConvertAll(offers, item => ((TMPro.TMP_Text)price.GetValue(item)).text));
+            Home.Press(shop, "btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>() == null);
 
             // Without tickets the match is refused: the lobby stays, nothing is taken.
             events.duelData.tickets = 0;
