@@ -158,7 +158,8 @@ namespace Fishing.Tests
         /// stake (5/1) and the player's 100 trophies; the match button matches a robot and loads the duel act on the
         /// drawn map (101), taking a ticket. There a catch scores its points; when the duel's time is up the robot,
         /// which lands every fish of its two, has more, and the result shows the loss: the trophies drop by the tier's
-        /// 10, which the lobby shows again when its claim button leads back. A match without tickets is refused.
+        /// 10, which the lobby shows again when its claim button leads back; its shop lists the duel tokens' offers. A
+        /// match without tickets is refused.
         /// </summary>
         [Fact]
         public void ADuelTakesATicketAndScoresTrophies()
@@ -190,6 +191,15 @@ namespace Fishing.Tests
             lobby = Home.Shown<EventFishingDuelPanel>();
             Assert.True(Session.RunUntil(() => Text(lobby, "root/MiddlePanel/rank/bg_bar/text_progress").text == "90"), "the lobby does not show the trophies");
 
+            // The lobby's shop lists the duel tokens' two offers at their prices.
+            Home.Press(lobby, "root/MiddlePanel/btn_advert", () => UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>() != null);
+            var shop = UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            var offers = Array.FindAll(shop.GetComponentsInChildren<PvpStoreItem>(), item => item.gameObject.activeSelf);
+            var price = typeof(PvpStoreItem).GetField("btn_buy_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Equal(new[] { "5", "10" }, Array.ConvertAll(offers, item => ((TMPro.TMP_Text)price.GetValue(item)).text));
+            Home.Press(shop, "btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingduelShopPopupPanel>() == null);
+
             // Without tickets the match is refused: the lobby stays, nothing is taken.
             events.duelData.tickets = 0;
             Home.Press(lobby, "root/MiddlePanel/btn_confirm/btn_green");
@@ -197,6 +207,107 @@ namespace Fishing.Tests
             Assert.False(lobby.transform.Find("root/matchingPanel").gameObject.activeSelf);
             Assert.Equal(0, events.GetDuelTickets());
             Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null);
+        }
+
+        /// <summary>
+        /// The shooting range (event 325): its entry (view data: ShootingRangeEntranceButton) enters the act its main row's
+        /// scene names, ShootingRangeAct, whose panel shows the event's five welcome rounds of ammo and the stage's top
+        /// prize (30 gems); the supply button opens the chain pack, whose first, free pack grants its five rounds and 200
+        /// coins; the close buttons go home. (A shot picks its target by a physics ray, which the engine stand-in does
+        /// not cast.)
+        /// </summary>
+        [Fact]
+        public void TheShootingRangesFreeChainPackGivesAmmo()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            var range = GContext.container.Resolve<EventShootingRangeData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_shootingrange", () => UnityEngine.Object.FindObjectOfType<WinterShootingRangePanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<WinterShootingRangePanel>();
+            Assert.True(Session.RunUntil(() => Text(panel, "textAmmoCount").text == "5"), "the panel does not show the ammo");
+            Assert.Equal(1005, panel.transform.Find("rewards/reward1").GetComponent<RewardItemNew>().id);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "btnSupply", () => UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>() != null);
+            var chain = UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>();
+            Home.Press(chain, "content/item1/Item/btn_buy/btn_green", () => range.AmmoCount == 10);
+            Assert.Equal(gold + 200, player.gold);
+            Assert.Equal(1, range.ChainProgress);
+            Home.CloseReward(3205);
+            Home.Press(chain, "btnClose", () => UnityEngine.Object.FindObjectOfType<ShootingChainPackPanel>() == null);
+            Home.Press(panel, "btnClose", Back<ShootingRangeAct>);
+        }
+
+        /// <summary>
+        /// The drill (event 326): its entry (view data: EventBreakEntranceButton) enters the drill act, whose panel shows
+        /// the event's ten welcome tickets and each tunnel's gem task (0/2); drilling the first tunnel takes its ticket,
+        /// counts its gem to the task and grants its block of 50 coins, which the act's stash shows when it ends. A drill
+        /// without tickets is refused and offers the chain pack.
+        /// </summary>
+        [Fact]
+        public void ADrillTakesATicketAndCountsItsGem()
+        {
+            var home = Home.Panel();
+            var player = GContext.container.Resolve<PlayerData>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_drill", () => UnityEngine.Object.FindObjectOfType<EventDrillPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<EventDrillPanel>();
+            var drill = EventBreakAct.DrillModel;
+            Assert.True(Session.RunUntil(() => Text(panel, "root/task1/textProgress").text == "0/2"), "the panel does not show the task");
+            Assert.Equal("10", Text(panel, "textTicketCount").text);
+
+            ulong gold = player.gold;
+            Home.Press(panel, "root/tunnel1/btnDrill", () => drill.TicketCount == 9);
+            Assert.Equal("9", Text(panel, "textTicketCount").text);
+            Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
+            Assert.Equal(gold + 50, player.gold);
+
+            // Without tickets the drill is refused, and the chain pack is offered.
+            drill.AddTicket(-drill.TicketCount);
+            Home.Press(panel, "root/tunnel1/btnDrill", () => UnityEngine.Object.FindObjectOfType<ChainPackPanel>() != null);
+            Assert.Equal(0, drill.TicketCount);
+            Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
+            Home.Press(UnityEngine.Object.FindObjectOfType<ChainPackPanel>(), "btnClose", () => UnityEngine.Object.FindObjectOfType<ChainPackPanel>() == null);
+            Home.Press(panel, "btnClose", Back<EventBreakAct>);
+            Home.CloseReward(1002);
+        }
+
+        /// <summary>
+        /// The boat washing (event 327): its home button enters the washing act on the event's first step (tbeventwashing
+        /// 3201) with its ten welcome tokens, and the act loads its garage scene, Garage. The washing's controller and
+        /// panel come from that engine scene, which is not written, so the act stops there; the test goes home as the
+        /// panel's close button would.
+        /// </summary>
+        [Fact]
+        public void TheBoatWashingRunsToItsGarageScene()
+        {
+            var home = Home.Panel();
+            var washing = GContext.container.Resolve<game.EventWashingDataManager>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_washing", () => UnityEngine.Object.FindObjectOfType<game.FishingYachtAct>() != null);
+            Assert.True(Session.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Garage").isLoaded), "the garage scene was not loaded");
+            Assert.Equal(3201, washing.WashingData.StepID);
+            Assert.Equal(10, washing.GetToken());
+            EngineLoop.NextFrame(() => GContext.Publish(new game.UnloadActToNextAct("FishingAct")));
+            Assert.True(Session.RunUntil(Back<game.FishingYachtAct>), "the act did not end");
+        }
+
+        /// <summary>
+        /// The potion (event 328): its home button (view data: HomeBtnPotion) enters the potion act on the event's first
+        /// level (tbeventpotionstage 3201) with its ten welcome tokens, and the act loads its scene, potion, then waits for
+        /// the scene's controller and panel to report ready. They come from that engine scene, which is not written, so
+        /// the act stops there; the test goes home as the panel's close button would.
+        /// </summary>
+        [Fact]
+        public void ThePotionRunsToItsScene()
+        {
+            var home = Home.Panel();
+            var potion = GContext.container.Resolve<game.EventPotionDataManager>();
+            Home.Press(home, "safearea/RightPanel/layout/btn_potion", () => UnityEngine.Object.FindObjectOfType<game.FishingPotionAct>() != null);
+            Assert.True(Session.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("potion").isLoaded), "the potion scene was not loaded");
+            Assert.Equal(3201, potion.PotionData.LevelID);
+            Assert.Equal(10, potion.GetToken());
+            Assert.False(game.FishingPotionAct.IsInitControllerComplete);
+            EngineLoop.NextFrame(() => GContext.Publish(new game.UnloadActToNextAct("FishingAct")));
+            Assert.True(Session.RunUntil(Back<game.FishingPotionAct>), "the act did not end");
         }
 
         /// <summary>A catch from the home panel's play button (as CatchTests makes it), back to the home panel.</summary>
