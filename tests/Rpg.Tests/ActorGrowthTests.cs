@@ -271,5 +271,64 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
+            /// <summary>
+        /// The stand-in answers the talent module's start (50/0: no point); the server's talents
+        /// (50/0: one point, none learnt) and the growth window's talent tab, which selects talent 1
+        /// (learnable with the point), not learnt: no level shown; its upgrade button held down sends the
+        /// upgrade (50/1: talent 1), and the server's answer (50/2: level 1, no point left) shows 1/2.
+        /// </summary>
+        [Fact]
+        public void TheTalentTabLevelsATalent()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TalentCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
+            server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1);
+            Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
+            Transform talents = Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+            Text level = Cells(talents.Find("TalentPack")).Single().Transform.GetComponentsInChildren<Text>(true).First(t => t.name == "LevelTxt");
+            Assert.False(level.gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Touchscreen.Press(talents.Find("BotContainer/Tip_Des/TalentUp_Btn").gameObject, new Vector2(540, 300));
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, TalentCMD.MOD_ID, TalentCMD.C2S_TALENT_UPGRADE).Body);
+            Touchscreen.Release();
+            server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_UPGRADE_OK, 1, 1, 0);
+            Assert.True(RpgStart.RunUntil(() => level.gameObject.activeSelf && level.text == "1/2"));
+            FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// The stand-in answers the training module's start (47/0: none trained); the server's
+        /// silver (2/1: 1000); the growth window opens on its training tab, whose training 0 (open to
+        /// level 10, 10 silver a level) is held down until a level is added and released, which sends
+        /// the training to the level shown (47/1: training 0, that level); the server's answer (47/2)
+        /// sets that level.
+        /// </summary>
+        [Fact]
+        public void TheTrainingTabTrainsOnHold()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TrainCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(15).Initialized));
+            server.Send(RpgStart.Account, MiscCMD.MOD_ID, MiscCMD.S2C_VALUE_CHANGED, 2, 1000L, 0);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetValues(2) >= 1000));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TrainView>()?.State == ViewState.Showed));
+            Transform training = Cells(Singleton<ViewManager>.Ins.Get<TrainView>().Transform.Find("Train_Grp")).Single(c => ((TrainInfo)c.Data).db.id == 0).Transform;
+            Text level = training.Find("Trans/Num_Txt").GetComponent<Text>();
+            Assert.Equal("0", level.text);
+            int asked = server.Received.Count;
+            Touchscreen.Press(training.Find("Trans/UpgradBtn").gameObject, new Vector2(540, 300));
+            Assert.True(RpgStart.RunUntil(() => level.text != "0"));
+            Touchscreen.Release();
+            byte[] body = Sent(server, asked, TrainCMD.MOD_ID, 1).Body;
+            Assert.Equal(0, body[0]);
+            Assert.Equal(level.text, body[1].ToString());
+            server.Send(RpgStart.Account, TrainCMD.MOD_ID, TrainCMD.S2C_TRAIN_UPGRADE_OK, 0, (int)body[1]);
+            Assert.True(RpgStart.RunUntil(() => TrainData.Ins.GetTrainInfoById(0).level == body[1]));
+            FeatureWindowTests2.Back(window);
+        }
     }
 }
