@@ -330,5 +330,39 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => TrainData.Ins.GetTrainInfoById(0).level == body[1]));
             FeatureWindowTests2.Back(window);
         }
+            /// <summary>
+        /// The server's cosmetics (17/0: heads 1 and 2 owned, head 1 in use); the main menu's settings
+        /// button, the account tab and its head button open the head window, and its head tab lists the heads; head 2's
+        /// cell and the change button send its use (17/2: head, 2), and the server's answer (17/4)
+        /// makes head 2 the hero's, in use, and closes the head window.
+        /// </summary>
+        [Fact]
+        public void TheHeadWindowPutsOnAHead()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            var cosmetics = new CosmeticProto { Heads = new HeadProto { Use = 1 }, Frames = new FrameProto(), Bubbles = new BubbleProto() };
+            cosmetics.Heads.Level.Add(new[] { 1, 1 });
+            server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_GET_ALL_OK, cosmetics);
+            Assert.True(RpgStart.RunUntil(() => PhotoFrameData.Ins.GetInfo(DecorationType.Head, 1).ActState == 0));
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            SettingMainWindow settings = Window<SettingMainWindow>();
+            settings.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SettingAccountView>()?.State == ViewState.Showed));
+            Press("head_icon_btn", Singleton<ViewManager>.Ins.Get<SettingAccountView>().Transform);
+            RoleHeadWindow window = Window<RoleHeadWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab0").isOn = true;
+            Transform head2 = Cells(window.Transform.Find("MainArea/Container/Head_Grp")).Single(c => ((DecorationInfo)c.Data).Id == 2).Transform;
+            head2.GetComponent<Button>().onClick.Invoke();
+            int asked = server.Received.Count;
+            Press("ChangeBtn", window.Transform);
+            Assert.Equal(new byte[] { 3, 2 }, Sent(server, asked, CosmeticCMD.MOD_ID, CosmeticCMD.C2S_COSMETIC_USE).Body);
+            server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_USE_OK, 3, 2);
+            Assert.True(RpgStart.RunUntil(() => Closed(window)));
+            Assert.Equal(2, GlobalModule.SelfData.headId);
+            Assert.Equal(0, PhotoFrameData.Ins.GetInfo(DecorationType.Head, 2).ActState);
+            FeatureWindowTests2.Back(settings);
+        }
     }
 }
