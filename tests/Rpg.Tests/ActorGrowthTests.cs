@@ -364,5 +364,42 @@ namespace Rpg.Tests
             Assert.Equal(0, PhotoFrameData.Ins.GetInfo(DecorationType.Head, 2).ActState);
             FeatureWindowTests2.Back(settings);
         }
+            /// <summary>
+        /// The server's VIP (69/0: VIP 1 with 100 exp, no level's prize claimed); the main view's
+        /// player icon opens the role window, whose VIP tab (system 86) shows VIP 1's prize, 100 of
+        /// currency 1; its check button opens the privilege list; the prize's button sends the claim
+        /// of level 1 (69/1), and the server's answer (69/2: the prize) marks it claimed; the prize window waits in the
+        /// window queue until a view closes with no window shown: the task bar's tip, once the role
+        /// window is closed.
+        /// </summary>
+        [Fact]
+        public void TheVipTabClaimsTheLevelsPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, VipCMD.MOD_ID);
+            var vip = new VipLevelProto { Level = 1, Exp = 100, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
+            server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_INFO_GET_OK, new VipDataProto { LevelData = vip, DailyTaskData = new VipDailyTaskProto() });
+            Assert.True(RpgStart.RunUntil(() => GlobalModule.SelfData.Vip == 1));
+            Press("PlayerIcon");
+            RoleBaseMainWindow window = Window<RoleBaseMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>()?.State == ViewState.Showed));
+            Transform view = Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>().Transform;
+            Press("checkBtn", view);
+            FeatureWindowTests2.Back(Window<VIPPrivilegeDesWindow>());
+            Transform prize = Cells(view.Find("Container/Info_Grp/Reward_Grp/Goods_Grp/RewardList")).Single().Transform;
+            Assert.Equal("100", prize.Find("text").GetComponent<Text>().text);
+            Assert.False(prize.Find("GouImg").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("bgImg", prize);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, VipCMD.MOD_ID, VipCMD.C2S_VIP_LEVEL_PRIZE_GET).Body);
+            var won = new PrizeProto();
+            won.Type.Add(1);
+            won.Value.Add(100);
+            server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_LEVEL_PRIZE_GET_OK, won, 1);
+            Assert.True(RpgStart.RunUntil(() => prize.Find("GouImg").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
     }
 }
