@@ -401,5 +401,37 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
+            /// <summary>
+        /// The role window's privilege opens the shop on the month cards, whose free card 1 (type 1)
+        /// offers its claim;
+        /// its free button sends the claim (57/1: card 1), and the server's answer (57/2: card 1 for 30
+        /// days) greys the button, claimed; its prize window follows from the window queue once the
+        /// windows are closed and a view closes (the task bar's tip).
+        /// </summary>
+        [Fact]
+        public void TheMonthCardsFreeCardIsClaimed()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Press("PlayerIcon");
+            RoleBaseMainWindow role = Window<RoleBaseMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
+            Cells(Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("Container/Tq_Grp/Item_Grp")).First().Transform.GetComponent<Button>().onClick.Invoke();
+            ShopMainWindow shop = Window<ShopMainWindow>();
+            S3Button free = shop.Transform.Find("Container/MonthCard/ScrollView/Viewport/Content").GetComponentsInChildren<S3Button>().First(b => b.name == "FreeBtn");
+            Assert.False(free.IsGray);
+            int asked = server.Received.Count;
+            free.onClick.Invoke();
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 57, 1).Body);
+            long month = System.DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
+            server.Send(RpgStart.Account, 57, CardMonthCMD.S2C_CARD_MONTH_ACTIVE_OK, new CardMonthBuyTimeProto { Id = 1, ExpireTime = month });
+            Assert.True(RpgStart.RunUntil(() => free.IsGray));
+            FeatureWindowTests2.Back(shop);
+            if (role.State == ViewState.Showed)
+            {
+                FeatureWindowTests2.Back(role);
+            }
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
     }
 }

@@ -33,6 +33,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => windows.Get<ShopMainWindow>()?.State == ViewState.Showed));
             ShopMainWindow window = windows.Get<ShopMainWindow>();
             Assert.Equal(8, window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().Length);
+            // The shop opens on the tab it was last left on: its first tab, the recommended offers.
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX1").isOn = true;
             Assert.True(RpgStart.RunUntil(() => Object.FindObjectsOfType<Transform>().Any(t => t.name == "ShopPackItem(Clone)" && t.gameObject.activeInHierarchy)));
             Transform offer = Object.FindObjectsOfType<Transform>().First(t => t.name == "ShopPackItem(Clone)" && t.gameObject.activeInHierarchy);
             Assert.Contains(offer.GetComponentsInChildren<Text>(), t => t.name == "Name" && t.text == "新手礼包");
