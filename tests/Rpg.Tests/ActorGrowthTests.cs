@@ -433,5 +433,35 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
+            /// <summary>
+        /// The server's main dungeon record (20/15: yesterday's best layer 1, its prize not claimed); the
+        /// main menu's rank button and the ranking's reward tab show the level rewards from layer 1 and
+        /// yesterday's prize; its get button sends the claim (20/5), and the server's answer (20/14)
+        /// greys it, claimed; the prize window follows from the window queue once the windows are closed.
+        /// </summary>
+        [Fact]
+        public void TheRankRewardTabClaimsYesterdaysPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_LAST_INFO_GET_OK, 1, false);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.MainDungeon.LastDayLayer == 1));
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Rank_btn", menu);
+            RankingWindow window = Window<RankingWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Tab3").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RankRewardView>()?.State == ViewState.Showed));
+            Transform rewards = Singleton<ViewManager>.Ins.Get<RankRewardView>().Transform;
+            Assert.Equal("1-1~1-10", rewards.Find("MainArea/botGroup/lastPlanTxt").GetComponent<Text>().text);
+            S3Button get = rewards.Find("MainArea/botGroup/get_btn").GetComponent<S3Button>();
+            int asked = server.Received.Count;
+            get.onClick.Invoke();
+            Sent(server, asked, DungeonCMD.MOD_ID, DungeonCMD.C2S_MAIN_DUNGEON_DAILY_PRIZE_GET);
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_DAILY_PRIZE_GET_OK);
+            Assert.True(RpgStart.RunUntil(() => get.IsGray));
+            FeatureWindowTests2.Back(window);
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
     }
 }
