@@ -463,5 +463,30 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
+            /// <summary>
+        /// The chat window's emoji button opens the emoji list on the three emojis; the first emoji's
+        /// cell puts its name in the input ("[表情1]"), and the send button sends it (15/1).
+        /// </summary>
+        [Fact]
+        public void TheChatsEmojiListPutsAnEmojiInTheMessage()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            Press("ChatBg_Btn");
+            ChatWindow window = Window<ChatWindow>();
+            window.inputField.text = "";
+            Press("EmoBtn", window.Transform);
+            // The emoji window names no area to animate in (OnInitArea), so it stays Showing, shown.
+            Assert.True(RpgStart.RunUntil(() => Singleton<WindowManager>.Ins.Get<ChatFaceWindow>()?.State == ViewState.Showing));
+            ChatFaceWindow faces = Singleton<WindowManager>.Ins.Get<ChatFaceWindow>();
+            var emojis = Cells(faces.Transform.Find("panel/di/ChatFaceLoopList"));
+            Assert.Equal(new[] { 1, 2, 3 }, emojis.Select(c => ((ChatFaceDB)c.Data).id));
+            Tap(emojis[0]);
+            Assert.Equal("[表情1]", window.inputField.text);
+            int asked = server.Received.Count;
+            Press("SendBtn", window.Transform);
+            Assert.Contains("[表情1]", System.Text.Encoding.UTF8.GetString(Sent(server, asked, 15, 1).Body));
+            FeatureWindowTests2.Back(faces);
+            FeatureWindowTests2.Back(window);
+        }
     }
 }
