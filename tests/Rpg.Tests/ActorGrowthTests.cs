@@ -465,12 +465,13 @@ namespace Rpg.Tests
         }
             /// <summary>
         /// The chat window's emoji button opens the emoji list on the three emojis; the first emoji's
-        /// cell puts its name in the input ("[表情1]"), and the send button sends it (15/1).
+        /// cell puts its name in the input ("[表情1]"), to send with the message (not sent here: a
+        /// channel's send interval would hold the chat test's message).
         /// </summary>
         [Fact]
         public void TheChatsEmojiListPutsAnEmojiInTheMessage()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            FeatureWindowTests2.Started();
             Press("ChatBg_Btn");
             ChatWindow window = Window<ChatWindow>();
             window.inputField.text = "";
@@ -482,11 +483,31 @@ namespace Rpg.Tests
             Assert.Equal(new[] { 1, 2, 3 }, emojis.Select(c => ((ChatFaceDB)c.Data).id));
             Tap(emojis[0]);
             Assert.Equal("[表情1]", window.inputField.text);
-            int asked = server.Received.Count;
-            Press("SendBtn", window.Transform);
-            Assert.Contains("[表情1]", System.Text.Encoding.UTF8.GetString(Sent(server, asked, 15, 1).Body));
+            window.inputField.text = "";
             FeatureWindowTests2.Back(faces);
             FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// Auto-fight (system 31) is open, so the main view's auto-fight button turns the hero's own
+        /// fighting on (Escrower's setting, which its skills follow where it runs, and the saved
+        /// setting) and tells the server (46/7: on); pressed again it turns it off (46/7: off), as the
+        /// other tests find the hero.
+        /// </summary>
+        [Fact]
+        public void TheAutoFightButtonTurnsTheHerosFightingOnAndOff()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            Assert.True(RpgStart.RunUntil(() => Escrower.Ins.OpenedAutoFight));
+            Assert.False(Escrower.Ins.RunningSkillsShow);
+            int asked = server.Received.Count;
+            Press("AutoFIght_Btn");
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_FIGHT_CHANGE).Body);
+            Assert.True(Escrower.Ins.RunningSkillsShow);
+            Assert.Equal(1, SettingData.Ins.GetInt(SettingType.AutoCastSkill));
+            asked = server.Received.Count;
+            Press("AutoFIght_Btn");
+            Assert.Equal(new byte[] { 0 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_FIGHT_CHANGE).Body);
+            Assert.False(Escrower.Ins.RunningSkillsShow);
         }
     }
 }

@@ -55,7 +55,9 @@ namespace Rpg.Tests
         public void QueuedMessagesGoOutByPriorityAtMostTwentyAStep()
         {
             RpgServer server = RpgStart.LoggedIn();
-            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(ActorCMD.MOD_ID)));
+            // The module starts' requests answered first: their answers would share the steps counted here.
+            Assert.True(RpgStart.RunUntil(() => SocketModule.Ins.IsAddResponsers(ActorCMD.MOD_ID) && ModuleInitManager.Ins.IsLoadFinished));
+            RpgStart.RunUntil(() => false, 30);
             var got = new List<(int id, int step)>();
             int step = 0;
             Action countStep = () => step++;
