@@ -166,8 +166,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
         }
             /// <summary>
-        /// The server's bag (5/1: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
-        /// 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
+        /// The server's bag (5/1: one of item 1001) and the stand-in's awakening (73/0: stage 0, its nine
+        /// beads at level 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
         /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
         /// server's answer (73/2: level 1) shows on the bead.
         /// </summary>
@@ -177,9 +177,6 @@ namespace Rpg.Tests
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
-            var awakening = new AwakenProto();
-            awakening.Level.Add(new int[9]);
-            server.Send(RpgStart.Account, 73, 0, awakening);
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1 && AwakenData.Ins.GetInitData() == 1));
             Press("觉醒");
             AwakenWindow window = Window<AwakenWindow>();
