@@ -166,8 +166,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
         }
             /// <summary>
-        /// The server's bag (5/1: one of item 1001) and awakening (73/0: stage 0, its nine beads at level
-        /// 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
+        /// The server's bag (5/1: one of item 1001) and the stand-in's awakening (73/0: stage 0, its nine
+        /// beads at level 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
         /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
         /// server's answer (73/2: level 1) shows on the bead.
         /// </summary>
@@ -177,9 +177,6 @@ namespace Rpg.Tests
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
-            var awakening = new AwakenProto();
-            awakening.Level.Add(new int[9]);
-            server.Send(RpgStart.Account, 73, 0, awakening);
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1 && AwakenData.Ins.GetInitData() == 1));
             Press("觉醒");
             AwakenWindow window = Window<AwakenWindow>();
@@ -270,6 +267,244 @@ namespace Rpg.Tests
             IllustrationMainWindow window = Window<IllustrationMainWindow>();
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
+        }
+            /// <summary>
+        /// The stand-in answers the talent module's start (50/0: no point); the server's talents
+        /// (50/0: one point, none learnt) and the growth window's talent tab, which selects talent 1
+        /// (learnable with the point), not learnt: no level shown; its upgrade button held down sends the
+        /// upgrade (50/1: talent 1), and the server's answer (50/2: level 1, no point left) shows 1/2.
+        /// </summary>
+        [Fact]
+        public void TheTalentTabLevelsATalent()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TalentCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
+            server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1);
+            Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
+            Transform talents = Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+            Text level = Cells(talents.Find("TalentPack")).Single().Transform.GetComponentsInChildren<Text>(true).First(t => t.name == "LevelTxt");
+            Assert.False(level.gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Touchscreen.Press(talents.Find("BotContainer/Tip_Des/TalentUp_Btn").gameObject, new Vector2(540, 300));
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, TalentCMD.MOD_ID, TalentCMD.C2S_TALENT_UPGRADE).Body);
+            Touchscreen.Release();
+            server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_UPGRADE_OK, 1, 1, 0);
+            Assert.True(RpgStart.RunUntil(() => level.gameObject.activeSelf && level.text == "1/2"));
+            FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// The stand-in answers the training module's start (47/0: none trained); the server's
+        /// silver (2/1: 1000); the growth window opens on its training tab, whose training 0 (open to
+        /// level 10, 10 silver a level) is held down until a level is added and released, which sends
+        /// the training to the level shown (47/1: training 0, that level); the server's answer (47/2)
+        /// sets that level.
+        /// </summary>
+        [Fact]
+        public void TheTrainingTabTrainsOnHold()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TrainCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(15).Initialized));
+            server.Send(RpgStart.Account, MiscCMD.MOD_ID, MiscCMD.S2C_VALUE_CHANGED, 2, 1000L, 0);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetValues(2) >= 1000));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TrainView>()?.State == ViewState.Showed));
+            Transform training = Cells(Singleton<ViewManager>.Ins.Get<TrainView>().Transform.Find("Train_Grp")).Single(c => ((TrainInfo)c.Data).db.id == 0).Transform;
+            Text level = training.Find("Trans/Num_Txt").GetComponent<Text>();
+            Assert.Equal("0", level.text);
+            int asked = server.Received.Count;
+            Touchscreen.Press(training.Find("Trans/UpgradBtn").gameObject, new Vector2(540, 300));
+            Assert.True(RpgStart.RunUntil(() => level.text != "0"));
+            Touchscreen.Release();
+            byte[] body = Sent(server, asked, TrainCMD.MOD_ID, 1).Body;
+            Assert.Equal(0, body[0]);
+            Assert.Equal(level.text, body[1].ToString());
+            server.Send(RpgStart.Account, TrainCMD.MOD_ID, TrainCMD.S2C_TRAIN_UPGRADE_OK, 0, (int)body[1]);
+            Assert.True(RpgStart.RunUntil(() => TrainData.Ins.GetTrainInfoById(0).level == body[1]));
+            FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// The server's cosmetics (17/0: heads 1 and 2 owned, head 1 in use); the main menu's settings
+        /// button, the account tab and its head button open the head window, and its head tab lists the heads; head 2's
+        /// cell and the change button send its use (17/2: head, 2), and the server's answer (17/4)
+        /// makes head 2 the hero's, in use, and closes the head window.
+        /// </summary>
+        [Fact]
+        public void TheHeadWindowPutsOnAHead()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            var cosmetics = new CosmeticProto { Heads = new HeadProto { Use = 1 }, Frames = new FrameProto(), Bubbles = new BubbleProto() };
+            cosmetics.Heads.Level.Add(new[] { 1, 1 });
+            server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_GET_ALL_OK, cosmetics);
+            Assert.True(RpgStart.RunUntil(() => PhotoFrameData.Ins.GetInfo(DecorationType.Head, 1).ActState == 0));
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            SettingMainWindow settings = Window<SettingMainWindow>();
+            settings.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SettingAccountView>()?.State == ViewState.Showed));
+            Press("head_icon_btn", Singleton<ViewManager>.Ins.Get<SettingAccountView>().Transform);
+            RoleHeadWindow window = Window<RoleHeadWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab0").isOn = true;
+            Transform head2 = Cells(window.Transform.Find("MainArea/Container/Head_Grp")).Single(c => ((DecorationInfo)c.Data).Id == 2).Transform;
+            head2.GetComponent<Button>().onClick.Invoke();
+            int asked = server.Received.Count;
+            Press("ChangeBtn", window.Transform);
+            Assert.Equal(new byte[] { 3, 2 }, Sent(server, asked, CosmeticCMD.MOD_ID, CosmeticCMD.C2S_COSMETIC_USE).Body);
+            server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_USE_OK, 3, 2);
+            Assert.True(RpgStart.RunUntil(() => Closed(window)));
+            Assert.Equal(2, GlobalModule.SelfData.headId);
+            Assert.Equal(0, PhotoFrameData.Ins.GetInfo(DecorationType.Head, 2).ActState);
+            FeatureWindowTests2.Back(settings);
+        }
+            /// <summary>
+        /// The server's VIP (69/0: VIP 1 with 100 exp, no level's prize claimed); the main view's
+        /// player icon opens the role window, whose VIP tab (system 86) shows VIP 1's prize, 100 of
+        /// currency 1; its check button opens the privilege list; the prize's button sends the claim
+        /// of level 1 (69/1), and the server's answer (69/2: the prize) marks it claimed; the prize window waits in the
+        /// window queue until a view closes with no window shown: the task bar's tip, once the role
+        /// window is closed.
+        /// </summary>
+        [Fact]
+        public void TheVipTabClaimsTheLevelsPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, VipCMD.MOD_ID);
+            var vip = new VipLevelProto { Level = 1, Exp = 100, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
+            server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_INFO_GET_OK, new VipDataProto { LevelData = vip, DailyTaskData = new VipDailyTaskProto() });
+            Assert.True(RpgStart.RunUntil(() => GlobalModule.SelfData.Vip == 1));
+            Press("PlayerIcon");
+            RoleBaseMainWindow window = Window<RoleBaseMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>()?.State == ViewState.Showed));
+            Transform view = Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>().Transform;
+            Press("checkBtn", view);
+            FeatureWindowTests2.Back(Window<VIPPrivilegeDesWindow>());
+            Transform prize = Cells(view.Find("Container/Info_Grp/Reward_Grp/Goods_Grp/RewardList")).Single().Transform;
+            Assert.Equal("100", prize.Find("text").GetComponent<Text>().text);
+            Assert.False(prize.Find("GouImg").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("bgImg", prize);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, VipCMD.MOD_ID, VipCMD.C2S_VIP_LEVEL_PRIZE_GET).Body);
+            var won = new PrizeProto();
+            won.Type.Add(1);
+            won.Value.Add(100);
+            server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_LEVEL_PRIZE_GET_OK, won, 1);
+            Assert.True(RpgStart.RunUntil(() => prize.Find("GouImg").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
+            /// <summary>
+        /// The role window's privilege opens the shop on the month cards, whose free card 1 (type 1)
+        /// offers its claim;
+        /// its free button sends the claim (57/1: card 1), and the server's answer (57/2: card 1 for 30
+        /// days) greys the button, claimed; its prize window follows from the window queue once the
+        /// windows are closed and a view closes (the task bar's tip).
+        /// </summary>
+        [Fact]
+        public void TheMonthCardsFreeCardIsClaimed()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Press("PlayerIcon");
+            RoleBaseMainWindow role = Window<RoleBaseMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
+            Cells(Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("Container/Tq_Grp/Item_Grp")).First().Transform.GetComponent<Button>().onClick.Invoke();
+            ShopMainWindow shop = Window<ShopMainWindow>();
+            S3Button free = shop.Transform.Find("Container/MonthCard/ScrollView/Viewport/Content").GetComponentsInChildren<S3Button>().First(b => b.name == "FreeBtn");
+            Assert.False(free.IsGray);
+            int asked = server.Received.Count;
+            free.onClick.Invoke();
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 57, 1).Body);
+            long month = System.DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
+            server.Send(RpgStart.Account, 57, CardMonthCMD.S2C_CARD_MONTH_ACTIVE_OK, new CardMonthBuyTimeProto { Id = 1, ExpireTime = month });
+            Assert.True(RpgStart.RunUntil(() => free.IsGray));
+            FeatureWindowTests2.Back(shop);
+            if (role.State == ViewState.Showed)
+            {
+                FeatureWindowTests2.Back(role);
+            }
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
+            /// <summary>
+        /// The server's main dungeon record (20/15: yesterday's best layer 1, its prize not claimed); the
+        /// main menu's rank button and the ranking's reward tab show the level rewards from layer 1 and
+        /// yesterday's prize; its get button sends the claim (20/5), and the server's answer (20/14)
+        /// greys it, claimed; the prize window follows from the window queue once the windows are closed.
+        /// </summary>
+        [Fact]
+        public void TheRankRewardTabClaimsYesterdaysPrize()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_LAST_INFO_GET_OK, 1, false);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.MainDungeon.LastDayLayer == 1));
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Rank_btn", menu);
+            RankingWindow window = Window<RankingWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Tab3").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RankRewardView>()?.State == ViewState.Showed));
+            Transform rewards = Singleton<ViewManager>.Ins.Get<RankRewardView>().Transform;
+            Assert.Equal("1-1~1-10", rewards.Find("MainArea/botGroup/lastPlanTxt").GetComponent<Text>().text);
+            S3Button get = rewards.Find("MainArea/botGroup/get_btn").GetComponent<S3Button>();
+            int asked = server.Received.Count;
+            get.onClick.Invoke();
+            Sent(server, asked, DungeonCMD.MOD_ID, DungeonCMD.C2S_MAIN_DUNGEON_DAILY_PRIZE_GET);
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_DAILY_PRIZE_GET_OK);
+            Assert.True(RpgStart.RunUntil(() => get.IsGray));
+            FeatureWindowTests2.Back(window);
+            Press("Task_Btn");
+            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+        }
+            /// <summary>
+        /// The chat window's emoji button opens the emoji list on the three emojis; the first emoji's
+        /// cell puts its name in the input ("[表情1]"), to send with the message (not sent here: a
+        /// channel's send interval would hold the chat test's message).
+        /// </summary>
+        [Fact]
+        public void TheChatsEmojiListPutsAnEmojiInTheMessage()
+        {
+            FeatureWindowTests2.Started();
+            Press("ChatBg_Btn");
+            ChatWindow window = Window<ChatWindow>();
+            window.inputField.text = "";
+            Press("EmoBtn", window.Transform);
+            // The emoji window names no area to animate in (OnInitArea), so it stays Showing, shown.
+            Assert.True(RpgStart.RunUntil(() => Singleton<WindowManager>.Ins.Get<ChatFaceWindow>()?.State == ViewState.Showing));
+            ChatFaceWindow faces = Singleton<WindowManager>.Ins.Get<ChatFaceWindow>();
+            var emojis = Cells(faces.Transform.Find("panel/di/ChatFaceLoopList"));
+            Assert.Equal(new[] { 1, 2, 3 }, emojis.Select(c => ((ChatFaceDB)c.Data).id));
+            Tap(emojis[0]);
+            Assert.Equal("[表情1]", window.inputField.text);
+            window.inputField.text = "";
+            FeatureWindowTests2.Back(faces);
+            FeatureWindowTests2.Back(window);
+        }
+            /// <summary>
+        /// Auto-fight (system 31) is open, so the main view's auto-fight button turns the hero's own
+        /// fighting on (Escrower's setting, which its skills follow where it runs, and the saved
+        /// setting) and tells the server (46/7: on); pressed again it turns it off (46/7: off), as the
+        /// other tests find the hero.
+        /// </summary>
+        [Fact]
+        public void TheAutoFightButtonTurnsTheHerosFightingOnAndOff()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            Assert.True(RpgStart.RunUntil(() => Escrower.Ins.OpenedAutoFight));
+            Assert.False(Escrower.Ins.RunningSkillsShow);
+            int asked = server.Received.Count;
+            Press("AutoFIght_Btn");
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_FIGHT_CHANGE).Body);
+            Assert.True(Escrower.Ins.RunningSkillsShow);
+            Assert.Equal(1, SettingData.Ins.GetInt(SettingType.AutoCastSkill));
+            asked = server.Received.Count;
+            Press("AutoFIght_Btn");
+            Assert.Equal(new byte[] { 0 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_FIGHT_CHANGE).Body);
+            Assert.False(Escrower.Ins.RunningSkillsShow);
         }
     }
 }
