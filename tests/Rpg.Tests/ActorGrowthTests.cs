@@ -137,6 +137,40 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(lineup);
             FeatureWindowTests2.Back(actors);
         }
+        /// <summary>
+        /// The server's actor 3 (46/1: race 3, in no team); the actor window's second team cell (cell 1:
+        /// races 3 and 4) opens the lineup on race 3, whose actor 3 is chosen; its cell sends its place
+        /// in that cell of the main team (46/3), and the server's answer (46/7) marks it in the team.
+        /// The server then takes it out again (46/9), as the other tests find the hero's team.
+        /// </summary>
+        [Fact]
+        public void TheLineupPutsAnActorInTheTeam()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_ACTIVE_BROADCAST,
+                new ActorCardProto { Id = 3, Level = 1, Star = 1, Team = new ActorTeamProto(), AssistTeam = new ActorTeamProto() });
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(3).proto != null));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor2", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            var cell = Cells(lineup.Transform.Find("DoMove/BotContainer/FixBot/Role_List")).Single();
+            Assert.Equal(3, ((ActorInfo)cell.Data).db.id);
+            GameObject inTeam = cell.Transform.Find("Up_Ima").gameObject;
+            Assert.False(inTeam.activeSelf);
+            Assert.True(RpgStart.RunUntil(() => cell.Transform.Find("Mask/RoleDown_Btn").gameObject.activeSelf));
+            RpgStart.RunUntil(() => false, 15);
+            int asked = server.Received.Count;
+            Tap(cell);
+            int team = ActorData.Ins.MainTeamId;
+            Assert.Equal(new byte[] { (byte)team, 1, 3, 0 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_TEAM_ADD_MEMBER).Body);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_TEAM_ADD_MEMBER_OK, team, 1, 3);
+            Assert.True(RpgStart.RunUntil(() => inTeam.activeSelf));
+            FeatureWindowTests2.Back(lineup);
+            FeatureWindowTests2.Back(actors);
+            server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_TEAM_REMOVE_MEMBER_OK, team, 1, 3);
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.MainTeam[1] == null));
+        }
             /// <summary>
         /// The server's bag (5/1: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
         /// star 1, and its star-up button sends the star-up (46/1: actor 1); the server's answer (46/3:
