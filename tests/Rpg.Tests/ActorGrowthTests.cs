@@ -361,6 +361,24 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => TrainData.Ins.GetTrainInfoById(0).level == body[1]));
             FeatureWindowTests2.Back(window);
         }
+        /// <summary>
+        /// The growth window's skill tab shows skill 2's cost, one of item 1001 a level; the cost
+        /// opens that item's tip.
+        /// </summary>
+        [Fact]
+        public void TheSkillTabsCostOpensTheItemsTip()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300);
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle4").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SkillGrowView>()?.State == ViewState.Showed));
+            Transform skill = Singleton<ViewManager>.Ins.Get<SkillGrowView>().Transform.Find("Skill_Grp").GetChild(0);
+            Assert.Equal("1", skill.Find("UpgradGroup/Cost/Coin_Txt").GetComponent<Text>().text);
+            Press("Cost", skill);
+            FeatureWindowTests2.Back(Window<ItemPopWindow>());
+            FeatureWindowTests2.Back(window);
+        }
             /// <summary>
         /// The server's cosmetics (17/0: heads 1 and 2 owned, head 1 in use); the main menu's settings
         /// button, the account tab and its head button open the head window, and its head tab lists the heads; head 2's

@@ -48,6 +48,24 @@ namespace HotUpdate.UIExtern
             toggle.Listen();
         }
 
+        /// <summary>
+        /// 关掉组内所有开关（关的时候允许全关），sendCallback 时关掉的开关照常通知
+        /// </summary>
+        public new void SetAllTogglesOff(bool sendCallback = true)
+        {
+            bool old = allowSwitchOff;
+            allowSwitchOff = true;
+            foreach (var toggle in childs)
+            {
+                if (sendCallback)
+                    toggle.isOn = false;
+                else
+                    toggle.SetIsOnWithoutNotify(false);
+            }
+            allowSwitchOff = old;
+            base.SetAllTogglesOff(sendCallback);
+        }
+
         internal virtual void OnChildChanged(ToggleEX toggle, bool isOn)
         {
             int index = childs.IndexOf(toggle);
