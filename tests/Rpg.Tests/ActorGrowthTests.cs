@@ -49,6 +49,21 @@ namespace Rpg.Tests
             return cells.GetAllCellItemDelegate().Where(c => c.Data != null).ToArray();
         }
 
+        /// <summary>The main menu's settings, its account tab and its head button open the head window, on this tab.</summary>
+        private static RoleHeadWindow HeadWindowOn(string tab, out SettingMainWindow settings)
+        {
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            settings = Window<SettingMainWindow>();
+            settings.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SettingAccountView>()?.State == ViewState.Showed));
+            Press("head_icon_btn", Singleton<ViewManager>.Ins.Get<SettingAccountView>().Transform);
+            RoleHeadWindow window = Window<RoleHeadWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == tab).isOn = true;
+            return window;
+        }
+
         private static bool Closed(BaseView view) => view.State == ViewState.Hidden || view.State == ViewState.Desotryed;
 
         private static void Tap(LoopScrollCellItemDelegate cell) => cell.Transform.GetComponent<Button>().onClick.Invoke();
@@ -393,15 +408,7 @@ namespace Rpg.Tests
             cosmetics.Heads.Level.Add(new[] { 1, 1 });
             server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_GET_ALL_OK, cosmetics);
             Assert.True(RpgStart.RunUntil(() => PhotoFrameData.Ins.GetInfo(DecorationType.Head, 1).ActState == 0));
-            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
-            Press("MenuBtn", menu);
-            Press("Set_btn", menu);
-            SettingMainWindow settings = Window<SettingMainWindow>();
-            settings.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab1").isOn = true;
-            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SettingAccountView>()?.State == ViewState.Showed));
-            Press("head_icon_btn", Singleton<ViewManager>.Ins.Get<SettingAccountView>().Transform);
-            RoleHeadWindow window = Window<RoleHeadWindow>();
-            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "RoleTab0").isOn = true;
+            RoleHeadWindow window = HeadWindowOn("RoleTab0", out SettingMainWindow settings);
             Transform head2 = Cells(window.Transform.Find("MainArea/Container/Head_Grp")).Single(c => ((DecorationInfo)c.Data).Id == 2).Transform;
             head2.GetComponent<Button>().onClick.Invoke();
             int asked = server.Received.Count;
@@ -412,6 +419,31 @@ namespace Rpg.Tests
             Assert.Equal(2, GlobalModule.SelfData.headId);
             Assert.Equal(0, PhotoFrameData.Ins.GetInfo(DecorationType.Head, 2).ActState);
             FeatureWindowTests2.Back(settings);
+        }
+        /// <summary>
+        /// The server's bag (5/1: one of item 1001, title 1's cost); the head window's title tab
+        /// (system 131) shows title 1, not active ("激活"); its button sends the activation (31/1:
+        /// title 1), and the server's answer (31/2) shows it active, to level up ("升级"). The server
+        /// then lets it run out (31/10), as the other tests find the hero.
+        /// </summary>
+        [Fact]
+        public void TheHeadWindowsTitleTabActivatesATitle()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
+            RoleHeadWindow window = HeadWindowOn("RoleTab3", out SettingMainWindow settings);
+            Text action = window.Transform.Find("MainArea/BottomContain/Buttons/UpdateLevelBtn/UpdateBtnText").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => action.text == "激活"));
+            int asked = server.Received.Count;
+            Press("UpdateLevelBtn", window.Transform);
+            Assert.Equal(new byte[] { 1 }, Sent(server, asked, 31, 1).Body);
+            server.Send(RpgStart.Account, 31, 2, new TitleProto { Id = 1 });
+            Assert.True(RpgStart.RunUntil(() => action.text == "升级"));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(settings);
+            server.Send(RpgStart.Account, 31, 10, 1);
+            Assert.True(RpgStart.RunUntil(() => !RoleTitleData.Ins.GetTitleData(1).IsActive));
         }
             /// <summary>
         /// The server's VIP (69/0: VIP 1 with 100 exp, no level's prize claimed); the main view's
