@@ -99,6 +99,23 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
+        /// <summary>
+        /// The weapon spirit window's currency is its level-up cost, item 1001 (weapon spirit level 1's
+        /// cost), whose tip it opens.
+        /// </summary>
+        [Fact]
+        public void TheWeaponSpiritWindowsCurrencyOpensItsCostsTip()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300);
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("WeaponSpirit_Btn", actors.Transform);
+            WeaponSpiritWindow window = Window<WeaponSpiritWindow>();
+            Press("currency_bg_img", window.Transform);
+            FeatureWindowTests2.Back(Window<ItemPopWindow>());
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+        }
             /// <summary>
         /// The actor window's magic weapon button opens the magic weapon window on its owned tab, which
         /// lists weapon 1 as one to compose (its cost held: none); its icon opens its details, whose
@@ -273,9 +290,9 @@ namespace Rpg.Tests
         }
             /// <summary>
         /// The stand-in answers the quenching module's start (98/0: no pill eaten), so the actor
-        /// window's quenching button opens the quenching window on race 1, whose pill (its cost, item
-        /// 1001, held: the server's bag) shows its attack; its eat button sends the eat (98/1: race 1,
-        /// one of pill 1), and the server's answer (98/2: one eaten) changes the attack shown.
+        /// window's quenching button opens the quenching window on race 1, whose first pill (pill 0: its
+        /// cost, item 1001, held: the server's bag) shows its attack; its eat button sends the eat (98/1:
+        /// race 1, one of pill 0), and the server's answer (98/2: one eaten) changes the attack shown.
         /// </summary>
         [Fact]
         public void TheQuenchingWindowEatsAPill()
@@ -292,8 +309,8 @@ namespace Rpg.Tests
             Assert.Equal("+10.00A", attack.text);
             int asked = server.Received.Count;
             Press("LvUp_Btn", window.Transform);
-            Assert.Equal(new byte[] { 1, 1, 1 }, Sent(server, asked, 98, 1).Body);
-            server.Send(RpgStart.Account, 98, 2, 1, 1, 1);
+            Assert.Equal(new byte[] { 1, 0, 1 }, Sent(server, asked, 98, 1).Body);
+            server.Send(RpgStart.Account, 98, 2, 1, 0, 1);
             Assert.True(RpgStart.RunUntil(() => attack.text != "+10.00A"));
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);

@@ -14,6 +14,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
+            InitData();
             InitHD();
         }
 
