@@ -90,6 +90,35 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server lists this activity in the entrance (103/0: the entrance's icon; 74/0: its one
+        /// item, on for a day, under this time id); the main view's entrance icon opens the entrance
+        /// window, whose item opens the activity.
+        /// </summary>
+        private static void Enter(RpgServer server, int systemId, int timeId = 1)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var icons = new EntranceIconsProto();
+            icons.EntranceProto.Add(new EntranceIconProto { Group = 1, IconTxt = "活动", IconRes = "icon", AdName = "活动", AdRes = "top=bg=bottom" });
+            server.Send(RpgStart.Account, 103, 0, icons);
+            var entrance = new EntranceProto { Group = 1, StartTime = now - 3600000, EndTime = now + 86400000, IconTxt = "活动", IconRes = "icon", AdName = "活动", AdRes = "top=bg=bottom" };
+            entrance.ItemProto.Add(new EntranceItemProto { SystemId = systemId + "=活动", PathName = "活动", PathTxt = "", PathRes = "bg", PosSymbol = timeId.ToString() });
+            var entrances = new EntrancesProto();
+            entrances.EntranceProto.Add(entrance);
+            server.Send(RpgStart.Account, 74, 0, entrances);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") != null && EntranceData.Ins.GetTrancePanel(systemId) != null));
+            Press("入口活动界面");
+            Press("info", Window<EntranceWindow>().Transform);
+        }
+
+        /// <summary>The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon hides.</summary>
+        private static void EntranceOver(RpgServer server)
+        {
+            server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
+            server.Send(RpgStart.Account, 74, 0, new EntrancesProto());
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") == null));
+        }
+
+        /// <summary>
         /// The high arena: the event hall's high arena card opens its entrance, which shows the hero's
         /// first section from the stand-in's answers (no season, no fights). With the server's arena
         /// data (one fight), the one-fight prize's button opens its prize, whose get button claims it
@@ -314,6 +343,44 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             server.Send(RpgStart.Account, 97, 1, 0L);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") == null));
+        }
+
+        /// <summary>
+        /// The exchange shop: on the server's exchange (104/0: one offer, 100 of item 1 for one of
+        /// item 1001, its tab's currency) and 3 of item 1001 in the bag, the entrance's exchange item
+        /// opens the exchange shop, whose offer opens its buy window; its buy button sends the
+        /// exchange (104/1), and the server's answer (104/2) is shown, the windows closed, as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheExchangeShop()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var cost = new CostProto();
+            cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
+            var exchange = new ExchangeProto { Id = 1 };
+            exchange.Count.Add(0);
+            server.Send(RpgStart.Account, 104, 0, exchange, now - 3600000, now + 86400000, 1, 11, 0, 0, 0, cost, Prize(1, 100), 4, "top", "bottom", "1001", "石");
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 3 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ExchangeData.Ins.GetInfo(11) != null && BagData.Ins.GetBagItemCount(1001) == 3));
+            Enter(server, SystemId.EXCHANGE_SHOP);
+            ExchangeShopWindow shop = Window<ExchangeShopWindow>();
+            Press("ExchangeShopItem", shop.Transform);
+            ExchangeBuyPopWindow buy = Window<ExchangeBuyPopWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("BuyBtn", buy.Transform);
+            Assert.True(Sent(server, asked, 104, 1));
+            Assert.True(RpgStart.RunUntil(() => buy.State == ViewState.Hidden || buy.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, 104, 2, 1, 11, 1);
+            Assert.True(RpgStart.RunUntil(() => ExchangeData.Ins.counts[0] == 1));
+            FeatureWindowTests2.Back(shop);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
         }
     }
 }
