@@ -382,5 +382,36 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The pass prize: its main-view icon (system 110, left top) shows only while the server holds
+        /// a layer prize (20/16: 100 of item 1, layers 1 to 2); it opens the layer prize window, which
+        /// asks for the prizes (20/7; the stand-in has none) and shows the server's; its get button
+        /// sends the claim (20/8), and the server's answer (20/18) closes it and shows the prize.
+        /// </summary>
+        [Fact]
+        public void ThePassPrizeIconClaimsTheServersLayerPrize()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            server.Send(RpgStart.Account, 20, 16, Prize(1, 100), new PrizeProto(), 1, 2, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("PASS_PRIZE") != null));
+            int asked = server.Received.Count;
+            Press("PASS_PRIZE");
+            MainLayerReward window = Window<MainLayerReward>();
+            Assert.True(Sent(server, asked, 20, 7));
+            server.Send(RpgStart.Account, 20, 16, Prize(1, 100), new PrizeProto(), 1, 2, 1, 2);
+            var list = window.Transform.Find("Container/firstPassList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+            NoExceptions();
+            asked = server.Received.Count;
+            Press("getBtn", window.Transform);
+            Assert.True(Sent(server, asked, 20, 8));
+            server.Send(RpgStart.Account, 20, 18);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            NoExceptions();
+        }
     }
 }
