@@ -325,7 +325,8 @@ namespace Rpg.Tests
         /// The daily recharge's main-view icon (system 142, left top) shows only while the server holds
         /// a package for a hero who bought the first charge on an earlier day: hidden on the stand-in's answer (97/1:
         /// none), shown with the server's (a package of 6, its prize 100 of item 1, claimable, its
-        /// title and text), and it opens the daily recharge window; hidden again once the server has none.
+        /// title and text), and it opens the daily recharge window, whose button sends the claim (97/6); the server's
+        /// answer (97/2) is shown as its prize; hidden again once the server has none.
         /// </summary>
         [Fact]
         public void TheDailyRechargeIconShowsWithTheServersPackage()
@@ -340,7 +341,13 @@ namespace Rpg.Tests
             Press("测试-每日充值");
             DailyRechargeWindow window = Window<DailyRechargeWindow>();
             NoExceptions();
+            int asked = server.Received.Count;
+            Press("BuyBtn", window.Transform);
+            Assert.True(Sent(server, asked, 97, 6));
+            server.Send(RpgStart.Account, 97, 2, 1, 2, Prize(1, 100));
             FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
             server.Send(RpgStart.Account, 97, 1, 0L);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") == null));
         }
