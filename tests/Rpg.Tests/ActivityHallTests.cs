@@ -420,5 +420,34 @@ namespace Rpg.Tests
             Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The single-charge rebate: its main-view icon (system 153, left top) shows only while the
+        /// server holds a rebate on (102/0: a free prize of 100 of item 1 and one tier, charged once,
+        /// its 50 of item 1 unclaimed); it opens the rebate window, whose tier's get button sends the
+        /// claim (102/1), and the server's answer (102/2) is shown as the tier's prize.
+        /// </summary>
+        [Fact]
+        public void TheSingleChargeRebateIconClaimsTheServersTier()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE"));
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var rebate = new SingleChargeRebateProto { Id = 1 };
+            rebate.Times.Add(1);
+            rebate.Got.Add(0);
+            server.Send(RpgStart.Account, 102, 0, rebate, now - 3600000, now + 86400000, Prize(1, 100), 1, 1, 6, 1, Prize(1, 50), 2, "一档", "单笔充值");
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE") != null));
+            Press("SINGLE_CHARGE_REBATE");
+            SingleChargeRebateWindow window = Window<SingleChargeRebateWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("GetBtn", window.Transform);
+            Assert.True(Sent(server, asked, 102, 1));
+            server.Send(RpgStart.Account, 102, 2, 1, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("50"));
+            NoExceptions();
+        }
     }
 }
