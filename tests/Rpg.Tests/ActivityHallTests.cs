@@ -449,5 +449,32 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(PrizeShown("50"));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The cost rebate: on the server's rebate (101/0: time id 1, one call made, its one tier's
+        /// 50 of item 1 for one call, unclaimed), the entrance's rebate item opens the rebate window,
+        /// whose tier's get button sends the claim (101/1); the server's answer (101/2) is shown as
+        /// the tier's prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheCostRebate()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var rebate = new CallRebateProto { Id = 1, CallCount = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
+            server.Send(RpgStart.Account, 101, 0, rebate, now - 3600000, now + 86400000, 1, 1, 1, 1, 1, Prize(1, 50), 2, "一档", "消耗返利");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<CostRebateData>.Ins.GetInfo(1) != null));
+            Enter(server, SystemId.COST_REBATE);
+            CostRebateWindow window = Window<CostRebateWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("GetBtn", window.Transform);
+            Assert.True(Sent(server, asked, 101, 1));
+            server.Send(RpgStart.Account, 101, 2, 1, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("50"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
