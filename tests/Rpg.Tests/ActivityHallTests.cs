@@ -476,5 +476,36 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The mysterious shop: on the server's mysterious shop (76/0: one free offer of 100 of item 1,
+        /// once; 76/1: the offer on the shelf until tomorrow), the entrance's shop item opens the
+        /// mysterious shop, whose offer sends its buy (76/3); the server's answer (76/5: bought once)
+        /// is shown as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheMysteriousShop()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            server.Send(RpgStart.Account, 76, 0, (int)MysteriousShopType.MysteriousShop, "", 0, 0, 1, 21, 0, 1, new CostProto(), 0, 0, Prize(1, 100), 0);
+            var shop = new MysteriousShopDataProto { ShopType = (int)MysteriousShopType.MysteriousShop, NextRefreshTime = now + 86400000 };
+            shop.ShopItems.Add(new ShopItemProto { Id = 21 });
+            var shops = new MysteriousShopDatasProto();
+            shops.Data.Add(shop);
+            server.Send(RpgStart.Account, 76, 1, shops);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MysteriousShopData>.Ins.GetShopCommodityInfo((int)MysteriousShopType.MysteriousShop, 21)?.config != null));
+            Enter(server, SystemId.MYSTERIOUS_SHOP);
+            MysteriousShopWindow window = Window<MysteriousShopWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("MysteriousShopItem", window.Transform);
+            Assert.True(Sent(server, asked, 76, 3));
+            server.Send(RpgStart.Account, 76, 5, (int)MysteriousShopType.MysteriousShop, 21, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
