@@ -110,12 +110,17 @@ namespace Rpg.Tests
             Press("info", Window<EntranceWindow>().Transform);
         }
 
-        /// <summary>The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon hides.</summary>
+        /// <summary>
+        /// The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon
+        /// hides and the entrance window, reopened as the activity closed, closes.
+        /// </summary>
         private static void EntranceOver(RpgServer server)
         {
             server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
             server.Send(RpgStart.Account, 74, 0, new EntrancesProto());
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") == null));
+            EntranceWindow entrance = Singleton<WindowManager>.Ins.Get<EntranceWindow>();
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") == null
+                && (entrance.State == ViewState.Hidden || entrance.State == ViewState.Desotryed)));
         }
 
         /// <summary>
@@ -505,6 +510,27 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(PrizeShown("100"));
             EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The offline rewards: the server's offline prize (2/23: two hours away, 100 of item 1), once
+        /// the game is entered, opens the offline reward window showing it; its get button sends the
+        /// claim (2/8), and the server's answer (2/25) closes it.
+        /// </summary>
+        [Fact]
+        public void TheServersOfflinePrizeOpensTheOfflineRewardWindow()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, 2, 23, 7200000L, Prize(1, 100));
+            OfflineRewardWindow window = Window<OfflineRewardWindow>();
+            Assert.True(RpgStart.RunUntil(() => window.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Num_Txt" && t.text == "100")));
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 2, 8));
+            server.Send(RpgStart.Account, 2, 25, Prize(1, 100));
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
             NoExceptions();
         }
     }
