@@ -533,5 +533,27 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The savings pot: on the server's pot (91/0: 250 paid in, 100 of item 1001 a batch of 10 of
+        /// item 1002, 5 to start, 100 at most) and the entrance listing it, the entrance's pot item
+        /// opens the savings window, which shows its name, the 250 paid in and 25 of 100 saved.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheSavingsPot()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, 91, 0, new StorageProto { Id = 1, Count = 250 }, 0, 0L, 4102444800000L, 1, 0, "存钱罐", 100,
+                1, 1001, 100, 1, 1002, 5, 1, 1002, 10, 5, "", "", "", "bg", "box1=box2");
+            Assert.True(RpgStart.RunUntil(() => BannkData.Ins.HasCostNum == 250));
+            Enter(server, SystemId.Bannk);
+            BannkMainWindow window = Window<BannkMainWindow>();
+            Assert.Equal("存钱罐", TextAt(window.Transform, "MainArea/Title_Txt"));
+            Assert.Equal("250", TextAt(window.Transform, "MainArea/Cost/Num"));
+            Assert.Equal("25/100", TextAt(window.Transform, "MainArea/progressbar/BarTxt"));
+            NoExceptions();
+            FeatureWindowTests2.Back(window);
+            EntranceOver(server);
+        }
     }
 }

@@ -218,26 +218,6 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's savings pot (91/0: 250 paid in, 100 of item 1001 a batch of 10 of item 1002,
-        /// 5 to start, 100 at most); the main view's savings entry opens the savings window, which
-        /// shows its name, the 250 paid in and 25 of 100 saved; the back key closes it.
-        /// </summary>
-        [Fact]
-        public void TheSavingsEntryShowsTheServersSavingsPot()
-        {
-            RpgServer server = Started();
-            server.Send(RpgStart.Account, 91, 0, new StorageProto { Id = 1, Count = 250 }, 0, 0L, 4102444800000L, 1, 0, "存钱罐", 100,
-                1, 1001, 100, 1, 1002, 5, 1, 1002, 10, 5, "", "", "", "bg", "box1=box2");
-            Assert.True(RpgStart.RunUntil(() => BannkData.Ins.HasCostNum == 250));
-            Press("Bannk");
-            BannkMainWindow window = Window<BannkMainWindow>();
-            Assert.Equal("存钱罐", window.Transform.Find("MainArea/Title_Txt").GetComponent<Text>().text);
-            Assert.Equal("250", window.Transform.Find("MainArea/Cost/Num").GetComponent<Text>().text);
-            Assert.Equal("25/100", window.Transform.Find("MainArea/progressbar/BarTxt").GetComponent<Text>().text);
-            Back(window);
-        }
-
-        /// <summary>
         /// The main menu's settings button opens the settings window on its game settings; the low
         /// resolution chosen there is saved when the window's close button closes it (2/0: the
         /// resolution's two bits of the packed levels, 0).
