@@ -90,6 +90,40 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server lists this activity in the entrance (103/0: the entrance's icon; 74/0: its one
+        /// item, on for a day, under this time id); the main view's entrance icon opens the entrance
+        /// window, whose item opens the activity.
+        /// </summary>
+        private static void Enter(RpgServer server, int systemId, int timeId = 1)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var icons = new EntranceIconsProto();
+            icons.EntranceProto.Add(new EntranceIconProto { Group = 1, IconTxt = "活动", IconRes = "icon", AdName = "活动", AdRes = "top=bg=bottom" });
+            server.Send(RpgStart.Account, 103, 0, icons);
+            var entrance = new EntranceProto { Group = 1, StartTime = now - 3600000, EndTime = now + 86400000, IconTxt = "活动", IconRes = "icon", AdName = "活动", AdRes = "top=bg=bottom" };
+            entrance.ItemProto.Add(new EntranceItemProto { SystemId = systemId + "=活动", PathName = "活动", PathTxt = "", PathRes = "bg", PosSymbol = timeId.ToString() });
+            var entrances = new EntrancesProto();
+            entrances.EntranceProto.Add(entrance);
+            server.Send(RpgStart.Account, 74, 0, entrances);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") != null && EntranceData.Ins.GetTrancePanel(systemId) != null));
+            Press("入口活动界面");
+            Press("info", Window<EntranceWindow>().Transform);
+        }
+
+        /// <summary>
+        /// The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon
+        /// hides and the entrance window, reopened as the activity closed, closes.
+        /// </summary>
+        private static void EntranceOver(RpgServer server)
+        {
+            server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
+            server.Send(RpgStart.Account, 74, 0, new EntrancesProto());
+            EntranceWindow entrance = Singleton<WindowManager>.Ins.Get<EntranceWindow>();
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") == null
+                && (entrance.State == ViewState.Hidden || entrance.State == ViewState.Desotryed)));
+        }
+
+        /// <summary>
         /// The high arena: the event hall's high arena card opens its entrance, which shows the hero's
         /// first section from the stand-in's answers (no season, no fights). With the server's arena
         /// data (one fight), the one-fight prize's button opens its prize, whose get button claims it
@@ -296,7 +330,8 @@ namespace Rpg.Tests
         /// The daily recharge's main-view icon (system 142, left top) shows only while the server holds
         /// a package for a hero who bought the first charge on an earlier day: hidden on the stand-in's answer (97/1:
         /// none), shown with the server's (a package of 6, its prize 100 of item 1, claimable, its
-        /// title and text), and it opens the daily recharge window; hidden again once the server has none.
+        /// title and text), and it opens the daily recharge window, whose button sends the claim (97/6); the server's
+        /// answer (97/2) is shown as its prize; hidden again once the server has none.
         /// </summary>
         [Fact]
         public void TheDailyRechargeIconShowsWithTheServersPackage()
@@ -311,9 +346,214 @@ namespace Rpg.Tests
             Press("测试-每日充值");
             DailyRechargeWindow window = Window<DailyRechargeWindow>();
             NoExceptions();
+            int asked = server.Received.Count;
+            Press("BuyBtn", window.Transform);
+            Assert.True(Sent(server, asked, 97, 6));
+            server.Send(RpgStart.Account, 97, 2, 1, 2, Prize(1, 100));
             FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
             server.Send(RpgStart.Account, 97, 1, 0L);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") == null));
+        }
+
+        /// <summary>
+        /// The exchange shop: on the server's exchange (104/0: one offer, 100 of item 1 for one of
+        /// item 1001, its tab's currency) and 3 of item 1001 in the bag, the entrance's exchange item
+        /// opens the exchange shop, whose offer opens its buy window; its buy button sends the
+        /// exchange (104/1), and the server's answer (104/2) is shown, the windows closed, as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheExchangeShop()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var cost = new CostProto();
+            cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
+            var exchange = new ExchangeProto { Id = 1 };
+            exchange.Count.Add(0);
+            server.Send(RpgStart.Account, 104, 0, exchange, now - 3600000, now + 86400000, 1, 11, 0, 0, 0, cost, Prize(1, 100), 4, "top", "bottom", "1001", "石");
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 3 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ExchangeData.Ins.GetInfo(11) != null && BagData.Ins.GetBagItemCount(1001) == 3));
+            Enter(server, SystemId.EXCHANGE_SHOP);
+            ExchangeShopWindow shop = Window<ExchangeShopWindow>();
+            Press("ExchangeShopItem", shop.Transform);
+            ExchangeBuyPopWindow buy = Window<ExchangeBuyPopWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("BuyBtn", buy.Transform);
+            Assert.True(Sent(server, asked, 104, 1));
+            Assert.True(RpgStart.RunUntil(() => buy.State == ViewState.Hidden || buy.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, 104, 2, 1, 11, 1);
+            Assert.True(RpgStart.RunUntil(() => ExchangeData.Ins.counts[0] == 1));
+            FeatureWindowTests2.Back(shop);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The pass prize: its main-view icon (system 110, left top) shows only while the server holds
+        /// a layer prize (20/16: 100 of item 1, layers 1 to 2); it opens the layer prize window, which
+        /// asks for the prizes (20/7; the stand-in has none) and shows the server's; its get button
+        /// sends the claim (20/8), and the server's answer (20/18) closes it and shows the prize.
+        /// </summary>
+        [Fact]
+        public void ThePassPrizeIconClaimsTheServersLayerPrize()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            server.Send(RpgStart.Account, 20, 16, Prize(1, 100), new PrizeProto(), 1, 2, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("PASS_PRIZE") != null));
+            int asked = server.Received.Count;
+            Press("PASS_PRIZE");
+            MainLayerReward window = Window<MainLayerReward>();
+            Assert.True(Sent(server, asked, 20, 7));
+            server.Send(RpgStart.Account, 20, 16, Prize(1, 100), new PrizeProto(), 1, 2, 1, 2);
+            var list = window.Transform.Find("Container/firstPassList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+            NoExceptions();
+            asked = server.Received.Count;
+            Press("getBtn", window.Transform);
+            Assert.True(Sent(server, asked, 20, 8));
+            server.Send(RpgStart.Account, 20, 18);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The single-charge rebate: its main-view icon (system 153, left top) shows only while the
+        /// server holds a rebate on (102/0: a free prize of 100 of item 1 and one tier, charged once,
+        /// its 50 of item 1 unclaimed); it opens the rebate window, whose tier's get button sends the
+        /// claim (102/1), and the server's answer (102/2) is shown as the tier's prize.
+        /// </summary>
+        [Fact]
+        public void TheSingleChargeRebateIconClaimsTheServersTier()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE"));
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var rebate = new SingleChargeRebateProto { Id = 1 };
+            rebate.Times.Add(1);
+            rebate.Got.Add(0);
+            server.Send(RpgStart.Account, 102, 0, rebate, now - 3600000, now + 86400000, Prize(1, 100), 1, 1, 6, 1, Prize(1, 50), 2, "一档", "单笔充值");
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE") != null));
+            Press("SINGLE_CHARGE_REBATE");
+            SingleChargeRebateWindow window = Window<SingleChargeRebateWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("GetBtn", window.Transform);
+            Assert.True(Sent(server, asked, 102, 1));
+            server.Send(RpgStart.Account, 102, 2, 1, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("50"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The cost rebate: on the server's rebate (101/0: time id 1, one call made, its one tier's
+        /// 50 of item 1 for one call, unclaimed), the entrance's rebate item opens the rebate window,
+        /// whose tier's get button sends the claim (101/1); the server's answer (101/2) is shown as
+        /// the tier's prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheCostRebate()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var rebate = new CallRebateProto { Id = 1, CallCount = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
+            server.Send(RpgStart.Account, 101, 0, rebate, now - 3600000, now + 86400000, 1, 1, 1, 1, 1, Prize(1, 50), 2, "一档", "消耗返利");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<CostRebateData>.Ins.GetInfo(1) != null));
+            Enter(server, SystemId.COST_REBATE);
+            CostRebateWindow window = Window<CostRebateWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("GetBtn", window.Transform);
+            Assert.True(Sent(server, asked, 101, 1));
+            server.Send(RpgStart.Account, 101, 2, 1, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("50"));
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The mysterious shop: on the server's mysterious shop (76/0: one free offer of 100 of item 1,
+        /// once; 76/1: the offer on the shelf until tomorrow), the entrance's shop item opens the
+        /// mysterious shop, whose offer sends its buy (76/3); the server's answer (76/5: bought once)
+        /// is shown as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheMysteriousShop()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            server.Send(RpgStart.Account, 76, 0, (int)MysteriousShopType.MysteriousShop, "", 0, 0, 1, 21, 0, 1, new CostProto(), 0, 0, Prize(1, 100), 0);
+            var shop = new MysteriousShopDataProto { ShopType = (int)MysteriousShopType.MysteriousShop, NextRefreshTime = now + 86400000 };
+            shop.ShopItems.Add(new ShopItemProto { Id = 21 });
+            var shops = new MysteriousShopDatasProto();
+            shops.Data.Add(shop);
+            server.Send(RpgStart.Account, 76, 1, shops);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MysteriousShopData>.Ins.GetShopCommodityInfo((int)MysteriousShopType.MysteriousShop, 21)?.config != null));
+            Enter(server, SystemId.MYSTERIOUS_SHOP);
+            MysteriousShopWindow window = Window<MysteriousShopWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("MysteriousShopItem", window.Transform);
+            Assert.True(Sent(server, asked, 76, 3));
+            server.Send(RpgStart.Account, 76, 5, (int)MysteriousShopType.MysteriousShop, 21, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The offline rewards: the server's offline prize (2/23: two hours away, 100 of item 1), once
+        /// the game is entered, opens the offline reward window showing it; its get button sends the
+        /// claim (2/8), and the server's answer (2/25) closes it.
+        /// </summary>
+        [Fact]
+        public void TheServersOfflinePrizeOpensTheOfflineRewardWindow()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, 2, 23, 7200000L, Prize(1, 100));
+            OfflineRewardWindow window = Window<OfflineRewardWindow>();
+            Assert.True(RpgStart.RunUntil(() => window.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Num_Txt" && t.text == "100")));
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 2, 8));
+            server.Send(RpgStart.Account, 2, 25, Prize(1, 100));
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The savings pot: on the server's pot (91/0: 250 paid in, 100 of item 1001 a batch of 10 of
+        /// item 1002, 5 to start, 100 at most) and the entrance listing it, the entrance's pot item
+        /// opens the savings window, which shows its name, the 250 paid in and 25 of 100 saved.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheSavingsPot()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, 91, 0, new StorageProto { Id = 1, Count = 250 }, 0, 0L, 4102444800000L, 1, 0, "存钱罐", 100,
+                1, 1001, 100, 1, 1002, 5, 1, 1002, 10, 5, "", "", "", "bg", "box1=box2");
+            Assert.True(RpgStart.RunUntil(() => BannkData.Ins.HasCostNum == 250));
+            Enter(server, SystemId.Bannk);
+            BannkMainWindow window = Window<BannkMainWindow>();
+            Assert.Equal("存钱罐", TextAt(window.Transform, "MainArea/Title_Txt"));
+            Assert.Equal("250", TextAt(window.Transform, "MainArea/Cost/Num"));
+            Assert.Equal("25/100", TextAt(window.Transform, "MainArea/progressbar/BarTxt"));
+            NoExceptions();
+            FeatureWindowTests2.Back(window);
+            EntranceOver(server);
         }
     }
 }
