@@ -15,8 +15,32 @@ namespace Rpg.Tests
     /// Summon, 天道 and its parts, the meridian, runes, the mountains and the guild's cult, each reached from
     /// its entry with every system open.
     /// </summary>
-    public class SummonMountainTests
+    public class SummonMountainTests : System.IDisposable
     {
+        private readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+
+        public SummonMountainTests() => Application.logMessageReceived += OnLog;
+
+        public void Dispose() => Application.logMessageReceived -= OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            // an exception, thrown or caught and logged by the view that ran the code
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition + stack);
+        }
+
+        /// <summary>No exception logged so far.</summary>
+        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
+
+        /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
+        private RpgServer Open(params int[] modIds)
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modIds);
+            errors.Clear();
+            return server;
+        }
+
         private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
 
         private static T Window<T>() where T : HotUpdate.Play.Window, new() => FeatureWindowTests2.Window<T>();
@@ -430,9 +454,8 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The guild job, with every system open: the main view's guild entry opens the guild create window,
-        /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
-        /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
-        /// hero leading 青云门, totem 1) fills it. The guild window is returned; the server's leave (22/26) ends it.
+        /// whose create tab sends the guild named there (22/2); the server keeps it, the hero entering it as its
+        /// leader (22/3, 22/10), which opens the guild window, and answers the guild's get (22/1) with it.
         /// </summary>
         private static GuildMainWindow Guild(RpgServer server)
         {
@@ -444,20 +467,19 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Press("CreateBtn", view.Transform);
             Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 2));
-            Assert.Contains("青云门", System.Text.Encoding.UTF8.GetString(server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 2).Body));
-            HeroId self = GlobalModule.SelfData.HeroId;
-            asked = server.Received.Count;
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 3, self.PlatformId, self.ServerId, 7, "青云门", 1);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 10);
             GuildMainWindow window = Window<GuildMainWindow>();
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
-            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 },
-                Name = Google.Protobuf.ByteString.CopyFromUtf8("青云门"), Level = 1, Totem = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            // the snapshot, then the lottery, practice, wine (one slot) and guardian fields, as ModuleTests sends them
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.MenberCount == 1));
+            Assert.Equal("青云门", ManagedSingleton<GuildInfoData>.Ins.Name);
+            Assert.Same(ManagedSingleton<GuildInfoData>.Ins.Leader, ManagedSingleton<GuildInfoData>.Ins.MGuildMemberInfo);
             return window;
+        }
+
+        /// <summary>The server puts the hero out of its guild (22/26) and forgets it.</summary>
+        private static void LeaveGuild(RpgServer server)
+        {
+            server.HeroOf(RpgStart.Account).Guild = null;
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
 
         /// <summary>
@@ -470,42 +492,159 @@ namespace Rpg.Tests
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
             GuildMainWindow guild = Guild(server);
+            int asked = server.Received.Count;
             Press("GuildDailyBtn", guild.Transform);
             GuildDailyMainWindow window = Window<GuildDailyMainWindow>();
-            int asked = server.Received.Count;
+            // the window asks for the guild (22/1) and shows the server's, where nobody has signed in
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            RpgStart.RunUntil(() => false, 10);
+            asked = server.Received.Count;
             Press("SignInBtn", window.Transform);
             Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 23));
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 66, 1);
             Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
-            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"));
+            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"), string.Join("\n", errors));
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(guild);
             CommonPrizeWindow prize = Window<CommonPrizeWindow>();
             Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
             FeatureWindowTests2.Back(prize);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+            LeaveGuild(server);
+        }
+
+        /// <summary>In the guild the guild job made, the guild window's button of that name opens its window.</summary>
+        private static T InGuild<T>(RpgServer server, string button) where T : HotUpdate.Play.Window, new()
+        {
+            GuildMainWindow guild = Guild(server);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
+            Press(button, guild.Transform);
+            return Window<T>();
+        }
+
+        /// <summary>The windows closed down to the guild window, then it, and the hero put out of its guild.</summary>
+        private static void CloseGuild(RpgServer server, BaseView window)
+        {
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            LeaveGuild(server);
         }
 
         /// <summary>
-        /// In the guild the guild job made, the guild window's buttons of its cult (information 70, wine 73,
-        /// lottery 74, shop 72, with the server's guild shop of one offer), guardian (102) and practice (105)
-        /// each open their window.
+        /// The cult's information (70): the guild window's information button opens its window, whose view asks
+        /// for the guild (22/1); the server's guild (the one the hero created) shows its one member of 30 (guildlevel
+        /// row 1), the hero, in the member list.
         /// </summary>
         [Fact]
-        public void TheGuildWindowsButtonsOpenTheCultGuardianAndPractice()
+        public void TheGuildInformationShowsTheServersGuild()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            int asked = server.Received.Count;
+            GuildInfoMainWindow window = InGuild<GuildInfoMainWindow>(server, "GuildInfoBtn");
+            GuildInfoView view = View<GuildInfoView>();
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            Text members = view.Transform.Find("TopContainer/Info/Member/MemberCount").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => members.text == "1/30"));
+            var list = view.Transform.Find("MemberGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal(GlobalModule.SelfData.HeroId, ((GuildMemberInfo)list.GetAllCellItemDelegate()[0].Data).heroId);
+            CloseGuild(server, window);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// In the guild the guild job made, the window of that guild window's button shows three left (guild row
+        /// 0) at that path; its action button asks for one (22/request), and the server's answer (22/answer: those
+        /// fields) shows two left. The window is returned.
+        /// </summary>
+        private T ThreeLeftThenTwo<T>(RpgServer server, string button, string left, string action, int request, int answer, params object[] fields)
+            where T : HotUpdate.Play.Window, new()
+        {
+            T window = InGuild<T>(server, button);
+            Text count = window.Transform.Find(left).GetComponent<Text>();
+            Assert.Equal("3", count.text);
+            int asked = server.Received.Count;
+            Press(action, window.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, request));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, answer, fields);
+            Assert.True(RpgStart.RunUntil(() => count.text == "2"));
+            return window;
+        }
+
+        /// <summary>
+        /// The cult's wine (73): the guild window's wine button opens the wine window, its three cups unknown
+        /// and three drinks left; its drink button asks for a drink (22/24), and the server's drink (22/68: each
+        /// cup's attack) shows two drinks left and the cups' attack.
+        /// </summary>
+        [Fact]
+        public void AWineDrunkShowsTheServersCups()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            GuildWineWindow window = ThreeLeftThenTwo<GuildWineWindow>(server, "GuildWineBtn", "MainArea/Container/DrinkBtn/DrinkCountTxt/CountTxt",
+                "DrinkBtn", 24, 68, 2, 10L, 2, 20L, 2, 30L);
+            Assert.True(RpgStart.RunUntil(() => window.Transform.Find("MainArea/Container/PantaoGroup/Viewport/Content").GetComponentsInChildren<Text>()
+                .Count(t => t.name == "DesTxt" && t.text.Contains("+")) == 3));
+            CloseGuild(server, window);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The cult's lottery (74): the guild window's lottery button opens the lottery window with three draws
+        /// left; its draw button asks for a draw (22/21), and the server's draw (22/62: a result and three boxes)
+        /// shows two draws left.
+        /// </summary>
+        [Fact]
+        public void ALotteryDrawShowsTheDrawsLeft()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            CloseGuild(server, ThreeLeftThenTwo<GuildLotteryWindow>(server, "GuildLotteryBtn", "MainArea/Container/Buttons/LotteryBtn/LotteryCount/CountTxt",
+                "LotteryBtn", 21, 62, 1, 1, 2, 3));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The cult's shop (72): with the server's guild shop of one offer (6/4: 100 silver for 10 contribution)
+        /// and the hero's contribution (22/43: 100), the guild window's shop button opens the shop, whose offer
+        /// asks to buy it (6/0), and the server's sale (6/1) shows its prize.
+        /// </summary>
+        [Fact]
+        public void AGuildShopOfferBoughtShowsItsPrize()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
             var offer = new ShopClientProto { Id = 7201, ShopType = (int)ShopType.Guild, CostTypes = "4=10", Prize = new PrizeProto() };
             offer.Prize.Type.Add(1);
             offer.Prize.Value.Add(100);
             if (ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Guild) == null)
                 server.Send(RpgStart.Account, 6, 4, true, offer);
+            GuildShopWindow window = InGuild<GuildShopWindow>(server, "GuildShopBtn");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 43, 100);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.GuildCost == 100));
+            int asked = server.Received.Count;
+            Button item = null;
+            Assert.True(RpgStart.RunUntil(() => (item = window.Transform.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name.StartsWith("guildshopitem") && b.gameObject.activeInHierarchy)) != null));
+            item.onClick.Invoke();
+            Assert.True(Asked(server, asked, 6, 0));
+            server.Send(RpgStart.Account, 6, 1, 7201, 1, 4, new BuyHistoryProto());
+            // the prize waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            FeatureWindowTests2.Back(prize);
+            LeaveGuild(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// In the guild the guild job made, the guild window's buttons of its guardian (102) and practice (105)
+        /// each open their window.
+        /// </summary>
+        [Fact]
+        public void TheGuildWindowsButtonsOpenTheGuardianAndPractice()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
             GuildMainWindow guild = Guild(server);
             foreach ((string button, System.Func<BaseView> opened) in new (string, System.Func<BaseView>)[] {
-                ("GuildInfoBtn", () => Singleton<WindowManager>.Ins.Get<GuildInfoMainWindow>()), ("GuildWineBtn", () => Singleton<WindowManager>.Ins.Get<GuildWineWindow>()),
-                ("GuildLotteryBtn", () => Singleton<WindowManager>.Ins.Get<GuildLotteryWindow>()), ("GuildShopBtn", () => Singleton<WindowManager>.Ins.Get<GuildShopWindow>()),
                 ("GuildGuardianBtn", () => Singleton<WindowManager>.Ins.Get<GuildGuardianMainWindow>()), ("GuildPracticeBtn", () => Singleton<WindowManager>.Ins.Get<GuildPracticeWindow>()) })
             {
                 Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
@@ -514,8 +653,7 @@ namespace Rpg.Tests
                 FeatureWindowTests2.Back(opened());
             }
             FeatureWindowTests2.Back(guild);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+            LeaveGuild(server);
         }
     }
 }
