@@ -636,24 +636,42 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// In the guild the guild job made, the guild window's buttons of its guardian (102) and practice (105)
-        /// each open their window.
+        /// The guild's practice (105): with a practice left today (the server's guild, 22/8), the guild window's
+        /// practice button opens the practice window, whose challenge opens the team window on the hero's main
+        /// team, whose challenge asks to enter (79/1), and the server's scene entry (4/0: the practice's map,
+        /// 9801) shows the dungeon's view; the server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
-        public void TheGuildWindowsButtonsOpenTheGuardianAndPractice()
+        public void APracticeChallengeEntersItsMap()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorsByTeam(0)[0] != null));
             GuildMainWindow guild = Guild(server);
-            foreach ((string button, System.Func<BaseView> opened) in new (string, System.Func<BaseView>)[] {
-                ("GuildGuardianBtn", () => Singleton<WindowManager>.Ins.Get<GuildGuardianMainWindow>()), ("GuildPracticeBtn", () => Singleton<WindowManager>.Ins.Get<GuildPracticeWindow>()) })
-            {
-                Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
-                Press(button, guild.Transform);
-                Assert.True(RpgStart.RunUntil(() => opened()?.State == ViewState.Showed), button);
-                FeatureWindowTests2.Back(opened());
-            }
-            FeatureWindowTests2.Back(guild);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, server.HeroOf(RpgStart.Account).Guild, 0L, 0, false, 0, 0, 1, 0, 0L, 0, 0, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Times == 1));
+            Press("GuildPracticeBtn", guild.Transform);
+            GuildPracticeWindow window = Window<GuildPracticeWindow>();
+            Press("challenge_btn", window.Transform);
+            GuildPracticeSelectWindow team = Window<GuildPracticeSelectWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(Asked(server, asked, 79, 1));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 9801, 1, 1, 10, 10);
+            MainDungeon dungeon = View<MainDungeon>();
+            Assert.Equal(9801, Singleton<SceneModule>.Ins.MapDB.BaseID);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
             LeaveGuild(server);
+            NoExceptions();
+        }
+
+        /// <summary>In the guild the guild job made, the guild window's guardian button (102) opens the guardian window.</summary>
+        [Fact]
+        public void TheGuildWindowsGuardianButtonOpensTheGuardians()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            CloseGuild(server, InGuild<GuildGuardianMainWindow>(server, "GuildGuardianBtn"));
+            NoExceptions();
         }
     }
 }
