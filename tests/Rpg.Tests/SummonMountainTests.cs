@@ -78,6 +78,13 @@ namespace Rpg.Tests
             return Window<T>();
         }
 
+        /// <summary>The back key closes the window of 天道's part, then the 天道 window.</summary>
+        private static void LeaveHeaven(BaseView window)
+        {
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<HeavenWindow>());
+        }
+
         private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
 
         /// <summary>
@@ -196,14 +203,37 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 53, 2, 1, 1);
             Text level = window.Transform.Find("MainArea/show_group/level_bg_img/level_txt").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => level.text == "1" && FeatureWindowTests2.Entry("upgrade_btn", window.Transform) != null));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
-        /// <summary>The faith (天道's 神佑): the 天道 window's bless button opens the guardians' window.</summary>
+        /// <summary>
+        /// The faith (天道's 神佑): with guardian 1 awake at level 1 (the server's guardians, 70/0) and its cost
+        /// (one of currency 1, 2/1: 10) held, the 天道 window's bless button opens the guardians' window on it;
+        /// its upgrade button asks to raise it (70/4: guardian 1), and the server's raise (70/8: level 2) shows
+        /// level 2.
+        /// </summary>
         [Fact]
-        public void TheBlessButtonOpensTheGuardians()
+        public void AGuardianUpgradedShowsItsLevel()
         {
-            FeatureWindowTests2.Back(Heaven<GodProtectWindow>("Bless"));
+            RpgServer server = Open(70);
+            var guardians = new GodProtectDatasProtoClient();
+            guardians.Data.Add(new GodProtectDataProtoClient { Level = 1 });
+            guardians.TeamData.Add(new GodProtectTeamDataProtoClient());
+            server.Send(RpgStart.Account, 70, 0, guardians);
+            server.Send(RpgStart.Account, 2, 1, 1, 10L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GodProtectAbsData>.Ins.GetInfo(1)?.Level == 1
+                && ManagedSingleton<BagData>.Ins.GetValues(1).ToLong() == 10));
+            GodProtectWindow window = Heaven<GodProtectWindow>("Bless");
+            Text level = window.Transform.Find("MainArea/MidGroup/InfoGroup/LvBg/Lv_Txt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => level.text == "1"));
+            int asked = server.Received.Count;
+            Press("Upgrade_Btn", window.Transform);
+            Assert.True(Asked(server, asked, 70, 4));
+            Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 70 && r.MessageId == 4).Body);
+            server.Send(RpgStart.Account, 70, 8, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => level.text == "2"));
+            LeaveHeaven(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -225,7 +255,7 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 75, 1));
             server.Send(RpgStart.Account, 75, 2, 2, 0L);
             Assert.True(RpgStart.RunUntil(() => plays.text == "2/5"));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
         /// <summary>
@@ -245,14 +275,14 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 63, 1));
             server.Send(RpgStart.Account, 63, 2, 1, ServerTime.Ins.Time + 60000);
             Assert.True(RpgStart.RunUntil(() => window.Transform.Find("BotContainer/Tip_Des/CultivatIng").gameObject.activeInHierarchy));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
         /// <summary>The hire (天道's 派遣): the 天道 window's hire button opens the hire window.</summary>
         [Fact]
         public void TheHireButtonOpensTheHireWindow()
         {
-            FeatureWindowTests2.Back(Heaven<HireWindow>("Hire"));
+            LeaveHeaven(Heaven<HireWindow>("Hire"));
         }
             /// <summary>
         /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
@@ -345,7 +375,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text; its return to the
+        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text (if any); its return to the
         /// main city shows the main view again.
         /// </summary>
         private static void EntersMap(RpgServer server, int map, string rule)
@@ -353,7 +383,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
             MainDungeon dungeon = View<MainDungeon>();
             Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
-            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            if (rule != null)
+                Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
         }
@@ -656,11 +687,7 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Press("ChallengeBtn", team.Transform);
             Assert.True(Asked(server, asked, 79, 1));
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 9801, 1, 1, 10, 10);
-            MainDungeon dungeon = View<MainDungeon>();
-            Assert.Equal(9801, Singleton<SceneModule>.Ins.MapDB.BaseID);
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            EntersMap(server, 9801, null);
             LeaveGuild(server);
             NoExceptions();
         }
