@@ -6,6 +6,7 @@ using HotUpdate.UI;
 using Proto;
 using StandIns;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -278,11 +279,39 @@ namespace Rpg.Tests
             LeaveHeaven(window);
         }
 
-        /// <summary>The hire (天道's 派遣): the 天道 window's hire button opens the hire window.</summary>
+        /// <summary>
+        /// The hire (天道's 派遣): the 天道 window's hire button opens the hire window on its one building (hireCell
+        /// row 1, no hero in it, the server's hiring: 58/0); a tap on it opens the building's window, whose add
+        /// button lists the hero's actors of its race, whose hire button asks to send actor 1 there (58/1:
+        /// building 1, actor 1), and the server's hire (58/2) shows the building's window and the building
+        /// hired.
+        /// </summary>
         [Fact]
-        public void TheHireButtonOpensTheHireWindow()
+        public void AHireShowsTheBuildingHired()
         {
-            LeaveHeaven(Heaven<HireWindow>("Hire"));
+            RpgServer server = Open(58);
+            HireWindow window = Heaven<HireWindow>("Hire");
+            Transform building = null;
+            Assert.True(RpgStart.RunUntil(() => (building = window.Transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "Building1")) != null));
+            Assert.True(building.Find("Info/AddIma").gameObject.activeSelf);
+            Touchscreen.Press(building.gameObject, new Vector2(540, 300));
+            Touchscreen.Release();
+            HireHistoryWindow history = Window<HireHistoryWindow>();
+            Press("AddBtn", history.Transform);
+            HireSelectWindow select = Window<HireSelectWindow>();
+            Transform hire = null;
+            Assert.True(RpgStart.RunUntil(() => (hire = select.Transform.Find("MainArea/Container/ActorGroup/Viewport/Content").GetComponentsInChildren<Transform>()
+                .FirstOrDefault(t => t.name == "HireBtn" && t.gameObject.activeInHierarchy)) != null));
+            int asked = server.Received.Count;
+            hire.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Asked(server, asked, 58, 1));
+            Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 58 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 58, 2, 1, 1, ServerTime.Ins.Time, 0, 0, 0L);
+            Assert.True(RpgStart.RunUntil(() => !building.Find("Info/AddIma").gameObject.activeSelf && building.Find("Info/Icon").gameObject.activeSelf));
+            FeatureWindowTests2.Back(select);
+            FeatureWindowTests2.Back(history);
+            LeaveHeaven(window);
+            NoExceptions();
         }
             /// <summary>
         /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
