@@ -348,14 +348,38 @@ namespace Rpg.Tests
             return (info.value, info.nextValue);
         }
 
-        /// <summary>The main view's left top entries of 女娲 and 御神宠 open their windows.</summary>
+        /// <summary>
+        /// 女娲 (96): on the server's blessings (202/1: the center and attack at level 1, never started), the main
+        /// view's 女娲 entry opens its window with a cell a blessing; the attack cell's use button asks to start it
+        /// (202/2: attack, 1), and the server's start (202/3: attack at level 1, a minute to go) shows the cell
+        /// active and attack's highlight.
+        /// </summary>
         [Fact]
-        public void TheGoddessAndGuardianPetEntriesOpenTheirWindows()
+        public void AGoddessBlessingStartedShowsItActive()
+        {
+            RpgServer server = Open(202);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GoddessBlessData>.Ins.MaxTypeCount == 2 && FeatureWindowTests2.Entry("女娲") != null));
+            Press("女娲");
+            GoddessBlessWindow window = Window<GoddessBlessWindow>();
+            Transform attack = window.Transform.Find("MainArea/buff_group/attack");
+            Assert.EndsWith("Lv. 1", attack.Find("sign_img/desc_txt").GetComponent<Text>().text);
+            Assert.False(attack.Find("active_img").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("use_btn", attack);
+            Assert.True(Asked(server, asked, 202, 2));
+            Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 202 && r.MessageId == 2).Body);
+            server.Send(RpgStart.Account, 202, 3, 1, 1, ServerTime.Ins.Time + 60000, 0);
+            Assert.True(RpgStart.RunUntil(() => attack.Find("active_img").gameObject.activeSelf && window.Transform.Find("MainArea/normal_img/attack").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            NoExceptions();
+        }
+
+        /// <summary>The main view's left top entry of 御神宠 opens its window.</summary>
+        [Fact]
+        public void TheGuardianPetEntryOpensItsWindow()
         {
             FeatureWindowTests2.AllSystemsOpen(600);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("女娲") != null && FeatureWindowTests2.Entry("御神宠") != null));
-            Press("女娲");
-            FeatureWindowTests2.Back(Window<GoddessBlessWindow>());
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("御神宠") != null));
             Press("御神宠");
             FeatureWindowTests2.Back(Window<SavageLandWindow>());
         }
