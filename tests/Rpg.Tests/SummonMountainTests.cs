@@ -342,6 +342,42 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
         }
 
+        /// <summary>
+        /// The runes' stones (137, the meridian window's second tab): with a stone of the first point in the stone
+        /// bag (5/1, bag 6: item 6001, tier 1), the stones tab lists it; a tap on it shows its tip, whose inlay button
+        /// asks to inlay it (94/1: its place in the bag, 0), and the server's inlay (94/2) shows it in the first
+        /// point's slot.
+        /// </summary>
+        [Fact]
+        public void AStoneInlaidShowsInItsSlot()
+        {
+            RpgServer server = Open(MeridianCMD.MOD_ID, 94);
+            var stones = new InventoryProto { Size = 100 };
+            stones.Idx.Add(0);
+            stones.Item.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.immortalStone, stones, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetAllImmortalStoneList().Count == 1 && FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Press("经脉-洗炼");
+            MeridianMainWindow window = Window<MeridianMainWindow>();
+            window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            MeridianStoneView view = View<MeridianStoneView>();
+            Transform slot = view.Transform.Find("TabInfo/Equip/Item");
+            Assert.False(slot.Find("icon").gameObject.activeSelf);
+            Button stone = null;
+            Assert.True(RpgStart.RunUntil(() => (stone = view.Transform.Find("TabInfo/Content/Equips/Allprops/EquipList").GetComponentsInChildren<Button>()
+                .FirstOrDefault(b => b.name == "PrizeIcon" && b.gameObject.activeInHierarchy)) != null));
+            stone.onClick.Invoke();
+            NewStoneTipWindow tip = Window<NewStoneTipWindow>();
+            int asked = server.Received.Count;
+            Press("Ways_Btn2", tip.Transform);
+            Assert.True(Asked(server, asked, 94, 1));
+            Assert.Equal(new byte[] { 0 }, server.Received.Last(r => r.ModId == 94 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 94, 2, 0);
+            Assert.True(RpgStart.RunUntil(() => slot.Find("icon").gameObject.activeSelf && ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0)?.itemId == 6001));
+            FeatureWindowTests2.Back(window);
+            NoExceptions();
+        }
+
         private static (string, string) Values(HotUpdate.UIExtern.LoopScrollCellList attrs)
         {
             var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
