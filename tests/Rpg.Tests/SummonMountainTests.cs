@@ -6,6 +6,7 @@ using HotUpdate.UI;
 using Proto;
 using StandIns;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,8 +16,32 @@ namespace Rpg.Tests
     /// Summon, 天道 and its parts, the meridian, runes, the mountains and the guild's cult, each reached from
     /// its entry with every system open.
     /// </summary>
-    public class SummonMountainTests
+    public class SummonMountainTests : System.IDisposable
     {
+        private readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+
+        public SummonMountainTests() => Application.logMessageReceived += OnLog;
+
+        public void Dispose() => Application.logMessageReceived -= OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            // an exception, thrown or caught and logged by the view that ran the code
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition + stack);
+        }
+
+        /// <summary>No exception logged so far.</summary>
+        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
+
+        /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
+        private RpgServer Open(params int[] modIds)
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modIds);
+            errors.Clear();
+            return server;
+        }
+
         private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
 
         private static T Window<T>() where T : HotUpdate.Play.Window, new() => FeatureWindowTests2.Window<T>();
@@ -52,6 +77,13 @@ namespace Rpg.Tests
             HeavenWindow heaven = Window<HeavenWindow>();
             Press(button, heaven.Transform);
             return Window<T>();
+        }
+
+        /// <summary>The back key closes the window of 天道's part, then the 天道 window.</summary>
+        private static void LeaveHeaven(BaseView window)
+        {
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<HeavenWindow>());
         }
 
         private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
@@ -172,14 +204,37 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 53, 2, 1, 1);
             Text level = window.Transform.Find("MainArea/show_group/level_bg_img/level_txt").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => level.text == "1" && FeatureWindowTests2.Entry("upgrade_btn", window.Transform) != null));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
-        /// <summary>The faith (天道's 神佑): the 天道 window's bless button opens the guardians' window.</summary>
+        /// <summary>
+        /// The faith (天道's 神佑): with guardian 1 awake at level 1 (the server's guardians, 70/0) and its cost
+        /// (one of currency 1, 2/1: 10) held, the 天道 window's bless button opens the guardians' window on it;
+        /// its upgrade button asks to raise it (70/4: guardian 1), and the server's raise (70/8: level 2) shows
+        /// level 2.
+        /// </summary>
         [Fact]
-        public void TheBlessButtonOpensTheGuardians()
+        public void AGuardianUpgradedShowsItsLevel()
         {
-            FeatureWindowTests2.Back(Heaven<GodProtectWindow>("Bless"));
+            RpgServer server = Open(70);
+            var guardians = new GodProtectDatasProtoClient();
+            guardians.Data.Add(new GodProtectDataProtoClient { Level = 1 });
+            guardians.TeamData.Add(new GodProtectTeamDataProtoClient());
+            server.Send(RpgStart.Account, 70, 0, guardians);
+            server.Send(RpgStart.Account, 2, 1, 1, 10L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GodProtectAbsData>.Ins.GetInfo(1)?.Level == 1
+                && ManagedSingleton<BagData>.Ins.GetValues(1).ToLong() == 10));
+            GodProtectWindow window = Heaven<GodProtectWindow>("Bless");
+            Text level = window.Transform.Find("MainArea/MidGroup/InfoGroup/LvBg/Lv_Txt").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => level.text == "1"));
+            int asked = server.Received.Count;
+            Press("Upgrade_Btn", window.Transform);
+            Assert.True(Asked(server, asked, 70, 4));
+            Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 70 && r.MessageId == 4).Body);
+            server.Send(RpgStart.Account, 70, 8, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => level.text == "2"));
+            LeaveHeaven(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -201,7 +256,7 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 75, 1));
             server.Send(RpgStart.Account, 75, 2, 2, 0L);
             Assert.True(RpgStart.RunUntil(() => plays.text == "2/5"));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
         /// <summary>
@@ -221,14 +276,42 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 63, 1));
             server.Send(RpgStart.Account, 63, 2, 1, ServerTime.Ins.Time + 60000);
             Assert.True(RpgStart.RunUntil(() => window.Transform.Find("BotContainer/Tip_Des/CultivatIng").gameObject.activeInHierarchy));
-            FeatureWindowTests2.Back(window);
+            LeaveHeaven(window);
         }
 
-        /// <summary>The hire (天道's 派遣): the 天道 window's hire button opens the hire window.</summary>
+        /// <summary>
+        /// The hire (天道's 派遣): the 天道 window's hire button opens the hire window on its one building (hireCell
+        /// row 1, no hero in it, the server's hiring: 58/0); a tap on it opens the building's window, whose add
+        /// button lists the hero's actors of its race, whose hire button asks to send actor 1 there (58/1:
+        /// building 1, actor 1), and the server's hire (58/2) shows the building's window and the building
+        /// hired.
+        /// </summary>
         [Fact]
-        public void TheHireButtonOpensTheHireWindow()
+        public void AHireShowsTheBuildingHired()
         {
-            FeatureWindowTests2.Back(Heaven<HireWindow>("Hire"));
+            RpgServer server = Open(58);
+            HireWindow window = Heaven<HireWindow>("Hire");
+            Transform building = null;
+            Assert.True(RpgStart.RunUntil(() => (building = window.Transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "Building1")) != null));
+            Assert.True(building.Find("Info/AddIma").gameObject.activeSelf);
+            Touchscreen.Press(building.gameObject, new Vector2(540, 300));
+            Touchscreen.Release();
+            HireHistoryWindow history = Window<HireHistoryWindow>();
+            Press("AddBtn", history.Transform);
+            HireSelectWindow select = Window<HireSelectWindow>();
+            Transform hire = null;
+            Assert.True(RpgStart.RunUntil(() => (hire = select.Transform.Find("MainArea/Container/ActorGroup/Viewport/Content").GetComponentsInChildren<Transform>()
+                .FirstOrDefault(t => t.name == "HireBtn" && t.gameObject.activeInHierarchy)) != null));
+            int asked = server.Received.Count;
+            hire.GetComponent<Button>().onClick.Invoke();
+            Assert.True(Asked(server, asked, 58, 1));
+            Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 58 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 58, 2, 1, 1, ServerTime.Ins.Time, 0, 0, 0L);
+            Assert.True(RpgStart.RunUntil(() => !building.Find("Info/AddIma").gameObject.activeSelf && building.Find("Info/Icon").gameObject.activeSelf));
+            FeatureWindowTests2.Back(select);
+            FeatureWindowTests2.Back(history);
+            LeaveHeaven(window);
+            NoExceptions();
         }
             /// <summary>
         /// The meridian: the main view's meridian entry opens the meridian window on its first tab, which
@@ -259,20 +342,80 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
         }
 
+        /// <summary>
+        /// The runes' stones (137, the meridian window's second tab): with a stone of the first point in the stone
+        /// bag (5/1, bag 6: item 6001, tier 1), the stones tab lists it; a tap on it shows its tip, whose inlay button
+        /// asks to inlay it (94/1: its place in the bag, 0), and the server's inlay (94/2) shows it in the first
+        /// point's slot.
+        /// </summary>
+        [Fact]
+        public void AStoneInlaidShowsInItsSlot()
+        {
+            RpgServer server = Open(MeridianCMD.MOD_ID, 94);
+            var stones = new InventoryProto { Size = 100 };
+            stones.Idx.Add(0);
+            stones.Item.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.immortalStone, stones, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetAllImmortalStoneList().Count == 1 && FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Press("经脉-洗炼");
+            MeridianMainWindow window = Window<MeridianMainWindow>();
+            window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            MeridianStoneView view = View<MeridianStoneView>();
+            Transform slot = view.Transform.Find("TabInfo/Equip/Item");
+            Assert.False(slot.Find("icon").gameObject.activeSelf);
+            Button stone = null;
+            Assert.True(RpgStart.RunUntil(() => (stone = view.Transform.Find("TabInfo/Content/Equips/Allprops/EquipList").GetComponentsInChildren<Button>()
+                .FirstOrDefault(b => b.name == "PrizeIcon" && b.gameObject.activeInHierarchy)) != null));
+            stone.onClick.Invoke();
+            NewStoneTipWindow tip = Window<NewStoneTipWindow>();
+            int asked = server.Received.Count;
+            Press("Ways_Btn2", tip.Transform);
+            Assert.True(Asked(server, asked, 94, 1));
+            Assert.Equal(new byte[] { 0 }, server.Received.Last(r => r.ModId == 94 && r.MessageId == 1).Body);
+            server.Send(RpgStart.Account, 94, 2, 0);
+            Assert.True(RpgStart.RunUntil(() => slot.Find("icon").gameObject.activeSelf && ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0)?.itemId == 6001));
+            FeatureWindowTests2.Back(window);
+            NoExceptions();
+        }
+
         private static (string, string) Values(HotUpdate.UIExtern.LoopScrollCellList attrs)
         {
             var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
             return (info.value, info.nextValue);
         }
 
-        /// <summary>The main view's left top entries of 女娲 and 御神宠 open their windows.</summary>
+        /// <summary>
+        /// 女娲 (96): on the server's blessings (202/1: the center and attack at level 1, never started), the main
+        /// view's 女娲 entry opens its window with a cell a blessing; the attack cell's use button asks to start it
+        /// (202/2: attack, 1), and the server's start (202/3: attack at level 1, a minute to go) shows the cell
+        /// active and attack's highlight.
+        /// </summary>
         [Fact]
-        public void TheGoddessAndGuardianPetEntriesOpenTheirWindows()
+        public void AGoddessBlessingStartedShowsItActive()
+        {
+            RpgServer server = Open(202);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GoddessBlessData>.Ins.MaxTypeCount == 2 && FeatureWindowTests2.Entry("女娲") != null));
+            Press("女娲");
+            GoddessBlessWindow window = Window<GoddessBlessWindow>();
+            Transform attack = window.Transform.Find("MainArea/buff_group/attack");
+            Assert.EndsWith("Lv. 1", attack.Find("sign_img/desc_txt").GetComponent<Text>().text);
+            Assert.False(attack.Find("active_img").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("use_btn", attack);
+            Assert.True(Asked(server, asked, 202, 2));
+            Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 202 && r.MessageId == 2).Body);
+            server.Send(RpgStart.Account, 202, 3, 1, 1, ServerTime.Ins.Time + 60000, 0);
+            Assert.True(RpgStart.RunUntil(() => attack.Find("active_img").gameObject.activeSelf && window.Transform.Find("MainArea/normal_img/attack").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            NoExceptions();
+        }
+
+        /// <summary>The main view's left top entry of 御神宠 opens its window.</summary>
+        [Fact]
+        public void TheGuardianPetEntryOpensItsWindow()
         {
             FeatureWindowTests2.AllSystemsOpen(600);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("女娲") != null && FeatureWindowTests2.Entry("御神宠") != null));
-            Press("女娲");
-            FeatureWindowTests2.Back(Window<GoddessBlessWindow>());
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("御神宠") != null));
             Press("御神宠");
             FeatureWindowTests2.Back(Window<SavageLandWindow>());
         }
@@ -321,7 +464,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text; its return to the
+        /// The server's scene entry (4/0: that map) shows the dungeon's view with that rule text (if any); its return to the
         /// main city shows the main view again.
         /// </summary>
         private static void EntersMap(RpgServer server, int map, string rule)
@@ -329,7 +472,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
             MainDungeon dungeon = View<MainDungeon>();
             Assert.Equal(map, Singleton<SceneModule>.Ins.MapDB.BaseID);
-            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            if (rule != null)
+                Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
         }
@@ -430,9 +574,8 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The guild job, with every system open: the main view's guild entry opens the guild create window,
-        /// whose create tab sends the guild named there (22/2); the server's entry into it (22/3: guild 7, 青云门,
-        /// level 1) and its creation (22/10) open the guild window, and its answer to the guild's get (22/8: the
-        /// hero leading 青云门, totem 1) fills it. The guild window is returned; the server's leave (22/26) ends it.
+        /// whose create tab sends the guild named there (22/2); the server keeps it, the hero entering it as its
+        /// leader (22/3, 22/10), which opens the guild window, and answers the guild's get (22/1) with it.
         /// </summary>
         private static GuildMainWindow Guild(RpgServer server)
         {
@@ -444,20 +587,19 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Press("CreateBtn", view.Transform);
             Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 2));
-            Assert.Contains("青云门", System.Text.Encoding.UTF8.GetString(server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 2).Body));
-            HeroId self = GlobalModule.SelfData.HeroId;
-            asked = server.Received.Count;
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 3, self.PlatformId, self.ServerId, 7, "青云门", 1);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 10);
             GuildMainWindow window = Window<GuildMainWindow>();
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
-            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 },
-                Name = Google.Protobuf.ByteString.CopyFromUtf8("青云门"), Level = 1, Totem = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            // the snapshot, then the lottery, practice, wine (one slot) and guardian fields, as ModuleTests sends them
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.MenberCount == 1));
+            Assert.Equal("青云门", ManagedSingleton<GuildInfoData>.Ins.Name);
+            Assert.Same(ManagedSingleton<GuildInfoData>.Ins.Leader, ManagedSingleton<GuildInfoData>.Ins.MGuildMemberInfo);
             return window;
+        }
+
+        /// <summary>The server puts the hero out of its guild (22/26) and forgets it.</summary>
+        private static void LeaveGuild(RpgServer server)
+        {
+            server.HeroOf(RpgStart.Account).Guild = null;
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
 
         /// <summary>
@@ -470,52 +612,182 @@ namespace Rpg.Tests
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
             GuildMainWindow guild = Guild(server);
+            int asked = server.Received.Count;
             Press("GuildDailyBtn", guild.Transform);
             GuildDailyMainWindow window = Window<GuildDailyMainWindow>();
-            int asked = server.Received.Count;
+            // the window asks for the guild (22/1) and shows the server's, where nobody has signed in
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            RpgStart.RunUntil(() => false, 10);
+            asked = server.Received.Count;
             Press("SignInBtn", window.Transform);
             Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 23));
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 66, 1);
             Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
-            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"));
+            Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"), string.Join("\n", errors));
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(guild);
             CommonPrizeWindow prize = Window<CommonPrizeWindow>();
             Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
             FeatureWindowTests2.Back(prize);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+            LeaveGuild(server);
+        }
+
+        /// <summary>In the guild the guild job made, the guild window's button of that name opens its window.</summary>
+        private static T InGuild<T>(RpgServer server, string button) where T : HotUpdate.Play.Window, new()
+        {
+            GuildMainWindow guild = Guild(server);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
+            Press(button, guild.Transform);
+            return Window<T>();
+        }
+
+        /// <summary>The windows closed down to the guild window, then it, and the hero put out of its guild.</summary>
+        private static void CloseGuild(RpgServer server, BaseView window)
+        {
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            LeaveGuild(server);
         }
 
         /// <summary>
-        /// In the guild the guild job made, the guild window's buttons of its cult (information 70, wine 73,
-        /// lottery 74, shop 72, with the server's guild shop of one offer), guardian (102) and practice (105)
-        /// each open their window.
+        /// The cult's information (70): the guild window's information button opens its window, whose view asks
+        /// for the guild (22/1); the server's guild (the one the hero created) shows its one member of 30 (guildlevel
+        /// row 1), the hero, in the member list.
         /// </summary>
         [Fact]
-        public void TheGuildWindowsButtonsOpenTheCultGuardianAndPractice()
+        public void TheGuildInformationShowsTheServersGuild()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            int asked = server.Received.Count;
+            GuildInfoMainWindow window = InGuild<GuildInfoMainWindow>(server, "GuildInfoBtn");
+            GuildInfoView view = View<GuildInfoView>();
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            Text members = view.Transform.Find("TopContainer/Info/Member/MemberCount").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => members.text == "1/30"));
+            var list = view.Transform.Find("MemberGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal(GlobalModule.SelfData.HeroId, ((GuildMemberInfo)list.GetAllCellItemDelegate()[0].Data).heroId);
+            CloseGuild(server, window);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// In the guild the guild job made, the window of that guild window's button shows three left (guild row
+        /// 0) at that path; its action button asks for one (22/request), and the server's answer (22/answer: those
+        /// fields) shows two left. The window is returned.
+        /// </summary>
+        private T ThreeLeftThenTwo<T>(RpgServer server, string button, string left, string action, int request, int answer, params object[] fields)
+            where T : HotUpdate.Play.Window, new()
+        {
+            T window = InGuild<T>(server, button);
+            Text count = window.Transform.Find(left).GetComponent<Text>();
+            Assert.Equal("3", count.text);
+            int asked = server.Received.Count;
+            Press(action, window.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, request));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, answer, fields);
+            Assert.True(RpgStart.RunUntil(() => count.text == "2"));
+            return window;
+        }
+
+        /// <summary>
+        /// The cult's wine (73): the guild window's wine button opens the wine window, its three cups unknown
+        /// and three drinks left; its drink button asks for a drink (22/24), and the server's drink (22/68: each
+        /// cup's attack) shows two drinks left and the cups' attack.
+        /// </summary>
+        [Fact]
+        public void AWineDrunkShowsTheServersCups()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            GuildWineWindow window = ThreeLeftThenTwo<GuildWineWindow>(server, "GuildWineBtn", "MainArea/Container/DrinkBtn/DrinkCountTxt/CountTxt",
+                "DrinkBtn", 24, 68, 2, 10L, 2, 20L, 2, 30L);
+            Assert.True(RpgStart.RunUntil(() => window.Transform.Find("MainArea/Container/PantaoGroup/Viewport/Content").GetComponentsInChildren<Text>()
+                .Count(t => t.name == "DesTxt" && t.text.Contains("+")) == 3));
+            CloseGuild(server, window);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The cult's lottery (74): the guild window's lottery button opens the lottery window with three draws
+        /// left; its draw button asks for a draw (22/21), and the server's draw (22/62: a result and three boxes)
+        /// shows two draws left.
+        /// </summary>
+        [Fact]
+        public void ALotteryDrawShowsTheDrawsLeft()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            CloseGuild(server, ThreeLeftThenTwo<GuildLotteryWindow>(server, "GuildLotteryBtn", "MainArea/Container/Buttons/LotteryBtn/LotteryCount/CountTxt",
+                "LotteryBtn", 21, 62, 1, 1, 2, 3));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The cult's shop (72): with the server's guild shop of one offer (6/4: 100 silver for 10 contribution)
+        /// and the hero's contribution (22/43: 100), the guild window's shop button opens the shop, whose offer
+        /// asks to buy it (6/0), and the server's sale (6/1) shows its prize.
+        /// </summary>
+        [Fact]
+        public void AGuildShopOfferBoughtShowsItsPrize()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
             var offer = new ShopClientProto { Id = 7201, ShopType = (int)ShopType.Guild, CostTypes = "4=10", Prize = new PrizeProto() };
             offer.Prize.Type.Add(1);
             offer.Prize.Value.Add(100);
             if (ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Guild) == null)
                 server.Send(RpgStart.Account, 6, 4, true, offer);
+            GuildShopWindow window = InGuild<GuildShopWindow>(server, "GuildShopBtn");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 43, 100);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.GuildCost == 100));
+            int asked = server.Received.Count;
+            Button item = null;
+            Assert.True(RpgStart.RunUntil(() => (item = window.Transform.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name.StartsWith("guildshopitem") && b.gameObject.activeInHierarchy)) != null));
+            item.onClick.Invoke();
+            Assert.True(Asked(server, asked, 6, 0));
+            server.Send(RpgStart.Account, 6, 1, 7201, 1, 4, new BuyHistoryProto());
+            // the prize waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
+            FeatureWindowTests2.Back(prize);
+            LeaveGuild(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The guild's practice (105): with a practice left today (the server's guild, 22/8), the guild window's
+        /// practice button opens the practice window, whose challenge opens the team window on the hero's main
+        /// team, whose challenge asks to enter (79/1), and the server's scene entry (4/0: the practice's map,
+        /// 9801) shows the dungeon's view; the server's return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void APracticeChallengeEntersItsMap()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorsByTeam(0)[0] != null));
             GuildMainWindow guild = Guild(server);
-            foreach ((string button, System.Func<BaseView> opened) in new (string, System.Func<BaseView>)[] {
-                ("GuildInfoBtn", () => Singleton<WindowManager>.Ins.Get<GuildInfoMainWindow>()), ("GuildWineBtn", () => Singleton<WindowManager>.Ins.Get<GuildWineWindow>()),
-                ("GuildLotteryBtn", () => Singleton<WindowManager>.Ins.Get<GuildLotteryWindow>()), ("GuildShopBtn", () => Singleton<WindowManager>.Ins.Get<GuildShopWindow>()),
-                ("GuildGuardianBtn", () => Singleton<WindowManager>.Ins.Get<GuildGuardianMainWindow>()), ("GuildPracticeBtn", () => Singleton<WindowManager>.Ins.Get<GuildPracticeWindow>()) })
-            {
-                Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
-                Press(button, guild.Transform);
-                Assert.True(RpgStart.RunUntil(() => opened()?.State == ViewState.Showed), button);
-                FeatureWindowTests2.Back(opened());
-            }
-            FeatureWindowTests2.Back(guild);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, server.HeroOf(RpgStart.Account).Guild, 0L, 0, false, 0, 0, 1, 0, 0L, 0, 0, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Times == 1));
+            Press("GuildPracticeBtn", guild.Transform);
+            GuildPracticeWindow window = Window<GuildPracticeWindow>();
+            Press("challenge_btn", window.Transform);
+            GuildPracticeSelectWindow team = Window<GuildPracticeSelectWindow>();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", team.Transform);
+            Assert.True(Asked(server, asked, 79, 1));
+            EntersMap(server, 9801, null);
+            LeaveGuild(server);
+            NoExceptions();
+        }
+
+        /// <summary>In the guild the guild job made, the guild window's guardian button (102) opens the guardian window.</summary>
+        [Fact]
+        public void TheGuildWindowsGuardianButtonOpensTheGuardians()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            CloseGuild(server, InGuild<GuildGuardianMainWindow>(server, "GuildGuardianBtn"));
+            NoExceptions();
         }
     }
 }
