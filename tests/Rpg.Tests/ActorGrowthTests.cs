@@ -116,7 +116,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
-            /// <summary>
+        /// <summary>
         /// The actor window's magic weapon button opens the magic weapon window on its owned tab, which
         /// lists weapon 1 as one to compose (its cost held: none); its icon opens its details, whose
         /// button sends the compose (85/1: weapon 1), and the server's answer (85/2) closes the details
@@ -146,7 +146,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
-            /// <summary>
+        /// <summary>
         /// The actor window's first team slot opens the lineup on the hero's actor 1, of race 1 (the
         /// first of the six race tabs, named from the race rows), with its three passives and its active
         /// skill; the active skill's icon opens its tip by the skill's name; the back key closes them.
@@ -203,7 +203,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_TEAM_REMOVE_MEMBER_OK, team, 1, 3);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.MainTeam[1] == null));
         }
-            /// <summary>
+        /// <summary>
         /// The server's bag (5/1: ten of item 1001, actor 1's star-up item); the lineup shows actor 1 at
         /// star 1, and its star-up button sends the star-up (46/1: actor 1); the server's answer (46/3:
         /// star 2) shows star 2 and the star-up window. The server then puts the shared hero's actor back at star 1.
@@ -231,7 +231,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 1);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
         }
-            /// <summary>
+        /// <summary>
         /// The server's bag (5/1: one of item 1001) and the stand-in's awakening (73/0: stage 0, its nine
         /// beads at level 0); the bottom bar's awakening tab opens the awakening window on the first bead it can
         /// afford, bead 1, whose upgrade button held down sends its upgrade (73/1: bead 1), and the
@@ -256,7 +256,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => level.text == "1"));
             FeatureWindowTests2.Back(window);
         }
-            /// <summary>
+        /// <summary>
         /// The stand-in answers the card module's start (66/0: the main team's six cells empty), so the
         /// actor window's card button opens the card window; the server's card bag (5/1: card 2001)
         /// fills its list, whose card opens its info, whose wear button sends the wear into the first
@@ -288,7 +288,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_TAKE_OFF_OK, 0, 0);
             Assert.True(RpgStart.RunUntil(() => CardData.Ins.GetIndex(0) == -1));
         }
-            /// <summary>
+        /// <summary>
         /// The stand-in answers the quenching module's start (98/0: no pill eaten), so the actor
         /// window's quenching button opens the quenching window on race 1, whose first pill (pill 0: its
         /// cost, item 1001, held: the server's bag) shows its attack; its eat button sends the eat (98/1:
@@ -315,7 +315,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
-            /// <summary>
+        /// <summary>
         /// The stand-in answers the rune module's start (59/0: layer 0, no rune) and the encyclopedia's
         /// (49/0: nothing collected), so both modules start: the actor window's encyclopedia button opens
         /// the encyclopedia window, and its rune button's system is ready (its window is the rune
@@ -334,7 +334,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
-            /// <summary>
+        /// <summary>
         /// The stand-in answers the talent module's start (50/0: no point); the server's talents
         /// (50/0: one point, none learnt) and the growth window's talent tab, which selects talent 1
         /// (learnable with the point), not learnt: no level shown; its upgrade button held down sends the
@@ -362,7 +362,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => level.gameObject.activeSelf && level.text == "1/2"));
             FeatureWindowTests2.Back(window);
         }
-            /// <summary>
+        /// <summary>
         /// The stand-in answers the training module's start (47/0: none trained); the server's
         /// silver (2/1: 1000); the growth window opens on its training tab, whose training 0 (open to
         /// level 10, 10 silver a level) is held down until a level is added and released, which sends
@@ -411,7 +411,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(Window<ItemPopWindow>());
             FeatureWindowTests2.Back(window);
         }
-            /// <summary>
+        /// <summary>
         /// The server's cosmetics (17/0: heads 1 and 2 owned, head 1 in use); the main menu's settings
         /// button, the account tab and its head button open the head window, and its head tab lists the heads; head 2's
         /// cell and the change button send its use (17/2: head, 2), and the server's answer (17/4)
@@ -462,7 +462,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 31, 10, 1);
             Assert.True(RpgStart.RunUntil(() => !RoleTitleData.Ins.GetTitleData(1).IsActive));
         }
-            /// <summary>
+        /// <summary>
         /// The server's VIP (69/0: VIP 1 with 100 exp, no level's prize claimed); the main view's
         /// player icon opens the role window, whose VIP tab (system 86) shows VIP 1's prize, 100 of
         /// currency 1; its check button opens the privilege list; the prize's button sends the claim
@@ -499,7 +499,7 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
-            /// <summary>
+        /// <summary>
         /// The role window's privilege opens the shop on the month cards, whose free card 1 (type 1)
         /// offers its claim;
         /// its free button sends the claim (57/1: card 1), and the server's answer (57/2: card 1 for 30
@@ -531,7 +531,7 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
-            /// <summary>
+        /// <summary>
         /// The server's main dungeon record (20/15: yesterday's best layer 1, its prize not claimed); the
         /// main menu's rank button and the ranking's reward tab show the level rewards from layer 1 and
         /// yesterday's prize; its get button sends the claim (20/5), and the server's answer (20/14)
@@ -561,7 +561,7 @@ namespace Rpg.Tests
             Press("Task_Btn");
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
-            /// <summary>
+        /// <summary>
         /// The chat window's emoji button opens the emoji list on the three emojis; the first emoji's
         /// cell puts its name in the input ("[表情1]"), to send with the message (not sent here: a
         /// channel's send interval would hold the chat test's message).
@@ -585,7 +585,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(faces);
             FeatureWindowTests2.Back(window);
         }
-            /// <summary>
+        /// <summary>
         /// Auto-fight (system 31) is open, so the main view's auto-fight button turns the hero's own
         /// fighting on (Escrower's setting, which its skills follow where it runs, and the saved
         /// setting) and tells the server (46/7: on); pressed again it turns it off (46/7: off), as the
