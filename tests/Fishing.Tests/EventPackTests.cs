@@ -13,9 +13,12 @@ namespace Fishing.Tests
     {
         /// <summary>
         /// The collecting target (event 310) is on for a new player: its bubble shows on the home panel,
-        /// every caught fish brings a token, and the third token completes the first tier (3 tokens),
+        /// a caught fish brings a token, and the token that reaches the first tier (50 tokens) completes it,
         /// whose drop (50 gems) the reward pop-up shows; the bubble opens the target's panel, which
-        /// shows the first tier's reward taken and the next tier's.
+        /// shows the first tier's reward taken and the next tier's. (The session is shared: other tests' catches
+        /// brought tokens too, fewer than the tier's, and the fish on the line may be a new player's scripted one,
+        /// which brings none: a first catch takes it, then the tokens short of the tier but one come as an event's
+        /// drop grants them, and the next catch brings the last.)
         /// </summary>
         [Fact]
         public void CaughtTokensCompleteTheCollectingTargetsFirstTier()
@@ -25,10 +28,16 @@ namespace Fishing.Tests
             var player = GContext.container.Resolve<PlayerData>();
             Assert.True(home.transform.Find("safearea/MiddlePanel").gameObject.activeInHierarchy);
             Assert.Equal(3101, events.collectingTarget.TaskID);
+            Catch(home);
+            int required = events.collectingTarget.TokenRequired;
+            int lacking = required - 1 - events.GetAllCollectingTarget();
+            EngineLoop.NextFrame(() => GContext.container.Resolve<PlayerItemData>().AddItemCount(3101, lacking));
+            Assert.True(Session.RunUntil(() => events.GetAllCollectingTarget() == required - 1), "the tokens were not granted");
+            Assert.Equal(3101, events.collectingTarget.TaskID);
             int gems = player.diamond;
-            for (int i = 0; i < 5 && events.collectingTarget.TaskID == 3101; i++)
-                Catch(Home.Panel());
+            Catch(Home.Panel());
             Assert.Equal(3102, events.collectingTarget.TaskID);
+            Assert.Equal(required, events.GetAllCollectingTarget());
             Assert.Equal(gems + 50, player.diamond);
             Home.CloseReward(1005);
             home = Home.Panel();
@@ -45,7 +54,7 @@ namespace Fishing.Tests
 
         /// <summary>
         /// The rank event (event 311) is on for a new player: the home panel's rank button shows its time left; points
-        /// that arrive (5 of the first target's 10, as a mini-game's drop grants them) are sent to the board, which the
+        /// that arrive (5 of the first target's 100, as a mini-game's drop grants them) are sent to the board, which the
         /// server's stand-in keeps (the player ranks first); the button opens the event's panel, whose bar shows the
         /// points toward the first target and whose board shows the player's row.
         /// </summary>
@@ -69,7 +78,7 @@ namespace Fishing.Tests
             Assert.True(Session.RunUntil(() => (mine = System.Array.Find(panel.GetComponentsInChildren<EventLeadboardItem>(), row => row.data?.isMe == true)) != null), "no row of the player");
             Assert.Equal(1, mine.data.rank);
             Assert.True(Session.RunUntil(() => mine.data.value.count == points), "the board does not hold the points");
-            Assert.Equal(points / 30f, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Assert.Equal(points / 300f, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventRankPopupPanel));
         }
 
