@@ -18,7 +18,7 @@ namespace Fishing.Tests
         /// fish, rolled when that catch ends, is the item, caught the same way; returns once its catch is over. After it the
         /// player's count of catches is past the fixed list, so that the fish rolled next is the map's.
         /// </summary>
-        private static void Catch(int itemId)
+        internal static void Catch(int itemId)
         {
             Home.Panel();
             Home.SetCatches(GContext.container.Resolve<Tables>().TbFixedFishList.DataList.FindIndex(row => row.FishID == itemId) - 1);

@@ -302,6 +302,44 @@ namespace Fishing.Tests
             Home.Press(more, "Mask", () => !UIManager.Instance.IsShowingUI(UITypes.FishingMorePanel));
         }
 
+        /// <summary>
+        /// The piggy bank (event 318, pack type 2; tbspecialpack row 3103) starts when its fish is caught (item 3105 of
+        /// sub-type 22; tbglobalconfig's CommercialFishParam 0 rolls it for no catch, so the test takes it from the fixed fish
+        /// list, as a new player's catch of it): the catch's panel tells of the bank, and its button leads home, where the
+        /// bank's pop-up follows with its first 100 coins, buyable at its store price; the buy comes back unpaid and the bank
+        /// stays. A later catch fills the bank by its fish's 10, which the home panel's bank button opens to show.
+        /// </summary>
+        [Fact]
+        public void APiggyBankFishStartsTheBankThatCatchesFill()
+        {
+            Home.Panel();
+            var bank = GContext.container.Resolve<PiggyBankPackData>();
+            Assert.Equal(318, bank.CurrentEventID);
+            Assert.False(bank.IsPackActivated);
+            CatchGameTests.Catch(3105);
+            Assert.True(Session.RunUntil(() => bank.IsPackActivated), "the catch did not start the bank");
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Home.Press(reward, "root_target/reward/btn_play/btn_green", () => Object.FindObjectOfType<GiftPiggyBankPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<GiftPiggyBankPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("100", panel.transform.Find("root/bubble_full/resin1/text_num").GetComponent<TMP_Text>().text);
+            Assert.Equal("US$4.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, bank.PurchaseCount);
+            Assert.Equal(100, bank.Progress);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPiggyBankPopupPanel));
+
+            Catch(Home.Panel());
+            Assert.Equal(110, bank.Progress);
+            Home.Press(Home.Panel(), "safearea/LeftPanel/layout/btn_gift_piggybank", () => Object.FindObjectOfType<GiftPiggyBankPopupPanel>() != null);
+            panel = Object.FindObjectOfType<GiftPiggyBankPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("110", panel.transform.Find("root/bubble_full/resin1/text_num").GetComponent<TMP_Text>().text);
+            Assert.Equal(0.11f, panel.transform.Find("root/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPiggyBankPopupPanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {
