@@ -13,9 +13,12 @@ namespace Fishing.Tests
     {
         /// <summary>
         /// The collecting target (event 310) is on for a new player: its bubble shows on the home panel,
-        /// every caught fish brings a token, and the third token completes the first tier (3 tokens),
+        /// a caught fish brings a token, and the token that reaches the first tier (50 tokens) completes it,
         /// whose drop (50 gems) the reward pop-up shows; the bubble opens the target's panel, which
-        /// shows the first tier's reward taken and the next tier's.
+        /// shows the first tier's reward taken and the next tier's. (The session is shared: other tests' catches
+        /// brought tokens too, fewer than the tier's, and the fish on the line may be a new player's scripted one,
+        /// which brings none: a first catch takes it, then the tokens short of the tier but one come as an event's
+        /// drop grants them, and the next catch brings the last.)
         /// </summary>
         [Fact]
         public void CaughtTokensCompleteTheCollectingTargetsFirstTier()
@@ -25,10 +28,16 @@ namespace Fishing.Tests
             var player = GContext.container.Resolve<PlayerData>();
             Assert.True(home.transform.Find("safearea/MiddlePanel").gameObject.activeInHierarchy);
             Assert.Equal(3101, events.collectingTarget.TaskID);
+            Catch(home);
+            int required = events.collectingTarget.TokenRequired;
+            int lacking = required - 1 - events.GetAllCollectingTarget();
+            EngineLoop.NextFrame(() => GContext.container.Resolve<PlayerItemData>().AddItemCount(3101, lacking));
+            Assert.True(Session.RunUntil(() => events.GetAllCollectingTarget() == required - 1), "the tokens were not granted");
+            Assert.Equal(3101, events.collectingTarget.TaskID);
             int gems = player.diamond;
-            for (int i = 0; i < 5 && events.collectingTarget.TaskID == 3101; i++)
-                Catch(Home.Panel());
+            Catch(Home.Panel());
             Assert.Equal(3102, events.collectingTarget.TaskID);
+            Assert.Equal(required, events.GetAllCollectingTarget());
             Assert.Equal(gems + 50, player.diamond);
             Home.CloseReward(1005);
             home = Home.Panel();
@@ -45,7 +54,7 @@ namespace Fishing.Tests
 
         /// <summary>
         /// The rank event (event 311) is on for a new player: the home panel's rank button shows its time left; points
-        /// that arrive (5 of the first target's 10, as a mini-game's drop grants them) are sent to the board, which the
+        /// that arrive (5 of the first target's 100, as a mini-game's drop grants them) are sent to the board, which the
         /// server's stand-in keeps (the player ranks first); the button opens the event's panel, whose bar shows the
         /// points toward the first target and whose board shows the player's row.
         /// </summary>
@@ -69,7 +78,7 @@ namespace Fishing.Tests
             Assert.True(Session.RunUntil(() => (mine = System.Array.Find(panel.GetComponentsInChildren<EventLeadboardItem>(), row => row.data?.isMe == true)) != null), "no row of the player");
             Assert.Equal(1, mine.data.rank);
             Assert.True(Session.RunUntil(() => mine.data.value.count == points), "the board does not hold the points");
-            Assert.Equal(points / 30f, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Assert.Equal(points / 300f, panel.transform.Find("root/bar_layout/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventRankPopupPanel));
         }
 
@@ -291,6 +300,44 @@ namespace Fishing.Tests
             Assert.Equal(gems + 20, player.diamond);
             Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.EventSignupPopupPanel_2));
             Home.Press(more, "Mask", () => !UIManager.Instance.IsShowingUI(UITypes.FishingMorePanel));
+        }
+
+        /// <summary>
+        /// The piggy bank (event 318, pack type 2; tbspecialpack row 3103) starts when its fish is caught (item 3105 of
+        /// sub-type 22; tbglobalconfig's CommercialFishParam 0 rolls it for no catch, so the test takes it from the fixed fish
+        /// list, as a new player's catch of it): the catch's panel tells of the bank, and its button leads home, where the
+        /// bank's pop-up follows with its first 100 coins, buyable at its store price; the buy comes back unpaid and the bank
+        /// stays. A later catch fills the bank by its fish's 10, which the home panel's bank button opens to show.
+        /// </summary>
+        [Fact]
+        public void APiggyBankFishStartsTheBankThatCatchesFill()
+        {
+            Home.Panel();
+            var bank = GContext.container.Resolve<PiggyBankPackData>();
+            Assert.Equal(318, bank.CurrentEventID);
+            Assert.False(bank.IsPackActivated);
+            CatchGameTests.Catch(3105);
+            Assert.True(Session.RunUntil(() => bank.IsPackActivated), "the catch did not start the bank");
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Home.Press(reward, "root_target/reward/btn_play/btn_green", () => Object.FindObjectOfType<GiftPiggyBankPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<GiftPiggyBankPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("100", panel.transform.Find("root/bubble_full/resin1/text_num").GetComponent<TMP_Text>().text);
+            Assert.Equal("US$4.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, bank.PurchaseCount);
+            Assert.Equal(100, bank.Progress);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPiggyBankPopupPanel));
+
+            Catch(Home.Panel());
+            Assert.Equal(110, bank.Progress);
+            Home.Press(Home.Panel(), "safearea/LeftPanel/layout/btn_gift_piggybank", () => Object.FindObjectOfType<GiftPiggyBankPopupPanel>() != null);
+            panel = Object.FindObjectOfType<GiftPiggyBankPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("110", panel.transform.Find("root/bubble_full/resin1/text_num").GetComponent<TMP_Text>().text);
+            Assert.Equal(0.11f, panel.transform.Find("root/bg_bar/bar").GetComponent<Image>().fillAmount, 3);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPiggyBankPopupPanel));
         }
 
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
