@@ -555,5 +555,41 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             EntranceOver(server);
         }
+
+        /// <summary>
+        /// The element island's team (system 139): the dungeon window's team tab lists its first stage
+        /// (team scene 4001), whose cell opens the team stage window; its challenge button asks to
+        /// create a team (9/0), and the server's team, led by the hero (9/1), is shown; as leader the
+        /// button asks to enter the stage (96/2) and closes, and the server's refusal (96/4: in a
+        /// dungeon) is shown as a tip. The hero then leaves the team.
+        /// </summary>
+        [Fact]
+        public void TheTeamTabsStageChallengesWithTheServersTeam()
+        {
+            RpgServer server = Open();
+            Press("副本");
+            DungeonMainWindow dungeon = Window<DungeonMainWindow>();
+            dungeon.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
+            Press("TeamStageItem1", View<TeamDungeonVeiw>().Transform);
+            TeamStageWindow stage = Window<TeamStageWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", stage.Transform);
+            Assert.True(Sent(server, asked, TeamCMD.MOD_ID, 0));
+            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
+            team.Member.Add(new TeamMemberClientProto { Member = FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), TeamUp = new TeamUpClientProto() });
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, team);
+            Assert.True(RpgStart.RunUntil(() => TeamData.Ins.HasTeam && TeamData.Ins.IsLeader));
+            asked = server.Received.Count;
+            Press("ChallengeBtn", stage.Transform);
+            Assert.True(Sent(server, asked, 96, 2));
+            Assert.True(RpgStart.RunUntil(() => stage.State == ViewState.Hidden || stage.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, 96, 4, (int)TeamUpMsg.EnumTeamUp.IN_SCENE);
+            View<PopStrView>();
+            NoExceptions();
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
+            Assert.True(RpgStart.RunUntil(() => !TeamData.Ins.HasTeam));
+            FeatureWindowTests2.Back(dungeon);
+        }
     }
 }
