@@ -591,5 +591,40 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => !TeamData.Ins.HasTeam));
             FeatureWindowTests2.Back(dungeon);
         }
+
+        /// <summary>
+        /// The slot machine: on the server's wheel (99/0: two prizes and a lucky one, a spin for one of
+        /// item 1001, 500 of item 1 at 10 spins) and 30 of item 1001 in the bag, the entrance's slot
+        /// machine item opens its window; the spin button sends the spin (99/1), the server's result
+        /// (99/2: 100 of item 1) turns the wheel to it, which then asks for the prize (99/2), and the
+        /// server's answer (99/4) is shown, the windows closed, as the prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheSlotMachine()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 30 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            server.Send(RpgStart.Account, 99, 0, new WheelProto { Id = 1 }, now - 3600000, now + 86400000, 1, 100, 1001, 1,
+                2, 1, 100, false, 1001, 1, false, 1, 1, 1000, false, 6, "bg", "container", "mid", "老虎机", "剩余时间", "bottom", 1, 10, Prize(1, 500));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SlotMachineData>.Ins.EndTime > now && BagData.Ins.GetBagItemCount(1001) == 30));
+            Enter(server, SystemId.SLOT_MACHINE);
+            SlotMachineWindow window = Window<SlotMachineWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("LvUp_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 99, 1));
+            asked = server.Received.Count;
+            server.Send(RpgStart.Account, 99, 2, 1, 1, Prize(1, 100));
+            Assert.True(Sent(server, asked, 99, 2));
+            server.Send(RpgStart.Account, 99, 4, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
