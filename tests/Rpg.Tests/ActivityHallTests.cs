@@ -626,5 +626,46 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The lottery: on the server's lottery (42/0: its first floor of two cards for one of item
+        /// 1001 each, their prizes 100 and 200 of item 1, the second the floor's grand prize) and 30
+        /// of item 1001 in the bag, the entrance's lottery item opens the lottery, whose first card
+        /// sends its draw (42/1); the server's draw (42/2: the first card, prize 1) is shown, the
+        /// lottery closed, as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheLottery()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 30 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            var floor = new LotteryProto { Id = 1, GroupIdx = 0, CountPrizeIdx = -1, SuperPrizeIdx = -1 };
+            floor.CellPrizeIdx.Add(new[] { -1, -1 });
+            floor.SelectPrizeIdx.Add(1);
+            var cost = new CostProto();
+            cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
+            // the free prizes' tiers (count, then prize: prize 3 at 10 draws), the floor (its cost,
+            // two cards, prizes 1 and 2, eight texts), then the prizes
+            server.Send(RpgStart.Account, 42, 0, floor, now - 3600000, now + 86400000, 1, 10, 3,
+                1, 0, cost, 2, 2, 1, 2, 8, "许愿福袋", "1=2", "a_b", "top", "container", "bottom", "big", "item",
+                1, 0, Prize(1, 100), 2, 1, Prize(1, 200), 3, 0, Prize(1, 50));
+            Assert.True(RpgStart.RunUntil(() => LuckDrawData.Ins.EndTime > now && BagData.Ins.GetBagItemCount(1001) == 30));
+            Enter(server, SystemId.LOTTERY);
+            LuckDrawWindow window = Window<LuckDrawWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("lookBtn", window.Transform);
+            Assert.True(Sent(server, asked, 42, 1));
+            server.Send(RpgStart.Account, 42, 2, 1, 0, 1);
+            Assert.True(RpgStart.RunUntil(() => LuckDrawData.Ins.GetCellPrize(0) == 1));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
