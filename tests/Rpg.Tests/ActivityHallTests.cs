@@ -667,5 +667,32 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The festival sign-in: the server's sign-in (89/0: seven days of 100 to 700 of item 1, day 1
+        /// not signed) opens the sign-in window itself, as the game does once it is entered; its get
+        /// button sends the sign-in (89/1), and the server's answer (89/2) closes it and shows the
+        /// day's prize.
+        /// </summary>
+        [Fact]
+        public void TheServersFestivalSignInOpensItsWindowAndSigns()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sign = new FestivalSigninProto { Id = 1, SignedDay = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]), OpenTime = now - 3600000 };
+            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
+            for (int day = 1; day <= 7; day++)
+                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
+            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
+            FestiveSignMainWindow window = Window<FestiveSignMainWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 89, 1));
+            server.Send(RpgStart.Account, 89, 2, 1);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
+        }
     }
 }
