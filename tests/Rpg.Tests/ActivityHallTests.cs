@@ -694,5 +694,43 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(PrizeShown("100"));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The festival tasks: on the server's tasks (90/1: day 1's task done, its prize 100 of item 1
+        /// unclaimed, seven days' score prizes) and the entrance listing them, the entrance's tasks
+        /// item opens the tasks window on day 1; the task's prize button sends the claim (90/2), and
+        /// the server's answer (90/2: 10 points, the task claimed) shows the task claimed.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheFestivalTasks()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var none = Google.Protobuf.ByteString.CopyFrom(new byte[1]);
+            var tasks = new FestivalTaskProto { Id = 1, OpenTime = now - 3600000, TaskPrizeStatus = none, ScorePrizeStatus = none };
+            tasks.TargetProgresses.Add(1);
+            // the task (type, target, count, no extra arguments, group, id, day, prize type, its
+            // texts), the prize of type 1, then the days' score prizes
+            var fields = new List<object> { tasks, now - 3600000, now + 7 * 86400000L,
+                1, 1, 1, 1, 0, 1, 1, 1, 1, 5, "任务", "", "", "top", "bg", 1, 1, 10, Prize(1, 100), 7 };
+            for (int day = 0; day < 7; day++)
+                fields.AddRange(new object[] { day, 10 * (day + 1), Prize(1, 50) });
+            server.Send(RpgStart.Account, 90, 1, fields.ToArray());
+            Assert.True(RpgStart.RunUntil(() => FestiveTaskData.Ins.GetDayTask(1)?.IsCompleted == true));
+            Enter(server, SystemId.FESTIVE_TASK);
+            FestiveTaskWindow window = Window<FestiveTaskWindow>();
+            Func<bool> claimed = () => window.Transform.GetComponentsInChildren<Transform>().Any(t => t.name == "HasGetIcon");
+            Assert.False(claimed());
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("ItemBg_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 90, 2));
+            server.Send(RpgStart.Account, 90, 2, 1, 10, 1);
+            Assert.True(RpgStart.RunUntil(claimed));
+            Assert.Equal(10, FestiveTaskData.Ins.CurScore);
+            FeatureWindowTests2.Back(window);
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
