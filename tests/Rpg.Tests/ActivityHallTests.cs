@@ -732,5 +732,36 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The charge packages (system 97): on the server's sale (40/0: sale 3 with one free package
+        /// of 100 of item 1, on sale for a day) and the entrance listing it under the sale's time id,
+        /// the entrance's item opens the package window, whose package's button sends its free claim
+        /// (40/1); the server's answer (40/2) is shown, the windows closed, as the package's prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheChargePackages()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sale = new SaleProto { Id = 3 };
+            sale.Count.Add(0);
+            // the sale (no refresh, its times), its package (sub id, no limit, no price, free once,
+            // its prize) and the package's texts (the last: the sale's type)
+            server.Send(RpgStart.Account, 40, 0, sale, 0, now - 3600000, now + 86400000L, 1,
+                31, 0, 1, 0, 0, "礼包", Prize(1, 100), true, 1, 5, "", "首冲礼包", "97", "top=bg=bottom", "1");
+            Assert.True(RpgStart.RunUntil(() => EntrancePackageData.Ins.GetSaleDataCache(3) != null));
+            Enter(server, SystemId.ENTRANCE_GIFT, 3);
+            EntrancePackageWindow window = Window<EntrancePackageWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("buyBtn", window.Transform);
+            Assert.True(Sent(server, asked, 40, 1));
+            server.Send(RpgStart.Account, 40, 2, 3, 31);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
