@@ -555,5 +555,213 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             EntranceOver(server);
         }
+
+        /// <summary>
+        /// The element island's team (system 139): the dungeon window's team tab lists its first stage
+        /// (team scene 4001), whose cell opens the team stage window; its challenge button asks to
+        /// create a team (9/0), and the server's team, led by the hero (9/1), is shown; as leader the
+        /// button asks to enter the stage (96/2) and closes, and the server's refusal (96/4: in a
+        /// dungeon) is shown as a tip. The hero then leaves the team.
+        /// </summary>
+        [Fact]
+        public void TheTeamTabsStageChallengesWithTheServersTeam()
+        {
+            RpgServer server = Open();
+            Press("副本");
+            DungeonMainWindow dungeon = Window<DungeonMainWindow>();
+            dungeon.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
+            Press("TeamStageItem1", View<TeamDungeonVeiw>().Transform);
+            TeamStageWindow stage = Window<TeamStageWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("ChallengeBtn", stage.Transform);
+            Assert.True(Sent(server, asked, TeamCMD.MOD_ID, 0));
+            var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
+            team.Member.Add(new TeamMemberClientProto { Member = FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), TeamUp = new TeamUpClientProto() });
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, team);
+            Assert.True(RpgStart.RunUntil(() => TeamData.Ins.HasTeam && TeamData.Ins.IsLeader));
+            asked = server.Received.Count;
+            Press("ChallengeBtn", stage.Transform);
+            Assert.True(Sent(server, asked, 96, 2));
+            Assert.True(RpgStart.RunUntil(() => stage.State == ViewState.Hidden || stage.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, 96, 4, (int)TeamUpMsg.EnumTeamUp.IN_SCENE);
+            View<PopStrView>();
+            NoExceptions();
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
+            Assert.True(RpgStart.RunUntil(() => !TeamData.Ins.HasTeam));
+            FeatureWindowTests2.Back(dungeon);
+        }
+
+        /// <summary>
+        /// The slot machine: on the server's wheel (99/0: two prizes and a lucky one, a spin for one of
+        /// item 1001, 500 of item 1 at 10 spins) and 30 of item 1001 in the bag, the entrance's slot
+        /// machine item opens its window; the spin button sends the spin (99/1), the server's result
+        /// (99/2: 100 of item 1) turns the wheel to it, which then asks for the prize (99/2), and the
+        /// server's answer (99/4) is shown, the windows closed, as the prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheSlotMachine()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 30 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            server.Send(RpgStart.Account, 99, 0, new WheelProto { Id = 1 }, now - 3600000, now + 86400000, 1, 100, 1001, 1,
+                2, 1, 100, false, 1001, 1, false, 1, 1, 1000, false, 6, "bg", "container", "mid", "老虎机", "剩余时间", "bottom", 1, 10, Prize(1, 500));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SlotMachineData>.Ins.EndTime > now && BagData.Ins.GetBagItemCount(1001) == 30));
+            Enter(server, SystemId.SLOT_MACHINE);
+            SlotMachineWindow window = Window<SlotMachineWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("LvUp_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 99, 1));
+            asked = server.Received.Count;
+            server.Send(RpgStart.Account, 99, 2, 1, 1, Prize(1, 100));
+            Assert.True(Sent(server, asked, 99, 2));
+            server.Send(RpgStart.Account, 99, 4, 1);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The lottery: on the server's lottery (42/0: its first floor of two cards for one of item
+        /// 1001 each, their prizes 100 and 200 of item 1, the second the floor's grand prize) and 30
+        /// of item 1001 in the bag, the entrance's lottery item opens the lottery, whose first card
+        /// sends its draw (42/1); the server's draw (42/2: the first card, prize 1) is shown, the
+        /// lottery closed, as its prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheLottery()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 30 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            var floor = new LotteryProto { Id = 1, GroupIdx = 0, CountPrizeIdx = -1, SuperPrizeIdx = -1 };
+            floor.CellPrizeIdx.Add(new[] { -1, -1 });
+            floor.SelectPrizeIdx.Add(1);
+            var cost = new CostProto();
+            cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
+            // the free prizes' tiers (count, then prize: prize 3 at 10 draws), the floor (its cost,
+            // two cards, prizes 1 and 2, eight texts), then the prizes
+            server.Send(RpgStart.Account, 42, 0, floor, now - 3600000, now + 86400000, 1, 10, 3,
+                1, 0, cost, 2, 2, 1, 2, 8, "许愿福袋", "1=2", "a_b", "top", "container", "bottom", "big", "item",
+                1, 0, Prize(1, 100), 2, 1, Prize(1, 200), 3, 0, Prize(1, 50));
+            Assert.True(RpgStart.RunUntil(() => LuckDrawData.Ins.EndTime > now && BagData.Ins.GetBagItemCount(1001) == 30));
+            Enter(server, SystemId.LOTTERY);
+            LuckDrawWindow window = Window<LuckDrawWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("lookBtn", window.Transform);
+            Assert.True(Sent(server, asked, 42, 1));
+            server.Send(RpgStart.Account, 42, 2, 1, 0, 1);
+            Assert.True(RpgStart.RunUntil(() => LuckDrawData.Ins.GetCellPrize(0) == 1));
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The festival sign-in: the server's sign-in (89/0: seven days of 100 to 700 of item 1, day 1
+        /// not signed) opens the sign-in window itself, as the game does once it is entered; its get
+        /// button sends the sign-in (89/1), and the server's answer (89/2) closes it and shows the
+        /// day's prize.
+        /// </summary>
+        [Fact]
+        public void TheServersFestivalSignInOpensItsWindowAndSigns()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sign = new FestivalSigninProto { Id = 1, SignedDay = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]), OpenTime = now - 3600000 };
+            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
+            for (int day = 1; day <= 7; day++)
+                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
+            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
+            FestiveSignMainWindow window = Window<FestiveSignMainWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 89, 1));
+            server.Send(RpgStart.Account, 89, 2, 1);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The festival tasks: on the server's tasks (90/1: day 1's task done, its prize 100 of item 1
+        /// unclaimed, seven days' score prizes) and the entrance listing them, the entrance's tasks
+        /// item opens the tasks window on day 1; the task's prize button sends the claim (90/2), and
+        /// the server's answer (90/2: 10 points, the task claimed) shows the task claimed.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheFestivalTasks()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var none = Google.Protobuf.ByteString.CopyFrom(new byte[1]);
+            var tasks = new FestivalTaskProto { Id = 1, OpenTime = now - 3600000, TaskPrizeStatus = none, ScorePrizeStatus = none };
+            tasks.TargetProgresses.Add(1);
+            // the task (type, target, count, no extra arguments, group, id, day, prize type, its
+            // texts), the prize of type 1, then the days' score prizes
+            var fields = new List<object> { tasks, now - 3600000, now + 7 * 86400000L,
+                1, 1, 1, 1, 0, 1, 1, 1, 1, 5, "任务", "", "", "top", "bg", 1, 1, 10, Prize(1, 100), 7 };
+            for (int day = 0; day < 7; day++)
+                fields.AddRange(new object[] { day, 10 * (day + 1), Prize(1, 50) });
+            server.Send(RpgStart.Account, 90, 1, fields.ToArray());
+            Assert.True(RpgStart.RunUntil(() => FestiveTaskData.Ins.GetDayTask(1)?.IsCompleted == true));
+            Enter(server, SystemId.FESTIVE_TASK);
+            FestiveTaskWindow window = Window<FestiveTaskWindow>();
+            Func<bool> claimed = () => window.Transform.GetComponentsInChildren<Transform>().Any(t => t.name == "HasGetIcon");
+            Assert.False(claimed());
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("ItemBg_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 90, 2));
+            server.Send(RpgStart.Account, 90, 2, 1, 10, 1);
+            Assert.True(RpgStart.RunUntil(claimed));
+            Assert.Equal(10, FestiveTaskData.Ins.CurScore);
+            FeatureWindowTests2.Back(window);
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The charge packages (system 97): on the server's sale (40/0: sale 3 with one free package
+        /// of 100 of item 1, on sale for a day) and the entrance listing it under the sale's time id,
+        /// the entrance's item opens the package window, whose package's button sends its free claim
+        /// (40/1); the server's answer (40/2) is shown, the windows closed, as the package's prize.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheChargePackages()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sale = new SaleProto { Id = 3 };
+            sale.Count.Add(0);
+            // the sale (no refresh, its times), its package (sub id, no limit, no price, free once,
+            // its prize) and the package's texts (the last: the sale's type)
+            server.Send(RpgStart.Account, 40, 0, sale, 0, now - 3600000, now + 86400000L, 1,
+                31, 0, 1, 0, 0, "礼包", Prize(1, 100), true, 1, 5, "", "首冲礼包", "97", "top=bg=bottom", "1");
+            Assert.True(RpgStart.RunUntil(() => EntrancePackageData.Ins.GetSaleDataCache(3) != null));
+            Enter(server, SystemId.ENTRANCE_GIFT, 3);
+            EntrancePackageWindow window = Window<EntrancePackageWindow>();
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("buyBtn", window.Transform);
+            Assert.True(Sent(server, asked, 40, 1));
+            server.Send(RpgStart.Account, 40, 2, 3, 31);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            EntranceOver(server);
+            NoExceptions();
+        }
     }
 }
