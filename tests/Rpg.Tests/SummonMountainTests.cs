@@ -89,28 +89,14 @@ namespace Rpg.Tests
         private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
 
         /// <summary>
-        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1, once: the
-        /// client keeps it) and settings (51/3: a summon of each for one of item 1001, a hundred draws at most),
-        /// and ten of item 1001 in the bag, until the bottom bar's summon entry shows.
+        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1) and settings
+        /// (51/3: a summon of each for one of item 1001), and ten of item 1001 in the bag, until the bottom bar's
+        /// summon entry shows.
         /// </summary>
-        private static RpgServer Summons()
+        private RpgServer Summons()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, CallCMD.MOD_ID);
-            if (ManagedSingleton<CallData>.Ins.GetCallClientDataByType(CallType.CallActor) == null)
-                server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, Kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
-            var settings = new CallClientsProto();
-            foreach (int kind in Kinds)
-            {
-                var call = new CallClientProto { Id = kind + 1, Type = kind, Level = 1, MaxCount = 100, Cost = new CostProto() };
-                call.Cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
-                call.ClientParam.Add("召唤" + kind);
-                call.ClientParam.AddRange(new[] { "", "", "" });
-                call.CountType.Add(1);
-                call.CountType.Add(10);
-                call.Promise.Add(new CallPromiseProto { MinCount = 10, Quality = 5 });
-                settings.Call.Add(call);
-            }
-            server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_CONFIG_OK, settings);
+            RpgServer server = Open(CallCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => Kinds.All(k => ManagedSingleton<CallData>.Ins.GetCallClientDataByType(k)?.proto != null)));
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
             return server;
@@ -156,6 +142,7 @@ namespace Rpg.Tests
                 [CallType.CallCard] = () => Singleton<ViewManager>.Ins.Get<CallCardView>(), [CallType.CallRune] = () => Singleton<ViewManager>.Ins.Get<CallRuneView>() };
             ToRuneKind(window, kind => Assert.True(RpgStart.RunUntil(() => pages[kind]()?.State == ViewState.Showed), "kind " + kind));
             FeatureWindowTests2.Back(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -182,6 +169,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<CallRuneView>()?.State == ViewState.Showed));
             FeatureWindowTests2.Back(Window<CallMainWindow>());
+            NoExceptions();
         }
 
         /// <summary>
