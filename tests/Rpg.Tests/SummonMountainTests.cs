@@ -409,24 +409,14 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// Assist (稳健签到): the server's assist event (92/0: event 1 for a day, six free gifts of 100 of item 1,
-        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the
-        /// first one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
+        /// Assist (稳健签到): the server's assist event (92/0: event 1 for seven days, six free gifts of 100 of currency 1,
+        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the first
+        /// one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
         /// </summary>
         [Fact]
         public void AnAssistGiftClaimedShowsItClaimed()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 92);
-            var fields = new System.Collections.Generic.List<object> { new AssistProto { Id = 1 }, ServerTime.Ins.Time, ServerTime.Ins.Time + 86400000L, 6 };
-            for (int gift = 1; gift <= 6; gift++)
-            {
-                var prize = new PrizeProto();
-                prize.Type.Add(1);
-                prize.Value.Add(100);
-                fields.AddRange(new object[] { gift, gift - 1, "礼" + gift, 0, prize, 8 });
-                fields.AddRange(Enumerable.Repeat<object>("", 8));
-            }
-            server.Send(RpgStart.Account, 92, 0, fields.ToArray());
+            RpgServer server = Open(92);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && FeatureWindowTests2.Entry("ASSIST") != null));
             Press("ASSIST");
             AssistMainWindow window = Window<AssistMainWindow>();
@@ -440,6 +430,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 92, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
             FeatureWindowTests2.Back(window);
+            NoExceptions();
         }
 
         /// <summary>The dungeon window's list (its material page) entry of that mountain opens its window.</summary>

@@ -23,7 +23,7 @@ namespace HotUpdate.Play
         /// </summary>
         public enum SystemIndex
         {
-            Assist = SystemId.ASSIST,
+            Assist = SystemId.ASSISTACTOR,
             God_Protect = SystemId.GOD_PROTECT,
             Fastkill = SystemId.FastKillPrivilege,
         }
