@@ -118,7 +118,7 @@ namespace Rpg.Tests
         /// Summon: with the server's summons (Summons), the bottom bar's summon entry opens the summon window,
         /// whose strip shows a tab a kind (systems 59 to 63) and opens the centred kind's page; the actor page's
         /// single summon asks for one draw of the actor kind (51/1), and the server's draw (51/2: one of item
-        /// 1001) is shown in the result window.
+        /// 1001) is shown in the result window; its details button shows the pools (the limited kind's, 11).
         /// </summary>
         [Fact]
         public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
@@ -136,6 +136,9 @@ namespace Rpg.Tests
             var cells = result.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(1001, ((ItemProto)Assert.Single(cells).Data).Id);
             FeatureWindowTests2.Back(result);
+            Press("SearchBtn", page.Transform);
+            FeatureWindowTests2.Back(Window<CallActorInfoPopWindow>());
+            NoExceptions();
             // each other kind's tab centres its kind and opens its page
             var pages = new System.Collections.Generic.Dictionary<int, System.Func<BaseView>> {
                 [CallType.CallEquip] = () => Singleton<ViewManager>.Ins.Get<CallEquipView>(), [CallType.CallPet] = () => Singleton<ViewManager>.Ins.Get<CallPetView>(),
@@ -487,38 +490,49 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): the
-        /// window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
+        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): its team's
+        /// first slot lists actor 1; the window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
         /// scene entry (4/0: the layer's map, 8001) shows the dungeon's view with the climb's rule text; the
         /// server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
         public void TheClimbsChallengeEntersItsLayer()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 26);
+            RpgServer server = Open(26);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonType.Climb)?.Layer == 1
                 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             DungeonClimbSelectWindow window = Mountain<DungeonClimbSelectWindow>(DungeonType.Climb);
+            // the team's first slot lists the actors of its races, 1 and 2 (actor 1)
+            Press("Actor1", window.Transform);
+            DungeonActorPopWindow actors = Window<DungeonActorPopWindow>();
+            Assert.True(RpgStart.RunUntil(() => actors.Transform.Find("MainArea/Container/ActorPack1").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
+            FeatureWindowTests2.Back(actors);
             int asked = server.Received.Count;
             Press("ChallengeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
             EntersMap(server, 8001, "逐层挑战问道之山");
+            NoExceptions();
         }
 
         /// <summary>
         /// The ring mountain (离火之山 68) from the dungeon window's list, with its ticket (one of item 1) in the
-        /// bag: its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
+        /// bag: its damage prizes' button shows its prize tier (ringPrize row 1); its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
         /// scene entry (4/0: today's map) shows the dungeon's view with the ring's rule text; the server's
         /// return to the main city shows the main view again.
         /// </summary>
         [Fact]
         public void TheRingsChallengeEntersTodaysMap()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 64);
+            RpgServer server = Open(64);
             Bag(server, 1, 10);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring) != null
                 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             DungeonRingWindow window = Mountain<DungeonRingWindow>(DungeonType.Ring);
+            // its damage prizes' button shows the prize tiers (ringPrize)
+            Press("AskBtn", window.Transform);
+            DungeonRingHurtRewardWindow prizes = Window<DungeonRingHurtRewardWindow>();
+            Assert.True(RpgStart.RunUntil(() => prizes.Transform.Find("MainArea/Container/RewardList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
+            FeatureWindowTests2.Back(prizes);
             Press("EntranceBtn", window.Transform);
             DungeonRingSelectPopWindow team = Window<DungeonRingSelectPopWindow>();
             int asked = server.Received.Count;
@@ -526,6 +540,7 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 64, 1));
             int map = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring).GetCurDB().BaseID;
             EntersMap(server, map, "挑战离火之山的首领");
+            NoExceptions();
         }
 
         /// <summary>
