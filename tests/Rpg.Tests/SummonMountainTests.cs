@@ -54,6 +54,14 @@ namespace Rpg.Tests
             return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
         }
 
+        /// <summary>The prize window shows a prize of that number; the back key closes it.</summary>
+        private static void PrizeShown(string number)
+        {
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == number)));
+            FeatureWindowTests2.Back(prize);
+        }
+
         /// <summary>A bag of that many of the item, as the server sends it (5/1).</summary>
         private static void Bag(RpgServer server, int itemId, int count)
         {
@@ -414,7 +422,8 @@ namespace Rpg.Tests
         /// <summary>
         /// Assist (稳健签到): the server's assist event (92/0: event 1 for seven days, six free gifts of 100 of currency 1,
         /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the first
-        /// one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
+        /// one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed and, once
+        /// the window is closed, its prize.
         /// </summary>
         [Fact]
         public void AnAssistGiftClaimedShowsItClaimed()
@@ -432,7 +441,9 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 92 && r.MessageId == 1).Body);
             server.Send(RpgStart.Account, 92, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
+            // the gift's prize waits in the pop-up queue until the window is closed
             FeatureWindowTests2.Back(window);
+            PrizeShown("100");
             NoExceptions();
         }
 
@@ -621,9 +632,7 @@ namespace Rpg.Tests
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(guild);
-            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
-            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            FeatureWindowTests2.Back(prize);
+            PrizeShown("100");
             LeaveGuild(server);
         }
 
@@ -742,9 +751,7 @@ namespace Rpg.Tests
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
-            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
-            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            FeatureWindowTests2.Back(prize);
+            PrizeShown("100");
             LeaveGuild(server);
             NoExceptions();
         }
@@ -775,12 +782,42 @@ namespace Rpg.Tests
             NoExceptions();
         }
 
-        /// <summary>In the guild the guild job made, the guild window's guardian button (102) opens the guardian window.</summary>
+        /// <summary>
+        /// The guild's guardian (102): with the server's guild holding its guardian (22/8: type 0 at level 1, no
+        /// exp, its attack untrained) and ten of item 1001 in the bag, the guild window's guardian button opens the
+        /// guardian window on it, whose training asks to train it once (22/27: type 0, one), and the server's
+        /// training (22/74: level 1, 10 exp) shows its exp and, once the windows are closed, its prize.
+        /// </summary>
         [Fact]
-        public void TheGuildWindowsGuardianButtonOpensTheGuardians()
+        public void AGuildGuardianTrainedShowsItsExp()
         {
             RpgServer server = Open(GuildCMD.MOD_ID);
-            CloseGuild(server, InGuild<GuildGuardianMainWindow>(server, "GuildGuardianBtn"));
+            int asked = server.Received.Count;
+            GuildMainWindow guild = Guild(server);
+            // the guild's gets (22/1) of its entry and creation are answered
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Count(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 1) == 2));
+            RpgStart.RunUntil(() => false, 10);
+            GuildProto withGuardian = server.HeroOf(RpgStart.Account).Guild.Clone();
+            withGuardian.Pet.Add(new GuildPetProto { Type = 0, Level = 1 });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, withGuardian, 0L, 0, false, 0, 0, 0, 0, 0L, 0, 0, 0, 1, 1, 4, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildGuardianData>.Ins.GetAllGuardianInfo().Count == 1));
+            Bag(server, 1001, 10);
+            Press("GuildGuardianBtn", guild.Transform);
+            GuildGuardianMainWindow window = Window<GuildGuardianMainWindow>();
+            GuardianSelectView view = View<GuardianSelectView>();
+            Text exp = view.Transform.Find("Top/ProgressTxt").GetComponent<Text>();
+            Assert.Equal("0/100", exp.text);
+            asked = server.Received.Count;
+            Press("do_btn", view.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 27));
+            Assert.Equal(new byte[] { 0, 1 }, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 27).Body);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 74, 0, 1, 10);
+            Assert.True(RpgStart.RunUntil(() => exp.text == "10/100"));
+            // the training's prize (one of item 1001) waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(guild);
+            PrizeShown("1");
+            LeaveGuild(server);
             NoExceptions();
         }
     }
