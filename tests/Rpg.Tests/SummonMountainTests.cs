@@ -54,6 +54,14 @@ namespace Rpg.Tests
             return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
         }
 
+        /// <summary>The prize window shows a prize of that number; the back key closes it.</summary>
+        private static void PrizeShown(string number)
+        {
+            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
+            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == number)));
+            FeatureWindowTests2.Back(prize);
+        }
+
         /// <summary>A bag of that many of the item, as the server sends it (5/1).</summary>
         private static void Bag(RpgServer server, int itemId, int count)
         {
@@ -89,28 +97,14 @@ namespace Rpg.Tests
         private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
 
         /// <summary>
-        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1, once: the
-        /// client keeps it) and settings (51/3: a summon of each for one of item 1001, a hundred draws at most),
-        /// and ten of item 1001 in the bag, until the bottom bar's summon entry shows.
+        /// With every system open, the server's summon state (51/0: each of the five kinds at level 1) and settings
+        /// (51/3: a summon of each for one of item 1001), and ten of item 1001 in the bag, until the bottom bar's
+        /// summon entry shows.
         /// </summary>
-        private static RpgServer Summons()
+        private RpgServer Summons()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, CallCMD.MOD_ID);
-            if (ManagedSingleton<CallData>.Ins.GetCallClientDataByType(CallType.CallActor) == null)
-                server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_GET_OK, Kinds.SelectMany(k => new object[] { k, 1, 0, 0 }).ToArray());
-            var settings = new CallClientsProto();
-            foreach (int kind in Kinds)
-            {
-                var call = new CallClientProto { Id = kind + 1, Type = kind, Level = 1, MaxCount = 100, Cost = new CostProto() };
-                call.Cost.Item.Add(new CostItemProto { Id = 1001, Count = 1 });
-                call.ClientParam.Add("召唤" + kind);
-                call.ClientParam.AddRange(new[] { "", "", "" });
-                call.CountType.Add(1);
-                call.CountType.Add(10);
-                call.Promise.Add(new CallPromiseProto { MinCount = 10, Quality = 5 });
-                settings.Call.Add(call);
-            }
-            server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_CONFIG_OK, settings);
+            RpgServer server = Open(CallCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => Kinds.All(k => ManagedSingleton<CallData>.Ins.GetCallClientDataByType(k)?.proto != null)));
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
             return server;
@@ -132,7 +126,7 @@ namespace Rpg.Tests
         /// Summon: with the server's summons (Summons), the bottom bar's summon entry opens the summon window,
         /// whose strip shows a tab a kind (systems 59 to 63) and opens the centred kind's page; the actor page's
         /// single summon asks for one draw of the actor kind (51/1), and the server's draw (51/2: one of item
-        /// 1001) is shown in the result window.
+        /// 1001) is shown in the result window; its details button shows the pools (the limited kind's, 11).
         /// </summary>
         [Fact]
         public void TheSummonEntryShowsTheKindsAndASummonShowsTheServersDraw()
@@ -150,12 +144,16 @@ namespace Rpg.Tests
             var cells = result.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(1001, ((ItemProto)Assert.Single(cells).Data).Id);
             FeatureWindowTests2.Back(result);
+            Press("SearchBtn", page.Transform);
+            FeatureWindowTests2.Back(Window<CallActorInfoPopWindow>());
+            NoExceptions();
             // each other kind's tab centres its kind and opens its page
             var pages = new System.Collections.Generic.Dictionary<int, System.Func<BaseView>> {
                 [CallType.CallEquip] = () => Singleton<ViewManager>.Ins.Get<CallEquipView>(), [CallType.CallPet] = () => Singleton<ViewManager>.Ins.Get<CallPetView>(),
                 [CallType.CallCard] = () => Singleton<ViewManager>.Ins.Get<CallCardView>(), [CallType.CallRune] = () => Singleton<ViewManager>.Ins.Get<CallRuneView>() };
             ToRuneKind(window, kind => Assert.True(RpgStart.RunUntil(() => pages[kind]()?.State == ViewState.Showed), "kind " + kind));
             FeatureWindowTests2.Back(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -182,6 +180,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<CallRuneView>()?.State == ViewState.Showed));
             FeatureWindowTests2.Back(Window<CallMainWindow>());
+            NoExceptions();
         }
 
         /// <summary>
@@ -421,24 +420,15 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// Assist (稳健签到): the server's assist event (92/0: event 1 for a day, six free gifts of 100 of item 1,
-        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the
-        /// first one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed.
+        /// Assist (稳健签到): the server's assist event (92/0: event 1 for seven days, six free gifts of 100 of currency 1,
+        /// none claimed); the main view's assist entry opens its window on that event with the six gifts; the first
+        /// one's button asks for it (92/1: event 1, gift 1), and the server's claim (92/2) shows it claimed and, once
+        /// the window is closed, its prize.
         /// </summary>
         [Fact]
         public void AnAssistGiftClaimedShowsItClaimed()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 92);
-            var fields = new System.Collections.Generic.List<object> { new AssistProto { Id = 1 }, ServerTime.Ins.Time, ServerTime.Ins.Time + 86400000L, 6 };
-            for (int gift = 1; gift <= 6; gift++)
-            {
-                var prize = new PrizeProto();
-                prize.Type.Add(1);
-                prize.Value.Add(100);
-                fields.AddRange(new object[] { gift, gift - 1, "礼" + gift, 0, prize, 8 });
-                fields.AddRange(Enumerable.Repeat<object>("", 8));
-            }
-            server.Send(RpgStart.Account, 92, 0, fields.ToArray());
+            RpgServer server = Open(92);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && FeatureWindowTests2.Entry("ASSIST") != null));
             Press("ASSIST");
             AssistMainWindow window = Window<AssistMainWindow>();
@@ -451,7 +441,10 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 92 && r.MessageId == 1).Body);
             server.Send(RpgStart.Account, 92, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
+            // the gift's prize waits in the pop-up queue until the window is closed
             FeatureWindowTests2.Back(window);
+            PrizeShown("100");
+            NoExceptions();
         }
 
         /// <summary>The dungeon window's list (its material page) entry of that mountain opens its window.</summary>
@@ -508,38 +501,49 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): the
-        /// window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
+        /// The climb (问道之山 43) from the dungeon window's list, on the stand-in's state (its first layer): its team's
+        /// first slot lists actor 1; the window's challenge button asks to enter that layer (26/1: layer 1) with the hero's team, and the server's
         /// scene entry (4/0: the layer's map, 8001) shows the dungeon's view with the climb's rule text; the
         /// server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
         public void TheClimbsChallengeEntersItsLayer()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 26);
+            RpgServer server = Open(26);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<ClimbDungeonInfo>(DungeonType.Climb)?.Layer == 1
                 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             DungeonClimbSelectWindow window = Mountain<DungeonClimbSelectWindow>(DungeonType.Climb);
+            // the team's first slot lists the actors of its races, 1 and 2 (actor 1)
+            Press("Actor1", window.Transform);
+            DungeonActorPopWindow actors = Window<DungeonActorPopWindow>();
+            Assert.True(RpgStart.RunUntil(() => actors.Transform.Find("MainArea/Container/ActorPack1").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
+            FeatureWindowTests2.Back(actors);
             int asked = server.Received.Count;
             Press("ChallengeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
             EntersMap(server, 8001, "逐层挑战问道之山");
+            NoExceptions();
         }
 
         /// <summary>
         /// The ring mountain (离火之山 68) from the dungeon window's list, with its ticket (one of item 1) in the
-        /// bag: its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
+        /// bag: its damage prizes' button shows its prize tier (ringPrize row 1); its challenge opens the team window, whose challenge button asks to enter (64/1), and the server's
         /// scene entry (4/0: today's map) shows the dungeon's view with the ring's rule text; the server's
         /// return to the main city shows the main view again.
         /// </summary>
         [Fact]
         public void TheRingsChallengeEntersTodaysMap()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 64);
+            RpgServer server = Open(64);
             Bag(server, 1, 10);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring) != null
                 && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             DungeonRingWindow window = Mountain<DungeonRingWindow>(DungeonType.Ring);
+            // its damage prizes' button shows the prize tiers (ringPrize)
+            Press("AskBtn", window.Transform);
+            DungeonRingHurtRewardWindow prizes = Window<DungeonRingHurtRewardWindow>();
+            Assert.True(RpgStart.RunUntil(() => prizes.Transform.Find("MainArea/Container/RewardList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
+            FeatureWindowTests2.Back(prizes);
             Press("EntranceBtn", window.Transform);
             DungeonRingSelectPopWindow team = Window<DungeonRingSelectPopWindow>();
             int asked = server.Received.Count;
@@ -547,6 +551,7 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 64, 1));
             int map = ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring).GetCurDB().BaseID;
             EntersMap(server, map, "挑战离火之山的首领");
+            NoExceptions();
         }
 
         /// <summary>
@@ -627,9 +632,7 @@ namespace Rpg.Tests
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(guild);
-            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
-            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            FeatureWindowTests2.Back(prize);
+            PrizeShown("100");
             LeaveGuild(server);
         }
 
@@ -748,9 +751,7 @@ namespace Rpg.Tests
             // the prize waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
-            CommonPrizeWindow prize = Window<CommonPrizeWindow>();
-            Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            FeatureWindowTests2.Back(prize);
+            PrizeShown("100");
             LeaveGuild(server);
             NoExceptions();
         }
@@ -781,12 +782,42 @@ namespace Rpg.Tests
             NoExceptions();
         }
 
-        /// <summary>In the guild the guild job made, the guild window's guardian button (102) opens the guardian window.</summary>
+        /// <summary>
+        /// The guild's guardian (102): with the server's guild holding its guardian (22/8: type 0 at level 1, no
+        /// exp, its attack untrained) and ten of item 1001 in the bag, the guild window's guardian button opens the
+        /// guardian window on it, whose training asks to train it once (22/27: type 0, one), and the server's
+        /// training (22/74: level 1, 10 exp) shows its exp and, once the windows are closed, its prize.
+        /// </summary>
         [Fact]
-        public void TheGuildWindowsGuardianButtonOpensTheGuardians()
+        public void AGuildGuardianTrainedShowsItsExp()
         {
             RpgServer server = Open(GuildCMD.MOD_ID);
-            CloseGuild(server, InGuild<GuildGuardianMainWindow>(server, "GuildGuardianBtn"));
+            int asked = server.Received.Count;
+            GuildMainWindow guild = Guild(server);
+            // the guild's gets (22/1) of its entry and creation are answered
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Count(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 1) == 2));
+            RpgStart.RunUntil(() => false, 10);
+            GuildProto withGuardian = server.HeroOf(RpgStart.Account).Guild.Clone();
+            withGuardian.Pet.Add(new GuildPetProto { Type = 0, Level = 1 });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, withGuardian, 0L, 0, false, 0, 0, 0, 0, 0L, 0, 0, 0, 1, 1, 4, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildGuardianData>.Ins.GetAllGuardianInfo().Count == 1));
+            Bag(server, 1001, 10);
+            Press("GuildGuardianBtn", guild.Transform);
+            GuildGuardianMainWindow window = Window<GuildGuardianMainWindow>();
+            GuardianSelectView view = View<GuardianSelectView>();
+            Text exp = view.Transform.Find("Top/ProgressTxt").GetComponent<Text>();
+            Assert.Equal("0/100", exp.text);
+            asked = server.Received.Count;
+            Press("do_btn", view.Transform);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 27));
+            Assert.Equal(new byte[] { 0, 1 }, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 27).Body);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 74, 0, 1, 10);
+            Assert.True(RpgStart.RunUntil(() => exp.text == "10/100"));
+            // the training's prize (one of item 1001) waits in the pop-up queue until the windows are closed
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(guild);
+            PrizeShown("1");
+            LeaveGuild(server);
             NoExceptions();
         }
     }
