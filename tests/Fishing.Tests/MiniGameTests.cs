@@ -241,7 +241,8 @@ namespace Fishing.Tests
         /// <summary>
         /// The drill (event 326): its entry (view data: EventBreakEntranceButton) enters the drill act, whose panel shows
         /// the event's ten welcome tickets and each tunnel's gem task (0/2); drilling the first tunnel takes its ticket,
-        /// counts its gem to the task and grants its block of 50 coins, which the act's stash shows when it ends. A drill
+        /// counts its gem to the task, whose bar shows it once the drill breaks the gem's block (1/2), and grants its block
+        /// of 50 coins, which the act's stash shows when it ends. A drill
         /// without tickets is refused and offers the chain pack.
         /// </summary>
         [Fact]
@@ -260,6 +261,8 @@ namespace Fishing.Tests
             Assert.Equal("9", Text(panel, "textTicketCount").text);
             Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
             Assert.Equal(gold + 50, player.gold);
+            // The drill reaches the block that dropped into the tunnel and breaks it: its gem flies to the task's bar.
+            Assert.True(Session.RunUntil(() => Text(panel, "root/task1/textProgress").text == "1/2"), "the task bar does not show the gem");
 
             // Without tickets the drill is refused, and the chain pack is offered.
             drill.AddTicket(-drill.TicketCount);

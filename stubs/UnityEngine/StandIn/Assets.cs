@@ -204,7 +204,7 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// A "member: value" line (a member of a [Serializable] field as "field.member"): a number the prefab held (a layout
-        /// element's preferredHeight), or the asset it referred to, as the key loads it (a scroll rect's cell prefab: its view
+        /// element's preferredHeight), a curve's keys, or the asset it referred to, as the key loads it (a scroll rect's cell prefab: its view
         /// data if a .prefab file has that name, else a blank placeholder).
         /// </summary>
         private static void SetValue(Component script, string path, string value)
@@ -225,7 +225,8 @@ namespace UnityEngine.StandIn
                     else
                     {
                         var type = f != null ? f.FieldType : p.PropertyType;
-                        object v = type.IsEnum ? Enum.Parse(type, value) : type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture) : Load(type, value);
+                        object v = type.IsEnum ? Enum.Parse(type, value) : type.IsPrimitive ? Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture)
+                            : type == typeof(AnimationCurve) ? Curve(value) : Load(type, value);
                         if (f != null)
                             f.SetValue(owner, v);
                         else
@@ -234,6 +235,13 @@ namespace UnityEngine.StandIn
                     break;
                 }
         }
+
+        /// <summary>A curve's keys, each its time and value ("0 0, 1 1"), flat at each key.</summary>
+        private static AnimationCurve Curve(string keys) => new AnimationCurve(Array.ConvertAll(keys.Split(','), key =>
+        {
+            var n = Array.ConvertAll(key.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries), k => float.Parse(k, System.Globalization.CultureInfo.InvariantCulture));
+            return new Keyframe(n[0], n[1]);
+        }));
 
         /// <summary>A "field: {x: 1, y: 2}" line: the value the prefab held in a vector field of the script above it (of a rect: its property).</summary>
         private static void SetVector(Component script, string line)
