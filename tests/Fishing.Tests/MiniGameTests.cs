@@ -38,20 +38,31 @@ namespace Fishing.Tests
         private static TMPro.TMP_Text Text(Component screen, string path) => screen.transform.Find(path).GetComponent<TMPro.TMP_Text>();
 
         /// <summary>
-        /// The challenge (event 320): its home button offers the match on a map of the player's (101); the entry's
-        /// button matches the player with nine robots and moves to the challenge act, whose panel shows the first
-        /// stage's score (0/100) and whose enter button goes home to fish on that map; a catch there adds its points
-        /// to the score, which the challenge's home button shows on its stage bar.
+        /// The challenge (event 320): with the day's three matches played (and none running) the home panel, as it comes
+        /// back after a catch, offers no match: its challenge button is hidden. On a new day it is shown again, and it offers
+        /// the match on a map of the player's (101); the entry's button matches the player with nine robots and moves to the
+        /// challenge act, whose panel shows the first stage's score (0/100) and whose enter button goes home to fish on that
+        /// map; a catch there adds its points to the score, which the challenge's home button shows on its stage bar.
         /// </summary>
         [Fact]
         public void AChallengeCountsTheCatchesOnItsMap()
         {
-            var home = Home.Panel();
+            const string button = "safearea/RightPanel/layout/btn_challange";
+            Assert.True(Home.Panel().transform.Find(button).gameObject.activeSelf);
             var challenge = GContext.container.Resolve<FishingChallengeCenter>();
-            Home.Press(home, "safearea/RightPanel/layout/btn_challange", () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
+            int played = challenge.challengeData.number;
+            challenge.challengeData.number = challenge.challengeMatchConfig.DailyTimes;
+            Catch();
+            Assert.False(Home.Panel().transform.Find(button).gameObject.activeSelf);
+            challenge.challengeData.number = played;
+            Catch();
+
+            var home = Home.Panel();
+            Home.Press(home, button, () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
             Home.Press(UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>(), "root/btn_enter/btn_green",
                 () => UnityEngine.Object.FindObjectOfType<EventChallangePanel>() != null);
             Assert.Equal(1, challenge.ChallengeState());
+            Assert.Equal(played + 1, challenge.challengeData.number);
             Assert.Equal(101, challenge.challengeData.mapId);
             Assert.Equal(9, challenge.challengeData.robotAccountList.Count);
             var panel = UnityEngine.Object.FindObjectOfType<EventChallangePanel>();
@@ -62,7 +73,7 @@ namespace Fishing.Tests
             int score = challenge.challengeData.score;
             Assert.True(score > 0, "the catch added no points");
             // Back home, the challenge's button fills its stage bar to the score.
-            var bar = Home.Panel().transform.Find("safearea/RightPanel/layout/btn_challange/reward/bg_bar/bar").GetComponent<Image>();
+            var bar = Home.Panel().transform.Find(button + "/reward/bg_bar/bar").GetComponent<Image>();
             Assert.True(Session.RunUntil(() => Mathf.Approximately(bar.fillAmount, score / 100f)), "the home button does not show the score");
         }
 
@@ -206,7 +217,7 @@ namespace Fishing.Tests
             Assert.True(lobby.transform.Find("root/MiddlePanel").gameObject.activeSelf);
             Assert.False(lobby.transform.Find("root/matchingPanel").gameObject.activeSelf);
             Assert.Equal(0, events.GetDuelTickets());
-            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null);
+            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null && UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
 
         /// <summary>
