@@ -38,20 +38,31 @@ namespace Fishing.Tests
         private static TMPro.TMP_Text Text(Component screen, string path) => screen.transform.Find(path).GetComponent<TMPro.TMP_Text>();
 
         /// <summary>
-        /// The challenge (event 320): its home button offers the match on a map of the player's (101); the entry's
-        /// button matches the player with nine robots and moves to the challenge act, whose panel shows the first
-        /// stage's score (0/100) and whose enter button goes home to fish on that map; a catch there adds its points
-        /// to the score, which the challenge's home button shows on its stage bar.
+        /// The challenge (event 320): with the day's three matches played (and none running) the home panel, as it comes
+        /// back after a catch, offers no match: its challenge button is hidden. On a new day it is shown again, and it offers
+        /// the match on a map of the player's (101); the entry's button matches the player with nine robots and moves to the
+        /// challenge act, whose panel shows the first stage's score (0/100) and whose enter button goes home to fish on that
+        /// map; a catch there adds its points to the score, which the challenge's home button shows on its stage bar.
         /// </summary>
         [Fact]
         public void AChallengeCountsTheCatchesOnItsMap()
         {
-            var home = Home.Panel();
+            const string button = "safearea/RightPanel/layout/btn_challange";
+            Assert.True(Home.Panel().transform.Find(button).gameObject.activeSelf);
             var challenge = GContext.container.Resolve<FishingChallengeCenter>();
-            Home.Press(home, "safearea/RightPanel/layout/btn_challange", () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
+            int played = challenge.challengeData.number;
+            challenge.challengeData.number = challenge.challengeMatchConfig.DailyTimes;
+            Catch();
+            Assert.False(Home.Panel().transform.Find(button).gameObject.activeSelf);
+            challenge.challengeData.number = played;
+            Catch();
+
+            var home = Home.Panel();
+            Home.Press(home, button, () => UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>() != null);
             Home.Press(UnityEngine.Object.FindObjectOfType<EventChallangeFacePopupPanel>(), "root/btn_enter/btn_green",
                 () => UnityEngine.Object.FindObjectOfType<EventChallangePanel>() != null);
             Assert.Equal(1, challenge.ChallengeState());
+            Assert.Equal(played + 1, challenge.challengeData.number);
             Assert.Equal(101, challenge.challengeData.mapId);
             Assert.Equal(9, challenge.challengeData.robotAccountList.Count);
             var panel = UnityEngine.Object.FindObjectOfType<EventChallangePanel>();
@@ -62,7 +73,7 @@ namespace Fishing.Tests
             int score = challenge.challengeData.score;
             Assert.True(score > 0, "the catch added no points");
             // Back home, the challenge's button fills its stage bar to the score.
-            var bar = Home.Panel().transform.Find("safearea/RightPanel/layout/btn_challange/reward/bg_bar/bar").GetComponent<Image>();
+            var bar = Home.Panel().transform.Find(button + "/reward/bg_bar/bar").GetComponent<Image>();
             Assert.True(Session.RunUntil(() => Mathf.Approximately(bar.fillAmount, score / 100f)), "the home button does not show the score");
         }
 
@@ -206,7 +217,7 @@ namespace Fishing.Tests
             Assert.True(lobby.transform.Find("root/MiddlePanel").gameObject.activeSelf);
             Assert.False(lobby.transform.Find("root/matchingPanel").gameObject.activeSelf);
             Assert.Equal(0, events.GetDuelTickets());
-            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null);
+            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null && UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
 
         /// <summary>
@@ -241,7 +252,8 @@ namespace Fishing.Tests
         /// <summary>
         /// The drill (event 326): its entry (view data: EventBreakEntranceButton) enters the drill act, whose panel shows
         /// the event's ten welcome tickets and each tunnel's gem task (0/2); drilling the first tunnel takes its ticket,
-        /// counts its gem to the task and grants its block of 50 coins, which the act's stash shows when it ends. A drill
+        /// counts its gem to the task, whose bar shows it once the drill breaks the gem's block (1/2), and grants its block
+        /// of 50 coins, which the act's stash shows when it ends. A drill
         /// without tickets is refused and offers the chain pack.
         /// </summary>
         [Fact]
@@ -260,6 +272,8 @@ namespace Fishing.Tests
             Assert.Equal("9", Text(panel, "textTicketCount").text);
             Assert.Equal(1, drill.TaskInfoList[0].CurrentGemProgress);
             Assert.Equal(gold + 50, player.gold);
+            // The drill reaches the block that dropped into the tunnel and breaks it: its gem flies to the task's bar.
+            Assert.True(Session.RunUntil(() => Text(panel, "root/task1/textProgress").text == "1/2"), "the task bar does not show the gem");
 
             // Without tickets the drill is refused, and the chain pack is offered.
             drill.AddTicket(-drill.TicketCount);
