@@ -27,6 +27,8 @@ public abstract class BaseEventPackData : IEventPackData
     public int RedirectID => _data.redirectID;
     public int PurchaseCount => _data.purchaseCount;
     public int MaxPurchaseCount => Epm[RedirectID].MaxCount;
+    /// <summary>The player's pay level when the round began, which picks the pack list.</summary>
+    public int VIPLevel => _data.VIPLvlWhenEventActivate;
 
     public TimeSpan RemainingTime =>
         CurrentEventID == 0 ? TimeSpan.Zero : GContext.container.Resolve<FishingEventData>().GetEventEndTime(CurrentEventID) - ZZTimeHelper.UtcNow().UtcNowOffset();

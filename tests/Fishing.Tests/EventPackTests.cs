@@ -340,6 +340,79 @@ namespace Fishing.Tests
             Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPiggyBankPopupPanel));
         }
 
+        /// <summary>
+        /// The "choose one of three" pack (event 319, pack type 1) is on for a new player: the home panel's gift button
+        /// opens its pack (tbpack 3101: 50 gems) at its store price, one buy of one left; the buy comes back unpaid and the
+        /// offer stays, unbought.
+        /// </summary>
+        [Fact]
+        public void TheChooseOneOfThreePackOffersItsPackAndStaysUnbought()
+        {
+            var home = Home.Panel();
+            var pack = GContext.container.Resolve<EventPackData>();
+            Assert.Equal(319, pack.CurrentEventID);
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift9", () => Object.FindObjectOfType<GiftPopupPanel_9>() != null);
+            var panel = Object.FindObjectOfType<GiftPopupPanel_9>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$0.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.Equal("x50", panel.transform.Find("root/reward_3/gift1").GetComponent<RewardItemNew>().text_num.text);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, pack.PurchaseCount);
+            Assert.True(UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_9));
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_9));
+        }
+
+        /// <summary>
+        /// The collecting target's pack (tbcollectingtargetinit's TriggerPackID: tbeventpackmanager 3108, tbpack 3101): the
+        /// home panel's target gift button opens it at its store price; the buy comes back unpaid, so no pack is counted.
+        /// </summary>
+        [Fact]
+        public void TheCollectingTargetsPackIsOfferedAndStaysUnbought()
+        {
+            var home = Home.Panel();
+            var events = GContext.container.Resolve<FishingEventData>();
+            Home.Press(home, "safearea/LeftPanel/layout/btn_gift7", () => Object.FindObjectOfType<GiftPopupPanel_7>() != null);
+            var panel = Object.FindObjectOfType<GiftPopupPanel_7>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("US$0.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.Equal("x50", panel.transform.Find("root/reward_3/gift1").GetComponent<RewardItemNew>().text_num.text);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, events.GetCollectingTargetCount());
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftPopupPanel_7));
+        }
+
+        /// <summary>
+        /// The bargain (event 3110, pack type 3; tbspecialpack row 3104) starts when its fish is caught (item 3107 of sub-type
+        /// 21, from the fixed fish list as the piggy bank's): the catch's panel leads home and the bargain's pop-up follows with
+        /// its first 10 tokens toward the next discount's 1000 and its pack (50 gems) at the undiscounted price; the buy comes
+        /// back unpaid; the home panel's bargain button opens it again.
+        /// </summary>
+        [Fact]
+        public void ABargainFishStartsTheBargainOffer()
+        {
+            Home.Panel();
+            var bargain = GContext.container.Resolve<BargainPackData>();
+            Assert.Equal(3110, bargain.CurrentEventID);
+            CatchGameTests.Catch(3107);
+            Assert.True(Session.RunUntil(() => bargain.IsPackActivated), "the catch did not start the bargain");
+            var reward = Object.FindObjectOfType<FishingRewardPanel>();
+            Home.Press(reward, "root_target/reward/btn_play/btn_green", () => Object.FindObjectOfType<GiftBargainPopupPanel>() != null);
+            var panel = Object.FindObjectOfType<GiftBargainPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.Equal("10/1000", panel.transform.Find("root/bg_bar/text_progress").GetComponent<TMP_Text>().text);
+            Assert.Equal("US$9.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
+            Assert.Equal("x50", panel.transform.Find("root/reward/gift1").GetComponent<RewardItemNew>().text_num.text);
+
+            Home.Press(panel, "root/btn_buy/btn_green");
+            Assert.Equal(0, bargain.PurchaseCount);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.GiftBargainPopupPanel));
+            Home.Press(Home.Panel(), "safearea/LeftPanel/layout/btn_gift_bargain", () => Object.FindObjectOfType<GiftBargainPopupPanel>() != null);
+            Home.Press(Object.FindObjectOfType<GiftBargainPopupPanel>(), "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel)
+                && !UIManager.Instance.IsShowingUI(UITypes.GiftBargainPopupPanel));
+        }
+
         /// <summary>A fish caught from the home panel's play button (the draw button held until the catch), then back home.</summary>
         private static void Catch(HomePanel home)
         {

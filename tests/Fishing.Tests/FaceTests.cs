@@ -17,12 +17,13 @@ namespace Fishing.Tests
         public void TheHomePanelShowsTheAlbumThenTheDailyTasks()
         {
             Home.Panel();
-            // The gift pop-ups come first, lowest pack type first: the Black Friday coupon, the rod selection, the custom
-            // selection, the 1A1 and the 1A2 packs (EventPackTests opens each from its home button; closing one there moves
-            // the queue on).
+            // The gift pop-ups come first, lowest pack type first: the Black Friday coupon, the choose-one-of-three pack, the
+            // rod selection, the custom selection, the 1A1 and the 1A2 packs (EventPackTests opens each from its home button;
+            // closing one there moves the queue on).
             var gifts = new (UIType ui, System.Func<UnityEngine.Component> panel, string close)[]
             {
                 (UITypes.BlackFridayPopupPanel, () => UnityEngine.Object.FindObjectOfType<BlackFridayCouponPopupPanel>(), "btnClose"),
+                (UITypes.GiftPopupPanel_9, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_9>(), "root/btn_close"),
                 (UITypes.GiftRodSelectionPopupPanel, () => UnityEngine.Object.FindObjectOfType<GiftRodSelectionPopupPanel>(), "root/btn_close"),
                 (UITypes.GiftSelectionPanel, () => UnityEngine.Object.FindObjectOfType<GiftSelectionPackPanel>(), "root/btn_close"),
                 (UITypes.GiftPopupPanel_10, () => UnityEngine.Object.FindObjectOfType<GiftPopupPanel_10_sub>(), "btn_close"),
