@@ -169,8 +169,8 @@ namespace Fishing.Tests
         /// stake (5/1) and the player's 100 trophies; the match button matches a robot and loads the duel act on the
         /// drawn map (101), taking a ticket. There a catch scores its points; when the duel's time is up the robot,
         /// which lands every fish of its two, has more, and the result shows the loss: the trophies drop by the tier's
-        /// 10, which the lobby shows again when its claim button leads back; its shop lists the duel tokens' offers. A
-        /// match without tickets is refused.
+        /// 10, which the lobby shows again when its claim button leads back; its shop lists the duel tokens' offers and its
+        /// tiers pop-up the seven tiers (tbeventsolomain). A match without tickets is refused; the close button goes home.
         /// </summary>
         [Fact]
         public void ADuelTakesATicketAndScoresTrophies()
@@ -181,6 +181,13 @@ namespace Fishing.Tests
             var lobby = UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>();
             Assert.True(Session.RunUntil(() => Text(lobby, "root/MiddlePanel/icon_ticket/text_num").text == "5/1"), "the lobby does not show the tickets");
             Assert.Equal("100", Text(lobby, "root/MiddlePanel/rank/bg_bar/text_progress").text);
+            // The tiers pop-up lists the seven tiers from their lowest trophies and opens on the player's (tier 1).
+            Home.Press(lobby, "root/MiddlePanel/rank/text_rank/btn_questionmark", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelRankPopupPanel>() != null);
+            var tiers = Home.Shown<EventFishingDuelRankPopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Assert.True(tiers.transform.Find("root/rank1/btn_green/selected").gameObject.activeSelf);
+            Assert.Equal("2000", Text(tiers, "root/rank7/btn_green/text_point").text);
+            Home.Press(tiers, "btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelRankPopupPanel>() == null);
 
             Home.Press(lobby, "root/MiddlePanel/btn_confirm/btn_green", () => UnityEngine.Object.FindObjectOfType<FishingDuelAct>() != null);
             Assert.Equal(4, events.duelData.tickets);
@@ -217,7 +224,10 @@ namespace Fishing.Tests
             Assert.True(lobby.transform.Find("root/MiddlePanel").gameObject.activeSelf);
             Assert.False(lobby.transform.Find("root/matchingPanel").gameObject.activeSelf);
             Assert.Equal(0, events.GetDuelTickets());
-            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null && UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            // The close button gives up the duel's manager and brings the home panel back up, its script alive and shown.
+            Home.Press(lobby, "root/btn_close", () => UnityEngine.Object.FindObjectOfType<EventFishingDuelPanel>() == null && UIManager.Instance.IsShowingUI(UITypes.HomePanel)
+                && UnityEngine.Object.FindObjectOfType<HomePanel>()?.gameObject.activeInHierarchy == true);
+            Assert.Null(GContext.container.Resolve<FishingDuelManager>());
         }
 
         /// <summary>
