@@ -487,7 +487,7 @@ namespace Rpg.Tests
         [InlineData(20, 77, 10007, "击败副本中的怪物获得宠物材料")]
         public void AMountainsEntranceEntersItsMap(int type, int modId, int map, string rule)
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
+            RpgServer server = Open(modId);
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => (ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type) as MaterialDungeonInfo)?.Layer > 0));
             int layer = ((MaterialDungeonInfo)ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(type)).Layer;
@@ -498,6 +498,7 @@ namespace Rpg.Tests
             Press("EntranceBtn", page.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == 1 && r.Body.SequenceEqual(new[] { (byte)layer }))));
             EntersMap(server, map, rule);
+            NoExceptions();
         }
 
         /// <summary>
