@@ -76,9 +76,9 @@ namespace Rpg.Tests
         /// With every system open and the modules of 天道 started on the stand-in's answers, the main view's 天道
         /// entry opens the 天道 window, whose button of that name opens the window of its part.
         /// </summary>
-        private static T Heaven<T>(string button) where T : HotUpdate.Play.Window, new()
+        private T Heaven<T>(string button) where T : HotUpdate.Play.Window, new()
         {
-            FeatureWindowTests2.AllSystemsOpen(600, 53, 70, 75, 63, 58);
+            Open(53, 70, 75, 63, 58);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("天道法则") != null
                 && new[] { 33, 34, 54, 90, 91 }.All(id => SystemOpener.Ins.GetSystemEnterBySystemId(id).Initialized)));
             Press("天道法则");
@@ -204,6 +204,7 @@ namespace Rpg.Tests
             Text level = window.Transform.Find("MainArea/show_group/level_bg_img/level_txt").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => level.text == "1" && FeatureWindowTests2.Entry("upgrade_btn", window.Transform) != null));
             LeaveHeaven(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -244,7 +245,7 @@ namespace Rpg.Tests
         [Fact]
         public void AMeditationStartShowsThePlaysTheServerLeaves()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 75);
+            RpgServer server = Open(75);
             server.Send(RpgStart.Account, 75, 9, 3, 0L);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
             MeditationWindow window = Heaven<MeditationWindow>("Meditation");
@@ -256,6 +257,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 75, 2, 2, 0L);
             Assert.True(RpgStart.RunUntil(() => plays.text == "2/5"));
             LeaveHeaven(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -276,6 +278,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 63, 2, 1, ServerTime.Ins.Time + 60000);
             Assert.True(RpgStart.RunUntil(() => window.Transform.Find("BotContainer/Tip_Des/CultivatIng").gameObject.activeInHierarchy));
             LeaveHeaven(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -322,7 +325,7 @@ namespace Rpg.Tests
         [Fact]
         public void AMeridianPointRaisedShowsItsAttack()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, MeridianCMD.MOD_ID);
+            RpgServer server = Open(MeridianCMD.MOD_ID);
             Bag(server, 1001, 10);
             Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("经脉-洗炼") != null));
             Press("经脉-洗炼");
@@ -339,6 +342,7 @@ namespace Rpg.Tests
             window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
             View<MeridianStoneView>();
             FeatureWindowTests2.Back(window);
+            NoExceptions();
         }
 
         /// <summary>
@@ -409,14 +413,34 @@ namespace Rpg.Tests
             NoExceptions();
         }
 
-        /// <summary>The main view's left top entry of 御神宠 opens its window.</summary>
+        /// <summary>
+        /// 御神宠 (120, the wild land): on the server's wild land (87/0: the post of its one chapter, savageLandPost row 0,
+        /// open and its prize unclaimed), the main view's 御神宠 entry opens the wild land's map, whose chapter opens its
+        /// posts; the post's prize asks for it (87/3: scene 0, post 0), and the server's claim (87/6) shows it claimed
+        /// and, once the windows are closed, its prize (one of item 1).
+        /// </summary>
         [Fact]
-        public void TheGuardianPetEntryOpensItsWindow()
+        public void AWildLandPostPrizeClaimedShowsItClaimed()
         {
-            FeatureWindowTests2.AllSystemsOpen(600);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("御神宠") != null));
+            RpgServer server = Open(87);
+            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto(), 0, 0, 0, new byte[0], new byte[] { 1 }, new byte[0]);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.GetChapterBySceneId(0).IsOpen && FeatureWindowTests2.Entry("御神宠") != null));
             Press("御神宠");
-            FeatureWindowTests2.Back(Window<SavageLandWindow>());
+            SavageLandWindow window = Window<SavageLandWindow>();
+            Press("SavageLandChapter0", window.Transform);
+            SavageLandPostWindow posts = Window<SavageLandPostWindow>();
+            Transform post = posts.Transform.GetComponentsInChildren<Transform>().First(t => t.name == "SavageLandPostItem0");
+            Assert.False(post.Find("prize/prize_mask").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            Press("prize", post);
+            Assert.True(Asked(server, asked, 87, 3));
+            Assert.Equal(new byte[] { 0, 0 }, server.Received.Last(r => r.ModId == 87 && r.MessageId == 3).Body);
+            server.Send(RpgStart.Account, 87, 6, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => post.Find("prize/prize_mask").gameObject.activeSelf));
+            FeatureWindowTests2.Back(posts);
+            FeatureWindowTests2.Back(window);
+            PrizeShown("1");
+            NoExceptions();
         }
 
         /// <summary>
@@ -564,7 +588,7 @@ namespace Rpg.Tests
         [Fact]
         public void AnElementsChallengeEntersItsMap()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 56);
+            RpgServer server = Open(56);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetWuXingDungeonInfo(1) != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             DungeonWuxingWindow window = Mountain<DungeonWuxingWindow>(DungeonType.Wuxing);
             Assert.Equal("金之境", window.Transform.Find("MainArea/Container/WuxingGroup/Wuxing/Name").GetComponent<Text>().text);
@@ -576,6 +600,7 @@ namespace Rpg.Tests
             Press("ChallengeBtn", team.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 56 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
             EntersMap(server, 9001, "挑战五行之山的首领");
+            NoExceptions();
         }
 
         /// <summary>
@@ -616,7 +641,7 @@ namespace Rpg.Tests
         [Fact]
         public void ACultSignInShowsItsPrize()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+            RpgServer server = Open(GuildCMD.MOD_ID);
             GuildMainWindow guild = Guild(server);
             int asked = server.Received.Count;
             Press("GuildDailyBtn", guild.Transform);
@@ -635,6 +660,7 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(guild);
             PrizeShown("100");
             LeaveGuild(server);
+            NoExceptions();
         }
 
         /// <summary>In the guild the guild job made, the guild window's button of that name opens its window.</summary>
