@@ -763,5 +763,64 @@ namespace Rpg.Tests
             EntranceOver(server);
             NoExceptions();
         }
+
+        /// <summary>
+        /// The growth targets (system 123): with the server's sword 4001 worn in slot 0 (5/22: no target
+        /// lit), the entrance's item opens the targets window on its first target (the sword's group 1);
+        /// the sword's slot sends its light (5/20), and the server's answer (5/45: group 1, slot 0) lights it.
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheGrowthTargetsAndLightsTheWornSword()
+        {
+            RpgServer server = Open();
+            var worn = new EquipsProto();
+            worn.Idx.Add(0);
+            worn.Equip.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto() });
+            server.Send(RpgStart.Account, 5, 22, worn);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetEquipWearItemByIdx(0)?.itemId == 4001));
+            Enter(server, SystemId.Creat_Targe);
+            TargetEquipSuitMainWindow window = Window<TargetEquipSuitMainWindow>();
+            Transform slots = window.Transform.Find("TabInfo/Equip");
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("Item", slots);
+            Assert.True(Sent(server, asked, ItemCMD.MOD_ID, ItemCMD.C2S_EQUIP_TARGET_ACTIVE));
+            server.Send(RpgStart.Account, ItemCMD.MOD_ID, ItemCMD.S2C_EQUIP_TARGET_ACTIVE_OK, 1, 0);
+            Assert.True(RpgStart.RunUntil(() => !slots.Find("Item/mash").gameObject.activeSelf));
+            FeatureWindowTests2.Back(window);
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The first charge (system 88): its main-view icon (left top) opens the first charge window on
+        /// the stand-in's first pack (35/0: 6 yuan, 100 of item 1), priced; its buy button pays nothing (no
+        /// payment kit: the pack stays unbought). With the server's data (35/0: the pack bought now) its
+        /// button claims the day's prize (35/1), and the server's answer (35/2) is shown as the prize.
+        /// </summary>
+        [Fact]
+        public void TheFirstChargeIconShowsThePackAndClaimsItOnceBought()
+        {
+            RpgServer server = Open();
+            Press("首充界面");
+            ChargeFirstWindow window = Window<ChargeFirstWindow>();
+            Text price = window.Transform.Find("MainArea/BuyBtn/BuyTxt").GetComponent<Text>();
+            Assert.Equal("￥6", price.text);
+            Assert.Equal("100", TextAt(window.Transform, "MainArea/RewardPanel1/RewardGroupContent/Item1/InfoGroup/NumTxt"));
+            Press("BuyBtn", window.Transform);
+            Assert.False(ChargeFirstData.Ins.GetInfo(1).HasBuy);
+            NoExceptions();
+            var bought = new ChargeFirstsProto();
+            bought.Proto.Add(new ChargeFirstProto { Id = 1, Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+            server.Send(RpgStart.Account, 35, 0, bought, 0);
+            Assert.True(RpgStart.RunUntil(() => price.text != "￥6"));
+            int asked = server.Received.Count;
+            Press("BuyBtn", window.Transform);
+            Assert.True(Sent(server, asked, 35, 1));
+            server.Send(RpgStart.Account, 35, 2, 1, Prize(1, 100), 1, 0);
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(PrizeShown("100"));
+            NoExceptions();
+        }
     }
 }

@@ -348,7 +348,9 @@ namespace Rpg.Tests
             ActorMainWindow window = Window<ActorMainWindow>();
             Text slot = window.Transform.Find("MainArea/TopContainer/EquipTeam").GetChild(0).Find("level").GetComponent<Text>();
             Assert.Equal("+1", slot.text);
-            var spare = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().First(c => c.Data != null);
+            // the bag's spare (a piece worn by an earlier 5/22 stays in the bag data's equip list, listed too)
+            var spare = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate()
+                .First(c => (c.Data as ItemEntity)?.stashType == StashType.Bag);
             Assert.Equal("+2", spare.Transform.Find("Info/level").GetComponent<Text>().text);
             Press("PrizeIcon", spare.Transform);
             NewEquipTipWindow tip = Window<NewEquipTipWindow>();
