@@ -26,6 +26,7 @@ public class EventPartnerData
     private EventPartnerPlayfabData _playfabData = new EventPartnerPlayfabData();
     private Dictionary<string, int> _buildEventBuffer = new Dictionary<string, int>();
     private MetaData _data;
+    private readonly UniRx.CompositeDisposable _rtEvents = new UniRx.CompositeDisposable();
     
     public List<Component> Components;
     public PlayerPreferenceCache Cache;
@@ -267,9 +268,10 @@ public class EventPartnerData
                 return;
         }
         
-        // Subscribe Realtime events
-        _rtService.OnEvent<EventBuildPartnerEvt>(OnPartnerChange);
-        _rtService.OnEvent<EventBuildScoreEvt>(OnPartnerBuild);
+        // Subscribe Realtime events: each load replaces the last load's subscriptions, so that an event is handled once
+        _rtEvents.Clear();
+        _rtEvents.Add(_rtService.OnEvent<EventBuildPartnerEvt>(OnPartnerChange));
+        _rtEvents.Add(_rtService.OnEvent<EventBuildScoreEvt>(OnPartnerBuild));
 
         // Register UI type
         UITypes.EventPartnerPanel.SetType(MainPanelUrl);

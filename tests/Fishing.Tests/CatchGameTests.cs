@@ -157,7 +157,7 @@ namespace Fishing.Tests
         /// <summary>
         /// The partner event (event 331, fishbowl 3301): the home panel's fishbowl button opens it on its main page of four
         /// parts; an empty partner slot offers the recommended partners, robots as the server recommends no player, and the
-        /// invite of one pairs it to the first slot (the server's add-bot). With a ticket (item 3303, given as the game gives
+        /// invite of one pairs it to the first free slot (the server's add-bot). With a ticket (item 3303, given as the game gives
         /// it, which the server counts too) the slot's build page spins the wheel: the ticket is spent (the server's build)
         /// and the player's share of the slot's score rises by the wheel's 2 points, as the page shows. Closing the build
         /// page, then the main page, leads home.
@@ -170,13 +170,15 @@ namespace Fishing.Tests
             Assert.True(Session.RunUntil(() => partner.IsEventActivated), "the partner event is not on");
             Home.Press(home, "safearea/RightPanel/layout/btn_fishbowl/btn", () => Object.FindObjectOfType<EventPartnerPanel>() != null);
             var panel = Object.FindObjectOfType<EventPartnerPanel>();
-            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() != null);
+            // The first free slot (another test's partner may hold one) offers the partners and takes the robot.
+            int slot = partner.Components.FindIndex(c => !c.IsMatched);
+            Home.Press(panel, "mainPanel/slot" + (slot + 1), () => Object.FindObjectOfType<EventPartnerInvitationPanel>() != null);
             var invitations = Object.FindObjectOfType<EventPartnerInvitationPanel>();
             EventPartnerScrollViewItem robot = null;
             Assert.True(Session.RunUntil(() => (robot = System.Array.Find(invitations.GetComponentsInChildren<EventPartnerScrollViewItem>(),
                 item => item.gameObject.activeInHierarchy && item.transform.parent != invitations.transform)) != null), "no robot offered");
-            Home.Press(robot, robot.btnYes.name, () => partner.Components[0].IsMatched);
-            Assert.True(partner.Components[0].IsPartnerRobot);
+            Home.Press(robot, robot.btnYes.name, () => partner.Components[slot].IsMatched);
+            Assert.True(partner.Components[slot].IsPartnerRobot);
             Home.Press(invitations, "btnClose", () => Object.FindObjectOfType<EventPartnerInvitationPanel>() == null);
 
             // The welcome tickets are not the player's here: the event's data loads twice at the start, and the second
@@ -184,13 +186,63 @@ namespace Fishing.Tests
             GContext.container.Resolve<PlayerItemData>().AddItemCount(3303, 1);
             Assert.True(Session.RunUntil(() => partner.TicketCount > 0), "no ticket");
             int tickets = partner.TicketCount;
-            Home.Press(panel, "mainPanel/slot1", () => Object.FindObjectOfType<EventPartnerBuildPanel>()?.gameObject.activeInHierarchy == true);
+            Home.Press(panel, "mainPanel/slot" + (slot + 1), () => Object.FindObjectOfType<EventPartnerBuildPanel>()?.gameObject.activeInHierarchy == true);
             var build = Object.FindObjectOfType<EventPartnerBuildPanel>();
-            Home.Press(build, "btnPlay", () => partner.Components[0].ScoreSelf == 2);
+            Home.Press(build, "btnPlay", () => partner.Components[slot].ScoreSelf == 2);
             Assert.Equal(tickets - 1, partner.TicketCount);
             Assert.True(Session.RunUntil(() => !build.transform.Find("maskGo").gameObject.activeSelf), "the wheel did not stop");
             Assert.Equal("2", build.transform.Find("textScoreSelf").GetComponent<TMPro.TMP_Text>().text);
             Home.Press(panel, "btnClose", () => panel.transform.Find("mainPanel").gameObject.activeSelf);
+            Home.Press(panel, "btnClose", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        /// <summary>
+        /// The partner event between two players: two other players invite the player (eventpartner/invite, as their games
+        /// send it), and the hub tells the player's game of each. The fishbowl's main page then shows its requests' button,
+        /// whose panel lists both: the player refuses one (refuse) and accepts the other (accept), whom the server then
+        /// pairs with the player in a free slot of both, as the player's event and the other player's detail show; the
+        /// refused player's invitation is gone from that player's detail. The panel closes with no request left.
+        /// </summary>
+        [Fact]
+        public void ThePartnerEventPairsTwoPlayersByInviteAndAccept()
+        {
+            var home = Home.Panel();
+            var partner = GContext.container.Resolve<EventPartnerData>();
+            Assert.True(Session.RunUntil(() => partner.IsEventActivated), "the partner event is not on");
+            string me = GContext.container.Resolve<game.IUserService>().UserId;
+            string server = GContext.container.Resolve<IConfig>().Get("EventApiURL", "");
+            var accepted = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(server) };
+            var refused = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(server) };
+            Newtonsoft.Json.Linq.JObject Post(System.Net.Http.HttpClient other, string route, object body) => Newtonsoft.Json.Linq.JObject.Parse(
+                other.PostAsync(route, new System.Net.Http.StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body))).Result.Content.ReadAsStringAsync().Result);
+            Post(accepted, "account/Login", new { playerId = "33AC0000000000A1" });
+            Post(refused, "account/Login", new { playerId = "33RF0000000000A2" });
+            Assert.Equal(0, (int)Post(accepted, "eventpartner/invite", new { PartnerId = me })["State"]);
+            Assert.Equal(0, (int)Post(refused, "eventpartner/invite", new { PartnerId = me })["State"]);
+            Assert.True(Session.RunUntil(() => partner.RequestPartners.Contains("33AC0000000000A1") && partner.RequestPartners.Contains("33RF0000000000A2")), "the invitations did not arrive");
+
+            Home.Press(home, "safearea/RightPanel/layout/btn_fishbowl/btn", () => Object.FindObjectOfType<EventPartnerPanel>() != null);
+            var panel = Object.FindObjectOfType<EventPartnerPanel>();
+            Home.Press(panel, "mainPanel/application/btn_application", () => Object.FindObjectOfType<EventPartnerInvitedPanel>() != null);
+            var requests = Object.FindObjectOfType<EventPartnerInvitedPanel>();
+            // Each request's row shows the inviter's name (the default name of its id); the rows come one at a time.
+            EventPartnerScrollViewItem Row(string id)
+            {
+                EventPartnerScrollViewItem row = null;
+                Assert.True(Session.RunUntil(() => (row = System.Array.Find(requests.GetComponentsInChildren<EventPartnerScrollViewItem>(),
+                    item => item.transform.parent != requests.transform && item.textName.text == "Angler#" + id.Substring(0, 5))) != null), id + " is not listed");
+                return row;
+            }
+            var row = Row("33AC0000000000A1");
+            Home.Press(row, row.btnYes.name, () => partner.Components.Exists(c => c.PartnerId == "33AC0000000000A1"));
+            int slot = partner.Components.FindIndex(c => c.PartnerId == "33AC0000000000A1");
+            Assert.Equal(me, (string)Post(accepted, "eventpartner/detail", new { })["Info"]["Partners"][slot.ToString()]);
+            row = Row("33RF0000000000A2");
+            Home.Press(row, row.btnNo.name, () => Object.FindObjectOfType<EventPartnerInvitedPanel>() == null);
+            Assert.Empty(Post(refused, "eventpartner/detail", new { })["Info"]["InvitePartners"]);
+            Assert.Empty(partner.RequestPartners);
+            accepted.Dispose();
+            refused.Dispose();
             Home.Press(panel, "btnClose", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
         }
     }
