@@ -186,7 +186,9 @@ namespace FishingServer
                     return JsonConvert.SerializeObject(new
                     {
                         State = 0,
-                        Players = accounts.Values.Where(a => !exclude.Contains(a.playerId) && Level(a) >= (int)req["MinLevel"] && Level(a) <= (int)req["MaxLevel"]).Select(PlayerInfo),
+                        // The other players in the level range; a bound the game leaves unset (null) bounds nothing.
+                        Players = accounts.Values.Where(a => a != me && !exclude.Contains(a.playerId) && Level(a) >= ((int?)req["MinLevel"] ?? 0)
+                            && Level(a) <= ((int?)req["MaxLevel"] ?? int.MaxValue)).Select(PlayerInfo),
                     });
                 case "club/CreateClub":
                     if (me.club != null)
