@@ -97,7 +97,8 @@ namespace Fishing.Tests
         /// The airdrop: the home panel's multiplier button (opened by event 330) sets the cast to x2, whose energy row drops
         /// airdrop 2 (tbairdrop: always, its one drop); after a catch the reward panel's button calls the plane in, the
         /// airdrop panel offers its claim, and the claim pays the crate's 500 coins (drop 3304) before the fishing goes on at
-        /// home. The multiplier button (the highest multiplier's) then goes back to x1.
+        /// home. The bar's question mark shows the airdrop's row (x2); the multiplier button (the highest multiplier's) then
+        /// goes back to x1.
         /// </summary>
         [Fact]
         public void AnAirdropFallsAfterACatchAtTheHigherMultiplier()
@@ -114,6 +115,10 @@ namespace Fishing.Tests
             ulong gold = player.gold;
             Home.Press(airdrop, "receive/btn_play/btn_green", () => player.gold == gold + 500);
             home = Home.Panel();
+            Home.Press(home, "DownMiddlePanel/bar/btn_questionmark", () => Object.FindObjectOfType<AirdropBetInfoPopupPanel>() != null);
+            var info = Object.FindObjectOfType<AirdropBetInfoPopupPanel>();
+            Assert.Equal("x2", info.transform.Find("root/content/content1").GetComponent<AirdropIntroItem>().text_num.text);
+            Home.Press(info, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.AirdropBetInfoPopupPanel));
             Home.Press(home, "DownMiddlePanel/btn_play/beilv_max", () => player.GetMagnification() == 1);
         }
 
