@@ -109,8 +109,10 @@ namespace Fishing.Tests
         }
 
         /// <summary>
-        /// The rod selection pack (event 313): the home panel's button opens its offer, the pack's drop (50 gems) at its
-        /// store price, one buy of one left; the buy comes back unpaid and the offer stays, unbought.
+        /// The rod selection pack (event 313): the home panel's button opens its offer, the pack's drop (50 gems) and the
+        /// first of its rods (drop 3110: items 3103, 3109 and 3110, each rod 1) at its store price; the reward's button opens
+        /// the three rods, and a tap on the second and the confirm make it the pack's rod. The buy comes back unpaid and the
+        /// offer stays, unbought.
         /// </summary>
         [Fact]
         public void TheRodSelectionPackOffersItsRewardAndStaysUnbought()
@@ -122,7 +124,16 @@ namespace Fishing.Tests
             Session.RunUntil(() => false, 5);
             Assert.Equal("US$2.99", panel.transform.Find("root/btn_buy/btn_green/Ani_Container/p_text").GetComponent<TMP_Text>().text);
             Assert.Equal("x50", panel.transform.Find("root/reward_4/gift1").GetComponent<RewardItemNew>().text_num.text);
-            Assert.False(panel.transform.Find("root/reward_4/gift2").gameObject.activeSelf);
+            Assert.Equal(3103, panel.transform.Find("root/reward_4/gift2").GetComponentInChildren<RewardItemNew>().id);
+
+            Home.Press(panel, "root/reward_4/gift1/btn_selection", () => Object.FindObjectOfType<GiftRodSelectePopupPanel>() != null);
+            var picker = Object.FindObjectOfType<GiftRodSelectePopupPanel>();
+            Session.RunUntil(() => false, 5);
+            Touchscreen.Press(picker.transform.Find("root/Content/Item2").gameObject, new Vector2(540, 300));
+            Touchscreen.Release();
+            Home.Press(picker, "root/btn_confrim/btn_green", () => !UIManager.Instance.IsShowingUI(UITypes.GiftRodSelectePopupPanel));
+            Assert.Equal(3109, pack.RodID);
+            Assert.Equal(3109, panel.transform.Find("root/reward_4/gift2").GetComponentInChildren<RewardItemNew>().id);
 
             Home.Press(panel, "root/btn_buy/btn_green");
             Assert.Equal(0, pack.PurchaseCount);
