@@ -155,11 +155,12 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The arena shop: with the server's arena offer (6/4: 1 of item 1 for 10 of currency 5, once)
-        /// and 100 of currency 5 (2/1), the event hall's peak arena card opens the arena, whose shop
-        /// button opens the arena shop (its daily goods asked, 76/1: none), showing the offer; its buy
-        /// button sends the buy (6/0), and the server's answer (6/1: bought once) shows it sold out and,
-        /// the windows closed, its prize.
+        /// The arena shop: with the server's arena offer (6/4: 1 of item 1 for 10 of currency 5, once),
+        /// the event hall's peak arena card opens the arena, whose shop button opens the arena shop (its
+        /// daily goods asked, 76/1: none), showing the offer; its buy button, with none of currency 5,
+        /// is refused with its tip's text (lang.txt's; the currency's row names nothing); with 100 of
+        /// currency 5 (2/1) it sends the buy (6/0), and the server's answer (6/1: bought once) shows it
+        /// sold out and, the windows closed, its prize.
         /// </summary>
         [Fact]
         public void TheArenaShopBuysTheServersOffer()
@@ -167,8 +168,7 @@ namespace Rpg.Tests
             RpgServer server = Open();
             var offer = new ShopClientProto { Id = 701, ShopType = (int)ShopType.Arena, LimitCount = "1=1", CostTypes = "5=10", Prize = Prize(1, 1) };
             server.Send(RpgStart.Account, 6, 4, true, offer);
-            server.Send(RpgStart.Account, 2, 1, 5, 100L, 0);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(701) != null && BagData.Ins.GetValues(5) == 100));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(701) != null));
             Press("活动大厅");
             EventHallWindow hall = Window<EventHallWindow>();
             Press("ArenaItem3", View<ArenaMainWindow>().Transform);
@@ -179,6 +179,10 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 76, 1));
             Assert.Equal("10", TextAt(shop.Transform, "MainArea/TopContainer/TopBtn/Cost/CostNum"));
             NoExceptions();
+            Press("TopBtn", shop.Transform);
+            Assert.Equal("不足，无法购买", TextAt(View<PopStrView>().Transform, "txtbg/txttmp"));
+            server.Send(RpgStart.Account, 2, 1, 5, 100L, 0);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetValues(5) == 100));
             asked = server.Received.Count;
             Press("TopBtn", shop.Transform);
             Assert.True(Sent(server, asked, 6, 0));

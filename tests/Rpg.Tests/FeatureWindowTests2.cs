@@ -116,8 +116,8 @@ namespace Rpg.Tests
             DungeonMainWindow window = Window<DungeonMainWindow>();
             Transform silver = View<DungeonMaterialVeiw>().Transform.GetComponentsInChildren<Transform>().First(t => t.name == "DungeonItem10");
             Assert.Equal("银两副本", silver.Find("Top/Name").GetComponent<Text>().text);
-            // The free-times text is the language table's "剩余免费次数" (not held there: empty), then left/free.
-            Assert.Equal("2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
+            // The free-times text is the language table's "剩余免费次数", then left/free.
+            Assert.Equal("剩余免费次数2/<color=#524E4E>2</color>", silver.Find("Cost/FreeTxt").GetComponent<Text>().text);
             Press("DungeonItem10");
             DungeonPageWindow page = Window<DungeonPageWindow>();
             int asked = server.Received.Count;
@@ -171,8 +171,8 @@ namespace Rpg.Tests
             Press("活动大厅");
             EventHallWindow window = Window<EventHallWindow>();
             Transform legend = View<ArenaMainWindow>().Transform.Find("Container/Viewport/Content/ArenaItem3");
-            // The score label is the language table's "积分：" (not held there: empty) and the score.
-            Assert.Equal("1200", legend.Find("ScoreTxt").GetComponent<Text>().text);
+            // The score label is the language table's "积分：" and the score.
+            Assert.Equal("积分：1200", legend.Find("ScoreTxt").GetComponent<Text>().text);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == RankCMD.MOD_ID && r.MessageId == RankCMD.C2S_RANK)));
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
