@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UIExtern;
+using StandIns;
+using UnityEngine;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>The equipment window (武器, system 30), reached from its main-view entry with every system open.</summary>
+    public class EquipWindowTests : System.IDisposable
+    {
+        private readonly List<string> errors = new List<string>();
+
+        public EquipWindowTests() => Application.logMessageReceived += OnLog;
+
+        public void Dispose() => Application.logMessageReceived -= OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition + stack);
+        }
+
+        /// <summary>The equip ids of the split list's first row, left (race 1) then right (race 2).</summary>
+        private static int[] FirstRow(EquipWindow window)
+        {
+            var list = window.Transform.Find("MainArea/Container/SplitBag/SplitBagPack").GetComponent<LoopScrollCellList>();
+            return ((List<EquipInfo>)list.GetAllCellItemDelegate()[0].Data).Select(e => e.db.id).ToArray();
+        }
+
+        /// <summary>
+        /// The equip module starts on the stand-in's answer (48/0: no body equip, none activated), and the main
+        /// view's 武器 entry (the right panel's sixth) opens the window on its first tab, races 1 and 2 (equips 0 to 2
+        /// and 3 to 5, grade "B1"), in ascending order. The server activates equip 2 (48/1); the sort button turns the
+        /// list descending; the wear button asks to put equip 2 on the main team (48/4: 2, team 0), and the server's
+        /// answer (48/9: 2, team 0) shows it worn: the wear button hidden, "worn" shown.
+        /// </summary>
+        [Fact]
+        public void TheEquipWindowSortsAndWearsAnActivatedEquip()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 48);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.EQUIP).Initialized
+                && FeatureWindowTests2.Entry("武器") != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("武器");
+            EquipWindow window = FeatureWindowTests2.Window<EquipWindow>();
+            Assert.True(RpgStart.RunUntil(() => FirstRow(window).SequenceEqual(new[] { 0, 1, 2, 3, 4, 5 })));
+            server.Send(RpgStart.Account, 48, 1, 2);
+            Assert.True(RpgStart.RunUntil(() => EquipData.Ins.GetEquipById(2).lv == 1));
+            FeatureWindowTests2.Press("SortBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => FirstRow(window).SequenceEqual(new[] { 2, 1, 0, 5, 4, 3 })));
+            int asked = server.Received.Count;
+            FeatureWindowTests2.Press("Wear_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 48 && r.MessageId == 4 && r.Body.SequenceEqual(new byte[] { 2, 0 }))));
+            server.Send(RpgStart.Account, 48, 9, 2, 0);
+            Assert.True(RpgStart.RunUntil(() => window.Transform.Find("MainArea/wearTxt").gameObject.activeSelf
+                && !window.Transform.Find("MainArea/TopBotGrp/BtnGrp/Wear_Btn").gameObject.activeSelf));
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            FeatureWindowTests2.Back(window);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using StandIns;
+using UnityEngine;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>协战御神图鉴 (system 101), the daily boss mountain, reached from its main-view entry with every system open.</summary>
+    public class GodProtectMountainTests : System.IDisposable
+    {
+        private readonly List<string> errors = new List<string>();
+
+        public GodProtectMountainTests() => Application.logMessageReceived += OnLog;
+
+        public void Dispose() => Application.logMessageReceived -= OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition + stack);
+        }
+
+        /// <summary>
+        /// The mountain's module starts on the stand-in's answer (78/0: no runs), and the server then gives one free
+        /// run (78/0: start 0, 1 run, no challenge). The main view's 协战御神图鉴 entry (the right panel's seventh)
+        /// opens the boss window on today's map (godProtectMountain 10010), whose damage prizes list prize level 1
+        /// (godProtectPrize row 1); its entrance asks to enter (78/1), and the server's scene entry (4/0: map 10010)
+        /// shows the dungeon's view with its rule text (ruleDescribe row 70); its return to the main city shows the main view again.
+        /// </summary>
+        [Fact]
+        public void TheBossMountainsEntranceEntersTodaysMap()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 78);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.GOD_PROTECT_MOUNTAIN).Initialized
+                && FeatureWindowTests2.Entry("协战御神图鉴") != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+            server.Send(RpgStart.Account, 78, 0, 0L, 1, 0);
+            var info = DungeonData.Ins.GetDungeonInfo<GodProtectDungeonInfo>(DungeonType.GodProtect);
+            Assert.True(RpgStart.RunUntil(() => info.times == 1));
+            errors.Clear();
+            FeatureWindowTests2.Press("协战御神图鉴");
+            DungeonRingWindow window = FeatureWindowTests2.Window<DungeonRingWindow>();
+            FeatureWindowTests2.Press("AskBtn", window.Transform);
+            DungeonRingHurtRewardWindow prizes = FeatureWindowTests2.Window<DungeonRingHurtRewardWindow>();
+            Assert.True(RpgStart.RunUntil(() => prizes.Transform.Find("MainArea/Container/RewardList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
+            FeatureWindowTests2.Back(prizes);
+            int asked = server.Received.Count;
+            FeatureWindowTests2.Press("EntranceBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 78 && r.MessageId == 1)));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10010, 1, 1, 10, 10);
+            MainDungeon dungeon = FeatureWindowTests2.View<MainDungeon>();
+            Assert.Equal("挑战协战御神的首领", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<UnityEngine.UI.Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("协战御神图鉴") != null));
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+    }
+}
