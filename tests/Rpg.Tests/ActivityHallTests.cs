@@ -68,12 +68,12 @@ namespace Rpg.Tests
         private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
 
         /// <summary>The request the client sent after the asked-th one (false after a while).</summary>
-        private static bool Sent(RpgServer server, int asked, int modId, int messageId)
+        internal static bool Sent(RpgServer server, int asked, int modId, int messageId)
         {
             return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
         }
 
-        private static PrizeProto Prize(int type, int value)
+        internal static PrizeProto Prize(int type, int value)
         {
             var prize = new PrizeProto();
             prize.Type.Add(type);
@@ -82,7 +82,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The prize window (queued while another window is shown) shows this number.</summary>
-        private static CommonPrizeWindow PrizeShown(string number)
+        internal static CommonPrizeWindow PrizeShown(string number)
         {
             CommonPrizeWindow shown = Window<CommonPrizeWindow>();
             Assert.True(RpgStart.RunUntil(() => shown.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == number)));
@@ -94,7 +94,7 @@ namespace Rpg.Tests
         /// item, on for a day, under this time id); the main view's entrance icon opens the entrance
         /// window, whose item opens the activity.
         /// </summary>
-        private static void Enter(RpgServer server, int systemId, int timeId = 1)
+        internal static void Enter(RpgServer server, int systemId, int timeId = 1)
         {
             long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             var icons = new EntranceIconsProto();
@@ -114,7 +114,7 @@ namespace Rpg.Tests
         /// The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon
         /// hides and the entrance window, reopened as the activity closed, closes.
         /// </summary>
-        private static void EntranceOver(RpgServer server)
+        internal static void EntranceOver(RpgServer server)
         {
             server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
             server.Send(RpgStart.Account, 74, 0, new EntrancesProto());
