@@ -30,7 +30,7 @@ namespace Fishing.Tests
         }
 
         /// <summary>The home panel's play button casts; the finger on the draw button strikes and reels until caught().</summary>
-        private static void Reel(System.Func<bool> caught)
+        internal static void Reel(System.Func<bool> caught)
         {
             var play = Home.Panel().transform.Find("DownMiddlePanel/btn_play").GetComponent<Button>();
             EngineLoop.NextFrame(() => play.onClick.Invoke());

@@ -129,6 +129,42 @@ namespace Fishing.Tests
             Home.Press(UnityEngine.Object.FindObjectOfType<BattlePassPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
         }
 
+        /// <summary>
+        /// The battle pass's weekly task (tbbattlepasstask row 2: catch 2 fish, the count that each catch publishes): two
+        /// catches from the home panel show it done on the pass's task tab, and its claim takes its drop (drop 3: 100 pass
+        /// exp and 10 gems), which raises the pass to level 2; the reward pop-up shows the gems.
+        /// </summary>
+        [Fact]
+        public void TheBattlePassWeeklyTaskCountsCatchesAndItsClaimGivesExp()
+        {
+            Home.Panel();
+            var pass = GContext.container.Resolve<BattlePassDataProvider>();
+            var weekly = pass.Data.BattleTask.dic_weeklyTasks;
+            weekly[2] = 0; // the session is shared: the other tests' catches count too
+            for (int i = 0; i < 2; i++)
+            {
+                CatchGameTests.Reel(() => UIManager.Instance.IsShowingUI(UITypes.FishingRewardPanel));
+                Home.Press(UnityEngine.Object.FindObjectOfType<FishingRewardPanel>(), "root_success/info/btn_play/btn_green", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            }
+            Home.Press(Home.Panel(), "safearea/RightPanel/layout/btn_battlePass", () => UnityEngine.Object.FindObjectOfType<BattlePassRecordPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<BattlePassPanel>();
+            Session.RunUntil(() => false, 5);
+            UnityEngine.StandIn.EngineLoop.NextFrame(() => panel.transform.Find("tog_task").GetComponent<UnityEngine.UI.Toggle>().isOn = true);
+            BPTaskSlot slot = null;
+            Assert.True(Session.RunUntil(() => (slot = System.Array.Find(panel.GetComponentsInChildren<BPTaskSlot>(), s => s.TaskID == 2)) != null), "no weekly task");
+            Assert.Equal("2/2", slot.transform.Find("finish_notice/btn_go/text_progress").GetComponent<TMPro.TMP_Text>().text);
+
+            Home.Press(slot, "finish_notice/btn_finish/btn_green_c", () => pass.GetBPCurLevel == 2);
+            Assert.Equal(-1, weekly[2]);
+            Assert.True(slot.transform.Find("finish_notice/done").gameObject.activeSelf);
+            Home.CloseReward(1005);
+            Home.Press(panel, "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.BattlePassPanel));
+            // The other tests meet a new player's pass again.
+            weekly[2] = 0;
+            pass.Data.BattlePassRecord.Level = 1;
+            pass.Data.BattlePassRecord.Exp = 0;
+        }
+
         /// <summary>The wheel opened by the home panel's wheel button, the player holding the given tickets.</summary>
         private static FishingTurntablePanel Wheel(int tickets)
         {
