@@ -94,7 +94,7 @@ namespace Rpg.Tests
         /// item, on for a day, under this time id); the main view's entrance icon opens the entrance
         /// window, whose item opens the activity.
         /// </summary>
-        private static void Enter(RpgServer server, int systemId, int timeId = 1)
+        internal static void Enter(RpgServer server, int systemId, int timeId = 1)
         {
             long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             var icons = new EntranceIconsProto();
@@ -114,7 +114,7 @@ namespace Rpg.Tests
         /// The server's activities over (103/0, 74/0: none, as the stand-in answers): the entrance icon
         /// hides and the entrance window, reopened as the activity closed, closes.
         /// </summary>
-        private static void EntranceOver(RpgServer server)
+        internal static void EntranceOver(RpgServer server)
         {
             server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
             server.Send(RpgStart.Account, 74, 0, new EntrancesProto());

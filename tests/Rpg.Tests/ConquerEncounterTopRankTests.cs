@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using Proto;
+using StandIns;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>
+    /// The conquest (神脉之战, 111), the encounter (奇遇, 112) and the top rank (登仙榜, 119), each opened
+    /// from its entry with every system open, on the stand-in's own answers, then with the server's data.
+    /// </summary>
+    public class ConquerEncounterTopRankTests : IDisposable
+    {
+        private readonly List<string> errors = new List<string>();
+
+        public ConquerEncounterTopRankTests()
+        {
+            Application.logMessageReceived += OnLog;
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+        }
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition);
+        }
+
+        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
+
+        private RpgServer Open()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            errors.Clear();
+            return server;
+        }
+
+        private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
+
+        private static T Window<T>() where T : Window, new() => FeatureWindowTests2.Window<T>();
+
+        private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
+
+        private static bool Sent(RpgServer server, int asked, int modId, int messageId)
+        {
+            return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
+        }
+
+        private static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        /// <summary>
+        /// The conquest: the main view's conquest icon opens its window, which asks for the hero's
+        /// conquest (83/0) and shows the stand-in's answer (no energy, no vassals). With the server's
+        /// data (83/1: 2 energy, hero 7001 recommended), the window's go button opens the target list,
+        /// whose conquer button asks for the target's overlord (83/3); the server has none (83/7), and
+        /// the confirmation sends the challenge (83/4). The server's answer (83/9) spends an energy.
+        /// </summary>
+        [Fact]
+        public void TheConquestIconOpensTheConquestAndItsChallengeEntersTheFight()
+        {
+            RpgServer server = Open();
+            int asked = server.Received.Count;
+            Press("CONQUER");
+            ConquerMainWindow conquer = Window<ConquerMainWindow>();
+            Assert.True(Sent(server, asked, 83, 0));
+            const string energy = "MainArea/Container/TopContainer/cost_count";
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "0"));
+            NoExceptions();
+            server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, FeatureWindowTests2.Profile(7001), false, 0);
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "2"));
+            Press("ToBtn", conquer.Transform);
+            ConquerFight targets = Window<ConquerFight>();
+            Assert.True(RpgStart.RunUntil(() => targets.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Name_Txt" && t.text == "hero7001")));
+            asked = server.Received.Count;
+            Press("Go", targets.Transform);
+            Assert.True(Sent(server, asked, 83, 3));
+            server.Send(RpgStart.Account, 83, 7);
+            PopConfirmWindow confirm = Window<PopConfirmWindow>();
+            Press("Ok_Btn", confirm.Transform);
+            Assert.True(Sent(server, asked, 83, 4));
+            server.Send(RpgStart.Account, 83, 9, Now);
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "1"));
+            Press("close", targets.Transform);
+            Assert.True(RpgStart.RunUntil(() => targets.State == ViewState.Hidden || targets.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(conquer);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The encounter: the stand-in has none (84/0), so its flying icon stays hidden; the server's
+        /// encounter (84/0: JiuLi 1 for an hour) shows it, and the icon opens the encounter window
+        /// with its prize (item 1001, JiuLi prize 1). Its go button starts the encounter (84/1), and
+        /// the server's start (84/2) ends it here: the window and the icon close.
+        /// </summary>
+        [Fact]
+        public void TheEncounterIconOpensTheEncounterAndItsGoButtonStartsIt()
+        {
+            RpgServer server = Open();
+            Assert.Null(FeatureWindowTests2.Entry("ENCOUNTER"));
+            server.Send(RpgStart.Account, 84, 0, 1, 1, Now + 3600000);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ENCOUNTER") != null));
+            Press("ENCOUNTER");
+            EncounterWindow encounter = Window<EncounterWindow>();
+            Assert.Equal("jiuli", TextAt(encounter.Transform, "MainArea/titleTxt"));
+            Assert.Single(encounter.Transform.Find("MainArea/prizeGroup/Viewport/Content").Cast<Transform>(), t => t.gameObject.activeSelf);
+            NoExceptions();
+            int asked = server.Received.Count;
+            Press("gotoBtn", encounter.Transform);
+            Assert.True(Sent(server, asked, 84, 1));
+            server.Send(RpgStart.Account, 84, 2, 1, 1);
+            Assert.True(RpgStart.RunUntil(() => (encounter.State == ViewState.Hidden || encounter.State == ViewState.Desotryed)
+                && FeatureWindowTests2.Entry("ENCOUNTER") == null));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The top rank: the stand-in has no event (86/0); with the server's (86/0: event 1 for a day,
+        /// the item rank of item 1001, places 1 to 3 winning 100 of item 1) listed in the entrance, the
+        /// entrance's item opens the top rank window on its prizes (the tier 1-3), and the rank it asks
+        /// for (34/0) is shown from the server's answer (34/1: hero 5001 first with 5).
+        /// </summary>
+        [Fact]
+        public void TheEntranceOpensTheTopRankWithItsPrizesAndTheServersRank()
+        {
+            RpgServer server = Open();
+            var prize = new PrizeProto();
+            prize.Type.Add(1);
+            prize.Value.Add(100);
+            server.Send(RpgStart.Account, 86, 0, new RushRankProto { Id = 1 }, Now - 3600000, Now + 86400000, 0, 1,
+                1, 1, (int)RankingType.TopRankProp, 1001, 1, 1, 3, 0L, prize, 6, "bg", "bottom", "", "登仙榜", "desc", "0");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<TopRankData>.Ins.GetTopRank(1) != null));
+            int asked = server.Received.Count;
+            ActivityHallTests.Enter(server, SystemId.TOP_RANK, 1);
+            TopRankMainWindow rank = Window<TopRankMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => rank.Transform.GetComponentsInChildren<Text>().Any(t => t.text.EndsWith(">1-3</color>"))));
+            Assert.True(Sent(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
+            NoExceptions();
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.TopRankProp, 0, 0, 0, 1, 0, FeatureWindowTests2.Profile(5001), 5);
+            Assert.True(RpgStart.RunUntil(() => TextAt(rank.Transform, "MainArea/TabInfo/TopGroup/No1/Name").EndsWith("hero5001")));
+            FeatureWindowTests2.Back(rank);
+            ActivityHallTests.EntranceOver(server);
+            server.Send(RpgStart.Account, 86, 0);
+            NoExceptions();
+        }
+    }
+}
