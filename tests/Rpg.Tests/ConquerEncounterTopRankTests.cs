@@ -61,7 +61,8 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The conquest: the main view's conquest icon opens its window, which asks for the hero's
-        /// conquest (83/0) and shows the stand-in's answer (no energy, no vassals). With the server's
+        /// conquest (83/0) and shows the stand-in's answer (no energy, no vassals); its overlord rule button
+        /// shows the rule's lines. With the server's
         /// data (83/1: 2 energy, hero 7001 recommended), the window's go button opens the target list,
         /// whose conquer button asks for the target's overlord (83/3); the server has none (83/7), and
         /// the confirmation sends the challenge (83/4). The server's answer (83/9) spends an energy.
@@ -76,6 +77,10 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 83, 0));
             const string energy = "MainArea/Container/TopContainer/cost_count";
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "0"));
+            Press("righticon", conquer.Transform);
+            ContentPopWindow rule = Window<ContentPopWindow>();
+            Assert.True(RpgStart.RunUntil(() => rule.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Txt" && t.text != "")));
+            Press("CloseBtn", rule.Transform);
             NoExceptions();
             server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, FeatureWindowTests2.Profile(7001), false, 0);
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "2"));
