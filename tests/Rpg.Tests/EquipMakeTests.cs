@@ -44,7 +44,11 @@ namespace Rpg.Tests
         /// bag (5/1), the growth window's skill cost (item 1001) opens the items window, whose stone's way button
         /// lists its way (jumpPath 1), which opens the shop on its first set; its first slot's steel sword (4009:
         /// one of item 1001, 10 silver and the worn sword) is ready, and the make button sends the make (5/15);
-        /// the server's answer (5/33: made once, in slot 0) shows the steel sword.
+        /// the server's answer (5/33: made once, in slot 0) shows the steel sword. With iron armour 4002 (type 1)
+        /// worn in slot 1 the growth targets' red dots hold. The cost's sword opens its tip; the second tab
+        /// shows the second set's slots; the third, material refining, opens on stone 2's recipe (one of item
+        /// 1001 and 10 silver), three at once (as many as the bag holds); its make sends the make (5/15), and
+        /// the server's answer (5/33: three made) shows the 心法点.
         /// </summary>
         [Fact]
         public void TheStonesWayOpensTheShopWhichMakesASword()
@@ -56,6 +60,8 @@ namespace Rpg.Tests
             var worn = new EquipsProto();
             worn.Idx.Add(0);
             worn.Equip.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto() });
+            worn.Idx.Add(1);
+            worn.Equip.Add(new ItemProto { Id = 4002, Count = 1, Equip = new EquipProto() });
             server.Send(RpgStart.Account, 5, 22, worn);
             var bag = new InventoryProto { Size = 100 };
             bag.Idx.Add(0);
@@ -83,6 +89,22 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 5, 33, true, 1, 1, 0, 0, 1, new ItemProto { Id = 4009, Count = 1, Equip = new EquipProto() });
             CreatPropVictypop made = FeatureWindowTests2.Window<CreatPropVictypop>();
             Assert.Equal("钢剑", made.Transform.Find("Content/equip/name").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(made);
+            FeatureWindowTests2.Press("PrizeIcon", shop.Transform.Find("TabInfo/Cost/CostList"));
+            FeatureWindowTests2.Back(FeatureWindowTests2.Window<NewEquipTipWindow>());
+            ToggleEX[] tabs = shop.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup").GetComponentsInChildren<ToggleEX>();
+            tabs[1].isOn = true;
+            Assert.Equal("神话套装", shop.Transform.Find("TopContainer/Group_Txt").GetComponent<Text>().text);
+            Assert.True(shop.Transform.Find("TabInfo/Equip").gameObject.activeSelf);
+            tabs[2].isOn = true;
+            Assert.False(shop.Transform.Find("TabInfo/Equip").gameObject.activeSelf);
+            Assert.Equal("3", shop.Transform.Find("Di/EquipBg/role/usenum/Input_txt").GetComponent<InputField>().text);
+            asked = server.Received.Count;
+            FeatureWindowTests2.Press("LZBtn", shop.Transform);
+            Assert.True(ActivityHallTests.Sent(server, asked, 5, 15));
+            server.Send(RpgStart.Account, 5, 33, true, 17, 3, -1, -1, 3, new ItemProto { Id = 501, Count = 3 });
+            made = FeatureWindowTests2.Window<CreatPropVictypop>();
+            Assert.Equal("心法点", made.Transform.Find("Content/equip/name").GetComponent<Text>().text);
             FeatureWindowTests2.Back(made);
             FeatureWindowTests2.Back(shop);
             NoExceptions();
