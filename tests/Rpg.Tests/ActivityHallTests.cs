@@ -18,30 +18,8 @@ namespace Rpg.Tests
     /// stronghold, the savings pot, the shops, the gods fight and the charge windows, each opened from
     /// its entry with every system open, first on the stand-in's own answers, then with the server's data.
     /// </summary>
-    public class ActivityHallTests : IDisposable
+    public class ActivityHallTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public ActivityHallTests()
-        {
-            Application.logMessageReceived += OnLog;
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-        }
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            // an exception, thrown or caught and logged by the view that ran the code
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition);
-        }
-
-        /// <summary>No exception logged so far.</summary>
-        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
-
         /// <summary>Every system open; exceptions are counted from here.</summary>
         private RpgServer Open()
         {

@@ -15,28 +15,8 @@ namespace Rpg.Tests
     /// The continuous charge (108) and the accumulated charge (109), each opened from the entrance's item
     /// on the server's activity, each claiming a prize.
     /// </summary>
-    public class ChargeActivityTests : IDisposable
+    public class ChargeActivityTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public ChargeActivityTests()
-        {
-            Application.logMessageReceived += OnLog;
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-        }
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition);
-        }
-
-        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
-
         /// <summary>Every system open, the module's start answered by the stand-in (none on); exceptions counted from here.</summary>
         private RpgServer Open(int modId)
         {

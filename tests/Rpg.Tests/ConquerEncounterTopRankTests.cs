@@ -17,28 +17,8 @@ namespace Rpg.Tests
     /// The conquest (神脉之战, 111), the encounter (奇遇, 112) and the top rank (登仙榜, 119), each opened
     /// from its entry with every system open, on the stand-in's own answers, then with the server's data.
     /// </summary>
-    public class ConquerEncounterTopRankTests : IDisposable
+    public class ConquerEncounterTopRankTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public ConquerEncounterTopRankTests()
-        {
-            Application.logMessageReceived += OnLog;
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-        }
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition);
-        }
-
-        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
-
         private RpgServer Open()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
@@ -52,10 +32,7 @@ namespace Rpg.Tests
 
         private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
 
-        private static bool Sent(RpgServer server, int asked, int modId, int messageId)
-        {
-            return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
-        }
+        private static bool Sent(RpgServer server, int asked, int modId, int messageId) => ActivityHallTests.Sent(server, asked, modId, messageId);
 
         private static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 

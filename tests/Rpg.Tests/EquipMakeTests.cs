@@ -17,28 +17,8 @@ namespace Rpg.Tests
     /// <summary>
     /// 严选商店 (122), the equipment maker, opened from its material's way.
     /// </summary>
-    public class EquipMakeTests : IDisposable
+    public class EquipMakeTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public EquipMakeTests()
-        {
-            Application.logMessageReceived += OnLog;
-        }
-
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-        }
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition);
-        }
-
-        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
-
         /// <summary>
         /// With the server's silver (2/1: 1000), sword 4001 worn in slot 0 (5/22) and three of item 1001 in the
         /// bag (5/1), the growth window's skill cost (item 1001) opens the items window, whose stone's way button

@@ -10,20 +10,8 @@ using Xunit;
 namespace Rpg.Tests
 {
     /// <summary>The equipment window (武器, system 30), reached from its main-view entry with every system open.</summary>
-    public class EquipWindowTests : System.IDisposable
+    public class EquipWindowTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public EquipWindowTests() => Application.logMessageReceived += OnLog;
-
-        public void Dispose() => Application.logMessageReceived -= OnLog;
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition + stack);
-        }
-
         /// <summary>The equip ids of the split list's first row, left (race 1) then right (race 2).</summary>
         private static int[] FirstRow(EquipWindow window)
         {
@@ -58,7 +46,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 48, 9, 2, 0);
             Assert.True(RpgStart.RunUntil(() => window.Transform.Find("MainArea/wearTxt").gameObject.activeSelf
                 && !window.Transform.Find("MainArea/TopBotGrp/BtnGrp/Wear_Btn").gameObject.activeSelf));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoExceptions();
             FeatureWindowTests2.Back(window);
         }
     }

@@ -10,20 +10,8 @@ using Xunit;
 namespace Rpg.Tests
 {
     /// <summary>协战御神图鉴 (system 101), the daily boss mountain, reached from its main-view entry with every system open.</summary>
-    public class GodProtectMountainTests : System.IDisposable
+    public class GodProtectMountainTests : ExceptionWatch
     {
-        private readonly List<string> errors = new List<string>();
-
-        public GodProtectMountainTests() => Application.logMessageReceived += OnLog;
-
-        public void Dispose() => Application.logMessageReceived -= OnLog;
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition + stack);
-        }
-
         /// <summary>
         /// The mountain's module starts on the stand-in's answer (78/0: no runs), and the server then gives one free
         /// run (78/0: start 0, 1 run, no challenge). The main view's 协战御神图鉴 entry (the right panel's seventh)
@@ -55,7 +43,7 @@ namespace Rpg.Tests
             Assert.Equal("挑战协战御神的首领", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<UnityEngine.UI.Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("协战御神图鉴") != null));
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            NoExceptions();
         }
     }
 }

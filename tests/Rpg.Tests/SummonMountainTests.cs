@@ -16,24 +16,8 @@ namespace Rpg.Tests
     /// Summon, 天道 and its parts, the meridian, runes, the mountains and the guild's cult, each reached from
     /// its entry with every system open.
     /// </summary>
-    public class SummonMountainTests : System.IDisposable
+    public class SummonMountainTests : ExceptionWatch
     {
-        private readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-
-        public SummonMountainTests() => Application.logMessageReceived += OnLog;
-
-        public void Dispose() => Application.logMessageReceived -= OnLog;
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            // an exception, thrown or caught and logged by the view that ran the code
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
-                errors.Add(condition + stack);
-        }
-
-        /// <summary>No exception logged so far.</summary>
-        private void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
-
         /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
         private RpgServer Open(params int[] modIds)
         {

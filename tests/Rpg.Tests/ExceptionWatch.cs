@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>
+    /// Keeps the exceptions logged while a test runs: thrown, or caught and logged by the view that ran the code.
+    /// </summary>
+    public abstract class ExceptionWatch : IDisposable
+    {
+        protected readonly List<string> errors = new List<string>();
+
+        protected ExceptionWatch() => Application.logMessageReceived += OnLog;
+
+        public void Dispose() => Application.logMessageReceived -= OnLog;
+
+        private void OnLog(string condition, string stack, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                errors.Add(condition + stack);
+        }
+
+        /// <summary>No exception logged so far.</summary>
+        protected void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));
+    }
+}
