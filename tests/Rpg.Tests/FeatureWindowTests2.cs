@@ -245,7 +245,10 @@ namespace Rpg.Tests
         /// list, 201/0, with none): the main menu's friend button opens the friend window,
         /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens
         /// the add window on the two players the server recommends (201/5 → 201/11); the first one's add
-        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends.
+        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends. A
+        /// request the server sends (201/5) is a row of the request window that the window's request
+        /// button opens; the row's agree button answers it (201/3: agreed, that hero) and the row goes, and
+        /// the server's answer (201/8) draws the third friend.
         /// </summary>
         [Fact]
         public void AFriendAddedFromTheRecommendedIsDrawnInTheFriendList()
@@ -283,6 +286,26 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 2));
             Assert.Equal(new[] { "hero" + (self.Id + 1), "hero" + (self.Id + 2) },
                 list.GetAllCellItemDelegate().Select(c => c.Transform.Find("name_txt").GetComponent<Text>().text.Trim()).OrderBy(n => n));
+
+            // a request from another hero (201/5: its id, then its record)
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Req, player(self.Id + 4, false));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<FriendData>.Ins.GetFriendReq().Count == 1));
+            Press("friend_request_btn", window.Transform);
+            FriendRequestWindow requests = Window<FriendRequestWindow>();
+            var requested = requests.Transform.Find("popArea/list_scroll").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => requested.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal("hero" + (self.Id + 4), requested.GetAllCellItemDelegate()[0].Transform.Find("name_txt").GetComponent<Text>().text.Trim());
+            asked = server.Received.Count;
+            Press("agree_btn", requested.GetAllCellItemDelegate()[0].Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 3)));
+            // agreed (1), then the hero's id, platform and server
+            var reply = new Google.Protobuf.CodedInputStream(server.Received.Last(r => r.ModId == mod && r.MessageId == 3).Body);
+            Assert.Equal(new[] { 1, self.Id + 4, self.PlatformId, self.ServerId }, Enumerable.Range(0, 4).Select(_ => reply.ReadInt32()));
+            Assert.True(RpgStart.RunUntil(() => requested.GetAllCellItemDelegate().Count == 0));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Ok, player(self.Id + 4, true));
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 3));
+            Press("close_btn", requests.Transform);
+            Assert.True(RpgStart.RunUntil(() => requests.State == ViewState.Hidden || requests.State == ViewState.Desotryed));
             Press("closeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
