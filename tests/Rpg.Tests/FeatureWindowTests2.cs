@@ -218,9 +218,10 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The main menu's settings button opens the settings window on its game settings; the low
-        /// resolution chosen there is saved when the window's close button closes it (2/0: the
-        /// resolution's two bits of the packed levels, 0).
+        /// The main menu's settings button opens the settings window on its game settings; its language
+        /// button opens the language list, a row for each language the game has, the one in use checked,
+        /// and the back key closes it; the low resolution chosen there is saved when the window's close
+        /// button closes it (2/0: the resolution's two bits of the packed levels, 0).
         /// </summary>
         [Fact]
         public void TheSettingsWindowSavesAChangedSetting()
@@ -230,7 +231,17 @@ namespace Rpg.Tests
             Press("MenuBtn", menu);
             Press("Set_btn", menu);
             SettingMainWindow window = Window<SettingMainWindow>();
-            View<SettingBaseView>().Transform.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            Transform settings = View<SettingBaseView>().Transform;
+            settings.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            Press("language_btn", settings);
+            SettingLanguageSelectWindow picker = Window<SettingLanguageSelectWindow>();
+            var languages = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => languages.GetAllCellItemDelegate().Count == 5));
+            Assert.Equal(Singleton<Lang>.Ins.languages, languages.GetAllCellItemDelegate().Select(c => (string)c.Data));
+            // the check mark on the language in use (zh_cn) only
+            Assert.Equal(new[] { true, false, false, false, false },
+                languages.GetAllCellItemDelegate().Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
+            Back(picker);
             int asked = server.Received.Count;
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
