@@ -218,9 +218,10 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The main menu's settings button opens the settings window on its game settings; the low
-        /// resolution chosen there is saved when the window's close button closes it (2/0: the
-        /// resolution's two bits of the packed levels, 0).
+        /// The main menu's settings button opens the settings window on its game settings; its language
+        /// button opens the language list, a row for each language the game has, the one in use checked,
+        /// and the back key closes it; the low resolution chosen there is saved when the window's close
+        /// button closes it (2/0: the resolution's two bits of the packed levels, 0).
         /// </summary>
         [Fact]
         public void TheSettingsWindowSavesAChangedSetting()
@@ -230,7 +231,17 @@ namespace Rpg.Tests
             Press("MenuBtn", menu);
             Press("Set_btn", menu);
             SettingMainWindow window = Window<SettingMainWindow>();
-            View<SettingBaseView>().Transform.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            Transform settings = View<SettingBaseView>().Transform;
+            settings.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
+            Press("language_btn", settings);
+            SettingLanguageSelectWindow picker = Window<SettingLanguageSelectWindow>();
+            var languages = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => languages.GetAllCellItemDelegate().Count == 5));
+            Assert.Equal(Singleton<Lang>.Ins.languages, languages.GetAllCellItemDelegate().Select(c => (string)c.Data));
+            // the check mark on the language in use (zh_cn) only
+            Assert.Equal(new[] { true, false, false, false, false },
+                languages.GetAllCellItemDelegate().Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
+            Back(picker);
             int asked = server.Received.Count;
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
@@ -245,7 +256,10 @@ namespace Rpg.Tests
         /// list, 201/0, with none): the main menu's friend button opens the friend window,
         /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens
         /// the add window on the two players the server recommends (201/5 → 201/11); the first one's add
-        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends.
+        /// button asks to add that hero (201/2), and the server's answer (201/8) draws both friends. A
+        /// request the server sends (201/5) is a row of the request window that the window's request
+        /// button opens; the row's agree button answers it (201/3: agreed, that hero) and the row goes, and
+        /// the server's answer (201/8) draws the third friend.
         /// </summary>
         [Fact]
         public void AFriendAddedFromTheRecommendedIsDrawnInTheFriendList()
@@ -283,6 +297,26 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 2));
             Assert.Equal(new[] { "hero" + (self.Id + 1), "hero" + (self.Id + 2) },
                 list.GetAllCellItemDelegate().Select(c => c.Transform.Find("name_txt").GetComponent<Text>().text.Trim()).OrderBy(n => n));
+
+            // a request from another hero (201/5: its id, then its record)
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Req, player(self.Id + 4, false));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<FriendData>.Ins.GetFriendReq().Count == 1));
+            Press("friend_request_btn", window.Transform);
+            FriendRequestWindow requests = Window<FriendRequestWindow>();
+            var requested = requests.Transform.Find("popArea/list_scroll").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => requested.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal("hero" + (self.Id + 4), requested.GetAllCellItemDelegate()[0].Transform.Find("name_txt").GetComponent<Text>().text.Trim());
+            asked = server.Received.Count;
+            Press("agree_btn", requested.GetAllCellItemDelegate()[0].Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 3)));
+            // agreed (1), then the hero's id, platform and server
+            var reply = new Google.Protobuf.CodedInputStream(server.Received.Last(r => r.ModId == mod && r.MessageId == 3).Body);
+            Assert.Equal(new[] { 1, self.Id + 4, self.PlatformId, self.ServerId }, Enumerable.Range(0, 4).Select(_ => reply.ReadInt32()));
+            Assert.True(RpgStart.RunUntil(() => requested.GetAllCellItemDelegate().Count == 0));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Add_Ok, player(self.Id + 4, true));
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 3));
+            Press("close_btn", requests.Transform);
+            Assert.True(RpgStart.RunUntil(() => requests.State == ViewState.Hidden || requests.State == ViewState.Desotryed));
             Press("closeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
         }
