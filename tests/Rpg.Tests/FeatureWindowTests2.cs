@@ -219,8 +219,9 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The main menu's settings button opens the settings window on its game settings; its language
-        /// button opens the language list, a row for each language the game has, the one in use checked,
-        /// and the back key closes it; the low resolution chosen there is saved when the window's close
+        /// button opens the language list, a row for each language the game has, the one in use checked;
+        /// a row's tap picks its language (the setting, the next start's, the texts) and closes the list,
+        /// and zh_cn picked again is back; the low resolution chosen there is saved when the window's close
         /// button closes it (2/0: the resolution's two bits of the packed levels, 0).
         /// </summary>
         [Fact]
@@ -241,7 +242,21 @@ namespace Rpg.Tests
             // the check mark on the language in use (zh_cn) only
             Assert.Equal(new[] { true, false, false, false, false },
                 languages.GetAllCellItemDelegate().Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
-            Back(picker);
+            // a row's tap picks its language: kept as the setting (its row) and for the next start, the
+            // language's texts loaded, the list closed; picked again from the list, zh_cn is back
+            Press("BG", languages.GetAllCellItemDelegate()[1].Transform);
+            Assert.True(RpgStart.RunUntil(() => picker.State == ViewState.Hidden || picker.State == ViewState.Desotryed));
+            Assert.Equal("zh_tw", PlayerPrefs.GetString("GAME_LANGUAGE"));
+            Assert.Equal(1, ManagedSingleton<SettingData>.Ins.GetInt(SettingType.Language));
+            Press("language_btn", settings);
+            picker = Window<SettingLanguageSelectWindow>();
+            languages = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => languages.GetAllCellItemDelegate().Count == 5
+                && languages.GetAllCellItemDelegate()[1].Transform.Find("CheckMark").gameObject.activeSelf));
+            Press("BG", languages.GetAllCellItemDelegate()[0].Transform);
+            Assert.True(RpgStart.RunUntil(() => picker.State == ViewState.Hidden || picker.State == ViewState.Desotryed));
+            Assert.True(RpgStart.RunUntil(() => Singleton<Lang>.Ins.Get("完成任务") == "完成任务"));
+            Assert.Equal("zh_cn", PlayerPrefs.GetString("GAME_LANGUAGE"));
             int asked = server.Received.Count;
             Press("Close_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));

@@ -17,6 +17,10 @@ namespace HotUpdate.Event
         /// </summary>
         private readonly Queue<EventTask> tasks = new Queue<EventTask>();
         private readonly Stack<EventTask> taskPool = new Stack<EventTask>();
+        /// <summary>
+        /// 正在派发的事件
+        /// </summary>
+        private readonly HashSet<EventCode> executing = new HashSet<EventCode>();
         private UnityEventComponent unityEvents;
 
         private UnityEventComponent UnityEvents
@@ -84,9 +88,23 @@ namespace HotUpdate.Event
 
         private void Execute(EventCode code, object data, Action callback)
         {
+            // 同一事件派发中又派发它（如界面关闭时派发、自己的监听又关闭它），排到下一帧，不再嵌套
+            if (code != null && executing.Contains(code))
+            {
+                TriggerEvent(code, callback, data, false);
+                return;
+            }
             if (code != null && handlers.TryGetValue(code, out var list))
             {
-                list.Execute(data);
+                executing.Add(code);
+                try
+                {
+                    list.Execute(data);
+                }
+                finally
+                {
+                    executing.Remove(code);
+                }
             }
             callback?.Invoke();
         }
