@@ -234,27 +234,33 @@ namespace Rpg.Tests
             SettingMainWindow window = Window<SettingMainWindow>();
             Transform settings = View<SettingBaseView>().Transform;
             settings.Find("MainArea/scroll_view/Viewport/Content/resolution_toggles/low_toggle").GetComponent<Toggle>().isOn = true;
-            Press("language_btn", settings);
-            SettingLanguageSelectWindow picker = Window<SettingLanguageSelectWindow>();
-            var languages = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
-            Assert.True(RpgStart.RunUntil(() => languages.GetAllCellItemDelegate().Count == 5));
-            Assert.Equal(Singleton<Lang>.Ins.languages, languages.GetAllCellItemDelegate().Select(c => (string)c.Data));
+            // the language button's list once it shows its five rows, and a row's tap that closes it
+            SettingLanguageSelectWindow picker = null;
+            System.Func<System.Collections.Generic.List<HotUpdate.UIExtern.LoopScrollCellItemDelegate>> open = () =>
+            {
+                Press("language_btn", settings);
+                picker = Window<SettingLanguageSelectWindow>();
+                var list = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+                Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count == 5));
+                return list.GetAllCellItemDelegate();
+            };
+            System.Action<HotUpdate.UIExtern.LoopScrollCellItemDelegate> pick = row =>
+            {
+                Press("BG", row.Transform);
+                Assert.True(RpgStart.RunUntil(() => picker.State == ViewState.Hidden || picker.State == ViewState.Desotryed));
+            };
+            var languages = open();
+            Assert.Equal(Singleton<Lang>.Ins.languages, languages.Select(c => (string)c.Data));
             // the check mark on the language in use (zh_cn) only
-            Assert.Equal(new[] { true, false, false, false, false },
-                languages.GetAllCellItemDelegate().Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
+            Assert.Equal(new[] { true, false, false, false, false }, languages.Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
             // a row's tap picks its language: kept as the setting (its row) and for the next start, the
             // language's texts loaded, the list closed; picked again from the list, zh_cn is back
-            Press("BG", languages.GetAllCellItemDelegate()[1].Transform);
-            Assert.True(RpgStart.RunUntil(() => picker.State == ViewState.Hidden || picker.State == ViewState.Desotryed));
+            pick(languages[1]);
             Assert.Equal("zh_tw", PlayerPrefs.GetString("GAME_LANGUAGE"));
             Assert.Equal(1, ManagedSingleton<SettingData>.Ins.GetInt(SettingType.Language));
-            Press("language_btn", settings);
-            picker = Window<SettingLanguageSelectWindow>();
-            languages = picker.Transform.Find("MainArea/LanguageList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
-            Assert.True(RpgStart.RunUntil(() => languages.GetAllCellItemDelegate().Count == 5
-                && languages.GetAllCellItemDelegate()[1].Transform.Find("CheckMark").gameObject.activeSelf));
-            Press("BG", languages.GetAllCellItemDelegate()[0].Transform);
-            Assert.True(RpgStart.RunUntil(() => picker.State == ViewState.Hidden || picker.State == ViewState.Desotryed));
+            languages = open();
+            Assert.True(RpgStart.RunUntil(() => languages[1].Transform.Find("CheckMark").gameObject.activeSelf));
+            pick(languages[0]);
             Assert.True(RpgStart.RunUntil(() => Singleton<Lang>.Ins.Get("完成任务") == "完成任务"));
             Assert.Equal("zh_cn", PlayerPrefs.GetString("GAME_LANGUAGE"));
             int asked = server.Received.Count;
