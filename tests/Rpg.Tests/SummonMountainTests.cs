@@ -771,7 +771,7 @@ namespace Rpg.Tests
         /// The guild's practice (105): with a practice left today (the server's guild, 22/8), the guild window's
         /// practice button opens the practice window, whose challenge opens the team window on the hero's main
         /// team, whose challenge asks to enter (79/1), and the server's scene entry (4/0: the practice's map,
-        /// 9801) shows the dungeon's view; the server's return to the main city shows the main view again.
+        /// 9801) shows the dungeon's view with its rule text (ruleDescribe 71); the server's return to the main city shows the main view again.
         /// </summary>
         [Fact]
         public void APracticeChallengeEntersItsMap()
@@ -788,7 +788,7 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             Press("ChallengeBtn", team.Transform);
             Assert.True(Asked(server, asked, 79, 1));
-            EntersMap(server, 9801, null);
+            EntersMap(server, 9801, "挑战门派练功的首领");
             LeaveGuild(server);
             NoExceptions();
         }
