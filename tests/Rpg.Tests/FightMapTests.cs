@@ -1,0 +1,71 @@
+using System.Linq;
+using AOT;
+using HotUpdate;
+using HotUpdate.Play;
+using HotUpdate.UI;
+using HotUpdate.Socket;
+using Proto;
+using StandIns;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rpg.Tests
+{
+    /// <summary>The fight maps the server moves the hero into (4/0), each with the dungeon view's side panel of its kind.</summary>
+    public class FightMapTests : ExceptionWatch
+    {
+        /// <summary>
+        /// The server's scene entry (4/0: that map): the client says it is ready (4/0), and the dungeon view shows
+        /// the panel T of the map's kind and that rule text (ruleDescribe); the server's return to the main city
+        /// (4/0: map 1) shows the main view again, and the next map enters as well (the silver dungeon's 10001).
+        /// </summary>
+        private void EntersWithItsPanel<T>(int modId, int map, string rule, System.Action<RpgServer> before = null) where T : UIView, new()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
+            before?.Invoke(server);
+            errors.Clear();
+            int asked = server.Received.Count;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
+            MainDungeon dungeon = FeatureWindowTests2.View<MainDungeon>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
+            Assert.Equal(map, Singleton<SceneModule>.Ins.MapId);
+            FeatureWindowTests2.View<T>();
+            Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10001, 1, 1, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => Singleton<SceneModule>.Ins.MapId == 10001 && dungeon.State == ViewState.Showed));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The arena's map (arenaMountain 10011, type 2), after the server's opponent (28/3: hero 5001, as the
+        /// arena's match gets it): the arena's panel, which shows that opponent, and rule 63.
+        /// </summary>
+        [Fact]
+        public void TheArenasMapShowsTheArenasPanel()
+        {
+            var opponent = new ArenaProto { HeroProfile = FeatureWindowTests2.Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
+            EntersWithItsPanel<MainArenaDungeonView>(ArenaCMD.MOD_ID, 10011, "击败对手赢得积分",
+                server => server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent));
+        }
+
+        /// <summary>The 3v3's map (arena3V3Map 10012, type 3): the 3v3's panel and rule 63.</summary>
+        [Fact]
+        public void TheHighArenasMapShowsTheHighArenasPanel() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分");
+
+        /// <summary>The gods fight's map (godsWarMap 10013, type 7): the gods fight's panel and rule 93.</summary>
+        [Fact]
+        public void TheGodsFightsMapShowsTheGodsFightsPanel() => EntersWithItsPanel<GodsFightDungeonView>(ChickenWarCMD.MOD_ID, 10013, "击败其他阵营的对手，坚持到最后");
+
+        /// <summary>The awakening's map (awakenMountain 10009, type 19): rule 61.</summary>
+        [Fact]
+        public void TheAwakeningsMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(AwakenCMD.MOD_ID, 10009, "击败心魔，完成觉醒");
+
+        /// <summary>The encounter's map (jiuLiMountain 10008, type 30): rule 81.</summary>
+        [Fact]
+        public void TheEncountersMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(84, 10008, "击败奇遇中的首领");
+    }
+}
