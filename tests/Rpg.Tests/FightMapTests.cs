@@ -16,10 +16,10 @@ namespace Rpg.Tests
     {
         /// <summary>
         /// The server's scene entry (4/0: that map): the client says it is ready (4/0), and the dungeon view shows
-        /// the panel T of the map's kind and that rule text (ruleDescribe); the server's return to the main city
+        /// the panel T of the map's kind (read as reads says) and that rule text (ruleDescribe); the server's return to the main city
         /// (4/0: map 1) shows the main view again, and the next map enters as well (the silver dungeon's 10001).
         /// </summary>
-        private void EntersWithItsPanel<T>(int modId, int map, string rule, System.Action<RpgServer> before = null) where T : UIView, new()
+        private void EntersWithItsPanel<T>(int modId, int map, string rule, System.Action<RpgServer> before = null, System.Action<T> reads = null) where T : UIView, new()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
             before?.Invoke(server);
@@ -29,7 +29,7 @@ namespace Rpg.Tests
             MainDungeon dungeon = FeatureWindowTests2.View<MainDungeon>();
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
             Assert.Equal(map, Singleton<SceneModule>.Ins.MapId);
-            FeatureWindowTests2.View<T>();
+            reads?.Invoke(FeatureWindowTests2.View<T>());
             Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
@@ -49,12 +49,17 @@ namespace Rpg.Tests
         {
             var opponent = new ArenaProto { HeroProfile = FeatureWindowTests2.Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
             EntersWithItsPanel<MainArenaDungeonView>(ArenaCMD.MOD_ID, 10011, "击败对手赢得积分",
-                server => server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent));
+                server => server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent),
+                panel => Assert.Equal("hero5001", panel.Transform.Find("MidContainer/Right/RNameTxt").GetComponent<Text>().text));
         }
 
-        /// <summary>The 3v3's map (arena3V3Map 10012, type 3): the 3v3's panel and rule 63.</summary>
+        /// <summary>
+        /// The 3v3's map (arena3V3Map 10012, type 3), after the server's match (33/10: the hero's side, then
+        /// hero 5001's, each of section 1): the 3v3's panel and rule 63.
+        /// </summary>
         [Fact]
-        public void TheHighArenasMapShowsTheHighArenasPanel() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分");
+        public void TheHighArenasMapShowsTheHighArenasPanel() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分",
+            server => server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 10, 1, FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), 1, 0, FeatureWindowTests2.Profile(5001), 1, 0));
 
         /// <summary>The gods fight's map (godsWarMap 10013, type 7): the gods fight's panel and rule 93.</summary>
         [Fact]
