@@ -500,7 +500,9 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
         }
         /// <summary>
-        /// The role window's privilege opens the shop on the month cards, whose free card 1 (type 1)
+        /// The main view's player icon opens the role window, whose stats list Db/roleBase's three rows (the
+        /// main dungeon, the silver dungeon and the tower) and privilege list Db/privilege's three (types 1, 3
+        /// and 4, none owned); the privilege 云游特权 opens the shop on the month cards, whose free card 1 (type 1)
         /// offers its claim;
         /// its free button sends the claim (57/1: card 1), and the server's answer (57/2: card 1 for 30
         /// days) greys the button, claimed; its prize window follows from the window queue once the
@@ -513,7 +515,11 @@ namespace Rpg.Tests
             Press("PlayerIcon");
             RoleBaseMainWindow role = Window<RoleBaseMainWindow>();
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
-            Cells(Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform.Find("Container/Tq_Grp/Item_Grp")).First().Transform.GetComponent<Button>().onClick.Invoke();
+            Transform view = Singleton<ViewManager>.Ins.Get<RoleBaseView>().Transform;
+            Assert.Equal(new[] { "主线关卡", "银两副本", "爬塔" }, Cells(view.Find("Container/Base_Grp")).Select(c => c.Transform.Find("Num_Txt").GetComponent<Text>().text));
+            Transform[] privileges = Cells(view.Find("Container/Tq_Grp/Item_Grp")).Select(c => c.Transform).ToArray();
+            Assert.Equal(new[] { "云游特权", "扫荡特权", "主线特权" }, privileges.Select(c => c.Find("BtnName_Icon/BtnName_Txt").GetComponent<Text>().text));
+            privileges.First(c => c.Find("BtnName_Icon/BtnName_Txt").GetComponent<Text>().text == "云游特权").GetComponent<Button>().onClick.Invoke();
             ShopMainWindow shop = Window<ShopMainWindow>();
             S3Button free = shop.Transform.Find("Container/MonthCard/ScrollView/Viewport/Content").GetComponentsInChildren<S3Button>().First(b => b.name == "FreeBtn");
             Assert.False(free.IsGray);
