@@ -398,32 +398,36 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// 御神宠 (120, the wild land): on the server's wild land (87/0: the post of its one chapter, savageLandPost row 0,
-        /// open and its prize unclaimed), the main view's 御神宠 entry opens the wild land's map, whose chapter opens its
-        /// posts; the post's prize asks for it (87/3: scene 0, post 0), and the server's claim (87/6) shows it claimed
-        /// and, once the windows are closed, its prize (one of item 1).
+        /// 御神宠 (120, the wild land): on the server's wild land (87/0: the post of its first chapter's map 12001,
+        /// savageLandPost row 1, open and its prize unclaimed), the main view's 御神宠 entry opens the wild land's map,
+        /// whose chapter 迷雾林 (savageLandChapter row 1) opens its posts; the post's prize asks for it (87/3: scene
+        /// 12001, post 0), and the server's claim (87/6) shows it claimed and, once the windows are closed, its prize
+        /// (five of item 1001).
         /// </summary>
         [Fact]
         public void AWildLandPostPrizeClaimedShowsItClaimed()
         {
             RpgServer server = Open(87);
-            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto(), 0, 0, 0, new byte[0], new byte[] { 1 }, new byte[0]);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.GetChapterBySceneId(0).IsOpen && FeatureWindowTests2.Entry("御神宠") != null));
+            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto(), 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.GetChapterBySceneId(12001).IsOpen && FeatureWindowTests2.Entry("御神宠") != null));
             Press("御神宠");
             SavageLandWindow window = Window<SavageLandWindow>();
-            Press("SavageLandChapter0", window.Transform);
+            Transform chapter = window.Transform.Find("MainArea/map/areas/SavageLandChapter1");
+            Assert.Equal("迷雾林", chapter.Find("name_bg/name_txt").GetComponent<Text>().text);
+            Press("SavageLandChapter1", window.Transform);
             SavageLandPostWindow posts = Window<SavageLandPostWindow>();
-            Transform post = posts.Transform.GetComponentsInChildren<Transform>().First(t => t.name == "SavageLandPostItem0");
+            Transform post = posts.Transform.GetComponentsInChildren<Transform>().First(t => t.name == "SavageLandPostItem1");
             Assert.False(post.Find("prize/prize_mask").gameObject.activeSelf);
             int asked = server.Received.Count;
             Press("prize", post);
             Assert.True(Asked(server, asked, 87, 3));
-            Assert.Equal(new byte[] { 0, 0 }, server.Received.Last(r => r.ModId == 87 && r.MessageId == 3).Body);
-            server.Send(RpgStart.Account, 87, 6, 0, 0);
+            // scene 12001 and post 0, each a varint
+            Assert.Equal(new byte[] { 0xE1, 0x5D, 0 }, server.Received.Last(r => r.ModId == 87 && r.MessageId == 3).Body);
+            server.Send(RpgStart.Account, 87, 6, 12001, 0);
             Assert.True(RpgStart.RunUntil(() => post.Find("prize/prize_mask").gameObject.activeSelf));
             FeatureWindowTests2.Back(posts);
             FeatureWindowTests2.Back(window);
-            PrizeShown("1");
+            PrizeShown("5");
             NoExceptions();
         }
 
@@ -592,7 +596,7 @@ namespace Rpg.Tests
         /// whose create tab sends the guild named there (22/2); the server keeps it, the hero entering it as its
         /// leader (22/3, 22/10), which opens the guild window, and answers the guild's get (22/1) with it.
         /// </summary>
-        private static GuildMainWindow Guild(RpgServer server)
+        internal static GuildMainWindow Guild(RpgServer server)
         {
             Press("门派");
             GuildCreateMainWindow create = Window<GuildCreateMainWindow>();
@@ -610,7 +614,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The server puts the hero out of its guild (22/26) and forgets it.</summary>
-        private static void LeaveGuild(RpgServer server)
+        internal static void LeaveGuild(RpgServer server)
         {
             server.HeroOf(RpgStart.Account).Guild = null;
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
@@ -657,7 +661,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The windows closed down to the guild window, then it, and the hero put out of its guild.</summary>
-        private static void CloseGuild(RpgServer server, BaseView window)
+        internal static void CloseGuild(RpgServer server, BaseView window)
         {
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
