@@ -219,7 +219,7 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The main menu's settings button opens the settings window on its game settings; its language
-        /// button opens the language list, a row for each language the game has, the one in use checked;
+        /// button opens the language list, a row for each language the game has (its own name), the one in use checked;
         /// a row's tap picks its language (the setting, the next start's, the texts) and closes the list,
         /// and zh_cn picked again is back; the low resolution chosen there is saved when the window's close
         /// button closes it (2/0: the resolution's two bits of the packed levels, 0).
@@ -251,6 +251,8 @@ namespace Rpg.Tests
             };
             var languages = open();
             Assert.Equal(Singleton<Lang>.Ins.languages, languages.Select(c => (string)c.Data));
+            // each row shows its language's own name (lang.txt)
+            Assert.Equal(new[] { "简体中文", "繁體中文", "English", "한국어", "Tiếng Việt" }, languages.Select(c => c.Transform.Find("LanguageTxt").GetComponent<Text>().text));
             // the check mark on the language in use (zh_cn) only
             Assert.Equal(new[] { true, false, false, false, false }, languages.Select(c => c.Transform.Find("CheckMark").gameObject.activeSelf));
             // a row's tap picks its language: kept as the setting (its row) and for the next start, the
