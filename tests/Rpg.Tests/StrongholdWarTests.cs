@@ -17,10 +17,11 @@ namespace Rpg.Tests
     {
         /// <summary>
         /// The hero leads guild 7 (22/8), signed up for the war that is on (18/0: started); the server's
-        /// war data (100/2) holds the guild's home base (stronghold 1), an attack team of the hero's
-        /// actors 1 and 2 and one garrison team on stronghold 2. The main view's activity icon opens the
-        /// stronghold war window, whose button enters the battlefield; its team button shows the attack
-        /// team's three slots (two actors, one to add) and the garrison list's one row.
+        /// war data (100/2) holds the guild's home base (stronghold 1), an attack team of actor 1 and one
+        /// garrison team (actors 2, 3, 4) on stronghold 2, which the guild holds. The main view's activity
+        /// icon opens the stronghold war window, whose button enters the battlefield; its team button shows
+        /// the attack team's three slots (actor 1, two to add) and the garrison list's one row, named for
+        /// stronghold 2, its three actors shown.
         /// </summary>
         [Fact]
         public void TheTeamButtonShowsTheAttackTeamAndTheGarrisons()
