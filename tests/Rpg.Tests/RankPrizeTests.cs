@@ -4,6 +4,7 @@ using HotUpdate;
 using HotUpdate.Play;
 using HotUpdate.UI;
 using HotUpdate.UIExtern;
+using Proto;
 using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,6 +74,67 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(prizes);
             FeatureWindowTests2.Back(ranking);
             FeatureWindowTests2.Back(ring);
+        }
+
+        /// <summary>
+        /// The stronghold war, the hero leading guild 7 (22/8): the main view's activity icon opens the stronghold war
+        /// window, whose last round's rank button opens its guild ranking, which asks for it (100/10); the server's
+        /// ranking (100/23) holds the hero's guild at rank 2. Its reward tab lists the guild's prize bands
+        /// (strongpointGuildRankAward), and the hero's own prize row shows band 2=2: 门派资金 4000 and 8 强化石. The person
+        /// tab asks for the last round's person ranking (34/1), and the server's (34/3, type 25) holds the hero at rank
+        /// 5; its reward tab lists the person's bands (strongpointPersonalRankAward), the hero's row band 4=10.
+        /// </summary>
+        [Fact]
+        public void TheStrongholdRankingsPrizesShowTheHerosBand()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
+            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            RpgStart.RunUntil(() => false, 45);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("6(Clone)");
+            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
+            int asked = server.Received.Count;
+            FeatureWindowTests2.Press("PerRankBtn", main.Transform);
+            StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
+            Assert.True(Asked(server, asked, 100, 10));
+            // last round; count, page, page size; each: rank, hero id, profile, guild id (platform, server, id), totem,
+            // guild name, level, strongholds held, score
+            server.Send(RpgStart.Account, 100, 23, false, 2, 1, 100,
+                2, self.Id, FeatureWindowTests2.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 3, 900L,
+                1, self.Id + 1, FeatureWindowTests2.Profile(self.Id + 1), self.PlatformId, self.ServerId, 8, 1, "other", 1, 4, 1000L);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.LastRankInfo.selfRank?.Rank == 2));
+            ToggleGroupEX tabs = rank.Transform.Find("Tab/ToggleGroup").GetComponent<ToggleGroupEX>();
+            tabs.childs[1].isOn = true;
+            Transform prizes = rank.Transform.Find("Container/TabInfo3/PrizeRankGroup");
+            Assert.Contains(Cells(prizes), c => c.Data is StrongpointGuildRankAwardDB db && db.ranks == "2=2");
+            Transform own = rank.Transform.Find("Container/TabInfo3/SelfPrizeRank/ScrollView/Viewport/PrizeGroup");
+            Assert.Equal(new[] { "4000", "8" }, own.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("PrizeTxt").GetComponent<Text>().text));
+            Assert.Equal("<color=" + UIConfigure.GetRankingColor(2) + ">2</color>", rank.Transform.Find("Container/SelfBg/SelfDi/RankIcon/RankNum").GetComponent<Text>().text);
+            NoExceptions();
+            asked = server.Received.Count;
+            rank.Transform.Find("BotIma/BotToggleGroup/PersonToggle").GetComponent<Toggle>().isOn = true;
+            Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_LAST_RANK));
+            // each: rank, likes, profile, server, guild name, strongholds taken, score
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_LAST_RANK_OK, 2, (int)RankingType.StrongholdPerson, 1, 100, 0,
+                5, 0, FeatureWindowTests2.Profile(self.Id), self.ServerId, "guild", 2, 300,
+                1, 0, FeatureWindowTests2.Profile(self.Id + 1), self.ServerId, "other", 6, 900);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<RankingData>.Ins.LastRankDict.TryGetValue(RankingType.StrongholdPerson, out var person) && person.selfRank?.Rank == 5));
+            tabs.childs[1].isOn = true;
+            Assert.Contains(Cells(prizes), c => c.Data is StrongpointPersonalRankAwardDB db && db.ranks == "4=10");
+            Assert.Equal(new[] { "200", "2" }, own.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("PrizeTxt").GetComponent<Text>().text));
+            Assert.Equal("第4-10名", rank.Transform.Find("Container/TabInfo3/SelfPrizeRank/PrizeRankTxt").GetComponent<Text>().text);
+            NoExceptions();
+            FeatureWindowTests2.Back(rank);
+            FeatureWindowTests2.Back(main);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
     }
 }
