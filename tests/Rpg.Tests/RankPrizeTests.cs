@@ -136,5 +136,47 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
+
+        /// <summary>
+        /// The guild practice (105), in the guild the hero leads (the guild job): the guild window's practice button
+        /// opens the practice window, whose rank button opens the guild ranking on this week's, which asks for it (34/0);
+        /// the server's ranking (34/1, type 8) holds the hero's guild at rank 2 (first, as its own row) and another at
+        /// rank 1. The ranking shows the guild's rank, and its prize button lists the prize bands (trainRoomRankPrize),
+        /// the guild's band 2=2 among them with its 门派贡献 and 强化石.
+        /// </summary>
+        [Fact]
+        public void ThePracticeRankingsPrizesListTheGuildsBand()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            GuildMainWindow guild = SummonMountainTests.Guild(server);
+            FeatureWindowTests2.Press("GuildPracticeBtn", guild.Transform);
+            GuildPracticeWindow practice = FeatureWindowTests2.Window<GuildPracticeWindow>();
+            int asked = server.Received.Count;
+            FeatureWindowTests2.Press("guild_rank_btn", practice.Transform);
+            GuildPracticeRankWindow ranking = FeatureWindowTests2.Window<GuildPracticeRankWindow>();
+            Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            GuildId ours = ManagedSingleton<GuildInfoData>.Ins.ID;
+            // each: rank, likes, profile (the guild's leader), guild id (platform, server, id), totem, name, level,
+            // damage (BigInt: long, int)
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 2, (int)RankingType.GuildPractice, 1, 100, 0,
+                2, 0, FeatureWindowTests2.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0,
+                1, 0, FeatureWindowTests2.Profile(self.Id + 1), ours.PlatformId, ours.ServerId, ours.Id + 1, 1, "other", 1, 1000L, 0,
+                2, 0, FeatureWindowTests2.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<RankingData>.Ins.CurRankingInfo?.Rank == 2));
+            Assert.Equal(new[] { "other", "青云门" }, Cells(ranking.Transform.Find("GuildRankGroup")).Select(c => ((RankingGuildPracticeInfo)c.Data).name));
+            Assert.Equal("青云门", ranking.Transform.Find("SelfRank/SelfGuildRank/SelfGuildInfo/Name").GetComponent<Text>().text);
+            NoExceptions();
+            FeatureWindowTests2.Press("reward_btn", ranking.Transform);
+            GuildPracticeCumulativeHurtRankPrizePop prizes = FeatureWindowTests2.Window<GuildPracticeCumulativeHurtRankPrizePop>();
+            LoopScrollCellItemDelegate band = Cells(prizes.Transform.Find("Container/PrizeGrp/PrizePack")).Single(c => ((TrainRoomRankPrizeDB)c.Data).section == "2=2");
+            Assert.Equal(new[] { "400", "8" }, band.Transform.Find("PrizeGroup").Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("PrizeTxt").GetComponent<Text>().text));
+            NoExceptions();
+            FeatureWindowTests2.Back(prizes);
+            FeatureWindowTests2.Back(ranking);
+            FeatureWindowTests2.Back(practice);
+            FeatureWindowTests2.Back(guild);
+            SummonMountainTests.LeaveGuild(server);
+        }
     }
 }

@@ -592,7 +592,7 @@ namespace Rpg.Tests
         /// whose create tab sends the guild named there (22/2); the server keeps it, the hero entering it as its
         /// leader (22/3, 22/10), which opens the guild window, and answers the guild's get (22/1) with it.
         /// </summary>
-        private static GuildMainWindow Guild(RpgServer server)
+        internal static GuildMainWindow Guild(RpgServer server)
         {
             Press("门派");
             GuildCreateMainWindow create = Window<GuildCreateMainWindow>();
@@ -610,7 +610,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The server puts the hero out of its guild (22/26) and forgets it.</summary>
-        private static void LeaveGuild(RpgServer server)
+        internal static void LeaveGuild(RpgServer server)
         {
             server.HeroOf(RpgStart.Account).Guild = null;
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
