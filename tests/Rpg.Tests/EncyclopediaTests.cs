@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Rpg.Tests
 {
-    /// <summary>The encyclopedia (IllustrationMainWindow), from the actor window's button.</summary>
+    /// <summary>The encyclopedia (IllustrationMainWindow), from the actor window's and the pet tab's buttons.</summary>
     public class EncyclopediaTests : ExceptionWatch
     {
         /// <summary>
@@ -17,7 +17,8 @@ namespace Rpg.Tests
         /// opens the encyclopedia on its actors' tab: Db/illustration's actor group 1 at level 0, its one
         /// actor (actor 1, the hero's, at star 1 as level 1 asks); its upgrade button sends the upgrade
         /// (49/1: type 1, group 1) and the stand-in's answer (49/2) shows level 1 and its attack (10, then 20 at
-        /// level 2). The pets' tab lists pet group 1, locked, with its two pets.
+        /// level 2). The growth window's pet tab's encyclopedia button opens it on its pets' tab: pet group 1,
+        /// locked, with its two pets.
         /// </summary>
         [Fact]
         public void TheEncyclopediaUpgradesAnActorGroup()
@@ -46,12 +47,18 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => cell.Find("Top/Lv/LvTxt").GetComponent<Text>().text == "1"));
             Assert.Equal("10.00", layout.Find("CurTxt").GetComponent<Text>().text);
             Assert.Equal("20.00", layout.Find("NextTxt").GetComponent<Text>().text);
-            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Tab1").isOn = true;
+            FeatureWindowTests2.Back(window);
+            FeatureWindowTests2.Back(actors);
+            FeatureWindowTests2.Press("成长");
+            GrowUpMainWindow growth = FeatureWindowTests2.Window<GrowUpMainWindow>();
+            growth.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            FeatureWindowTests2.Press("Guide_Btn", FeatureWindowTests2.View<PetView>().Transform);
+            window = FeatureWindowTests2.Window<IllustrationMainWindow>();
             Assert.True(RpgStart.RunUntil(() => Cell(window).Find("Top/ItemNameTxt").GetComponent<Text>().text == "神兽初识"));
             Assert.True(Cell(window).Find("Content/ItemBot/LockIma").gameObject.activeSelf);
             Assert.Equal(2, SubItems(Cell(window)).Length);
             FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            FeatureWindowTests2.Back(growth);
             NoExceptions();
         }
 

@@ -115,9 +115,8 @@ namespace HotUpdate.Play
             
             if (data != null)
             {
-                var type = (int)data;
-                // data is a tab index; an index past the last tab is ignored, and a negative one
-                // is not checked.
+                // data is an IllustrationType (1 古神, 2 宠物); its tab is type - 1, as the data layer's type is index + 1.
+                var type = (int)data - 1;
                 if(type < labelToggleGroup.childs.Count)
                 {
                     labelToggleGroup.childs[type].isOn = true;
