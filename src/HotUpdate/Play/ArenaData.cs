@@ -206,7 +206,7 @@ namespace HotUpdate.Play
         {
             foreach (var db in SeasonPrizeDB)
             {
-                int[] arr = db.ranks.ToIntArr();
+                int[] arr = db.ranks.ToIntArr('=');
                 if (arr[0] <= rank && rank <= arr[1])
                 {
                     return db;
@@ -220,7 +220,7 @@ namespace HotUpdate.Play
         {
             foreach (var db in DayPrizeDB)
             {
-                int[] arr = db.ranks.ToIntArr();
+                int[] arr = db.ranks.ToIntArr('=');
                 if (arr[0] <= rank && rank <= arr[1])
                 {
                     return db;
