@@ -41,11 +41,11 @@ namespace Rpg.Tests
 
             server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.ArenaSeason, 0, 0, 0, 2, 0, Profile(GlobalModule.SelfData.HeroId.Id), 1300);
             Assert.True(RpgStart.RunUntil(() => self.gameObject.activeInHierarchy));
-            Assert.Equal("2500", prize.Find("PrizeTxt").GetComponent<Text>().text);
+            Assert.Equal(BagData.Ins.GetItemValueStr(5, new BigInt(2500)), prize.Find("PrizeTxt").GetComponent<Text>().text);
 
             prizes.Transform.GetComponentsInChildren<ToggleEX>()[0].isOn = true;
             server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.ArenaDay, 0, 0, 0, 5, 0, Profile(GlobalModule.SelfData.HeroId.Id), 1300);
-            Assert.True(RpgStart.RunUntil(() => prize.Find("PrizeTxt").GetComponent<Text>().text == "150"));
+            Assert.True(RpgStart.RunUntil(() => prize.Find("PrizeTxt").GetComponent<Text>().text == BagData.Ins.GetItemValueStr(5, new BigInt(150))));
             NoExceptions();
             Back(prizes);
             Back(arena);

@@ -398,7 +398,8 @@ namespace Rpg.Tests
             bag.Idx.Add(3);
             bag.Item.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 2 } });
             server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
-            Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.EquipList.Count(e => e.itemId == 4001) >= 2));
+            Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.GetEquipWearItemByIdx(0)?.equipClientProto.QhLevel == 1
+                && BagData.Ins.EquipList.Count(e => e.itemId == 4001) >= 2));
             Press("古神");
             ActorMainWindow window = Window<ActorMainWindow>();
             Text slot = window.Transform.Find("MainArea/TopContainer/EquipTeam").GetChild(0).Find("level").GetComponent<Text>();
