@@ -17,7 +17,7 @@ namespace Rpg.Tests
         /// With every system open, the main view's function preview widget names the last preview's opening
         /// (Db/functionPreview 2, of system 53: level 10); its tap opens the preview window on the first
         /// unclaimed one, preview 1 (system 7, 图鉴) with its text and its two prizes, item 1001 and 100 of
-        /// currency 1; a prize's tap sends the claim (80/1: preview 1), and the server's answer (80/2: the
+        /// currency 1; a prize's tap sends the claim (80/1: preview 1), and the stand-in's answer (80/2: the
         /// prize) moves the window on to preview 2; the prize window follows from the window queue once
         /// the window is closed and a view closes (the task bar's tip).
         /// </summary>
@@ -39,12 +39,6 @@ namespace Rpg.Tests
             prizes[0].GetComponent<Button>().onClick.Invoke();
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 80 && r.MessageId == 1)));
             Assert.Equal(new byte[] { 1 }, server.Received.Skip(asked).Last(r => r.ModId == 80 && r.MessageId == 1).Body);
-            var won = new PrizeProto();
-            won.Type.Add(1001);
-            won.Value.Add(1);
-            won.Type.Add(1);
-            won.Value.Add(100);
-            server.Send(RpgStart.Account, 80, 2, won);
             Assert.True(RpgStart.RunUntil(() => title.text == "低阶挂机"));
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Press("Task_Btn");
