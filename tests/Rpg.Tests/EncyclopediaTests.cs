@@ -17,7 +17,8 @@ namespace Rpg.Tests
         /// opens the encyclopedia on its actors' tab: Db/illustration's actor group 1 at level 0, its one
         /// actor (actor 1, the hero's, at star 1 as level 1 asks); its upgrade button sends the upgrade
         /// (49/1: type 1, group 1) and the stand-in's answer (49/2) shows level 1 and its attack (10, then 20 at
-        /// level 2). The growth window's pet tab's encyclopedia button opens it on its pets' tab: pet group 1,
+        /// level 2), the button gray, as level 2 asks for a star the actor lacks. The growth window's pet
+        /// tab's encyclopedia button opens it on its pets' tab: pet group 1,
         /// locked, with its two pets.
         /// </summary>
         [Fact]
@@ -38,6 +39,7 @@ namespace Rpg.Tests
             Assert.Equal("0", layout.Find("CurTxt").GetComponent<Text>().text);
             int asked = server.Received.Count;
             S3Button upgrade = cell.Find("Content/ItemBot/UnLock/UpgradeBtn").GetComponent<S3Button>();
+            Assert.False(upgrade.IsGray);
             // the button sends on release (OnClickUpEvent)
             Touchscreen.Press(upgrade.gameObject, new Vector2(540, 300));
             Assert.True(RpgStart.RunUntil(() => upgrade.IsPress));
@@ -47,6 +49,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => cell.Find("Top/Lv/LvTxt").GetComponent<Text>().text == "1"));
             Assert.Equal("10.00", layout.Find("CurTxt").GetComponent<Text>().text);
             Assert.Equal("20.00", layout.Find("NextTxt").GetComponent<Text>().text);
+            // level 2 asks for actor 1 at star 2: the button turns gray
+            Assert.True(upgrade.IsGray);
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
             FeatureWindowTests2.Press("成长");

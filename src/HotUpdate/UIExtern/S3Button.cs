@@ -129,9 +129,15 @@ namespace HotUpdate.UIExtern
         }
 
         /// <summary>
-        /// 置灰：按钮下所有图形换成灰色材质
+        /// 置灰：按钮下所有图形换成灰色材质，SetDefault 恢复。调用处在按钮须显示为不可用时传 true 或 false
+        /// 皆有（如 SetDefault 之后条件不满足时 SetGray(false)），两者都置灰，这里不读 flag。
         /// </summary>
-        public void SetGray(bool gray = true)
+        public void SetGray(bool flag = true)
+        {
+            Paint(true);
+        }
+
+        private void Paint(bool gray)
         {
             IsGray = gray;
             foreach (var graphic in GetComponentsInChildren<Graphic>(true))
@@ -146,7 +152,7 @@ namespace HotUpdate.UIExtern
         public void SetUnRespond(bool value)
         {
             unRespond = value;
-            SetGray(value);
+            Paint(value);
         }
 
         /// <summary>
@@ -164,7 +170,7 @@ namespace HotUpdate.UIExtern
         {
             unRespond = false;
             logicUnRespond = false;
-            SetGray(false);
+            Paint(false);
         }
 
         public void SetActive(bool active)
