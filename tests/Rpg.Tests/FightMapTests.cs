@@ -72,5 +72,27 @@ namespace Rpg.Tests
         /// <summary>The encounter's map (jiuLiMountain 10008, type 30): rule 81.</summary>
         [Fact]
         public void TheEncountersMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(84, 10008, "击败奇遇中的首领");
+
+        /// <summary>
+        /// The wild land's map that its first chapter's post enters (savageLandMountain 12001, type 22), with the
+        /// server's wild land (87/0: its first task, savageLandTask 1; that map's first post open): the client says it
+        /// is ready and the wild land's panel shows in place of the dungeon view; back in the main city it hides.
+        /// </summary>
+        [Fact]
+        public void TheWildLandsMapShowsTheWildLandsPanel()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 87);
+            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto { TaskID = 1 }, 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.TaskInfo != null));
+            errors.Clear();
+            int asked = server.Received.Count;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 12001, 1, 1, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
+            MainSavageLand panel = FeatureWindowTests2.View<MainSavageLand>();
+            Assert.NotEqual(ViewState.Showed, Singleton<ViewManager>.Ins.Get<MainDungeon>()?.State);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            NoExceptions();
+        }
     }
 }
