@@ -42,7 +42,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>The list's drawn cells that hold data.</summary>
-        private static LoopScrollCellItemDelegate[] Cells(Transform list)
+        internal static LoopScrollCellItemDelegate[] Cells(Transform list)
         {
             var cells = list.GetComponent<LoopScrollCellList>();
             Assert.True(RpgStart.RunUntil(() => cells.GetAllCellItemDelegate().Any(c => c.Data != null)));

@@ -26,19 +26,9 @@ namespace Rpg.Tests
             return server;
         }
 
-        /// <summary>The request of that module and message sent after the asked-th one (false after a while).</summary>
-        private static bool Asked(RpgServer server, int asked, int modId, int messageId)
-        {
-            return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
-        }
+        private static bool Asked(RpgServer server, int asked, int modId, int messageId) => SummonMountainTests.Asked(server, asked, modId, messageId);
 
-        /// <summary>The list's cells that hold data, once there are some.</summary>
-        private static LoopScrollCellItemDelegate[] Cells(Transform list)
-        {
-            var cells = list.GetComponent<LoopScrollCellList>();
-            Assert.True(RpgStart.RunUntil(() => cells.GetAllCellItemDelegate().Any(c => c.Data != null)));
-            return cells.GetAllCellItemDelegate().Where(c => c.Data != null).ToArray();
-        }
+        private static LoopScrollCellItemDelegate[] Cells(Transform list) => ActorGrowthTests.Cells(list);
 
         /// <summary>
         /// The ring mountain (离火之山 68) from the dungeon window's list: its rank button opens its damage ranking, which

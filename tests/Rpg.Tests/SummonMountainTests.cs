@@ -33,7 +33,7 @@ namespace Rpg.Tests
         private static T View<T>() where T : UIView, new() => FeatureWindowTests2.View<T>();
 
         /// <summary>A request of that module and message seen after the first asked ones (false after a while).</summary>
-        private static bool Asked(RpgServer server, int asked, int modId, int messageId)
+        internal static bool Asked(RpgServer server, int asked, int modId, int messageId)
         {
             return RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == modId && r.MessageId == messageId));
         }
