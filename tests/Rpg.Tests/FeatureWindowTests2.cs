@@ -29,11 +29,18 @@ namespace Rpg.Tests
         /// <summary>
         /// Started, and every system opened by the server (1/11): the modules of these ids register their
         /// responders within those frames. The daily check-in pops up the first time, once the hero's state
-        /// arrives (24/0: not signed in today); the back key closes it.
+        /// arrives (24/0: not signed in today); the back key closes it. Fails on an exception logged while the systems open.
         /// </summary>
         internal static RpgServer AllSystemsOpen(int maxFrames, params int[] modIds)
         {
             RpgServer server = Started();
+            var raised = new System.Collections.Generic.List<string>();
+            Application.LogCallback watch = (condition, stack, type) =>
+            {
+                if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                    raised.Add(condition + stack);
+            };
+            Application.logMessageReceived += watch;
             server.Send(RpgStart.Account, 1, 11);
             Assert.True(RpgStart.RunUntil(() => modIds.All(SocketModule.Ins.IsAddResponsers)
                 && SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.DAY_PRIZE).Initialized, maxFrames));
@@ -43,6 +50,8 @@ namespace Rpg.Tests
                 Assert.True(RpgStart.RunUntil(() => checkIn.State == ViewState.Showed));
                 Back(checkIn);
             }
+            Application.logMessageReceived -= watch;
+            Assert.True(raised.Count == 0, string.Join("\n", raised));
             return server;
         }
 

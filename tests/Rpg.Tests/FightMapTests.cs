@@ -74,6 +74,36 @@ namespace Rpg.Tests
         public void TheEncountersMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(84, 10008, "击败奇遇中的首领");
 
         /// <summary>
+        /// The server's level-up to 10 (2/2), which opens the wild land (system 120): the main view's 御神宠 entry opens
+        /// the wild land's map listing its chapters, and in its first chapter's map (4/0: 12001) the main view counts the
+        /// wood that the campfires cost (savageLandCampfire row 1: item 1001), of which the server's bag holds seven.
+        /// </summary>
+        [Fact]
+        public void TheServersLevelTenOpensTheWildLandAndItsWoodCount()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            HeroId self = GlobalModule.SelfData.HeroId;
+            errors.Clear();
+            server.Send(RpgStart.Account, 2, 2, self.Id, self.PlatformId, self.ServerId, 10, 0L);
+            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("御神宠") != null && ManagedSingleton<SavageLandData>.Ins.GetAllChapter().Count == 2));
+            NoExceptions();
+            FeatureWindowTests2.Press("御神宠");
+            SavageLandWindow window = FeatureWindowTests2.Window<SavageLandWindow>();
+            Assert.Equal("迷雾林", window.Transform.Find("MainArea/map/areas/SavageLandChapter1/name_bg/name_txt").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(window);
+            SummonMountainTests.Bag(server, 1001, 7);
+            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto { TaskID = 1 }, 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.TaskInfo != null));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 12001, 1, 1, 10, 10);
+            Text wood = FeatureWindowTests2.View<MainView>().Transform.Find("TopContainer/Player_Group/Cost/Wood/WoodNum").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => wood.text == "7"));
+            MainSavageLand panel = FeatureWindowTests2.View<MainSavageLand>();
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The wild land's map that its first chapter's post enters (savageLandMountain 12001, type 22), with the
         /// server's wild land (87/0: its first task, savageLandTask 1; that map's first post open): the client says it
         /// is ready and the wild land's panel shows in place of the dungeon view; back in the main city it hides.

@@ -47,7 +47,7 @@ namespace Rpg.Tests
         }
 
         /// <summary>A bag of that many of the item, as the server sends it (5/1).</summary>
-        private static void Bag(RpgServer server, int itemId, int count)
+        internal static void Bag(RpgServer server, int itemId, int count)
         {
             var bag = new InventoryProto { Size = 100 };
             bag.Idx.Add(0);

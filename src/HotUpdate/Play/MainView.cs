@@ -291,7 +291,7 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// Lazily resolves the wood item id the first time it is needed. The id is the first
-        /// '='-separated integer of campfire record 1's COST_item, so for example "5=10" gives 5.
+        /// ';'-separated integer of campfire record 1's COST_item, so for example "5;10" gives 5.
         /// After that the method refreshes the count and the store progress.
         /// </summary>
         private void SetWoodInfo()
@@ -301,7 +301,7 @@ namespace HotUpdate.Play
             if (woodId == -1)
             {
                 SavageLandCampfireDB saDB = DB.Get<SavageLandCampfireDB>(1);
-                woodId = saDB.COST_item.ToIntArr('=')[0];
+                woodId = saDB.COST_item.ToIntArr()[0];
                 LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(woodId).icon, component.woodIcon);
             }
 
