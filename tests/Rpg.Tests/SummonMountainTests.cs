@@ -365,6 +365,38 @@ namespace Rpg.Tests
             NoExceptions();
         }
 
+        /// <summary>
+        /// The stones' forge (138, the meridian window's third tab): with the server's worn stones (94/0: stone 6001
+        /// in the first point's slot), the forge shows its attack at star 0 and at star 1, and one of item 1001 its cost; its icon opens
+        /// the stone's tip, which shows that attack. Each is the type's base attack times the tier, star and race
+        /// rates, so none of these rates is 0.
+        /// </summary>
+        [Fact]
+        public void TheStonesForgeShowsAWornStonesAttack()
+        {
+            RpgServer server = Open(MeridianCMD.MOD_ID, 94);
+            var worn = new ImmortalStonesProto();
+            worn.Idx.Add(0);
+            worn.Stone.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
+            server.Send(RpgStart.Account, 94, 0, worn);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0) != null && FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Press("经脉-洗炼");
+            MeridianMainWindow window = Window<MeridianMainWindow>();
+            window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle3").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
+            MeridianStoneForgeView forge = View<MeridianStoneForgeView>();
+            var attrs = forge.Transform.Find("TabInfo/Content/Forge/Show/Arrlist").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => attrs.GetAllCellItemDelegate().Count == 1));
+            Assert.Equal(("+10.00%\n", "+20.00%\n"), Values(attrs));
+            var cost = (ItemEntity)forge.Transform.Find("TabInfo/Content/Forge/CostList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate()[0].Data;
+            Assert.Equal((1001, 1), (cost.itemId, (int)cost.count));
+            Press("jiaicon", forge.Transform);
+            NewStoneTipWindow tip = Window<NewStoneTipWindow>();
+            Assert.Equal("10.00%", tip.Transform.Find("Info_Group/BagEquipInfoGroup/BagTipsBg_Ima/bagContainer/BagScroll/bagScrollMask/BagBaseAttrTitle_Txt/BagBaseAttr_Txt").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(tip);
+            FeatureWindowTests2.Back(window);
+            NoExceptions();
+        }
+
         private static (string, string) Values(HotUpdate.UIExtern.LoopScrollCellList attrs)
         {
             var info = (ForgeAttrInfo)attrs.GetAllCellItemDelegate()[0].Data;
