@@ -3,8 +3,9 @@ namespace HotUpdate.Play
     /// <summary>
     /// 地图类型（地图表的 type，即 SceneModule.MapType）。副本数据按它存取：DungeonModule 把副本系统编号映射到
     /// 10 银两、11 钻石、12 法术、13 五行、14 符文、15 登龙塔、16 项链、17 神力、18 卡牌、20 坐骑、21 神佑；
-    /// 主线是 1，征战是 998。其余和 MapType、各地图表的 type 同值（2 竞技场、3 三对三、7 三神争极、19 觉醒、30 奇遇、31 钱鼠、
-    /// 98 门派练功）；没有地图表的类型取地图表不用的值。
+    /// 主线是 1。其余和 MapType、各地图表的 type 同值（2 竞技场、3 三对三、7 三神争极、19 觉醒、30 奇遇、31 钱鼠、
+    /// 98 门派练功；Gold 是神脉之战的 998，MainDungeon 在它上打开 ConquerDungeonView；Conquer 是组队副本的 23，MainDungeon
+    /// 在它上打开组队副本的面板并退出队伍）；没有地图表的类型取地图表不用的值。
     /// </summary>
     public static class DungeonMapType
     {
@@ -14,7 +15,7 @@ namespace HotUpdate.Play
         public const int Awaken = 19;
         public const int HighArena = 3;
         public const int Guide = 98;
-        public const int Gold = 8;
+        public const int Gold = 998;
         public const int MoneyMouse = 31;
         public const int XiYou = 10;
         public const int NanYou = 11;
@@ -36,6 +37,6 @@ namespace HotUpdate.Play
         public const int MiJu = 28;
         public const int GuessNum = 29;
         public const int SundryCidy = 32;
-        public const int Conquer = 998;
+        public const int Conquer = 23;
     }
 }
