@@ -36,13 +36,35 @@ namespace Rpg.Tests
 
         private static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
+        private const string Energy = "MainArea/Container/TopContainer/cost_count";
+
+        /// <summary>
+        /// With the server's data (83/1: 2 energy, hero 7001 recommended), the conquest window's go button opens the
+        /// target list, whose conquer button asks for the target's overlord (83/3); the server has none (83/7), the
+        /// confirmation sends the challenge (83/4), and the server accepts it (83/9).
+        /// </summary>
+        internal static ConquerFight Challenge(RpgServer server, ConquerMainWindow conquer)
+        {
+            server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, FeatureWindowTests2.Profile(7001), false, 0);
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "2"));
+            Press("ToBtn", conquer.Transform);
+            ConquerFight targets = Window<ConquerFight>();
+            Assert.True(RpgStart.RunUntil(() => targets.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Name_Txt" && t.text == "hero7001")));
+            int asked = server.Received.Count;
+            Press("Go", targets.Transform);
+            Assert.True(Sent(server, asked, 83, 3));
+            server.Send(RpgStart.Account, 83, 7);
+            PopConfirmWindow confirm = Window<PopConfirmWindow>();
+            Press("Ok_Btn", confirm.Transform);
+            Assert.True(Sent(server, asked, 83, 4));
+            server.Send(RpgStart.Account, 83, 9, Now);
+            return targets;
+        }
+
         /// <summary>
         /// The conquest: the main view's conquest icon opens its window, which asks for the hero's
         /// conquest (83/0) and shows the stand-in's answer (no energy, no vassals); its overlord rule button
-        /// shows the rule's lines. With the server's
-        /// data (83/1: 2 energy, hero 7001 recommended), the window's go button opens the target list,
-        /// whose conquer button asks for the target's overlord (83/3); the server has none (83/7), and
-        /// the confirmation sends the challenge (83/4). The server's answer (83/9) spends an energy.
+        /// shows the rule's lines. The server's challenge (Challenge) spends an energy.
         /// </summary>
         [Fact]
         public void TheConquestIconOpensTheConquestAndItsChallengeEntersTheFight()
@@ -52,27 +74,14 @@ namespace Rpg.Tests
             Press("CONQUER");
             ConquerMainWindow conquer = Window<ConquerMainWindow>();
             Assert.True(Sent(server, asked, 83, 0));
-            const string energy = "MainArea/Container/TopContainer/cost_count";
-            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "0"));
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "0"));
             Press("righticon", conquer.Transform);
             ContentPopWindow rule = Window<ContentPopWindow>();
             Assert.True(RpgStart.RunUntil(() => rule.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Txt" && t.text != "")));
             Press("CloseBtn", rule.Transform);
             NoExceptions();
-            server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, FeatureWindowTests2.Profile(7001), false, 0);
-            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "2"));
-            Press("ToBtn", conquer.Transform);
-            ConquerFight targets = Window<ConquerFight>();
-            Assert.True(RpgStart.RunUntil(() => targets.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Name_Txt" && t.text == "hero7001")));
-            asked = server.Received.Count;
-            Press("Go", targets.Transform);
-            Assert.True(Sent(server, asked, 83, 3));
-            server.Send(RpgStart.Account, 83, 7);
-            PopConfirmWindow confirm = Window<PopConfirmWindow>();
-            Press("Ok_Btn", confirm.Transform);
-            Assert.True(Sent(server, asked, 83, 4));
-            server.Send(RpgStart.Account, 83, 9, Now);
-            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, energy) == "1"));
+            ConquerFight targets = Challenge(server, conquer);
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "1"));
             Press("close", targets.Transform);
             Assert.True(RpgStart.RunUntil(() => targets.State == ViewState.Hidden || targets.State == ViewState.Desotryed));
             FeatureWindowTests2.Back(conquer);

@@ -74,6 +74,15 @@ namespace Rpg.Tests
         public void TheEncountersMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(84, 10008, "击败奇遇中的首领");
 
         /// <summary>
+        /// The conquest's map (conquerMountain 150002, type 998), after the conquest's challenge of hero 7001 from
+        /// its icon, which the server accepts (83/9): the conquest's panel, which shows that target, and no rule text.
+        /// </summary>
+        [Fact]
+        public void TheConquestsMapShowsTheConquestsPanel() => EntersWithItsPanel<ConquerDungeonView>(ConquerCMD.MOD_ID, 150002, "",
+            server => { FeatureWindowTests2.Press("CONQUER"); ConquerEncounterTopRankTests.Challenge(server, FeatureWindowTests2.Window<ConquerMainWindow>()); },
+            panel => Assert.Equal("hero7001", panel.Transform.Find("MidContainer/Right/RNameTxt").GetComponent<Text>().text));
+
+        /// <summary>
         /// The wild land's map that its first chapter's post enters (savageLandMountain 12001, type 22), with the
         /// server's wild land (87/0: its first task, savageLandTask 1; that map's first post open): the client says it
         /// is ready and the wild land's panel shows in place of the dungeon view; back in the main city it hides.
