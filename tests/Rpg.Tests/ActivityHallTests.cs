@@ -278,7 +278,7 @@ namespace Rpg.Tests
 
         /// <summary>
         /// The team shop: with the server's team shop offer (6/4: 1 of item 1 for 5 of currency 25) and
-        /// 100 of currency 25 (2/1), the dungeon window's team tab opens the team shop, which lists it;
+        /// 100 of currency 25 (2/1), the dungeon window's team tab opens the team shop, which lists it first;
         /// its button sends the buy (6/0), and the server's answer (6/1) is shown, the windows closed,
         /// as its prize.
         /// </summary>
@@ -297,7 +297,7 @@ namespace Rpg.Tests
             TeamShopWindow teamShop = Window<TeamShopWindow>();
             Transform group = teamShop.Transform.Find("MainArea/Container/ScrollView/Viewport/Content/Group");
             NoExceptions();
-            Transform row = group.Cast<Transform>().Single(t => t.gameObject.activeSelf);
+            Transform row = group.Cast<Transform>().First(t => t.gameObject.activeSelf);
             int asked = server.Received.Count;
             row.GetComponent<Button>().onClick.Invoke();
             Assert.True(Sent(server, asked, 6, 0));

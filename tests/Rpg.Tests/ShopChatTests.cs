@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using AOT;
 using HotUpdate;
 using HotUpdate.Play;
@@ -11,9 +12,63 @@ using Xunit;
 namespace Rpg.Tests
 {
     /// <summary>The shop and chat windows, opened after the login from the main view's own buttons.</summary>
-    public class ShopChatTests
+    public class ShopChatTests : ExceptionWatch
     {
         private static Button Entry(string name) => FeatureWindowTests2.Entry(name);
+
+        /// <summary>Each shown item of that name under the root: the texts at these paths, joined by '='.</summary>
+        private static string[] Rows(Transform root, string item, params string[] paths) => root.GetComponentsInChildren<Transform>()
+            .Where(t => t.name == item && t.gameObject.activeInHierarchy)
+            .Select(t => string.Join("=", paths.Select(p => Regex.Replace(t.Find(p).GetComponent<Text>().text, "<[^>]+>", "")))).ToArray();
+
+        /// <summary>
+        /// The shops on the stand-in's own offers (6/4), every system open: the shop entry opens the shop, whose
+        /// recommended tab lists its two packs with their prices (银两礼包 for 60, 绑金礼包 for 100) and whose currency
+        /// tab (system 85) lists, after the charge packs, its two offers (10000 of silver for 10, 100 of bound gold for 100); the
+        /// event hall's arena shop shows its offer's price, the 3v3 shop and the team dungeon's shop list theirs (a
+        /// price shown red while the hero lacks the currency), none with an exception.
+        /// </summary>
+        [Fact]
+        public void TheShopsListTheStandInsOffers()
+        {
+            FeatureWindowTests2.AllSystemsOpen(300);
+            errors.Clear();
+            FeatureWindowTests2.Press("商店");
+            ShopMainWindow shop = FeatureWindowTests2.Window<ShopMainWindow>();
+            shop.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX1").isOn = true;
+            Transform recommended = FeatureWindowTests2.View<ShopRecommendView>().Transform;
+            Assert.True(RpgStart.RunUntil(() => Rows(recommended, "ShopPackItem(Clone)", "Name").Contains("绑金礼包")));
+            Assert.Subset(Rows(recommended, "ShopPackItem(Clone)", "Name", "CostBtnGroup/CostBtn/Cost/CostNum").ToHashSet(), new[] { "银两礼包=60", "绑金礼包=100" }.ToHashSet());
+            shop.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX5").isOn = true;
+            Assert.Subset(Rows(FeatureWindowTests2.View<ShopCurrencyView>().Transform, "shopcurrencyitem(Clone)", "CountTxt", "Cost/CostTxt").ToHashSet(), new[] { "10,000=10", "100=100" }.ToHashSet());
+            FeatureWindowTests2.Back(shop);
+            FeatureWindowTests2.Press("活动大厅");
+            EventHallWindow hall = FeatureWindowTests2.Window<EventHallWindow>();
+            FeatureWindowTests2.Press("ArenaItem3", FeatureWindowTests2.View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = FeatureWindowTests2.Window<ArenaRankWindow>();
+            FeatureWindowTests2.Press("ShopBtn", arena.Transform);
+            ArenaShopWindow arenaShop = FeatureWindowTests2.Window<ArenaShopWindow>();
+            Assert.Equal("10", arenaShop.Transform.Find("MainArea/TopContainer/TopBtn/Cost/CostNum").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(arenaShop);
+            FeatureWindowTests2.Back(arena);
+            FeatureWindowTests2.Press("ArenaItem2", FeatureWindowTests2.View<ArenaMainWindow>().Transform);
+            HighArenaEntranceWindow highArena = FeatureWindowTests2.Window<HighArenaEntranceWindow>();
+            FeatureWindowTests2.Press("ShopBtn", highArena.Transform);
+            HighArenaShopWindow highArenaShop = FeatureWindowTests2.Window<HighArenaShopWindow>();
+            Assert.Equal(new[] { "10", "20" }, Rows(highArenaShop.Transform, "guildshopitem(Clone)", "CostNum"));
+            FeatureWindowTests2.Back(highArenaShop);
+            FeatureWindowTests2.Back(highArena);
+            FeatureWindowTests2.Back(hall);
+            FeatureWindowTests2.Press("副本");
+            DungeonMainWindow dungeon = FeatureWindowTests2.Window<DungeonMainWindow>();
+            dungeon.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
+            FeatureWindowTests2.Press("TreasureBtn", FeatureWindowTests2.View<TeamDungeonVeiw>().Transform);
+            TeamShopWindow teamShop = FeatureWindowTests2.Window<TeamShopWindow>();
+            Assert.Subset(Rows(teamShop.Transform, "guildshopitem(Clone)", "CostNum").ToHashSet(), new[] { "5", "10" }.ToHashSet());
+            FeatureWindowTests2.Back(teamShop);
+            FeatureWindowTests2.Back(dungeon);
+            NoExceptions();
+        }
 
         /// <summary>
         /// The shop: the server's offer config (6/4, one recommended offer with one free claim) and buy
