@@ -25,7 +25,6 @@ namespace Rpg.Tests
         public void TheArenaRankPrizesShowTheHerosOwnPrize()
         {
             RpgServer server = AllSystemsOpen(300);
-            errors.Clear();
             Press("活动大厅");
             EventHallWindow hall = Window<EventHallWindow>();
             Press("ArenaItem3", View<ArenaMainWindow>().Transform);

@@ -22,7 +22,6 @@ namespace Rpg.Tests
         private RpgServer Open()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            errors.Clear();
             return server;
         }
 

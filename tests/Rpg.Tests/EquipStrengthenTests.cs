@@ -28,7 +28,6 @@ namespace Rpg.Tests
         public void TheForgesTotalStrengthenActivatesTheReachedResonance()
         {
             RpgServer server = AllSystemsOpen(300);
-            errors.Clear();
             int zeroRates = 0;
             Application.LogCallback zeroRate = (log, stack, type) => zeroRates += log.StartsWith("有某个属性系数为0") ? 1 : 0;
             Application.logMessageReceived += zeroRate;

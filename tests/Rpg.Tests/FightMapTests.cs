@@ -22,7 +22,6 @@ namespace Rpg.Tests
         private void EntersWithItsPanel<T>(int modId, int map, string rule, System.Action<RpgServer> before = null, System.Action<T> reads = null) where T : UIView, new()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
-            errors.Clear();
             before?.Invoke(server);
             int asked = server.Received.Count;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);

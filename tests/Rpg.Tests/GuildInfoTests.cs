@@ -18,7 +18,6 @@ namespace Rpg.Tests
         private RpgServer Open()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
-            errors.Clear();
             return server;
         }
 

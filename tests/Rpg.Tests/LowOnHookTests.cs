@@ -24,7 +24,6 @@ namespace Rpg.Tests
         public void TheIdleScreenTalliesItsGains()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600);
-            errors.Clear();
             Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
             FeatureWindowTests2.Press("MenuBtn", menu);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.LOWONHOOK).Initialized

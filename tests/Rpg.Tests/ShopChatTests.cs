@@ -32,7 +32,6 @@ namespace Rpg.Tests
         public void TheShopsListTheStandInsOffers()
         {
             FeatureWindowTests2.AllSystemsOpen(300);
-            errors.Clear();
             FeatureWindowTests2.Press("商店");
             ShopMainWindow shop = FeatureWindowTests2.Window<ShopMainWindow>();
             shop.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX1").isOn = true;

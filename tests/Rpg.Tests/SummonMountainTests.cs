@@ -22,7 +22,6 @@ namespace Rpg.Tests
         private RpgServer Open(params int[] modIds)
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modIds);
-            errors.Clear();
             return server;
         }
 
