@@ -73,6 +73,29 @@ namespace Rpg.Tests
         public void TheEncountersMapShowsItsRule() => EntersWithItsPanel<MainDungeon>(84, 10008, "击败奇遇中的首领");
 
         /// <summary>
+        /// The team dungeon's map (teamMountain 4001, type 23), with the server's team of two (another hero, then the
+        /// hero): the client says it is ready and the team dungeon's panel shows the teammate, and rule 81; once the
+        /// server has taken the hero out of the team, its return to the main city closes the panel.
+        /// </summary>
+        [Fact]
+        public void TheTeamDungeonsMapShowsTheTeammate()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, TeamCMD.MOD_ID);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, FeatureWindowTests2.TeamOfTwo());
+            TeamStageWindow stage = FeatureWindowTests2.Window<TeamStageWindow>();
+            int asked = server.Received.Count;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 4001, 1, 1, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
+            MainTeamUpDungeonView panel = FeatureWindowTests2.View<MainTeamUpDungeonView>();
+            Assert.Equal("hero" + (GlobalModule.SelfData.HeroId.Id + 1), panel.Transform.Find("TeamGroup/Player/Name").GetComponent<Text>().text);
+            Assert.Equal("击败奇遇中的首领", FeatureWindowTests2.View<MainDungeon>().Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
+            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && stage.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The server's level-up to 10 (2/2), which opens the wild land (system 120): the main view's 御神宠 entry opens
         /// the wild land's map listing its chapters, and in its first chapter's map (4/0: 12001) the main view counts the
         /// wood that the campfires cost (savageLandCampfire row 1: item 1001), of which the server's bag holds seven.
