@@ -19,11 +19,7 @@ namespace Rpg.Tests
     /// </summary>
     public class ConquerEncounterTopRankTests : ExceptionWatch
     {
-        private RpgServer Open()
-        {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            return server;
-        }
+        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(300);
 
         private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
 

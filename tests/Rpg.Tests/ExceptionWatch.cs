@@ -18,9 +18,12 @@ namespace Rpg.Tests
 
         private void OnLog(string condition, string stack, LogType type)
         {
-            if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+            if (IsException(condition, type))
                 errors.Add(condition + stack);
         }
+
+        /// <summary>A log of an exception: thrown, or caught and logged as an error.</summary>
+        internal static bool IsException(string condition, LogType type) => type == LogType.Exception || type == LogType.Error && condition.Contains("Exception");
 
         /// <summary>No exception logged so far.</summary>
         protected void NoExceptions() => Assert.True(errors.Count == 0, string.Join("\n", errors));

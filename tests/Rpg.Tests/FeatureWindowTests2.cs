@@ -37,7 +37,7 @@ namespace Rpg.Tests
             var raised = new System.Collections.Generic.List<string>();
             Application.LogCallback watch = (condition, stack, type) =>
             {
-                if (type == LogType.Exception || type == LogType.Error && condition.Contains("Exception"))
+                if (ExceptionWatch.IsException(condition, type))
                     raised.Add(condition + stack);
             };
             Application.logMessageReceived += watch;

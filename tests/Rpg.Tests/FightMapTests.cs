@@ -96,12 +96,11 @@ namespace Rpg.Tests
         }
 
         /// <summary>
-        /// The server's level-up to 10 (2/2), which opens the wild land (system 120): the main view's 御神宠 entry opens
-        /// the wild land's map listing its chapters, and in its first chapter's map (4/0: 12001) the main view counts the
-        /// wood that the campfires cost (savageLandCampfire row 1: item 1001), of which the server's bag holds seven.
+        /// The server's level-up to 10 (2/2), which opens the wild land (system 120) with no exception: the main view's
+        /// 御神宠 entry opens the wild land's map listing its chapters.
         /// </summary>
         [Fact]
-        public void TheServersLevelTenOpensTheWildLandAndItsWoodCount()
+        public void TheServersLevelTenOpensTheWildLand()
         {
             RpgServer server = FeatureWindowTests2.Started();
             HeroId self = GlobalModule.SelfData.HeroId;
@@ -113,15 +112,6 @@ namespace Rpg.Tests
             SavageLandWindow window = FeatureWindowTests2.Window<SavageLandWindow>();
             Assert.Equal("迷雾林", window.Transform.Find("MainArea/map/areas/SavageLandChapter1/name_bg/name_txt").GetComponent<Text>().text);
             FeatureWindowTests2.Back(window);
-            SummonMountainTests.Bag(server, 1001, 7);
-            server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto { TaskID = 1 }, 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.TaskInfo != null));
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 12001, 1, 1, 10, 10);
-            Text wood = FeatureWindowTests2.View<MainView>().Transform.Find("TopContainer/Player_Group/Cost/Wood/WoodNum").GetComponent<Text>();
-            Assert.True(RpgStart.RunUntil(() => wood.text == "7"));
-            MainSavageLand panel = FeatureWindowTests2.View<MainSavageLand>();
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
             NoExceptions();
         }
 
@@ -137,20 +127,23 @@ namespace Rpg.Tests
         /// <summary>
         /// The wild land's map that its first chapter's post enters (savageLandMountain 12001, type 22), with the
         /// server's wild land (87/0: its first task, savageLandTask 1; that map's first post open): the client says it
-        /// is ready and the wild land's panel shows in place of the dungeon view; back in the main city it hides.
+        /// is ready and the wild land's panel shows in place of the dungeon view, and the main view counts the wood that the
+        /// campfires cost (savageLandCampfire row 1: item 1001), of which the server's bag holds seven; back in the main city it hides.
         /// </summary>
         [Fact]
         public void TheWildLandsMapShowsTheWildLandsPanel()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 87);
+            SummonMountainTests.Bag(server, 1001, 7);
             server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto { TaskID = 1 }, 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.TaskInfo != null));
-            errors.Clear();
             int asked = server.Received.Count;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 12001, 1, 1, 10, 10);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
             MainSavageLand panel = FeatureWindowTests2.View<MainSavageLand>();
             Assert.NotEqual(ViewState.Showed, Singleton<ViewManager>.Ins.Get<MainDungeon>()?.State);
+            Text wood = FeatureWindowTests2.View<MainView>().Transform.Find("TopContainer/Player_Group/Cost/Wood/WoodNum").GetComponent<Text>();
+            Assert.True(RpgStart.RunUntil(() => wood.text == "7"));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
             Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
             NoExceptions();

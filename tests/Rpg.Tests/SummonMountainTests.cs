@@ -18,12 +18,8 @@ namespace Rpg.Tests
     /// </summary>
     public class SummonMountainTests : ExceptionWatch
     {
-        /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
-        private RpgServer Open(params int[] modIds)
-        {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modIds);
-            return server;
-        }
+        /// <summary>Every system open, the modules of these ids started.</summary>
+        private RpgServer Open(params int[] modIds) => FeatureWindowTests2.AllSystemsOpen(600, modIds);
 
         private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
 
