@@ -69,15 +69,16 @@ public class AdvertGiftPanel : MonoBehaviour
 
             advertGiftItems[i].btn_free.onClick.AddListener(OnBuySuccess);
 
-            // The display reads both ItemDisplay[0] and ItemDisplay[1], so a package with exactly
-            // one display entry throws here.
+            // The display reads ItemDisplay[0], and ItemDisplay[1] only when the package has a
+            // second display entry.
             if (item.ItemDisplay.Count > 0)
             {
                 //获取数量
                 var itemCount = GContext.container.Resolve<PlayerItemData>().ShowItemDropPackage(item);
 
                 advertGiftItems[i].rewardItem1.SetData(item.ItemDisplay[0], itemCount[0], true);
-                advertGiftItems[i].rewardItem2.SetData(item.ItemDisplay[1], itemCount[1], true);
+                if (item.ItemDisplay.Count > 1)
+                    advertGiftItems[i].rewardItem2.SetData(item.ItemDisplay[1], itemCount[1], true);
             }
         }
 

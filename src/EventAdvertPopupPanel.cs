@@ -78,13 +78,14 @@ public class EventAdvertPopupPanel : BasePanel
             adConfig = shopData.GetVIPAdPackConfig();
             var dropData = _tables.TbDrop.GetOrDefault(adConfig.Reward);
             itemDropPackage = _tables.TbItemDropPackage.GetOrDefault(dropData.DropList.DropIDList[0]);
-            // Both reward slots read indices 0 and 1, so a non-empty ItemDisplay is assumed to
-            // hold at least two entries.
+            // The first reward slot reads index 0, and the second index 1 only when the package
+            // has a second display entry.
             if (itemDropPackage.ItemDisplay.Count > 0)
             {
                 var itemNumber = GContext.container.Resolve<PlayerItemData>().ShowItemDropPackage(itemDropPackage);
                 rewardItem1.SetData(itemDropPackage.ItemDisplay[0], itemNumber[0]);
-                rewardItem2.SetData(itemDropPackage.ItemDisplay[1], itemNumber[1]);
+                if (itemDropPackage.ItemDisplay.Count > 1)
+                    rewardItem2.SetData(itemDropPackage.ItemDisplay[1], itemNumber[1]);
             }
 
             StartTimer();
