@@ -113,6 +113,7 @@ public  class AdvertRewardPanel : MonoBehaviour
             if (TimeSpan.FromSeconds(daily.StartTime) <= now.TimeOfDay && TimeSpan.FromSeconds(daily.EndTime) > now.TimeOfDay)
             {
                 packM = iSManager;
+                pack = _tables.TbPack.GetOrDefault(packM.PackID[0]);
                 num = shopData.GetShopPackBuyCount(iSManager.ID);
                 break;
             }
@@ -147,6 +148,7 @@ public  class AdvertRewardPanel : MonoBehaviour
 
             if (i < itemDataGift.Count)
             {
+                rewardItems[i].gameObject.SetActive(true);
                 rewardItems[i].SetData(itemDataGift[i], true,false,false);
             }
             else
@@ -193,6 +195,7 @@ public  class AdvertRewardPanel : MonoBehaviour
         num = 0;
         SetBuy();
         SetTimer();
+        SetRewardItems();
 
     }
 }
