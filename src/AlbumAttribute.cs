@@ -20,6 +20,7 @@ public class AlbumAttribute : MonoBehaviour
             "bg_album_album_white",
             "bg_album_album_blue",
             "bg_album_album_purple",
+            "bg_album_album_yellow",
             "bg_album_album_yellow"
         };
     public static string[] sp_album_card_title = new string[]
@@ -36,8 +37,7 @@ public class AlbumAttribute : MonoBehaviour
     public void Init(cfg.Album _data)
     {
         this.data = _data;
-        // Quality starts at 1; AlbumBg covers qualities 1 to 4 while title backgrounds go to 5, so
-        // quality 5 throws here.
+        // Quality starts at 1; AlbumBg and title backgrounds both cover qualities 1 to 5.
         GContext.container.Resolve<IUIService>().SetImageSprite(bg_album, AlbumBg[data.Quality - 1], BasePanel.PanelName);
         GContext.container.Resolve<IUIService>().SetImageSprite(icon, data.Image, BasePanel.PanelName);
         GContext.container.Resolve<IUIService>().SetImageSprite(bg_title, sp_album_card_title[data.Quality - 1], BasePanel.PanelName);
