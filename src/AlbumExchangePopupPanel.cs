@@ -77,8 +77,8 @@ public class AlbumExchangePopupPanel : MonoBehaviour
         }
         public void SetData(AlbumExchange albumExchange)
         {
-            // Checked once against the duplicate count at the time of the call; the count is not
-            // re-read when it later changes.
+            // Checked against the duplicate count at the time of the call; OnEnable calls this
+            // again so the count is re-read on every open.
             isCanExchange = albumExchange.PictureRequired <= GContext.Resolve<AlbumData>().GetPictureRepeatCount();
             text_num.text = albumExchange.PictureRequired.ToString();
             text_num1.text = albumExchange.PictureRequired.ToString();
@@ -183,6 +183,10 @@ public class AlbumExchangePopupPanel : MonoBehaviour
         for (int i = 0; i < bntStates.Count; i++)
         {
             int index = i;
+            if (index < exhangeList.Count)
+            {
+                bntStates[index].SetData(exhangeList[index]);
+            }
             float cd = GContext.Resolve<AlbumData>().GetExchangeCd(index);
             if (cd > 0.001f)
             {
