@@ -35,7 +35,8 @@ public class AdsPackPanel : GiftPopupPanel
         base.Start();
         btn_close.onClick.AddListener(OnClickClose);
 
-        SetTriggerPackTimer();
+        if (curTriggerPackState != null)
+            SetTriggerPackTimer();
     }
 
     public void SetData()

@@ -25,7 +25,8 @@ public class AquariumGiftPopupPanel : GiftPopupPanel
         base.Start();
         btn_close.onClick.AddListener(OnClickClose);
 
-        StartCoroutine(Countdown());
+        if (curTriggerPackState != null)
+            StartCoroutine(Countdown());
     }
 
     public void SetData()
