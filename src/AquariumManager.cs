@@ -126,7 +126,7 @@ public class AquariumManager
             var hd = data.aquariumHurtDatas[i];
             // Skip tanks whose recorded injury time has already reached the total recovery time
             // (the 0.0001 absorbs float error), so an injury already applied is not counted twice.
-            if (hd.injuryTime >= temp.allRecoveryTime + 0.0001f)
+            if (hd.injuryTime + 0.0001f >= temp.allRecoveryTime)
             {
                 continue;
             }
