@@ -280,7 +280,10 @@ public class AquariumReportPopupPanel : MonoBehaviour
                     //将粒子吸附到 UIParticleAttractorCenter
                     var target = UIParticleAttractorCenter.GetUIParticleAttractor();
                     target?.Clear();
-                    target.particleSystem = null;
+                    if (target != null)
+                    {
+                        target.particleSystem = null;
+                    }
                     var value = texture;
 
                     // Each await is followed by this check so a panel disabled mid-sequence stops
