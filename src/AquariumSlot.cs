@@ -77,6 +77,7 @@ public class AquariumSlot : MonoBehaviour
         icon_hurt.gameObject.SetActive(false);
         bar_hurt.gameObject.SetActive(false);
         icon_killed.gameObject.SetActive(false);
+        icon_sold.gameObject.SetActive(false);
         
         bar.gameObject.SetActive(true);
         redpoint.SetActive(false);
