@@ -108,7 +108,7 @@ public class BPItemSlot : MonoBehaviour
         {
             case BPRewardSlot.ESlotState.LevelLock:
 
-                go_levelLock.SetActive(true);
+                go_levelLock?.SetActive(true);
                 break;
             case BPRewardSlot.ESlotState.CanGetReward:
                 // A premium reward is claimable only once the premium pass is bought. Until then
