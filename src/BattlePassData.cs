@@ -98,8 +98,9 @@ public class BattlePassData
     /// </summary>
     public void RefreshDaiyTask()
     {
-        // An event ID missing from the tables would return null here before RedirectID is read.
-        BattlePassMain data = _tables.TbBattlePassMain.GetOrDefault(_tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID).RedirectID);
+        // An event ID missing from the tables returns null here and leads to the fallback below.
+        FishingEvent fishingEvent = _tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID);
+        BattlePassMain data = fishingEvent != null ? _tables.TbBattlePassMain.GetOrDefault(fishingEvent.RedirectID) : null;
         if (data != null)
         {
             // Daily tasks end at the next day boundary of the offset UTC time.
@@ -125,7 +126,8 @@ public class BattlePassData
     /// </summary>
     public void RefreshWeeklyTask()
     {
-        BattlePassMain data = _tables.TbBattlePassMain.GetOrDefault(_tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID).RedirectID);
+        FishingEvent fishingEvent = _tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID);
+        BattlePassMain data = fishingEvent != null ? _tables.TbBattlePassMain.GetOrDefault(fishingEvent.RedirectID) : null;
         if (data != null)
         {
             var tempWeeklyList = data.WeeklyTaskList;
