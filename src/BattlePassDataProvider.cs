@@ -361,9 +361,9 @@ public class BattlePassDataProvider : IDisposable
         int addLevel = 0;
         // needExp is the total to go up addLevel+1 levels; the loop stops at the first level the
         // pooled exp cannot reach or at the max level.
-        int needExp = GetNeedExpToLevelUp(addLevel + 1);
+        int needExp = GetTotalExpFromLevelRange(curLevel, curLevel + addLevel + 1);
         while (exp >= needExp && addLevel + curLevel < BPMaxLevel)
-            needExp=GetNeedExpToLevelUp(++addLevel+1);
+            needExp=GetTotalExpFromLevelRange(curLevel, curLevel + (++addLevel) + 1);
         return addLevel;
     }
 
