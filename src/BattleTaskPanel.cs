@@ -19,6 +19,8 @@ public class BattleTaskPanel : BasePanel
     [SerializeField]  private Transform tran_WTbanner;
     [SerializeField]  private Transform tran_slotParent;
     private BattlePassDataProvider _dataProviver;
+    private IDisposable _dtTimer;
+    private IDisposable _wtTimer;
     
     private void Awake()
     {
@@ -46,7 +48,8 @@ public class BattleTaskPanel : BasePanel
         txt_dailyTaskTimer.text = ConvertTools.ConvertTime2(duration);
         // Interval emits 0 after one second. With a 10 s duration the label reads 10 s at 1 s and
         // 0 s at 11 s. At 12 s tick 11 fails TakeWhile and completion reloads the tasks.
-        Observable
+        _dtTimer?.Dispose();
+        _dtTimer = Observable
             .Interval(TimeSpan.FromSeconds(1))
             .TakeWhile(seconds =>
                 seconds <= duration.TotalSeconds)
@@ -66,7 +69,8 @@ public class BattleTaskPanel : BasePanel
     private void SetWTTimer(TimeSpan duration)
     {
         txt_weeklyTaskTiemr.text = ConvertTools.ConvertTime2(duration);
-        Observable
+        _wtTimer?.Dispose();
+        _wtTimer = Observable
             .Interval(TimeSpan.FromSeconds(1))
             .TakeWhile(seconds =>
                 seconds <= duration.TotalSeconds)
