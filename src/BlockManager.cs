@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameCore;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
@@ -99,7 +100,8 @@ public class BlockManager : MonoBehaviour
         Dictionary<int, float> weightTable = new Dictionary<int, float>();
         foreach (var basicData in _blockTypesTable.DataList)
         {
-            weightTable.Add(basicData.ID, basicData.Weight);
+            if (basicData.UnitList.Any(u => _data.Lvl >= _blocksTable[u].UnlockedHeight))
+                weightTable.Add(basicData.ID, basicData.Weight);
         }
         int typeID = GetRandomIDFromWeightTable(weightTable);
 
@@ -237,6 +239,8 @@ public class BlockManager : MonoBehaviour
             if (block != null) Destroy(block.gameObject);
         }
         
+        _blocks.Clear();
+        _blocks.AddRange(new Block[_data.Record.Count]);
         // Generate from data
         Vector3 pivot = _focus.position;
         // Records are walked from last to first, each one stacked under the previous one by its
