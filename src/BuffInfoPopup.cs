@@ -49,8 +49,12 @@ public class BuffInfoPopup : MonoBehaviour
         else if (buff.BuffParam is CollectionTargetExtraPoint collectionTargetExtraPoint)
         {
             var fishName = "";
-            fishName = GContext.container.Resolve<FishingEventData>().collectingTargetInit.Title_l10n_key;
-            fishName = LocalizationMgr.GetText(fishName);
+            var targetInit = GContext.container.Resolve<FishingEventData>().collectingTargetInit;
+            if (targetInit != null)
+            {
+                fishName = targetInit.Title_l10n_key;
+                fishName = LocalizationMgr.GetText(fishName);
+            }
             content = LocalizationMgr.GetFormatTextValue(buff.Desc_l10n_key,
                 collectionTargetExtraPoint.Param.ToPercentageString(), fishName);
         }
