@@ -159,7 +159,7 @@ public class Building : MonoBehaviour
         if (fix)
         {
             fix.Play();
-            // If fix is missing, the task never completes and onFixed is not called.
+            // If fix is missing, the task completes at once and onFixed is still called.
             await Awaiters.Seconds((float)fix.duration);
           
             // Checked again because the building can be destroyed during the wait.
@@ -169,6 +169,11 @@ public class Building : MonoBehaviour
                 fix.gameObject.SetActive(false);
             }
 
+            onUpgradeBuildingFix.ts.SetResult(true);
+            onFixed?.Invoke();
+        }
+        else
+        {
             onUpgradeBuildingFix.ts.SetResult(true);
             onFixed?.Invoke();
         }
