@@ -89,7 +89,7 @@ public class CameraCtrl : MonoBehaviour
         _sky.transform.DOMove(
             new Vector3(
                 0f,
-                transform.position.y,
+                _focus.position.y + GetDataByIBLvl(_data.Lvl, _lvlThresh, _yOffset),
                 _sky.transform.position.z),
             duration
         );
