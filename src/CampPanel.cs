@@ -818,7 +818,7 @@ public class CampPanel : BasePanel
             yield return Awaiters.Seconds(1f);
 
             // 首先减少奖励计数
-            if (levelItemDatas.Count > 1)
+            if (levelItemDatas != null && levelItemDatas.Count > 1)
             {
                 for (int i = 1; i < levelItemDatas.Count; i++)
                 {
