@@ -40,6 +40,7 @@ public class ChallengeMatchScene : MonoBehaviour
             stepNum = 0;
         }
         playableDirector.initialTime = stepNum * 1.5f;
+        playableDirector.time = stepNum * 1.5f;
         playableDirector.Evaluate();
     }
 
