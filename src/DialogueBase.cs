@@ -120,7 +120,7 @@ public class DialogueBase : MonoBehaviour
         }
     }
 
-    private void OnDestroy()
+    protected void OnDestroy()
     {
         disposable?.Dispose();
         disposable = null;

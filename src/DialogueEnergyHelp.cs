@@ -134,8 +134,9 @@ public class DialogueEnergyHelp : DialogueBase
         }
         else
         {
-            // An empty reply means no donors, but count keeps its earlier value.
+            // An empty reply means no donors.
             hasHelped = false;
+            count = 0;
         }
         if (count > ClubLureRequestCount)
             count = ClubLureRequestCount;
@@ -164,8 +165,9 @@ public class DialogueEnergyHelp : DialogueBase
         }
     }
     
-    private void OnDestroy()
+    private new void OnDestroy()
     {
         isEnable = false;
+        base.OnDestroy();
     }
 }
