@@ -28,6 +28,7 @@ public class DialogueHelp : DialogueBase
     {
         base.Awake();
         clubService = GContext.container.Resolve<ClubService>();
+        btn_donate.onClick.AddListener(OnClickDonate);
     }
 
     private async void OnClickDonate()
@@ -98,8 +99,8 @@ public class DialogueHelp : DialogueBase
         if (string.IsNullOrEmpty(donateId))
         {
             curDonateId = "";
-            btn_donate_gray.gameObject.SetActive(true);
-            btn_donate.gameObject.SetActive(false);
+            btn_donate_gray.gameObject.SetActive(false);
+            btn_donate.gameObject.SetActive(true);
             done.gameObject.SetActive(false);
             return;
         }
@@ -119,7 +120,8 @@ public class DialogueHelp : DialogueBase
         {
             disposable = GContext.OnEvent<GetClubPlayInfoEvent>()
                 .Where(x => x.id == curDonateId)
-                .Subscribe(SetAvatar);
+                .Subscribe(SetAvatar)
+                .AddTo(this);
         }
         var playInfo = userService.GetPlayInfo(curDonateId);
         if (playInfo != null)
