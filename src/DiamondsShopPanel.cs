@@ -166,8 +166,9 @@ public class DiamondsShopPanel : MonoBehaviour
             var data = packItemDatas[i];
             data.select.SetActive(false);
         }
-        // This indexes packSelects[0], so at least one indicator must exist, from this call or an
-        // earlier one.
+        // This indexes packSelects[0], so it is skipped until at least one indicator exists, from
+        // this call or an earlier one.
+        if (packItemSelects.Count == 0) return;
         RedPointSelect = packItemSelects[0].transform.Find("Select").GetComponent<Image>();
         RedPoint = packItemSelects[0].transform.GetComponent<Image>();
         RedPointFade = packItemSelects[0].transform.Find("RedPoint").GetComponent<Image>();
@@ -194,11 +195,11 @@ public class DiamondsShopPanel : MonoBehaviour
     
     /// <summary>
     /// Selects the first pack before building the carousel. On a rebuild the carousel starts at the
-    /// last chosen item's index, otherwise at 0. The index needs at least one pack.
+    /// last chosen item's index, otherwise at 0. With no pack there is nothing to build.
     /// </summary>
     private void SetScroll()
     {
-        if (!isTopOpen) return;
+        if (!isTopOpen || packItemDatas.Count == 0) return;
         SetPackData(packItemDatas[0]);
         panelScroll.loop = true;
         panelScroll.Init<PackItem, PackData>(itemWidth,

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using GameCore;
@@ -34,6 +35,43 @@ namespace Fishing.Tests
             Assert.Equal(before + 5, items.GetItemCount(1003));
             Home.Press(Home.Shown<LackOfResourceConfirmPopupPanel>(), "btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.LackOfResourceConfirmPopupPanel));
             Home.Press(UnityEngine.Object.FindObjectOfType<FishingShopPanel>(), "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+        }
+
+        /// <summary>
+        /// For a player whose price level lists no daily packs, the shop's diamond tab sets itself
+        /// up without an error and shows its gem offer.
+        /// </summary>
+        [Fact]
+        public void TheDiamondTabOpensForAPlayerWithNoDailyPacks()
+        {
+            var home = Home.Panel();
+            var packs = GContext.container.Resolve<PlayerData>().priceLevel.DailyPackList;
+            var saved = packs.ToList();
+            var exceptions = new List<string>();
+            UnityEngine.Application.LogCallback onLog = (condition, stack, type) =>
+            {
+                if (type == UnityEngine.LogType.Exception)
+                    exceptions.Add(condition + "\n" + stack);
+            };
+            packs.Clear();
+            UnityEngine.Application.logMessageReceived += onLog;
+            try
+            {
+                Home.Press(home, "safearea/LeftPanel/layout/btn_shop", () => UnityEngine.Object.FindObjectOfType<FishingShopPanel>() != null);
+                var shop = UnityEngine.Object.FindObjectOfType<FishingShopPanel>();
+                Session.RunUntil(() => false, 10);
+                var tab = (UnityEngine.UI.Toggle)typeof(FishingShopPanel).GetField("tog_diamond", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(shop);
+                tab.isOn = true;
+                Assert.True(Session.RunUntil(() => UnityEngine.Object.FindObjectOfType<DiamondShopSlot>()?.gameObject.activeInHierarchy == true), "the diamond tab is not shown");
+                Session.RunUntil(() => false, 5);
+                Home.Press(shop, "root/btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
+            }
+            finally
+            {
+                UnityEngine.Application.logMessageReceived -= onLog;
+                packs.AddRange(saved);
+            }
+            Assert.Empty(exceptions);
         }
     }
 }
