@@ -44,6 +44,9 @@ public class DiggingGameModel
             return;
         }
         _curActivityId = t.ID;
+        _serverData = null;
+        _allServerGridData.Clear();
+        TempIndex = -1;
         if (_curActivityId > 0)
         {
             digActivityConfig = GContext.container.Resolve<Tables>().TbDiggingActivityInit.Get(t.RedirectID);
