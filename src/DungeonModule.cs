@@ -343,10 +343,12 @@ public class DungeonModule : SystemSingleton<DungeonModule>
 
                 // When full-screen UI is open, the window is queued once and not added again if it
                 // is already waiting; otherwise it opens at once.
-                if (Singleton<UIController>.Ins.FullScreenCount > 0 &&
-                    !Singleton<QueueWindowModule>.Ins.Container("MainDungeonDefeatWindow"))
+                if (Singleton<UIController>.Ins.FullScreenCount > 0)
                 {
-                    Singleton<QueueWindowModule>.Ins.OpenWindowByQueue<MainDungeonDefeatWindow>(Func);
+                    if (!Singleton<QueueWindowModule>.Ins.Container("MainDungeonDefeatWindow"))
+                    {
+                        Singleton<QueueWindowModule>.Ins.OpenWindowByQueue<MainDungeonDefeatWindow>(Func);
+                    }
                 }
                 else
                 {
