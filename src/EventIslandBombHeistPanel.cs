@@ -198,6 +198,7 @@ public class EventIslandBombHeistPanel : BasePanel
     /// </summary>
     private void OnClickItem(int index)
     {
+        if (isClick) return;
         selectIndex = index;
         isClick = true;
         exchange.SetActive(false);
