@@ -234,8 +234,8 @@ public class EventPartnerData
         else
         {
             Debug.Log($"<color=#ffc700>[EventPartner]Cache: {s}</color>");
-            // If the stored cache cannot be deserialized, the exception is only logged, and Cache
-            // keeps whatever value it had before.
+            // If the stored cache cannot be deserialized, the exception is logged, and Cache
+            // falls back to default values.
             try
             {
                 Cache = JsonConvert.DeserializeObject<PlayerPreferenceCache>(s);
@@ -243,6 +243,13 @@ public class EventPartnerData
             catch (Exception exception)
             {
                 Debug.Log($"<color=#ffc700>[EventPartner]Cache Deserialize Error: {exception.Message}</color>");
+                Cache = new PlayerPreferenceCache
+                {
+                    Recommend = null,
+                    DisplayScore = new Dictionary<int, (int, int)>(),
+                    ListInvitedBy = new List<EventPartnerScrollViewItem.ScrollViewItemInfo>(),
+                    ActionQ = new Dictionary<int, Queue<EventBuildBotAddScoreAction>>(),
+                };
             }
             Debug.Log("Cache Done");
         }
