@@ -78,8 +78,8 @@ public class EventPartnerEntryButton : MonoBehaviour
         }
         else
         {
-            // On failed load, the transition panel offers a button that still publishes the move
-            // to EventPartnerAct.
+            // On failed load, the transition panel waits for the download of both packs and then
+            // publishes the move to EventPartnerAct.
             var ui = await GameCore.UIManager.Instance.ShowUI(UITypes.CloudTransitionPanel);
             CloudTransitionPanel cloudUI = ui.GetComponent<CloudTransitionPanel>();
             cloudUI.SetBtn(true, () =>
@@ -95,11 +95,9 @@ public class EventPartnerEntryButton : MonoBehaviour
         // 加载资源
         var loadResourceService = GContext.container.Resolve<ILoadResourceService>();
         //先确保公共题材资源包加载完
-        bool isCommentAssetLoaded = await loadResourceService.Load("EventPartnerCommonPrefabs");
-        // Both loads always run, even when the common load fails; the result is true only if both
-        // succeed.
-        bool isPrefabAssetLoaded = await loadResourceService.Load(_data.AddressableLabel);
-        return isCommentAssetLoaded && isPrefabAssetLoaded;
+        // The common pack and the event's pack are one download, the one the transition panel
+        // follows, so the panel moves on only when both are loaded.
+        return await loadResourceService.Loads(new() { "EventPartnerCommonPrefabs", _data.AddressableLabel });
     }
 
     private async void OnDataLoaded()
