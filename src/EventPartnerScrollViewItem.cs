@@ -52,8 +52,7 @@ public class EventPartnerScrollViewItem: EnhancedScrollerCellView
         public DateTime? LastLoginTime;
 
         /// <summary>
-        /// Equality uses Type, PlayfabId and Title only, while the hash also mixes in avatar, name,
-        /// level and login time. Two equal infos can therefore hash differently.
+        /// Equality and the hash both use Type, PlayfabId and Title only.
         /// </summary>
         public bool Equals(ScrollViewItemInfo other)
         {
@@ -67,7 +66,7 @@ public class EventPartnerScrollViewItem: EnhancedScrollerCellView
 
         public override int GetHashCode()
         {
-            return HashCode.Combine((int)Type, PlayfabId, AvatarUrl, DisplayName, Level, Title, LastLoginTime);
+            return HashCode.Combine((int)Type, PlayfabId, Title);
         }
     }
     
@@ -130,9 +129,14 @@ public class EventPartnerScrollViewItem: EnhancedScrollerCellView
         if (!_isNew) return;
         _isNew = false;
         btnNo.onClick.AddListener(OnClickIgnore);
-        // The yes handler is chosen from the first info's Type and never changes. A cell reused
-        // later for a different type keeps the first handler.
-        btnYes.onClick.AddListener(info.Type == EScrollViewType.Partner2Accept ? OnClickAccept : OnClickInvite);
+        // The yes handler checks the current info's Type on each click, so reused cells stay correct.
+        btnYes.onClick.AddListener(OnClickYes);
+    }
+
+    private void OnClickYes()
+    {
+        if (_info.Type == EScrollViewType.Partner2Accept) OnClickAccept();
+        else OnClickInvite();
     }
 
     private void OnClickInvite()
