@@ -287,7 +287,7 @@ public class EventSandDigPanelLogic : BasePanel
         }
         else if (finishIndex > maxIndex - ShowRewardCount + 1)
         {
-            startIndex = maxIndex - ShowRewardCount + 1;
+            startIndex = Math.Max(0, maxIndex - ShowRewardCount + 1);
         }
         else
         {
