@@ -307,6 +307,7 @@ public class EventShowDownPanel : BasePanel
         var ts    = dtEnd - ZZTimeHelper.UtcNow().UtcNowOffset();
         _bubbleTaskTime.text = LocalizationMgr.GetFormatTextValue("UI_COMMON_end", ConvertTools.ConvertTime2(ts));
 
+        _timer?.Dispose();
         _timer = Observable.Interval(TimeSpan.FromSeconds(1))
                  .Subscribe(_ => {
                      var tick = dtEnd - ZZTimeHelper.UtcNow().UtcNowOffset();
