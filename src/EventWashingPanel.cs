@@ -209,7 +209,7 @@ public class EventWashingPanel : BasePanel
         
         // m_State makes the timeout fire once per idle period; it returns to 0 only on input or a
         // guide reset.
-        if (m_OperationCDTimer < 0 && m_State == 0)
+        if (m_OperationCDTimer < 0 && m_State == 0 && !(obj_game_over != null && obj_game_over.activeSelf))
         {
             m_State = 1;
 
