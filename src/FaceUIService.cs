@@ -84,12 +84,18 @@ public class FaceUIService : IFaceUIService
             var data = faceUIDatas[0];
             var type = data.faceUI;
             curRedirectID = data.redirectID;
-            // An event whose prefab has no UI type is not shown and stays in the list.
+            // An event whose prefab has no UI type is not shown; it is dropped and the next one is tried.
             if (UITypes.GetUIType(type.Prefab) != null)
             {
                 ShowUI(UITypes.GetUIType(type.Prefab), type.Prefab);
                 await Awaiters.NextFrame;
                 curRedirectID = 0;
+            }
+            else
+            {
+                curRedirectID = 0;
+                faceUIDatas.RemoveAt(0);
+                ShowFaceUI();
             }
         }
         else if (faceCustomUIDatas.Count > 0 && _.count==0)
@@ -123,11 +129,13 @@ public class FaceUIService : IFaceUIService
     /// </summary>
     private async void NextFaceUI(GameObject go,string uiname)
     {
+        var task = new System.Threading.Tasks.TaskCompletionSource<bool>();
         try
         {
-            ConfirmTask=new System.Threading.Tasks.TaskCompletionSource<bool>();
+            ConfirmTask=task;
             AwaitConfirmTask(go);
-            await ConfirmTask.Task;
+            await task.Task;
+            ConfirmTask = null;
             isFace = false;
             ShowFaceUI(uiname);
         }
@@ -138,14 +146,15 @@ public class FaceUIService : IFaceUIService
         }
         finally
         {
-            isFace=false;
-            if(ConfirmTask != null){ConfirmTask.Task?.Dispose();ConfirmTask=null;}
+            if(ConfirmTask == task){isFace=false;ConfirmTask.Task?.Dispose();ConfirmTask=null;}
         }
     }
     private async void AwaitConfirmTask(GameObject go)
     {
         // Polls every frame; a hidden panel counts as closed, the same as a destroyed one.
+        var task = ConfirmTask;
         await Awaiters.Until(() => (go == null || !go.activeSelf));
+        if (ConfirmTask != task) return;
         isFace=false;
         // The completion check keeps this from racing with StopFaceUI, which may already have
         // cancelled the task.
