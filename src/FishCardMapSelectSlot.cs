@@ -28,6 +28,7 @@ public class FishCardMapSelectSlot : MonoBehaviour
     public void SetData(MapData mapData, int requiredLevel)
     {
         _isSelecting = false;
+        disposables.Clear();
         _mapData = mapData;
         gameObject.SetActive(true);
         
@@ -55,8 +56,8 @@ public class FishCardMapSelectSlot : MonoBehaviour
         {
             go_lock.SetActive(true);
             txt_levelRequired.text = requiredLevel.ToString();
-            // This subscription is not added to disposables, so OnDisable does not end it.
-            btn_Select.OnClickAsObservable().Subscribe(_=>OnMapLock());
+            // This subscription is added to disposables, so OnDisable ends it.
+            btn_Select.OnClickAsObservable().Subscribe(_=>OnMapLock()).AddTo(disposables);
         }
     }
 
@@ -89,8 +90,8 @@ public class FishCardMapSelectSlot : MonoBehaviour
 
     private void OnDisable()
     {
-        // Once disposed, the CompositeDisposable disposes anything added later straight away, so
-        // subscriptions from a later SetData on this slot do not stay active.
-        disposables.Dispose();
+        // Clearing ends the current subscriptions but keeps the CompositeDisposable usable, so
+        // subscriptions from a later SetData on this slot stay active.
+        disposables.Clear();
     }
 }
