@@ -79,19 +79,21 @@ public class FishCardShopSlot : MonoBehaviour
                     i = tag;
                 }
 
-                // When no tag matches, tagJudge equals the tag count; this is only logged, and
-                // GetChild below is still called with that index.
+                // When no tag matches, tagJudge equals the tag count; this is logged and no tag
+                // is shown.
                 if (tran_tag.childCount <= tagJudge)
                 {
                     Debug.LogError(
                         $"[ItemShopSlot::RefreshView] tagJudge {tagJudge} exceeds tagsCount {tran_tag.childCount}");
                 }
-
-                tran_tag.gameObject.SetActive(true);
-                var tagObj = tran_tag.GetChild(tagJudge);
-                tagObj.gameObject.SetActive(true);
-                tagObj.GetChild(0).GetComponent<TMP_Text>()
-                      .text = ConvertTools.GetNumberString3(discount);
+                else
+                {
+                    tran_tag.gameObject.SetActive(true);
+                    var tagObj = tran_tag.GetChild(tagJudge);
+                    tagObj.gameObject.SetActive(true);
+                    tagObj.GetChild(0).GetComponent<TMP_Text>()
+                          .text = ConvertTools.GetNumberString3(discount);
+                }
             }
             // Displayed as Price*Discount rounded with F0, for example 100*0.75 shows "75".
             text_price.text = (data.Price * data.Discount).ToString("F0");

@@ -84,15 +84,17 @@ public class ItemShopSlot : MonoBehaviour
                     }
                 } //get tag
 
-                // Only logs; GetChild below still throws when tagJudge is out of range.
+                // When tagJudge is out of range, this is logged and no tag is shown.
                 if (tran_tag.childCount <= tagJudge)
                 {
                     Debug.LogError($"[ItemShopSlot::RefreshView] tagJudge {tagJudge} exceeds tagsCount {tran_tag.childCount}");
                 }
-
-                var tran = tran_tag.GetChild(tagJudge);
-                tran.gameObject.SetActive(true);
-                tran.GetChild(0).GetComponent<TMP_Text>().text = ConvertTools.GetNumberString3(discount);
+                else
+                {
+                    var tran = tran_tag.GetChild(tagJudge);
+                    tran.gameObject.SetActive(true);
+                    tran.GetChild(0).GetComponent<TMP_Text>().text = ConvertTools.GetNumberString3(discount);
+                }
             }
         }
         else
