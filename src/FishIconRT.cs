@@ -9,6 +9,7 @@ public class FishIconRT : MonoBehaviour
     public Camera rtCamera;
     public Transform avatar;
     GameObject goPrefab;
+    GameObject fishInstance;
     public int fieldOfView = 60;
     public int fishPosZ = 20;
     private void Start()
@@ -40,6 +41,7 @@ public class FishIconRT : MonoBehaviour
             // 20 the fish sits at z 25.
             Vector3 v3Pos = new Vector3(fishData.TankPosition[0], fishData.TankPosition[1], fishData.TankPosition[2] + fishPosZ);
             var go = GameObject.Instantiate(goPrefab, avatar);
+            fishInstance = go;
             go.GetComponent<Fish>().animator.transform.localPosition = Vector3.zero;
             go.transform.rotation = Quaternion.Euler(fishData.TankRotation[0], fishData.TankRotation[1], fishData.TankRotation[2]);
             go.transform.localScale = Vector3.one * fishData.TankScale;
@@ -65,6 +67,11 @@ public class FishIconRT : MonoBehaviour
             rt.Release();
             Destroy(rt);
             rt = null;
+        }
+        if (fishInstance != null)
+        {
+            Destroy(fishInstance);
+            fishInstance = null;
         }
         if (goPrefab != null)
         {
