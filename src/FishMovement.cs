@@ -244,9 +244,9 @@ public class FishMovement : AquariumFishBase
 
     private IEnumerator AddRotation(float addRotation, float addRotationPeriod) {
         var startRotation = rb.rotation;
-        // Keeps choosing a random yaw around the starting rotation while the component is enabled;
-        // the angle does not build up.
-        while (this.enabled) {
+        // Keeps choosing a random yaw around the starting rotation while the component is enabled
+        // and the fish is unresolved; the angle does not build up.
+        while (this.enabled && !isResult) {
             Quaternion rotation = Quaternion.AngleAxis(UnityEngine.Random.Range(-addRotation, addRotation), Vector3.up);
             transform.DORotateQuaternion(startRotation * rotation, addRotationPeriod);
             yield return new WaitForSeconds(addRotationPeriod);
@@ -348,12 +348,18 @@ public class FishMovement : AquariumFishBase
             else if (transform.position.x > v.x + s.x) {
                 v.x += s.x;
             }
+            else {
+                v.x = transform.position.x;
+            }
 
             if (transform.position.y < v.y - s.y) {
                 v.y -= s.y;
             }
             else if (transform.position.y > v.y + s.y) {
                 v.y += s.y;
+            }
+            else {
+                v.y = transform.position.y;
             }
 
             if (transform.position.z < v.z - s.z) {
@@ -362,21 +368,24 @@ public class FishMovement : AquariumFishBase
             else if (transform.position.z > v.z + s.z) {
                 v.z += s.z;
             }
+            else {
+                v.z = transform.position.z;
+            }
             var vec = v - this.transform.position;
             var d = vec.magnitude;
             
-            if (d <= fishManager.obstacleDetectionRadius) {
+            if (d > 0 && d <= fishManager.obstacleDetectionRadius) {
                 _dv -= vec.normalized / d * fishManager.obstacle;
             }
         }
         for (var i = 0; i < count; i++) {
             var neighborFish = fishManager.allFish[i];
-            var vec = fishManager.allFish[i].transform.position - this.transform.position;
-            var d = vec.magnitude;
             // Skips itself by name, which holds the group id and index and so is unique per spawn.
-            if(fishManager.allFish[i].gameObject.name == gameObject.name
-               || neighborFish==null)
+            if(neighborFish==null
+               || neighborFish.gameObject.name == gameObject.name)
                 continue;
+            var vec = neighborFish.transform.position - this.transform.position;
+            var d = vec.magnitude;
             if (neighborFish.groupId == groupId && d <= fishManager.alignRadius) {
                 clusterCount++;
                 orientation += neighborFish.Rb.velocity;
