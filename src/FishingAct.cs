@@ -589,12 +589,11 @@ public class FishingAct : AGameAct
     /// <returns></returns>
     private List<FishData> GetMiddleFishQuality(FishEatFish fishEatFish, List<int> quality, int count)
     {
-        // The trim is sized from the table's full MiddleFishQuality count, not from the list
-        // passed in; when that list was filtered beforehand, removeCount can remove more than
-        // intended and leave fewer entries than count.
-        if (fishEatFish.MiddleFishQuality.Count > count)
+        // The trim is sized from the list passed in, so at most count entries remain even when
+        // that list was filtered beforehand.
+        if (quality.Count > count)
         {
-            int removeCount = fishEatFish.MiddleFishQuality.Count - count;
+            int removeCount = quality.Count - count;
             for (int i = 0; i < removeCount; i++)
             {
                 quality.RemoveAt(UnityEngine.Random.Range(0, quality.Count));
