@@ -2121,10 +2121,11 @@ public class FishingBehaviorB : MonoBehaviour
         isJumping = true;
         // The jump state number and the show animation number are each written after a single 0,
         // as in "_jumping01".
-        fishAnimator.SetTrigger(string.Format("_jumping0{0}", fishingData.FishJump.AnimatorState));
+        if (fishingData.FishJump != null)
+            fishAnimator.SetTrigger(string.Format("_jumping0{0}", fishingData.FishJump.AnimatorState));
         fishAnimator.SetTrigger("_jumping");
         fishAnimator.SetTrigger(string.Format("_drawing0{0}", curFishData.ShowAnimation));
-        if (FishBehaviour != null)
+        if (FishBehaviour != null && fishingData.FishJump != null)
         {
             FishBehaviour.SetSkillInt(fishingData.FishJump.SkillIndex);
             FishBehaviour.SetTrigger("Skill");
