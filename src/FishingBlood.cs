@@ -68,6 +68,15 @@ public class FishingBlood: MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        // Coroutines stop when the gauge is hidden, so free any number still on screen.
+        for (int i = 0; i < gameObjects.Count; i++)
+        {
+            gameObjects[i].SetActive(false);
+        }
+    }
+
     public void SetFishIconDir(bool isLeft)
     {
         icon_fish_ani.Play(isLeft ? "icon_fish_left" : "icon_fish_right");
