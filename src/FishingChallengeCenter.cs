@@ -509,8 +509,14 @@ public class FishingChallengeCenter
         // the same day in another year.
         if (challengeData.startTime.DayOfYear != ZZTimeHelper.UtcNow().UtcNowOffset().DayOfYear)
         {
+            bool matchPending = !(challengeData.endTime < challengeData.startTime);
             challengeData.number = 0;
             challengeData.startTime = ZZTimeHelper.UtcNow().UtcNowOffset();
+            // A finished match that was not closed yet stays pending so it is still settled.
+            if (matchPending && challengeData.endTime <= challengeData.startTime)
+            {
+                challengeData.endTime = challengeData.startTime.AddTicks(1);
+            }
         }
     }
     //检测状态是否可进入排位赛
