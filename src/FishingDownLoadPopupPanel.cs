@@ -74,10 +74,12 @@ public class FishingDownLoadPopupPanel : MonoBehaviour
     private async void Init()
     {
         bool isComplete = await loadResourceService.Load(loadResourceService.curName);
+        if (this == null) return;
         text_info.text = LocalizationMgr.GetFormatTextValue("UI_FishingDownLoadPopupPanel_1", 0);
         if (isComplete)
         {
             bar.fillAmount = 1f;
+            progress = float.MaxValue;
         }
         else
         {
