@@ -200,8 +200,12 @@ public partial class FishingDuelManager
         // FindLast returns null when no rank has this tier, which later breaks GetRobotInfo.
         robotSolomain = _tables.TbEventSolomain.DataList.FindLast(t => t.RankTier == robotTier);
 
-        // A saved index beyond the current rank's MagList throws here, for example after dropping
-        // to a rank with fewer multipliers.
+        // A saved index beyond the current rank's MagList, for example after dropping to a rank
+        // with fewer multipliers, starts again from the first multiplier.
+        if (magnificationIndex >= eventSolomain.MagList.Count)
+        {
+            magnificationIndex = 0;
+        }
         magnification = eventSolomain.MagList[magnificationIndex];
     }
     /// <summary>
