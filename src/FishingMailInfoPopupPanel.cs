@@ -105,12 +105,18 @@ public class FishingMailInfoPopupPanel : MonoBehaviour
     {
         // Blocks input while claiming; the same key must be used to hide the block.
         UIManager.ShowWaitingBlock(nameof(FishingMailInfoPopupPanel)+"::"+nameof(OnClickReceive));
-        // The block is never hidden if TakeReward throws.
-        if (await _mailService.TakeReward(_mail))
+        // The block is hidden even if TakeReward throws.
+        try
         {
-            SetState();
+            if (await _mailService.TakeReward(_mail))
+            {
+                SetState();
+            }
         }
-        UIManager.HideWaitingBlock(nameof(FishingMailInfoPopupPanel) + "::" + nameof(OnClickReceive));
+        finally
+        {
+            UIManager.HideWaitingBlock(nameof(FishingMailInfoPopupPanel) + "::" + nameof(OnClickReceive));
+        }
     }
 
     /// <summary>
