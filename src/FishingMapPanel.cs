@@ -333,7 +333,7 @@ public class FishingMapPanel : BasePanel
         root_card.currentIndex = fishItem.index;
         // The card viewer pages only through owned fish. currentIndex is the item's slot number,
         // not its position in this filtered list.
-        root_card.dataList = fishItems.Where((a) => a.IsHas()).Select((a) => a.data).ToList();
+        root_card.dataList = fishItems.Take(fishDatas.Count).Where((a) => a.IsHas()).Select((a) => a.data).ToList();
         OpenCard(true);
     }
 
