@@ -21,18 +21,24 @@ public class FishingNoticePopupPanel : MonoBehaviour
     }
 
     private static FishingNoticePopupPanel _instance;
+    private static NoticeType? _pendingType;
     public GameObject[] noticeList;
     public Action OnOkButtonClick;
 
     /// <summary>
     /// ShowInit is async and not awaited, so on the first call _instance can still be null here and
-    /// the next lines throw.
+    /// the notice is then shown once loading completes.
     /// </summary>
     public FishingNoticePopupPanel Show(FishingNoticePopupPanel.NoticeType type = NoticeType.RECONNECTED)
     {
+        _pendingType = type;
         ShowInit();
-        _instance.transform.SetAsLastSibling();
-        _instance.ShowNotice(type);
+        if (_instance != null)
+        {
+            _pendingType = null;
+            _instance.transform.SetAsLastSibling();
+            _instance.ShowNotice(type);
+        }
 
         return _instance;
     }
@@ -45,6 +51,12 @@ public class FishingNoticePopupPanel : MonoBehaviour
             if (panel != null)
             {
                 _instance = panel.GetComponent<FishingNoticePopupPanel>();
+                if (_instance != null && _pendingType.HasValue)
+                {
+                    _instance.transform.SetAsLastSibling();
+                    _instance.ShowNotice(_pendingType.Value);
+                    _pendingType = null;
+                }
             }
         }
     }
