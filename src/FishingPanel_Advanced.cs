@@ -108,12 +108,6 @@ public class FishingPanel_Advanced : MonoBehaviour
 
         isOpenPiercing = GContext.container.Resolve<GameCore.PlayerFishData>().IsOpenPiercing;
 
-        // Both subscriptions are made only in Awake but are disposed in OnDisable. A
-        // CompositeDisposable stays disposed, so after the panel is disabled once these events no
-        // longer arrive, even if it is enabled again.
-        GContext.OnEvent<StopAutoEvent>().Subscribe(StopAuto).AddTo(disposables);
-        GContext.OnEvent<HideUI>().Subscribe(HideUI).AddTo(disposables);
-
         _canvasGroup = GetComponent<CanvasGroup>();
 
         btn_draw_combo_down = transform.Find("safearea/middlepanel/btn_draw/btn_draw_combo_down").gameObject;
@@ -345,6 +339,9 @@ public class FishingPanel_Advanced : MonoBehaviour
 
     public void OnEnable()
     {
+        // Both subscriptions are made on every enable and cleared in OnDisable.
+        GContext.OnEvent<StopAutoEvent>().Subscribe(StopAuto).AddTo(disposables);
+        GContext.OnEvent<HideUI>().Subscribe(HideUI).AddTo(disposables);
         DoEnable();
         GContext.Publish(new OnSoundStateEvent(OnSoundStateEvent.SoundState.FISHING));
         text_play.text = LocalizationMgr.GetText("UI_FishingPanel_Advanced_101021");
@@ -634,7 +631,7 @@ public class FishingPanel_Advanced : MonoBehaviour
 
     private void OnDisable()
     {
-        disposables.Dispose();
+        disposables.Clear();
     }
 
     void OnDestroy()
