@@ -89,9 +89,9 @@ public class FishingRodReviewPanel : MonoBehaviour
     {
         if (_rotateTarget is null) return;
 
-        // With LocalAxisAdd the vector counts as a relative amount, so the current angles are
-        // added on top of the full turn.
-        Vector3 v3 = _rotateTarget.localRotation.eulerAngles + new Vector3(0, 360, 0);
+        // With LocalAxisAdd the vector counts as a relative amount, so only the full turn is
+        // added to the current angles.
+        Vector3 v3 = new Vector3(0, 360, 0);
         _rotateTarget.DOKill();
         _rotateTarget.DOLocalRotate(v3, 10f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
     }
