@@ -33,8 +33,7 @@ public class FishingRodRewardSettlementPopupPanel : MonoBehaviour
 
     /// <summary>
     /// This assumes the new level is fully reached. The before bonus removes
-    /// dataList[num].PointBonus, and if every threshold is passed num equals Count, so that index
-    /// falls outside the list.
+    /// dataList[num - 1].PointBonus, the bonus of the level just reached.
     /// </summary>
     private void OnEnable()
     {
@@ -53,7 +52,7 @@ public class FishingRodRewardSettlementPopupPanel : MonoBehaviour
             curPointBonus = curPointBonus + dataList[i].PointBonus;
         }
 
-        text_num_before.text = (curPointBonus- dataList[num].PointBonus).ToPercentageString();
+        text_num_before.text = (curPointBonus- dataList[num - 1].PointBonus).ToPercentageString();
         text_num_after.text = curPointBonus.ToPercentageString();
         // The previous level is always shown as one below the current one.
         level_text_num_before.text = (num-1).ToString();
