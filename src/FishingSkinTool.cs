@@ -212,6 +212,12 @@ public class FishingSkinTool : MonoBehaviour
         _rodSkinPath = path;
 
         GameObject go = await Addressables.LoadAssetAsync<GameObject>(path).Task;
+        if (path != _rodSkinPath)
+        {
+            if (go != null)
+                Addressables.Release(go);
+            return;
+        }
         // The bait is moved off the old rod before that rod is destroyed, so it is not destroyed
         // with it.
         _bait.transform.SetParent(transform);
