@@ -76,9 +76,9 @@ public class FishingStart : MonoBehaviour
             var fill = (currentSum / sum) * (1 - top - bottom) + bottom;
             barList[index].fillAmount = fill;
             string name;
-            // The divider check tests the zone id, not i, so ZoneSequence[i - 1] is only valid
-            // while i is at least 1.
-            if (index > 0)
+            // The divider check tests the zone id and also needs i to be at least 1, since it
+            // reads ZoneSequence[i - 1].
+            if (index > 0 && i > 0)
             {
                 var ia = waitingZone.ZoneSequence[i - 1];
                 var ib = waitingZone.ZoneSequence[i];
