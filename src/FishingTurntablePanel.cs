@@ -533,7 +533,7 @@ public class FishingTurntablePanel : BasePanel
         GContext.container.Resolve<PlayerShopData>().RewardTurntableRoll(CostNumber);
         UpdateTicketCount();
         /* 抽奖完成 对抽到的物体进行操作 */
-        _fishingEventData.UpdateWheel(selectedDrop.DropID, selectedDrop.Type == 9?  1: multiplier);
+        _fishingEventData.UpdateWheel(isFree ? selectedDrop.ExtraDropID : selectedDrop.DropID, selectedDrop.Type == 9?  1: multiplier);
         var final = (selectedIndex + 1) % 12;
         // The landing index is the start slot plus rc full laps plus the forward distance to the
         // target. If selectedIndex is 4, final is 5, rc is 1 and the target is 2, then end = 5 +

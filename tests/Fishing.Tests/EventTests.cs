@@ -66,6 +66,28 @@ namespace Fishing.Tests
         }
 
         /// <summary>
+        /// A free spin (item 6002 gives them) takes no ticket and grants its slot's free drop, which
+        /// the slots show in the free mode (every slot's ExtraDropID is drop 2: 10 cash).
+        /// </summary>
+        [Fact]
+        public void AFreeSpinOfTheWheelGrantsItsFreeDrop()
+        {
+            var events = GContext.container.Resolve<FishingEventData>();
+            events.AddFreecount(1 - events.freecount);
+            var panel = Wheel(1);
+            var items = GContext.container.Resolve<PlayerItemData>();
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            double cash = items.GetItemCount(1002);
+
+            Home.Press(panel, "root/turntable/btn_draw/btn_green",
+                () => events.freecount == 0 && !panel.transform.Find("StopClick").gameObject.activeSelf);
+            double got = items.GetItemCount(1002);
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+            Assert.Equal(cash + 10, got);
+            Assert.Equal(1, (int)shop.TurntableCoupon);
+        }
+
+        /// <summary>
         /// A spin without a ticket offers tickets instead: the lack-of-ticket popup sells the wheel
         /// level's 10 tickets for gems, the first time at its first discount (half of 10 gems).
         /// </summary>
