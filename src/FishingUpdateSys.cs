@@ -510,7 +510,7 @@ public class FishingUpdateSys : MonoBehaviour
             if (waitingZone<100)
             {
                 GContext.Publish(new VibrationData(10 + waitingZone));
-                RodWaitingZone rodWaitingZone = GContext.container.Resolve<Tables>().TbRodWaitingZone.GetOrDefault(fishingData.fishRodData.WaitingZone);
+                RodWaitingZone rodWaitingZone = GContext.container.Resolve<Tables>().TbRodWaitingZone.GetOrDefault(WaitingZone);
                 float val = rodWaitingZone.ZoneExtraDamageRandom[waitingZone];
                 // Hook bonus damage is spread evenly over ±val/2 around its base. With val 0.2 the
                 // factor lies between 0.9 and 1.1.
