@@ -148,12 +148,12 @@ public class FishingWeighBar : MonoBehaviour
             var curMedal = _medals[i];
             var nextMedal = _medals[i + 1];
 
-            // Uses the second medal as the upper bound even at or below the first; e.g. Len 10,
+            // Uses the first medal as the upper bound at or below it; e.g. Len 10,
             // Point 100 gives 50 for length 5.
             if (curMedal.Len >= curLen && i == 0)
             {
                 minLen = null;
-                maxLen = nextMedal;
+                maxLen = curMedal;
                 break;
             }
 
@@ -209,7 +209,7 @@ public class FishingWeighBar : MonoBehaviour
             if (curMedal.Point >= curScore && i == 0)
             {
                 minPoint = null;
-                maxPoint = nextMedal;
+                maxPoint = curMedal;
                 break;
             }
 
