@@ -112,7 +112,7 @@ public class FishCome : MonoBehaviour
                 Quaternion qua =  Quaternion.LookRotation(transform.position - startv);
                 float time = minDis / speed;
                 transform.DORotateQuaternion(qua,0.1f);
-                transform.DOLocalMove(startv, time);
+                transform.DOMove(startv, time);
                 await new WaitForSeconds(time);
             }
             else
