@@ -88,6 +88,8 @@ namespace GameCore
                 guideSaveData.isFinish = true;
             }
             GContext.Publish(new ConditionTypeEvent(ConditionType.CompleteGuide, 0));
+            disposable3?.Dispose();
+            disposable3 = null;
             curDefine = null;
             curGroupDefine = null;
             Save();
@@ -302,9 +304,9 @@ namespace GameCore
                         if (int.TryParse(VARIABLE.TriggerConditionsParameter, out count) &&
                             playerFishData.GetAnglingCount() >= count)
                         {
-                            // Passes on the angling count but compares the distinct-fish count to
+                            // Passes on the angling count and compares the same count to
                             // decide whether to finish silently.
-                            if (playerFishData.GetDiffFishCount() > count)
+                            if (playerFishData.GetAnglingCount() > count)
                             {
                                 TriggerGuideFinish(VARIABLE);
                                 continue;
@@ -703,6 +705,7 @@ namespace GameCore
                                 return;
                             }
                         }
+                        disposable?.Dispose();
                         disposable = GContext.OnEvent<GetUIAsyncEvent>().Subscribe((data) =>
                         {
                             if (uiType == data.uIType && data.show)
@@ -823,6 +826,7 @@ namespace GameCore
         {
             if (curDefine.fingerType != FingerType.None)
             {
+                disposable3?.Dispose();
                 disposable3 = GContext.OnEvent<GuideNextEvent>()
                     .Subscribe(GuideNextEvent);
             }
