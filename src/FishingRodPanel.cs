@@ -732,7 +732,7 @@ public class FishingRodPanel : BasePanel
         // they are. A value that fails to parse becomes 0.
         if (!value.Contains("|"))
         {
-            float.TryParse(value, out var percent);
+            float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var percent);
             value = percent.ToPercentageString();
         }
         perk_tips_2.text_info.text = LocalizationMgr.GetFormatTextValue(rodEnhancePerk.Desc_l10n_key, value);

@@ -137,7 +137,7 @@ public class ReviewNewRod : MonoBehaviour
         // unchanged, and a value that does not parse shows as 0.
         if (!num.Contains("|"))
         {
-            float.TryParse(num, out var result);num = result.ToPercentageString();
+            float.TryParse(num, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var result);num = result.ToPercentageString();
         }
 
         this.perk_tips_2.text_info.text = LocalizationMgr.GetFormatTextValue(tbRodEnhancePerk.Desc_l10n_key,num);

@@ -302,7 +302,7 @@ public class RodEnhance : MonoBehaviour
             var str = curRodEnhancement.PerkDataList[nextPerkIndex][perksLevelList[nextPerkIndex]];
             if (!str.Contains("|"))
             {
-                float.TryParse(str, out var value);
+                float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value);
                 str = value.ToPercentageString();
             }
             text_info.text = LocalizationMgr.GetFormatTextValue(curRodEnhancePerk.Desc_l10n_key, str);

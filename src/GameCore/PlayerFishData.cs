@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -763,10 +764,10 @@ namespace GameCore
         /// </summary>
         public float GetRodPerkValue(RodPerkType rodPerkType, Dictionary<RodPerkType, string> RodPerkDic)
         {
-            // Uses float.Parse with the current culture. A missing perk returns 0.
+            // Uses float.Parse with the invariant culture. A missing perk returns 0.
             if (RodPerkDic.TryGetValue(rodPerkType, out string value))
             {
-                return float.Parse(value);
+                return float.Parse(value, CultureInfo.InvariantCulture);
             }
             return 0f;
         }
