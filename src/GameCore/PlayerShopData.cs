@@ -1309,9 +1309,9 @@ namespace GameCore
                 int totalWeight = 0;
                 items.ForEach(x=> totalWeight+=x.Weight);
                 // Random.Range(int, int) excludes its upper bound, so ram falls in
-                // 1..totalWeight-1. With weights 3 and 5 (total 8), ram is 1..7; the first item
-                // wins for 1..3 and the second for 4..7.
-                int ram = Random.Range(1, totalWeight);
+                // 1..totalWeight. With weights 3 and 5 (total 8), ram is 1..8; the first item
+                // wins for 1..3 and the second for 4..8.
+                int ram = Random.Range(1, totalWeight + 1);
                 int current = 0;
                 int itemId = -1;
                 foreach (var item in items)
@@ -1358,15 +1358,13 @@ namespace GameCore
                         float discount = 1;
                         var discountWeightTotal = 0;
                         item.DiscountWeight.ForEach(weight => discountWeightTotal += weight);
-                        // This draw falls in 0..total-1. A draw of 0 passes the check at the first
-                        // index after subtracting, so that index gets one extra chance. With
-                        // weights 2 and 3, the first discount is picked for draws 0..2 and the
-                        // second for draws 3..4.
+                        // This draw falls in 0..total-1. With weights 2 and 3, the first discount
+                        // is picked for draws 0..1 and the second for draws 2..4.
                         var discountRandomWeight = Random.Range(0, discountWeightTotal);
                         for (var index = 0; index < item.DiscountWeight.Count; index++)
                         {
                             discountRandomWeight -= item.DiscountWeight[index];
-                            if (discountRandomWeight <= 0)
+                            if (discountRandomWeight < 0)
                             {
                                 discount = item.Discount[index];
                                 break;
