@@ -1026,7 +1026,10 @@ namespace GameCore
                 }
             }
 
-            RedPointManager.Instance.SetRedPointState("Home.Showdown", CasinoToken[curCasino.TokenID] > redDot);
+            if (curCasino != null)
+            {
+                RedPointManager.Instance.SetRedPointState("Home.Showdown", CasinoToken[curCasino.TokenID] > redDot);
+            }
         }
 
         public DateTime GetEndTime()
