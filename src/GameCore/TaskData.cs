@@ -96,9 +96,9 @@ namespace GameCore
             // All checks use the date part only, so progress changes at midnight of the offset
             // time.
             var time = ZZTimeHelper.UtcNow().UtcNowOffset().Date;
-            // A day with no row makes dailyTask null, and the next line then throws.
+            // A day with no row makes dailyTask null, and that day gets an empty task list.
             dailyTask = _tables.TbDailyTask.GetOrDefault((int)time.DayOfWeek);
-            taskList = dailyTask.TaskList;
+            taskList = dailyTask?.TaskList ?? new List<int>();
             // A new week starts with no saved data, or when 7 or more days have passed since the
             // week start.
             if (dailyTaskToWeeklyData == null || (time - GlobalUtils.TryParseDateTime(dailyTaskToWeeklyData.time, time)).TotalDays >= 7)
