@@ -153,14 +153,13 @@ namespace GameCore
                 Screen.orientation = ScreenOrientation.Portrait;
                 Instance.screenType = screen_type;
                 // On device the canvas size only changes a frame later, so the coroutine waits one
-                // frame and then waits until the rect has swapped width and height before applying
-                // the final reference resolution. If the size never matches exactly, this wait
-                // never ends.
+                // frame and then waits until the rect is taller than wide before applying
+                // the final reference resolution.
                 if (!Application.isEditor) //iOS/Android editor always return previous width/height, need to wait next frame to get new width/height
                 {
                     yield return null;
                     Instance.canvasScaler.referenceResolution = target_ref_res;
-                    yield return new WaitUntil(() => { return Instance.RectTrans.rect.width == target_width && Instance.RectTrans.rect.height == target_height; });
+                    yield return new WaitUntil(() => { return Instance.RectTrans.rect.height > Instance.RectTrans.rect.width; });
                 }
                 
                 Instance.canvasScaler.referenceResolution = target_ref_res;
@@ -195,7 +194,7 @@ namespace GameCore
                 {
                     yield return null;
                     Instance.canvasScaler.referenceResolution = target_ref_res;
-                    yield return new WaitUntil(() => { return Instance.RectTrans.rect.width == target_width && Instance.RectTrans.rect.height == target_height; });
+                    yield return new WaitUntil(() => { return Instance.RectTrans.rect.width > Instance.RectTrans.rect.height; });
                 }
 
                 Instance.canvasScaler.referenceResolution = target_ref_res;
@@ -471,10 +470,9 @@ namespace GameCore
         {
             Debug.LogError($"[UIManager]OnWaitingTimeOut");
             var handled = false;
-            // Each callback runs while the dictionary is being enumerated. If one clears the
-            // dictionary the loop stops right away; a callback that adds or removes single entries
-            // would break the enumeration.
-            foreach (var v in _waitingBlockDict)
+            // Each callback runs while a copy of the dictionary is being enumerated. If one clears
+            // the dictionary the loop stops right away; a callback may add or remove single entries.
+            foreach (var v in _waitingBlockDict.ToList())
             {
                 Debug.LogError($"[UIManager]OnWaitingTimeOut: Handling waiting time out of {v.Key}");
                 var cb = v.Value;
