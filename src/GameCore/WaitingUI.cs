@@ -62,6 +62,7 @@ namespace GameCore
             {
                 // Milliseconds to seconds: 1500 becomes 1.5f.
                 _timer = time_out_ms * 0.001f;
+                _isTimeOutTriggered = false;
             }
             else
             {
