@@ -50,7 +50,7 @@ public class GlobalUtils
 
         bool result = true;
         int lastIndex = destPath.LastIndexOf(@"/");
-        string directPath = destPath.Substring(0, lastIndex);
+        string directPath = lastIndex >= 0 ? destPath.Substring(0, lastIndex) : ".";
         if (!string.IsNullOrEmpty(directPath) && !Directory.Exists(directPath))
         {
             try
