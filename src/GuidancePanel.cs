@@ -225,7 +225,7 @@ public class GuidancePanel : MonoBehaviour
                 {
                     pathlastName = pathlastName.Substring(pathlastName.IndexOf('/') + 1);
                 }
-                var showGo=panel.transform.Find(pathlastName).gameObject;
+                var showGo=panel.transform.Find(pathlastName)?.gameObject;
                 if (showGo!=null)
                 {
                     showGo.SetActive(true);
