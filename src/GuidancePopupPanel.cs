@@ -55,8 +55,9 @@ public class GuidancePopupPanel:MonoBehaviour
 
     private void OnEnable()
     {
-        // The same HideUI instance is reused; its flag is set to true in Awake and to false in
-        // OnDisable.
+        // The same HideUI instance is reused; its flag is set to true in Awake and here, and to
+        // false in OnDisable.
+        hideUI.hide = true;
         GContext.Publish(hideUI);
         popupPanelNode = GContext.container.Resolve<GuideDataCenter>().popupPanelNode;
         if (popupPanelNode != null)
