@@ -91,10 +91,11 @@ public class HomeBtnAdvert : MonoBehaviour, IUIRedPoint
             ShopPackManager shopPackManagerTemp = shopData.TbPackManagerGetOrDefault(defaultPackid);
             if (shopPackManagerTemp == null)
                 break;
-            daily = shopPackManagerTemp.TimeDefinition as Daily;
-            if (TimeSpan.FromSeconds(daily.StartTime) <= now.TimeOfDay && TimeSpan.FromSeconds(daily.EndTime) > now.TimeOfDay)
+            Daily dailyTemp = shopPackManagerTemp.TimeDefinition as Daily;
+            if (TimeSpan.FromSeconds(dailyTemp.StartTime) <= now.TimeOfDay && TimeSpan.FromSeconds(dailyTemp.EndTime) > now.TimeOfDay)
             {
                 shopPackManager = shopPackManagerTemp;
+                daily = dailyTemp;
                 break;
             }
         }
@@ -126,6 +127,7 @@ public class HomeBtnAdvert : MonoBehaviour, IUIRedPoint
 
     private void EndTimer()
     {
+        timer = null;
         SetRedPointState(RedPointManager.Instance.GetRedPointState(redKey));
     }
 
