@@ -476,6 +476,8 @@ public class HomeLeftPanel : MonoBehaviour
         disposables = null;
         tokenSource?.Cancel();
         tokenSource = null;
+        disRequestSvrTime?.Dispose();
+        disRequestSvrTime = null;
         GContext.Resolve<PlayerData>().StopRecoveryEnergy();
     }
 }
