@@ -571,13 +571,14 @@ public class HomePanel : BasePanel
     }
     /// <summary>
     /// Input is blocked from the click until this ends; the early return for an inactive activity
-    /// leaves raycasts blocked.
+    /// restores raycasts.
     /// </summary>
     private async void InSandDigAct()
     {
         var _id = GContext.container.Resolve<DiggingGameManager>().GetActivityId();
         if (_id <= 0)
         {
+            canvasGroup.blocksRaycasts = true;
             return;
         }
 
