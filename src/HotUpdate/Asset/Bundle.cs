@@ -602,6 +602,18 @@ namespace HotUpdate.Asset
         private static void ReleaseAsset(Asset asset)
         {
             assets.Remove(asset.AssetName);
+            var ids = new List<int>();
+            foreach (var kv in invoking)
+            {
+                if (ReferenceEquals(kv.Value, asset))
+                {
+                    ids.Add(kv.Key);
+                }
+            }
+            for (var i = ids.Count - 1; i >= 0; --i)
+            {
+                invoking.Remove(ids[i]);
+            }
             if (asset.State == AssetState.Error)
             {
                 errors.Add(asset.AssetName);
