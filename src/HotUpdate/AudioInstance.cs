@@ -121,6 +121,7 @@ namespace HotUpdate
                     this.notChangeSpeed = notChangeSpeed;
 
                     audioSource.Stop();
+                    audioSource.clip = audioClip;
                     audioSource.Play();
                     Timer.Once(audioClip.length, OnTimerAudio);
                 }
