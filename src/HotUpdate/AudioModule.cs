@@ -470,7 +470,10 @@ namespace HotUpdate
             {
                 foreach (var instance in dynamicSound.Values)
                 {
-                    instance.audioSource.volume = volume;
+                    if (instance.audioSource != null)
+                    {
+                        instance.audioSource.volume = volume;
+                    }
                 }
             }
         }
@@ -558,6 +561,14 @@ namespace HotUpdate
             {
                 if (_dynamicSound.TryGetValue(assetPath, out var dynamicSound))
                 {
+                    if (dynamicSound.audioSource == null)
+                    {
+                        AudioSource preloadSource = audioSourcePool.Take();
+                        preloadSource.pitch = playSpeed;
+                        preloadSource.volume = fixedSoundAS.volume;
+                        dynamicSound.Play(preloadSource, DynamicSoundRemoveReference, false, notChangeSpeed);
+                        return;
+                    }
                     dynamicSound.audioSource.pitch = playSpeed;
 
                     dynamicSound.Replay(DynamicSoundRemoveReference, notChangeSpeed);
@@ -665,21 +676,21 @@ namespace HotUpdate
                     foreach (var instance in dynamicSound.Values)
                     {
                         // Instances played with notChangeSpeed keep their original pitch.
-                        if (!instance.notChangeSpeed)
+                        if (!instance.notChangeSpeed && instance.audioSource != null)
                             instance.audioSource.pitch = playSpeed;
                     }
                 }
                 else if (dynamicSound.TryGetValue(assetPath, out var instance))
                 {
-                    if (!instance.notChangeSpeed)
+                    if (!instance.notChangeSpeed && instance.audioSource != null)
                         instance.audioSource.pitch = playSpeed;
                 }
             }
         }
 
         /// <summary>
-        /// Only loads; preloaded dynamic instances get no source, so playing them later goes
-        /// through Replay.
+        /// Only loads; preloaded dynamic instances get no source until PlayDynamicSound first plays
+        /// them.
         /// </summary>
         public void PreloadSound(string assetPath, long guid = 0, bool isFixed = true)
         {
