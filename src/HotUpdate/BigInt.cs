@@ -382,16 +382,21 @@ namespace HotUpdate
         }
 
         /// <summary>
-        /// Gives a real quotient only when lhs is 0 or positive and rhs is positive. All other sign
-        /// cases return 0. A positive exponent difference d is not applied to the result; only a
-        /// negative d is.
+        /// Gives the real quotient whenever rhs is nonzero, with the exponent difference d applied
+        /// to the result. A zero divisor is logged and returns 0.
         /// </summary>
         public static double DividerToDouble(BigInt lhs, BigInt rhs)
         {
-            if (lhs.A >= 0 && rhs.A > 0)
+            if (rhs.A != 0)
             {
                 var a = (double) lhs.A / rhs.A;
                 var d = lhs.B - rhs.B;
+                while (d > 0)
+                {
+                    a *= 10;
+                    d--;
+                }
+
                 while (d < 0)
                 {
                     a /= 10;
@@ -613,8 +618,8 @@ namespace HotUpdate
         }
 
         /// <summary>
-        /// The remainder is taken only when |this| is at least |value|. In that case the mantissas
-        /// are divided while B is set to the divisor's exponent. A smaller dividend is returned
+        /// The remainder is taken only when |this| is at least |value|. In that case the remainder
+        /// of the full value is taken and B is set to the divisor's exponent. A smaller dividend is returned
         /// unchanged.
         /// </summary>
         public BigInt Remainder(BigInt value)
@@ -636,8 +641,9 @@ namespace HotUpdate
                 value.Normalize();
                 if (Abs(this) >= Abs(value))
                 {
-                    this.A %= value.A;
+                    this.A = ScaledRemainder(this.A, this.B - value.B, value.A);
                     this.B = value.B;
+                    this.Normalize();
                 }
             }
 
@@ -669,7 +675,9 @@ namespace HotUpdate
                 Normalize(ref a, ref b);
                 if (this.B - b >= 0)
                 {
-                    this.A %= a;
+                    this.A = ScaledRemainder(this.A, this.B - b, a);
+                    this.B = b;
+                    this.Normalize();
                 }
             }
 
@@ -980,7 +988,7 @@ namespace HotUpdate
 
         /// <summary>
         /// This operator normalizes both operands in place even though it returns a new value. A
-        /// result from the mantissas always has exponent 0.
+        /// result from the mantissas takes the divisor's exponent.
         /// </summary>
         public static BigInt operator %(BigInt lhs, BigInt rhs)
         {
@@ -999,7 +1007,7 @@ namespace HotUpdate
             rhs.Normalize();
             if (lhs.B - rhs.B >= 0)
             {
-                return new BigInt(lhs.A % rhs.A);
+                return new BigInt(ScaledRemainder(lhs.A, lhs.B - rhs.B, rhs.A), rhs.B);
             }
 
             return lhs.Clone();
@@ -1018,8 +1026,9 @@ namespace HotUpdate
                 return new BigInt(0);
             }
 
-            // Moves the exponent into lhs.A in place so that % acts on the real integer value. lhs
-            // is therefore changed by this call.
+            // Moves the exponent into the mantissa of a copy so that % acts on the real integer
+            // value. lhs itself is not changed by this call.
+            lhs = lhs.Clone();
             if (lhs.B > 0)
             {
                 var maxValue = long.MaxValue / 10;
@@ -1132,6 +1141,17 @@ namespace HotUpdate
         private void Normalize()
         {
             Normalize(ref this.A, ref this.B);
+        }
+
+        private static long ScaledRemainder(long a, int d, long m)
+        {
+            var r = a % m;
+            while (d-- > 0)
+            {
+                r = r * 10 % m;
+            }
+
+            return r;
         }
 
         /// <summary>
