@@ -220,18 +220,28 @@ namespace HotUpdate
 		public int ReadInt()
 		{
 			EnsureReadable(4);
-			// Reads straight from buffer at ReadIndex without wrapping, so a value straddling the
-			// end of the array, or a ReadIndex at or past Length, is not decoded through the loop
-			// indexer.
-			int value = ByteUtility.ToInt32(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			// Copies the bytes through the loop indexer first, so a value straddling the end of
+			// the array, or a ReadIndex at or past Length, is decoded from the wrapped slots.
+			int value = ByteUtility.ToInt32(PeekBytes(4), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 4;
 			return value;
+		}
+
+		private byte[] PeekBytes(int length)
+		{
+			var array = new byte[length];
+			for (int i = 0; i < length; i++)
+			{
+				array[i] = this[ReadIndex + i];
+			}
+
+			return array;
 		}
 
 		public long ReadLong()
 		{
 			EnsureReadable(8);
-			long value = ByteUtility.ToInt64(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			long value = ByteUtility.ToInt64(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 8;
 			return value;
 		}
@@ -239,7 +249,7 @@ namespace HotUpdate
 		public ulong ReadULong()
 		{
 			EnsureReadable(8);
-			ulong value = ByteUtility.ToUInt64(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			ulong value = ByteUtility.ToUInt64(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 8;
 			return value;
 		}
@@ -247,7 +257,7 @@ namespace HotUpdate
 		public short ReadShort()
 		{
 			EnsureReadable(2);
-			short value = ByteUtility.ToInt16(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			short value = ByteUtility.ToInt16(PeekBytes(2), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 2;
 			return value;
 		}
@@ -255,7 +265,7 @@ namespace HotUpdate
 		public double ReadDouble()
 		{
 			EnsureReadable(8);
-			double value = ByteUtility.ToDouble(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			double value = ByteUtility.ToDouble(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 8;
 			return value;
 		}
@@ -263,7 +273,7 @@ namespace HotUpdate
 		public float ReadFloat()
 		{
 			EnsureReadable(4);
-			float value = ByteUtility.ToSingle(buffer, ReadIndex, IS_LITTLE_ENDIAN);
+			float value = ByteUtility.ToSingle(PeekBytes(4), 0, IS_LITTLE_ENDIAN);
 			ReadIndex += 4;
 			return value;
 		}
