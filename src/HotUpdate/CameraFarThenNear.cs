@@ -200,6 +200,7 @@ namespace HotUpdate
                 {
                     Stage = CameraFarThenNearStage.NearAngle;
                     runningTime = 0;
+                    mainCamera.Data.lookDist = Singleton<CameraManager>.Ins.MainCamera.DefaultCameraDist;
                     return;
                 }
 
@@ -218,7 +219,7 @@ namespace HotUpdate
                 if (runningTime >= angleTime)
                 {
                     Stage = CameraFarThenNearStage.Finish;
-                    return;
+                    runningTime = angleTime;
                 }
 
                 var direction = mainCamera.GetDirection(Vector3.forward, Mathf.Lerp(angle, Singleton<CameraManager>.Ins.MainCamera.DefaultCameraAngle, Mathf.Clamp01(runningTime / angleTime)));
