@@ -46,6 +46,9 @@ namespace HotUpdate {
         }
 
         public void Clear() {
+            for (int i = this.overlapObjects.Count - 1; i >= 0; i--) {
+                this.ResetLayer(this.overlapObjects[i]);
+            }
             this.overlapObjects.Clear();
             this.ResetFocusUnitLayer();
             this.CuttedDist = -1;
