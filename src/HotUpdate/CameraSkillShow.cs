@@ -35,6 +35,8 @@ namespace HotUpdate
 
 		// 技能
 		private int spellId = 0;
+		// 技能是否已结束
+		private bool skillOver;
 
 		public override int Type => (int)CameraControlType.SkillShow;
 		public override bool CanCastSkill { get; protected set; } = true;
@@ -69,6 +71,7 @@ namespace HotUpdate
 			// 角色施放技能运镜：先远景运镜，主镜头暗角特效屏蔽扣插图，然后素材图层
 			// 攻击后恢复层级，慢动作解除，镜头缓动到正常视角
 			runningStage = 0;
+			skillOver = false;
 			runningTime = Time.unscaledTime + SLOW_DURATION;
 
 			// 开启角色头顶光晕特效
@@ -187,7 +190,7 @@ namespace HotUpdate
 			if(runningStage == 0 && runningTime <= Time.unscaledTime)
             {
 				// 修改运镜阶段
-				runningStage = 1;
+				runningStage = skillOver ? 2 : 1;
 				runningTime = 0;
 
 				// 关闭辅助镜头
@@ -257,8 +260,11 @@ namespace HotUpdate
 			if(((int)data) == spellId)
             {
 				spellId = 0;
-				runningStage = 2;
-				SkillOverHandle();
+				skillOver = true;
+				if (runningStage == 1)
+				{
+					runningStage = 2;
+				}
             }
         }
 
