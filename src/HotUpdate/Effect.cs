@@ -746,6 +746,11 @@ namespace HotUpdate
             {
                 ValidateLayer();
                 ValidateScale();
+                // A new object starts at authored speed, so a non-default speed is applied again.
+                if (mSpeed != 1)
+                {
+                    speedChanged = true;
+                }
                 ValidateSpeed();
 
                 if (AutoRelease && Duration <= 0)
