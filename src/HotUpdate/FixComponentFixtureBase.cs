@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using AOT;
 using UnityEngine;
@@ -55,6 +56,12 @@ namespace HotUpdate
 			{
 				var newArray = CreateArray(info, array);
 				FullArray(array, newArray, info, forInspector);
+				var listField = GetType().GetField(info.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (listField != null && listField.FieldType.IsGenericType && listField.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					SetObject(info, Activator.CreateInstance(listField.FieldType, new object[] { newArray }));
+					return;
+				}
 				SetObject(info, newArray);
 				return;
 			}
@@ -114,8 +121,8 @@ namespace HotUpdate
 
 		protected virtual Array CreateArray(ComponentFiledInfo info, Array array)
 		{
-			// Always builds a plain array. A List<> field therefore gets an array value, and
-			// FieldInfo.SetValue throws on the type mismatch.
+			// Always builds a plain array. For a List<> field, SetValueArray builds the list
+			// from this array.
 			return Array.CreateInstance(info.ElementType ?? throw new InvalidOperationException(), array.Length);
 		}
 
