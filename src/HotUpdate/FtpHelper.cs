@@ -120,6 +120,8 @@ namespace HotUpdate
             FileInfo fileInfo = new FileInfo(localPath);
             if (!fileInfo.Exists)
                 return "file not exit";
+            if (remoteFileName == null)
+                remoteFileName = fileInfo.Name;
 
             // The stream is handed to Upload, which closes it only after a full copy; if the
             // upload throws first, the stream stays open.
@@ -184,6 +186,8 @@ namespace HotUpdate
         {
             try
             {
+                if (localName == null)
+                    localName = Path.GetFileName(serverName);
                 var directory = Path.GetDirectoryName(localName);
                 if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 {
@@ -219,8 +223,8 @@ namespace HotUpdate
                         response.GetResponseStream().Close();
                     }
                     fileStream.Close();
-                    // File.Move fails if localName already exists; that IOException is not a
-                    // WebException and so is not caught here.
+                    // File.Move fails if localName already exists; that IOException is reported
+                    // as an error message below.
                     File.Move(tempPath, localName);
                 }
             }
@@ -228,7 +232,8 @@ namespace HotUpdate
             {
                 return ex.Message;
             }
-            // Null means success; only WebException messages come back as strings.
+            catch (Exception ex) { return ex.Message; }
+            // Null means success; error messages come back as strings.
             return null;
         }
 
