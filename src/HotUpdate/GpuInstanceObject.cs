@@ -252,8 +252,8 @@ namespace HotUpdate
                 }
 
                 var indexLight = lightMapInx[i].LightMapIndex;
-                // The check keeps the array access in bounds. Index 0 is also left unbound here.
-                if (indexLight > 0 && indexLight < lightMapData.Length)
+                // The check keeps the array access in bounds.
+                if (indexLight >= 0 && indexLight < lightMapData.Length)
                 {
                     var lm = lightMapData[indexLight];
                     material.SetTexture(UNITY_LIGHTMAP_ID, lm.lightmapColor);
@@ -628,8 +628,8 @@ namespace HotUpdate
             if (multiple != 1)
             {
                 // Passes are laid out mesh-major by SetMeshAndMaterial, so this fills instance
-                // counts for split meshes. Each instance is assigned a pass by i / SplitSize and
-                // stored by its local slot i % SplitSize.
+                // counts for split meshes. Each instance is assigned a pass by its position within
+                // its mesh's run divided by SplitSize and stored by its local slot i % SplitSize.
                 int batchSize = passCount / multiple;
                 for (int i = 0; i < passCount; i++)
                 {
@@ -638,7 +638,7 @@ namespace HotUpdate
 
                 foreach (var i in array)
                 {
-                    uint meshID = (uint)(i / SplitSize);
+                    uint meshID = (uint)(i % maxMeshInstanceCount / SplitSize);
                     for (int j = 0; j < batchSize; j++)
                     {
                         argsArray[(j * multiple + meshID) * 5 + 1]++; //instanceCount
@@ -719,8 +719,8 @@ namespace HotUpdate
             {
                 int parseCount = drawCount[i];
                 if (parseCount <= 0) continue;
-                Mesh mesh = meshes[i];
-                Material material = materials[i];
+                Mesh mesh = meshes[i * multiple];
+                Material material = materials[i * multiple];
 
 
                 lastIndex += parseCount;
@@ -785,7 +785,7 @@ namespace HotUpdate
 
             // One float per instance slot. ForceOneMpb fills it with the identity mapping because
             // its indexes are never updated later.
-            instanceIndex = new float[maxMeshInstanceCount];
+            instanceIndex = new float[maxMeshInstanceCount * (passCount / multiple)];
             if (ForceOneMpb)
             {
                 for (int i = 0; i < maxMeshInstanceCount; i++)
@@ -909,10 +909,12 @@ namespace HotUpdate
             for (int i = 0; i < passCount; i++)
             {
                 var mp = mpbs[i];
-                int index = i * SplitSize;
-                // Pass i gets matrices i*SplitSize up to i*SplitSize+SplitSize-1. Passes past the
-                // end get a zeroed array, so they never show stale matrices.
-                var splitLen = Mathf.Min(totalLen - index, SplitSize);
+                int index = i / multiple * maxMeshInstanceCount + i % multiple * SplitSize;
+                // Pass i gets up to SplitSize matrices from its mesh's run, starting at split
+                // i % multiple of that run. Passes past the end get a zeroed array, so they never
+                // show stale matrices.
+                var splitLen = Mathf.Min(totalLen - index, SplitSize,
+                    maxMeshInstanceCount - i % multiple * SplitSize);
                 if (splitLen > 0)
                 {
                     Array.Copy(local2World, index, tempArray, 0, splitLen);
