@@ -401,8 +401,15 @@ namespace HotUpdate
             float minValue = Mathf.Max(axisMin, minP[axis]);
             float maxValue = Mathf.Min(axisMax, maxP[axis]);
 
-            // A segment that does not span this axis, including one with a constant coordinate, is
-            // rejected before the division by length.
+            // A segment with a constant coordinate strictly inside the slab spans the whole range.
+            if (axisMin == axisMax && axisMin > minP[axis] && axisMin < maxP[axis])
+            {
+                minCross = 0;
+                maxCross = 1;
+                return true;
+            }
+
+            // A segment that does not span this axis is rejected before the division by length.
             if (minValue >= maxValue)
             {
                 minCross = 0;
@@ -410,9 +417,11 @@ namespace HotUpdate
                 return false;
             }
 
-            float length = axisMax - axisMin;
-            minCross = (minValue - axisMin) / length;
-            maxCross = (maxValue - axisMin) / length;
+            float length = v2[axis] - v1[axis];
+            float t0 = (minValue - v1[axis]) / length;
+            float t1 = (maxValue - v1[axis]) / length;
+            minCross = Mathf.Min(t0, t1);
+            maxCross = Mathf.Max(t0, t1);
             return true;
         }
 
