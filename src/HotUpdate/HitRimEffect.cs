@@ -206,7 +206,7 @@ namespace HotUpdate
             running = false;
 
 
-            foreach (var material in hitMaterials)
+            foreach (var material in hitMaterials ?? (IEnumerable<Material>)Array.Empty<Material>())
             {
                 if (material)
                 {
@@ -218,9 +218,9 @@ namespace HotUpdate
             // released.
             if (clearList)
             {
-                hitMaterials.Clear();
-                hitMaterialBlocks.Clear();
-                hitRenderers.Clear();
+                hitMaterials?.Clear();
+                hitMaterialBlocks?.Clear();
+                hitRenderers?.Clear();
 
                 Restore(this);
             }
