@@ -66,8 +66,8 @@ namespace HotUpdate
 				{
 					word = new SensitiveWord();
 					sensitiveWordMap.Add(first, word);
-					// A later one-character word with a first character already present is stored
-					// under its own last character instead of gaining the '￥' marker.
+					// A later one-character word with a first character already present also gains
+					// the '￥' marker.
 					if (blockWord.Length == 1)
 					{
 						// A one-character word is marked by the '￥' key so a lone first character
@@ -86,7 +86,14 @@ namespace HotUpdate
 				else
 				{
 					word = sensitiveWordMap[first];
-					if (word.LastWords.TryGetValue(last, out lastWords))
+					if (blockWord.Length == 1)
+					{
+						if (!word.LastWords.ContainsKey('￥'))
+						{
+							word.LastWords.Add('￥', new List<string>());
+						}
+					}
+					else if (word.LastWords.TryGetValue(last, out lastWords))
 					{
 						if (!lastWords.Contains(blockWord))
 						{
