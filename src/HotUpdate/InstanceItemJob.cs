@@ -240,8 +240,8 @@ namespace HotUpdate
 
             firstCreateJob = false;
             // Batches of length / 8 give each worker about eight chunks; with fewer than eight
-            // copies the batch size is zero.
-            jobHandle = job.Schedule(job.PositionArray.Length, job.PositionArray.Length / 8);
+            // copies the batch size is one.
+            jobHandle = job.Schedule(job.PositionArray.Length, Mathf.Max(1, job.PositionArray.Length / 8));
             jobRunning = true;
             frameIndex = 0;
         }

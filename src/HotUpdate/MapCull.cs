@@ -153,9 +153,9 @@ namespace HotUpdate
             NativeArray<byte> result = new NativeArray<byte>(cellCount, Allocator.TempJob, NativeArrayOptions.UninitializedMemory);
             cellCullJob.Result = result;
 
-            // The batch size is cellCount/8. Complete is called right away, so this blocks the
-            // main thread until every cell is tested.
-            JobHandle jobHandle = cellCullJob.Schedule(cellCount, cellCount / 8);
+            // The batch size is cellCount/8, at least one. Complete is called right away, so this
+            // blocks the main thread until every cell is tested.
+            JobHandle jobHandle = cellCullJob.Schedule(cellCount, Mathf.Max(1, cellCount / 8));
 
             jobHandle.Complete();
 
