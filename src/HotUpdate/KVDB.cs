@@ -36,12 +36,10 @@ namespace HotUpdate
                 string key = d.Substring(0, indexOfEqual);
                 int vStartIndex = indexOfEqual + 1;
                 string value;
-                // A "//" anywhere in the line, even inside the value or before the '=', cuts the
-                // value there. If the "//" comes before the '=', the length is negative and
-                // Substring throws.
-                if (d.Contains("//"))
+                // A "//" after the '=' cuts the value there.
+                if (d.IndexOf("//", vStartIndex) >= 0)
                 {
-                    int length = d.IndexOf("//") - vStartIndex;
+                    int length = d.IndexOf("//", vStartIndex) - vStartIndex;
                     value = d.Substring(vStartIndex, length);
                 }
                 else
@@ -121,10 +119,13 @@ namespace HotUpdate
                 if (vv.t == VT.str)
                 {
                     // Caches the parsed int in place. A value that is not a number throws
-                    // FormatException here. Afterwards GetFloat on the same key returns its unset
-                    // float (0).
+                    // FormatException here. Afterwards GetFloat on the same key converts the int.
                     vv.t = VT.intv;
                     vv.intv = System.Convert.ToInt32(vv.strRaw);
+                }
+                else if (vv.t == VT.fv)
+                {
+                    return (int)vv.fv;
                 }
                 return vv.intv;
             }
@@ -152,20 +153,24 @@ namespace HotUpdate
                     vv.t = VT.fv;
                     vv.fv = System.Convert.ToSingle(vv.strRaw);
                 }
+                else if (vv.t == VT.intv)
+                {
+                    return vv.intv;
+                }
                 return vv.fv;
             }
             return -1;
         }
 
         /// <summary>
-        /// Changes only the string. A value already converted to int or float keeps its typed
-        /// value, and its type still decides serialization.
+        /// Sets the string and resets the type to string, so it decides serialization.
         /// </summary>
         public void SetBool(string key, bool v)
         {
             string vv = v ? "1" : "0";
             if (data.TryGetValue(key, out var value))
             {
+                value.t = VT.str;
                 value.strRaw = vv;
             }
             else
@@ -179,7 +184,8 @@ namespace HotUpdate
         {
             if (data.TryGetValue(key, out var vv))
             {
-                // Same as SetBool: the type of an already converted value is not reset to string.
+                // Same as SetBool: the type of an already converted value is reset to string.
+                vv.t = VT.str;
                 vv.strRaw = v;
             }
             else
