@@ -428,6 +428,10 @@ namespace HotUpdate
             /// </summary>
             private int serId;
             /// <summary>
+            /// Whether the load of assetName has not yet reported back.
+            /// </summary>
+            private bool loading;
+            /// <summary>
             /// 设置资产名
             /// </summary>
             /// <param name="assetName">资函名</param>
@@ -438,11 +442,15 @@ namespace HotUpdate
                 if (this.assetName == assetName)
                 {
                     // The same asset is already held, so completion is reported without loading it
-                    // again.
-                    callback?.Invoke();
+                    // again. While it is still loading, its pending load reports completion.
+                    if (!loading)
+                    {
+                        callback?.Invoke();
+                    }
                     return;
                 }
                 this.assetName = assetName;
+                loading = true;
                 //根据不同类型进行资产加载
                 if (isTmp)
                 {
@@ -453,6 +461,7 @@ namespace HotUpdate
                         // arrived, so a font is always available in between.
                         Singleton<AssetModule>.Ins.Release(this.serId, false);
                         this.serId = serId;
+                        loading = false;
                         tmpFont = asset;
                         callback?.Invoke();
                     });
@@ -464,6 +473,7 @@ namespace HotUpdate
                     {
                         Singleton<AssetModule>.Ins.Release(this.serId, false);
                         this.serId = serId;
+                        loading = false;
                         font = asset;
                         callback?.Invoke();
                     });
