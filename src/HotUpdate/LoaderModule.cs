@@ -53,6 +53,7 @@ namespace HotUpdate
                     Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, OnUpdate);
                 }
                 loader = null;
+                loadedCallback = null;
                 Loading = false;
                 HomePage.Ins.HideLoading();
             }
