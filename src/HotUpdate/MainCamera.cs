@@ -122,7 +122,7 @@ namespace HotUpdate
             compulsoryBehind = false;
 
             cameraLocker.UnLock();
-            locker = null;
+            Locker = null;
             forceLock = false;
         }
 
@@ -423,7 +423,7 @@ namespace HotUpdate
             {
                 forceLock = false;
             }
-            locker = unit;
+            Locker = unit;
         }
 
         public void UpdateLockerPosition()
