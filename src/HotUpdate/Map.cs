@@ -682,7 +682,7 @@ namespace HotUpdate
             {
                 MapLayerInfo layer = this.mapInfo.layers[i];
                 string parent = LayerUtils.GetNameByOriginLayer(layer.parentLayer, MapName);
-                if (!string.IsNullOrEmpty(parent) && layers.ContainsKey(layer.layerName))
+                if (!string.IsNullOrEmpty(parent) && layers.ContainsKey(layer.layerName) && layers.ContainsKey(parent))
                 {
                     go = layers[layer.layerName];
                     GameObject parentGo = layers[parent];

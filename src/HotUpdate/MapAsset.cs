@@ -396,11 +396,9 @@ namespace HotUpdate
             {
                 layerInfo = MapInfo.layers[i];
                 string parentName = LayerUtils.GetNameByOriginLayer(layerInfo.parentLayer, MapInfo.mapName);
-                if (!string.IsNullOrEmpty(parentName) && layerObjects.ContainsKey(layerInfo.layerName))
+                if (!string.IsNullOrEmpty(parentName) && layerObjects.ContainsKey(layerInfo.layerName) && layerObjects.ContainsKey(parentName))
                 {
                     go = layerObjects[layerInfo.layerName];
-                    // The indexer throws KeyNotFoundException if parentName was never created as a
-                    // layer, so each parentLayer must resolve to a name present in MapInfo.layers.
                     GameObject parent = layerObjects[parentName];
                     if (go != null)
                     {
