@@ -520,6 +520,11 @@ namespace HotUpdate
 
         private void OnLoadMapItem(MapItemLoadWrap loader)
         {
+            if (MapInfo == null)
+            {
+                mapItemLoaderPool.Restore(loader);
+                return;
+            }
             // The count goes up even when the asset is null and nothing is instantiated, so
             // MapItemLoaded still fires once every request has answered.
             mapItemLoadedCount++;
@@ -537,7 +542,7 @@ namespace HotUpdate
 
         public void InstanceMapItem(MapItemLoadWrap loader)
         {
-            if (loader.asset == null) return;
+            if (loader.asset == null || MapInfo == null) return;
             if (MapItems.ContainsKey(loader.objectNum))
             {
                 return;
