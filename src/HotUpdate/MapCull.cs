@@ -60,7 +60,7 @@ namespace HotUpdate
 
             #region radius
             Vector3 nearCenter = new Vector3(0, 0, near + nearAndfar * 0.5f);
-            Vector3 farCorner = new Vector3(width * 0.5f, height * 0.5f, nearAndfar);
+            Vector3 farCorner = new Vector3(width, height, nearAndfar);
             #endregion
 
             float cellSize = mapInfo.cellSize;
