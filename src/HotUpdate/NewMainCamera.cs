@@ -213,16 +213,16 @@ namespace HotUpdate
             // After 0.5 s the look point snaps to the target.
             if (accelerateTime >= ACCELERATE_TIME)
             {
-                if (data.lookingPos == data.lookPos)
+                if (data.lookingPos == data.lookPos + camera.CameraPosOffset)
                     return;
 
-                data.lookingPos = data.lookPos;
+                data.lookingPos = data.lookPos + camera.CameraPosOffset;
             }
             else
             {
                 accelerateTime += Time.deltaTime;
                 // Each frame covers the curve's fraction of the remaining gap, which adds the
-                // camera offset to lookPos; the snap branch above does not.
+                // camera offset to lookPos, as the snap branch above does.
                 data.lookingPos += (data.lookPos + camera.CameraPosOffset - data.lookingPos) * AnimationCurveUtil.CustomAnimationCurve.mainCameraSkillCurve.Evaluate(accelerateTime / ACCELERATE_TIME);
             }
             
