@@ -176,8 +176,11 @@ namespace HotUpdate
         {
             OriginPosServer = Vector2.zero;
             MapData.Clear();
+            Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.Update, UpdateCull);
             if (MapAsset.MapInfo == null)
             {
+                PreMapAsset?.Release(immedClear);
+                PreMapAsset = null;
                 return;
             }
             LightmapSettings.lightmaps = null;
