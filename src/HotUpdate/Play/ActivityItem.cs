@@ -76,8 +76,7 @@ namespace HotUpdate.Play
         void LoadStronghold()
         {
             activityItem = ManagedSingleton<ActivityData>.Ins.GetLimitActivityItem(db.activityType);
-            // Stronghold returns early when no activity data exists; LoadGosWar has no such check
-            // and needs the item to be present.
+            // Stronghold returns early when no activity data exists; LoadGosWar does the same.
             if (activityItem == null) return;
             if (activityItem.State == EActivityState.Start) component.stateTxt.text = Lang.Ins.Get("战斗进行中");
             else if (activityItem.State == EActivityState.End) component.stateTxt.text = $"<color=#48a4d9>{Lang.Ins.Get("清理战场中")}</color>";
@@ -96,6 +95,7 @@ namespace HotUpdate.Play
         void LoadGosWar()
         {
             activityItem = ManagedSingleton<ActivityData>.Ins.GetLimitActivityItem(db.activityType);
+            if (activityItem == null) return;
             if (activityItem.State == EActivityState.Notice)
             {
                 component.stateTxt.text = Lang.Ins.Get("众神准备中");
