@@ -125,7 +125,7 @@ namespace HotUpdate.Play
 
         private void OnBtnGo()
         {
-            ActivityUtils.OpenActivity(activityItem.db.type);
+            if (activityItem != null) ActivityUtils.OpenActivity(activityItem.db.type);
             Close();
         }
     }
