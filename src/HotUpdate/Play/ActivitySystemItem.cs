@@ -66,6 +66,7 @@ namespace HotUpdate.Play
             showing = false;
             Timer.Clear(Check);
             Timer.Clear(OnOverTurn);
+            isTurnning = false;
         }
 
         /// <summary>
@@ -115,6 +116,7 @@ namespace HotUpdate.Play
                     if (isTurnning)
                     {
                         Timer.Clear(OnOverTurn);
+                        isTurnning = false;
                     }
 
                     showing = false;
