@@ -534,9 +534,9 @@ namespace HotUpdate.Play
                     return returnTimeString.ToString();
                 returnTimeString.Append("00");
             }
-            // Hours and minutes both non-zero give the "X小时MM分" form, e.g. 3725 s gives "1小时02分".
+            // Non-zero hours give the "X小时MM分" form, e.g. 3725 s gives "1小时02分".
             // Other cases fall through to the colon form, e.g. 125 s gives "00:02:05".
-            if (hour > 0 && minner > 0)
+            if (hour > 0)
             {
                 if (minner < 10)
                 {
