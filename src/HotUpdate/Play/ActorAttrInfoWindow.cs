@@ -92,13 +92,13 @@ namespace HotUpdate.Play
 
                 string attrName = AttrUtils.GetAttrName(attrs[i]);
 
-                // This checks only MainTeam, not MainTeamAttr. An existing member whose attribute
-                // entry is null would throw here, unlike the null-safe header check above.
-                string actorValueStr = ManagedSingleton<ActorData>.Ins.MainTeam[0] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[0].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                // This checks both MainTeam and MainTeamAttr, like the header check above.
+                // A member whose attribute entry is null shows an empty value.
+                string actorValueStr = ManagedSingleton<ActorData>.Ins.MainTeam[0] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[0] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[0].attrData.GetAttrValueStr(attrs[i], true)}" : "";
 
-                string petValue1Str = ManagedSingleton<ActorData>.Ins.MainTeam[1] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[1].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                string petValue1Str = ManagedSingleton<ActorData>.Ins.MainTeam[1] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[1] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[1].attrData.GetAttrValueStr(attrs[i], true)}" : "";
 
-                string petValue2Str = ManagedSingleton<ActorData>.Ins.MainTeam[2] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[2].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                string petValue2Str = ManagedSingleton<ActorData>.Ins.MainTeam[2] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[2] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[2].attrData.GetAttrValueStr(attrs[i], true)}" : "";
                 attrInfoItem[i].SetActive(true);
                 attrInfoItem[i].SetData(attrName, actorValueStr, petValue1Str, petValue2Str);
             }
