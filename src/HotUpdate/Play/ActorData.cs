@@ -919,7 +919,7 @@ namespace HotUpdate.Play
                         {
                             if (fightDict.ContainsKey(kv.Key))
                             {
-                                fightDict[kv.Key] *= kv.Value;
+                                fightDict[kv.Key] += kv.Value;
                             }
                             else
                             {
