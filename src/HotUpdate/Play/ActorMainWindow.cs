@@ -141,7 +141,7 @@ namespace HotUpdate.Play
         }
         protected override void OnUnRegisterHD()
         {
-            base.OnRegisterHD();
+            base.OnUnRegisterHD();
         }
 
         protected override void OnFixedLanguage()
