@@ -358,9 +358,10 @@ public class ActorResponser : BaseResponser
         var hero = Singleton<UnitManager>.Ins.GetUnit(guid, UnitType.Hero) as HeroData;
         if (hero != null) {
             hero.actorId = actorId;
-            // GetActorByActorId's result is used without a null check, unlike the star upgrade
+            // An actor missing from the local data skips the asset update, as in the star upgrade
             // handlers.
-            hero.UpdateAsset(ActorData.Ins.GetActorByActorId(actorId).db.asset);
+            var actorInfo = ActorData.Ins.GetActorByActorId(actorId);
+            if (actorInfo != null) hero.UpdateAsset(actorInfo.db.asset);
         } else
             LogUtil.LogError($"找不到guid={guid}的玩家");
 
