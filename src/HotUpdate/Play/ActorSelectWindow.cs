@@ -346,7 +346,7 @@ namespace HotUpdate.Play
             }
 
             curHeroId = showActorId;
-            curActor = ManagedSingleton<ActorData>.Ins.GetActorByActorId(curHeroId);
+            curActor = curShowTeam.Find(a => a.db.id == curHeroId);
 
             SetCurSelectedId();
         }
@@ -549,8 +549,8 @@ namespace HotUpdate.Play
             string[] strArr = curActor.db.passiveSpells.Split("=");
             int idx = 0;
             // Each entry in passiveSpells is offset by 2000 to form the skill type. idx is the
-            // skill's slot position and is also the key into skillLevel, so ShowStarUpResult can
-            // compare old and new levels by position.
+            // skill's slot position. skillLevel is keyed by the skill's index in curSkills, so
+            // ShowStarUpResult can compare old and new levels by position.
             foreach (var str in strArr)
             {
                 int spellType = int.Parse(str) + 2000;
@@ -558,7 +558,7 @@ namespace HotUpdate.Play
                 if (skill != null)
                 {
                     curSkills.Add(skill);
-                    skillLevel.Add(idx, skill.Level);
+                    skillLevel.Add(curSkills.Count - 1, skill.Level);
                     // passiveSkillItem has three slots, so passiveSpells must list at most three
                     // entries or this index goes out of range.
                     Transform item = passiveSkillItem[idx];
@@ -579,7 +579,7 @@ namespace HotUpdate.Play
                 if (skill != null && skill.Describe.showArea.Contains("2"))
                 {
                     curSkills.Add(skill);
-                    skillLevel.Add(idx, skill.Level);
+                    skillLevel.Add(curSkills.Count - 1, skill.Level);
                     InitSKillItem(activeSkillItem, skill);
                     activeSkillItem.SetActive(true);
                     idx++;
@@ -979,7 +979,7 @@ namespace HotUpdate.Play
         void ShowStarUpResult()
         {
             List<Skill> upgradeSkills = new List<Skill>();
-            // skillLevel is keyed by slot position, so skillLevel[i] is the pre-upgrade level of
+            // skillLevel is keyed by index in curSkills, so skillLevel[i] is the pre-upgrade level of
             // curSkills[i]. A skill only counts as upgraded if its level rose and the old level
             // was still below bestLevel.
             for(int i = 0 ; i < skillLevel.Count ; i++)
