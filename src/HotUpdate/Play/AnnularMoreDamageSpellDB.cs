@@ -118,10 +118,12 @@ namespace HotUpdate.Play {
             // With a count of zero, damageDelay stays null.
             short len = buf.ReadShort();
             if (len > 0) {
-                damageDelay = new float[len];
+                var values = new float[len];
                 for (int i = 0; i < len; i++) {
-                    damageDelay[i] = buf.ReadFloat();
+                    values[i] = buf.ReadFloat();
                 }
+
+                damageDelay = values;
             }
 
             len = buf.ReadShort();
