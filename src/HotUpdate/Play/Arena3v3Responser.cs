@@ -356,7 +356,7 @@ namespace HotUpdate.Play
             sectionData.winCount = SocketByteUtil.ReadInt32(buf);
             sectionData.loseCount = SocketByteUtil.ReadInt32(buf);
             sectionData.sectionId = SocketByteUtil.ReadInt32(buf);
-            ManagedSingleton<Arena3V3Data>.Ins.oldBless = sectionData.bless;
+            ManagedSingleton<Arena3V3Data>.Ins.oldBless = arena3V3Data.mySectionData.bless;
             int nowRank = SocketByteUtil.ReadInt32(buf);
             sectionData.bless = SocketByteUtil.ReadInt32(buf);
             bool isWpRef = SocketByteUtil.ReadBool(buf);
