@@ -150,6 +150,7 @@ namespace HotUpdate.Play
             if (ManagedSingleton<RoleTitleData>.Ins.GetWearId() != 0)
             {
                 var titleDb = DB.Get<TitleDB>(ManagedSingleton<RoleTitleData>.Ins.GetWearId());
+                GameObjectUtil.SetActive(component.my_title_icon_img, true);
                 LoadTex2d(UIAssetDefine.AtLoadTitle + titleDb.icon, component.my_title_icon_img);
                 component.my_title_txt.text = Lang.Ins.DBGet(titleDb.colorname);
                 component.my_title_txt.GetComponent<UIExtern.TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(titleDb.OutLineColor));
@@ -301,9 +302,8 @@ namespace HotUpdate.Play
             // puts the image back at the top slot (0, offset).
             posIndex = posIndex % posList.Count;
             var rectTrans = imageList[index].GetComponent<RectTransform>();
-            // Each image's tweener is built only once, with auto-kill off. Its end value and
-            // completion closure stay fixed to the posIndex from that first call, so later calls
-            // for the same index only restart it.
+            // Each image's tweener is built only once, with auto-kill off. Later calls for the
+            // same index give it the new end value and restart it from the current position.
             if (tweenerList[index] == null)
             {
                 tweenerList[index] = DOTween.To(() => rectTrans.anchoredPosition, v => rectTrans.anchoredPosition = v, posList[posIndex], 0.3f).SetAutoKill(false).SetEase(Ease.Linear).OnComplete(() =>
@@ -320,13 +320,14 @@ namespace HotUpdate.Play
                             // PlayOpenTweener, the first load uses the full count.
                             LoadTex2d(UIAssetDefine.AtLoadHead + pathList[UnityEngine.Random.Range(0, pathList.Count - 1)], imageList[index]);
                         }
-                        PlayMatchingTweener(index, posIndex + 1);
+                        PlayMatchingTweener(index, indexList[index] + 1);
                     }
                 });
             }
             else
             {
                 DoTweenUtil.Complete(tweenerList[index]);
+                tweenerList[index].ChangeEndValue(posList[posIndex], true);
                 tweenerList[index].Restart();
             }
         }

@@ -165,5 +165,15 @@ namespace DG.Tweening
 
     public abstract class Tweener : Tween
     {
+        /// <summary>Changes the end value and rewinds the tween without pausing it; no effect inside a sequence.</summary>
+        public Tweener ChangeEndValue(object newEndValue, bool snapStartValue)
+        {
+            if (IsSequenced) return this;
+            ChangeEnd(newEndValue, snapStartValue);
+            RewindTo0(false);
+            return this;
+        }
+
+        internal abstract void ChangeEnd(object newEndValue, bool snapStartValue);
     }
 }

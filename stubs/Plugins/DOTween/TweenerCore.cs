@@ -75,11 +75,13 @@ namespace DG.Tweening.Core
             tweenPlugin.EvaluateAndApply(plugOptions, this, isRelative, getter, setter, elapsed, startValue, changeValue, d, false, 0, UpdateNotice.None);
         }
 
-        /// <summary>Changes the end value; a running tween goes on from its current start.</summary>
-        internal void ChangeEnd(T2 newEndValue)
+        /// <summary>Changes the end value; with snapStartValue a started tween starts again from its target's current value.</summary>
+        internal override void ChangeEnd(object newEndValue, bool snapStartValue)
         {
-            endValue = newEndValue;
-            if (startupDone) tweenPlugin.SetChangeValue(this);
+            endValue = (T2)newEndValue;
+            if (!startupDone) return;
+            if (snapStartValue) startValue = firstStartValue = tweenPlugin.ConvertToStartValue(this, getter());
+            tweenPlugin.SetChangeValue(this);
         }
     }
 }
