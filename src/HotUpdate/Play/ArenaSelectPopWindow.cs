@@ -392,9 +392,8 @@ namespace HotUpdate.Play
             int actorId = (int)data;
             for (int i = 0; i < 3; i++)
             {
-                // This searches MainTeam, not the arena team, so only actors also in MainTeam get
-                // their spirit display updated.
-                ActorInfo actor = ManagedSingleton<ActorData>.Ins.MainTeam[i];
+                // This searches the arena team, so the slot index matches the arena slot shown.
+                ActorInfo actor = ManagedSingleton<ActorData>.Ins.GetActorsByTeam(arenaData.ArenaMountainDB.fightTeamId)[i];
                 if (actor != null && actor.db.id == actorId)
                 {
                     ItemEntity weaponSpirit = ManagedSingleton<WeaponSpiritData>.Ins.GetInfoByActorId(actor.db.id);

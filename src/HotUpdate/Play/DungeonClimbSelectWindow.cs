@@ -470,7 +470,7 @@ namespace HotUpdate.Play
             int actorId = (int)data;
             for (int i = 0; i < 3; i++)
             {
-                ActorInfo actorInfo = ManagedSingleton<ActorData>.Ins.MainTeam[i];
+                ActorInfo actorInfo = ManagedSingleton<ActorData>.Ins.GetActorsByTeam(climbDungeon.db.fightTeamId)[i];
                 if (actorInfo != null && actorInfo.db.id == actorId)
                 {
                     ItemEntity spiritEntity = ManagedSingleton<WeaponSpiritData>.Ins.GetInfoByActorId(actorInfo.db.id);

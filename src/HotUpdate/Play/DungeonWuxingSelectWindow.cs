@@ -285,15 +285,15 @@ namespace HotUpdate.Play
         #endregion
 
         /// <summary>
-        /// Matches the actor against MainTeam rather than this window's fight team, and stops at
-        /// the first match.
+        /// Matches the actor against this window's fight team, whose slots the items show, and
+        /// stops at the first match.
         /// </summary>
         private void OnWeaponSpiritPutOnOk(object data)
         {
             int actorId = (int)data;
             for (int i = 0; i < 3; i++)
             {
-                ActorInfo actorInfo = ManagedSingleton<ActorData>.Ins.MainTeam[i];
+                ActorInfo actorInfo = ManagedSingleton<ActorData>.Ins.GetActorsByTeam(wuxingInfo.db.fightTeamId)[i];
                 if (actorInfo != null && actorInfo.db.id == actorId)
                 {
                     ItemEntity entity = ManagedSingleton<WeaponSpiritData>.Ins.GetInfoByActorId(actorInfo.db.id);
