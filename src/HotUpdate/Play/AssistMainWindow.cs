@@ -103,7 +103,7 @@ namespace HotUpdate.Play
 		{
 			// Looked up again because a fresh server data set replaces the event objects; if the
 			// event is gone the window closes.
-			assist = ManagedSingleton<AssistData>.Ins.GetActiveData(assist.TimeId);
+			assist = assist == null ? null : ManagedSingleton<AssistData>.Ins.GetActiveData(assist.TimeId);
 			if (assist == null)
 			{
 				Close();
