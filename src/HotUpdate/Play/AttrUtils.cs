@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using AOT;
 using HotUpdate.UI;
@@ -548,7 +549,7 @@ namespace HotUpdate.Play
 
             foreach (var item in ManagedSingleton<StoneResolveData>.Ins.GetIntensifyLevelAttrRateDbCfgs())
             {
-                if (item.level == intensifyLevel && item.needLevel == equipDb.jieLevel && equipDb.jieLevel == item.quality)
+                if (item.level == intensifyLevel && item.needLevel == equipDb.jieLevel && equipDb.quality == item.quality)
                 {
                     foreach (var cost in item.COST_item)
                     {
@@ -605,7 +606,7 @@ namespace HotUpdate.Play
             // Cubic curve around level 2: level 4 gives 2000 + 200·8 − 90 = 3510 before the rates;
             // the string split truncates the decimals, and a result formatted in exponent notation
             // or over int range makes Parse throw.
-            return int.Parse(((2000 + 200 * UnityEngine.Mathf.Pow(intensifyLevel - 2, 3) - 90) * levelRate * qulityRate * typeRate * 0.22).ToString().Split('.')[0]);
+            return int.Parse(((2000 + 200 * UnityEngine.Mathf.Pow(intensifyLevel - 2, 3) - 90) * levelRate * qulityRate * typeRate * 0.22).ToString(CultureInfo.InvariantCulture).Split('.')[0], CultureInfo.InvariantCulture);
         }
 
         /// <summary>
