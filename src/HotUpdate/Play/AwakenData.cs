@@ -350,7 +350,7 @@ namespace HotUpdate.Play
                 }
             }
 
-            if (AwakenStageDB.ATTR_AttributeStruct == null)
+            if (AwakenStageDB.ATTR_AttributeStruct == null || AwakenStageDB.ATTR_AttributeStruct.Count == 0)
             {
                 return resultDictionary;
             }
