@@ -210,6 +210,7 @@ namespace HotUpdate.Play
             DrawQua();
             DrawJie();
             GameObjectUtil.SetActive(component.clickclose,false);
+            RolveEquipLs.Clear();
             RefreshEquips();
             RefreshRewards();
         }
