@@ -556,9 +556,11 @@ namespace HotUpdate.Play
         Sequence UpFlyStageSequence;
         private float StartPos=111, EndPos=180;//飘字展示起始和结束高度
         private int attKey;
+        private BigInt flyValue;
         
         void PlayUpLevelEffGreenTextFly()
         {
+            flyValue = startValue == null ? new BigInt(endValue.ToLong()) : endValue - startValue;
             if (UpFlyStageSequence == null)
             {
                 UpFlyStageSequence = DOTween.Sequence().SetAutoKill(false);
@@ -568,7 +570,7 @@ namespace HotUpdate.Play
                     // startValue is null when the bead was at level 0 before the upgrade, so the
                     // whole next-level value is the gain. Otherwise the gain is the difference,
                     // e.g. 120 → 150 floats "+30".
-                    var value = startValue == null ? new BigInt(endValue.ToLong()) : endValue - startValue;
+                    var value = flyValue;
                     component.attr3_value_txt.text = "+" + AttrUtils.GetAttrValueStr(attKey, value);
                     component.attr3_value_txt.transform.localPosition = new Vector3(component.attr3_value_txt.transform.localPosition.x,StartPos,0);
                     component.attr3_value_txt.DOFade(1,0f);
