@@ -430,6 +430,29 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The hero's equip bag (5/3: sword 4001 at +2 in slot 3) sent again from its first page (the sword
+        /// now at +3); the actor window's spare list shows the sword once, at +3.
+        /// </summary>
+        [Fact]
+        public void TheEquipBagSentAgainListsItsPieceOnce()
+        {
+            RpgServer server = Started();
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(3);
+            bag.Item.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 2 } });
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
+            bag.Item[0].Equip.QhLevel = 3;
+            server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.GetEquipByIndex(3)?.equipClientProto.QhLevel == 3));
+            Press("古神");
+            ActorMainWindow window = Window<ActorMainWindow>();
+            var spares = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate()
+                .Where(c => (c.Data as ItemEntity)?.stashType == StashType.Bag);
+            Assert.Equal("+3", Assert.Single(spares).Transform.Find("Info/level").GetComponent<Text>().text);
+            Back(window);
+        }
+
+        /// <summary>
         /// The main menu's rank button opens the ranking window on its level tab, which asks the
         /// server for the level ranking (34/0); the server's answer (34/1: two other heroes, at
         /// layers 5-1 and 3-1) puts them first and second on the podium; the reward tab shows the

@@ -242,6 +242,11 @@ namespace HotUpdate.Play
             if (page == 1)
             {
                 if (maxSize > 0) EquipMaxCount = maxSize;
+                foreach (var old in equipDic.Values)
+                {
+                    equipList.Remove(old);
+                    if (itemCountDic.ContainsKey(old.itemId)) UpdateItemCount(old.itemId, -old.count);
+                }
                 equipDic.Clear();
             }
             ItemEntity item;
@@ -269,8 +274,12 @@ namespace HotUpdate.Play
         {
             if (equipProto.Idx == null) return;
 
-            // equipWearDic is rebuilt from scratch, but equipList is not cleared, so worn items
-            // are appended to whatever the list already holds.
+            // equipWearDic is rebuilt from scratch. The worn items it held are taken out of
+            // equipList first, so they are not appended twice.
+            foreach (var old in equipWearDic.Values)
+            {
+                equipList.Remove(old);
+            }
             equipWearDic.Clear();
             ItemEntity item;
             for (int k = 0, len = equipProto.Idx.Count; k < len; k++)
@@ -576,9 +585,9 @@ namespace HotUpdate.Play
         public int GetFirstSolt()
         {
             int idx = -1;
-            // Scans bag slot indexes against equipDic. The first index missing there is returned,
-            // or -1 when there is none.
-            for (int i = 0; i < bagSoltCount; i++)
+            // Scans equipment bag slot indexes against equipDic. The first index missing there is
+            // returned, or -1 when there is none.
+            for (int i = 0; i < EquipMaxCount; i++)
             {
                 if (equipDic.ContainsKey(i))
                     continue;
@@ -1287,7 +1296,7 @@ namespace HotUpdate.Play
             var eType = (awakenEquip.itemBaseDB as ImmortalStoneDB).type;
 
             // A stone already worn in that slot is swapped into the stone bag at idx. The stone
-            // totals move by one: down for the one taken off and up for the one worn.
+            // totals move by one: up for the one taken off and down for the one worn.
             if (stoneDic.TryGetValue(eType - 1, out var equip))
             {
                 equip.idx = idx;
@@ -1301,17 +1310,17 @@ namespace HotUpdate.Play
                 stoneDic[eType - 1] = stone;
                 stoneList.Remove(equip);
                 stoneList.Add(stone);
-                if (itemCountDic.ContainsKey(equip.itemId))
+                if (itemCountDic.ContainsKey(stone.itemId))
                 {
-                    itemCountDic[equip.itemId]--;
+                    itemCountDic[stone.itemId]--;
                 }
-                if (!itemCountDic.ContainsKey(stone.itemId))
+                if (!itemCountDic.ContainsKey(equip.itemId))
                 {
-                    itemCountDic.Add(stone.itemId, 1);
+                    itemCountDic.Add(equip.itemId, 1);
                 }
                 else
                 {
-                    itemCountDic[stone.itemId]++;
+                    itemCountDic[equip.itemId]++;
                 }
                 EventModule.Ins.TriggerEvent(EventId.View_ImmortalWear, arg1: eType - 1);
 
@@ -1403,6 +1412,7 @@ namespace HotUpdate.Play
             {
                 temp.idx = idx;
                 temp.stashType = StashType.Bag;
+                UpdateItemCount(temp.itemId, 1);
                 equipDic[idx] = temp;
                 equip.stashType = StashType.RoleEquip;
                 equip.idx = eType;
@@ -2211,6 +2221,10 @@ namespace HotUpdate.Play
             if (page == 1)
             {
                 if (maxSize > 0) ImmortalStoneMaxCount = maxSize;
+                foreach (var old in immortalStoneDic.Values)
+                {
+                    if (itemCountDic.ContainsKey(old.itemId)) UpdateItemCount(old.itemId, -old.count);
+                }
                 immortalStoneDic.Clear();
                 immortalStoneList.Clear();
                 ImmortalStoneCount = 0;
@@ -2230,7 +2244,7 @@ namespace HotUpdate.Play
                     immortalStoneDic.Add(proto.Idx[k], item);
                     immortalStoneList.Add(item);
                     // Stone pages add their counts to itemCountDic. Clean does not clear
-                    // immortalStoneDic, and page 1 does not reset these totals.
+                    // immortalStoneDic, and page 1 takes off the counts of the stones it clears.
                     if (!itemCountDic.TryGetValue(item.itemId, out var lastCount))
                     {
                         itemCountDic.Add(item.itemId, item.count);
@@ -2259,6 +2273,7 @@ namespace HotUpdate.Play
             item.idx = idx;
             if (immortalStoneDic.TryGetValue(idx, out var source))
             {
+                if (itemCountDic.ContainsKey(source.itemId)) UpdateItemCount(source.itemId, -source.count);
                 int index = immortalStoneList.IndexOf(source);
                 immortalStoneList[index] = item;
                 immortalStoneDic[idx] = item;
@@ -2268,8 +2283,8 @@ namespace HotUpdate.Play
                 immortalStoneDic.Add(idx, item);
                 immortalStoneList.Add(item);
             }
-            // The new stone's count is added without taking off the count of a stone it replaces
-            // in the same slot.
+            // The new stone's count is added. The count of a stone it replaces in the same slot
+            // was taken off above.
             if (!itemCountDic.TryGetValue(item.itemId, out var lastCount))
             {
                 itemCountDic.Add(item.itemId, item.count);
@@ -2289,15 +2304,16 @@ namespace HotUpdate.Play
                 {
                     immortalStoneDic.Remove(idx);
                     immortalStoneList.Remove(item);
-                    // Removal and change adjust the total by one, whatever the stack size.
+                    // Removal and change adjust the total by the actual difference in stack size.
                     if (itemCountDic.ContainsKey(item.itemId))
                     {
-                        itemCountDic[item.itemId] -= 1;
+                        itemCountDic[item.itemId] -= item.count;
                     }
                     return;
                 }
                 else
                 {
+                    long lastCount = item.count;
                     item.count = count;
                     if (!itemCountDic.ContainsKey(item.itemId))
                     {
@@ -2305,7 +2321,7 @@ namespace HotUpdate.Play
                     }
                     else
                     {
-                        itemCountDic[item.itemId] += 1;
+                        itemCountDic[item.itemId] += count - lastCount;
                     }
                 }
             }
@@ -2359,8 +2375,9 @@ namespace HotUpdate.Play
             long count = 0;
             foreach (var card in immortalStoneDic)
             {
-                // Stones are filtered through weaponSpiritProto.ActorId, like weapon spirits.
-                if (card.Value.weaponSpiritProto.ActorId <= 0 && card.Value.itemBaseDB.id == itemId)
+                // Stones are filtered through weaponSpiritProto.ActorId when they carry one, like
+                // weapon spirits.
+                if ((card.Value.weaponSpiritProto == null || card.Value.weaponSpiritProto.ActorId <= 0) && card.Value.itemBaseDB.id == itemId)
                 {
                     count += card.Value.count;
                 }
@@ -2416,7 +2433,7 @@ namespace HotUpdate.Play
                 immortalStoneList.Remove(item);
                 if (itemCountDic.ContainsKey(item.itemId))
                 {
-                    itemCountDic[item.itemId]--;
+                    itemCountDic[item.itemId] -= item.count;
                 }
             }
         }
