@@ -70,13 +70,12 @@ namespace HotUpdate.Play
                     var start = keyPosDic[bagItem.index].Item1;
                     var end = keyPosDic[bagItem.index].Item2;
                     //先清空位置信息
-                    for (int i = start; i < end + pos + 1; i++)
+                    for (int i = start; i <= end; i++)
                     {
-                        keyPosDic.Remove(i);
                         posKeyDic.Remove(i);
                     }
                     //删除当前位置的字符
-                    oldStr = oldStr.Remove(pos, end - start);
+                    oldStr = oldStr.Remove(pos, end - start + 1);
                     //检测是否已超出消息长度限制
                     int strLength = StringExtensions.GetLength(replac) + StringExtensions.GetLength(oldStr);
                     // Same 100-character limit as ChatWindow.maxStrLength. The lengths come from
@@ -89,12 +88,13 @@ namespace HotUpdate.Play
                         // string comes back.
                         if (end - start == posKeyDic.Count)//如果可以放得下，直接放
                         {
-                            keyPosDic[bagItem.index] = (start, 1);
+                            var shown = strLength - maxStrLength <= 20 ? bagItem.showStr : "[" + bagItem.index + "]";
+                            keyPosDic[bagItem.index] = (start, start + shown.Length - 1);
                             posKeyDic[pos] = bagItem;
                             // With at most 20 characters over the limit the full showStr is
                             // returned. Beyond that only "[index]" is returned, so 100 versus 115
                             // gives showStr and 100 versus 130 gives "[7]".
-                            return maxStrLength - strLength <= 20 ? bagItem.showStr : "[" + bagItem.index + "]";
+                            return shown;
                         }
                         else
                         {
