@@ -331,6 +331,7 @@ namespace HotUpdate.Play
                 ItemEntity data = ManagedSingleton<BagData>.Ins.GetBagItemData(itemID);
                 if (list[j].Item.itemId == -1)
                 {
+                    GameObjectUtil.SetActive(list[j].component.mTransform.gameObject, true);
                     list[j].SetData(data);
                     return;
                 }
