@@ -282,8 +282,8 @@ namespace HotUpdate.Play
         }
         /// <summary>
         /// false only clears the highlight; true marks this cell as chosen, informs the window and
-        /// shows attributes. The true path reads InfoData, so on the title tab it needs InfoData
-        /// set.
+        /// shows attributes. On the title tab the true path reads only item and passes no
+        /// InfoData.
         /// </summary>
         public void OnValueChanged(bool succ)
         {
@@ -297,18 +297,18 @@ namespace HotUpdate.Play
             {
                 // The square selection frame is only for head and photo cells; bubbles and titles
                 // use the selected shadow instead.
-                GameObjectUtil.SetActive(SelectedImg, (InfoData.type == DecorationType.Head || InfoData.type == DecorationType.Photo) && win.subType != 3);
-                if (InfoData.type == DecorationType.Bubble || win.subType == 3)
+                GameObjectUtil.SetActive(SelectedImg, win.subType != 3 && (InfoData.type == DecorationType.Head || InfoData.type == DecorationType.Photo));
+                if (win.subType == 3 || InfoData.type == DecorationType.Bubble)
                     win.LoadTex2d(UIAssetDefine.AtLoadRoleBase + Selec, Shardow);
                 else
                     win.LoadTex2d(UIAssetDefine.AtLoadRoleBase + UnSelec, Shardow);   //阴影
             }
-            win.OnShowSelecteHead(this, InfoData, item, CellIdx);
+            win.OnShowSelecteHead(this, win.subType == 3 ? null : InfoData, item, CellIdx);
             win.ShowAtt();
 
             // Selecting clears the new-item flag both locally and in PhotoFrameData so it does not
             // reappear on rebind.
-            if (InfoData.IsHD == true)
+            if (win.subType != 3 && InfoData.IsHD == true)
             {
                 InfoData.IsHD = false;
                 ManagedSingleton<PhotoFrameData>.Ins.SetHD(InfoData.type, InfoData.Id, false);

@@ -465,7 +465,7 @@ namespace HotUpdate.Play
             LayoutRebuilder.ForceRebuildLayoutImmediate(component.nameBg.GetComponent<RectTransform>());
             // Heads have no cost row; for them the cost and upgrade widgets are hidden further
             // down.
-            if (InfoData.type != DecorationType.Head || subType == 3)
+            if (subType == 3 || InfoData.type != DecorationType.Head)
             {
                 if (subType == 3)
                 {
@@ -883,12 +883,12 @@ namespace HotUpdate.Play
             }
         }
         /// <summary>
-        /// This marks an increase on the rows just filled. It reads SelectInfoData only, so on the
-        /// title tab it relies on that value being non-null.
+        /// This marks an increase on the rows just filled. On the title tab it reads the upgraded
+        /// title's level row, as ShowAtt does; otherwise SelectInfoData.
         /// </summary>
         private void SetAttrUp()
         {
-            var attrs = SelectInfoData.GetAttr(SelectInfoData.Level);
+            var attrs = subType == 3 ? ManagedSingleton<RoleTitleData>.Ins.GetLevelDB(SelectTitle.db.id, SelectTitle.level).ATTR_AttributeStruct : SelectInfoData.GetAttr(SelectInfoData.Level);
 
             for (int i = 0; i < attItemList.Count; i++)
             {
