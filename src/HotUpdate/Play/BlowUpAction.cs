@@ -318,6 +318,8 @@ namespace HotUpdate.Play
                 // Falling: a hit relaunches the unit from its current arc, and the airborne time
                 // is worked out again from the later stun end.
                 data.imprisonmentEndTime = Math.Max(data.imprisonmentEndTime, imprisonmentEndTime);
+                startTime = Time.time;
+                startPosition = unit.Body.Position3D;
                 DoBlowUp((data.imprisonmentEndTime - Singleton<ServerTime>.Ins.Time) / 1000f, knockBackDownDuration);
             }
             else if(state == BlowState.FLY_FLOOR || state == BlowState.FALL_DOWN)
@@ -465,8 +467,8 @@ namespace HotUpdate.Play
                 // phase.
                 duration = elvetedTime - upDistance + duration;
             }
-            // blowSpeed is reused by DoBlowDown, so a STATELESS_FORWARD that arrives before any
-            // blow-up divides by whatever value is left from before.
+            // blowSpeed is reused by DoBlowDown; a STATELESS_FORWARD that arrives before any
+            // blow-up falls back to the same backUpSpeed (or 5) that gives this value.
             blowSpeed = totTime / upDistance;
             //总时间按比例转换到上升阶段时间
             upDownDistance = upDistance * (upDownDistance / totTime);
@@ -562,7 +564,7 @@ namespace HotUpdate.Play
                 clip = ANIM_JIDAO_HIT;
             else
                 clip = ANIM_JIFEI_HIT;
-            float playTime = Vector3.Distance(startPosition, endPosition) / blowSpeed;
+            float playTime = Vector3.Distance(startPosition, endPosition) / (blowSpeed > 0 ? blowSpeed : (data.spell.backUpSpeed > 0 ? data.spell.backUpSpeed : 5f));
             if(playTime > consumed)
             {
                 // As in DoBlowUp, ground time is borrowed when the slide is too short on time,
