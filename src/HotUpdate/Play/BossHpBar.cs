@@ -128,7 +128,7 @@ namespace HotUpdate.Play
                         currentValue.Subtract(currentValueInOneBar);
                         hpText.text = currentValue.ToString(2, false) + "/" + maxValue.ToString(2, false);
 
-                        currentValueInOneBar = oneBarValue.Clone();
+                        currentValueInOneBar = remainBarCount == 1 ? lastBarValue.Clone() : oneBarValue.Clone();
 
                         SubBar();
 
@@ -153,7 +153,7 @@ namespace HotUpdate.Play
                         // An exact drain to zero also moves on to the next bar.
                         if (currentValueInOneBar <= 0)
                         {
-                            currentValueInOneBar = oneBarValue.Clone();
+                            currentValueInOneBar = remainBarCount == 1 ? lastBarValue.Clone() : oneBarValue.Clone();
                             SubBar();
                         }
 
@@ -236,7 +236,7 @@ namespace HotUpdate.Play
             // Clamped to 0..max so the drain never passes zero or the bar total.
             if (targetValue > maxValue)
             {
-                targetValue = maxValue;
+                targetValue = maxValue.Clone();
             }
 
             else if (targetValue < 0)
