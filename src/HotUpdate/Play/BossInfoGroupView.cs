@@ -482,7 +482,7 @@ namespace HotUpdate.Play
                 // is never animated.
                 if (targetValue > maxValue)
                 {
-                    targetValue = maxValue;
+                    targetValue = maxValue.Clone();
                 }
                 else if (targetValue < 0)
                 {
