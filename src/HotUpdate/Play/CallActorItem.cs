@@ -71,8 +71,8 @@ namespace HotUpdate.Play
             if (addActorItemDB == null) return;
             int actorId = addActorItemDB.actorId;
             actor = ManagedSingleton<ActorData>.Ins.GetActorByActorId(actorId);
-            // Without a player proto the star and bar text keep whatever the recycled cell showed
-            // before.
+            // Without a player proto the star and bar text are cleared so the recycled cell shows
+            // nothing from before.
             if (actor.proto != null)
             {
                 StarTxt.text = $"{actor.proto.Star}";
@@ -95,6 +95,12 @@ namespace HotUpdate.Play
                                   (float) starInfo.costCount;
                     ProgressBar.SetProcess(percent);
                 }
+            }
+            else
+            {
+                StarTxt.text = string.Empty;
+                BarTxt.text = string.Empty;
+                ProgressBar.SetProcess(0f);
             }
 
            
