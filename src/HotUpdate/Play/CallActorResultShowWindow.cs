@@ -96,9 +96,12 @@ namespace HotUpdate.Play
 
         public override bool Destroy()
         {
-            // Effect is only created in RefreshPackData; this assumes the window was shown with
-            // data at least once.
-            effect.Release();
+            // Effect is only created in RefreshPackData, so it may not exist if the window was
+            // never shown with data.
+            if (effect != null)
+            {
+                effect.Release();
+            }
             return base.Destroy();
         }
         
