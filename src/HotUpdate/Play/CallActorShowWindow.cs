@@ -183,6 +183,11 @@ namespace HotUpdate.Play
             }
 
             // Number of visible items; PlayMainPlane spreads exactly this many.
+            if (j != skillCount && mainSequence != null)
+            {
+                mainSequence.Kill();
+                mainSequence = null;
+            }
             skillCount = j;
         }
 
@@ -277,8 +282,8 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(component.mainPlane.gameObject, true);
             
            RectTransform shareIcon = component.shareIcon.GetComponent<RectTransform>();
-            // Built on the first play only, so the skill tweens keep the skillCount and items of
-            // that first showing on later replays.
+            // Built on the first play and rebuilt when the skill count changes; otherwise the
+            // existing sequence is replayed.
             if (mainSequence == null)
             {
                 mainSequence = DOTween.Sequence().SetAutoKill(false);
