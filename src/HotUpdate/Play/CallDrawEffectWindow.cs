@@ -216,6 +216,7 @@ namespace HotUpdate.Play
             // afterwards.
             for (int i = 0, count = selectEffects.Count; i < count; i++) selectEffects[i].Release();
             selectEffects.Clear();
+            if (selectStateEffects != null) Array.Clear(selectStateEffects, 0, selectStateEffects.Length);
         }
 
         void ShowOrHideLoopEffect(bool visible)
@@ -645,6 +646,7 @@ namespace HotUpdate.Play
             int count = selectEffects.Count;
             for (int i = 0; i < count; i++) selectEffects[i].Release();
             selectEffects.Clear();
+            if (selectStateEffects != null) Array.Clear(selectStateEffects, 0, selectStateEffects.Length);
 
             count = loopEffects.Count;
             for (int i = 0; i < count; i++) loopEffects[i].Release();
