@@ -505,6 +505,11 @@ namespace HotUpdate.Play
 
         void HotChangeTabData()
         {
+            // Closes the open panel while the old positions are still known, if its type lost its proto.
+            if (curCallType != -1 && ManagedSingleton<CallData>.Ins.GetCallClientDataByType(curCallType).proto == null)
+            {
+                OnChildSwitch(curCallType, false);
+            }
             LoadTabData();
             var item = ManagedSingleton<CallData>.Ins.GetCallClientDataByType(curCallType);
             // If the current type no longer has a proto, chooses a tab again with a 3000 scroll
