@@ -147,9 +147,9 @@ namespace HotUpdate.Play
         {
             if (dicWearCard[teamId] != null)
             {
-                // GetIndex reads the current TeamId, not the teamId argument, so the previous card
-                // is looked up in the selected team. During OnGetInfoOk those two can differ.
-                var preIndex = GetIndex(cell);
+                // The previous card is read from the teamId argument, not the current TeamId,
+                // because during OnGetInfoOk those two can differ.
+                var preIndex = (cell < 0 || cell >= CELL_COUNT) ? -1 : dicWearCard[teamId][cell];
                 if (preIndex != index)
                 {
                     //穿上
@@ -190,9 +190,9 @@ namespace HotUpdate.Play
         /// </summary>
         private void AddSuitCount(int teamId, int suitType,int value)
         {
-            if (dicWearSuitCount[teamId] != null)
+            if (dicWearSuitCount[teamId] != null && suitType >= 0)
             {
-                // Underflow is clamped to 0, but a suitType outside the array's range still
+                // Underflow is clamped to 0, but a suitType above the array's range still
                 // throws.
                 dicWearSuitCount[teamId][suitType] += value;
                 //防脏数据
