@@ -177,7 +177,7 @@ namespace HotUpdate.Play
                 }
             }
             //给与一个保命保底
-            tempItem = blessItems[1];
+            tempItem = blessItems[0];
             return tempItem.BlessId;
         }
     }
