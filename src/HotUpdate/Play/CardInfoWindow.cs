@@ -232,7 +232,7 @@ namespace HotUpdate.Play
             if (strengthenWindow == null)
             {
                 GameObjectUtil.SetActive(component.bagMask, false);
-                component.infoGroup.transform.position = component.topPoint.transform.position;
+                component.infoGroup.transform.position = component.bottomPoint.transform.position;
             }
             else
             {
