@@ -218,7 +218,16 @@ namespace HotUpdate.Play
                     showSelect = false
                 };
                 cardItem.SetData(this, itemData, cardItemStrc);
-                cardItem.SetSelectedState(selectedIndex.ContainsKey(itemIndex), false);
+                bool isSelected = selectedIndex.ContainsKey(itemIndex);
+                cardItem.SetSelectedState(isSelected, false);
+                if (isSelected && !ManagedSingleton<CardData>.Ins.currentCardItems.Contains(cardItem))
+                {
+                    ManagedSingleton<CardData>.Ins.currentCardItems.Add(cardItem);
+                }
+                else if (!isSelected)
+                {
+                    ManagedSingleton<CardData>.Ins.currentCardItems.Remove(cardItem);
+                }
                 cardItem.OnClick = CardItemOnClick;
             }
             else
@@ -285,6 +294,7 @@ namespace HotUpdate.Play
         {
             ResetSelectData();
             RefreshCardList();
+            RefreshSelectedCardList();
         }
 
         private void OnCardDataUpdate(object d)
@@ -987,10 +997,10 @@ namespace HotUpdate.Play
             }
             else//Max
             {
-                // Max starts from the current count and tries at most totalCount minus 1 more
-                // steps. It goes up one step at a time while the pending experience stays under
-                // the cap.
-                for (int i = 1; i < totalCount; i++)
+                // Max starts from the current count and tries at most totalCount minus the current
+                // count more steps. It goes up one step at a time while the pending experience
+                // stays under the cap.
+                for (int i = curCount; i < totalCount; i++)
                 {
                     if (CheckCanSelect(currentSelectCard.Index, false, materialQuaDb.strengthenExp * curCount))
                     {
