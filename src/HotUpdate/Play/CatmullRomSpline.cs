@@ -90,8 +90,8 @@ namespace HotUpdate.Play
             // This is the derivative of the GetPoint polynomial, normalized, so only the direction
             // is meaningful.
             return (0.5f * (-P0 + P2 +
-                            (2 * P0 - 5 * P1 + 4 * P2 - P3) * segmentT +
-                            (-P0 + 3 * P1 - 3 * P2 + P3) * tt)).normalized;
+                            (2 * P0 - 5 * P1 + 4 * P2 - P3) * (2f * segmentT) +
+                            (-P0 + 3 * P1 - 3 * P2 + P3) * (3f * tt))).normalized;
         }
 
         private Vector3 GetPointWithClamping(int index)
