@@ -114,6 +114,14 @@ namespace HotUpdate.Play
 
         private static bool IsGameTime()
         {
+            if (db == null)
+            {
+                foreach (var item in DB.GetAll<HealthyGametimeDB>())
+                {
+                    db = item.Value;
+                    break;
+                }
+            }
             string canGameTime = db.canGameTime;
             // canGameTime is expected as "HH:MM-HH:MM" at fixed offsets; e.g. "20:00-21:00" gives
             // start 2000, end 2100.
