@@ -188,6 +188,7 @@ namespace HotUpdate.Play
             
             for(int i = 0; i < labelToggleGroup.childs.Count; i++)
             {
+                if (labelToggleGroup.childs[i].data == null) continue;
                 HDManager.Ins.ReleaseHD(HDManager.GetHDID(88, (int)labelToggleGroup.childs[i].data), false);
             }
         }
