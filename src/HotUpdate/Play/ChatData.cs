@@ -430,7 +430,7 @@ namespace HotUpdate.Play
                     break;
 				case ChatEnums.ChatSystemBroadType.SlotMachine:
 					ItemBaseDB basedb1 = ManagedSingleton<BagData>.Ins.GetItemBaseDB(lableIds[1]);
-					s = Singleton<Lang>.Ins.DBGet(chatSystemBroadDB.desc, basedb1.name);
+					s = Singleton<Lang>.Ins.DBGet(chatSystemBroadDB.desc, Singleton<Lang>.Ins.DBGet(basedb1.name));
 					break;
 
             }
