@@ -16,6 +16,7 @@ namespace HotUpdate.Play
 	public class ChatDef
 	{
 		static private FtpHelper ftp_ = null;
+		static private bool inited_ = false;
 		static public FtpHelper ftp
 		{
 			get
@@ -94,10 +95,9 @@ namespace HotUpdate.Play
 			isAudioPlaying = false;
 			audioAnim = null;
 
-			// ftp_ is assigned only at the end of Init, so a non-null value means the config has
-			// already been loaded. Touching the ftp property before Init also sets it, and then
-			// Init skips the load.
-			if (ftp_ != null)
+			// inited_ is set only at the end of Init, so a true value means the config has
+			// already been loaded.
+			if (inited_)
 				return;
 
 			faceEnd = DB.Get<SundryClientDB>(13).intValue;
@@ -108,7 +108,7 @@ namespace HotUpdate.Play
 			{
 				ChatEnums.ChatChannelType type = (ChatEnums.ChatChannelType)item;
 				int value = GlobalModule.comCf.GetInt("ListSize_" + type.ToString(), 100);
-				// Add throws on duplicate keys. The ftp_ guard keeps this loop from running twice.
+				// Add throws on duplicate keys. The inited_ guard keeps this loop from running twice.
 				maxListSize.Add((ChatEnums.ChatChannelType)item, value);
 			}
 
@@ -117,6 +117,7 @@ namespace HotUpdate.Play
 			usefulInputNumber = GlobalModule.comCf.GetInt("usefulInputNumber", -1);
 
 			ftp_ = new FtpHelper("ftp://127.0.0.1/ad/", "aaa", "aaa");
+			inited_ = true;
 		}
 
 		/// <summary>
