@@ -129,5 +129,19 @@ namespace Rpg.Tests
             Assert.Contains(window.Transform.GetComponentsInChildren<Text>(), t => t.name == "name" && t.text == "路人");
             FeatureWindowTests2.Back(window);
         }
+
+        /// <summary>
+        /// The guild channel's history that the server sends (15/1: channel 4, one message from another
+        /// hero, no red bag) is kept in the guild channel's list, not the world's.
+        /// </summary>
+        [Fact]
+        public void TheServersGuildHistoryIsKeptInTheGuildChannel()
+        {
+            RpgServer server = FeatureWindowTests2.Started();
+            var sender = new Proto.ChatHeroProfileProto { TargetID = new Proto.HeroIDProto { PlatformID = 1, ServerID = 1, HeroID = 78 }, TargetName = Google.Protobuf.ByteString.CopyFromUtf8("帮友"), Level = 5 };
+            server.Send(RpgStart.Account, 15, 1, (int)ChatEnums.ChatChannelType.bangpai, 1, "帮会集合", sender, false);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ChatData>.Ins.GetChannelList(ChatEnums.ChatChannelType.bangpai).Any(c => c.content == "帮会集合")));
+            Assert.DoesNotContain(ManagedSingleton<ChatData>.Ins.GetChannelList(ChatEnums.ChatChannelType.shijie), c => c.content == "帮会集合");
+        }
     }
 }

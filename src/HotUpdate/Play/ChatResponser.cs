@@ -135,10 +135,9 @@ namespace HotUpdate.Play
                     {
                         ChatHeroProfileProto chatHeroProfileProto = MessageUtils.DeSerialize<ChatHeroProfileProto>(buf);
 
-                        // Guild and recruitment history is tagged as world channel here, whatever
-                        // channelType was received, so these entries are stored and shown with
-                        // world messages.
-                        chatitemdata.channel = ChatEnums.ChatChannelType.shijie;
+                        // History items are tagged with the channelType that was received, so
+                        // each entry is stored and shown with its own channel.
+                        chatitemdata.channel = channelType;
                         CheckChatResp(chatHeroProfileProto, chatitemdata);
                         ChatViewHandel(chatitemdata.heroid, chatitemdata);
 
