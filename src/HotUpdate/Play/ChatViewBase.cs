@@ -79,25 +79,26 @@ namespace HotUpdate.Play
 
         }
         /// <summary>
-        /// Rebuilds from ChatData.lastItem, newest first. Slot i gets lastItem[Count-1-i], and
-        /// slots beyond the item count are emptied. Resets messageCount, so the next AddChatItem
-        /// overwrites slot 0.
+        /// Rebuilds from ChatData.lastItem, oldest first, from the last five items. Slots beyond
+        /// the item count are emptied. Sets messageCount to the number shown, so the next
+        /// AddChatItem overwrites the oldest slot or fills an empty one.
         /// </summary>
         public void ReFreshChatList()
         {
             int num = 5;
             SPRef spref = chatGroup.GetComponent<SPRef>();
-            messageCount = 0;
             List<ChatItemWT> lastItem = ManagedSingleton<ChatData>.Ins.lastItem;
+            messageCount = Mathf.Min(lastItem.Count, num);
             MainChatItemView item;
             ChatItemWT cw;
             var isShowince = AOT.Singleton<WindowManager>.Ins.IsShowed<ChatWindow>();
             for (int i = 0; i < num; i++)
             {
                 item = chatlist[i];
+                item.self.transform.SetAsLastSibling();
                 if (lastItem.Count > i)
                 {
-                    cw = lastItem[lastItem.Count - i - 1];
+                    cw = lastItem[lastItem.Count - messageCount + i];
                     item.SetTxt(cw.mType, cw.str, cw.cd, isShowince);
                     item.typeimg.sprite = spref.refSP[cw.spindex];
                 }
