@@ -768,15 +768,15 @@ namespace HotUpdate.Play
                     }
                 }
 
-                // This comparer returns 1 for most pairs, so the final order is not well defined
-                // beyond groups with no messages moving ahead of groups with messages.
+                // Groups with no messages move ahead of groups with messages. Groups on the same
+                // side compare as equal.
                 sortList.SortOn((a, b) =>
                 {
                     int aMsgNum = ManagedSingleton<ChatData>.Ins.qlData.GetQLGroupMsgNum(a.id);
                     int bMsgNum = ManagedSingleton<ChatData>.Ins.qlData.GetQLGroupMsgNum(b.id);
                     if (aMsgNum > 0 && bMsgNum > 0)
                     {
-                        return 1;
+                        return 0;
                     }
                     else if (aMsgNum > 0)
                     {
@@ -788,7 +788,7 @@ namespace HotUpdate.Play
                     }
                     else
                     {
-                        return 1;
+                        return 0;
                     }
                 });
 
