@@ -60,7 +60,7 @@ namespace HotUpdate.Play
             var body = Unit.Body;
 
             //设置位置、层级
-            if (Db.initialDirection>0)
+            if (Db != null && Db.initialDirection>0)
             {
                 body.SetForward(Db.initialDirection);
             }
