@@ -117,10 +117,10 @@ namespace HotUpdate.Play
                 // 入墙时，判定
                 if (Vector2.Distance(to, position) >= radius)
                 {
-                    // Moves radius-1 along the direction from the start, not measured from the
-                    // centre, so the stop point is exactly 1 unit inside the rim only when the
-                    // start is at the centre.
-                    distance = radius - 1;
+                    // Moves the start's gap to the rim minus 1 along the move direction, so the
+                    // stop point stays at least 1 unit inside the rim. When the start is within
+                    // 1 unit of the rim, target stays Vector2.zero.
+                    distance = radius - distance - 1;
                     if (distance > 0)
                     {
                         target = from + (to - from).normalized * distance;
