@@ -439,7 +439,9 @@ namespace HotUpdate.Play
             {
                 int id;
                 CollectionDB db;
-                if (unit is CollectionData)
+                if (unit is BonfireBoxData)
+                    db = (unit as BonfireBoxData).Db;
+                else if (unit is CollectionData)
                 {
                     db = (unit as CollectionData).Db;
                 }
