@@ -14,6 +14,8 @@ namespace HotUpdate.Play
 
         private CommonEffectTipComponent component;
         private bool canShow; 
+        private int hideToken;
+        private Sequence hideSeq;
 
 
         public CommonEffectTipView()
@@ -57,6 +59,17 @@ namespace HotUpdate.Play
             // Any pending hide is cancelled when the window is hidden, so a timer that is still
             // waiting will not close it later.
             Timer.Clear(DoHide);
+            CancelHide();
+        }
+
+        private void CancelHide()
+        {
+            hideToken++;
+            if (hideSeq != null)
+            {
+                hideSeq.Kill();
+                hideSeq = null;
+            }
         }
 
 
@@ -83,6 +96,7 @@ namespace HotUpdate.Play
             // A hide still pending from an earlier notice is cancelled, so it cannot cut this one
             // short.
             Timer.Clear(DoHide);
+            CancelHide();
             this.DoShow();  
 
         }
@@ -180,9 +194,15 @@ namespace HotUpdate.Play
             // The hide waits another 0.3 seconds. The level parts shrink first, then the banner
             // fades over 1 second and its text over 0.5 seconds, and the window closes when the
             // fade ends.
+            int token = hideToken;
             Timer.Once(0.3f, () =>
             {
+                if (token != hideToken)
+                {
+                    return;
+                }
                 Sequence s = DOTween.Sequence();
+                hideSeq = s;
                 s.Append(this.component.lvBgGrp.transform.DOScale(0, 0.2f).SetEase(Ease.InBack))
                 .Join(this.component.lvGrp.transform.DOScale(0, 0.2f).SetEase(Ease.InBack))
                 .Join(this.component.unfoldEffect.transform.DOScale(0, 0.2f).SetEase(Ease.InBack))
@@ -190,6 +210,7 @@ namespace HotUpdate.Play
                 .OnComplete(() =>
                 {
                     Sequence fade = DOTween.Sequence();
+                    hideSeq = fade;
                     fade.Append(this.component.desGrp.DOFade(0, 1f))
                     .Join(this.component.desTxt.DOFade(0, 0.5f))
                     .AppendInterval(0.1f)
