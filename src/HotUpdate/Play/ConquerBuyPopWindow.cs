@@ -154,7 +154,7 @@ namespace HotUpdate.Play
             buyCount = Mathf.Clamp(buyCount + 1, 1, str.Length - ConquerData.Ins.HasBuyCount);
             // Also caps the count at the stamina still missing (maxEnergy - Energy), so buying
             // does not push past the maximum.
-            buyCount = ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy;
+            buyCount = Mathf.Max(1, ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy);
             costNum = CalculateCost();
             Refresh();
         }
@@ -175,7 +175,7 @@ namespace HotUpdate.Play
             
             // Maximum is the smaller of the purchases left today and the missing stamina.
             buyCount = str.Length - ConquerData.Ins.HasBuyCount;
-            buyCount = ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy;
+            buyCount = Mathf.Max(1, ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy);
             
             costNum = CalculateCost();
             Refresh();
