@@ -33,6 +33,8 @@ namespace Rpg.Tests
 
         private const string Energy = "MainArea/Container/TopContainer/cost_count";
 
+        private const string Online = "MainArea/Container/TopContainer/suzerain_txt/AllText/online";
+
         /// <summary>
         /// With the server's data (83/1: 2 energy, hero 7001 recommended), the conquest window's go button opens the
         /// target list, whose conquer button asks for the target's overlord (83/3); the server has none (83/7), the
@@ -56,6 +58,17 @@ namespace Rpg.Tests
             return targets;
         }
 
+        /// <summary>The main view's conquest icon opens its window, which asks for the hero's conquest (83/0) and shows no energy.</summary>
+        private static ConquerMainWindow OpenConquest(RpgServer server)
+        {
+            int asked = server.Received.Count;
+            Press("CONQUER");
+            ConquerMainWindow conquer = Window<ConquerMainWindow>();
+            Assert.True(Sent(server, asked, 83, 0));
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "0"));
+            return conquer;
+        }
+
         /// <summary>
         /// The conquest: the main view's conquest icon opens its window, which asks for the hero's
         /// conquest (83/0) and shows the stand-in's answer (no energy, no vassals); its overlord rule button
@@ -65,11 +78,7 @@ namespace Rpg.Tests
         public void TheConquestIconOpensTheConquestAndItsChallengeEntersTheFight()
         {
             RpgServer server = Open();
-            int asked = server.Received.Count;
-            Press("CONQUER");
-            ConquerMainWindow conquer = Window<ConquerMainWindow>();
-            Assert.True(Sent(server, asked, 83, 0));
-            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "0"));
+            ConquerMainWindow conquer = OpenConquest(server);
             Press("righticon", conquer.Transform);
             ContentPopWindow rule = Window<ContentPopWindow>();
             Assert.True(RpgStart.RunUntil(() => rule.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "Txt" && t.text != "")));
@@ -79,6 +88,24 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "1"));
             Press("close", targets.Transform);
             Assert.True(RpgStart.RunUntil(() => targets.State == ViewState.Hidden || targets.State == ViewState.Desotryed));
+            FeatureWindowTests2.Back(conquer);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// The server's overlord (83/1: hero 7002, last online two days ago) shows on the conquest window as
+        /// offline for 2 days (2天前); the server's breaking free (83/16, type 0) takes it away.
+        /// </summary>
+        [Fact]
+        public void TheConquestShowsHowLongItsOverlordHasBeenOffline()
+        {
+            RpgServer server = Open();
+            ConquerMainWindow conquer = OpenConquest(server);
+            server.Send(RpgStart.Account, 83, 1, 3, 0, 0, 0, true, FeatureWindowTests2.Profile(7002), Now - 2 * 86400000L - 60000, new PrizeProto(), 0);
+            Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "3"));
+            Assert.Equal("<color=#84817f>2天前</color>", TextAt(conquer.Transform, Online));
+            server.Send(RpgStart.Account, 83, 16, 0, FeatureWindowTests2.Profile(7002));
+            Assert.True(RpgStart.RunUntil(() => ConquerData.Ins.GetBoss() == null));
             FeatureWindowTests2.Back(conquer);
             NoExceptions();
         }

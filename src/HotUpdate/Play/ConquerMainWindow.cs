@@ -328,7 +328,7 @@ namespace HotUpdate.Play
             {
                 long nowTime=Singleton<ServerTime>.Ins.Time;
                 // The difference is divided by 1000 to get seconds before it goes into TimeSpan.
-                TimeSpan ts3 = TimeSpan.FromSeconds((int)((info.online-nowTime)/1000));
+                TimeSpan ts3 = TimeSpan.FromSeconds((int)((nowTime-info.online)/1000));
                 // Weeks appear only above 7 days, so exactly 7 days still reads "7 days ago". E.g.
                 // 15 days gives "2 weeks ago".
                 if(ts3.Days>7)
