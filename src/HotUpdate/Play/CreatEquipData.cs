@@ -288,11 +288,9 @@ namespace HotUpdate.Play
                 {
                     InitList(StoneThirdTyoeList, item.Value.thirdTypeId, item.Value.id);
 
-                    // Stone recipe costs are merged into StoneThirdTyoeList, the list of recipe
-                    // ids, not into StoneThirdTyoeCostList. So StoneThirdTyoeCostList stays empty
-                    // here, and CheckStoneHD reads StoneThirdTyoeList[tab][0] from a list that now
-                    // holds both ids and cost item ids.
-                    InitCostList(StoneThirdTyoeList, item.Value.thirdTypeId, item.Value.specialCost);
+                    // Stone recipe costs go into StoneThirdTyoeCostList, so StoneThirdTyoeList
+                    // holds recipe ids only.
+                    InitCostList(StoneThirdTyoeCostList, item.Value.thirdTypeId, item.Value.specialCost);
                 }
             }
             List_1.Sort();
@@ -405,8 +403,7 @@ namespace HotUpdate.Play
                 node.RegisterEvent(EventId.View_CreatEquipOk);
                 foreach (var item in StoneThirdTyoeCostList)
                 {
-                    // This reads StoneThirdTyoeCostList, which InitData never fills, so only the
-                    // craft and silver events apply.
+                    // The first material of each stone level is watched for bag changes.
                     node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.BagItemChangeEventKey, item.Value[0]));
                 }
                 node.RegisterEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.CurrencyChangeEventKey, 2));//非自动；受货币影响
