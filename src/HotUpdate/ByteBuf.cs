@@ -219,62 +219,39 @@ namespace HotUpdate
 
 		public int ReadInt()
 		{
-			EnsureReadable(4);
-			// Copies the bytes through the loop indexer first, so a value straddling the end of
-			// the array, or a ReadIndex at or past Length, is decoded from the wrapped slots.
-			int value = ByteUtility.ToInt32(PeekBytes(4), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 4;
+			// Reads the bytes through the loop indexer, so a value straddling the end of the
+			// array, or a ReadIndex at or past Length, is decoded from the wrapped slots.
+			int value = ByteUtility.ToInt32(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
 			return value;
-		}
-
-		private byte[] PeekBytes(int length)
-		{
-			var array = new byte[length];
-			for (int i = 0; i < length; i++)
-			{
-				array[i] = this[ReadIndex + i];
-			}
-
-			return array;
 		}
 
 		public long ReadLong()
 		{
-			EnsureReadable(8);
-			long value = ByteUtility.ToInt64(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 8;
+			long value = ByteUtility.ToInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 			return value;
 		}
 
 		public ulong ReadULong()
 		{
-			EnsureReadable(8);
-			ulong value = ByteUtility.ToUInt64(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 8;
+			ulong value = ByteUtility.ToUInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 			return value;
 		}
 
 		public short ReadShort()
 		{
-			EnsureReadable(2);
-			short value = ByteUtility.ToInt16(PeekBytes(2), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 2;
+			short value = ByteUtility.ToInt16(ReadBytes(2), 0, IS_LITTLE_ENDIAN);
 			return value;
 		}
 
 		public double ReadDouble()
 		{
-			EnsureReadable(8);
-			double value = ByteUtility.ToDouble(PeekBytes(8), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 8;
+			double value = ByteUtility.ToDouble(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 			return value;
 		}
 
 		public float ReadFloat()
 		{
-			EnsureReadable(4);
-			float value = ByteUtility.ToSingle(PeekBytes(4), 0, IS_LITTLE_ENDIAN);
-			ReadIndex += 4;
+			float value = ByteUtility.ToSingle(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
 			return value;
 		}
 

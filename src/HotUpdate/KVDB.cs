@@ -37,9 +37,10 @@ namespace HotUpdate
                 int vStartIndex = indexOfEqual + 1;
                 string value;
                 // A "//" after the '=' cuts the value there.
-                if (d.IndexOf("//", vStartIndex) >= 0)
+                int commentIndex = d.IndexOf("//", vStartIndex);
+                if (commentIndex >= 0)
                 {
-                    int length = d.IndexOf("//", vStartIndex) - vStartIndex;
+                    int length = commentIndex - vStartIndex;
                     value = d.Substring(vStartIndex, length);
                 }
                 else
