@@ -11,25 +11,8 @@ using Xunit;
 namespace Fishing.Tests
 {
     /// <summary>The mini games with acts of their own, each started from the home panel's button for it.</summary>
-    public class MiniGameTests : IDisposable
+    public class MiniGameTests : ExceptionWatch
     {
-        private readonly List<string> exceptions = new List<string>();
-
-        public MiniGameTests() => Application.logMessageReceived += OnLog;
-
-        private void OnLog(string condition, string stack, LogType type)
-        {
-            if (type == LogType.Exception)
-                exceptions.Add(condition + "\n" + stack);
-        }
-
-        /// <summary>No exception was logged while the game ran.</summary>
-        public void Dispose()
-        {
-            Application.logMessageReceived -= OnLog;
-            Assert.Empty(exceptions);
-        }
-
         /// <summary>The act has gone and the fishing act's home panel is up again.</summary>
         private static bool Back<TAct>() where TAct : Component =>
             UnityEngine.Object.FindObjectOfType<TAct>() == null && UnityEngine.Object.FindObjectOfType<FishingAct>() != null

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using asap.core;
 using GameCore;
@@ -6,7 +5,7 @@ using Xunit;
 
 namespace Fishing.Tests
 {
-    public class ShopTests
+    public class ShopTests : ExceptionWatch
     {
         /// <summary>
         /// The home panel's shop button opens the shop on its items tab; an offer the player can pay
@@ -47,14 +46,7 @@ namespace Fishing.Tests
             var home = Home.Panel();
             var packs = GContext.container.Resolve<PlayerData>().priceLevel.DailyPackList;
             var saved = packs.ToList();
-            var exceptions = new List<string>();
-            UnityEngine.Application.LogCallback onLog = (condition, stack, type) =>
-            {
-                if (type == UnityEngine.LogType.Exception)
-                    exceptions.Add(condition + "\n" + stack);
-            };
             packs.Clear();
-            UnityEngine.Application.logMessageReceived += onLog;
             try
             {
                 Home.Press(home, "safearea/LeftPanel/layout/btn_shop", () => UnityEngine.Object.FindObjectOfType<FishingShopPanel>() != null);
@@ -68,10 +60,8 @@ namespace Fishing.Tests
             }
             finally
             {
-                UnityEngine.Application.logMessageReceived -= onLog;
                 packs.AddRange(saved);
             }
-            Assert.Empty(exceptions);
         }
     }
 }

@@ -21,11 +21,7 @@ namespace Rpg.Tests
     public class ActivityHallTests : ExceptionWatch
     {
         /// <summary>Every system open; exceptions are counted from here.</summary>
-        private RpgServer Open()
-        {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            return server;
-        }
+        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(300);
 
         private static void Press(string name, Transform under = null)
         {

@@ -15,11 +15,7 @@ namespace Rpg.Tests
     /// <summary>The cult's information window (70): its rank prizes tab and a member's pop-up, in the guild the guild job made.</summary>
     public class GuildInfoTests : ExceptionWatch
     {
-        private RpgServer Open()
-        {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
-            return server;
-        }
+        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
 
         /// <summary>The guild window's information button opens the information window.</summary>
         private static GuildInfoMainWindow Information(GuildMainWindow guild)

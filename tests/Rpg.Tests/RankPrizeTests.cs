@@ -19,11 +19,7 @@ namespace Rpg.Tests
     public class RankPrizeTests : ExceptionWatch
     {
         /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
-        private RpgServer Open(params int[] modIds)
-        {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modIds);
-            return server;
-        }
+        private RpgServer Open(params int[] modIds) => FeatureWindowTests2.AllSystemsOpen(600, modIds);
 
         private static bool Asked(RpgServer server, int asked, int modId, int messageId) => SummonMountainTests.Asked(server, asked, modId, messageId);
 
