@@ -85,6 +85,7 @@ namespace HotUpdate.Play
             list.Add(maxNum1);
             foreach (string str in data.specialCost.Split('_'))
             {
+                if (string.IsNullOrEmpty(str)) continue;
                 var strs = str.Split("=");
                 // Integer division per material. For example, "301=3" with 10 in the bag gives 3
                 // copies.

@@ -444,7 +444,7 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// The red dot (HD) shows only when the player holds every specialCost pair, at least one
-        /// costEquip, and silver for a single craft. It ignores LZNUM.
+        /// costEquip (if the recipe has one), and silver for a single craft. It ignores LZNUM.
         /// </summary>
         public void RefreshEquipItem(int idx, ItemEntity item, int dbID)
         {
@@ -467,15 +467,16 @@ namespace HotUpdate.Play
                 var arrSplit = manufactureData.specialCost.Split('_');
                 foreach (var v in arrSplit)
                 {
+                    if (string.IsNullOrEmpty(v)) continue;
                     var subitem = v.Split('=');
-                    // Unlike the detail view, empty segments are not skipped here.
+                    // As in the detail view, empty segments are skipped here.
                     if (ManagedSingleton<BagData>.Ins.GetBagItemCount(subitem[0].ToInt()) < subitem[1].ToInt())
                     {
                         isNum = false;
                         break;
                     }
                 }
-                if (ManagedSingleton<BagData>.Ins.GetBagItemCount(manufactureData.costEquip) < 1)
+                if (manufactureData.costEquip != 0 && ManagedSingleton<BagData>.Ins.GetBagItemCount(manufactureData.costEquip) < 1)
                 {
                     isNum = false;
                 }
@@ -566,6 +567,7 @@ namespace HotUpdate.Play
                 var arrSplit = data.specialCost.Split('_');
                 foreach (var e in arrSplit)
                 {
+                    if (string.IsNullOrEmpty(e)) continue;
                     var v = e.Split('=');
                     int mid = v[0].ToInt();
                     if (ManagedSingleton<BagData>.Ins.GetBagItemCount(mid) < v[1].ToInt())
@@ -710,7 +712,7 @@ namespace HotUpdate.Play
                 int maxCreatNum = ManagedSingleton<CreatEquipData>.Ins.GetMaxCostNum(CreatId);
                 LZNUM = maxCreatNum > 0 ? maxCreatNum : 1;
                 RefreshAllEquips();
-                SetMerticalCreatView();
+                Refresh();
                 equips.RefreshAllItem();
             }
             else
