@@ -11,10 +11,9 @@ namespace HotUpdate.Play
     public class CreateByTypeClip : PlayableAsset
     {
         public ComponentType Mask;
-        private readonly CreateByTypePlayable template = new CreateByTypePlayable();
         public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
         {
-            ScriptPlayable<CreateByTypePlayable> playable = ScriptPlayable<CreateByTypePlayable>.Create(graph, template);
+            ScriptPlayable<CreateByTypePlayable> playable = ScriptPlayable<CreateByTypePlayable>.Create(graph, new CreateByTypePlayable());
             if (owner)
             {   
                 CreateByTypePlayable behaviour = playable.GetBehaviour();
