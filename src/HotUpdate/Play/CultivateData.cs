@@ -27,6 +27,7 @@ namespace HotUpdate.Play
         public override void Clean()
         {
             CultivateInfoDict.Clear();
+            CultivateMap.Clear();
             base.Clean();
         }
 
