@@ -309,16 +309,16 @@ namespace HotUpdate.Play
             for (int i = 0; i < count; i++)
             {
                 // Spreads the rows evenly over 0..1 of verticalNormalizedPosition. With 5 rows the
-                // stops are 0, 0.25, 0.5, 0.75 and 1; a single row gets 0 to avoid dividing by
+                // stops are 1, 0.75, 0.5, 0.25 and 0; a single row gets 0 to avoid dividing by
                 // zero.
-                scrollPos.Add(count > 1 ? i * (1f / (count - 1)) : 0f);
+                scrollPos.Add(count > 1 ? 1f - i * (1f / (count - 1)) : 0f);
             }
         }
 
         private void ScrollToRow(int row)
         {
-            // verticalNormalizedPosition 0 is the bottom of the list, so all[0] (the highest row
-            // key) is scrolled to the bottom.
+            // verticalNormalizedPosition 1 is the top of the list, so all[0] (the highest row
+            // key, the first child) is scrolled to the top.
             DOTween.To(() => scrollRect.verticalNormalizedPosition, v => scrollRect.verticalNormalizedPosition = v, scrollPos[row], 0.3f).SetEase(Ease.InOutQuad);
         }
 

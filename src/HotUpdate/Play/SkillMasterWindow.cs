@@ -434,9 +434,9 @@ namespace HotUpdate.Play
             scrollPos.Clear();
             for (int i = 0; i < count; i++)
             {
-                // Spreads positions evenly from 0 to 1 by row index. With 5 rows this gives 0,
-                // 0.25, 0.5, 0.75, 1. A single row gets 0, which avoids dividing by zero.
-                scrollPos.Add(count > 1 ? i * (1f / (count-1)) : 0f);
+                // Spreads positions evenly from 1 to 0 by row index. With 5 rows this gives 1,
+                // 0.75, 0.5, 0.25, 0. A single row gets 0, which avoids dividing by zero.
+                scrollPos.Add(count > 1 ? 1f - i * (1f / (count-1)) : 0f);
             }
         }
 
