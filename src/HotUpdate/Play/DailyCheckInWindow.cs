@@ -139,6 +139,7 @@ namespace HotUpdate.Play
                 Timer.Loop(1f, StartTime);
             // Once the seventh day (day 6) is claimed, the cards already show the next cycle.
             // IsLastDay then changes the highlight and claimed-mark rules in OnShowItemInfo.
+            IsLastDay = false;
             if (DailyCheckInData.Ins.TodaySignStatu && DailyCheckInData.Ins.BaseInfo.day==6)
             {
                 listData = GetNextListData();
