@@ -83,7 +83,7 @@ namespace HotUpdate.Play
                 LogUtil.LogError($"每日首充表名称数据为空，时间表id：{ManagedSingleton<DailyRechargeData>.Ins.timeId},礼包金额：{Rmb}");
                 return null;
             }
-            return parms[3];
+            return parms[0];
         }
 
         public string GetDes()
@@ -118,7 +118,7 @@ namespace HotUpdate.Play
 
         public void SetTitleStr(string param)
         {
-            Singleton<Lang>.Ins.DBGet(param).Split('_');
+            parms = Singleton<Lang>.Ins.DBGet(param).Split('_').ToList();
         }
 
         public void SetItemStr(string param)
