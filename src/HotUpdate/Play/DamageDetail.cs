@@ -50,7 +50,7 @@ namespace HotUpdate.Play
         {
             // Each pass sorts the list in place and gives points by position: 12, 6, 4, 2 for the
             // top four by damage, and 0 below.
-            damageList.Sort((a, b) => { return a.damage >= b.damage ? -1 : 1; });
+            damageList.Sort((a, b) => { return b.damage.CompareTo(a.damage); });
             var index = 0;
             for (int i = 0; i < damageList.Count; i++)
             {
@@ -70,7 +70,7 @@ namespace HotUpdate.Play
             }
 
 
-            damageList.Sort((a, b) => { return a.hurt >= b.hurt ? -1 : 1; });
+            damageList.Sort((a, b) => { return b.hurt.CompareTo(a.hurt); });
             index = 0;
             for (int i = 0; i < damageList.Count; i++)
             {
@@ -88,7 +88,7 @@ namespace HotUpdate.Play
                 detail.mvpScore += defScoreDic.ContainsKey(i) ? defScoreDic[i] : 0;
             }
 
-            damageList.Sort((a, b) => { return a.heal >= b.heal ? -1 : 1; });
+            damageList.Sort((a, b) => { return b.heal.CompareTo(a.heal); });
             index = 0;
             for (int i = 0; i < damageList.Count; i++)
             {
@@ -115,11 +115,11 @@ namespace HotUpdate.Play
                 }
                 else if (a.mvpScore == b.mvpScore && (a.mvpType != MVPType.Unknow || b.mvpType != MVPType.Unknow))
                 {
-                    return a.mvpType <= b.mvpType ? -1 : 1;
+                    return a.mvpType.CompareTo(b.mvpType);
                 }
                 else
                 {
-                    return -1;
+                    return a.mvpScore == b.mvpScore ? 0 : -1;
                 }
             });
             // Throws on an empty list.
