@@ -43,6 +43,28 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => windows.Get<PopConfirmWindow>().State == ViewState.Hidden));
             Assert.False(windows.Get<PopConfirmWindow>().View.activeSelf);
         }
+
+        /// <summary>
+        /// A window with a pop area (the confirm window) closed by the shortcut close and opened again before its
+        /// close animation has ended stays shown, its pop area at full size.
+        /// </summary>
+        [Fact]
+        public void APopWindowReopenedWhileClosingStaysShown()
+        {
+            RpgStart.Ensure();
+            var windows = Singleton<WindowManager>.Ins;
+            var confirm = new PopConfirmWindow.Data { popType = PopType.Double, title = "提示", des = "确认退出游戏" };
+            windows.Open<PopConfirmWindow>(UIRootType.Top, confirm);
+            Assert.True(RpgStart.RunUntil(() => windows.Get<PopConfirmWindow>()?.State == ViewState.Showed));
+            PopConfirmWindow window = windows.Get<PopConfirmWindow>();
+            Singleton<UIController>.Ins.CloseWindow(true);
+            windows.Open<PopConfirmWindow>(UIRootType.Top, confirm);
+            RpgStart.RunUntil(() => false, 60);
+            Assert.Equal(ViewState.Showed, window.State);
+            Assert.Equal(Vector3.one, window.Transform.Find("ContentPanel").localScale);
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
     
 
         /// <summary>

@@ -23,6 +23,8 @@ namespace HotUpdate.Play
 
         private Tweener mainAreaCloseTweener;
 
+        private Sequence popAreaSequence;
+
         private Vector3 initialPosition = new Vector3(0, -2000, 0);
 
         private Vector3 endPosition = Vector3.zero;
@@ -49,6 +51,9 @@ namespace HotUpdate.Play
                 mainAreaCloseTweener.Kill();
                 mainAreaCloseTweener = null;
             }
+
+            popAreaSequence?.Kill();
+            popAreaSequence = null;
 
             return base.Destroy();
         }
@@ -83,6 +88,7 @@ namespace HotUpdate.Play
             if (closeAnimEnd != null)
             {
                 Timer.Clear(CloseAnimEnd);
+                closeAnimEnd = null;
             }
             this.openAnimEnd = onAnimEnd;
             
@@ -113,6 +119,7 @@ namespace HotUpdate.Play
                 } 
                 openCallback?.Invoke(this);
                 Timer.Clear(OpenAnimEnd);
+                openAnimEnd = null;
             }
             
             this.closeAnimEnd = onAnimEnd;
@@ -158,7 +165,9 @@ namespace HotUpdate.Play
         private void OnPopAreaOpen(RectTransform rect)
         {
             rect.localScale = v1;
+            popAreaSequence?.Kill();
             Sequence sequence=DOTween.Sequence().SetUpdate(true);
+            popAreaSequence = sequence;
             sequence.Append(rect.DOScaleX(1, 0.1f));
             sequence.Join(rect.DOScaleY(1, 0.2f).SetEase(Ease.OutBack));
             sequence.OnComplete(OpenAnimEnd);
@@ -180,7 +189,9 @@ namespace HotUpdate.Play
         
         private void OnPopAreaClose(RectTransform rect)
         {
+            popAreaSequence?.Kill();
             Sequence sequence=DOTween.Sequence().SetUpdate(true);
+            popAreaSequence = sequence;
             sequence.Append(rect.DOScaleY(0, 0.2f).SetEase(Ease.InBack));
             // X starts shrinking at 0.125 s, after most of the Y shrink, so the panel collapses
             // vertically first.
