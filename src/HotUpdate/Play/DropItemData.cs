@@ -278,7 +278,7 @@ namespace HotUpdate.Play
             }
 
             //直接播放动画
-            if (start != Vector3.zero&& PlayDroppingTween)
+            if (start != Vector3.zero&& PlayDroppingTween && !Actived)
             {
                 DoDroping();
             }
