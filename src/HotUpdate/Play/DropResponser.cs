@@ -191,7 +191,10 @@ namespace HotUpdate.Play
                 // Fly effects only for items, type 1; currency drops just get removed.
                 if (item.itemType == 1) // Item
                 {
-                    Singleton<RewardFlyEffectMgr>.Ins.PlayEffectFor3dObject(item.itemId, item.Unit.Body.Position3D, Vector2.zero, 2, Container.GetCanvas(UIRootType.MainUI));
+                    if (item.Unit != null)
+                    {
+                        Singleton<RewardFlyEffectMgr>.Ins.PlayEffectFor3dObject(item.itemId, item.Unit.Body.Position3D, Vector2.zero, 2, Container.GetCanvas(UIRootType.MainUI));
+                    }
                     if (item.Unit != null && item.Unit.InCamera)
                     {
                         DropItemPickEffectUtil.Start(item.Unit.Body.Position3D);
