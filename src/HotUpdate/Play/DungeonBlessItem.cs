@@ -159,9 +159,9 @@ namespace HotUpdate.Play
             dbItem = db;
 
 			win.LoadTex2d(UIAssetDefine.AtLoadItem + db.blessIcon, icon);
-			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessBackBgIma(blessQuality), backbg);
-			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessBgIma(blessQuality), bg);
-			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessLightIma(blessQuality), topLight);
+			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessBackBgIma(this.blessQuality), backbg);
+			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessBgIma(this.blessQuality), bg);
+			win.LoadTex2d(UIAssetDefine.AtLoadDungeon + UIConfigure.GetBlessLightIma(this.blessQuality), topLight);
 
 			// Only the first attribute of the blessing is shown; an empty attribute list throws
 			// here.
