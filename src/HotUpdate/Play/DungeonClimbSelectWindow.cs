@@ -369,7 +369,7 @@ namespace HotUpdate.Play
             {
                 GodProtectTeamInfo godProtectTeamInfo = ManagedSingleton<GodProtectAbsData>.Ins.GetTeamInfo(climbDungeon.db.fightTeamId);
                 GodProtectInfo godProtect = ManagedSingleton<GodProtectAbsData>.Ins.GetMaxGodProtectInfo(0);
-                if (godProtect == null || godProtect.Id == godProtectTeamInfo.TogetherId)
+                if (godProtect == null || (godProtectTeamInfo != null && godProtect.Id == godProtectTeamInfo.TogetherId))
                 {
                     component.autoWearBtn.SetGray(false);
                     GameObjectUtil.SetActive(component.hD, false);
