@@ -321,9 +321,8 @@ namespace HotUpdate.Play
                 }
             }
             GodProtectTeamInfo teamInfo = GodProtectAbsData.Ins.GetTeamInfo(teamId);
-            // Unlike RefreshWearBtn, which uses the dungeon type, this looks up the best blessing
-            // with type 0.
-            GodProtectInfo maxInfo = GodProtectAbsData.Ins.GetMaxGodProtectInfo(0);
+            // Like RefreshWearBtn, this looks up the best blessing with the dungeon type.
+            GodProtectInfo maxInfo = GodProtectAbsData.Ins.GetMaxGodProtectInfo(this.dungeonInfo.Type);
             if (maxInfo != null && maxInfo.Id != teamInfo.TogetherId)
             {
                 GodProtectRequester.Ins.SetTogether(maxInfo.Id, teamId);
