@@ -181,6 +181,8 @@ namespace HotUpdate.Play
         private void OnCurrencyChange(object data)
         {
             int currencyType = (int)data;
+            if (commodityInfo.config.costTypes == null || commodityInfo.config.costTypes.Count < 1)
+                return;
             int costType = CurrencyUtil.GetCurrencyCount((CostType)commodityInfo.config.costTypes[0][0]);
             if (currencyType == costType)
             {
