@@ -171,12 +171,17 @@ namespace HotUpdate.Play
                         var item = GameObject.Instantiate(component.prize, component.prizeGroup.transform);
                         prizeItems.Add(item.gameObject);
                     }
+                    prizeItems[i].SetActive(true);
                     LoadTex2d(UIAssetDefine.AtLoadItem + pair.ItemBaseDB.icon, prizeItems[i].transform.Find("PrizeIcon").GetComponent<Image>());
                     prizeItems[i].transform.Find("PrizeNumTxt").GetComponent<Text>().text = pair.GetNumStr();
                     // The foreach variable is captured, and each pass has its own pair, so every
                     // icon opens its own item.
                     prizeItems[i].transform.Find("PrizeIcon").GetComponent<S3Button>().OnClickEvent = () => { OpenItemPop(pair.Id); };
                     i++;
+                }
+                for (int j = i; j < prizeItems.Count; j++)
+                {
+                    prizeItems[j].SetActive(false);
                 }
             }
             else
