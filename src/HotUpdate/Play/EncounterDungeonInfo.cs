@@ -80,7 +80,7 @@ namespace HotUpdate.Play
             {
                 if (maxHeight >= kv[0] && maxHeight <= kv[1])
                 {
-                    return kv[2] + (maxHeight - kv[0]) * kv[3];
+                    return kv[2] + (long)(maxHeight - kv[0]) * kv[3];
                 }
             }
             
@@ -106,7 +106,7 @@ namespace HotUpdate.Play
             {
                 if (maxHeight >= kv[0] && maxHeight <= kv[1])
                 {
-                    return kv[2] + (maxHeight - kv[0]) * kv[3];
+                    return kv[2] + (long)(maxHeight - kv[0]) * kv[3];
                 }
             }
 
