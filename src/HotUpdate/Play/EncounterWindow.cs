@@ -124,6 +124,10 @@ namespace HotUpdate.Play
 
         private void OnStartEncounter()
         {
+            if (CurInfo == null)
+            {
+                return;
+            }
             // Free chest goes through a generic call request; the wheel spin starts later when
             // Encounter_FreeChestStart arrives.
             if (CurInfo.Type == EncounterType.FreeChest)
