@@ -112,8 +112,8 @@ namespace HotUpdate.Play
                 for (int i = 0; i < proto.ItemProto.Count; i++)
                 {
                     // A SystemId like "12=A_34=B" becomes jump ids [12, 34] with names [A, B]. A
-                    // part without "=" adds an id but no name, so the two arrays can differ in
-                    // length.
+                    // part without "=" adds an id and an empty name, so the two arrays keep the
+                    // same length.
                     string[] systemIds = proto.ItemProto[i].SystemId.Split("_", StringSplitOptions.None);
                     List<int> nameSystemIds = new List<int>();
                     List<string> jumpName = new List<string>();
@@ -127,6 +127,10 @@ namespace HotUpdate.Play
                             if (ids.Length > 1)
                             {
                                 jumpName.Add(ids[1]);
+                            }
+                            else
+                            {
+                                jumpName.Add("");
                             }
                         }
                     }
