@@ -63,14 +63,18 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Removes the sale's parent red-dot node before registering children; HDInit still skips
-        /// any sub-id registered before.
+        /// Removes the sale's parent red-dot node before registering children; when that node
+        /// existed HDInit is reset, so its removed children register again.
         /// </summary>
         public void RegiseHD()
         {
             if (saleInfoLists.Count == 0)
             {
                 return;
+            }
+            if (Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID(HDConstId.SaleGift,id)) != null)
+            {
+                HDInit.Clear();
             }
             Singleton<HDManager>.Ins.RemoveNode(HDManager.GetHDID(HDConstId.SaleGift,id));
             foreach (var info in saleInfoLists)
