@@ -72,17 +72,17 @@ namespace HotUpdate.Play
                 // padding, e.g. a 10-character text gives lines of 4, 4 and 2.
                 if (entranceData.IconTxt.Length > 4)
                 {
-                    // The loop counts over IconTxt, the key, but cuts the localised string; a
-                    // translation shorter than the key makes Substring throw.
-                    for (int i = 0; i < entranceData.IconTxt.Length; i += 4)
+                    // The loop counts over the localised string and cuts that same string.
+                    string txt = AOT.Singleton<Lang>.Ins.DBGet(entranceData.IconTxt);
+                    for (int i = 0; i < txt.Length; i += 4)
                     {
-                        if (i + 4 >= entranceData.IconTxt.Length)
+                        if (i + 4 >= txt.Length)
                         {
-                            iconName += AOT.Singleton<Lang>.Ins.DBGet(entranceData.IconTxt).Substring(i) + "\n  ";
+                            iconName += txt.Substring(i) + "\n  ";
                         }
                         else
                         {
-                            iconName += AOT.Singleton<Lang>.Ins.DBGet(entranceData.IconTxt).Substring(i, 4) + "\n         ";
+                            iconName += txt.Substring(i, 4) + "\n         ";
                         }
                     }
                 }
