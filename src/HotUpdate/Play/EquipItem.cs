@@ -119,14 +119,14 @@ namespace HotUpdate.Play
             if (equipInfo.db == null)
             {
                 GameObjectUtil.SetActive(transform.gameObject, false);
+                return;
             }
             else
             {
                 GameObjectUtil.SetActive(transform.gameObject, true);
             }
 
-            // The icon is read even when db is null, so the hide branch above does not stop a null
-            // db from being dereferenced here.
+            // The hide branch above returns early, so db is non-null from here on.
             win?.LoadTex2d(UIAssetDefine.AtLoadItem + equipInfo.db.icon, ItemIcon_ima);
             win?.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(equipInfo.db.quality), ItemBg_Ima);
 
