@@ -200,6 +200,11 @@ namespace HotUpdate.Play
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("设置成功"));
 
                 autoSettingChanged = false;
+                var data = ManagedSingleton<SettingData>.Ins;
+                data.Set(SettingType.EquipAutoResolveJie, autoResolveJie);
+                data.Set(SettingType.EquipAutoResolveQua, autoResolveQua);
+                data.Set(SettingType.EquipAutoResolveToggle, autoResolveToggle);
+                data.SaveSetting();
             }
         }
 

@@ -151,8 +151,7 @@ namespace HotUpdate.Play {
         }
 
         /// <summary>
-        /// Only clears the changed flag and shows a tip. The auto values are never written to
-        /// SettingData here.
+        /// Clears the changed flag, shows a tip and writes the auto values to SettingData.
         /// </summary>
         public void SaveAutoSetting()
         {
@@ -164,6 +163,10 @@ namespace HotUpdate.Play {
             TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("设置成功"));
 
             autoSettingChanged = false;
+            ManagedSingleton<SettingData>.Ins.Set(SettingType.EquipAutoResolveJie, autoResolveJie);
+            ManagedSingleton<SettingData>.Ins.Set(SettingType.EquipAutoResolveQua, autoResolveQua);
+            ManagedSingleton<SettingData>.Ins.Set(SettingType.EquipAutoResolveToggle, autoResolveToggle);
+            ManagedSingleton<SettingData>.Ins.SaveSetting();
         }
 
         private bool settingChanged;
