@@ -274,6 +274,7 @@ namespace HotUpdate.Play
             // An incremental update avoids rescanning the whole tab. It relies on curAttrDic
             // holding only gains at this point.
             RefreshAttrTotal(false);
+            curAttrDic = ManagedSingleton<EquipData>.Ins.GetGrowthAttrValue(curEquipInfo);
         }
 
         private void OnEquipStrengthOk(object data)
@@ -303,6 +304,7 @@ namespace HotUpdate.Play
             }
 
             RefreshAttrTotal(false);
+            curAttrDic = ManagedSingleton<EquipData>.Ins.GetGrowthAttrValue(curEquipInfo);
         }
 
         private void OnEquipComposeOk()
@@ -769,7 +771,7 @@ namespace HotUpdate.Play
                         {
                             // There is no break, so the last match wins: the last row that holds
                             // an item of curRace.
-                            if (curDatas2[i][j].db.race == curRace)
+                            if (curDatas2[i][j] != null && curDatas2[i][j].db.race == curRace)
                             {
                                 fristIndex  = i;
                                 secondIndex = j;
@@ -796,7 +798,7 @@ namespace HotUpdate.Play
             {
                 for (int j = 0; j < curDatas2[i].Count; j++)
                 {
-                    if (curDatas2[i][j].db.id == sortedEquipId)
+                    if (curDatas2[i][j] != null && curDatas2[i][j].db.id == sortedEquipId)
                     {
                         fristIndex  = i;
                         secondIndex = j;
@@ -890,7 +892,7 @@ namespace HotUpdate.Play
                 {
                     for (int j = 0; j < curDatas2[index].Count; j++)
                     {
-                        if (curDatas2[index][j].db.race == race && curDatas2[index][j].lv > 0)
+                        if (curDatas2[index][j] != null && curDatas2[index][j].db.race == race && curDatas2[index][j].lv > 0)
                         {
                             sortedEquipId = curDatas2[index][j].db.id;
                         }
@@ -903,7 +905,7 @@ namespace HotUpdate.Play
                 {
                     for (int j = 0; j < curDatas2[index].Count; j++)
                     {
-                        if (curDatas2[index][j].db.race == race && curDatas2[index][j].lv > 0)
+                        if (curDatas2[index][j] != null && curDatas2[index][j].db.race == race && curDatas2[index][j].lv > 0)
                         {
                             sortedEquipId = curDatas2[index][j].db.id;
                             return;
@@ -1063,9 +1065,9 @@ namespace HotUpdate.Play
                     {
                         foreach (EquipInfo item2 in item1)
                         {
-                            // Padding entries are null, and AddTotalAttr reads equipInfo.lv on
-                            // them.
-                            AddTotalAttr(item2);
+                            // Padding entries are null and are skipped, since AddTotalAttr reads
+                            // equipInfo.lv.
+                            if (item2 != null) AddTotalAttr(item2);
                         }
                     }
                 }
