@@ -116,12 +116,7 @@ namespace HotUpdate.Play
             // reports whether it changed.
             if (active != Actived)
             {
-                if (active)
-                {
-                    //显示头顶信息
-                    ValidateHeadInfo(Singleton<SceneController>.Ins.FocusedPosition);
-                }
-                else
+                if (!active)
                 {
                     //清除特效包裹
                     ManagedSingleton<SkillModule>.Ins.ClearWrappers(Guid);
@@ -131,6 +126,11 @@ namespace HotUpdate.Play
                 }
 
                 Unit.Body.SetActive(active, releaseAssetAtInactive);
+                if (active)
+                {
+                    //显示头顶信息
+                    ValidateHeadInfo(Singleton<SceneController>.Ins.FocusedPosition);
+                }
                 // If the body freed its assets when it was hidden, they are loaded again on
                 // reactivation.
                 if (active && Unit.Body.ReleaseAssetAtInactive)
