@@ -70,6 +70,7 @@ namespace HotUpdate.Play
         private bool internalMove;
         private bool pollingTryDo;
         private bool pollingSkill;
+        private Skill skipRevive;
         /// <summary>
         /// Set while the player drags; Start returns early during a drag, so auto combat cannot
         /// resume under the player's finger.
@@ -456,6 +457,7 @@ namespace HotUpdate.Play
         private void Do()
         {
             UnitData target;
+            skipRevive = null;
             // Repeats only when a revive skill finds no target: that skill is dropped and a new
             // one is chosen.
             do
@@ -485,11 +487,14 @@ namespace HotUpdate.Play
                 if (target != null)
                     break;
 
-                if (skill.Spell.revive > 0)
+                if (skill.Spell.revive > 0 && skipRevive == null)
+                {
+                    skipRevive = skill;
                     skill = null;
+                }
                 else
                 {
-                    // No target for a normal skill: retry once after 0.1 s.
+                    // No target: retry once after 0.1 s.
                     Timer.Once(0.1f, ToDo);
                     return;
                 }
@@ -569,6 +574,7 @@ namespace HotUpdate.Play
                 for (int i = skills.Count; i > 0; i--)
                 {
                     if (i != ManagedSingleton<SkillModule>.Ins.LockedSkillIndex &&
+                        skills[i - 1] != skipRevive &&
                         ManagedSingleton<SkillModule>.Ins.OpenedSkillSlot[i - 1] && 
                         skills[i - 1].CanUse && 
                         Singleton<SkillAngry>.Ins.Angry >= skills[i - 1].Spell.angryToCast)
@@ -590,10 +596,10 @@ namespace HotUpdate.Play
         
         private void OnDragStart()
         {
-            draging = true;
-            // Stop runs after draging is set, so the Start inside OnDragEnd is the only way to
-            // resume.
             Stop();
+            // draging is set after Stop, so the Start inside OnDragEnd is the only way to
+            // resume.
+            draging = true;
 
             LeaderUtils.Idle();
             
