@@ -36,9 +36,9 @@ namespace HotUpdate.Play
         {
             base.OnShow();
             int openItem = RefreshSystemOpen();
-            // RefreshSystemOpen returns -1 when no tab is open, and indexing childs with -1
-            // throws.
-            labelToggleGroup.childs[openItem].isOn = true;
+            // RefreshSystemOpen returns -1 when no tab is open, and then no tab is selected.
+            if (openItem >= 0)
+                labelToggleGroup.childs[openItem].isOn = true;
         }
         
 
