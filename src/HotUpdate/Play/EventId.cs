@@ -922,7 +922,7 @@ namespace HotUpdate.Play
         //请求成员返回
         public static readonly EventCode TeamMemberListGetOK = new EventCode("Team", "MemberListGetOK");                                 
         //关卡切换
-        public static readonly EventCode TeamChangeScene = new EventCode("Team", "MemberListGetOK");                                 
+        public static readonly EventCode TeamChangeScene = new EventCode("Team", "ChangeScene");                                 
         //队长设置队员boss挑战机器人状态成功
         public static readonly EventCode TeamAutoFightSet = new EventCode("Team", "AutoFightSet");                                 
         //副本获取信息成功
