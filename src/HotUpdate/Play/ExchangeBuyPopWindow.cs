@@ -102,7 +102,7 @@ namespace HotUpdate.Play {
 		void OnClickAddBtn() {
 			// Stops at the remaining limit (limit 0 means unlimited) or at the count affordable
 			// from bag stock; with 120 held at 50 each, the cap is 120 / 50 = 2.
-			if(commodityInfo.limit!=0 && commodityInfo.limit <= buyCount + HasBuyCount || buyCount >= ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id) / (int)costItemData.GetNum()) {
+			if(commodityInfo.limit!=0 && commodityInfo.limit <= buyCount + HasBuyCount || buyCount >= (costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum()) {
 				TipsUtils.OpenLangTips("当前已是最大兑换数量");
 				return;
 			}
@@ -124,7 +124,7 @@ namespace HotUpdate.Play {
 			if(commodityInfo.limit != 0) {
 				ConformNum = commodityInfo.limit;
 				// Integer division gives whole affordable units, e.g. 99 held at 25 each gives 3.
-				bagNum = ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id) / (int)costItemData.GetNum();
+				bagNum = (int)((costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum());
 				if(buyCount + HasBuyCount == ConformNum || buyCount == bagNum) {
 					TipsUtils.OpenLangTips("当前已是最大兑换数量");
 					return;
@@ -134,13 +134,17 @@ namespace HotUpdate.Play {
 			    buyCount = (commodityInfo.limit - HasBuyCount) > bagNum ? bagNum : commodityInfo.limit - HasBuyCount; 
 			} else {
 				// Without a limit, the maximum is just the affordable count.
-				ConformNum = ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id) / (int)costItemData.GetNum();
+				ConformNum = (int)((costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum());
                 if (buyCount == ConformNum)
                 {
 					TipsUtils.OpenLangTips("当前已是最大兑换数量");
 					return;
 				}
 				buyCount = ConformNum;
+			}
+			// The quantity never drops below 1.
+			if(buyCount < 1) {
+				buyCount = 1;
 			}
 			Refresh();
 		}
