@@ -126,6 +126,9 @@ namespace HotUpdate.Play {
             }
         }
         void OnCommodityBuy() {
+            if (info == null) {
+                return;
+            }
             TipsUtils.OpenVoucherPopWindow((int)GlobalDefine.UmEvent.EntranceBuy, info.Id, info.Db.rmb, 0, OnBuyContinue);
             // The popup closes at once; the purchase goes on in the voucher window's OnBuyContinue
             // callback.

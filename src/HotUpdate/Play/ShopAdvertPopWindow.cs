@@ -42,7 +42,7 @@ namespace HotUpdate.Play
         }
         /// <summary>
         /// Reads the card on every show. If it is missing, the fields stay as they were, and the
-        /// buy button still calls OnMonthCardBuy with a null info.
+        /// buy button does nothing.
         /// </summary>
         protected override void OnShow()
         {
@@ -116,6 +116,8 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnMonthCardBuy()
         {
+            if (info == null)
+                return;
             if (info.Db.rmb > 0)
                 TipsUtils.OpenVoucherPopWindow(1, info.Id, info.Db.rmb, 0, OnBuyContinue);
             else
