@@ -673,6 +673,29 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// On the festival sign-in's last day (89/0: seventh day, days 1 to 6 signed) the window's get
+        /// button sends the sign-in (89/1), and the server's answer (89/2) shows day 7's prize.
+        /// </summary>
+        [Fact]
+        public void TheFestivalSignInSignsItsLastDay()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sign = new FestivalSigninProto { Id = 1, SignedDay = 7, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[] { 0x3F }), OpenTime = now - 3600000 };
+            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
+            for (int day = 1; day <= 7; day++)
+                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
+            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
+            FestiveSignMainWindow window = Window<FestiveSignMainWindow>();
+            int asked = server.Received.Count;
+            Press("Get_Btn", window.Transform);
+            Assert.True(Sent(server, asked, 89, 1));
+            server.Send(RpgStart.Account, 89, 2, 1);
+            FeatureWindowTests2.Back(PrizeShown("700"));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The festival tasks: on the server's tasks (90/1: day 1's task done, its prize 100 of item 1
         /// unclaimed, seven days' score prizes) and the entrance listing them, the entrance's tasks
         /// item opens the tasks window on day 1; the task's prize button sends the claim (90/2), and

@@ -151,9 +151,9 @@ public class FestiveSignData : DataSingleton<FestiveSignData>, LimitPrizeHandler
 
         public FestiveSignBaseInfo GetCurDay()
         {
-            // Reads todaySignStatus, which nothing shown sets, so this takes Signs[signedDay] by
-            // default and throws once all days are signed.
-            if (todaySignStatus)
+            // Reads TodaySignStatu; after today's check-in, or once all days are signed, the
+            // current day is the last signed one.
+            if (TodaySignStatu || signedDay >= Signs.Count)
             {
                 return Signs[signedDay - 1];
             }
