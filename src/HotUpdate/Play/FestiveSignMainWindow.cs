@@ -33,7 +33,7 @@ namespace HotUpdate.Play
         private int EffectId1 = -1;
         private int EffectIndex = 1;
         /// <summary>
-        /// Mirrors FestiveSignData.TodaySignStatu on every refresh; also set true once the day-6
+        /// Mirrors FestiveSignData.TodaySignStatu on every refresh; also set true once the day-7
         /// claim animation starts.
         /// </summary>
         bool IsLastDay;
@@ -286,9 +286,9 @@ namespace HotUpdate.Play
         {
             OnShowDailyState();
 
-            // Reads DailyCheckInData rather than FestiveSignData; on day 6 it starts the flip
+            // Reads the festive sign day; on day 7 it starts the flip
             // chain from card 1.
-            if (ManagedSingleton<DailyCheckInData>.Ins.BaseInfo.day == 6)
+            if (ManagedSingleton<FestiveSignData>.Ins.signedDay == 7)
             {
                 EffectIndex = 1;
                 OnPlayEffect(itemGrp[EffectIndex], EffectIndex);
