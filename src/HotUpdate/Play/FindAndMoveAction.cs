@@ -392,9 +392,9 @@ namespace HotUpdate.Play
                 // stops the move, which catches input that is held with no new direction.
                 data.inEffective++;
             }
-            // Dividing by timeScale makes movement use unscaled time, so slow motion does not slow
+            // Using unscaled delta time makes movement ignore timeScale, so slow motion does not slow
             // walking.
-            if (Move(Time.deltaTime / Time.timeScale))
+            if (Move(Time.unscaledDeltaTime))
             {
                 if (moveState == MoveState.ROCK)
                 {
@@ -465,10 +465,8 @@ namespace HotUpdate.Play
         {
             angle = Vector3.Angle(lastForward, forward);
             var normal = Vector3.Cross(lastForward, forward);
-            // The result of Vector3.Angle is already in degrees, so this multiplication by Rad2Deg
-            // scales the value by about 57.3.
+            // The result of Vector3.Angle is already in degrees.
             angle *= Mathf.Sign(Vector3.Dot(normal, Vector3.up));
-            angle *= Mathf.Rad2Deg;
             var value = Mathf.SmoothDamp(lastAngle, angle, ref dampVelocity, angleSpeed * Time.deltaTime);
             value /= 1.5f;
             unit.Animator.SetFloat("Angle", value);
