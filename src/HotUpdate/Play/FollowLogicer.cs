@@ -40,6 +40,8 @@ namespace HotUpdate.Play
             }
 
             followingTip = true;
+            requestLeaderPosition = true;
+            TeamRequester.Ins.GetTeamLeaderPos();
         }
 
         public void Stop()
