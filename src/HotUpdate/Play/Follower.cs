@@ -76,6 +76,8 @@ namespace HotUpdate.Play
             }
             guider = guid;
             followIndex = Mathf.Max(0, index);
+            nextPath = null;
+            guiderEndPosition = Vector2.zero;
             var data = Singleton<UnitManager>.Ins.GetUnit(guid, UnitTypes.Hero);
             if (data == null)
             {
@@ -334,6 +336,7 @@ namespace HotUpdate.Play
                     else
                     {
                         len -= currentLen;
+                        currentLen = 0;
                         if (len <= 0)
                             break;
                         var dir = (path[i + 1] - path[i]).normalized;
