@@ -68,6 +68,7 @@ namespace HotUpdate.Play
             if (curSystemId != -1)
             {
                 CloseView(curSystemId);
+                curSystemId = -1;
             }
         }
 
