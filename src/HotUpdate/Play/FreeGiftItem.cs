@@ -58,6 +58,7 @@ namespace HotUpdate.Play
         {
             base.OnUnRegister();
             Singleton<EventModule>.Ins.RemoveEvent(EventId.OnFreeGiftPrizeGetOK, RefreshFreeGiftItem);
+            Timer.Clear(OnTimerUpdate);
         }
         private void RefreshFreeGiftItem(object data)
         {
@@ -71,6 +72,7 @@ namespace HotUpdate.Play
         public override void OnClear()
         {
             base.OnClear();
+            Timer.Clear(OnTimerUpdate);
             component.icon.sprite = null;
         }
 
@@ -132,6 +134,7 @@ namespace HotUpdate.Play
                 if (prizeFinish)
                 {
                     SetSpecialState(4);
+                    Timer.Clear(OnTimerUpdate);
                     return;
                 }
                 SetSpecialCD(info.ServerCd);
