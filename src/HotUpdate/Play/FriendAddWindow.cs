@@ -116,8 +116,7 @@ namespace HotUpdate.Play
             }
             else
             {
-                list_scroll.DataList = infos.ConvertAll(x => (object)x);
-                list_scroll.AddDataList(infos);
+                list_scroll.SetDataList(infos);
             }
         }
 
@@ -159,9 +158,9 @@ namespace HotUpdate.Play
 
         private void OnBtnSearch()
         {
-            list_scroll.Clear(false);
             if (string.IsNullOrEmpty(searchInput.text))
             {
+                list_scroll.Clear(false);
                 string text = Lang.Ins.Get("输入栏不能为空，请重新输入");
                 TipsUtils.OpenTips(text);
                 return;
@@ -171,6 +170,7 @@ namespace HotUpdate.Play
                 return;
             }
 
+            list_scroll.Clear(false);
             ManagedSingleton<FriendData>.Ins.SearchName = searchInput.text;
             ManagedSingleton<FriendData>.Ins.SearchFailed = false;
             Timer.Clear(ManagedSingleton<FriendModule>.Ins.OnTimerSearch);
