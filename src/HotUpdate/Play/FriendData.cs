@@ -57,6 +57,7 @@ namespace HotUpdate.Play
             SundryDB sundryDb = RoleUtils.SundryDb;
             // Capacities come from SundryDB, so the lists are pre-sized to the configured limits.
             FriendRemainSize = FriendMaxSize = sundryDb.friendsMaxSize;
+            FriendFulled = BlackListFulled = false;
             friends = new List<FriendInfo>(sundryDb.friendsMaxSize);
             BlackListMaxSize = sundryDb.blacklistMaxSize;
             blackLists = new List<FriendInfo>(sundryDb.blacklistMaxSize);
