@@ -56,13 +56,12 @@ namespace HotUpdate.Play
             }
             else if (targeter.Type == UnitType.Pet)
             {
-                // For pets and guardians the guild test does not check guildId > 0, so when both
-                // sides have guildId 0 they match and count as friendly.
-                return (targeter as PetData).Owner != null && ((targeter as PetData).Owner.guildId == self.guildId || self.IsTeammates(targeter) || self.IsSquadMember(targeter));
+                // For pets and guardians the guild test checks guildId > 0, as it does for heroes.
+                return (targeter as PetData).Owner != null && ((self.guildId > 0 && (targeter as PetData).Owner.guildId == self.guildId) || self.IsTeammates(targeter) || self.IsSquadMember(targeter));
             }
             else if (targeter.Type == UnitType.GodProtect)
             {
-                return (targeter as GodProtectData).Owner != null &&  ((targeter as GodProtectData).Owner.guildId == self.guildId || self.IsTeammates(targeter) || self.IsSquadMember(targeter));
+                return (targeter as GodProtectData).Owner != null &&  ((self.guildId > 0 && (targeter as GodProtectData).Owner.guildId == self.guildId) || self.IsTeammates(targeter) || self.IsSquadMember(targeter));
             }
 
             return targeter.Type == UnitType.Monster && self.faction == targeter.faction;
