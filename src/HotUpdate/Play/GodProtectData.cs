@@ -115,7 +115,10 @@ namespace HotUpdate.Play
         {
             Singleton<EventModule>.Ins.TriggerEvent(Events.GodProtect_Remove, null, Guid);
             // Release reads Unit and Db before base.Release, while both are still in place.
-            PoseActionUtil.CreateGodProtectPose(Unit.Body.Position3D, Db.id, "over");
+            if (Unit != null)
+            {
+                PoseActionUtil.CreateGodProtectPose(Unit.Body.Position3D, Db.id, "over");
+            }
             if (Actived)
             {
                 // Pet show counts are decremented only for a statue that was counted as visible,
