@@ -120,9 +120,9 @@ namespace HotUpdate.Play
                 }
                 foreach (KeyValuePair<int, bool> kvp in CultivateLockState)
                 {
-                    // Only slots whose unlock condition is met (a positive result) are checked.
-                    // Slots with no condition (0) or an unmet condition are ignored.
-                    if (CheckCultivateOpenCondition(kvp.Key) > 0)
+                    // Only open slots are checked: a met unlock condition (a positive result) or
+                    // no condition (0). Slots with an unmet condition are ignored.
+                    if (CheckCultivateOpenCondition(kvp.Key) >= 0)
                     {
                         if (!kvp.Value)
                         {
