@@ -83,8 +83,7 @@ namespace HotUpdate.Play
         protected override void OnHide()
         {
             base.OnHide();
-            // The panel reference is dropped on hide. IsHasQuaUnLock dereferences panel, so it
-            // must not run after this.
+            // The panel reference is dropped on hide.
             panel = null;
         }
 
@@ -196,6 +195,11 @@ namespace HotUpdate.Play
         /// <returns>true：存在</returns>
         public bool IsHasQuaUnLock()
         {
+            if (panel == null)
+            {
+                return false;
+            }
+
             var godInfo = ManagedSingleton<GodProtectAbsData>.Ins.GetInfo(panel.selectedId);
             if (godInfo == null)
             {
