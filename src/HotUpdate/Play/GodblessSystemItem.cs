@@ -41,6 +41,10 @@ namespace HotUpdate.Play
             base.Show();
             GameObjectUtil.SetActive(component.mTransform, true);
             Register();
+            for (int i = 0; i < icons.Length; i++)
+            {
+                GameObjectUtil.SetActive(icons[i], ManagedSingleton<GoddessBlessData>.Ins.GetInfo(i).Opened);
+            }
             if (db.isPlayEffect && effect == null)
             {
                 effect = EffectUtils.PlayEffecting(2100129, component.icon_img.transform, Vector2.zero);
@@ -66,7 +70,7 @@ namespace HotUpdate.Play
                 Transform transform = component.icon_group.transform.GetChild(i).transform;
                 icons[i] = transform;
                 GoddessBlessInfo info = ManagedSingleton<GoddessBlessData>.Ins.GetInfo(i);
-                // Initial visibility comes from data at construction; afterwards only events
+                // Visibility comes from data at construction and on Show; while shown, events
                 // update it.
                 GameObjectUtil.SetActive(transform, info.Opened);
             }
