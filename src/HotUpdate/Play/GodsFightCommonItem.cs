@@ -12,6 +12,8 @@ namespace HotUpdate.Play
         private GodsFightCommonItemComponent component;
         private HotUpdate.UI.BaseView win;
         private GodsWarScoreData info;
+        private static bool roleInfoWatched;
+        private static bool roleInfoPending;
 
         public GodsFightCommonItem(HotUpdate.UI.BaseView win)
         {
@@ -79,6 +81,11 @@ namespace HotUpdate.Play
         /// </summary>
         private void OpenPopRoleInfoWindow(object data)
         {
+            if (!roleInfoPending)
+            {
+                return;
+            }
+            roleInfoPending = false;
             RankingBaseInfo rankingBaseInfo = data as RankingBaseInfo;
             if (rankingBaseInfo != null)
             {
@@ -95,7 +102,12 @@ namespace HotUpdate.Play
         {
             // The listener is registered before the request is sent, so the reply for the
             // requested hero can reach OpenPopRoleInfoWindow.
-            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow);
+            if (!roleInfoWatched)
+            {
+                roleInfoWatched = true;
+                AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow);
+            }
+            roleInfoPending = true;
             BaseRequester<MiscRequester>.Ins.GetOtherBriefInfo(info.heroId);
         }
 

@@ -95,7 +95,7 @@ namespace HotUpdate.Play
             // The listener is subscribed before GetOtherBriefInfo runs, so the reply for the
             // requested hero opens the player popup. A reply that is not a RankingBaseInfo shows
             // an offline tip instead.
-            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow);
+            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow, 1);
             BaseRequester<MiscRequester>.Ins.GetOtherBriefInfo(info.heroId);
         }
 
