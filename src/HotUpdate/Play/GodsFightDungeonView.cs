@@ -25,8 +25,8 @@ namespace HotUpdate.Play
         /// </summary>
         private bool first; //是否第1次进入
         /// <summary>
-        /// Guards the one-time auto-play restart once the safe phase ends. It is never reset here,
-        /// so it stays set across hides for the life of this view.
+        /// Guards the one-time auto-play restart once the safe phase ends. It is cleared on hide,
+        /// so each showing restarts auto-play once.
         /// </summary>
         private bool StarEsr;
         
@@ -104,6 +104,7 @@ namespace HotUpdate.Play
             Timer.Clear(SetTime);
             
             first = false;
+            StarEsr = false;
             
             if (scene != null)
             {
@@ -193,7 +194,7 @@ namespace HotUpdate.Play
                     {
                         StarEsr = true;
                         // Restarts auto-play one second after the safe phase ends. This happens
-                        // once per view, through StarEsr.
+                        // once per showing, through StarEsr.
                         Timer.Once(1,RefreshEscrower);
                     }
                     component.tip.text = "";
