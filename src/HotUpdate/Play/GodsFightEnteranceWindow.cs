@@ -134,8 +134,8 @@ namespace HotUpdate.Play
             int id = (int)d;
             
             // Re-selecting the tab that is already current does not reload the list. Switch-off
-            // events still fall through and reload by id.
-            if (id == curSystemId && isOn) return;
+            // events are ignored.
+            if (!isOn || id == curSystemId) return;
             if (isOn)
             {
                 curSystemId = id;
