@@ -36,6 +36,7 @@ namespace HotUpdate.Play
                 info = data as GodsWarScoreData;
                 GameObjectUtil.SetActive(component.mTransform, true);
                 GameObjectUtil.SetActive(component.headBg, true);
+                GameObjectUtil.SetActive(component.headPhoto, true);
                 // rankidx is zero-based, so only indexes 0 to 2, the top three places, get a
                 // coloured background, and the displayed rank is rankidx + 1.
                 GameObjectUtil.SetActive(component.colorBg, info.rankidx < 3);

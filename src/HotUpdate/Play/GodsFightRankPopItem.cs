@@ -32,6 +32,7 @@ namespace HotUpdate.Play
                 info = data as GodsWarScoreData;
                 GameObjectUtil.SetActive(component.mTransform, true);
                 GameObjectUtil.SetActive(component.headBg, true);
+                GameObjectUtil.SetActive(component.headPhoto, true);
                 // Only the top three places, rankidx 0 to 2, get a coloured background. Every
                 // displayed number uses rankidx + 1.
                 GameObjectUtil.SetActive(component.colorBg, info.rankidx < 3);
