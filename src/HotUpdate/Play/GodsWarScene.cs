@@ -35,6 +35,7 @@ namespace HotUpdate.Play
         private float radius;           // 当前安全区域圆形半径
         private bool isGuild;           // 是否导航中
         private Vector3 initScale = Vector3.zero; // ✅ 保存绿色结界初始比例（只缩 XZ）
+        private float shrinkScale = 1f;           // 累计收缩比例
 
         public void Stop()
         {
@@ -106,6 +107,7 @@ namespace HotUpdate.Play
                 position.y = -3;
                 // Config radius is divided by 50 to get world units.
                 radius = array[2].ToInt() / 50f;
+                shrinkScale = 1f;
             }
         }
 
@@ -226,11 +228,12 @@ namespace HotUpdate.Play
                 if (initScale == Vector3.zero)
                     initScale = effect.EffTrans.localScale;
 
-                // Visual scale is applied to the initial scale rather than the current one, so it
-                // does not compound like the radius does.
+                // Visual scale is the accumulated factor applied to the initial scale, so it
+                // compounds like the radius does.
+                shrinkScale *= scale;
                 Vector3 target = initScale;
-                target.x *= scale;
-                target.z *= scale;
+                target.x *= shrinkScale;
+                target.z *= shrinkScale;
 
                 // Shrink is used as the tween duration in seconds.
                 effect.EffTrans.DOScale(target, safeRangeShrinks[0].shrink);
@@ -260,7 +263,7 @@ namespace HotUpdate.Play
 			var self = GlobalModule.SelfData;
 			// Guidance toggles on crossing the radius, so it starts or stops only when the
 			// inside/outside state changes.
-			if (Vector3.Distance(self.Unit.Body.Position3D, position) < radius)
+			if (Vector3.Distance(self.Unit.Body.Position3D, position) > radius)
 			{
                 if (!isGuild)
                 {
