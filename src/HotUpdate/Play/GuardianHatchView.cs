@@ -93,7 +93,7 @@ namespace HotUpdate.Play {
         }
         /// <summary>
         /// Items are created only when there are more stats than existing items, so clones are
-        /// reused across guardians. Surplus items from a guardian with more stats are not hidden
+        /// reused across guardians. Surplus items from a guardian with more stats are hidden
         /// here.
         /// </summary>
         private void LoadTrainGrp() {
@@ -105,6 +105,9 @@ namespace HotUpdate.Play {
                 }
                 trainItems[i].SetActive(true);
                 trainItems[i].SetData(trainInfos[i],unit);
+            }
+            for(int i = trainInfos.Length; i < trainItems.Count; i++) {
+                trainItems[i].SetActive(false);
             }
         }
         private void OnUpgradeOk() {
