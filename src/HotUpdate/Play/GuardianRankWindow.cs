@@ -196,8 +196,10 @@ namespace HotUpdate.Play {
         }
         private void OnGetGuildOk() {
             GetGuradianRankData();
-            // The guild reply always re-sorts by type 0, whichever tab is on.
-            curTypeId = 0;
+            // The guild reply re-sorts by the tab that is on, or by type 0 when none is on yet.
+            if(curTypeId < 0) {
+                curTypeId = 0;
+            }
             memList.Sort(Sort);
             RefashView();
         }
