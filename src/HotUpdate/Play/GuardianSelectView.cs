@@ -134,7 +134,7 @@ namespace HotUpdate.Play {
             base.OnRegisterHD();
         }
         protected override void OnUnRegisterHD() {
-            base.OnRegisterHD();
+            base.OnUnRegisterHD();
         }
 
         protected override void OnShow() {
