@@ -89,7 +89,7 @@ namespace HotUpdate.Play
             {
                 if(CheckIdsHasFinsh(item.Value.id))
                 {
-                    return false;
+                    continue;
                 }
                 if(item.Value.openType == type)
                 {
