@@ -559,6 +559,7 @@ namespace HotUpdate.Play
                     if (targetGO.TryGetComponent(out Canvas c))
                     {
                         targetGOLayer = c.sortingOrder; //临时储存层级，指引结束后还原
+                        targetGOOverride = c.overrideSorting;
                     }
                     else
                     {
@@ -599,6 +600,7 @@ namespace HotUpdate.Play
                     // bring the item into view, so the next poll can find it.
                     string[] temp = CurCfg.loopScrollOffset.Split('=');
                     GameObject loopObj = GameObject.Find(temp[0]);
+                    if (loopObj == null) return;
                     if ("0".Equals(temp[1]))
                     {
                         if (loopObj.TryGetComponent(out LoopScrollCellList loop))
@@ -700,6 +702,10 @@ namespace HotUpdate.Play
                 EventModule.Ins.TriggerEvent(EventId.Guide_ForceFinish);
             }
             if (CurCfg == null) return;
+            if (CurCfg.isRockerGuide)
+            {
+                ViewManager.Ins.Close<GuideTipView>();
+            }
 
             // Task-driven guides are not recorded as done. Others record the chain's first step id
             // and save.
@@ -787,6 +793,8 @@ namespace HotUpdate.Play
 
         private int targetGOLayer = -1;
 
+        private bool targetGOOverride;
+
         /// <summary>
         /// 清除临时处理的区域节点
         /// </summary>
@@ -799,6 +807,7 @@ namespace HotUpdate.Play
                 if (targetGOLayer != -1)
                 {
                     targetGO.GetComponent<Canvas>().sortingOrder = targetGOLayer;
+                    targetGO.GetComponent<Canvas>().overrideSorting = targetGOOverride;
                     targetGOLayer = -1;
                 }
                 else
@@ -1016,6 +1025,11 @@ namespace HotUpdate.Play
             {
                 if (CurCfg != null && CurCfg.type == (int)TaskCategory.GuideTask)
                 {
+                    if (targetGO != null)
+                    {
+                        ClearTargetGO();
+                    }
+
                     FinishGuide();
                 }
             }
