@@ -22,7 +22,7 @@ namespace HotUpdate.Play
         private Tweener hlTween;
         private Tweener hlAlphaTweenHide;
         /// <summary>
-        /// Stored in the target's local space after SetTarGo; Update compares taps against it as a
+        /// Stored in canvas space after SetTarGo; Update compares taps against it as a
         /// centred box.
         /// </summary>
         private Vector4 hlRect;//高亮区域信息(xy是位置, zw是大小)
@@ -133,10 +133,11 @@ namespace HotUpdate.Play
                 // target, so it is the target centre relative to that zero.
                 var point = RectTransformUtility.WorldToScreenPoint(Singleton<UIController>.Ins.UiCamera, targetTF.transform.position);
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(RectTransform, point, Singleton<UIController>.Ins.UiCamera, out var localPoint);
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, point, Singleton<UIController>.Ins.UiCamera, out var canvasPoint);
                 var targetSize = targetTF.GetComponent<RectTransform>().sizeDelta;
                 // Adds 6 units of padding; e.g. a 100x40 target gives a 106x46 hit box, and the
                 // frame image is 20 larger again at 126x66.
-                hlRect = new Vector4(localPoint.x, localPoint.y, targetSize.x + 6f, targetSize.y + 6f);
+                hlRect = new Vector4(canvasPoint.x, canvasPoint.y, targetSize.x + 6f, targetSize.y + 6f);
 
                 RectTransform.localPosition = new Vector2(localPoint.x, localPoint.y);
                 RectTransform.sizeDelta = new Vector3(hlRect.z, hlRect.w);
@@ -212,8 +213,8 @@ namespace HotUpdate.Play
                         pos.x = pos.x * (canvas.sizeDelta.x) / Screen.width;
                         pos.y = pos.y * (canvas.sizeDelta.y) / Screen.height;
 
-                        // The edge itself counts as outside. This assumes the frame's local space
-                        // matches canvas coordinates centred on the screen.
+                        // The edge itself counts as outside. This assumes the canvas coordinates
+                        // are centred on the screen.
                         if (Mathf.Abs(pos.x - hlRect.x) >= hlRect.z / 2 || Mathf.Abs(pos.y - hlRect.y) >= hlRect.w / 2)
                         {
                             component.hlAnim.transform.localScale = 1.2f * Vector3.one;
