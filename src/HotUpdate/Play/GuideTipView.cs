@@ -25,8 +25,8 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Pauses the tween rather than killing it, so PlayEffect can restart the same sequence. It
-        /// is killed only in Destroy.
+        /// Pauses the tween rather than killing it. PlayEffect rewinds and rebuilds it, and Destroy
+        /// kills it.
         /// </summary>
         protected override void Close()
         {
@@ -103,21 +103,19 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// The path is fixed when the sequence is first built. Later calls only restart it, so a
-        /// different pos is ignored.
+        /// Each call rewinds any earlier sequence to its start point and builds a new one towards
+        /// pos.
         /// </summary>
         void PlayEffect(Vector3 pos)
         {
-            if(sequence == null)
+            if(sequence != null)
             {
-                sequence = DOTween.Sequence().SetAutoKill(false).SetUpdate(true);
-                // Loops forever back and forth between the start point and pos.
-                sequence.Append(component.moveCenter_Ima.transform.DOLocalMove(pos, 0.5f).SetEase(Ease.OutQuad)).SetLoops(-1, LoopType.Yoyo);
+                sequence.Rewind();
+                sequence.Kill(false);
             }
-            else
-            {
-                sequence.Restart(true, -1);
-            }
+            sequence = DOTween.Sequence().SetAutoKill(false).SetUpdate(true);
+            // Loops forever back and forth between the start point and pos.
+            sequence.Append(component.moveCenter_Ima.transform.DOLocalMove(pos, 0.5f).SetEase(Ease.OutQuad)).SetLoops(-1, LoopType.Yoyo);
         }
     }
 }

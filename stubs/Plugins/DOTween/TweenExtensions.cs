@@ -1,4 +1,4 @@
-// Stand-in for DOTween: the controls of a running tween (Play, Pause, Restart, Complete, Kill, ...) and its state.
+// Stand-in for DOTween: the controls of a running tween (Play, Pause, Restart, Rewind, Complete, Kill, ...) and its state.
 using System.Threading.Tasks;
 
 namespace DG.Tweening
@@ -42,6 +42,14 @@ namespace DG.Tweening
             if (changeDelayTo >= 0f) t.delay = changeDelayTo;
             t.RewindTo0(includeDelay);
             t.isPlaying = true;
+        }
+
+        /// <summary>Sends the tween back to its start and pauses it.</summary>
+        public static void Rewind(this Tween t, bool includeDelay = true)
+        {
+            if (t == null || !t.active || t.IsSequenced) return;
+            t.RewindTo0(includeDelay);
+            t.isPlaying = false;
         }
 
         public static bool IsComplete(this Tween t) => t != null && t.active && t.isComplete;
