@@ -373,7 +373,7 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckHD(int type)
         {
-            GuardianInfo info = GetGuardianInfo(type);
+            GuardianInfo info = InfoDict.Values.FirstOrDefault(x => x.type == type);
             //判断是否达到最大等级
             if (info.level >= GetMaxLevel(info.db.type))
             {
@@ -395,7 +395,7 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckTrainHD(int type)
         {
-            GuardianInfo info = GetGuardianInfo(type);
+            GuardianInfo info = InfoDict.Values.FirstOrDefault(x => x.type == type);
             var trainList = info.stats;
             if (trainList.Count() == 0)
             {
