@@ -194,10 +194,7 @@ namespace HotUpdate.Play
                 // animation plays at 1.3 s and the effect closes at 1.2 s.
                 if (ManagedSingleton<GuildLotteryData>.Ins.LotteryResult < ManagedSingleton<GuildLotteryData>.Ins.LotteryResultCopy)
                 {
-                    Timer.Once(1.2f, () =>
-                    {
-                        CloseEff();
-                    });
+                    Timer.Once(1.2f, CloseEff);
                     PlayLightEffectBREAK();
                 }
             }
