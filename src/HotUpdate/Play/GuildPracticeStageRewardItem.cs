@@ -73,7 +73,7 @@ namespace  HotUpdate.Play
             rewardItem1.OnClickEvent = OnBtnGet;
             rewardItem2.OnClickEvent = OnBtnGet;
             // GetShowed returns the popup only if it is shown; win is null otherwise, and Refresh
-            // then fails on the second LoadTex2d call.
+            // then skips the LoadTex2d calls.
             win = Singleton<WindowManager>.Ins.GetShowed<GuildPracticeStageRewardPop>();
         }
         public override void SetData(object data)
@@ -115,7 +115,7 @@ namespace  HotUpdate.Play
                     if (index == 0)//right
                     {
                         win?.LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(item.Key).icon, rewardItem1Icon);
-                        win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(ManagedSingleton<BagData>.Ins.GetItemBaseDB(item.Key).quality), rewardItem1.GetComponent<Image>());
+                        win?.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(ManagedSingleton<BagData>.Ins.GetItemBaseDB(item.Key).quality), rewardItem1.GetComponent<Image>());
                         rewardItem1NumTxt.text = item.Value.ToString();
                     }
                     index++;
@@ -284,7 +284,7 @@ namespace  HotUpdate.Play
                         {
                             BigInt hurtdislat = (prizeDb.hurt - preLevelHurt);
                             BigInt displat = hurtdislat * (double)(1-preLevelProgress);
-                            return (float)BigInt.DividerToDouble((ManagedSingleton<GuildPracticeData>.Ins.TrainRoomHurt.Clone() - displat), (hurtdislat - displat));
+                            return (float)BigInt.DividerToDouble((ManagedSingleton<GuildPracticeData>.Ins.TrainRoomHurt.Clone() - preLevelHurt - displat), (hurtdislat - displat));
                         }
                         return (stageProgress - (1 - preLevelProgress));
                     }
