@@ -41,7 +41,7 @@ namespace HotUpdate.Play
 
         protected override void OnUnRegister()
         {
-            base.OnRegister();
+            base.OnUnRegister();
             EventModule.Ins.RemoveEvent(EventId.Guild_Leave_Ok, Close);
         }
 
