@@ -220,7 +220,11 @@ namespace HotUpdate.Play
                 var node = GetHDNode(key);
                 foreach (var k in map)
                 {
-                    node.Bind(GetHDNode(k));
+                    var target = GetHDNode(k);
+                    if (target != null)
+                    {
+                        node.Bind(target);
+                    }
                 }
                 bind_Map.Remove(key);
             }
