@@ -191,7 +191,7 @@ namespace HotUpdate.Play
                 || Singleton<SceneModule>.Ins.MapType == (int)E_MapType.Arena3V3);
             // Defaults to the map's uniform name, which remains when info is masked or no other
             // source applies.
-            string heroName = Singleton<SceneController>.Ins.MapDB.BaseHeroUniformName;
+            string heroName = Singleton<SceneController>.Ins.MapDB?.BaseHeroUniformName ?? string.Empty;
 
             if (!shieldHeroInfo && ManagedSingleton<ArenaData>.Ins.choosePlayer != null)
             {
