@@ -726,7 +726,7 @@ namespace HotUpdate.Play
             var info=DB.Get<Arena3V3SectionAwardDB>(id);
             if (info.sectionId <=MaxSectionId)
             {
-                if (sectionAwardStatus == null || sectionAwardStatus.Count <= info.id ||  sectionAwardStatus[info.id] == false)
+                if (sectionAwardStatus == null || sectionAwardStatus.Count <= info.idx ||  sectionAwardStatus[info.idx] == false)
                 {
                     return true;
                 }
