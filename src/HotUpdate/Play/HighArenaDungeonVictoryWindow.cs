@@ -889,19 +889,18 @@ namespace HotUpdate.Play
                     {
                         component.right.transform.DOScaleY(1, 0.2f);
                     });
-                    // The score labels are Text components, but here their alpha is reset through
-                    // an Image on the same object, and then they fade with DOFade on the Text
-                    // itself.
-                    var Image = component.txt.GetComponent<Image>().color;
+                    // The score labels are Text components. Their alpha is reset on the Text, and
+                    // then they fade with DOFade on the Text itself.
+                    var Image = component.txt.color;
                     Image.a = 0;
-                    component.txt.GetComponent<Image>().color = Image;
+                    component.txt.color = Image;
                     Timer.Once(0.1f, () =>
                     {
                         component.txt.DOFade(1, 0.1f);
                     });
-                    var otherImage = component.rightTxtT.GetComponent<Image>().color;
+                    var otherImage = component.rightTxtT.color;
                     otherImage.a = 0;
-                    component.rightTxtT.GetComponent<Image>().color = otherImage;
+                    component.rightTxtT.color = otherImage;
                     Timer.Once(0.1f, () =>
                     {
                         component.rightTxtT.DOFade(1, 0.1f);
