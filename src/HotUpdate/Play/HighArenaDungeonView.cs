@@ -154,7 +154,7 @@ namespace HotUpdate.Play
             personNum++;
             ManagedSingleton<Arena3V3Data>.Ins.guids.Add((data as HeroData).Guid);
             // Once the arrival count reaches the maximum player count, the countdown starts here.
-            if (personNum >= ManagedSingleton<Arena3V3Data>.Ins.GetMaxPlayerNum())
+            if (personNum == ManagedSingleton<Arena3V3Data>.Ins.GetMaxPlayerNum() && ManagedSingleton<Arena3V3Data>.Ins.DungeonEndTime == 0)
             {
                 // The watcher is removed before the event is raised, so this view's own event does
                 // not call StartTime again; StartTime is then called directly once.
