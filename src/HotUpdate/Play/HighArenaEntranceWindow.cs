@@ -142,10 +142,13 @@ namespace HotUpdate.Play
 
         void ShowLevel()
         {
-            component.title.text = string.Format(Lang.Ins.Get("第{0}赛季"), Arena3V3Data.Ins.SeasonTimeInfo.season);
-            // Season times are divided by 1000 before formatting, so SeasonTimeInfo holds
-            // milliseconds and the formatter takes seconds.
-            component.time.text = (TimeUtil.FormatTimeTODayOfYear((int)(Arena3V3Data.Ins.SeasonTimeInfo.startTime / 1000), '-') + "-" + TimeUtil.FormatTimeTODayOfYear((int)(Arena3V3Data.Ins.SeasonTimeInfo.endTime / 1000), '-'));
+            if (Arena3V3Data.Ins.SeasonTimeInfo != null)
+            {
+                component.title.text = string.Format(Lang.Ins.Get("第{0}赛季"), Arena3V3Data.Ins.SeasonTimeInfo.season);
+                // Season times are divided by 1000 before formatting, so SeasonTimeInfo holds
+                // milliseconds and the formatter takes seconds.
+                component.time.text = (TimeUtil.FormatTimeTODayOfYear((int)(Arena3V3Data.Ins.SeasonTimeInfo.startTime / 1000), '-') + "-" + TimeUtil.FormatTimeTODayOfYear((int)(Arena3V3Data.Ins.SeasonTimeInfo.endTime / 1000), '-'));
+            }
             ShowMyLevel();
         }
 
