@@ -157,8 +157,9 @@ namespace HotUpdate.Play
                     Name.text = data.proto.Name.ToStringUtf8();
                     power.text = new BigInt(data.proto.Power).ToString(2, false);
 
-                    // A title of 0 means no title is worn, and the title widgets are left
-                    // untouched.
+                    // A title of 0 means no title is worn, and the title widgets are
+                    // hidden.
+                    title.gameObject.SetActive(data.proto.WearTitle != 0);
                     if (data.proto.WearTitle != 0)
                     {
                         TitleDB titleDB = DB.Get<TitleDB>(data.proto.WearTitle);
