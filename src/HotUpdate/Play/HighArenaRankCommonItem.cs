@@ -90,6 +90,7 @@ namespace HotUpdate.Play
             else
             {
                 // A null entry is drawn as an empty placeholder row.
+                info = null;
                 GameObjectUtil.SetActive(component.headPhoto, false);
                 GameObjectUtil.SetActive(component.vIP_Icon, false);
                 component.name_Txt.text = "虚位以待";
@@ -115,6 +116,8 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnClickItem()
         {
+            if (info == null)
+                return;
             EventModule.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow, 1);
             BaseRequester<MiscRequester>.Ins.GetOtherBriefInfo(info.heroID);
         }
