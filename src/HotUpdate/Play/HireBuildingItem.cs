@@ -74,6 +74,7 @@ namespace HotUpdate.Play
         {
             RemoveEvent();
             isUpdate = false;
+            Timer.Clear(StartUpdate);
             Timer.Clear(UpdateProgress);
             if (showSequence != null)
             {
