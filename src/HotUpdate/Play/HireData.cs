@@ -463,9 +463,9 @@ namespace HotUpdate.Play
                 if (actorId == 0)
                     return 0;
                 var outputDB = DB.Get<HireOutputDB>(DB.Get<ActorDB>(actorId).quality);
-                // outputDB.energy / 10000 is integer division and is truncated before the
-                // multiply. For example, 15000 gives 1, and anything below 10000 gives 0 energy.
-                return (db.initEnergy + db.energy * (level - 1)) * (outputDB.energy / 10000);
+                // outputDB.energy is a rate in units of 1/10000; it is multiplied in before the
+                // division so only the final result is truncated.
+                return (int)((long)(db.initEnergy + db.energy * (level - 1)) * outputDB.energy / 10000);
             }
         }
 
