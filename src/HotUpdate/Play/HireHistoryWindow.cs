@@ -25,7 +25,7 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// hireInfo comes from the caller as a HireInfo; the upgrade button is reactivated first
-        /// because RefreshCom hides it at max level and never shows it again itself.
+        /// because RefreshCom hides it at max level and shows it again itself only when storage is full.
         /// </summary>
         public override void SwitchView(int systemId, object data = null)
         {
@@ -174,6 +174,7 @@ namespace HotUpdate.Play
                 // for upgrade) to fit whether the cost block is shown.
                 component.upgradeBtn.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -194);
                 component.upgradeTxt.text = Singleton<Lang>.Ins.Get("领取");
+                GameObjectUtil.SetActive(component.upgradeBtn.gameObject, true);
                 component.upgradeBtn.SetDefault();
             }
             else
@@ -255,6 +256,7 @@ namespace HotUpdate.Play
                 else
                 {
                     unit.LoadHeroModel(actorInfo.db.asset);
+                    unit.Body.SetActive(true);
                 }
             }
         }
