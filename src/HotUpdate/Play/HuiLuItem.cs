@@ -88,6 +88,7 @@ namespace HotUpdate.Play
                     if (i == layoutCellId)
                     {
                         datas[i].count = Count;
+                        count = datas[i].count;
                         CallInfoChange(HuiLuItem_Click.IsAdd, 0, datas[i].data.itemBaseDB.panaceaCount, datas[i].data);
                         RefreshData();
                         continue;
