@@ -112,7 +112,7 @@ namespace HotUpdate.Play
             {
                 if (listData[i].count > 0)
                 {
-                    infos.Add(new PanaceaInfo { itemId = listData[i].data.itemId, count = (int)listData[i].data.count });
+                    infos.Add(new PanaceaInfo { itemId = listData[i].data.itemId, count = listData[i].count });
                 }
             }
 
