@@ -28,7 +28,7 @@ namespace HotUpdate.Play
         private ObjectPool<GameObject> effectPool;//特效池
         protected ObjectPool<HurtFloater> hurtFloaterPool;//飘字
         protected ObjectPool<UnitHurtFloater> unitHurtFloaterPool;//单位飘字
-        private GameObject asset;
+        protected GameObject asset;
         private int assetId;
         private bool isRelease;
 
@@ -65,6 +65,8 @@ namespace HotUpdate.Play
         /// </summary>
         public virtual void Show(UnitBase hurter, int type, string text, bool addHp, string attrExt)
         {
+            if (!asset)
+                return;
             if (!unitHurtFloaters.TryGetValue(hurter.Guid, out var unitHurtFloater))
             {
                 unitHurtFloater = unitHurtFloaterPool.Take();
@@ -175,8 +177,8 @@ namespace HotUpdate.Play
             }
             else
             {
-                // Take returns null while the prefab is still loading; SetHurtContent then fails
-                // on the null object.
+                // Take returns null while the prefab is still loading; Show returns early until
+                // the load has finished.
                 go = Take();
                 hurtFloater = hurtFloaterPool.Take();
                 hurtFloater.FloaterGameObject = go;

@@ -24,6 +24,8 @@ namespace HotUpdate.Play
         
         public override void Show(UnitBase hurter, int type, string text, bool addHp,string attrExt)
         {
+            if (!asset)
+                return;
             // Floaters are grouped by unit Guid; a group is created on a unit's first hit.
             if (!unitHurtFloaters.TryGetValue(hurter.Guid, out var unitHurtFloater))
             {
