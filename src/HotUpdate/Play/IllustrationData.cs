@@ -137,6 +137,10 @@ namespace HotUpdate.Play
                 foreach (IllustrationInfo info in list)
                 {
                     Dictionary<int, int> aDic = info.db.ATTR_AttributeStruct1;
+                    if (aDic == null || aDic.Count == 0)
+                    {
+                        continue;
+                    }
                     if (!dic.ContainsKey(aDic.First().Key))
                     {
                         dic.Add(aDic.First().Key, new BigInt(0));
