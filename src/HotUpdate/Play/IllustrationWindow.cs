@@ -261,6 +261,7 @@ namespace HotUpdate.Play
                 lvTxt.text = String.Format("{0}", illustrationInfo.level);
                 itemNameTxt.text = Lang.Ins.DBGet(illustrationInfo.db.name);  
                 canUpgrade = ManagedSingleton<IllustrationData>.Ins.CheckHD(illustrationInfo);
+                conditionLv = Convert.ToInt32((illustrationInfo.nextDb != null ? illustrationInfo.nextDb.condition : illustrationInfo.db.condition).Split('_')[0]);
                 RefreshCom();
                 LoadData();
             }
@@ -357,6 +358,7 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(transform, true);
             GameObjectUtil.SetActive(equipLevel,false);
             GameObjectUtil.SetActive(actorLevel,true);
+            GameObjectUtil.SetActive(jieLevel,true);
 
             GameObjectUtil.SetActive(equipLockIma.gameObject, false);
                       
@@ -399,6 +401,7 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(transform, true);
             GameObjectUtil.SetActive(equipLevel,true);
             GameObjectUtil.SetActive(actorLevel,false);
+            GameObjectUtil.SetActive(jieLevel,true);
             
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(info.db.quality), bg);
             win.LoadTex2d(UIAssetDefine.AtLoadItem + info.db.icon, icon);
@@ -438,7 +441,7 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(equipLevel,true);
             GameObjectUtil.SetActive(actorLevel,false);
             // Pets show no tier text, so jieLevel is hidden. It stays hidden only for this
-            // overload, because the other SetData overloads set its text but never reactivate it.
+            // overload, because the other SetData overloads set its text and reactivate it.
             GameObjectUtil.SetActive(jieLevel,false);
             
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(info.DB.quality), bg);
