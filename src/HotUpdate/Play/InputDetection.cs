@@ -122,7 +122,7 @@ namespace HotUpdate.Play
                 // Turning leader input off also drops any joystick drag already in progress.
                 if (!value)
                 {
-                    this.isDragRocker = false;
+                    this.EndDragRock();
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace HotUpdate.Play
         {
             if (!this.SceneEnabled)
             {
-                this.isDragRocker = false;
+                this.EndDragRock();
             }
             this.InputCheck();
         }
@@ -461,6 +461,8 @@ namespace HotUpdate.Play
                                 // Pinching the fingers together raises the value. For example,
                                 // going from 200 to 100 px apart gives 0.5.
                                 this.events.TriggerEvent(CoreEventCode.Input_MouseWheel, null, (oldDelta - delta) * 0.005f);
+                                f1.touch.phase = TouchPhase.Stationary;
+                                f2.touch.phase = TouchPhase.Stationary;
                             }
                         }
                     }
