@@ -230,8 +230,8 @@ namespace HotUpdate.Play
         {
             Type typeInfo = typeof(T);
             //物品
-            var dbitem = GetItemsByItemString(typeInfo.GetProperty("PRIZE_item")?.GetValue(obj) as string[]) ??
-                         new List<ItemEntity>();
+            var prizeItems = typeInfo.GetProperty("PRIZE_item")?.GetValue(obj) as string[];
+            var dbitem = prizeItems != null ? GetItemsByItemString(prizeItems) : new List<ItemEntity>();
 
             dbitem.AddRange(GetCommondDbRewardItem(obj));
 
