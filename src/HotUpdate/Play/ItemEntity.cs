@@ -157,6 +157,7 @@ namespace HotUpdate.Play
             itemBaseDB = DB.Get<CurrencyDB>((int)currencyType);
             itemBaseDB.subType = (int)currencyType;
             this.count = count;
+            itemId = (int)currencyType;
             itemType = ItemType.Currency;
             stashType = StashType.Showed;
         }
