@@ -57,7 +57,7 @@ namespace HotUpdate.Play
             {
                 component.quaTxt.text = UIConfigure.GetSpriteByQua(itemData.Prize[0].ItemBaseDB.quality);
             }
-            if (itemData.Prize[0].ItemBaseDB.itemType == ItemType.AddEquipItem)
+            else if (itemData.Prize[0].ItemBaseDB.itemType == ItemType.AddEquipItem)
             {
                 EquipDB db = DB.Get<EquipDB>((itemData.Prize[0].ItemBaseDB as AddEquipItemDB).equipId);
                 component.quaNum.text = UIConfigure.NumToSprite(db.jieLevel,db.quality);

@@ -392,13 +392,11 @@ namespace HotUpdate.Play
             // previous item.
             component.quaTxt.text = "";
             component.quaNum.text = "";
-            // This is a separate if, not the head of the chain below, so the else branch wipes the
-            // actor mark it just set.
             if (itemData.itemBaseDB.itemType == ItemType.AddActorItem)
             {
                 component.quaTxt.text = UIConfigure.GetSpriteByQua(itemData.itemBaseDB.quality);
             }
-            if (itemData.itemBaseDB.itemType == ItemType.AddEquipItem)
+            else if (itemData.itemBaseDB.itemType == ItemType.AddEquipItem)
             {
                 // No null check on the table row here, unlike the machine cells.
                 EquipDB equipDB = DB.Get<EquipDB>((itemData.itemBaseDB as AddEquipItemDB).equipId);
