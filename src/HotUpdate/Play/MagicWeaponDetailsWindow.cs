@@ -348,8 +348,20 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnRefreshDetail()
         {
-            // Runs after an upgrade succeeds. Unlike OnShowDetail it neither reloads curInfo nor
-            // resets the rows before updating them.
+            // Runs after an upgrade succeeds. Unlike OnShowDetail it does not reload curInfo; it
+            // hides the rows and clears their offsets before updating them.
+            foreach (var attrItem in basicAttrDic.Values)
+            {
+                attrItem.SetActive(false);
+                attrItem.SetOffsetData(new BigInt(0));
+            }
+
+            foreach (var attrItem in passiveAttrDic.Values)
+            {
+                attrItem.SetActive(false);
+                attrItem.SetOffsetData(new BigInt(0));
+            }
+
             var k = 0;
             //基础信息
             var attrList = curInfo.GetBasicAttr(); //基础属性列表
