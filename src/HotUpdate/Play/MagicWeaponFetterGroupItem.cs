@@ -120,7 +120,7 @@ namespace HotUpdate.Play
                 return;
             ItemBaseDB itemBaseDB = null;
             // Item prizes take precedence over currency prizes; if both are null, itemBaseDB stays
-            // null before its quality is read.
+            // null and no prize textures are loaded.
             if (info.LevelDB[info.CurIndex - 1].PRIZE_ItemStruct != null)
             {
                 itemBaseDB = ManagedSingleton<BagData>.Ins.GetItemBaseDB(info.LevelDB[info.CurIndex - 1].PRIZE_ItemStruct.First().Key);
@@ -131,8 +131,11 @@ namespace HotUpdate.Play
                 itemBaseDB = ManagedSingleton<BagData>.Ins.GetItemBaseDB(info.LevelDB[info.CurIndex - 1].PRIZE_CurrencyStruct.First().Key);
                 component.reward_num_txt.text = info.LevelDB[info.CurIndex - 1].PRIZE_CurrencyStruct.First().Value.ToNumberStr();
             }
-            view.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.reward.GetComponent<Image>());
-            view.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.reward_icon_img);
+            if (itemBaseDB != null)
+            {
+                view.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.reward.GetComponent<Image>());
+                view.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.reward_icon_img);
+            }
             // The icon is grayed both before the level is reached and after its prize is claimed,
             // so it only shows in colour while a reward can be taken.
             component.reward_icon_img.Gray(!info.ActiveStatus[info.CurIndex] || (info.ActiveStatus[info.CurIndex] && info.PrizeStatus[info.CurIndex]));
@@ -252,6 +255,8 @@ namespace HotUpdate.Play
         {
             var valueStr = new StringBuilder();
             var count = 0;
+            if (attrDic == null)
+                return string.Empty;
             foreach (var item in attrDic)
             {
                 if (item.Value == 0)
