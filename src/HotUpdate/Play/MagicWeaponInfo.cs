@@ -382,7 +382,7 @@ namespace HotUpdate.Play
                                 // base, because the base is counted in the total. Example: base
                                 // 10, star 20, total 30, next star 35 gives 35-30+10 = 15.
                                 BigInt offset = item.Value - attrsOne[item.Key];
-                                if (Db.ATTR_AttributeStruct.ContainsKey(item.Key)) offset += Db.ATTR_AttributeStruct[item.Key];
+                                if (Db.ATTR_AttributeStruct != null && Db.ATTR_AttributeStruct.ContainsKey(item.Key)) offset += Db.ATTR_AttributeStruct[item.Key];
                                 attrs[item.Key] += "<color=#39b21d>（+" + AttrUtils.GetAttrValueStr(item.Key, offset, false) + "）</color>";
                             }
                             else
@@ -448,7 +448,7 @@ namespace HotUpdate.Play
                             if (attrs.ContainsKey(item.Key))
                             {
                                 BigInt value = item.Value - attrsOne[item.Key];
-                                if (Db.ATTR_AttributeStruct.ContainsKey(item.Key)) value += Db.ATTR_AttributeStruct[item.Key].Clone();
+                                if (Db.ATTR_AttributeStruct != null && Db.ATTR_AttributeStruct.ContainsKey(item.Key)) value += Db.ATTR_AttributeStruct[item.Key].Clone();
                                 attrs[item.Key] = value;
                             }
                             else
@@ -551,10 +551,10 @@ namespace HotUpdate.Play
                                 BigInt offset = item.Value - attrsOne[item.Key];
                                 // A resonance attribute is added back from the base effect's owner
                                 // map first, then from its pet map. It is never added from both.
-                                if (PassiveEffectDB.ATTR_AttributeStruct.ContainsKey(item.Key))
+                                if (PassiveEffectDB.ATTR_AttributeStruct != null && PassiveEffectDB.ATTR_AttributeStruct.ContainsKey(item.Key))
                                 {
                                     offset += PassiveEffectDB.ATTR_AttributeStruct[item.Key];
-                                } else if (PassiveEffectDB.PET_ATTR_AttributeStruct.ContainsKey(item.Key))
+                                } else if (PassiveEffectDB.PET_ATTR_AttributeStruct != null && PassiveEffectDB.PET_ATTR_AttributeStruct.ContainsKey(item.Key))
                                 {
                                     offset += PassiveEffectDB.PET_ATTR_AttributeStruct[item.Key];
                                 }
@@ -635,10 +635,10 @@ namespace HotUpdate.Play
                             if (attrs.ContainsKey(item.Key))
                             {
                                 BigInt offset = item.Value - attrsOne[item.Key];
-                                if (PassiveEffectDB.ATTR_AttributeStruct.ContainsKey(item.Key))
+                                if (PassiveEffectDB.ATTR_AttributeStruct != null && PassiveEffectDB.ATTR_AttributeStruct.ContainsKey(item.Key))
                                 {
                                     offset += PassiveEffectDB.ATTR_AttributeStruct[item.Key];
-                                } else if (PassiveEffectDB.PET_ATTR_AttributeStruct.ContainsKey(item.Key))
+                                } else if (PassiveEffectDB.PET_ATTR_AttributeStruct != null && PassiveEffectDB.PET_ATTR_AttributeStruct.ContainsKey(item.Key))
                                 {
                                     offset += PassiveEffectDB.PET_ATTR_AttributeStruct[item.Key];
                                 }
