@@ -96,12 +96,17 @@ namespace HotUpdate.Play
             int num= 12 +items.Count *85;
             rtr.sizeDelta = new Vector2(num > 498 ? 498:num,rtr.sizeDelta.y);
             prizeItemGrp.SetDataList<CommonItemData>(items);
-            // These labels are only set for empty lists and never reset to claim text here, so a
-            // recycled row keeps read wording after showing an empty mail.
+            // Empty lists use read wording; otherwise the claim wording is restored for recycled
+            // rows.
             if (items.Count == 0)
             {
                 pullTxt.text = Singleton<Lang>.Ins.Get("阅读");
                 pullchen_txt.text =Singleton<Lang>.Ins.Get("已读");
+            }
+            else
+            {
+                pullTxt.text = Singleton<Lang>.Ins.Get("领取");
+                pullchen_txt.text = Singleton<Lang>.Ins.Get("已领取");
             }
             
             if (mailInfo.proto.Received)
