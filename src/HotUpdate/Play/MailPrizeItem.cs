@@ -105,6 +105,7 @@ namespace HotUpdate.Play
                 return;
             }
             GameObjectUtil.SetActive(quaTxt, false);
+            GameObjectUtil.SetActive(actor_Qua, false);
         }
 
         void OpenCurr()
