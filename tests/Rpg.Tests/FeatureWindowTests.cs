@@ -117,6 +117,34 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// A new mail (14/1) that arrives while the mail window is open on an empty mailbox (the server's
+        /// mail message with none, 14/2) is listed at once, and the empty background goes.
+        /// </summary>
+        [Fact]
+        public void ANewMailArrivingWhileTheMailWindowIsOpenIsListed()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            server.Send(RpgStart.Account, 14, 2, new MailsProto(), 1, true);
+            Assert.True(RpgStart.RunUntil(() => !ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
+            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
+            Click(menu, "MenuBtn");
+            Click(menu, "Container/Mailbox_Btn");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
+            MailWindow window = windows.Get<MailWindow>();
+            Transform background = window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam");
+            Assert.True(background.gameObject.activeSelf);
+            server.Send(RpgStart.Account, 14, 1, new MailProto { Id = 7, Type = 1, Prize = new PrizeProto() });
+            var list = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Any(c => ((HotUpdate.Play.MailInfo)c.Data).id == 7)));
+            Assert.False(background.gameObject.activeSelf);
+            Click(window, "BotContainer/Bot_Bg/GoBack_Btn");
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+            server.Send(RpgStart.Account, 14, 2, new MailsProto(), 1, true);
+            Assert.True(RpgStart.RunUntil(() => !ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
+        }
+
+        /// <summary>
         /// The role window: the main view's player icon opens it on its role tab, which shows the name
         /// of the hero the server keeps; its rename button opens the rename window, which shows the
         /// rename's cost (one of item 1001) and closes by its close button. With the item in the server's

@@ -50,6 +50,8 @@ namespace HotUpdate.Play{
 			foreach(var s in grp){
 				mailItemGrp.RefreshItem(s);
 			}
+			mailItemGrp.SetDataList<MailInfo>(ManagedSingleton<MailData>.Ins.GetMailDateInfos());
+			GameObjectUtil.SetActive(component.mailBackGround_Iam.gameObject, ManagedSingleton<MailData>.Ins.GetMailDateInfos().Count == 0);
 		}
 
 		/// <summary>
@@ -213,7 +215,7 @@ namespace HotUpdate.Play{
 		private void PriorSelectTab(){
 			var index = 0;
 			// Announcements open first when their badge is lit; otherwise mail is the default tab.
-			var hd2 = Singleton<HDManager>.Ins.GetHDNode(47L, false);
+			var hd2 = Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID(47L), false);
 			if(hd2 != null && hd2.State){
 				index = 1;
 			}
