@@ -86,6 +86,11 @@ namespace HotUpdate.Play
                     Timer.Clear(OnCdTimer);
                 }
             }
+            else if (curCdTime > 0)
+            {
+                Timer.Clear(OnCdTimer);
+                OnStartCD();
+            }
         }
 
         public void SetLogicUnRespond(bool unRespond = true)
