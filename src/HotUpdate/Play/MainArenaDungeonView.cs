@@ -199,7 +199,11 @@ namespace HotUpdate.Play
         /// the first entry.
         /// </summary>
         public void SetView() {
-            ActorsData = new Dictionary<int, HeroData>(ManagedSingleton<ArenaData>.Ins.ActorsData);
+            foreach(KeyValuePair<int, HeroData> pair in ManagedSingleton<ArenaData>.Ins.ActorsData) {
+                if(!ActorsData.ContainsKey(pair.Key) && pair.Value.faction == GlobalModule.SelfData.faction) {
+                    ActorsData.Add(pair.Key, pair.Value);
+                }
+            }
             if(ActorsData.ContainsKey(guid)) {
                 SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(ActorsData[guid].Guid);
                 return;
