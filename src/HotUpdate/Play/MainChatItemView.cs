@@ -21,8 +21,8 @@ namespace HotUpdate.Play
         {
             chatType = mType;
 
-            // Cached here so the button handler below can switch channels. It may be null if
-            // ChatWindow has never been created.
+            // Cached here; it may be null if ChatWindow has never been created, so the button handler
+            // below switches channels through the open callback instead.
             chatwin = AOT.Singleton<WindowManager>.Ins.Get<ChatWindow>();
 
             if (!txt.gameObject.activeSelf)
@@ -41,8 +41,8 @@ namespace HotUpdate.Play
         }
         private void OnOpenChatWindow()
         {
-            AOT.Singleton<WindowManager>.Ins.Open<ChatWindow>(UIRootType.MainTopUI);
-            chatwin.switchChannelView(chatType, null);
+            AOT.Singleton<WindowManager>.Ins.Open<ChatWindow>(UIRootType.MainTopUI, null,
+                view => (view as ChatWindow).switchChannelView(chatType, null));
         }
         public void SetEmpt()
         {
