@@ -121,6 +121,7 @@ namespace HotUpdate.Play
             var desStr = previewInfo.GetDetailDes();
             component.task_des_text.text = previewInfo.GetDetailDes();
             var textRect = component.task_des_text.GetComponent<RectTransform>();
+            textRect.sizeDelta = new Vector2(maxCharacterWidth, textRect.sizeDelta.y);
             var font = component.task_des_text.font;
             // Glyphs must be in the font texture before GetCharacterInfo can return their advance
             // widths.
@@ -144,8 +145,8 @@ namespace HotUpdate.Play
                     }
 
                     desStr += "...";
-                    // The box is widened by 40 each time truncation happens, so repeated refreshes
-                    // keep growing it.
+                    // The box is widened by 40 from its design width when truncation happens;
+                    // each refresh starts again from the design width.
                     textRect.sizeDelta += new Vector2(40, 0);
                     
                     break;
