@@ -425,10 +425,10 @@ namespace HotUpdate.Play
         {
             for (int i = 0; i < actorItems.Length; i++)
             {
-                // Stops the whole loop, not just the current slot, at the first empty or dead team
-                // slot. Later slots are left unchanged.
-                if (ManagedSingleton<ActorData>.Ins.MainTeam[i] == null)return;
-                if (ManagedSingleton<ActorData>.Ins.MainActorIsDead[i]) return;
+                // Skips only the current slot when its team slot is empty or its member is dead.
+                // Later slots are still updated.
+                if (ManagedSingleton<ActorData>.Ins.MainTeam[i] == null)continue;
+                if (ManagedSingleton<ActorData>.Ins.MainActorIsDead[i]) continue;
                 if (i != ManagedSingleton<ActorData>.Ins.MainActor.cellId)
                 {
                     actorItems[i].OnStartCD();
