@@ -120,8 +120,8 @@ namespace HotUpdate.Play
 
         private void OnClickTaskBtn()
         {
-            // Reads MainTask without a null check, unlike RefreshTask and OnGuideTask.
-            if (TaskData.Ins.MainTask.IsFinish)
+            // With no current task the tap goes to OnGuideTask, which checks for null.
+            if (TaskData.Ins.MainTask != null && TaskData.Ins.MainTask.IsFinish)
             {
                 OnSubmitTask();
             }
