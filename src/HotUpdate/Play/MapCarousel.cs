@@ -66,6 +66,7 @@ namespace HotUpdate.Play
         public void Clear()
         {
             body = null;
+            map = null;
             grids.Clear();
             connect = null;
             fogEffect = null;
