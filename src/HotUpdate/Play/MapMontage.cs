@@ -29,6 +29,10 @@ namespace HotUpdate.Play
         public void SetMap1Layout()
         {
             GetTransfrom(map.PreMapAsset.MapItems, out List<Transform> grids, out Transform connect, out Transform fogEffect, out List<Material> skyBox, true);
+            if (grids == null)
+            {
+                return;
+            }
             int count = grids.Count;
             if (count > 0)
             {
