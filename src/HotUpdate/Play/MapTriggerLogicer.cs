@@ -46,7 +46,7 @@ namespace HotUpdate.Play
                 }
                 // param is a '|'-separated list of chapter numbers; a non-number makes
                 // Convert.ToInt32 throw.
-                string[] chapters = db.param.Split('|');
+                string[] chapters = db.param.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 if (chapters.Length == 0)
                 {
                     continue;
