@@ -59,12 +59,11 @@ namespace HotUpdate.Play
                 "<color={0}>{1}</color>", UIConfigure.GetRankingColor(info.Rank), info.Rank
                );
 
-            // Ranks up to 3 show the frame from the local player's own data, while the rest show
-            // the frame sent with the entry.
+            // Every rank shows the frame sent with the entry.
             win.LoadTex2d(UIConfigure.GetHeadIcon(info.HeadId), component.headPhoto);
             if (info.Rank <= 3)
             {
-                UIConfigure.SetHeadFrameIcon(GlobalModule.SelfData.GetHeadFrameIcon(), win, component.kuang);
+                UIConfigure.SetHeadFrameIcon(info.FrameId, win, component.kuang);
             }
             else
             {
