@@ -63,9 +63,12 @@ namespace HotUpdate.Play
             switch (errCode)
             {
                 case 1:
-                    TipsUtils.ServerErrorCodeOpenTips("游戏中", errCode);
+                    TipsUtils.ServerErrorCodeOpenTips("不应该开始游戏", errCode);
                     break;
                 case 2:
+                    TipsUtils.ServerErrorCodeOpenTips("游戏中", errCode);
+                    break;
+                case 3:
                     TipsUtils.ServerErrorCodeOpenTips("挑战次数不足", errCode);
                     break;
                 default:
