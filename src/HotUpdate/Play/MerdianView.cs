@@ -169,10 +169,10 @@ namespace HotUpdate.Play
             }
             RefreshAllEquips();
             setForgeView();
-            // A result of 0 means no point can be upgraded; otherwise the selection jumps to that
-            // point.
+            // A result of 0 means no point can be upgraded; otherwise, after an upgrade event,
+            // the selection jumps to that point.
             var idx = ManagedSingleton<MeridianData>.Ins.IsCanFastUp();
-            if (idx == 0)
+            if (idx == 0 || data == null)
                 return;
             EquipClick(idx);
         }
