@@ -72,7 +72,7 @@ namespace HotUpdate.Play
             switch (NextDb.conditionType)
             {
                 case 1:
-                    if (IsCanAwakenStage(NextDb.targetCount))
+                    if (IsCanAwakenStage(NextDb.targetID))
                     {
                         return "<color=#1cb11c>" + Singleton<Lang>.Ins.Get("觉醒阶段达到{0}阶(已完成)", NextDb.targetID) + "</color>";
                     }
@@ -98,7 +98,7 @@ namespace HotUpdate.Play
             switch (NextDb.conditionType2)
             {
                 case 1:
-                    if (IsCanAwakenStage(NextDb.targetCount2))
+                    if (IsCanAwakenStage(NextDb.targetID2))
                     {
                         return "<color=#1cb11c>" + Singleton<Lang>.Ins.Get("觉醒阶段达到{0}阶(已完成)", NextDb.targetID2) + "</color>";
                     }
