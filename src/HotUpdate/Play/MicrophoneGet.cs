@@ -62,7 +62,7 @@ namespace HotUpdate.Play
             }
             if (!Microphone.IsRecording(null))
             {
-                return null;
+                return clip;
             }
             Microphone.End(null);
 
