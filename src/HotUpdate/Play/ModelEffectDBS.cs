@@ -160,11 +160,12 @@ namespace HotUpdate.Play
         /// </summary>
         private void Split()
         {
-            // The buffer is created only once, so it wraps the first source array it is given.
-            if (buf == null)
+            // The buffer is rebuilt so that it wraps the current source array.
+            if (buf != null)
             {
-                buf = new ByteBuf(source, 0, -1);
+                buf.Dispose();
             }
+            buf = new ByteBuf(source, 0, -1);
             if (positions == null)
             {
                 positions = new Dictionary<int, int>();

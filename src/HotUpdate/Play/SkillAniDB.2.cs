@@ -259,8 +259,7 @@ namespace HotUpdate.Play {
             if (source != bytes) {
                 source = bytes;
                 dataPool.Clear();
-                // Split reuses an existing buf, so it keeps reading from the buffer made for the
-                // first source.
+                // Split rebuilds buf, so it reads from the current source.
                 Split();
                 if (!AnalyseAtUse) {
                     GetAll();
@@ -353,9 +352,10 @@ namespace HotUpdate.Play {
         }
 
         private void Split() {
-            if (buf == null) {
-                buf = new ByteBuf(source);
+            if (buf != null) {
+                buf.Dispose();
             }
+            buf = new ByteBuf(source);
 
             if (positions == null) {
                 positions = new Dictionary<int, int>();
