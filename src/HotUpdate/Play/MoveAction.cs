@@ -183,6 +183,8 @@ namespace HotUpdate.Play
 			}
 			// Dividing by timeScale makes the movement follow real time, so slow motion or
 			// speed-up does not desync the unit from the server.
+			if (Time.timeScale <= 0f)
+				return ActionStatus.Running;
 			if (Move(Time.deltaTime / Time.timeScale))
 				return ActionStatus.Finish;
 			return ActionStatus.Running;
