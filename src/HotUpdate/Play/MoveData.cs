@@ -150,11 +150,12 @@ namespace HotUpdate.Play
             jumps = null;
             inEffective = 0;
             path = null;
+            // direction is reset too, so a reused object computes its heading again unless the
+            // sender sets it.
+            direction = Vector2.zero;
             // Set last, after the fields are reset, because RestoreData refuses any object that
             // isn't marked as released.
             Released = true;
-            // direction is not reset, so a reused object keeps the last direction unless the
-            // sender sets it again.
             BehaviorFactory.Ins.RestoreData(this);
         }
     }
