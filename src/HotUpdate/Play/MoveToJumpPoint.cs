@@ -47,7 +47,14 @@ namespace HotUpdate.Play
                 position = data.Position;
                 // Spacing 0 asks the path to end on the point itself; arrival is then checked
                 // against SPACING.
-                LeaderUtils.Move(position, 0, 0, true, true, OnMoveEnd);
+                JumpDB target = data.Db;
+                LeaderUtils.Move(position, 0, 0, true, true, (interrupt, param) =>
+                {
+                    if (jump == target)
+                    {
+                        OnMoveEnd(interrupt, param);
+                    }
+                });
             }
         }
         /// <summary>
