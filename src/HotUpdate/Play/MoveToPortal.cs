@@ -55,7 +55,11 @@ namespace HotUpdate.Play
             {
                 portal = db;
                 this.position = position;
-                LeaderUtils.Move(position, 0, 0, true, true, OnMoveEnd);
+                PortalDB target = db;
+                LeaderUtils.Move(position, 0, 0, true, true, (interrupt, param) =>
+                {
+                    if (portal == target) OnMoveEnd(interrupt, param);
+                });
             }
         }
         /// <summary>
