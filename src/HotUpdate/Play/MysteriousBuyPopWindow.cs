@@ -131,8 +131,9 @@ namespace HotUpdate.Play
 
             // Without a limit the cap is funds divided by unit cost, e.g. 1000 held at cost 300
             // allows 3. A unit cost of 0 divides by zero.
-            if (commodityInfo.config.limitCount == 0 && buyCount >= (int)ManagedSingleton<BagData>.Ins
-                .GetValues(costItemData.Id).ToLong() / (int)costItemData.GetNum())
+            if (commodityInfo.config.limitCount == 0 && buyCount >= (int)(costItemData.IsCurrency
+                ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
+                : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum())
             {
                 TipsUtils.OpenLangTips("当前已是最大购买数量");
                 return;
@@ -174,7 +175,9 @@ namespace HotUpdate.Play
             {
                 // Funds-based maximum, using the same integer division as the add button; it can
                 // be 0 when the player cannot afford one.
-                max = (int)ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() / (int)costItemData.GetNum();
+                max = (int)(costItemData.IsCurrency
+                    ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
+                    : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum();
                 if (buyCount == max)
                 {
                     TipsUtils.OpenLangTips("当前已是最大购买数量");
