@@ -74,9 +74,10 @@ namespace HotUpdate.Play
                     var discountList = buf.ReadInt32();
                     for (var k = 0; k < discountList; k++)
                     {
+                        var discount = buf.ReadString();
                         if (k == 0)
                         {
-                            config.discount = buf.ReadString();
+                            config.discount = discount;
                         }
                     }
                     
