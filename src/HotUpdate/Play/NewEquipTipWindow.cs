@@ -634,6 +634,7 @@ namespace HotUpdate.Play
 			component.disable_Ima.gameObject.SetActive(false);
 
 			SetProducterName(dto.equipClientProto, false, out isExistEffEct);
+			bestCount = 0;
 			if (dto.equipClientProto != null)
 			{
 				//装备名称
