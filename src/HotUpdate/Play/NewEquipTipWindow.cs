@@ -799,7 +799,7 @@ namespace HotUpdate.Play
 			//是否有最佳属性
 			var hexColor2 = showType == EquipTipShowType.Normal ? "50da81" : "2f9f57";
 			var hexColor3 = showType == EquipTipShowType.Normal ? "E5E5E5" : "454545";
-			string colorName = showType == EquipTipShowType.Normal ? UIConfigure.GetQualityColorName(itemdata.itemBaseDB.quality) : "#" + UIConfigure.GetQualityColorName(itemdata.itemBaseDB.quality);
+			string colorName = showType == EquipTipShowType.Normal ? UIConfigure.GetQualityColorName(itemdata.itemBaseDB.quality) : "#" + UIConfigure.GetSpecialFontColor(itemdata.itemBaseDB.quality);
 			component.bagEquipTitle_Txt.text = "<color=" + colorName + ">" + Lang.Ins.DBGet(itemdata.itemBaseDB.name) + "</color>";
 			//图标
 			LoadTex2d(UIAssetDefine.AtLoadItem + itemdata.itemBaseDB.icon, component.bagEquipIcon_Ima);

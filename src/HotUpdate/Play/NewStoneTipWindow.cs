@@ -413,6 +413,7 @@ namespace HotUpdate.Play
                     isShowBagTips = true;
                     component.bagEquipInfoGroup.SetActive(true);
                     component.roleEquipInfoGroup.SetActive(false);
+                    component.ways_Btn2.gameObject.SetActive(false);
                     ItemEntity itemEntity1 = ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(equipDB.type - 1);
                     if (itemEntity1 != null)
                     {
@@ -594,7 +595,7 @@ namespace HotUpdate.Play
             string color = showType == EquipTipShowType.Normal ? "50da81" : "2f9f57";
             string nameColor = showType == EquipTipShowType.Normal
                 ? UIConfigure.GetQualityColorName(itemdata.itemBaseDB.quality)
-                : "#" + UIConfigure.GetQualityColorName(itemdata.itemBaseDB.quality);
+                : "#" + UIConfigure.GetSpecialFontColor(itemdata.itemBaseDB.quality);
             component.bagEquipTitle_Txt.text =
                 $"<color={nameColor}>" + Lang.Ins.DBGet(itemdata.itemBaseDB.name) + $"</color>";
             LoadTex2d(UIAssetDefine.AtLoadItem + itemdata.itemBaseDB.icon, component.bagEquipIcon_Ima, null, false);
