@@ -130,7 +130,7 @@ namespace HotUpdate.Play
 
         public override bool ValidateActive(bool releaseAssetAtInactive, bool ignoreShielding = false)
         {
-            var changed = base.ValidateActive(releaseAssetAtInactive);
+            var changed = base.ValidateActive(releaseAssetAtInactive, ignoreShielding);
             if (changed)
             {
                 ValidateHeadInfo(SceneController.Ins.FocusedPosition);
