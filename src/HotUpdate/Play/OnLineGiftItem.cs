@@ -109,6 +109,7 @@ namespace HotUpdate.Play
         {
             Singleton<EventModule>.Ins.RemoveEvent(EventId.OnLineGift_PrizeGetOk, OnPrizeGet);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.OnLineGift_InfoGetOK, UpdateStatus);
+            Timer.Clear(OnTimerUpdate);
             base.OnUnRegister();
         }
 
@@ -122,7 +123,8 @@ namespace HotUpdate.Play
             id = (int)data;
             Refresh();
  
-            Singleton<HDManager>.Ins.RegisterHD(info.hdId, component.hD.gameObject);
+            if (info != null)
+                Singleton<HDManager>.Ins.RegisterHD(info.hdId, component.hD.gameObject);
         }
 
         void Refresh()
