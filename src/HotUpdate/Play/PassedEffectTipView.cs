@@ -128,7 +128,7 @@ namespace HotUpdate.Play
             DOTween.To(() => 1, v =>
             {
                 canvasGroup.alpha = v;
-            }, 0, 0.2f).onComplete = () =>
+            }, 0, 0.2f).SetUpdate(true).onComplete = () =>
             {
                 base.OnCloseAnim(onAnimEnd);
             };
