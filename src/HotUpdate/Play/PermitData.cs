@@ -601,7 +601,8 @@ namespace HotUpdate.Play
             {
                 PermitSummaryInfo permitSummaryInfo = GetPermitSummaryInfo(PermitType.Hunt);
                 permitSummaryInfo.Count = 0;
-                // ReachIdIndex is not reset here.
+                // ReachIdIndex is reset so the tier scan starts again from the first tier.
+                permitSummaryInfo.ReachIdIndex = 0;
                 for (int i = 0; i < permitSummaryInfo.Ids.Count; i++)
                 {
                     PermitInfo permitInfo = GetPermitInfo(permitSummaryInfo.Ids[i]);
