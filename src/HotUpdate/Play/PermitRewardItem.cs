@@ -97,12 +97,13 @@ namespace HotUpdate.Play
             int itemId = permitInfo.freePrizeId;
             int itemCount = permitInfo.freePrizeCount;
             ItemBaseDB itemBaseDB = ManagedSingleton<BagData>.Ins.GetItemBaseDB(itemId);
-            // A missing item row is only logged; the icon lines below still dereference
-            // itemBaseDB.
+            // A missing item row is logged; the icon lines below are skipped for it.
             if (itemBaseDB == null)
             {
                 //策划配置不合法
                 LogUtil.LogError("DB里找不到id=" + itemId + "的物品啊");
+                component.midRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
+                return;
             }
             win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.midRewardIcon);
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.midRewardItem.image);
@@ -118,6 +119,8 @@ namespace HotUpdate.Play
             {
                 //策划配置不合法
                 LogUtil.LogError("DB里找不到id=" + itemId + "的物品啊");
+                component.rightRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
+                return;
             }
             win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.rightRewardIcon_Ima);
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.rightRewardQua_Ima);
