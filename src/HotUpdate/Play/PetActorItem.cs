@@ -102,6 +102,7 @@ namespace HotUpdate.Play {
                 unit.doShow = true;
                 unit.Body.SetPostion(new Vector3(0, -75, -600));
                 unit.Body.SetActive(true);
+                rocker.SetUnit(unit);
             }
         }
 
