@@ -391,6 +391,37 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// Pet 1's upgrade (19/2: level 6) counts its attack up in its info window; closed at once, and pet 2
+        /// (not owned) opened in it, the window shows pet 2's attack at level 1 (100), and still does once the
+        /// count would have ended.
+        /// </summary>
+        [Fact]
+        public void APetsInfoOpenedWhileAnotherPetsAttackCountsUpShowsItsOwn()
+        {
+            RpgServer server = Started();
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 5));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            pets.First(p => p.name == "PetItem1").GetComponent<Button>().onClick.Invoke();
+            PetInfoWindow info = View<PetInfoWindow>();
+            Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
+            Assert.True(RpgStart.RunUntil(() => level.text == "Lv.6"));
+            Press("CloseInfo_Btn", info.Transform);
+            Assert.True(RpgStart.RunUntil(() => info.State == ViewState.Hidden || info.State == ViewState.Desotryed));
+            pets.First(p => p.name == "PetItem2").GetComponent<Button>().onClick.Invoke();
+            info = View<PetInfoWindow>();
+            Text attack = info.Transform.Find("MainArea/UpEffectGroup/UpEffectDes_Txt").GetComponent<Text>();
+            RpgStart.RunUntil(() => false, 60);
+            Assert.Equal("攻击<color=#ff8e32>100.00</color>", attack.text);
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>
         /// The server's actors (its answer to 46/0: actor 1 in team 0's first cell), the hero's worn equips (5/22:
         /// sword 4001 at +1 in slot 0) and equip bag (5/3: another at +2); the actor entry opens the
         /// actor window, whose first equip slot shows the worn sword and whose spare list the other;

@@ -33,8 +33,14 @@ namespace HotUpdate.Play
 
         public void SetData(int attr, int value)
         {
+            if (attrAddSequence != null)
+            {
+                attrAddSequence.Kill();
+                attrAddSequence = null;
+            }
             this.attr = attr;
             this.value = value;
+            toValue = value;
             canvasGroup.alpha = 0;
             valueTxt.text = AttrUtils.GetAttrName(attr)+ColorUtil.GetColorStr(AttrUtils.GetAttrValueStr(attr, value), "ff8e32");
         }
