@@ -140,7 +140,7 @@ namespace HotUpdate.Play
             if (Name != name)
             {
                 Name = name;
-                Unit.HeadInfo?.ValidateText();
+                Unit?.HeadInfo?.ValidateText();
             }
            
         }
