@@ -265,7 +265,7 @@ namespace HotUpdate.Play
                 tweener = null;
             }
 
-            tweener = transform.DOScale(new Vector3(1f, 1f), 0.15f).SetAutoKill(false);
+            tweener = transform.DOScale(new Vector3(1f, 1f, 1f), 0.15f).SetAutoKill(false);
         }
         
         private void OnEquipComposeOk(object data)

@@ -37,7 +37,7 @@ namespace HotUpdate.Play
                     // AutoKill off keeps the sequence alive for Restart on later clicks.
                     clickTween = DOTween.Sequence().SetAutoKill(false);
                     clickTween.Append(component.mTransform.DOScale(new Vector3(0.9f, 1.1f, 1.0f), 0.15f));
-                    clickTween.Append(component.mTransform.DOScale(new Vector3(1.0f, 1.0f), 0.15f));
+                    clickTween.Append(component.mTransform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.15f));
                 }else
                 {
                     // Jump to the end state before restarting so a fast second click starts from
