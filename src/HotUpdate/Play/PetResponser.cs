@@ -43,7 +43,7 @@ namespace HotUpdate.Play
                 if(petInfo != null)
                 {
                     // Unknown ids are skipped, but their team pairs are still read so the stream
-                    // stays aligned. SetTeamInfo below still indexes dicPetInfo by that id.
+                    // stays aligned. SetTeamInfo below is only called for known ids.
                     petInfo.Level = lv;
                 }
 
@@ -52,7 +52,10 @@ namespace HotUpdate.Play
                 {
                     var teamId = SocketByteUtil.ReadInt32(buf);
                     var teamCell = SocketByteUtil.ReadInt32(buf);
-                    ManagedSingleton<PetAbsData>.Ins.SetTeamInfo(id, teamId, teamCell);
+                    if (petInfo != null)
+                    {
+                        ManagedSingleton<PetAbsData>.Ins.SetTeamInfo(id, teamId, teamCell);
+                    }
                 }
             }
 
