@@ -12,6 +12,7 @@ namespace HotUpdate.Play
 	public class PetSkillInfoPopWindow : DoWindow
 	{
 		private PetSkillInfoPopComponent component;
+		private Vector2 defaultPanelSize;
 
 		public PetSkillInfoPopWindow()
 		{
@@ -21,6 +22,7 @@ namespace HotUpdate.Play
 		{
 			base.OnInited();
 			component = new PetSkillInfoPopComponent(Transform);
+			defaultPanelSize = component.contentPanel.GetComponent<RectTransform>().sizeDelta;
 			component.mark.OnClickEvent = Close;
 			component.closeBtn.OnClickEvent = Close;
 		}
@@ -83,6 +85,8 @@ namespace HotUpdate.Play
             {
                 component.levelTxt.text = "LV." + nextLv.ToString();
                 component.nextDesTxt.text = Singleton<Lang>.Ins.DBGet(nextSkill.upSkillDesc, nextSkill.describeParam);
+                component.contentPanel.GetComponent<RectTransform>().sizeDelta = defaultPanelSize;
+                GameObjectUtil.SetActive(component.conditionTxt.gameObject, true);
             }
             else
             {
