@@ -480,7 +480,7 @@ namespace HotUpdate.Play
         public void RefreshReplace(int cellCount)
         {
             // Shows the pet chosen for swapping; petInfo must be set before this is called.
-            LoadTex2d(UIAssetDefine.AtLoadItem + petInfo.DB.icon, component.replaceItemIcon_ima);    
+            LoadTex2d(UIAssetDefine.AtLoadPet + petInfo.DB.icon, component.replaceItemIcon_ima);    
             LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(petInfo.DB.quality), component.replaceItemBg_Ima);
             component.replaceItem_Qua_Txt.text = UIConfigure.NumToSprite(petInfo.DB.jieLevel, petInfo.DB.quality);
             component.replaceItem_Lv_Txt.text = petInfo.Level.ToString();
