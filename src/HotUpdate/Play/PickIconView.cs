@@ -152,8 +152,8 @@ namespace HotUpdate.Play
             {
                 component.tip_Txt.text = pickTip;
             }
-            // Width is the text width times 1000.
-            imgRect.sizeDelta = new Vector2(txtRext.sizeDelta.x * 1000, imgRect.sizeDelta.y);
+            // Width matches the text width.
+            imgRect.sizeDelta = new Vector2(txtRext.sizeDelta.x, imgRect.sizeDelta.y);
             time = 0;
             // A delay of 0 leaves time at 0 with no timer, so clicks stay blocked until
             // reconfigured.
