@@ -152,8 +152,8 @@ namespace HotUpdate.Play
             {
                 component.pick_Txt.text = pickTip;
             }
-            // Background width is the text width scaled by 1000.
-            imgRect.sizeDelta = new Vector2(txtRext.sizeDelta.x * 1000, imgRect.sizeDelta.y);
+            // Background width follows the text width.
+            imgRect.sizeDelta = new Vector2(txtRext.sizeDelta.x, imgRect.sizeDelta.y);
             time = 0;
             // With delay 0 no timer starts and time stays 0, so OnBtnPick keeps returning early
             // until the next SetPickInfo.
