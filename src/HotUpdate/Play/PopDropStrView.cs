@@ -130,6 +130,7 @@ namespace HotUpdate.Play
             if (!speedUp && (showing.Count + allMessage.Count) > 3)
             {
                 speedUp = true;
+                time = SPPED_UP_SHOW_TIME;
                 UpSpeedShowing();
             }
             
@@ -177,7 +178,7 @@ namespace HotUpdate.Play
                 time = SPPED_UP_SHOW_TIME;
                 UpSpeedShowing();
             }
-            else if(speedUp)
+            else if(speedUp && (showing.Count + allMessage.Count) <= 3)
             {
                 speedUp = false;
                 time = SHOW_TIME;
