@@ -79,11 +79,9 @@ namespace HotUpdate.Play
             RectTransform mainRect = component.mainArea.GetComponent<RectTransform>();
             mainRect.anchoredPosition3D = new Vector3(mainRect.anchoredPosition.x, mainRect.anchoredPosition.y + selfWidth, 0);
 
-            Vector2 anchorCenter = RectTransformUtility.WorldToScreenPoint(UIController.Ins.UiCamera, canvas.position);//canvas中心点(UI锚点)
-            Vector2 anchorPos = RectTransformUtility.WorldToScreenPoint(UIController.Ins.UiCamera, transform.position);//选择的按钮位置
-            // Screen-pixel distance from the canvas centre to the button. A positive value means
+            // Canvas-unit distance from the canvas centre to the button. A positive value means
             // the button is left of centre.
-            float offsetX = anchorCenter.x - anchorPos.x;//x偏移(偏移+,左;偏移-,右)
+            float offsetX = canvas.rect.center.x - canvas.InverseTransformPoint(transform.position).x;//x偏移(偏移+,左;偏移-,右)
 
             //隐藏所有item
             foreach (GameObject item in giftItems)
