@@ -166,7 +166,8 @@ namespace HotUpdate.Play
             effect1.Parent = Unit.Body.Trans;
             effect1.SetLayer(Unit.Body.Layer);
             effect1.Play(eDB.asset, 0, "BP_Huomiao");
-            (Unit.HeadInfo as SavageLandHead).Hide(() => Unit.ReleaseHeadInfo());
+            if (Unit.HeadInfo != null)
+                (Unit.HeadInfo as SavageLandHead).Hide(() => Unit.ReleaseHeadInfo());
         }
     }
 }
