@@ -39,9 +39,9 @@ namespace HotUpdate.Play
                     + attribute.GetAttrValue(AttrType.CALLER_HURT) / 40000L
                     + attribute.GetAttrValue(AttrType.LIAN_JI) / 80000L) *
                 (1L + attribute.GetAttrValue(AttrType.CRIT_BASIC) / 10000L *
-                    ((attribute.GetAttrValue(AttrType.CRIT_BASIC_HURT) + 11000L) / 10000L) *
+                    ((attribute.GetAttrValue(AttrType.CRIT_BASIC_HURT) + 11000L) / 10000L) +
                     (attribute.GetAttrValue(AttrType.CRIT_HIGH) / 10000L) *
-                    ((attribute.GetAttrValue(AttrType.CRIT_HIGH_HURT) + 11000L) / 10000L) *
+                    ((attribute.GetAttrValue(AttrType.CRIT_HIGH_HURT) + 11000L) / 10000L) +
                     (attribute.GetAttrValue(AttrType.CRIT_HIGHEST) / 10000L) *
                     ((attribute.GetAttrValue(AttrType.CRIT_HIGHEST_HURT) + 11000L) / 10000L)) *
                 (1L + attribute.GetAttrValue(AttrType.DAMAGE_JIA_PER) / 10000L) *
@@ -79,7 +79,7 @@ namespace HotUpdate.Play
                 { 5, new BigInt(0) },
                 { 7, new BigInt(0) },
             };
-            // Only key 3 is read later. These sums describe the main actor's current hero,
+            // Keys 3, 5 and 7 are read later. These sums describe the main actor's current hero,
             // equipment and team passives, and are used to remove their bonus from the base
             // values.
             GetActorAttribute(ManagedSingleton<ActorData>.Ins.MainActor, hpMultiplyGroup);
@@ -88,11 +88,11 @@ namespace HotUpdate.Play
 
             // 去除当前百分比加成
             hp.Divide((1L + hpMultiplyGroup[3] / 10000L) * (1L + equipGroup[3] / 10000L) * (1L + passiveGroup[3] / 10000L));
-            // The same key-3 multiplier divides hp, attack and defense, so all three are reduced
+            // The key 3, 5 and 7 multipliers divide hp, attack and defense, so all three are reduced
             // to a bonus-free base before they are reapplied for each candidate. For example, 5000
             // in every group divides by 1.5 × 1.5 × 1.5 = 3.375.
-            attack.Divide((1L + hpMultiplyGroup[3] / 10000L) * (1L + equipGroup[3] / 10000L) * (1L + passiveGroup[3] / 10000L));
-            defense.Divide((1L + hpMultiplyGroup[3] / 10000L) * (1L + equipGroup[3] / 10000L) * (1L + passiveGroup[3] / 10000L));
+            attack.Divide((1L + hpMultiplyGroup[5] / 10000L) * (1L + equipGroup[5] / 10000L) * (1L + passiveGroup[5] / 10000L));
+            defense.Divide((1L + hpMultiplyGroup[7] / 10000L) * (1L + equipGroup[7] / 10000L) * (1L + passiveGroup[7] / 10000L));
 
             // 玩家身上的12个英雄
             Dictionary<int, List<ActorInfo>> actorCells = new(ManagedSingleton<ActorData>.Ins.GetActorCellDict());
@@ -399,8 +399,8 @@ namespace HotUpdate.Play
                     tempDefense.Zero();
 
                     tempHp = hp * (1L + actorSumAttrs[3] / 10000L) * (1L + equipSumAttrs[3] / 10000L) * (1L + passiveSumAttrs[3] / 10000L);
-                    tempAttack = attack * (1L + actorSumAttrs[3] / 10000L) * (1L + equipSumAttrs[3] / 10000L) * (1L + passiveSumAttrs[3] / 10000L);
-                    tempDefense = defense * (1L + actorSumAttrs[3] / 10000L) * (1L + equipSumAttrs[3] / 10000L) * (1L + passiveSumAttrs[3] / 10000L);
+                    tempAttack = attack * (1L + actorSumAttrs[5] / 10000L) * (1L + equipSumAttrs[5] / 10000L) * (1L + passiveSumAttrs[5] / 10000L);
+                    tempDefense = defense * (1L + actorSumAttrs[7] / 10000L) * (1L + equipSumAttrs[7] / 10000L) * (1L + passiveSumAttrs[7] / 10000L);
 
                     // The weights are hp × 0.15 and defense × 8, scaled by the survival factor m,
                     // plus attack × 12 scaled by the damage factor n.
