@@ -328,6 +328,11 @@ namespace HotUpdate.Play
                 attrItems[index].SetData(dic1.ElementAt(i - dic.Count).Key, dic1.ElementAt(i - dic.Count).Value);
                 index++;
             }
+
+            for (int i = index; i < attrItems.Count; i++)
+            {
+                attrItems[i].SetActive(false);
+            }
         }
 
 
