@@ -19,6 +19,17 @@ namespace Rpg.Tests
             view.Transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
+        /// <summary>The mail window, from the main menu's mailbox button.</summary>
+        private static MailWindow OpenMailWindow()
+        {
+            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
+            Click(menu, "MenuBtn");
+            Click(menu, "Container/Mailbox_Btn");
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
+            return windows.Get<MailWindow>();
+        }
+
         /// <summary>The child at the path that the window itself made (Find on a placeholder would grow it).</summary>
         private static Transform Made(Transform root, string path)
         {
@@ -90,12 +101,7 @@ namespace Rpg.Tests
             mails.Mail.Add(new MailProto { Id = 2, Type = 1, Prize = new PrizeProto() });
             server.Send(RpgStart.Account, 14, 2, mails, 1, true);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
-            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
-            Click(menu, "MenuBtn");
-            Click(menu, "Container/Mailbox_Btn");
-            var windows = Singleton<WindowManager>.Ins;
-            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
-            MailWindow window = windows.Get<MailWindow>();
+            MailWindow window = OpenMailWindow();
             // The list draws a cell a mail, with its title (mail 1's row), its empty background hidden and the get-all bar shown.
             var cells = window.Transform.Find("MainArea/MailBoxContainer/MailBox_Grp").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(new[] { 1, 2 }, cells.Select(c => ((HotUpdate.Play.MailInfo)c.Data).id));
@@ -126,12 +132,7 @@ namespace Rpg.Tests
             RpgServer server = RpgStart.LoggedIn();
             server.Send(RpgStart.Account, 14, 2, new MailsProto(), 1, true);
             Assert.True(RpgStart.RunUntil(() => !ManagedSingleton<MailData>.Ins.IsOpenOneKey()));
-            var menu = Singleton<ViewManager>.Ins.Get<MainMenu>();
-            Click(menu, "MenuBtn");
-            Click(menu, "Container/Mailbox_Btn");
-            var windows = Singleton<WindowManager>.Ins;
-            Assert.True(RpgStart.RunUntil(() => windows.Get<MailWindow>()?.State == ViewState.Showed));
-            MailWindow window = windows.Get<MailWindow>();
+            MailWindow window = OpenMailWindow();
             Transform background = window.Transform.Find("MainArea/MailBoxContainer/MailBackGround_Iam");
             Assert.True(background.gameObject.activeSelf);
             server.Send(RpgStart.Account, 14, 1, new MailProto { Id = 7, Type = 1, Prize = new PrizeProto() });

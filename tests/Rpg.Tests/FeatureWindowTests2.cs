@@ -364,11 +364,7 @@ namespace Rpg.Tests
         public void ThePetTabOfTheGrowthWindowShowsThePetsAndUpgradesOne()
         {
             RpgServer server = Started();
-            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 5));
-            Press("成长");
-            GrowUpMainWindow window = Window<GrowUpMainWindow>();
-            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            GrowUpMainWindow window = OpenPetTab(server);
             Transform cell = View<PetView>().Transform.Find("Platform/PetActorGroup").GetChild(0);
             Assert.Equal("青龙", cell.Find("InfoGroup/NameBg/Name_Txt").GetComponent<Text>().text);
             Assert.Equal("5", cell.Find("InfoGroup/LvGrp/Lv_Txt").GetComponent<Text>().text);
@@ -399,11 +395,7 @@ namespace Rpg.Tests
         public void APetsInfoOpenedWhileAnotherPetsAttackCountsUpShowsItsOwn()
         {
             RpgServer server = Started();
-            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 5));
-            Press("成长");
-            GrowUpMainWindow window = Window<GrowUpMainWindow>();
-            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            GrowUpMainWindow window = OpenPetTab(server);
             var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
             pets.First(p => p.name == "PetItem1").GetComponent<Button>().onClick.Invoke();
             PetInfoWindow info = View<PetInfoWindow>();
@@ -419,6 +411,17 @@ namespace Rpg.Tests
             Assert.Equal("攻击<color=#ff8e32>100.00</color>", attack.text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>The server's pets (19/0: pet 1 at level 5 in team 0's first cell), then the growth window on its pet tab.</summary>
+        static GrowUpMainWindow OpenPetTab(RpgServer server)
+        {
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_GET_ALL_OK, 1, 5, 1, 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 5));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
+            return window;
         }
 
         /// <summary>
