@@ -102,7 +102,7 @@ namespace HotUpdate.Play {
 		void OnClickAddBtn() {
 			// Stops at the remaining limit (limit 0 means unlimited) or at the count affordable
 			// from bag stock; with 120 held at 50 each, the cap is 120 / 50 = 2.
-			if(commodityInfo.limit!=0 && commodityInfo.limit <= buyCount + HasBuyCount || buyCount >= (costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum()) {
+			if(commodityInfo.limit!=0 && commodityInfo.limit <= buyCount + HasBuyCount || buyCount >= GetCostHaveNum() / (int)costItemData.GetNum()) {
 				TipsUtils.OpenLangTips("当前已是最大兑换数量");
 				return;
 			}
@@ -124,7 +124,7 @@ namespace HotUpdate.Play {
 			if(commodityInfo.limit != 0) {
 				ConformNum = commodityInfo.limit;
 				// Integer division gives whole affordable units, e.g. 99 held at 25 each gives 3.
-				bagNum = (int)((costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum());
+				bagNum = (int)(GetCostHaveNum() / (int)costItemData.GetNum());
 				if(buyCount + HasBuyCount == ConformNum || buyCount == bagNum) {
 					TipsUtils.OpenLangTips("当前已是最大兑换数量");
 					return;
@@ -134,7 +134,7 @@ namespace HotUpdate.Play {
 			    buyCount = (commodityInfo.limit - HasBuyCount) > bagNum ? bagNum : commodityInfo.limit - HasBuyCount; 
 			} else {
 				// Without a limit, the maximum is just the affordable count.
-				ConformNum = (int)((costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum());
+				ConformNum = (int)(GetCostHaveNum() / (int)costItemData.GetNum());
                 if (buyCount == ConformNum)
                 {
 					TipsUtils.OpenLangTips("当前已是最大兑换数量");
@@ -149,12 +149,16 @@ namespace HotUpdate.Play {
 			Refresh();
 		}
 
+		// The cost item held: a currency's value, or else its count in the bag.
+		long GetCostHaveNum() {
+			return costItemData.IsCurrency ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id);
+		}
+
 		void OnClickBuy() {
 			// Total cost of the chosen quantity, checked again here because the holdings may have
 			// changed while the popup was open.
 			long haveCost		= costItemData.GetNum() *  buyCount;
-			long costHaveNum	= costItemData.IsCurrency ?  
-				ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong() : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id);
+			long costHaveNum	= GetCostHaveNum();
 			if(haveCost > costHaveNum) {
 				TipsUtils.OpenCommonItemLackTips(costItemData.Id, Lang.Ins.Get("{0}不足，无法兑换"));
 				return;

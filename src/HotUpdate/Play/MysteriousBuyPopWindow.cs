@@ -131,9 +131,7 @@ namespace HotUpdate.Play
 
             // Without a limit the cap is funds divided by unit cost, e.g. 1000 held at cost 300
             // allows 3. A unit cost of 0 divides by zero.
-            if (commodityInfo.config.limitCount == 0 && buyCount >= (int)(costItemData.IsCurrency
-                ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
-                : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum())
+            if (commodityInfo.config.limitCount == 0 && buyCount >= (int)GetCostHaveNum() / (int)costItemData.GetNum())
             {
                 TipsUtils.OpenLangTips("当前已是最大购买数量");
                 return;
@@ -175,9 +173,7 @@ namespace HotUpdate.Play
             {
                 // Funds-based maximum, using the same integer division as the add button; it can
                 // be 0 when the player cannot afford one.
-                max = (int)(costItemData.IsCurrency
-                    ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
-                    : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id)) / (int)costItemData.GetNum();
+                max = (int)GetCostHaveNum() / (int)costItemData.GetNum();
                 if (buyCount == max)
                 {
                     TipsUtils.OpenLangTips("当前已是最大购买数量");
@@ -190,13 +186,21 @@ namespace HotUpdate.Play
             Refresh();
         }
 
+        /// <summary>
+        /// The cost item held: a currency's value, or else its count in the bag.
+        /// </summary>
+        private long GetCostHaveNum()
+        {
+            return costItemData.IsCurrency
+                ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
+                : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id);
+        }
+
         private void OnClickBuy()
         {
             var shopTokyo = costItemData.GetNum() * buyCount;
             // Currency and bag item counts come from different stores, matching Refresh.
-            var currTokyo = costItemData.IsCurrency
-                ? ManagedSingleton<BagData>.Ins.GetValues(costItemData.Id).ToLong()
-                : ManagedSingleton<BagData>.Ins.GetBagItemCount(costItemData.Id);
+            var currTokyo = GetCostHaveNum();
             if (shopTokyo > currTokyo)
             {
                 TipsUtils.OpenCommonItemLackTips(costItemData.Id, Lang.Ins.Get("{0}不足，无法购买"));
