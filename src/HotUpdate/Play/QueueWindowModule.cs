@@ -185,15 +185,15 @@ namespace HotUpdate.Play
         #region Private method
 
         /// <summary>
-        /// Moves the first ignore entry to index 0 and returns it; returns null when no entry is
-        /// flagged ignore.
+        /// Moves the first ignore entry that is not already opening to index 0 and returns it;
+        /// returns null when there is no such entry.
         /// </summary>
         private WindowQueueData FindIgnoreNode()
         {
             for (int i = 0; i < windowQueueList.Count; i++)
             {
                 var data = windowQueueList[i];
-                if (data.ignore)
+                if (data.ignore && !data.opening)
                 {
                     windowQueueList.RemoveAt(i);
                     windowQueueList.Insert(0,data);
