@@ -64,6 +64,7 @@ namespace HotUpdate.Play
                 component.rankNum.transform.GetComponent<TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(UIConfigure.GetRankingOutLineColor(info.id + 1)));
                 
                 //玩家头像
+                GameObjectUtil.SetActive(component.headPhoto, true);
                 win.LoadTex2d(UIConfigure.GetHeadIcon(info.proto.HeadID), component.headPhoto);
                 UIConfigure.SetHeadFrameIcon(info.proto.FrameID, win, component.kuang);
                 //vip

@@ -132,6 +132,7 @@ namespace HotUpdate.Play
                 component.name_Txt.text = heroTitle + info.Name;
                 component.rankNum.text = string.Format("<color={0}>{1}</color>", UIConfigure.GetRankingColor(info.Rank), info.Rank);
                 component.rankNum.transform.GetComponent<TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(UIConfigure.GetRankingOutLineColor(info.Rank)));
+                GameObjectUtil.SetActive(component.headPhoto, true);
                 win.LoadTex2d(UIConfigure.GetHeadIcon(info.HeadId), component.headPhoto);
                 UIConfigure.SetHeadFrameIcon(info.FrameId, win, component.kuang);
                 // The icon is shown for any level from 0 up. The icon and the level text are still
@@ -187,6 +188,7 @@ namespace HotUpdate.Play
             }
             else
             {
+                info = null;
                 GameObjectUtil.SetActive(component.headPhoto, false);
                 GameObjectUtil.SetActive(component.dungeonItem, false);
                 GameObjectUtil.SetActive(component.roleItem, false);
@@ -217,6 +219,10 @@ namespace HotUpdate.Play
             // Subscribes once for the next RoleBaseInfo event before sending the request, so the
             // reply opens the popup. The order matters: if the watch came after the request, a
             // fast reply could be missed.
+            if (info == null)
+            {
+                return;
+            }
             Singleton<EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow, 1);
             BaseRequester<MiscRequester>.Ins.GetOtherBriefInfo(info.HeroId);
         }

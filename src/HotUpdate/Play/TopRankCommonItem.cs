@@ -140,6 +140,7 @@ namespace HotUpdate.Play
                 }
 
                 component.rankNum.transform.GetComponent<TextOutline>().ModifyOutlineColor(ColorUtil.HexToColor(UIConfigure.GetRankingOutLineColor(info.idx)));
+                GameObjectUtil.SetActive(component.headPhoto, true);
                 win.LoadTex2d(UIConfigure.GetHeadIcon(this.info.HeadId),component.headPhoto);
                 UIConfigure.SetHeadFrameIcon(this.info.FrameId,win,component.kuang);
                 // Only the icon's visibility depends on VipLv being at least 0. The icon load and
@@ -227,6 +228,7 @@ namespace HotUpdate.Play
 
                 return;
             }
+            this.info = null;
             GameObjectUtil.SetActive(component.propCount, false);
             GameObjectUtil.SetActive(component.otherCount, false);
             GameObjectUtil.SetActive(component.headPhoto, false);
