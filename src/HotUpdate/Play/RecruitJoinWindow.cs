@@ -29,6 +29,7 @@ namespace HotUpdate.Play
         protected override void OnInited()
         {
             base.OnInited();
+            transform = RectTransform;
             Component = new RecruitJoinComponent(transform);
             // Four slots, matching the fixed capacity of 4 used in the title's member count; the
             // prefab must contain item0 to item3.
@@ -68,6 +69,7 @@ namespace HotUpdate.Play
             isWuxingCostEnough = true;
 
             // FreshList reads teamMsg and zhaomu, so both must be set before the view is shown.
+            teamMsg = data as TeamClientProto;
             FreshList(teamMsg);
         }
 
@@ -143,7 +145,7 @@ namespace HotUpdate.Play
             Component.title.text = "";
             // Only a MapDB gets a title; any other MapBaseDB, or a missing row, leaves the title
             // empty.
-            var db = DB.Get<MapBaseDB>(teamClientProto.SceneCfgID);
+            var db = DB.Get<MapBaseDB>(teamClientProto.SceneCfgID) as MapDB;
             if (db != null)
             {
                 MapDB tmpDB = db as MapDB;
