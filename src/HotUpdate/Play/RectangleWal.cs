@@ -30,6 +30,25 @@ namespace HotUpdate.Play
 
         public void Release()
         {
+            if (wallObjects != null)
+            {
+                foreach (var wallObject in wallObjects)
+                {
+                    if (wallObject != null)
+                    {
+                        Object.Destroy(wallObject);
+                    }
+                }
+                wallObjects = null;
+            }
+            if (wallSers != null)
+            {
+                foreach (var wallSer in wallSers)
+                {
+                    AssetModule.Ins.Release(wallSer);
+                }
+                wallSers = null;
+            }
         }
 
         public bool IsInside(Vector2 point)
@@ -77,7 +96,7 @@ namespace HotUpdate.Play
             int ret = AssetModule.Ins.LoadAsync<GameObject>(Path,
                 delegate (int id, GameObject asset)
                 {
-                    if (asset != null)
+                    if (asset != null && wallObjects != null)
                     {
                         GameObject target = Object.Instantiate(asset,
                             Container.EffectRoot) as GameObject;
