@@ -105,10 +105,11 @@ namespace HotUpdate.Play
 		private void OnUpdate()
 		{
 			// While movement is shielded, any drag is cut short each frame; the mobile or PC step
-			// still runs afterwards.
+			// is skipped.
 			if (Escrower.Ins.ShieldMove)
 			{
 				DoEnd();
+				return;
 			}
 
 			if (isMobile) OnMobile();
