@@ -114,6 +114,7 @@ namespace HotUpdate.Play
             if (unit != null)
             {
                 unit.LoadHeroModel(asset);
+                unit.Body.SetActive(true);
                 rocker.ValidateAngle();
                 return;
             }
