@@ -221,7 +221,7 @@ namespace HotUpdate.Play {
             RoleActorInfo[] roleActorInfos = info?.GetAllActorInfo();
 
             for (int i = 0; i < actorItems.Length; i++) {
-                if (roleActorInfos == null || roleActorInfos[i] == null) {
+                if (roleActorInfos == null || i >= roleActorInfos.Length || roleActorInfos[i] == null) {
                     actorItems[i].Refresh(null);
                 } else {
                     actorItems[i].Refresh(roleActorInfos[i]);
@@ -239,7 +239,7 @@ namespace HotUpdate.Play {
         private void RefreshAssist(RoleSummaryInfo info) {
             RoleAssistInfo[] assistItemInfos = info?.GetAllAssistInfo();
             for (int i = 0; i < assistItems.Length; i++) {
-                if (assistItemInfos == null || assistItemInfos[i] == null) {
+                if (assistItemInfos == null || i >= assistItemInfos.Length || assistItemInfos[i] == null) {
                     assistItems[i].Refresh(null);
                 } else {
                     assistItems[i].Refresh(assistItemInfos[i]);
