@@ -13,12 +13,13 @@ namespace HotUpdate.Play
         private Dictionary<int,PrivilegeDB> privilegeDBList = null;
 
         /// <summary>
-        /// Only the table dictionary is cleared; InfoDict keeps its entries, so another Initialize
-        /// hits Add on existing keys.
+        /// Clears InfoDict and lets go of the table (the loaded table's own dictionary, which stays
+        /// whole), so another Initialize starts from empty.
         /// </summary>
         public override void Clean()
         {
-            privilegeDBList.Clear();
+            InfoDict.Clear();
+            privilegeDBList = null;
         }
 
         public override void Initialize()
