@@ -95,6 +95,7 @@ namespace HotUpdate.Play
             // state instead of resetting it.
             if (titleData.Count <= 0)
             {
+                tempSort.Clear();
                 Dictionary<int, TitleDB> configs = DB.GetAll<TitleDB>();
                 foreach (var kv in configs)
                 {
