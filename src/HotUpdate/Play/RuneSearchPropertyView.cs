@@ -43,13 +43,13 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(component.mask, true);
         }
         /// <summary>
-        /// data must be a boxed int, since the cast throws on null; the value read from it is never
+        /// data may be a boxed int or null; the value read from it is never
         /// used.
         /// </summary>
         public override void SwitchView(int systemId, object data = null)
         {
             base.SwitchView(systemId, data);
-            int system = (int)data;
+            int system = data is int ? (int)data : 0;
             Dictionary<int, BigInt> dict = new Dictionary<int, BigInt>();
             List<string> listStr = new List<string>();
             foreach (var item in ManagedSingleton<RuneModule>.Ins.Data.GetRuneAll().Values)
