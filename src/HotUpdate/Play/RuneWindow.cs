@@ -98,7 +98,7 @@ namespace HotUpdate.Play
         protected override void OnHide()
         {
             base.OnHide();
-            Timer.Clear(TimeUseRefaresh);
+            Timer.Clear(RefreshQualityUpgrade);
             this.runeGroup.Clear(true);
             hintEffect?.Release();
             hintEffect = null;
@@ -177,7 +177,7 @@ namespace HotUpdate.Play
                         GameObjectUtil.SetActive(component.advancBtn.gameObject, true);
                         GameObjectUtil.SetActive(component.progressBar.gameObject, false);
                         // PlayHintEffect is called on every Refresh that reaches this branch, and
-                        // it assigns hintEffect without releasing the previous effect.
+                        // it creates hintEffect only when none is playing.
                         PlayHintEffect();
                     }
                     else
@@ -226,7 +226,10 @@ namespace HotUpdate.Play
         /// </summary>
         private void PlayHintEffect()
         {
-            hintEffect = EffectUtils.PlayEffecting(2100021, component.advancBtn.transform, Vector3.zero);
+            if (hintEffect == null)
+            {
+                hintEffect = EffectUtils.PlayEffecting(2100021, component.advancBtn.transform, Vector3.zero);
+            }
         }
         
         /// <summary>
@@ -396,21 +399,27 @@ namespace HotUpdate.Play
         private void TimeUseRefaresh()
         {
             // A zero-delay timer defers the refresh out of the effect's callback. OnHide clears
-            // this timer so it cannot fire after the window is hidden.
+            // this timer so it cannot fire after the window is hidden, and an effect that ends
+            // after the hide starts none: the next OnShow refreshes to the current tier.
+            if (State != UI.ViewState.Showing && State != UI.ViewState.Showed)
+            {
+                return;
+            }
             Timer.Once(0, RefreshQualityUpgrade);
         }
         
         /// <summary>
-        /// The view jumps to the new current tier. The hint effect is released after Refresh, so
-        /// hintEffect must be non-null here.
+        /// The view jumps to the new current tier. The hint effect is released before Refresh, which
+        /// recreates it if the new tier can be advanced.
         /// </summary>
         private void RefreshQualityUpgrade()
         {
             curLayer = ManagedSingleton<RuneModule>.Ins.Data.Layer;
+            hintEffect?.Release();
+            hintEffect = null;
             Refresh();
             LoadRuneGroup();
             OverTurnCell();
-            hintEffect.Release();
         }
 
         private void OverTurnCell()
