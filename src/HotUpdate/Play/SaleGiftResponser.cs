@@ -25,7 +25,7 @@ namespace HotUpdate.Play
         /// <summary>
         /// Reads one package per loop until the buffer is empty. Existing cache entries are reused
         /// by index, so entry i is overwritten by package i and new entries are appended. Entries
-        /// beyond the received count are kept.
+        /// beyond the received count are removed.
         /// </summary>
         private void OnSaleDataGetAll(ByteBuf buf)
         {
@@ -99,6 +99,11 @@ namespace HotUpdate.Play
 
                 obj.GetDataType();
                 i++;
+            }
+
+            while (ManagedSingleton<EntrancePackageData>.Ins.Data.Count > i)
+            {
+                ManagedSingleton<EntrancePackageData>.Ins.Data.RemoveAt(ManagedSingleton<EntrancePackageData>.Ins.Data.Count - 1);
             }
 
             // Listeners are notified before the sale module initializes from the refreshed cache.
