@@ -288,10 +288,8 @@ namespace HotUpdate.Play
         {
             long id = HDManager.GetHDID(120, info.db.sceneId);
             Singleton<HDManager>.Ins.ReleaseHD(id, component.hd_ima.gameObject);
-            // Throws if this chapter never showed the player marker, because headTweener is only
-            // created for the current map's chapter. Destroy is the only place that null-checks
-            // it.
-            headTweener.Pause();
+            // headTweener is only created for the current map's chapter, so it may be null here.
+            headTweener?.Pause();
         }
 
         public void Destroy()
@@ -423,10 +421,9 @@ namespace HotUpdate.Play
                     continue;
                 }
                 int index = i - 1;
-                // The pool only grows. When a skipped id leaves index past Count, the check still
-                // adds just one object, so this relies on slots being reached in order with at
-                // most one new object per step.
-                if (dropItems.Count < index + 1)
+                // The pool only grows. When a skipped id leaves index past Count, objects are
+                // added until the slot at index exists.
+                while (dropItems.Count < index + 1)
                 {
                     GameObject obj = GameObject.Instantiate(dropItemObj, component.content.transform);
                     dropItems.Add(obj);
