@@ -180,7 +180,7 @@ namespace HotUpdate.Play
 
             // For type 6 (kill monsters), the local counter is seeded with the server's progress
             // so later kills continue from there.
-            if (this.TaskInfo.Db.type == 6)
+            if (this.TaskInfo.Db != null && this.TaskInfo.Db.type == 6)
             {
                 this.killMonsterCount = taskCount;
             }
@@ -196,7 +196,7 @@ namespace HotUpdate.Play
         {
             // Only type 6 tasks count kills. A targetID of 0 means any monster in the scene
             // counts.
-            if (this.TaskInfo != null && this.TaskInfo.Db.type == 6) //击杀怪物
+            if (this.TaskInfo != null && this.TaskInfo.Db != null && this.TaskInfo.Db.type == 6) //击杀怪物
             {
                 if (this.TaskInfo.Db.targetID == target || this.TaskInfo.Db.targetID == 0) //0代表不限制怪物，当前场景击杀怪物即可
                 {
