@@ -105,7 +105,7 @@ namespace HotUpdate.Play
         private void LoadDropItem()
         {
             // Blank monsterDrop entries are filtered out so they do not become empty cells.
-            List<string> npcs = DB.Get<SavageLandDropDB>(chapterInfo.posts[curSubId].db.id).monsterDrop.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            List<string> npcs = (DB.Get<SavageLandDropDB>(chapterInfo.posts[curSubId].db.id).monsterDrop ?? Enumerable.Empty<string>()).Where(x => !string.IsNullOrEmpty(x)).ToList();
             monsterGroup.SetDataList(npcs);
         }
 
