@@ -831,9 +831,10 @@ namespace HotUpdate.Play
             }
             List<PortalDB> end = all[db.toSceneID];
             bool useOriginalPath = true;//使用原来的路径工具
+            int prefixCount = path.Count;
             for (int i = 0, len = end.Count; i < len; i++)
             {
-                if (CheckInPath(path, end[i]))
+                if (CheckInPath(path.GetRange(0, prefixCount), end[i]))
                 {
                     continue;
                 }
@@ -845,7 +846,7 @@ namespace HotUpdate.Play
                 else
                 {
                     List<PortalDB> newPath = new List<PortalDB>();
-                    for (int j = 0, len2 = path.Count; j < len2; j++)
+                    for (int j = 0, len2 = prefixCount; j < len2; j++)
                     {
                         newPath.Add(path[j]);
                     }
