@@ -72,6 +72,29 @@ namespace Rpg.Tests
             Assert.Equal((hero.X, hero.Y), (self.x, self.y));
         }
 
+        /// <summary>
+        /// In the hero's map, two other heroes entering its view in one message (4/2): the first wears
+        /// title 5 with its own text, the second none. Both are made, each with its own hero id, the
+        /// first with its title's text; their leaving (4/3) takes them out again.
+        /// </summary>
+        [Fact]
+        public void TwoHeroesEnteringTheViewTogetherAreMadeWithTheirOwnIdsAndTitle()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            object[] Other(int id, int title) => new object[] { 0, id, self.PlatformId, self.ServerId, "hero" + id, RpgServer.FirstActor, 1,
+                false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, title }
+                .Concat(title > 0 ? new object[] { true, "称号" } : new object[0]).Concat(new object[] { 0L, false }).ToArray();
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, Other(9001, 5).Concat(Other(9002, 0)).ToArray());
+            HeroData Made(int id) => Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(id, self.PlatformId, self.ServerId)) as HeroData;
+            Assert.True(RpgStart.RunUntil(() => Made(9002) != null));
+            Assert.Equal(("hero9001", 9001, 5, "称号"), (Made(9001).Name, Made(9001).HeroId.Id, Made(9001).title, Made(9001).titleText));
+            Assert.Equal(("hero9002", 9002), (Made(9002).Name, Made(9002).HeroId.Id));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW, 0, 9001, self.PlatformId, self.ServerId, 0, 9002, self.PlatformId, self.ServerId);
+            Assert.True(RpgStart.RunUntil(() => Made(9001) == null && Made(9002) == null));
+        }
+
         /// <summary>The hero's map is open and the hero stands in it.</summary>
         private static bool InMap(RpgServer.Hero hero)
         {

@@ -254,8 +254,9 @@ namespace HotUpdate.Play
                 heroData.Name = SocketByteUtil.ReadString(buf);
                 heroData.actorId = SocketByteUtil.ReadInt32(buf);
                 heroData.level = SocketByteUtil.ReadInt32(buf);
-                // heroId is a shared field on this responser and is copied into the new hero; it
-                // is not filled from this packet.
+                // heroId is a shared field on this responser; it is set from the object guid and
+                // copied into the new hero.
+                heroId.Initialize(Singleton<SceneObject>.Ins.Guid);
                 heroId.CopyTo(heroData.HeroId);
 
                 // The flag marks a longer position block: three leading ints and a trailing long
@@ -308,6 +309,13 @@ namespace HotUpdate.Play
                 }
 
                 heroData.title = SocketByteUtil.ReadInt32(buf);
+                if (heroData.title > 0)
+                {
+                    if (SocketByteUtil.ReadBool(buf)) //是否有玩家设置的称号
+                    {
+                        heroData.titleText = SocketByteUtil.ReadString(buf);
+                    }
+                }
                 long bossGuid = SocketByteUtil.ReadInt64(buf);
                 if (bossGuid > 0)
                 {
@@ -449,9 +457,9 @@ namespace HotUpdate.Play
                     SocketByteUtil.ReadString(buf);
                 }
 
-                // This skip path reads an extra flag and string when the title is above zero,
-                // while the create branch reads only the title; the two branches must stay in step
-                // with the server layout for their own case.
+                // This skip path reads an extra flag and string when the title is above zero, as
+                // the create branch does; the two branches must stay in step with the server
+                // layout.
                 if (SocketByteUtil.ReadInt32(buf) > 0) //称号
                 {
                     if (SocketByteUtil.ReadBool(buf))//是否有玩家设置的称号
@@ -1242,7 +1250,7 @@ namespace HotUpdate.Play
                 {
                     LeaderUtils.StopMove();
                 }
-                else if (unitData.Unit.State.HasEffective(StateTypes.Move))
+                else if (unitData.Unit != null && unitData.Unit.State.HasEffective(StateTypes.Move))
                 {
                     unitData.Unit.Behavior.Execute(Singleton<BehaviorFactory>.Ins.TakeData<IdleData>());
                 }
