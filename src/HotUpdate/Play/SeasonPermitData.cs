@@ -159,22 +159,22 @@ namespace HotUpdate.Play {
 
 		/// <summary>
 		/// Level 0 must be set first, because any other level reads entry level-1 and throws if it
-		/// is missing. Only a nonzero exp is added to the previous TotalExp; when exp is 0, the
-		/// previous level's Exp is used. For example, if level 1 has TotalExp 100 and Exp 50,
-		/// setting level 2 with exp 0 gives 150.
+		/// is missing. The previous level's Exp is added to the previous TotalExp, whatever exp
+		/// is passed. For example, if level 1 has TotalExp 100 and Exp 50,
+		/// setting level 2 gives 150.
 		/// </summary>
 		public void SetLevelInfo(int level, int exp, bool isBigAward, Proto.PrizeProto freePrize, Proto.PrizeProto payPrize)
 		{
 			if (dicLevelInfo.ContainsKey(level))
 			{
-				dicLevelInfo[level].TotalExp = level == 0 ? 0 : dicLevelInfo[level - 1].TotalExp + (exp == 0 ? dicLevelInfo[level - 1].Exp : exp);
+				dicLevelInfo[level].TotalExp = level == 0 ? 0 : dicLevelInfo[level - 1].TotalExp + dicLevelInfo[level - 1].Exp;
 				dicLevelInfo[level].Exp = exp;
 				dicLevelInfo[level].IsBigAward = isBigAward;
 				dicLevelInfo[level].FreePrize = freePrize;
 				dicLevelInfo[level].PayPrize = payPrize;
 			}
 			else
-				dicLevelInfo.Add(level, new SeasonPermitLevelInfo { Level = level, TotalExp = level == 0 ? 0 : dicLevelInfo[level - 1].TotalExp + (exp == 0 ? dicLevelInfo[level - 1].Exp : exp), Exp = exp, IsBigAward = isBigAward, FreePrize = freePrize, PayPrize = payPrize });
+				dicLevelInfo.Add(level, new SeasonPermitLevelInfo { Level = level, TotalExp = level == 0 ? 0 : dicLevelInfo[level - 1].TotalExp + dicLevelInfo[level - 1].Exp, Exp = exp, IsBigAward = isBigAward, FreePrize = freePrize, PayPrize = payPrize });
 
 		}
 
