@@ -43,11 +43,11 @@ namespace HotUpdate.Play
             var rotation = Quaternion.Euler(0, z, 0);
             // x runs from 0 to 1 and y = x - x², a parabola peaking at 0.25 when x is 0.5 and back
             // to 0 at x = 1. The rotation turns this arc about the vertical axis.
-            sequence.Append(DOTween.To(() => 0, (x) =>
+            sequence.Append(DOTween.To(() => 0f, (x) =>
             {
                 var localPos = new Vector3(x , -x * x + x);
                 go.transform.position = startPos + rotation * localPos;
-            }, 1, time));
+            }, 1f, time));
             // Held for 0.1 seconds after the 0.3 second hop before completion returns it.
             sequence.AppendInterval(duration);
             sequence.onComplete = () =>
