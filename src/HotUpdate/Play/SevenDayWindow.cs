@@ -230,9 +230,13 @@ namespace HotUpdate.Play
                 Transform scoreRewardNode = component.rewardGroup.transform.GetChild(day);
                 //商品icon
                 S3Button s3Btn = scoreRewardNode.Find("Bg_Btn").GetComponent<S3Button>();
-                // The handlers are attached once; on later shows the first bound button makes the
-                // whole method return, so icons, counts and states below are not refreshed again.
-                if (s3Btn.OnClickEvent != null) return;
+                // The handlers are attached once; on later shows a bound button only has its
+                // state refreshed, so icons and counts below are not loaded again.
+                if (s3Btn.OnClickEvent != null)
+                {
+                    RefreshScoreRewardStatus(day);
+                    continue;
+                }
                 // The lambda captures the variable id, not its value, so the id written by
                 // GetScorePrizeIdAndCount on the next line is the one used at click time.
                 s3Btn.OnClickEvent = () => OnClickGetScoreReward(day, id);
