@@ -91,6 +91,8 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(component.advertIma, false);
             GameObjectUtil.SetActive(component.cost, false);
             GameObjectUtil.SetActive(component.hD.gameObject, false);
+            GameObjectUtil.SetActive(component.priceTxt, true);
+            component.itemIcon.Gray(false);
 
             win.LoadTex2dAndSetNative(UIAssetDefine.AtLoadShop + payDb.showIcon, component.itemIcon);
             win.LoadTex2d(UIAssetDefine.AtLoadShop + payDb.background, component.bg);
@@ -100,6 +102,7 @@ namespace HotUpdate.Play
             if (!GlobalModule.chargeRmd.Contains(payDb.rechargeAmount) && payDb.firstChargeFreeGold>0)
             {
                 GameObjectUtil.SetActive(component.discounts, true);
+                GameObjectUtil.SetActive(component.addCurrency, true);
                 component.addValue.text = string.Format("+{0}", payDb.firstChargeFreeGold);
                 component.discountsTxt.text = Singleton<Lang>.Ins.DBGet(payDb.discount);
                 win.LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(1).icon, component.addCurrencyIcon);
@@ -110,6 +113,7 @@ namespace HotUpdate.Play
             else if (payDb.freeGold > 0)
             {
                 GameObjectUtil.SetActive(component.discounts, true);
+                GameObjectUtil.SetActive(component.addCurrency, true);
                 component.addValue.text = string.Format("+{0}", payDb.freeGold);
                 component.discountsTxt.text = Singleton<Lang>.Ins.Get("赠送");
                 win.LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(1).icon, component.addCurrencyIcon);
