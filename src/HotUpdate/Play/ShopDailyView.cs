@@ -44,8 +44,7 @@ namespace HotUpdate.Play
             component = new ShopDailyComponent(Transform);
             loopList = component.scrollView.GetComponent<SuperScrollView.LoopListView2>();
             loopList.InitListView(0, OnGetItemByIndex);
-            // Lists are split once at init; later shop changes only refresh the shown rows and do
-            // not re-split them.
+            // Lists are split at init and split again when the shop config updates.
             shop = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Daily);
             dailyDayInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 1).ToList();
             dailyMonthInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 2).ToList();
@@ -108,7 +107,14 @@ namespace HotUpdate.Play
 
         private void RefreshShop()
         {
-            loopList.RefreshAllShownItem();
+            shop = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Daily);
+            dailyDayInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 1).ToList();
+            dailyMonthInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 2).ToList();
+            var count = dailyDayInfo.Count + dailyMonthInfo.Count + 4;
+            if (loopList.ItemTotalCount != count)
+                loopList.SetListItemCount(count, false);
+            else
+                loopList.RefreshAllShownItem();
         }
 
 
