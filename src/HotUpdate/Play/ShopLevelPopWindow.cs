@@ -98,9 +98,13 @@ namespace HotUpdate.Play
             else
             {
                 RefreshlimitTimeList();
-                // Unlike the diamond window, any count other than two or more goes to
-                // commodityInfos[0], so an empty list throws here.
-                if (commodityInfos.Count > 1)
+                // Unlike the diamond window, a single offer goes to commodityInfos[0];
+                // an empty list closes the window.
+                if (commodityInfos.Count == 0)
+                {
+                    Close();
+                }
+                else if (commodityInfos.Count > 1)
                 {
                     Bootstraps.Ins.StartCoroutine(LoadLimitItems());
                     GameObjectUtil.SetActive(component.botContianer, true);
