@@ -140,8 +140,8 @@ namespace HotUpdate.Play
                 }
             }
 
-            // The privilege tile uses pool slot 0, and the currency loop below also starts at slot
-            // 0, so when both exist the first currency overwrites the privilege tile.
+            // The privilege tile uses pool slot 0, so the currency loop below starts after it
+            // when a privilege is shown.
             if (info.config.proto.PrivilegeType != 0)
             {
                 if (currencyItems.Count < 1)
@@ -157,16 +157,18 @@ namespace HotUpdate.Play
             }
 
             int len = info.config.proto.Prize.Type.Count;
+            int slotOffset = info.config.proto.PrivilegeType != 0 ? 1 : 0;
             for (int n = 0; n < len; n++)
             {
-                if (currencyItems.Count < n + 1)
+                int slot = n + slotOffset;
+                if (currencyItems.Count < slot + 1)
                 {
                     GameObject go = GameObject.Instantiate(currencyItemObj, component.packGroup.transform);
                     currencyItems.Add(new ShopPackCurrencyItem(view, go.transform));
                 }
-                currencyItems[n].SetActive(true);
-                currencyItems[n].SetAsLastSibling();
-                currencyItems[n].SetData(info.config.proto.Prize.Type[n], info.config.proto.Prize.Value[n], 0);
+                currencyItems[slot].SetActive(true);
+                currencyItems[slot].SetAsLastSibling();
+                currencyItems[slot].SetData(info.config.proto.Prize.Type[n], info.config.proto.Prize.Value[n], 0);
                 LoadAddIma(addIdx++);
             }
 
