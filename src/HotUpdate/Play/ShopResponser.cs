@@ -98,9 +98,8 @@ namespace HotUpdate.Play
             // listeners can subscribe to either.
             EventModule.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ShopCommodityBuyEventKey, commodityId));
             var prize = CommonUtil.GetPrizeItemData(commodityInfo.config.proto.Prize);
-            // The selected choice item is added to the shown reward only when its id equals the
-            // reported costType.
-            if (commodityInfo.chooseItem != null && commodityInfo.chooseItem.Id == costType)
+            // The selected choice item, if any, is added to the shown reward.
+            if (commodityInfo.chooseItem != null)
             {
                 prize.Add(commodityInfo.chooseItem);
             }
