@@ -284,8 +284,30 @@ namespace HotUpdate.Play
                 item.freeTxt.text = string.Format("{0} {1}/{2}", Lang.Ins.Get("免费"), count, curCommodity.config.proto.FreeCount);
                 item.btn.OnClickEvent = () =>
                 {
-                    BaseRequester<ShopRequester>.Ins.ShopBuy(curCommodity.config.proto.Id, 1, curCommodity.config.costTypes[0][0]);
+                    if (stepCommodityInfo.stepIdx > buyCount)
+                    {
+                        TipsUtils.OpenLangTips("请先购买前置礼包");
+                        return;
+                    }
+
+                    if (curCommodity.config.chooseItems != null && curCommodity.config.chooseItems.Count > 1 && curCommodity.chooseItem == null)
+                    {
+                        TipsUtils.OpenLangTips("请先在自选礼包中选择一个道具");
+                        return;
+                    }
+
+                    int itemId = 0;
+                    if (curCommodity.config.chooseItems != null)
+                    {
+                        itemId = curCommodity.config.chooseItems.Count > 1 ? curCommodity.chooseItem.Id : curCommodity.config.chooseItems[0].Id;
+                    }
+
+                    BaseRequester<ShopRequester>.Ins.ShopBuy(curCommodity.config.proto.Id, 1, curCommodity.config.costTypes[0][0], itemId);
                 };
+                if (buyStep < stepCommodityInfo.stepIdx)
+                {
+                    item.btn.SetGray();
+                }
             }
             else
             {
