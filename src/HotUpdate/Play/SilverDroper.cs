@@ -62,9 +62,10 @@ namespace HotUpdate.Play
 
         public void Drop(UnitBase unit, int silver, int minPiles, int maxPiles)
         {
-			// Nothing is credited while the body is still loading.
+			// While the body is still loading, the whole amount is credited at once.
 			if (!unit.Body.IsLoaded)
 			{
+				BaseRequester<DropRequester>.Ins.SilverPick(silver);
 				return;
 			}
             EffectDB effectDB = DB.Get<EffectDB>(1000);
