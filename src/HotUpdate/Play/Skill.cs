@@ -454,8 +454,8 @@ namespace HotUpdate.Play
             }
             Spells = spells.ToArray();
             Groups = groups.ToArray();
-            // This throws if every spell was locked out, since Spells would then be empty.
-            Spell = Spells[0];
+            // Spell is null if every spell was locked out, since Spells would then be empty.
+            Spell = Spells.Length > 0 ? Spells[0] : null;
             InitReduceCD();
         }
 
