@@ -64,6 +64,12 @@ namespace HotUpdate.Play
             // This resets the reference time so the next timer tick doesn't credit time from
             // before the reset.
             angryTime = ServerTime.Ins.Time;
+            if (!angryTimer && race != null && race.angryTick > 0)
+            {
+                angryTimer = true;
+                Timer.Loop(2, OnAngryTimer);
+            }
+            EventModule.Ins.TriggerEvent(Events.Skill_AngreChanged, null, Angry);
         }
         /// <summary>
         /// 更新怒气
