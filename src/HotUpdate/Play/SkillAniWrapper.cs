@@ -179,9 +179,9 @@ namespace HotUpdate.Play
                 SyncedCastAni = true;
                 castInfo = info;
                 while (waitAnis.Count > 0) PlayAni(waitAnis.Pop());
-                // If the cast action already ended and no animation event will trigger the hurt,
-                // the hurt is shown here, otherwise it would wait until Release.
-                if (castActionFinished && (aniDB == null || aniDB.hurt == null || aniDB.hurt.trigger == SkillAniType.NONE && !Spell.IsFlySkill))
+                // If the cast action already ended and the hurt was already triggered or no animation
+                // event will trigger it, the hurt is shown here, otherwise it would wait until Release.
+                if (castActionFinished && (HurtTriggered || aniDB == null || aniDB.hurt == null || aniDB.hurt.trigger == SkillAniType.NONE && !Spell.IsFlySkill))
                 {
                     module.ShowHurt(castInfo.hurts);
                 }
