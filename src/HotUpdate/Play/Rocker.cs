@@ -63,8 +63,6 @@ namespace HotUpdate.Play
 					if (FingerId == -1)
 					{
 						finger = GetFinger();
-						// A default Touch has fingerId 0, not -1, so this guard passes even when
-						// no touch was found.
 						if (finger.fingerId == -1) { return; }
 						FingerId = finger.fingerId;
 					}
@@ -203,8 +201,7 @@ namespace HotUpdate.Play
 				{
 					finger = GetFinger();
 					FingerId = finger.fingerId;
-					// GetFinger yields fingerId 0 from a default Touch when nothing qualifies, so
-					// this return is hit only for a real -1.
+					// GetFinger yields fingerId -1 when no touch lies in the rocker area.
 					if (FingerId == -1) return;
 				}
 				targetPos = finger.position;
@@ -318,8 +315,8 @@ namespace HotUpdate.Play
 		}
 		private Touch GetFinger()
 		{
-			// Stays a default Touch if no touch lies in the rocker area.
-			Touch result = new Touch();
+			// Stays fingerId -1 if no touch lies in the rocker area.
+			Touch result = new Touch { fingerId = -1 };
 			float number = float.MaxValue;
 
 			foreach (var touch in Input.touches)

@@ -137,7 +137,7 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Returns a default Touch when nothing qualifies; Start treats fingerId -1 as "no finger".
+        /// Returns a Touch with fingerId -1 when nothing qualifies, which Start treats as "no finger".
         /// </summary>
         private Touch GetFinger()
         {
@@ -155,7 +155,7 @@ namespace HotUpdate.Play
                 }
             }
 
-            return new Touch();
+            return new Touch { fingerId = -1 };
         }
 
         private void OnUpdate()
