@@ -438,9 +438,8 @@ namespace HotUpdate.Play
                 InitSkill(inited, item.Value.race, item.Value.type);
             }
 
-            // The mask is cleared between the two tables so that a passive skill sharing a raw
-            // type number with an active one still gets built. The check runs on the raw table
-            // type, before PassiveSkill.GetType converts it.
+            // The mask is cleared between the two tables, and the duplicate check matches on the
+            // skill kind, so a passive skill sharing a type number with an active one still gets built.
             inited.Clear();
             foreach (var item in DB.GetAll<PassiveSkillInfoDB>())
             {
@@ -450,18 +449,16 @@ namespace HotUpdate.Play
 
         private void InitSkill(Dictionary<int, long> inited, int race, int type, bool isPassive = false)
         {
-            // Each race keeps a 64-bit mask of the types already built, so a type appears only
-            // once per race even when the table has one row for each level. The shift count on a
-            // long uses only its low 6 bits, so type 64 maps onto the same bit as type 0. Types at
-            // or above 64 can therefore alias each other and get skipped as duplicates.
+            // A type appears only once per race even when the table has one row for each level;
+            // the race's skill list is checked for it. Each race also keeps a 64-bit mask of the
+            // types built, whose shift count uses only the low 6 bits of the type.
             var skillFlag = 1L << type;
+            if (IsSkillBuilt(race, isPassive ? PassiveSkill.GetType(type) : type, isPassive))
+                return;
             if (inited.TryGetValue(race, out var flag))
             {
-                if ((flag & skillFlag) != 0)
-                    return;
-                // Adding the bit here gives the same result as OR-ing it in, because the check
-                // above has already shown the bit is clear.
-                inited[race] += skillFlag;
+                // OR-ing keeps the mask valid even when two types share a bit.
+                inited[race] = flag | skillFlag;
             }
             else
             {
@@ -498,6 +495,18 @@ namespace HotUpdate.Play
                 RegisterGrowSkillHD(skill);
             }
 
+        }
+
+        private bool IsSkillBuilt(int race, int type, bool isPassive)
+        {
+            if (!skills.TryGetValue(race, out var skillList))
+                return false;
+            foreach (var item in skillList)
+            {
+                if ((item is PassiveSkill) == isPassive && item.Type == type)
+                    return true;
+            }
+            return false;
         }
 
         private void RegisterGrowSkillHD(Skill skill)
