@@ -19,6 +19,7 @@ namespace HotUpdate.Play
         private Dictionary<int, List<Skill>> masterSkills;  // 精通
         private ToggleGroupEX raceToggleGroup;
         private List<SkillGrowItem> skillItems = new List<SkillGrowItem>();
+        private List<GameObject> skillItemObjs = new List<GameObject>();
         private GameObject skillItemObj;
         /// <summary>
         /// -1 means no race is selected, so the first toggle switch always refreshes.
@@ -158,8 +159,8 @@ namespace HotUpdate.Play
             LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetRaceSingleIcon(curRaceId), component.master_btn_icon);
         }
         /// <summary>
-        /// Item objects are only ever added and never removed or hidden, so a race with fewer
-        /// skills leaves the extra items showing their earlier data.
+        /// Item objects are only ever added and never removed; items beyond the race's skill
+        /// count are hidden.
         /// </summary>
         private void RefreshSkillItem()
         {
@@ -172,9 +173,15 @@ namespace HotUpdate.Play
                 {
                     GameObject SkillItemObj = GameObject.Instantiate(skillItemObj, component.skill_Grp.transform);
                     skillItems.Add(new SkillGrowItem(SkillItemObj.transform));
+                    skillItemObjs.Add(SkillItemObj);
                 }
 
+                GameObjectUtil.SetActive(skillItemObjs[i], true);
                 skillItems[i].SetData(i, skills[i]);
+            }
+            for (int i = skills.Count; i < skillItemObjs.Count; i++)
+            {
+                GameObjectUtil.SetActive(skillItemObjs[i], false);
             }
         }
         // 心法点数
