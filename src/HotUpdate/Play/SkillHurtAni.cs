@@ -133,10 +133,12 @@ namespace HotUpdate.Play
                     }
                 }
 
-                // Runs even when caster is null, so a node with a sound relies on a non-null
-                // caster here.
-                ManagedSingleton<AudioModule>.Ins.PlayDynamicSound(
-                    caster.Guid, node.sound, node.noSoundSpeed ? 1f : caster.Animator.ClipSpeed, node.noSoundSpeed);
+                // Skipped when caster is null, since the sound is keyed by the caster.
+                if (caster != null)
+                {
+                    ManagedSingleton<AudioModule>.Ins.PlayDynamicSound(
+                        caster.Guid, node.sound, node.noSoundSpeed ? 1f : caster.Animator.ClipSpeed, node.noSoundSpeed);
+                }
             }
         }
 
