@@ -27,6 +27,7 @@ namespace HotUpdate.Play
         private bool isFriendly;
         private int assetSer = -1;
         private bool serEffective;
+        private int releaseCount;
         
         private const float CIRCLE = 4f;
         private const float RECTANG = 2f;
@@ -196,9 +197,10 @@ namespace HotUpdate.Play
                 // Marks this instance's own handle as the one to release if the instance is
                 // released before the load takes over.
                 serEffective = true;
+                int loadVersion = releaseCount;
                 assetSer = AssetModule.Ins.LoadAsync<GameObject>(assetPath, (ser, asset) =>
                 {
-                    if (!asset)
+                    if (!asset || loadVersion != releaseCount)
                     {
                         return;
                     }
@@ -224,7 +226,8 @@ namespace HotUpdate.Play
                         }
                     }
 
-                    // This runs later, even after Release; the callback does not check Released.
+                    // This runs later; a callback arriving after this instance was released returns
+                    // early above.
                     DoShowSectorWarn(position, forward, size, angle, duration);
                 });
             }
@@ -241,6 +244,7 @@ namespace HotUpdate.Play
                 return;
             }
             Released = true;
+            releaseCount++;
             if (effect1 != null)
             {
                 effect1.Release();
