@@ -35,7 +35,7 @@ namespace HotUpdate.Play
         /// </summary>
         public override bool ValidateActive(bool releaseAssetAtInactive, bool ignoreShielding = false)
         {
-            return base.ValidateActive(false);
+            return base.ValidateActive(false, ignoreShielding);
         }
 
         public override void Release()
