@@ -331,9 +331,10 @@ namespace HotUpdate.Play
             // Goes backwards so ValidateDisplay can take entries out of the list while it runs.
             for (int i = displayInTaskNpc.Count - 1; i >= 0; --i)
             {
-                displayInTaskNpc[i].ValidateDisplay();
+                var taskNpc = displayInTaskNpc[i];
+                taskNpc.ValidateDisplay();
                 // A npc that has just been hidden must not stay the shortcut target.
-                if (!displayInTaskNpc[i].DisplayEnabled && displayInTaskNpc[i] == nearester)
+                if (!taskNpc.DisplayEnabled && taskNpc == nearester)
                     ChangeNearestShortcut(null);
             }
             for (int i = displayInTaskCollection.Count - 1; i >= 0; --i)
@@ -357,6 +358,11 @@ namespace HotUpdate.Play
             // An asset from the table wins over the one passed in.
             if (db.asset > 0) asset = db.asset;//优先使用面板添加的主见
             data.SetDB(db, collectionId, name, x, y, asset);
+            if (WuXing.IsCorrect(db.wuXing) && db.type > 0)
+            {
+                if (data.ShowInTaskIdGroups == null && data.ShowInTaskIds == null)
+                    Singleton<CollectHelper>.Ins.AddCollectType(db.type);
+            }
             // Only units that depend on tasks and go through the visibility check take part in
             // later display checks.
             if (!data.IgnoreVisibleCheck && !string.IsNullOrEmpty(db.showInTask))
@@ -437,7 +443,15 @@ namespace HotUpdate.Play
                 if (data.Type == LogicConsts.STATIC_NPC)
                     displayInTaskNpc.Remove(data as NpcData);
                 else if (data.Type == LogicConsts.STATIC_COLLECTION)
-                    displayInTaskCollection.Remove(data as CollectionData);
+                {
+                    var cdata = data as CollectionData;
+                    displayInTaskCollection.Remove(cdata);
+                    // Undoes the CollectHelper type that InitCollection or CreateCollection
+                    // registered, under the same test as Clear.
+                    if (WuXing.IsCorrect(cdata.Db.wuXing) && cdata.Db.type > 0
+                        && cdata.ShowInTaskIdGroups == null && cdata.ShowInTaskIds == null)
+                        Singleton<CollectHelper>.Ins.RemoveCollectType(cdata.Db.type);
+                }
 
                 if (data.Focused) scene.FocusedUnit = null;
                 if (data.Selected) scene.SelectedUnit = null;
