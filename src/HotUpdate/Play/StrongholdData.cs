@@ -838,8 +838,8 @@ namespace HotUpdate.Play
             if (!isRecovering && guardHp < MaxGuardHp)
             {
                 // The first tick fires GuardHpTime seconds after the last HP update, e.g.
-                // GuardHpTime 60 and update 20 s ago gives 40 s. If that time is already over, no
-                // timer starts.
+                // GuardHpTime 60 and update 20 s ago gives 40 s. If that time is already over,
+                // recovery begins at once.
                 long remainTime = Math.Max(0,
                     ManagedSingleton<StrongholdData>.Ins.GuardHpTime * 1000 -
                     (ServerTime.Ins.Time - updateGuardHpTime));
@@ -847,6 +847,11 @@ namespace HotUpdate.Play
                 {
                     isRecovering = true;
                     Timer.Once(remainTime * 0.001f, InitialHealthRecovery);
+                }
+                else
+                {
+                    isRecovering = true;
+                    InitialHealthRecovery();
                 }
             }
         }
