@@ -295,8 +295,7 @@ namespace HotUpdate.Play
                         if (this.walkCells.Count > 0)
                         {
                             // The label shows the cost that StrongholdWalk and OnClickFight check
-                            // against the player's energy. This also caches walkCells for
-                            // StrongholdWalk.
+                            // against the player's energy.
                             int energy = this.walkCells.Count * ManagedSingleton<StrongholdData>.Ins.Db.unit_distance_energy - 1;
                             this.component.buttonTxt.text =
                                 string.Format(Lang.Ins.Get("行军前往({0}点体力)"), energy);
@@ -332,8 +331,8 @@ namespace HotUpdate.Play
                     }
                     else if (!this.info.attackList.Exists(x => GlobalModule.SelfData.HeroId.IsSame(x.Id)))
                     {
-                        // Caches walkCells for StrongholdWalk, which reads this field rather than
-                        // recomputing the path.
+                        // Computes walkCells for the label; StrongholdWalk recomputes the path
+                        // when it runs.
                         this.walkCells = ManagedSingleton<StrongholdData>.Ins.GetWalkPath(this.info);
 
                         if (this.walkCells.Count > 0)
@@ -598,9 +597,9 @@ namespace HotUpdate.Play
                 return;
             }
 
-            // This uses the path cached by the last RefreshButton, not a fresh one, so
-            // RefreshButton must have run in a branch that sets walkCells before this is reached.
+            // The path is recomputed here, so it matches the player's current position.
             // An empty path means the target is not adjacent and no request is sent.
+            this.walkCells = ManagedSingleton<StrongholdData>.Ins.GetWalkPath(this.info);
             if (this.walkCells.Count > 0)
             {
                 // Cost is path length times the per-cell energy, minus one. For example, 3 cells
