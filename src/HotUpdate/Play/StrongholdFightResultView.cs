@@ -22,6 +22,8 @@ namespace HotUpdate.Play {
 
         private CanvasGroup canvasGroup;
 
+        private Sequence sequence;
+
         public StrongholdFightResultView() {
             LoadViewPrefab("Stronghold/StrongholdFightResult.prefab");
         }
@@ -43,6 +45,8 @@ namespace HotUpdate.Play {
             base.OnHide();
             
             Timer.Clear(Close);
+            sequence?.Kill();
+            sequence = null;
         }
 
         public override void SwitchView(int systemId, object data = null) {
@@ -111,7 +115,8 @@ namespace HotUpdate.Play {
             component.defeat.transform.localScale = new Vector3(0, 1, 1);
 
             // Auto-kill is off, so the sequence object is not discarded by DOTween on completion.
-            Sequence sequence = DOTween.Sequence().SetAutoKill(false);
+            sequence?.Kill();
+            sequence = DOTween.Sequence().SetAutoKill(false);
             sequence.Append(DOTween.To(() => 0, v => canvasGroup.alpha = v, 1, 0.3f));
             
             sequence.Insert(0.2f, component.attack.transform.DOLocalMoveX(-146, 0.15f));
