@@ -123,6 +123,42 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// As above, but the server's guild ranking (100/23) holds the hero's guild at rank 60, past every prize band
+        /// (the last is 11=50): the reward tab still lists the bands, and the hero's own prize row is the "not ranked" text.
+        /// </summary>
+        [Fact]
+        public void TheStrongholdRankingsPrizesShowNoBandPastTheLast()
+        {
+            RpgServer server = Open();
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
+            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            RpgStart.RunUntil(() => false, 45);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("6(Clone)");
+            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
+            FeatureWindowTests2.Press("PerRankBtn", main.Transform);
+            StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
+            rank.Transform.Find("BotIma/BotToggleGroup/GuildToggle").GetComponent<Toggle>().isOn = true;
+            server.Send(RpgStart.Account, 100, 23, false, 1, 1, 100,
+                60, self.Id, FeatureWindowTests2.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 0, 10L);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.LastRankInfo.selfRank?.Rank == 60));
+            rank.Transform.Find("Tab/ToggleGroup").GetComponent<ToggleGroupEX>().childs[1].isOn = true;
+            Assert.Contains(Cells(rank.Transform.Find("Container/TabInfo3/PrizeRankGroup")), c => c.Data is StrongpointGuildRankAwardDB db && db.ranks == "1=1");
+            Assert.True(rank.Transform.Find("Container/SelfBg/SelfDi/EmptyTxt").gameObject.activeSelf);
+            NoExceptions();
+            FeatureWindowTests2.Back(rank);
+            FeatureWindowTests2.Back(main);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
+        }
+
+        /// <summary>
         /// The guild practice (105), in the guild the hero leads (the guild job): the guild window's practice button
         /// opens the practice window, whose rank button opens the guild ranking on this week's, which asks for it (34/0);
         /// the server's ranking (34/1, type 8) holds the hero's guild at rank 2 (first, as its own row) and another at

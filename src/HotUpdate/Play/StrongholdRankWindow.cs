@@ -244,7 +244,7 @@ namespace HotUpdate.Play
                     db = hasRank ? dbs.Find(FindDb) : null;
                 }
                 component.emptyListTxt.text = Singleton<Lang>.Ins.Get("暂无奖励");
-                LoadSelfPrize(hasRank, db);
+                LoadSelfPrize(hasRank && db != null, db);
             }
         }
         private void LoadGuildData()
