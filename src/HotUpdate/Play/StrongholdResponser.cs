@@ -601,8 +601,8 @@ namespace HotUpdate.Play
                         stInfo.attackList.Remove(hero);
                     }
 
-                    // If none of the three lists held the hero, an error is logged and the null
-                    // hero is still passed on below.
+                    // If none of the three lists held the hero, an error is logged and nothing is
+                    // added below.
                     if (hero == null)
                     {
                         LogUtil.LogError("据点战战斗结束数据出错！");
@@ -610,7 +610,7 @@ namespace HotUpdate.Play
                     // 加到所属门派大本营的驻守名单
                     foreach (var stronghold in ManagedSingleton<StrongholdData>.Ins.StrongholdDict.Values)
                     {
-                        if (stronghold.homeBase != null && stronghold.homeBase.guildId.IsSame(gid))
+                        if (hero != null && stronghold.homeBase != null && stronghold.homeBase.guildId.IsSame(gid))
                         {
                             stronghold.stayPlayer.Add(hero);
                         }
@@ -743,15 +743,19 @@ namespace HotUpdate.Play
             }
 
             fightInfo.fightEndTime = SocketByteUtil.ReadInt64(buf);
-            // A missing attacker is only logged, and the fight is still recorded.
+            // A missing attacker is only logged, and the fight is not recorded: no result could
+            // close it, and every reader of the fight lists reads its attacker.
             if (fightInfo.attackInfo == null)
             {
                 LogUtil.LogError("据点战数据出错！");
             }
-            // The fight is kept both on the stronghold and in the global list. The result handler
-            // removes it from both.
-            info.fightList.Add(fightInfo);
-            ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            else
+            {
+                // The fight is kept both on the stronghold and in the global list. The result
+                // handler removes it from both.
+                info.fightList.Add(fightInfo);
+                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            }
             Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdFight, null, strongholdId);
         }
 
@@ -832,8 +836,11 @@ namespace HotUpdate.Play
             {
                 LogUtil.LogError("据点战数据出错！");
             }
-            info.fightList.Add(fightInfo);
-            ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            else
+            {
+                info.fightList.Add(fightInfo);
+                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            }
             Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdResist, null, strongholdId);
         }
         
@@ -919,8 +926,11 @@ namespace HotUpdate.Play
             {
                 LogUtil.LogError("据点战数据出错！");
             }
-            info.fightList.Add(fightInfo);
-            ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            else
+            {
+                info.fightList.Add(fightInfo);
+                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
+            }
             Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdStrikeAttack, null, strongholdId);
         }
 
@@ -987,9 +997,9 @@ namespace HotUpdate.Play
                 isSelfEnd = true;
             }
 
-            // A fight is found by its attacker id. Fights with a null attackInfo would throw
-            // inside this lookup.
-            var fightInfo = info.fightList.FirstOrDefault(x=>HeroId.IsSame(x.attackInfo.Id,proto));
+            // A fight is found by its attacker id. Fights with a null attackInfo are skipped
+            // by this lookup.
+            var fightInfo = info.fightList.FirstOrDefault(x=>x.attackInfo != null && HeroId.IsSame(x.attackInfo.Id,proto));
             if (fightInfo != null)
             {
                 ManagedSingleton<StrongholdData>.Ins.FightInfoList.Remove(fightInfo);
@@ -1016,10 +1026,13 @@ namespace HotUpdate.Play
                     // 驻守失败，被占领
                     var target = ManagedSingleton<StrongholdData>.Ins.GetStronghold(grid);
                     // The beaten defender goes to the stay list of the grid the server names.
-                    target.stayPlayer.Add(fightInfo.guardInfo);
-                    if (GlobalModule.SelfData.HeroId.IsSame(fightInfo.guardInfo.Id))
+                    if (fightInfo.guardInfo != null)
                     {
-                        isSelfEnd = true;
+                        target.stayPlayer.Add(fightInfo.guardInfo);
+                        if (GlobalModule.SelfData.HeroId.IsSame(fightInfo.guardInfo.Id))
+                        {
+                            isSelfEnd = true;
+                        }
                     }
                 }
                 else
