@@ -36,11 +36,10 @@ namespace HotUpdate.Play
         private List<StrongholdMiniMapItem> mapStronghold = new List<StrongholdMiniMapItem>();
 
         /// <summary>
-        /// Static, so the pool and its instances outlive this window and are shared across window
-        /// instances. The ??= in OnInited builds it only once. CreateSituationItem still closes
-        /// over the first window's prefab.
+        /// Belongs to this window instance. It is built in OnInited with this window's prefab
+        /// and cleared in Destroy.
         /// </summary>
-        private static ObjectPool<StrongholdSituationItem> situationItemPool;
+        private ObjectPool<StrongholdSituationItem> situationItemPool;
         private GameObject situationItemPrefab;
         private ObjectPool<StrongholdLine> walkLinePool;
 
@@ -73,7 +72,7 @@ namespace HotUpdate.Play
             situationItemPrefab = component.liveViewport.transform.Find("SituationItem").gameObject;
             // onTake and onRestore let pooled report items reset themselves. Items are destroyed
             // only through the pool's onDestroy.
-            situationItemPool ??= new ObjectPool<StrongholdSituationItem>(CreateSituationItem, onDestroy: (item) => item.Destroy(), onTake: (item) => item.Take(), onRestore: (item) => item.Restore());
+            situationItemPool = new ObjectPool<StrongholdSituationItem>(CreateSituationItem, onDestroy: (item) => item.Destroy(), onTake: (item) => item.Take(), onRestore: (item) => item.Restore());
 
 
             chatEmojiTxt = component.emojiText.GetComponent<EmojiText>();
@@ -140,6 +139,7 @@ namespace HotUpdate.Play
         public override bool Destroy()
         {
             walkLinePool?.Clear();
+            situationItemPool?.Clear();
             return base.Destroy();
         }
 
