@@ -136,8 +136,12 @@ namespace HotUpdate.Play
                 foreach (var item in items)
                 {
                     item.Close();
+                    // The items are dropped below; their icons go with them, so the next init
+                    // builds them anew instead of leaving the old ones in the panels.
+                    UnityEngine.Object.Destroy(item.root.gameObject);
                 }
             }
+            allSystemItem.Clear();
             Singleton<EventModule>.Ins.RemoveEvent(EventId.DailyReset_Hero, DailyCheck);
             base.Clean();
         }
@@ -420,6 +424,14 @@ namespace HotUpdate.Play
                         if (systemEnter.SystemDB.openingType == 7)
                         {
                             value = ManagedSingleton<AwakenData>.Ins.Stage;
+                        }
+                        if (systemEnter.SystemDB.openingType == 4)
+                        {
+                            value = GlobalModule.serverDays;
+                        }
+                        if (systemEnter.SystemDB.openingType == 5)
+                        {
+                            value = GlobalModule.loginDays;
                         }
                     }
                     // A type that has no branch above compares against 0 when param is not
