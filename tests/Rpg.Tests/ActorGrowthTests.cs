@@ -363,6 +363,26 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
         }
         /// <summary>
+        /// The server's talents naming talent 1 unlearnt (50/0: one point, talent 1 at level 0) leave it
+        /// learnable with the point: its red dot is lit, and the growth window's talent tab shows its cost, 1.
+        /// </summary>
+        [Fact]
+        public void ATalentTheServerNamesAtLevel0StaysLearnable()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TalentCMD.MOD_ID);
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
+            server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1, 1, 0);
+            Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
+            Assert.True(TalentData.Ins.CheckHD(TalentData.Ins.GetTalentInfoByType(1)));
+            Press("成长");
+            GrowUpMainWindow window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
+            Transform talents = Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+            Assert.Equal("1", talents.Find("BotContainer/Tip_Des/NeedPoint/NeedPointTxt").GetComponent<Text>().text);
+            FeatureWindowTests2.Back(window);
+        }
+        /// <summary>
         /// The stand-in answers the training module's start (47/0: none trained); the server's
         /// silver (2/1: 1000); the growth window opens on its training tab, whose training 0 (open to
         /// level 10, 10 silver a level) is held down until a level is added and released, which sends

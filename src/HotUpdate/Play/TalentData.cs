@@ -213,8 +213,8 @@ namespace HotUpdate.Play
             if (talentInfoDict.TryGetValue(type, out var info))
             {
                 info.level = level;
-                // Level 0 gives a null db here, unlike the level-1 default set at init.
-                info.db = GetTalentDBByType(info.type, level);
+                // Level 0 keeps db on the level-1 record, as at init.
+                info.db = GetTalentDBByType(info.type, level == 0 ? 1 : level);
                 info.nextDb = GetTalentDBByType(info.type, level + 1);
             }
         }
@@ -284,7 +284,7 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// True only when the system is open, points cover the cost of db, the level is below
+        /// True only when the system is open, points cover the cost of nextDb, the level is below
         /// bestLevel, and each prerequisite reaches its required level.
         /// </summary>
         public bool CheckHD(TalentInfo talentInfo)
@@ -293,9 +293,8 @@ namespace HotUpdate.Play
                 return false;
             var point = TalentPoint;
 
-            // Compared against db, not nextDb; this works at level 0 because db then holds level
-            // 1.
-            if (point < talentInfo.db.cost)
+            // Compared against nextDb, the record of the next upgrade; null at max level.
+            if (talentInfo.nextDb == null || point < talentInfo.nextDb.cost)
                 return false;
             if (talentInfo.level >= talentInfo.describe.bestLevel)
                 return false;

@@ -188,7 +188,7 @@ public class TalentView : UIView
             foreach (var talentInfo in ManagedSingleton<TalentData>.Ins.talentMap[i].items)
             {
                 //已解锁且可学习
-                if (talentInfo.isActive && ManagedSingleton<TalentData>.Ins.TalentPoint >= talentInfo.db.cost &&
+                if (talentInfo.isActive && talentInfo.nextDb != null && ManagedSingleton<TalentData>.Ins.TalentPoint >= talentInfo.nextDb.cost &&
                     talentInfo.level != talentInfo.describe.bestLevel)
                 {
                     if (i - headIndex > 5)
@@ -335,8 +335,8 @@ public class TalentView : UIView
             component.lockTxt.gameObject.SetActive(false);
             component.lockIma.gameObject.SetActive(false);
             component.icon_Ima.Gray(false);
-            // A null nextDb means max level. Otherwise the cost shown is the next level's cost,
-            // but the gray check below compares against db.cost.
+            // A null nextDb means max level. Otherwise the cost shown and checked is the next
+            // level's cost.
             if (selectTalentInfo.nextDb != null)
             {
                 component.lockTxt.gameObject.SetActive(false);
@@ -354,7 +354,7 @@ public class TalentView : UIView
                 component.talentUp_Btn.gameObject.SetActive(true);
                 component.needPointTxt.text = $"{selectTalentInfo.nextDb.cost}";
 
-                if (ManagedSingleton<TalentData>.Ins.TalentPoint >= selectTalentInfo.db.cost)
+                if (ManagedSingleton<TalentData>.Ins.TalentPoint >= selectTalentInfo.nextDb.cost)
                 {
                     component.talentUp_Btn.SetDefault();
                 }
@@ -451,7 +451,7 @@ public class TalentView : UIView
             return;
         }
 
-        if (ManagedSingleton<TalentData>.Ins.TalentPoint < selectTalentInfo.db.cost)
+        if (ManagedSingleton<TalentData>.Ins.TalentPoint < selectTalentInfo.nextDb.cost)
         {
             (component.talentUp_Btn as S3PressButton).ForcePressUp();
             TipsUtils.OpenCommonItemLackTips(17, "");
