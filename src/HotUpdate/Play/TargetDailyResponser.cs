@@ -230,7 +230,8 @@ namespace HotUpdate.Play
                 if (GlobalModule.SelfData.AdvPrivilege || GlobalModule.SelfData.MonthCardAdvPrivilege)
                 {
                     info.Get(true);
-                    dataList.Add(info.adItemData);
+                    if (info.adItemData != null)
+                        dataList.Add(info.adItemData);
                 }
 
                 //刷新UI

@@ -12,8 +12,8 @@ namespace HotUpdate.Play
     }
 
     /// <summary>
-    /// Both prize tables are expected to hold at least one entry. Only the first entry is shown,
-    /// and First() throws on an empty table.
+    /// The prize table is expected to hold at least one entry; the ad prize table may be absent,
+    /// which leaves adItemData null. Only the first entry is shown.
     /// </summary>
     public class TargetDailyInfo
     {
@@ -38,7 +38,8 @@ namespace HotUpdate.Play
                 itemData = new CommonItemData(db.PRIZE_CurrencyStruct.First().Key, db.PRIZE_CurrencyStruct.First().Value);
             }
 
-            adItemData = new CommonItemData(db.PRIZE_AD_CurrencyStruct.First().Key, db.PRIZE_AD_CurrencyStruct.First().Value);
+            if (db.PRIZE_AD_CurrencyStruct != null)
+                adItemData = new CommonItemData(db.PRIZE_AD_CurrencyStruct.First().Key, db.PRIZE_AD_CurrencyStruct.First().Value);
         }
 
         /// <summary>

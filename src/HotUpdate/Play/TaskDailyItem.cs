@@ -112,6 +112,9 @@ namespace HotUpdate.Play
             // Icon loads go through the window, so a null window leaves the row without icons.
             win?.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaImg(_itemBase.quality), component.mIconBg);
             win?.LoadTex2d(UIAssetDefine.AtLoadItem + _itemBase.icon, component.mIcon);
+            // A row without an ad reward leaves the ad reward slot as it is.
+            if (dailyInfo.db.PRIZE_AD_CurrencyStruct == null)
+                return;
             component.rNum.text =  dailyInfo.db.PRIZE_AD_CurrencyStruct.First().Value.ToString(2);
             ItemBaseDB _adItemBase = BagData.Ins.GetItemBaseDB(dailyInfo.db.PRIZE_AD_CurrencyStruct.First().Key);
             win?.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaImg(_adItemBase.quality), component.rIconBg);
@@ -135,6 +138,8 @@ namespace HotUpdate.Play
             {
                 PlayEffectAd();
                 LoadCom();
+                if (dailyInfo.db.PRIZE_AD_CurrencyStruct == null)
+                    return;
                 var _list = new List<CommonItemData>();
                 _list.Add(new CommonItemData(dailyInfo.db.PRIZE_AD_CurrencyStruct.First().Key, 
                     dailyInfo.db.PRIZE_AD_CurrencyStruct.First().Value));
