@@ -211,9 +211,8 @@ namespace HotUpdate.Play
             {
                 var info = TargetDailyInfos[i];
 
-                // This assumes every entry already has a proto. CheckDailyHD guards against null,
-                // but this method does not.
-                if (info.proto.Progress >= info.db.targetCount && !info.proto.PrizeStatus)
+                // Entries without a proto yet are skipped, as in CheckDailyHD.
+                if (info.proto != null && info.proto.Progress >= info.db.targetCount && !info.proto.PrizeStatus)
                     return true;
             }
 
@@ -247,7 +246,7 @@ namespace HotUpdate.Play
 
                 // A repeating goal counts as claimable whenever at least one completed cycle is
                 // still banked, whatever its current progress.
-                if (info.proto.PrizeCount > 0)
+                if (info.proto != null && info.proto.PrizeCount > 0)
                     return true;
             }
 
