@@ -128,13 +128,17 @@ namespace HotUpdate.Play
       float pro2 = (float)list[1].db.needScore / (float)TaskDailyData.Ins.TotalScore;
       if (pro <= pro1)
       {
-        // Past the second milestone the plain ratio is used, so the last third follows the raw
-        // score. The list needs at least two entries.
+        // Past the second milestone the last third is scaled over the remaining score. The list
+        // needs at least two entries.
         pro = (float)pro / pro1 * 0.33333334f;
       }
       else if (pro <= pro2)
       {
-        pro = (float)pro / pro2 * 0.6666667f;
+        pro = 0.33333334f + (pro - pro1) / (pro2 - pro1) * 0.33333334f;
+      }
+      else
+      {
+        pro = 0.6666667f + (pro - pro2) / (1f - pro2) * 0.33333334f;
       }
 
       component.progressBar.GetComponent<UIExtern.ProcessBar>().SetProcess(pro);
