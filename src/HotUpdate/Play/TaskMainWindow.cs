@@ -265,7 +265,11 @@ namespace HotUpdate.Play
             {
                 int systemId = (int)labelToggleGroup.childs[i].data;
                 bool open = SystemOpener.Ins.IsOpened(systemId);
-                labelToggleGroup.childs[i].transform.Find("Lock_Ima").gameObject.SetActive(!open);
+                Transform lockIma = labelToggleGroup.childs[i].transform.Find("Lock_Ima");
+                if (lockIma != null)
+                {
+                    lockIma.gameObject.SetActive(!open);
+                }
                 // A locked tab gets the unlock tip as its click callback. systemId is captured per
                 // iteration, so each tab shows its own tip.
                 labelToggleGroup.childs[i].ToggleStateChange(open, true, () =>
