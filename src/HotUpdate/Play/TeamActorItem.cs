@@ -209,11 +209,12 @@ namespace HotUpdate.Play
         /// </summary>
         public void LoadModel(int asset)
         {
-            // A unit that already exists only swaps the model. Re-validating the angle keeps the
+            // A unit that already exists swaps the model and is shown again. Re-validating the angle keeps the
             // rocker's rotation consistent with the new model.
             if (unit != null)
             {
                 unit.LoadHeroModel(asset);
+                unit.Body.SetActive(true);
                 rocker.ValidateAngle();
             }
             else
