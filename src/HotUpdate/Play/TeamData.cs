@@ -79,7 +79,7 @@ namespace HotUpdate.Play
         public int Layer
         {
             // The layer within Stage. UpdataData resets it to 0 when the stage rolls over.
-            // GetCurTeamLayerDB compares it with the row id, not the row layer.
+            // GetCurTeamLayerDB compares it with the row layer.
             get; set;
         }
 
@@ -182,9 +182,10 @@ namespace HotUpdate.Play
         {
             get
             {
-                // GetMaxLayer throws if Stage has no row in StageList. This can happen after
-                // UpdataData moves Stage past the last stage.
-                return Layer == ManagedSingleton<TeamData>.Ins.GetMaxLayer(Stage);
+                // Stage has no row in StageList after UpdataData moves it past the last stage,
+                // and then no layer counts as the max layer.
+                var stageDb = ManagedSingleton<TeamData>.Ins.GetStage(Stage);
+                return stageDb != null && Layer == stageDb.layer;
             }
         }
 
@@ -308,6 +309,8 @@ namespace HotUpdate.Play
             // Stops the apply-countdown loop so that it does not keep ticking after the data is
             // reset.
             Timer.Clear(LeaderTimer);
+            ClearLeaderTimer();
+            applyText = Lang.Ins.Get("申请带队");
         }
 
         public TeamMountainDB GetStage(int stage)
@@ -355,7 +358,7 @@ namespace HotUpdate.Play
             var list = GetLayerListByStage(Stage);
             foreach (var item in list)
             {
-                if (item.id == Layer)
+                if (item.layer == Layer)
                 {
                     return item;
                 }
@@ -729,10 +732,10 @@ namespace HotUpdate.Play
                     return;
                 }
 
-                // curScene is null if SceneCfgID is not a known layer id, and the format call
-                // below would then throw.
+                // curScene is null if SceneCfgID is not a known layer id, and the prompt then
+                // shows the stage and layer as blank.
                 var curScene = GetLayerDBBySceneId(ManagedSingleton<TeamData>.Ins.SceneCfgID);
-                TipsUtils.OpenPopView(string.Format(Lang.Ins.Get("您当前在[{0}-{1}阶段]队伍中，是否离开队伍，挑战当前副本"), curScene.StageName, curScene.layer), () =>
+                TipsUtils.OpenPopView(string.Format(Lang.Ins.Get("您当前在[{0}-{1}阶段]队伍中，是否离开队伍，挑战当前副本"), curScene?.StageName, curScene?.layer), () =>
                 {
                     BaseRequester<TeamRequester>.Ins.QuitTeam();
 
@@ -785,8 +788,8 @@ namespace HotUpdate.Play
     }
 
     /// <summary>
-    /// One team slot built from the server's member message. passLayer stays null when TeamUp is
-    /// absent, and CanEnter would then throw.
+    /// One team slot built from the server's member message. passLayer stays empty when TeamUp is
+    /// absent, so every stage counts as not passed.
     /// </summary>
     public class TeamMember
     {
@@ -798,8 +801,8 @@ namespace HotUpdate.Play
         {
             this.proto = proto.Member;
             sectionId = proto.Arena3V3SectionId;
-            if (proto.TeamUp == null) return;
             passLayer = new Dictionary<int, int>();
+            if (proto.TeamUp == null) return;
             for (int i = 0; i < proto.TeamUp.TodayMaxLayer.Count; i++)
             {
                 // Only stages with a positive max layer are stored, so a stage with 0 behaves as
