@@ -42,9 +42,9 @@ namespace HotUpdate.Play
                 {
                     foreach (TeamMember member in ManagedSingleton<TeamData>.Ins.MemberList)
                     {
-                        // Any member for whom CanEnter returns true for the chosen layer cancels
+                        // Any member for whom CanEnter returns false for the chosen layer cancels
                         // the auto-start for this check.
-                        if (member.CanEnter(ManagedSingleton<TeamData>.Ins.GetLayerDBBySceneId(ManagedSingleton<TeamData>.Ins.SceneCfgID)))
+                        if (!member.CanEnter(ManagedSingleton<TeamData>.Ins.GetLayerDBBySceneId(ManagedSingleton<TeamData>.Ins.SceneCfgID)))
                             return false;
                     }
                     StarEnterCountDown();
@@ -151,7 +151,7 @@ namespace HotUpdate.Play
                                 EventModule.Ins.WatchEvent(CoreEventCode.Scene_Inited, () =>
                                 {
                                     SystemId.Open(SystemId.TEAM, ManagedSingleton<TeamData>.Ins.SceneCfgID);
-                                });
+                                }, 1);
                             }
                             else
                             {
@@ -161,7 +161,7 @@ namespace HotUpdate.Play
                                     EventModule.Ins.WatchEvent(CoreEventCode.Scene_Inited, () =>
                                     {
                                         SystemId.Open(SystemId.TEAM, sceneCfg.id);
-                                    });
+                                    }, 1);
                                     break;
                                 }
                                 EventModule.Ins.WatchEvent(CoreEventCode.Scene_Inited, () =>
@@ -172,7 +172,7 @@ namespace HotUpdate.Play
                                     int newLayer = ManagedSingleton<TeamData>.Ins.PassLayer.ContainsKey(sceneCfg.stage) ? ManagedSingleton<TeamData>.Ins.PassLayer[sceneCfg.stage] + 1: 1;
                                     newLayer = UnityEngine.Mathf.Min(newLayer, ManagedSingleton<TeamData>.Ins.GetMaxLayer(sceneCfg.stage));
                                     SystemId.Open(SystemId.TEAM, ManagedSingleton<TeamData>.Ins.GetStage(sceneCfg.stage, newLayer).id);
-                                });
+                                }, 1);
                             }
                         }
                     }
