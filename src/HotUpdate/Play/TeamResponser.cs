@@ -288,7 +288,7 @@ namespace HotUpdate.Play
 			
 			// Dungeon type 3 scenes have no stage layers, so the scene id is used directly, as in
 			// TeamInvite.
-			if (mapDB.BaseDungeonType == 3) {
+			if (mapDB == null || mapDB.BaseDungeonType == 3) {
 				ManagedSingleton<TeamData>.Ins.SceneCfgID = msg.SceneCfgID;
 				return;
 			}
