@@ -849,10 +849,11 @@ namespace HotUpdate.Play
                 var skillDB = DB.Get<SkillDescribeDB>(describe[i]);
                 if(skillDB != null)
                 {
-                    if(skillItems.Count < i + 1)
+                    while(skillItems.Count < i + 1)
                     {
                         var go = UnityEngine.Object.Instantiate(component.skill_txt, component.skill_groupSkill_group.transform);
                         skillItems.Add(go);
+                        GameObjectUtil.SetActive(go, false);
                     }
                     GameObjectUtil.SetActive(skillItems[i], true);
                     // Each parameter group is split on '=' into separate format arguments.

@@ -130,9 +130,10 @@ namespace HotUpdate.Play
                     {
                         // A new text cloned under skillGroup becomes its next child, so
                         // GetChild(j) exists after this.
-                        if (skillGroup.childCount < j + 1)
+                        while (skillGroup.childCount < j + 1)
                         {
                             var skillText = UnityEngine.Object.Instantiate(depText, skillGroup);
+                            GameObjectUtil.SetActive(skillText, false);
                         }
 
                         GameObjectUtil.SetActive(skillGroup.GetChild(j), true);

@@ -325,10 +325,11 @@ namespace HotUpdate.Play
                 {
                     // Skill text rows grow to the largest count seen and are reused. Skills whose
                     // description row is missing keep their slot hidden.
-                    if (skillItems.Count < i + 1)
+                    while (skillItems.Count < i + 1)
                     {
                         var go = UnityEngine.Object.Instantiate(component.skill_txt, component.skill_groupSkill_group.transform);
                         skillItems.Add(go);
+                        GameObjectUtil.SetActive(go, false);
                     }
                     GameObjectUtil.SetActive(skillItems[i], true);
                     // A skill without its own parameter group is shown with the plain description.
@@ -384,10 +385,11 @@ namespace HotUpdate.Play
                 var skill_db = DB.Get<SkillDescribeDB>(skillIdArr[i]);
                 if (skill_db != null)
                 {
-                    if (skillItems.Count < i + 1)
+                    while (skillItems.Count < i + 1)
                     {
                         var go = UnityEngine.Object.Instantiate(component.skill_txt, component.skill_groupSkill_group.transform);
                         skillItems.Add(go);
+                        GameObjectUtil.SetActive(go, false);
                     }
                     GameObjectUtil.SetActive(skillItems[i], true);
                     if (paramArr.Length < i + 1)
