@@ -313,6 +313,7 @@ namespace HotUpdate.Play
         {
             if ((int)data == TrainInfo.db.id)
             {
+                toLevel = TrainInfo.level;
                 UpdateItem();
             }
         }
