@@ -104,9 +104,14 @@ namespace HotUpdate.Play
             foreach (var info in treasureInfos.Values)
             {
                 // Growth factors are matched to initial values by position. The index is clamped
-                // so extra initial values reuse the last factor. An empty growth list makes the
-                // clamp range invalid.
-                var factors = info.db.GROWTH_AttributeStruct1.Values.ToList();
+                // so extra initial values reuse the last factor. A missing growth list gives a
+                // factor of zero.
+                if (info.db.GROWTH_INIT_AttributeStruct1 == null)
+                {
+                    continue;
+                }
+
+                var factors = info.db.GROWTH_AttributeStruct1?.Values.ToList();
                 int index = 0;
                 foreach (var item in info.db.GROWTH_INIT_AttributeStruct1)
                 {
@@ -123,10 +128,10 @@ namespace HotUpdate.Play
                     }
                     else
                     {
-                        dicV[item.Key] += GetProperty(info.level, item.Value, factors[index]);
+                        dicV[item.Key] += GetProperty(info.level, item.Value, factors != null ? factors[index] : 0);
                     }
 
-                    index = UnityEngine.Mathf.Clamp(index + 1, 0, factors.Count - 1);
+                    index = UnityEngine.Mathf.Clamp(index + 1, 0, (factors?.Count ?? 1) - 1);
                 }
             }
 
