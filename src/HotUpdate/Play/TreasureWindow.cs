@@ -472,7 +472,7 @@ namespace HotUpdate.Play
         {
             // Unlock sends the same upgrade request as a level-up, taking a locked relic from
             // level 0 to 1.
-            if (ManagedSingleton<BagData>.Ins.GetValues(curTreasureInfo.costId).ToLong() < curTreasureInfo.CostCount)
+            if (ManagedSingleton<BagData>.Ins.GetValues(curTreasureInfo.costId).ToLong() < curTreasureInfo.activeCostCount)
             {
                 TipsUtils.OpenCommonItemLackTips(curTreasureInfo.costId, Lang.Ins.Get("{0}不足，无法解锁"));
                 return;
