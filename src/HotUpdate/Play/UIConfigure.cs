@@ -145,9 +145,13 @@ namespace HotUpdate.Play
             {
                 dic = GetFontColor(attColorDic[ukey].ToInt());
             }
-            else
+            else if (attColorDic.ContainsKey(ukey))
             {
                 dic = "#" + GetSpecialFontColor(attColorDic[ukey].ToInt());
+            }
+            else
+            {
+                dic = IsNormal ? GetFontColor((int)ItemQuality.White) : "#" + GetSpecialFontColor((int)ItemQuality.White);
             }
 
             return dic;
