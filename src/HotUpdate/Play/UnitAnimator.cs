@@ -158,7 +158,7 @@ namespace HotUpdate.Play
         /// </summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo()
         {
-            if (Inited)
+            if (Inited && animator != null)
             {
                 return animator.GetCurrentAnimatorStateInfo(0);
             }
