@@ -95,7 +95,9 @@ namespace HotUpdate.Play
                         idList.Remove(id);
                         // 没人使用该资源，最后记录的单位被释放了，释放该资源
                         if (idList.Count == 0) {
-                            AssetReleaseRule.AddTag(asset, AssetReleaseTag.ImmedRelease);
+                            if (!IsUsedByUIUnit(asset)) {
+                                AssetReleaseRule.AddTag(asset, AssetReleaseTag.ImmedRelease);
+                            }
                             // 关联都不在了
                             sceneUnitVersaMaps.Remove(asset);
                         }
@@ -164,6 +166,16 @@ namespace HotUpdate.Play
             }
         }
 
+        private static bool IsUsedByUIUnit(string asset)
+        {
+            foreach (var list in uiUnitMaps.Values) {
+                if (list.Contains(asset)) {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         public static void RemoveUIUnit(int id)
         {
             // Skipped while the same id is still a scene unit, whose assets the scene bookkeeping
@@ -171,7 +183,9 @@ namespace HotUpdate.Play
             if (uiUnitMaps.TryGetValue(id, out var assetList) && !sceneUnitMaps.TryGetValue(id, out _)) {
 
                 foreach (var asset in assetList) {
-                    AssetReleaseRule.AddTag(asset, AssetReleaseTag.ImmedRelease);
+                    if (!sceneUnitVersaMaps.ContainsKey(asset)) {
+                        AssetReleaseRule.AddTag(asset, AssetReleaseTag.ImmedRelease);
+                    }
                 }
 
                 uiUnitMaps.Remove(id);
