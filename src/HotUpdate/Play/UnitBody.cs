@@ -71,7 +71,7 @@ namespace HotUpdate.Play
         public bool SelectEnabled
         {
             get { return mSelectEnabled; }
-            set { mSelectEnabled = false; }
+            set { mSelectEnabled = value; ValidateSelectEnabled(); }
         }
         /// <summary>
         /// Turning the shadow off always takes effect at once. Turning it on waits until a model
@@ -537,7 +537,7 @@ namespace HotUpdate.Play
             {
                 // A Spine UI model is never rotated. It only faces by mirroring.
                 if (!IsSpine || (IsSpine && !isUI))EffectiveMoveTrans.forward = forward3d;
-                if (IsSpine)
+                if (IsSpine && SpineTrans != null)
                 {
                     // Spine sprites always face the camera side, and left or right facing comes
                     // only from the sign of X scale: X below 0 mirrors the sprite.
