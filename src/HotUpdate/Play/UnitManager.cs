@@ -217,19 +217,25 @@ namespace HotUpdate.Play
 
                 if (exclusives.Count > 0)
                 {
-                    // Stops right after the first removal, because changing the dictionary while
+                    // Matching guids are collected first, because changing the dictionary while
                     // enumerating it would throw.
+                    var releasedKeys = new List<long>();
                     foreach (var item in exclusives)
                     {
                         if (item.Value.target.Guid == guid)
                         {
-                            exclusives.Remove(item.Key);
-                            if (item.Value.data != null)
-                            {
-                                // A data held back for this target is spawned now.
-                                CreateUnit(item.Value.data);
-                            }
-                            break;
+                            releasedKeys.Add(item.Key);
+                        }
+                    }
+
+                    foreach (var key in releasedKeys)
+                    {
+                        var exclusive = exclusives[key];
+                        exclusives.Remove(key);
+                        if (exclusive.data != null)
+                        {
+                            // A data held back for this target is spawned now.
+                            CreateUnit(exclusive.data);
                         }
                     }
                 }
