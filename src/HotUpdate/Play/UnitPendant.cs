@@ -106,6 +106,15 @@ namespace HotUpdate.Play
                 return;
             }
 
+            // A model released while inactive is requested again from the kept path.
+            if (akt && assetSer == -1 && !string.IsNullOrEmpty(assetPath))
+            {
+                string path = assetPath;
+                assetPath = null;
+                Load(path);
+                return;
+            }
+
             // Without a model there is nothing to show; the new state is picked up by ValidateLink
             // when the instance arrives.
             if (Trans)
