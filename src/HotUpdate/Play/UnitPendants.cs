@@ -304,7 +304,7 @@ namespace HotUpdate.Play
         /// </summary>
         public static void CleanPools()
         {
-            pools.Clear();
+            pools?.Clear();
             pools = null;
         }
     }
