@@ -55,6 +55,7 @@ namespace HotUpdate.Play
                 return;
             }
             this.curVip = level;
+            this.OnShowVipAttDes(level);
             // Level n sits at list index n + EMPTY_COUNT - 1 because of the leading padding, e.g.
             // level 1 is at index 3.
             this.VipLvList.SrollToCell(level + EMPTY_COUNT - 1, 1000);
@@ -310,9 +311,9 @@ namespace HotUpdate.Play
             {
                 float Near_x = x.Progress * (1f) / x.db.TargetCount;
                 float Near_y = y.Progress * (1f) / y.db.TargetCount;
-                if (Near_x >= 1f || Near_y >= 1f)
+                if ((Near_x >= 1f) != (Near_y >= 1f))
                 {
-                    return 1;
+                    return Near_x >= 1f ? -1 : 1;
                 }
                 else if (x.TaskType > y.TaskType)
                 {
@@ -324,7 +325,15 @@ namespace HotUpdate.Play
                 }
                 return -1;
             }
-            return 1;
+            if (x.Status == 0)
+            {
+                return -1;
+            }
+            if (y.Status == 0)
+            {
+                return 1;
+            }
+            return x.TaskType > y.TaskType ? 1 : (x.TaskType == y.TaskType ? 0 : -1);
         }
 
         public void OnUpdataTaskList(object data)
