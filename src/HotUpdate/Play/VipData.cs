@@ -439,9 +439,9 @@ namespace HotUpdate.Play
 
         public bool GetVipState(int vipLv)
         {
-            // Level 0 never has a claimable reward. This throws if called before the first
-            // SetVipTaskInfo, because vipStatus is still null.
-            if (vipLv == 0 || vipStatus.Count <= vipLv)
+            // Level 0 never has a claimable reward. Before the first SetVipTaskInfo, vipStatus is
+            // still null and no level counts as claimed.
+            if (vipLv == 0 || vipStatus == null || vipStatus.Count <= vipLv)
             {
                 return false;
             }
