@@ -73,6 +73,11 @@ namespace HotUpdate.Play
         public void SetData(int attr1, BigInt value1)
         {
             attr = attr1;
+            if (addAttrSequence != null)
+            {
+                addAttrSequence.Kill();
+                addAttrSequence = null;
+            }
             value.Set(value1);
             // Hides the increase label so a reused item shows no leftover delta.
             canvasGroup.alpha = 0;
