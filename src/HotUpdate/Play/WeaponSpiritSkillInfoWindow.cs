@@ -89,7 +89,7 @@ namespace HotUpdate.Play
             var allStarPassiveEffect = cur_starDB.passiveEffect.Split('_');
             // describeParam splits on '=' into one group per describe id; each group splits on '_'
             // into one value per passive entry.
-            var allParamStr = cur_starDB.describeParam.Split('=');
+            var allParamStr = cur_starDB.describeParam.Length == 0 ? new string[0] : cur_starDB.describeParam.Split('=');
             
             for (int i = 0; i < allStarPassiveEffect.Length; i++)
             {
