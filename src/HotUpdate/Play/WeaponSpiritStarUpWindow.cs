@@ -113,15 +113,20 @@ namespace HotUpdate.Play
             string[] allPreParamStr = spiritStarDB_pre.describeParam.Split('_');
             string[] allLastParamStr = spiritStarDB_last.describeParam.Split('_');
             StringBuilder sb = new StringBuilder();
+            foreach (var item in skillItems)
+            {
+                GameObjectUtil.SetActive(item, false);
+            }
             for (int i = 0; i < describeIds.Length; i++)
             {
                 SkillDescribeDB describeDB = DB.Get<SkillDescribeDB>(describeIds[i]);
                 if (describeDB != null)
                 {
-                    if (skillItems.Count < i + 1)
+                    while (skillItems.Count < i + 1)
                     {
                         var skillText = Text.Instantiate(component.skill_txt, component.skill_groupSkill_group.transform);
                         skillItems.Add(skillText);
+                        GameObjectUtil.SetActive(skillText, false);
                     }
                     
                     GameObjectUtil.SetActive(skillItems[i],true);
