@@ -518,15 +518,15 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
                     var item = passiveSkillItem[count];
                     InitSKillItem(item, skill);
                     count++;
-                    // Returning here skips the locked placeholder below, so a card with an active
-                    // skill shown never gets slot 4 reset to the locked icon.
-                    return;
+                    // Breaking here shows at most one active skill; the slots after it are reset
+                    // to the locked icon below.
+                    break;
                 }
             }
 
             //技能栏开启太少时。显示空图
-            var skillItem = passiveSkillItem[3];
-            InitSKillItem(skillItem, null);
+            for (int j = count; j < passiveSkillItem.Length; j++)
+                InitSKillItem(passiveSkillItem[j], null);
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
 
         private void OnBtnSkillItem2()
         {
-            var skill = curSkills[1];
+            var skill = curSkills.Count > 1 ? curSkills[1] : null;
             if (skill != null)
             {
                 OpenSkillInfoPop(skill, component.skill_Item2.transform);
@@ -580,7 +580,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
         }
         private void OnBtnSkillItem3()
         {
-            var skill = curSkills[2];
+            var skill = curSkills.Count > 2 ? curSkills[2] : null;
             if (skill != null)
             {
                 OpenSkillInfoPop(skill, component.skill_Item3.transform);
@@ -852,6 +852,8 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
             if (info == null) return;
 
             CardDB itemDB = info.itemBaseDB as CardDB;
+            // Material cards (suit type -1) have no suit entries, so there is no suit to show.
+            if (itemDB.suitType == -1) return;
 
             // A card in a cell counts as equipped. An unequipped card looks for the highest tier
             // its worn count reaches and marks that tier with the legend color.
