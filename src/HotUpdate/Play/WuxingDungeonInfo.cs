@@ -239,9 +239,9 @@ namespace HotUpdate.Play
             curLevel = level1;
             if (curLevel > 1)
             {
-                // The comparison runs the opposite way from Set, which keeps level1 when maxHurt
-                // has reached the tier.
-                curLevel = PrizeDbList[level1 - 1].hurt >= totalValue ? level1 : level1 - 1;
+                // The comparison runs the same way as Set, keeping level1 when totalValue has
+                // reached that tier.
+                curLevel = totalValue >= PrizeDbList[level1].hurt ? level1 : level1 - 1;
             }
 
             if (maxHurt < totalValue)
