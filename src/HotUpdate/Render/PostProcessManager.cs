@@ -106,7 +106,7 @@ namespace HotUpdate.Render
         private void LoadPostProcess(int type, System.Action<PostProcessProfile> callback = null)
         {
             // An already cached type returns here without invoking callback.
-            if (cacheAssets.ContainsKey(type)) { return; }
+            if (cacheAssets.ContainsKey(type) || cacheSerIds.ContainsKey(type)) { return; }
             var dataPath = "Common/PostProcess/";
             if (type == PostProcessDefine.SKILL_SHOW)
             {
