@@ -15,6 +15,7 @@ namespace HotUpdate.Render
         /// to.
         /// </summary>
         private readonly Dictionary<Mesh, BatchLinked> helpDictionary = new Dictionary<Mesh, BatchLinked>();
+        private readonly Dictionary<Mesh, BatchLinked> afterHelpDictionary = new Dictionary<Mesh, BatchLinked>();
         private readonly ObjectPool<StaticRenderBatch> batchPool;
         private readonly List<StaticRenderBatch> beforeOpaqueList = new List<StaticRenderBatch>();
         private readonly List<StaticRenderBatch> afterOpaqueList = new List<StaticRenderBatch>();
@@ -51,6 +52,7 @@ namespace HotUpdate.Render
             foreach (var mesh in tempList)
             {
                 helpDictionary.Remove(mesh);
+                afterHelpDictionary.Remove(mesh);
                 allMeshList.Remove(mesh);
             }
         }
@@ -89,7 +91,8 @@ namespace HotUpdate.Render
                     }
 
                     StaticRenderBatch batch;
-                    var has = helpDictionary.TryGetValue(info.SharedMesh, out BatchLinked linked);
+                    var linkDictionary = toBeAdded == afterOpaqueList ? afterHelpDictionary : helpDictionary;
+                    var has = linkDictionary.TryGetValue(info.SharedMesh, out BatchLinked linked);
                     if (has && linked.HasValue)
                     {
                         var length = linked.Size - 1;
@@ -133,14 +136,15 @@ namespace HotUpdate.Render
                         linked.AddValue((ushort)toBeAdded.Count);
                         // BatchLinked is a struct copied out of the dictionary, so the changed
                         // copy has to be written back.
-                        helpDictionary[info.SharedMesh] = linked;
+                        linkDictionary[info.SharedMesh] = linked;
                     }
                     else
                     {
                         BatchLinked single = default;
                         single.AddValue((ushort)toBeAdded.Count);
-                        helpDictionary.Add(info.SharedMesh, single);
-                        allMeshList.Add(info.SharedMesh);
+                        if (!helpDictionary.ContainsKey(info.SharedMesh) && !afterHelpDictionary.ContainsKey(info.SharedMesh))
+                            allMeshList.Add(info.SharedMesh);
+                        linkDictionary.Add(info.SharedMesh, single);
                     }
 
                     toBeAdded.Add(batch);
@@ -165,6 +169,7 @@ namespace HotUpdate.Render
             foreach (var mesh in allMeshList)
             {
                 helpDictionary[mesh] = BatchLinked.Zero;
+                afterHelpDictionary[mesh] = BatchLinked.Zero;
             }
         }
 
