@@ -61,6 +61,8 @@ namespace HotUpdate.Render
             {
                 GeometryUtility.CalculateFrustumPlanes(otherCamera, tempPlanes);
                 allPlanes.AddRange(tempPlanes);
+                // The cascade cameras' own masks keep only the unit layers they draw themselves
+                // (CascadedShadow.RefreshCullingMask), so the static casters use the main camera's.
                 allCullMaskingLayers.Add(pMainCamera.cullingMask);
             }
 
@@ -77,7 +79,7 @@ namespace HotUpdate.Render
             allCullMaskingLayers.Add(pMainCamera.cullingMask);
             GeometryUtility.CalculateFrustumPlanes(pOtherCamera, tempPlanes);
             allPlanes.AddRange(tempPlanes);
-            allCullMaskingLayers.Add(pMainCamera.cullingMask);
+            allCullMaskingLayers.Add(pOtherCamera.cullingMask);
             helpCameras.Clear();
             helpCameras.Add(pOtherCamera);
 
