@@ -15,7 +15,7 @@ namespace HotUpdate.Render
         private static readonly int CUTOFF_ID = Shader.PropertyToID("_Cutoff");
         private static readonly int MAIN_TEX = Shader.PropertyToID("_MainTex");
         /// <summary>
-        /// Carried across calls and frames. The lightmap textures are rebound only when the index
+        /// Reset at the start of each Draw call. The lightmap textures are rebound only when the index
         /// changes.
         /// </summary>
         private int lastLightmapIndex = -1;
@@ -69,6 +69,7 @@ namespace HotUpdate.Render
                 cb.EnableShaderKeyword("SHADOWS_SHADOWMASK");
             }
 
+            lastLightmapIndex = -1;
             foreach (var item in list)
             {
                 helpMpb.Clear();
