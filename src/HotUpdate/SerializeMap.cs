@@ -63,7 +63,7 @@ namespace HotUpdate
         {
             if (count <= 0)
             {
-                count = bytes.Length;
+                count = bytes.Length - start;
             }
 
             var size = Marshal.SizeOf<T>();
@@ -71,8 +71,8 @@ namespace HotUpdate
             var hObject = GCHandle.Alloc(result, GCHandleType.Pinned);
             try
             {
-                // Copies count raw bytes into the pinned array.
-                Marshal.Copy(bytes, start, hObject.AddrOfPinnedObject(), count);
+                // Copies the whole items held in count raw bytes into the pinned array.
+                Marshal.Copy(bytes, start, hObject.AddrOfPinnedObject(), result.Length * size);
             }
             catch (Exception)
             {
