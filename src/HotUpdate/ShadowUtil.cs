@@ -614,7 +614,11 @@ namespace HotUpdate
                 shadowSliceData[i].OffsetY = (i / 2) * shadowSliceData[i].Resolution;
                 shadowSliceData[i].LightCameraWorldPosition = light.transform.TransformPoint(offset);
                 shadowSliceData[i].LightCameraOrthParam = new Vector4(scaleX,scaleY,near,far);
-                var lightCameaFrunsum = lightSpaceFrunsum;
+                var lightCameaFrunsum = new FrustumCorners()
+                {
+                    FarCorners = new Vector3[4],
+                    NearCorners = new Vector3[4],
+                };
                 lightCameaFrunsum.NearCorners[0] = light.transform.TransformPoint(lightSpaceCenter + new Vector3(minX, minY, minZ));
                 lightCameaFrunsum.NearCorners[1] = light.transform.TransformPoint(lightSpaceCenter + new Vector3(maxX, minY, minZ));
                 lightCameaFrunsum.NearCorners[2] = light.transform.TransformPoint(lightSpaceCenter + new Vector3(maxX, maxY, minZ));
@@ -854,16 +858,16 @@ namespace HotUpdate
         public static void FilterShadowRenderObject(FrustumCorners frustum, List<GameObject> objects,
             Action<GameObject> testAABBSuccessCb)
         {
-            // The planes are built from points of the given box. Some of them repeat a point,
-            // which yields a degenerate plane.
+            // The planes are built from points of the given box. Each one faces inward, given the
+            // light box corner order.
             var cameraPlane = new[]
             {
                 new Plane(frustum.NearCorners[0], frustum.NearCorners[1], frustum.NearCorners[2]),
-                new Plane(frustum.FarCorners[0], frustum.FarCorners[1], frustum.FarCorners[2]),
-                new Plane(frustum.NearCorners[0], frustum.NearCorners[2], frustum.FarCorners[0]),
-                new Plane(frustum.FarCorners[1], frustum.FarCorners[3], frustum.FarCorners[1]),
-                new Plane(frustum.NearCorners[0], frustum.NearCorners[1], frustum.FarCorners[0]),
-                new Plane(frustum.FarCorners[2], frustum.FarCorners[3], frustum.FarCorners[2]),
+                new Plane(frustum.FarCorners[0], frustum.FarCorners[2], frustum.FarCorners[1]),
+                new Plane(frustum.NearCorners[0], frustum.NearCorners[3], frustum.FarCorners[0]),
+                new Plane(frustum.NearCorners[1], frustum.FarCorners[1], frustum.NearCorners[2]),
+                new Plane(frustum.NearCorners[0], frustum.FarCorners[0], frustum.NearCorners[1]),
+                new Plane(frustum.NearCorners[3], frustum.NearCorners[2], frustum.FarCorners[3]),
             };
             var comList = new List<Component>();
             foreach (var obj in objects)
