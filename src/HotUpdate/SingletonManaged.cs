@@ -164,6 +164,7 @@ namespace HotUpdate
 				{
 					isCreate = true;
 					go = new GameObject(TypeUtil.GetTypeName(typeof(T)));
+					GameObject.DontDestroyOnLoad(go);
 					ins = go.AddComponent<T>();
 					return;
 				}
