@@ -83,9 +83,9 @@ namespace HotUpdate
             }
             else
             {
-                // This branch reads hero.Gid without a null check, so it relies on a hero being
-                // set whenever view.type is not 2 and the stronghold is not ours.
-                isGuildTransfer = ManagedSingleton<Play.GuildInfoData>.Ins.ID.IsSame(hero.Gid);
+                // A guard row (null hero) is not treated as our guild here; its button is set
+                // again by the guard rule below.
+                isGuildTransfer = hero != null && ManagedSingleton<Play.GuildInfoData>.Ins.ID.IsSame(hero.Gid);
                 GameObjectUtil.SetActive(component.attackBtn, !isGuildTransfer);
                 if(isGuildTransfer)component.attackTxt.text = AOT.Singleton<Lang>.Ins.Get("攻打");
             }
