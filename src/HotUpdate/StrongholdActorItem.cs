@@ -104,7 +104,7 @@ namespace HotUpdate
             // The event payload is the actor id as a boxed int. Events for other actors are
             // ignored.
             int actorId = (int)data;
-            if (actorId == actorInfo.actorId)
+            if (actorInfo != null && actorId == actorInfo.actorId)
             {
                 component.hp_ima.fillAmount = actorInfo.hpPer;
                 GameObjectUtil.SetActive(component.mask, actorInfo.isDead);
@@ -123,7 +123,7 @@ namespace HotUpdate
         private void OnActorRevive(object data)
         {
             int actorId = (int)data;
-            if (actorId == actorInfo.actorId)
+            if (actorInfo != null && actorId == actorInfo.actorId)
             {
                 component.hp_ima.fillAmount = actorInfo.hpPer;
                 GameObjectUtil.SetActive(component.mask, false);

@@ -85,7 +85,7 @@ namespace HotUpdate
         {
             // Reads hpPer and isDead from the shared actor info again, since the event passes only
             // the id.
-            if ((int)data == actorInfo.actorId)
+            if (actorInfo != null && (int)data == actorInfo.actorId)
             {
                 component.hp_ima.fillAmount = actorInfo.hpPer;
                 GameObjectUtil.SetActive(component.mask, actorInfo.isDead);
@@ -98,7 +98,7 @@ namespace HotUpdate
         }
         void OnActorRevive(object data)
         {
-            if ((int)data == actorInfo.actorId)
+            if (actorInfo != null && (int)data == actorInfo.actorId)
             {
                 component.hp_ima.fillAmount = actorInfo.hpPer;
                 GameObjectUtil.SetActive(component.mask, false);

@@ -72,5 +72,55 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 100, 2, 0, false, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
         }
+
+        /// <summary>
+        /// The same war data (an attack team of actor 1 alone): a hurt hero's hp push (100/21) while the team
+        /// window shows the two empty attack slots changes nothing there, and the window's setting button
+        /// opens the team select with actor 1 and two slots to add.
+        /// </summary>
+        [Fact]
+        public void EmptyAttackSlotsTakeHpPushesAndTheTeamSelectOpens()
+        {
+            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
+            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Start);
+            RpgStart.RunUntil(() => false, 45);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("6(Clone)");
+            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            StrongpointTeamActorProto Actor(int id) => new StrongpointTeamActorProto { ActorId = id, Power = new BigIntProto(), CurHp = 100 };
+            // the war data of the test above
+            server.Send(RpgStart.Account, 100, 2, 1, true, true, 0, 0, 0, 0L, 0, 0,
+                1, Actor(1),
+                1, 2, Actor(2), Actor(3), Actor(4),
+                2, 1, guildId, false, 0L, 0, 1, guildId, "guild", 0L, 0, 0, 0, 0, 0, 0,
+                2, guildId, "guild", 0L, 0, 0, 0, 1, FeatureWindowTests2.Profile(self.Id), 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 1));
+            FeatureWindowTests2.Press("SignUpBtn", main.Transform);
+            StrongholdWindow war = FeatureWindowTests2.Window<StrongholdWindow>();
+            FeatureWindowTests2.Press("TeamBtn", war.Transform);
+            StrongholdTeamManageWindow team = FeatureWindowTests2.Window<StrongholdTeamManageWindow>();
+            server.Send(RpgStart.Account, 100, 21, new StrongpointInjuredActorProto { ActorId = 1, HurtHpPer = 30 });
+            RpgStart.RunUntil(() => false, 10);
+            NoExceptions();
+            FeatureWindowTests2.Press("SettingBtn", team.Transform);
+            StrongholdTeamSelectWindow select = FeatureWindowTests2.Window<StrongholdTeamSelectWindow>();
+            Transform slots = select.Transform.Find("Container/ActorTeam");
+            Assert.Equal(new[] { true, false, false }, slots.Cast<Transform>().Select(slot => slot.Find("Info").gameObject.activeSelf));
+            NoExceptions();
+            FeatureWindowTests2.Back(select);
+            FeatureWindowTests2.Back(team);
+            FeatureWindowTests2.Back(war);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
+            server.Send(RpgStart.Account, 100, 2, 0, false, false);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
+        }
     }
 }
