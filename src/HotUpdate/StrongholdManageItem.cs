@@ -80,7 +80,7 @@ namespace HotUpdate
             {
                 // Withdrawing is refused only when every member is dead; one living member is
                 // enough.
-                if (Array.Exists(team.Team, x => !ManagedSingleton<StrongholdData>.Ins.GetStrongholdActorInfo(x.ActorId).isDead) == false)
+                if (Array.Exists(team.Team, x => x != null && !ManagedSingleton<StrongholdData>.Ins.GetStrongholdActorInfo(x.ActorId).isDead) == false)
                 {
                     TipsUtils.OpenLangTips("该据点的古神队伍已经阵亡，无需撤下");
                     return;

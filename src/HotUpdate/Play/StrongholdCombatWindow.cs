@@ -581,7 +581,7 @@ namespace HotUpdate.Play
 
             // Walking is refused only when every actor in the attack team is dead; one living
             // actor is enough to pass this check.
-            if (!Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => !ManagedSingleton<StrongholdData>.Ins.GetStrongholdActorInfo(x.ActorId).isDead))
+            if (!Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x != null && !ManagedSingleton<StrongholdData>.Ins.GetStrongholdActorInfo(x.ActorId).isDead))
             {
                 TipsUtils.OpenLangTips("队伍中的古神已经阵亡，无法行军");
                 return;
