@@ -59,7 +59,7 @@ namespace HotUpdate
 
             // Attack membership is checked first, so a member in both teams is tagged as
             // attacking.
-            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x.ActorId == actor.db.id))
+            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x != null && x.ActorId == actor.db.id))
             {
                 GameObjectUtil.SetActive(component.state, true);
                 // The state image is chosen here together with the label; the second check further
@@ -93,7 +93,7 @@ namespace HotUpdate
             }
 
             component.starTxt.text = actor.proto.Star.ToString();
-            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x.ActorId == actor.db.id))
+            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x != null && x.ActorId == actor.db.id))
             {
                 GameObjectUtil.SetActive(component.state, true);
                 component.stateTxt.text = Singleton<Lang>.Ins.Get("进攻");

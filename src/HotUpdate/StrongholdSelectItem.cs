@@ -133,7 +133,7 @@ namespace HotUpdate
         }
         void OnActorHpChange(object data)
         {
-            if ((int)data == actorInfo.actorId)
+            if (actorInfo != null && (int)data == actorInfo.actorId)
             {
                 component.light.fillAmount = actorInfo.hpPer;
                 component.hpTxt.text = actorInfo.hpTxt;
@@ -141,7 +141,7 @@ namespace HotUpdate
         }
         void OnActorRevive(object data)
         {
-            if ((int)data == actorInfo.actorId)
+            if (actorInfo != null && (int)data == actorInfo.actorId)
             {
                 component.light.fillAmount = actorInfo.hpPer;
                 component.hpTxt.text = actorInfo.hpTxt;

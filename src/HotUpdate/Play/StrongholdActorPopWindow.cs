@@ -59,7 +59,7 @@ namespace HotUpdate.Play
 
             // An actor already placed in the attack team or in any garrison team is shown with a
             // grayed button. It can still be selected, but OnClickPutOn will refuse it.
-            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x.ActorId == curActor.db.id))
+            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x != null && x.ActorId == curActor.db.id))
             {
                 component.putOnBtn.SetGray(false);
                 return;
@@ -119,7 +119,7 @@ namespace HotUpdate.Play
             if (curActor == null)
                 return;
 
-            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x.ActorId == curActor.db.id))
+            if (ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x => x != null && x.ActorId == curActor.db.id))
             {
                 TipsUtils.OpenLangTips("该古神已经在进攻队伍中，无法上阵");
                 return;

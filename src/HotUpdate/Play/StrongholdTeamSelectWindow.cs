@@ -180,7 +180,7 @@ namespace HotUpdate.Play
             {
                 // Remembers the starting lineup before any edits, for the exemption in
                 // ActorFilter.
-                actorIds.AddRange(team.Team.Select(c => c.ActorId).ToList());
+                actorIds.AddRange(team.Team.Select(c => c == null ? 0 : c.ActorId).ToList());
 
                 // Works on a copy of the stored team, so edits stay local until the server accepts
                 // a save.
@@ -188,6 +188,7 @@ namespace HotUpdate.Play
                 teamInfo.strongholdId = team.strongholdId;
                 for(var i = 0; i < team.Team.Length; ++i)
                 {
+                    if(team.Team[i] == null) continue;
                     teamInfo.Team[i] = new StrongpointTeamActorProto();
                     teamInfo.Team[i].ActorId = team.Team[i].ActorId;
                 }
@@ -422,7 +423,7 @@ namespace HotUpdate.Play
               
             // Heroes in the saved attack or garrison teams are locked unless they were in this
             // team when it opened.
-            if(ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x=> !actorIds.Contains(x.ActorId) && x.ActorId == actor.db.id))
+            if(ManagedSingleton<StrongholdData>.Ins.AttactTeam != null && Array.Exists(ManagedSingleton<StrongholdData>.Ins.AttactTeam.Team, x=> x != null && !actorIds.Contains(x.ActorId) && x.ActorId == actor.db.id))
             {
                 return false;
             }
