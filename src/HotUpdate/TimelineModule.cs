@@ -345,7 +345,7 @@ namespace HotUpdate
         private void DoPlayScene()
         {
             ManagedSingleton<AudioModule>.Ins.PauseMusic();
-            // Records the main scene only once, before the cutscene scene becomes active.
+            // Records the main scene before the cutscene scene becomes active, again if the recorded one is no longer loaded.
             InitMainScene();
             LightManager lightMgr = LightManager.Ins;
             lightMgr.DirectionalLight.enabled = false;
@@ -393,7 +393,7 @@ namespace HotUpdate
 
         private void InitMainScene()
         {
-            if (initedMain)
+            if (initedMain && mainScene.IsValid() && mainScene.isLoaded)
                 return;
             initedMain = true;
             mainScene = SceneManager.GetActiveScene();
