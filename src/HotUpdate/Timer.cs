@@ -116,6 +116,8 @@ namespace HotUpdate
             if (action == null)
                 return;
             // An action already queued or timed is not queued again in this frame.
+            if (maps.TryGetValue(action, out var old) && old.discard)
+                maps.Remove(action);
             if (!maps.ContainsKey(action))
             {
                 TimerHandler handler = pools.Count > 0 ? pools.Pop() : new TimerHandler();
@@ -185,7 +187,7 @@ namespace HotUpdate
             int len = list.Count;
             TimerHandler handler;
             float t;
-            for (i = 0; i < len; i++)
+            for (i = 0; i < len && i < list.Count; i++)
             {
                 handler = list[i];
                 if (handler.discard)
@@ -219,9 +221,9 @@ namespace HotUpdate
                 ClearDiscardHandlers();
             }
 
-            // The count is read once, so a CallLater made during these callbacks gets cleared
-            // without running.
-            for (i = 0, len = laterList.Count - 1; i <= len; i++)
+            // The count is read once, so a CallLater made during these callbacks waits for the
+            // next update.
+            for (i = 0, len = laterList.Count - 1; i <= len && i < laterList.Count; i++)
             {
                 handler = laterList[i];
                 if (!handler.discard)
@@ -229,7 +231,7 @@ namespace HotUpdate
                 // Each later handler goes back to the pool after one pass.
                 if (handler.action != null) RecoverHandler(handler);
             }
-            laterList.Clear();
+            laterList.RemoveRange(0, Math.Min(len + 1, laterList.Count));
         }
 
         private static void ClearDiscardHandlers()
@@ -252,7 +254,8 @@ namespace HotUpdate
 
         private static void RecoverHandler(TimerHandler handler)
         {
-            maps.Remove(handler.action);
+            if (maps.TryGetValue(handler.action, out var mapped) && mapped == handler)
+                maps.Remove(handler.action);
             handler.Clear();
             if (pools.Count < MAX)
             {
@@ -272,12 +275,12 @@ namespace HotUpdate
                 return null;
             }
             // 不存在相同的处理者，则创建新的
-            if (!maps.TryGetValue(action, out var handler))
+            if (!maps.TryGetValue(action, out var handler) || laterList.Contains(handler))
             {
                 handler = pools.Count > 0 ? pools.Pop() : new TimerHandler();
                 handler.action = action;
                 list.Add(handler);
-                maps.Add(action, handler);
+                maps[action] = handler;
             }
 
             handler.discard = false;
