@@ -741,9 +741,9 @@ namespace HotUpdate.UI
         /// </summary>
         public void CloseView(BaseView view)
         {
-            // A view not fully shown may still be queued for loading. Dequeueing it cancels the
-            // deferred show instead of hiding.
-            if (view.State != ViewState.Showed)
+            // A view neither shown nor showing may still be queued for loading. Dequeueing it
+            // cancels the deferred show instead of hiding.
+            if (view.State != ViewState.Showed && view.State != ViewState.Showing)
             {
                 PopFromWait(view);
                 return;
