@@ -112,12 +112,12 @@ namespace HotUpdate.UIExtern
                 return;
             }
 
-            // DataList is not null-checked here, so this throws if no list was set first; count is
-            // not used afterwards.
+            // Starts an empty list if no list was set first; count is not used afterwards.
+            if (DataList == null) DataList = new List<object>();
             var count = DataList.Count;
 
-            // The incoming list replaces the old data rather than being appended to it, and the
-            // cells are not refilled.
+            // The incoming list replaces the old data without a refill, so the scroll position
+            // stays; the caller redraws the cells (RefreshAllItem), as MainLayerReward does.
             DataList = dataList.ConvertAll<object>(x => x);
 
             ScrollRect2.SetData(DataList);
@@ -171,9 +171,8 @@ namespace HotUpdate.UIExtern
             var allItem = ScrollRect2.GetAllCellItemDelegate();
             foreach (var item in allItem)
             {
-                // No bounds check: this throws if a visible cell's index is beyond the current
-                // DataList.
-                item.CellItem.SetData(DataList[item.CellIdx]);
+                // Cells whose index is beyond the current DataList are skipped.
+                RefreshItem(item);
             }
         }
         
