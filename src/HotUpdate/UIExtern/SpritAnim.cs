@@ -144,6 +144,11 @@ namespace HotUpdate.UIExtern
         /// </summary>
         public void Play()
         {
+            if (curFrame >= FrameCount)
+            {
+                curFrame = 0;
+            }
+
             isPlaying = true;
             foward = true;
             ImageSource.enabled = true;
@@ -156,6 +161,7 @@ namespace HotUpdate.UIExtern
         {
             isPlaying = true;
             foward = false;
+            ImageSource.enabled = true;
         }
 
         /// <summary>
