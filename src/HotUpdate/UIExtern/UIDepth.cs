@@ -116,6 +116,14 @@ namespace HotUpdate.UIExtern
 
         private void OnDestroy()
         {
+            if (materials != null)
+            {
+                foreach (var m in materials)
+                {
+                    DisposeObject(m);
+                }
+            }
+
             materials?.Clear();
             renderers = null;
             parentMask = null;
@@ -426,12 +434,12 @@ namespace HotUpdate.UIExtern
 
         private void UpdateClipParent()
         {
-            // When inactive the new parent is null, which leaves the registration with the old
-            // mask in place.
+            // When inactive the new parent is null, which also removes the registration with the
+            // old mask.
             var newParent = !isActiveAndEnabled ? null : MaskUtilities.GetRectMaskForClippable(this);
 
             // if the parent has changed unregister from the old parent
-            if (newParent != null && parentMask != null)
+            if (parentMask != null)
             {
                 if (newParent != parentMask || !newParent.IsActive())
                 {
