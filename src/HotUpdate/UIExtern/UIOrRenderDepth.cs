@@ -71,7 +71,7 @@ namespace HotUpdate.UIExtern
                     else
                     {
                         // 这一步是为了解决显示隐藏的问题,勿删
-                        if (findCanvas.transform == transform)
+                        if (findCanvas.transform == transform || findCanvas.overrideSorting)
                         {
                             findCanvas.overrideSorting = true;
                             findCanvas.sortingOrder = order;
