@@ -62,11 +62,11 @@ namespace HotUpdate
         /// </summary>
         public T Take<T>(int type) where T : UnitBase, new()
         {
-            // Uses post-increment, so it can return the same id LocalUnitGuid last returned, e.g.
-            // LocalUnitGuid gives 1000002 and the next Take also uses 1000002.
+            // Uses pre-increment, like LocalUnitGuid, so each id handed out from the shared
+            // counter is distinct.
             UnitBase unit = TakeUnit<T>();
             //本地的单位赋本地唯一Id
-            long guid = this.guid++;
+            long guid = ++this.guid;
             //注意地图单位对象申请时并未创建数据，服务发送地图对象指令后会下发Data
             unit.Init(guid, type);
             return unit as T;
