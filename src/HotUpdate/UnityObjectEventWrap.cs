@@ -41,9 +41,13 @@ namespace HotUpdate
 
 		private void Update()
 		{
-			for (int i = 0, n = list.Count; i < n; i++)
+			IUnityObjectEvent[] snapshot = list.ToArray();
+			for (int i = 0, n = snapshot.Length; i < n; i++)
 			{
-				(list[i] as IUEventUpdate)?.Update();
+				if (list.Contains(snapshot[i]))
+				{
+					(snapshot[i] as IUEventUpdate)?.Update();
+				}
 			}
 		}
 
