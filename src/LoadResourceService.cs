@@ -67,7 +67,8 @@ public class LoadResourceService : ILoadResourceService
                 LoadingScreen.SetLoadingInfo("");
                 var bar = 0f;
                 // Retries with no limit until a download finishes without failure and reports a
-                // nonzero byte total. A persistent failure keeps this loop running.
+                // nonzero byte total or leaves nothing to download. A persistent failure keeps this
+                // loop running.
                 do
                 {
                     var handle = Addressables.DownloadDependenciesAsync(locations.Select(a=> a.PrimaryKey), Addressables.MergeMode.Union, false);
@@ -93,7 +94,7 @@ public class LoadResourceService : ILoadResourceService
                     // The key is removed before success is checked, so a concurrent caller can
                     // start its own download between retries.
                     loadResourceDatas.Remove(assetName[0]);
-                    if(handle.Status != AsyncOperationStatus.Failed && handle.OperationException == null && handle.GetDownloadStatus().TotalBytes > 0)
+                    if(handle.Status != AsyncOperationStatus.Failed && handle.OperationException == null && (handle.GetDownloadStatus().TotalBytes > 0 || await Addressables.GetDownloadSizeAsync(locations).Task == 0))
                     {
                         Addressables.Release(handle);
                         break;
