@@ -109,8 +109,8 @@ public class MailSlot : MonoBehaviour
 
     void SetTimer()
     {
-        // The time is captured once here, and the interval below reuses this value, so its ticks
-        // redraw the same text rather than advancing it.
+        // The time is captured here for the first text; the interval below reads the time again
+        // on each tick so the text advances.
         var utcNowOffset = ZZTimeHelper.UtcNow();
         text_time.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_6", ConvertTools.ConvertTime3(utcNowOffset - data.SendTime));
         var leftTime = data.ExpireTime - utcNowOffset;
@@ -123,18 +123,19 @@ public class MailSlot : MonoBehaviour
             text_expireTime.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_5", ConvertTools.ConvertTime3(leftTime));
         }
 
-        // Rows expiring within one day get no ticking subscription; only their first text is
-        // shown.
-        if (leftTime > _CountDownTime)
+        // Only rows expiring within one day get a ticking subscription; other rows keep their
+        // first text.
+        if (leftTime <= _CountDownTime)
         {
             Observable.Interval(TimeSpan.FromSeconds(1))
-                .TakeWhile(_ => data.ExpireTime >= utcNowOffset)
+                .TakeWhile(_ => data.ExpireTime >= ZZTimeHelper.UtcNow())
                 .Subscribe(_ =>
             {
-                text_time.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_6", ConvertTools.ConvertTime3(utcNowOffset - data.SendTime));
-                text_expireTime.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_5", ConvertTools.ConvertTime3(data.ExpireTime - utcNowOffset));
-            }, _ => {
-                // Runs only if the interval errors, and then hides the row.
+                var now = ZZTimeHelper.UtcNow();
+                text_time.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_6", ConvertTools.ConvertTime3(now - data.SendTime));
+                text_expireTime.text = LocalizationMgr.GetFormatTextValue("UI_FishingMailPopupPanel_5", ConvertTools.ConvertTime3(data.ExpireTime - now));
+            }, () => {
+                // Runs when the mail expires, and then hides the row.
                 gameObject.SetActive(false);
             }).AddTo(this);
         }
