@@ -137,8 +137,8 @@ public class MessageDialog : MonoBehaviour
         }
 
         MessageDialog dialog = null;
-        // A pooled dialog keeps the listeners and countdown left from its last use unless they
-        // were cleared when it closed.
+        // A pooled dialog keeps the listeners left from its last use unless they were cleared
+        // when it closed.
         if (_messageDialogStack.Count > 0)
         {
             dialog = _messageDialogStack.Pop();
@@ -409,6 +409,18 @@ public class MessageDialog : MonoBehaviour
             }
         }
 
+        if (OkButtonText != null)
+        {
+            if (string.IsNullOrEmpty(ok))
+            {
+                OkButtonText.text = LocalizationMgr.GetText(TextIds.OK);
+            }
+            else
+            {
+                OkButtonText.text = ok;
+            }
+        }
+
         if (CancleButtonText != null)
         {
             if (string.IsNullOrEmpty(cancle))
@@ -458,6 +470,7 @@ public class MessageDialog : MonoBehaviour
         gameObject.SetActiveAsNeed(false);
         _messageDialogList.Remove(this);
         _messageDialogStack.Push(this);
+        _countDownTimer = 0f;
 
         FrameTrans.DOKill(false);
 
