@@ -15,9 +15,12 @@ public class MoveMainCameraToThisLocation : MonoBehaviour
             return;
         }
         var mainCamera = Camera.main;
-        mainCamera.transform.localScale = originalLocalScale = transform.localScale;
-        mainCamera.transform.rotation = originalRotation = transform.rotation;
-        mainCamera.transform.position = originalPosition = transform.position;
+        originalLocalScale = mainCamera.transform.localScale;
+        originalRotation = mainCamera.transform.rotation;
+        originalPosition = mainCamera.transform.position;
+        mainCamera.transform.localScale = transform.localScale;
+        mainCamera.transform.rotation = transform.rotation;
+        mainCamera.transform.position = transform.position;
         gameObject.SetActive(false);
     }
 
