@@ -51,15 +51,18 @@ public class OutPlaySound : MonoBehaviour
         }
 
         // With isOutDisable set, disabling fades the clip out over 0.5 s, or for BGM asks the main
-        // music to resume. assetReferenceAudioClip is null if no sound has played yet, which
-        // throws here.
+        // music to resume. assetReferenceAudioClip is null if no sound has played yet, in which
+        // case there is nothing to fade.
         if (isOutDisable)
         {
             if (mainType != SoundMainType.BGM)
             {
-                GContext.Publish(new FadeOutEvent(assetReferenceAudioClip.Sound, 0.5f));
-                // Setting mainType to None marks the published clip object as handled.
-                assetReferenceAudioClip.mainType = SoundMainType.None;
+                if (assetReferenceAudioClip != null)
+                {
+                    GContext.Publish(new FadeOutEvent(assetReferenceAudioClip.Sound, 0.5f));
+                    // Setting mainType to None marks the published clip object as handled.
+                    assetReferenceAudioClip.mainType = SoundMainType.None;
+                }
             }
             else
             {
