@@ -117,7 +117,7 @@ public class PanelScroll : ScrollRect
 
         int realMinShowItemNum = minShowItemNum;
 
-        if (loop)
+        if (loop && _ItemData.Count > 0)
         {
             // A looping list only ever needs the pool, so the content is sized for the pool, not
             // for the whole data set.
@@ -251,7 +251,7 @@ public class PanelScroll : ScrollRect
             if (!loop)//无限循环滚动 最后三个items是靠频幕左上所以多往上偏移一个位置 有限首位有差异 不适用
             {
                 if (currentIndex + realMinShowItemNum > showItemNum) currentIndex = showItemNum - realMinShowItemNum;//有限位置最后几个Items设置 可能出现最后几个显示出来会有空缺
-                currentIndex--;//当前选择的Items向上移动一个位置
+                currentIndex = Mathf.Max(currentIndex - 1, 0);//当前选择的Items向上移动一个位置
             }
 
             // Each entry is shifted by currentIndex slots and its index is raised to match, so the
