@@ -65,6 +65,7 @@ public class PlayFabMgr : MonoBehaviour
         }
         else
         {
+            if (remoteDatas == null) remoteDatas = new Dictionary<string, UserDataRecord>();
             var localTime = JsonConvert.DeserializeObject<Dictionary<string, long>>(lastTimeKeyString);
             // This local shadows the field; the merged result is written through this.localData.
             var localData = JsonConvert.DeserializeObject<Dictionary<string, string>>(PlayerPrefs.GetString(Local_Data_Key));
@@ -183,7 +184,7 @@ public class PlayFabMgr : MonoBehaviour
 
     private void OnApplicationQuit()
     {
-        tokenSource.Cancel();
+        tokenSource?.Cancel();
         tokenSource = null;
         SyncData();
     }
