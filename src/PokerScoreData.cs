@@ -67,7 +67,7 @@ public class PokerScoreData
         _data.Score += count;
         // Carries the remaining score through several stages; e.g. 250 against targets 100 and 100
         // advances two stages and leaves 50.
-        while (_data.Score >= TaskTarget)
+        while (TaskID != 0 && _data.Score >= TaskTarget)
         {
             _data.Score -= TaskTarget;
             _data.CurrentTaskID = NextTaskID;

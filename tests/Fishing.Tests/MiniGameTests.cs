@@ -129,6 +129,26 @@ namespace Fishing.Tests
         }
 
         /// <summary>
+        /// Showdown points that a grant brings (item 2007) past the points task's last target (tbpokerpointreward: 100, no
+        /// next target) finish the task, which is saved with the points left over; a later grant's points are kept too.
+        /// </summary>
+        [Fact]
+        public void ShowdownPointsPastTheLastTargetFinishThePointsTask()
+        {
+            Home.Panel();
+            var points = GContext.container.Resolve<PokerScoreData>();
+            var items = GContext.container.Resolve<PlayerItemData>();
+            int score = points.Score;
+            EngineLoop.NextFrame(() => items.AddItemCount(2007, 105));
+            Assert.True(Session.RunUntil(() => points.IsAllTaskFinished), "the points task is not finished");
+            Assert.Equal($"{{\"Score\":{score + 5},\"CurrentTaskID\":0}}", PlayFabMgr.Instance.GetLocalData("PokerScoreData"));
+            EngineLoop.NextFrame(() => items.AddItemCount(2007, 10));
+            Assert.True(Session.RunUntil(() => PlayFabMgr.Instance.GetLocalData("PokerScoreData").Contains($":{score + 15},")), "the points were not kept");
+            EngineLoop.NextFrame(points.ResetData);
+            Assert.True(Session.RunUntil(() => !points.IsAllTaskFinished));
+        }
+
+        /// <summary>
         /// The pinball (event 323): its home button (view data: HomeBtnPinball) enters the pinball act, whose panel shows
         /// the event's ten welcome balls and the first reward tier (50 points for 200 coins); its close button goes home.
         /// (A ball is launched by pulling the firing pin, found by a 2D physics ray, and it scores by colliding; the engine
