@@ -66,6 +66,8 @@ public class RedemptionCodePopupPanel : BasePanel
         if (!isRedeeming)
         {
             isRedeeming = true;
+            try
+            {
 
             var response = await _redeemCodeService.CheckRedemptionKeyValidate(_redemptionKey);
             if (response.Result == RedeemCodeService.ECheckValidateResult.success)
@@ -96,7 +98,15 @@ public class RedemptionCodePopupPanel : BasePanel
                 StartCoroutine(CheckRedeemCD());
             }
             Debug.Log($"RedemptionPanel::OnRedeem : Result {response.Result};DropID{response.Code}");
-            isRedeeming = false;
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                isRedeeming = false;
+            }
         }
     }
 
