@@ -26,6 +26,8 @@ using UnityEngine.UI;
 
         private List<RewardItemNew> items;
 
+        private bool closed;
+
         void Awake()
         {
             reward_group = transform.Find("reward_group");
@@ -41,6 +43,7 @@ using UnityEngine.UI;
 
         void OnClickClose()
         {
+            closed = true;
             GContext.Publish(new ShowData(RewardType.Destroy));
         }
 
@@ -86,14 +89,18 @@ using UnityEngine.UI;
         async void ShowReward()
         {
             await Awaiters.Seconds(2);
+            if (closed || this == null) return;
 
             for (int i = 0; i < itemDatas.Count; i++)
             {
                 await items[i].PlayClose();
+                if (closed || this == null) return;
                 await items[i].ParticleAttractor(false);
+                if (closed || this == null) return;
             }
 
             await Awaiters.Seconds(0.4f);
+            if (closed || this == null) return;
 
             OnClickClose();
         }
