@@ -26,6 +26,12 @@ using UnityEngine.UI;
 
         private List<RewardItemNew> items;
 
+        private bool closed;
+
+        // Counts the Show calls, so a sequence left from an earlier Show stops once a newer one
+        // has started.
+        private int shown;
+
         void Awake()
         {
             btnClose = transform.Find("btn_close").GetComponent<Button>();
@@ -40,6 +46,8 @@ using UnityEngine.UI;
 
         void OnClickClose()
         {
+            if (closed) return;
+            closed = true;
             GContext.Publish(new ShowData(RewardType.Destroy));
         }
 
@@ -52,6 +60,8 @@ using UnityEngine.UI;
         {
            
             items = rewardItems;
+            closed = false;
+            shown++;
             
             GContext.Publish(new VibrationData(HapticTypes.LightImpact));
             
@@ -86,15 +96,20 @@ using UnityEngine.UI;
         /// </summary>
         async void ShowReward()
         {
+            var show = shown;
             await Awaiters.Seconds(2);
+            if (closed || show != shown) return;
 
             for (int i = 0; i < itemDatas.Count; i++)
             {
                 await items[i].PlayClose();
+                if (closed || show != shown) return;
                 await items[i].ParticleAttractor(false);
+                if (closed || show != shown) return;
             }
 
             await Awaiters.Seconds(0.4f);
+            if (closed || show != shown) return;
 
             OnClickClose();
         }
