@@ -296,21 +296,24 @@ public class RewardBox : MonoBehaviour
         var num = gameObject.transform.Find("box/num").GetComponent<Image>();
         var service = GContext.Resolve<IUIService>();
 
-        List<string> bgNames;
-        // itemdata is dereferenced here even though the lookup above allowed it to be null.
-        if (itemdata.SubType == ItemSubType.Fish)
+        List<string> bgNames = null;
+        // An unknown id has no background list, so the chest keeps its current logo and number.
+        if (itemdata != null && itemdata.SubType == ItemSubType.Fish)
         {
             bgNames = GContext.Resolve<Tables>().TbFishCardDrop.GetOrDefault(itemdata.RedirectID).BgNameList;
         }
-        else
+        else if (itemdata != null)
         {
             bgNames = GContext.Resolve<Tables>().TbGeneralCardWeight.GetOrDefault(itemdata.RedirectID).BgNameList;
         }
 
         // Elements 1 and 2 of the background name list are the logo and number sprites, so the
         // list needs at least three entries.
-        service.SetImageSprite(logo, bgNames[1], BasePanel.PanelName);
-        service.SetImageSprite(num, bgNames[2], BasePanel.PanelName);
+        if (bgNames != null)
+        {
+            service.SetImageSprite(logo, bgNames[1], BasePanel.PanelName);
+            service.SetImageSprite(num, bgNames[2], BasePanel.PanelName);
+        }
         gameObject.gameObject.SetActive(true);
         boxGo[Quality].Play("box_open");
         // Sample applies the first frame at once, so the chest never shows its previous pose for a
