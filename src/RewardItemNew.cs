@@ -266,6 +266,10 @@ public class RewardItemNew : MonoBehaviour {
                         attractor.enabled = false;
                     }
                 }
+                else
+                {
+                    GContext.Publish(new ResAddEvent(item.ID, item.Type, item.SubType));
+                }
             }
 
             UnityEngine.Object.Destroy(ins);
