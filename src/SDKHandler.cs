@@ -84,7 +84,10 @@ public static class SDKHandler
     /// </summary>
     public static void SwitchAccount(Action<int, string> handler)
     {
-        // Unlike the other calls this one has no Running check, so it needs sdk to be set.
+        // Like the other calls this one is a no-op when the kit is not running.
+        if (!SDK.Ins.Running)
+            return;
+
         sdk.SwitchAccount(handler);
     }
 
