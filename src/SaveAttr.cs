@@ -55,9 +55,9 @@ public static class AttrSaveMGR
                 else if (ft.GetInterface("IList") != null)
                 {
                     //不支持list
-                    return;
+                    continue;
                 }
-                else if (ft == typeof(ISer))
+                else
                 {
                     var key = c.GetType().Name + f.Name;
                     saveType(ft, f.GetValue(c), key);
@@ -107,11 +107,13 @@ public static class AttrSaveMGR
                 else if (ft.GetInterface("IList") != null)
                 {
                     //不支持list
-                    return;
+                    continue;
                 }
-                else if (ft == typeof(ISer))
+                else if (typeof(ISer).IsAssignableFrom(ft))
                 {
-                    var iserObj = ft.GetConstructor(null).Invoke(null) as ISer;
+                    var cur = f.GetValue(c);
+                    var iserType = cur != null ? cur.GetType() : ft;
+                    var iserObj = iserType.IsInterface ? null : Activator.CreateInstance(iserType) as ISer;
                     var key = c.GetType().Name + f.Name;
 
                     var obj = loadTypeV(ft, iserObj, key);
