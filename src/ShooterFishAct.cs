@@ -88,6 +88,10 @@ public class ShooterFishAct : asap.core.AGameAct
 
                 await AM.GetData(localOpponentItemData.playFabID, localOpponentItemData.isRobot);
             }
+            if (AM.serverData == null)
+            {
+                return false;
+            }
         }
        
 
