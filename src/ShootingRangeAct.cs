@@ -251,14 +251,18 @@ public class ShootingRangeAct : AGameAct
             return;
         }
 
-        // 减少资源
-        _data.AddAmmo(-AmmoCost);
-
         // 抽取奖励
         var isAllAvailable = _data.CurrentStage.Weight.Select((w, i) => _data.IsRewardCollected(i) ? 0 : w).ToList();
         // The grand prize keeps weight 0 until the stage's shot count reaches MinAttempts - 1.
         isAllAvailable[0] = _data.IsGrandPrizeAllowed ? isAllAvailable[0] : 0;
         rewardIdx = _data.PickRandomIndex(isAllAvailable);
+        if (rewardIdx == -1)
+        {
+            return;
+        }
+
+        // 减少资源
+        _data.AddAmmo(-AmmoCost);
 
         // 发放奖励
         rewards = GContext.container.Resolve<PlayerItemData>().AddItemByDrop(_data.CurrentStage.DropId[rewardIdx],
