@@ -132,5 +132,6 @@ public class ShopGift : MonoBehaviour
         // The buy count is raised only after a successful purchase, which ends first-purchase
         // status for the next RefreshUI.
         GContext.container.Resolve<PlayerShopData>().AddShopGiftBuyCount(shopToken.IAPID, 1);
+        isShow = false;
     }
 }
