@@ -69,6 +69,12 @@ public class SpritAnim : MonoBehaviour
 
     public void Play()
     {
+        // A finished non-looping animation starts again from the first frame.
+        if (mCurFrame >= FrameCount)
+        {
+            mCurFrame = 0;
+        }
+
         IsPlaying = true;
         Foward = true;
         ImageSource.enabled = true;
@@ -167,6 +173,8 @@ public class SpritAnim : MonoBehaviour
         }
 
         IsPlaying = false;
+        mCurFrame = 0;
+        mDelta = 0;
     }
 
     public void Rewind()
