@@ -242,8 +242,9 @@ public static class StringExtensions
         for (int i = 0; i < ss.Length; i++)
         {
             float ii;
-            // Parsing follows the current culture, and entries that fail stay 0.
-            if (float.TryParse(ss[i], out ii))
+            // '.' is the decimal separator whatever the current culture, and entries that fail
+            // stay 0.
+            if (float.TryParse(ss[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ii))
             {
                 arr[i] = ii;
             };
@@ -561,12 +562,12 @@ public static class StringExtensions
     
     public static float ToFloat(this string s)
     {
-        // On any parse failure, including null, the result is 0, and the current culture decides
-        // the decimal separator.
+        // On any parse failure, including null, the result is 0, and '.' is the decimal
+        // separator whatever the current culture.
         float ii = 0;
         try
         {
-            ii = float.Parse(s);
+            ii = float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch (Exception e)
         {
