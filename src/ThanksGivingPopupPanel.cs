@@ -136,8 +136,7 @@ public class ThanksGivingPopupPanel : MonoBehaviour
         // score 30 gives 150.
         int roundEndProgress = targetDisplay - scoreDisplay + _visualProgress;
 
-        // Once the chain is depleted, the bar fills to the round end and stays full; this assumes
-        // the event carries at least one progress reward.
+        // Once the chain is depleted, the bar fills to the round end and stays full.
         if (_data.IsChainPackDepleted)
         {
             yield return TweenVisualProgress(roundEndProgress).WaitForCompletion();
@@ -147,7 +146,10 @@ public class ThanksGivingPopupPanel : MonoBehaviour
             textProgress.gameObject.SetActive(false);
             textComplete.gameObject.SetActive(true);
             rewardProgress.SetReceived(true);
-            ShowProgressReward(e.ProgressRewardGot[0]);
+            if (e.ProgressRewardGot.Count > 0)
+            {
+                ShowProgressReward(e.ProgressRewardGot[0]);
+            }
             yield break;
         }
 
