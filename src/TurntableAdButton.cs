@@ -40,6 +40,12 @@ public class TurntableAdButton : MonoBehaviour
         InitializeButton();
     }
 
+    private void OnDestroy()
+    {
+        _timer?.Dispose();
+        _timer = null;
+    }
+
     void InitializeButton()
     {
         // Remaining wait until the next ad; a value of one second or less counts as ready.
