@@ -74,7 +74,7 @@ public class UIParticleAttractorCenter : MonoBehaviour
         // The attractor is handed out disabled, so the caller sets particleSystem before enabling
         // it.
         uiParticleAttractor.enabled = false;
-        uiParticleAttractor.destinationRadius = 1;
+        if (uiParticleAttractorTemplate == null) uiParticleAttractor.destinationRadius = 1;
         if (uiParticleAttractorTemplate != null)
         {
             uiParticleAttractor.destinationRadius = uiParticleAttractorTemplate.destinationRadius;
