@@ -38,9 +38,9 @@ public class UIResourceBar : MonoBehaviour
 
     private void ResourceAdd()
     {
-        // The shared tween id stops the running count-up before a new one starts, so quick changes
+        // The bar's own tween id stops its running count-up before a new one starts, so quick changes
         // don't compete.
-        DOTween.Kill("UIResourceBar" + ItemId);
+        DOTween.Kill("UIResourceBar" + ItemId + "_" + GetInstanceID());
         text_resource.text = ConvertTools.GetNumberString2(curResource);
         var count =(int) GContext.container.Resolve<PlayerItemData>().GetItemCount(item);
         // Counts curResource up or down to the new total over one second, updating the text each
@@ -48,7 +48,7 @@ public class UIResourceBar : MonoBehaviour
         DOTween.To(() => curResource, x => curResource = x, count, 1f).OnUpdate(() =>
         {
             text_resource.text = ConvertTools.GetNumberString2(curResource);
-        }).SetId("UIResourceBar" + ItemId);
+        }).SetId("UIResourceBar" + ItemId + "_" + GetInstanceID());
     }
 
     private void OnDisable()
