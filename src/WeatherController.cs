@@ -75,9 +75,11 @@ public class Weather : MonoBehaviour
     /// </summary>
     IEnumerator PlayBackwards()
     {
+        director.Pause();
         while (director.time > 0)
         {
             director.time -= Time.deltaTime;
+            director.Evaluate();
             yield return null;
         }
         // 倒放结束后停止Timeline
