@@ -295,7 +295,7 @@ namespace asap.core
             {
                 while (elapsedTime < duration)
                 {
-                    // On cancel the loop breaks, and the end volume line below still runs.
+                    // On cancel the loop breaks, and the end volume line below is skipped.
                     if (ct.IsCancellationRequested)
                     {
                         break;
@@ -309,7 +309,10 @@ namespace asap.core
                 }
 
                 // 确保最终音量为目标音量
-                sound.audioSource.volume = endVol;
+                if (!ct.IsCancellationRequested)
+                {
+                    sound.audioSource.volume = endVol;
+                }
             }
             finally
             {
