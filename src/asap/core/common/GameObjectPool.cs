@@ -91,6 +91,7 @@ namespace asap.core.common
             // Detaches the object from any parent so the parent's destruction does not take a
             // pooled object with it.
             go.transform.SetParent(null, false);
+            Object.DontDestroyOnLoad(go);
             
             if (go.activeSelf)
             {
