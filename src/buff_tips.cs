@@ -33,10 +33,14 @@ public class buff_tips : MonoBehaviour
         else if (buff.BuffParam is CollectionTargetExtraPoint)
         {
             var name = "";
-            // Also passes the current collection target's title, so FishingEventData must hold a
-            // collectingTargetInit here.
-            name = GContext.Resolve<FishingEventData>().collectingTargetInit.Title_l10n_key;
-            name = GameCore.LocalizationMgr.GetText(name);
+            // Also passes the current collection target's title; it stays empty when FishingEventData
+            // holds no collectingTargetInit.
+            var init = GContext.Resolve<FishingEventData>().collectingTargetInit;
+            if (init != null)
+            {
+                name = init.Title_l10n_key;
+                name = GameCore.LocalizationMgr.GetText(name);
+            }
             var param = buff.BuffParam as CollectionTargetExtraPoint;
             desc = GameCore.LocalizationMgr.GetFormatTextValue(buff.Desc_l10n_key, param.Param.ToPercentageString(), name);
         }
