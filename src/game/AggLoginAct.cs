@@ -199,18 +199,23 @@ namespace game
                     _.AddContent("loginstep", step.ToString());
                 }
                 var retry = new TaskCompletionSource<ELoginStep>();
+                var started = false;
                 dialog.Config(new SimpleDialog.Context()
                 {
                     message = title,
                     message2 = message,
                     okAction = async () =>
                     {
-                        // OK and close both retry. Pressing both before the first attempt finishes
-                        // makes the second SetResult throw.
+                        // OK and close both retry. Only the first press in each dialog starts an
+                        // attempt.
+                        if (started) return;
+                        started = true;
                         retry.SetResult(await func(OnLoginStep));
                     },
                     closeAction = async () =>
                     {
+                        if (started) return;
+                        started = true;
                         retry.SetResult(await func(OnLoginStep));
                     }
                 });
