@@ -89,6 +89,7 @@ namespace game
                         {
                             client.Timeout = TimeSpan.FromSeconds(15);
                             var response = await client.GetAsync(url);
+                            response.EnsureSuccessStatusCode();
                             byte[] imgBytes = await response.Content.ReadAsByteArrayAsync();
                             // Another request for the same URL may have finished during the await;
                             // its sprite is kept and this download only refreshes the disk copy.
