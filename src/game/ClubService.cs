@@ -503,9 +503,11 @@ namespace game
                 var jsonData = JsonConvert.DeserializeObject<HandleApplyResp>(data);
                 if (jsonData.code == 0)
                 {
-                    // Counts one new member per code 0 reply, whether the request accepted or
-                    // declined the applicant and even for an all-at-once request.
-                    myClubInfo.curMembers++;
+                    // Counts one new member only when a single applicant was accepted.
+                    if (isAgree && applyId != "")
+                    {
+                        myClubInfo.curMembers++;
+                    }
                     GContext.Publish(new ClubSttingUpdateEvent());
                 }
             }
