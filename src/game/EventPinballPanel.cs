@@ -591,12 +591,12 @@ namespace game
             showText.rectTransform.anchoredPosition = localPosition;
             // Kills tweens still running on the text so that a new multiplier event restarts the
             // animation cleanly.
-            showText.DOKill();
+            showText.transform.DOKill();
             // The pulses run m_MultipleTextScaleTimes - 1 times, and the peak drops by diff after
             // each pulse. With the defaults, diff = (1.2 - 1.1) / 2 = 0.05, so there is a single
             // pulse to 1.2 and back to 1.1 before the flight.
             float diff = (m_MultipleTextScaleMax - m_MultipleTextScaleMin) / m_MultipleTextScaleTimes;
-            Sequence move = DOTween.Sequence();
+            Sequence move = DOTween.Sequence().SetTarget(showText.transform);
             float from = m_MultipleTextScaleMax;
             for (int i = 1; i < m_MultipleTextScaleTimes; ++i)
             {
@@ -703,7 +703,7 @@ namespace game
             TemporaryIconAndScore_Effect1.SetActive(true);
 
             //TemporaryIconAndScore 进度条数值增加
-            Sequence seq = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence().SetTarget(TemporaryIconAndScore.transform);
             seq.Append(TemporaryIconAndScore.transform.DOScale(m_FlyingIconAndScoreScale1, m_FlyingIconAndScoreStep1Duration1).SetEase(Ease.Linear));
             seq.Append(TemporaryIconAndScore.transform.DOScale(targetSrcScale.x, m_FlyingIconAndScoreStep1Duration1).SetEase(Ease.Linear));
             seq.AppendInterval(m_FlyingIconAndScoreEffect1Duration1);
@@ -732,7 +732,7 @@ namespace game
                 icon_energy.transform.DOKill();
                 icon_energy_Effect1.SetActive(true);
                 //icon_energy 放大到scale后，缩小到targetScale
-                Sequence iconSeq = DOTween.Sequence();
+                Sequence iconSeq = DOTween.Sequence().SetTarget(icon_energy.transform);
                 iconSeq.Append(icon_energy.transform.DOScale(m_IconEnergyScale, m_IconEnergyScaleDuration).SetEase(Ease.Linear));
                 iconSeq.Append(icon_energy.transform.DOScale(targetScale.x, m_IconEnergyScaleDuration).SetEase(Ease.Linear));
                 iconSeq.AppendCallback(() =>
