@@ -20,6 +20,8 @@ namespace game
         //水壶变身特效列表
         public List<GameObject> changingFountainEffectList = new List<GameObject>();
 
+        private RenderTexture renderTexture;
+
         /// <summary>
         /// Levels are 1-based. The highest active index wins, so with fountains 0 and 2 active the
         /// result is 3. Returns 0 when none is active or the list is empty.
@@ -159,8 +161,8 @@ namespace game
             float offsetY = centerPointInCameraPos.y / Screen.height;
 
             //设置中间点物体应该在的位置
-            float ResultPointPosX = eventPotionPanel.ScenePotionRawImage.rectTransform.position.x + rawImageSizeX * (offsetX - rawImageCenterPoint.x);
-            float ResultPointPosY = eventPotionPanel.ScenePotionRawImage.rectTransform.position.y + rawImageSizeY * (offsetY - rawImageCenterPoint.y);
+            float ResultPointPosX = eventPotionPanel.ScenePotionRawImage.rectTransform.localPosition.x + rawImageSizeX * (offsetX - rawImageCenterPoint.x);
+            float ResultPointPosY = eventPotionPanel.ScenePotionRawImage.rectTransform.localPosition.y + rawImageSizeY * (offsetY - rawImageCenterPoint.y);
 
             var panelPos = new Vector2(ResultPointPosX, ResultPointPosY);
             eventPotionPanel.centerPointPosition = panelPos;
@@ -188,6 +190,7 @@ namespace game
             var renturePNGWidth = (int)canvasResultPanelTrans.rect.width;
             var returePNGHeight = (int)canvasResultPanelTrans.rect.height;
             var RT = new RenderTexture(renturePNGWidth, returePNGHeight, 24);
+            renderTexture = RT;
             potionCamera.targetTexture = RT;
             eventPotionPanel.ScenePotionRawImage.texture = RT;
             FishingPotionAct.IsInitControllerComplete = true;
@@ -195,6 +198,21 @@ namespace game
             // Subscribes only after setup, so a close request that arrives while loading is not
             // received.
             InitEvent();
+        }
+
+        void OnDestroy()
+        {
+            if (renderTexture == null)
+            {
+                return;
+            }
+            if (potionCamera != null && potionCamera.targetTexture == renderTexture)
+            {
+                potionCamera.targetTexture = null;
+            }
+            renderTexture.Release();
+            Destroy(renderTexture);
+            renderTexture = null;
         }
 
         // Start is called before the first frame update

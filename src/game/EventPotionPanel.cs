@@ -1061,7 +1061,7 @@ namespace game
                 PotionGridUI temporary = temporaryList[i];
                 // 播放喷泉动画
                 temporary.PlayAnimation("gild_settlement");
-                if (temporary.transform.position.x < centerPointPosition.x)
+                if (temporary.transform.localPosition.x < centerPointPosition.x)
                 {
                     temporary.PlaySpinAnimation(0, "potion_pour_R", false);
                     temporary.SetPourWaterRight();
@@ -1148,7 +1148,7 @@ namespace game
             OpenAudioPouring();
             // A potion exactly at centre x pours left, unlike IsLocatedLeftOfCenterPoint, which
             // counts equal x as left.
-            if (temporary.transform.position.x < centerPointPosition.x)
+            if (temporary.transform.localPosition.x < centerPointPosition.x)
             {
                 temporary.PlaySpinAnimation(0, "potion_pour_R", false);
                 temporary.SetPourWaterRight();
