@@ -379,6 +379,7 @@ namespace game
                 m_DataManager.PotionData.LevelDisplayData.GridStateList[i] = EventPotionGridState.GridState_Empty;
             }
 
+            int displayCount = maxIndex;
             maxIndex = potionItem.ColorTypeList.Count;
             int validNum = potionItem.GetValidColorTypeNum();
 
@@ -406,7 +407,7 @@ namespace game
                         potionItem.SetGridState(i, EventPotionGridState.GridState_Ok);
                         // FromDisplayAreaIndexList holds -1 for slots not filled from the display
                         // area, so the range check skips those.
-                        if (index >= 0 && index < maxIndex)
+                        if (index >= 0 && index < displayCount)
                         {
                             m_DataManager.PotionData.LevelDisplayData.SetGridState(index, EventPotionGridState.GridState_Over);
                         }
@@ -419,7 +420,7 @@ namespace game
                         // with % 100. AddNewStepData, CheckFirstWrongGuide and
                         // CheckForWrongAsPreviously all rely on this encoding.
                         potionItem.SetColorType(i, curColor + 100);
-                        if (index >= 0 && index < maxIndex)
+                        if (index >= 0 && index < displayCount)
                         {
                             m_DataManager.PotionData.LevelDisplayData.SetGridState(index, EventPotionGridState.GridState_Empty);
                         }
@@ -449,7 +450,7 @@ namespace game
                     if(curColor <= 0)
                     {
                         potionItem.SetGridState(i, EventPotionGridState.GridState_Empty);
-                        if (index >= 0 && index < maxIndex)
+                        if (index >= 0 && index < displayCount)
                         {
                             m_DataManager.PotionData.LevelDisplayData.SetGridState(index, EventPotionGridState.GridState_Empty);
                         }
@@ -461,7 +462,7 @@ namespace game
                             potionItem.SetColorType(i, curColor%100);
                         }
                         potionItem.SetGridState(i, EventPotionGridState.GridState_Occupied);
-                        if (index >= 0 && index < maxIndex)
+                        if (index >= 0 && index < displayCount)
                         {
                             m_DataManager.PotionData.LevelDisplayData.SetGridState(index, EventPotionGridState.GridState_Occupied);
                         }
@@ -707,11 +708,8 @@ namespace game
                 yield break;
             }
 
-            // The target slot takes the source's look before the token is spent. The flying copy
+            // The target slot takes the source's look once the token is spent. The flying copy
             // comes from the temporary pool.
-            targetGridUI.Copy(gridUI, false, false);
-            targetGridUI.HideUpperUI();
-
             PotionGridUI tempGridUI = GetIdleTemporaryGridUI();
             if (tempGridUI == null)
             {
@@ -729,6 +727,8 @@ namespace game
                 yield break;
             }
 
+            targetGridUI.Copy(gridUI, false, false);
+            targetGridUI.HideUpperUI();
             targetGridUI.SetColorType(gridUI.GetColorType());
             targetGridUI.SetGridState(EventPotionGridState.GridState_Occupied);
             targetGridUI.PlaySpinAnimation(0, "potion_idle", true);
