@@ -41,6 +41,7 @@ namespace game
 
             // Subscribe before ShowData is published so a RewardPanelClose raised during that
             // publish is not missed.
+            disposable?.Dispose();
             disposable = GContext.OnEvent<RewardPanelClose>()
                 .Subscribe(OnRewardPanelClose);
             GContext.Publish(new ShowData());
