@@ -544,6 +544,8 @@ namespace game
                 GetCurrentEventStep();
             }
 
+            if (m_WashingData == null) return "";
+
             // Resource name is built from washing, stage and step IDs, so renaming assets must
             // follow this pattern.
             return $"GC_{m_WashingData.WashingID}_{m_WashingData.StageID}_{m_WashingData.StepID}";
