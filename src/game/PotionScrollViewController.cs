@@ -17,6 +17,11 @@ namespace game
         private EnhancedScroller m_Scroller;
         public PotionItem potionItem;
 
+        private EnhancedScroller ActiveScroller
+        {
+            get { return m_Scroller != null ? m_Scroller : this; }
+        }
+
         /// <summary>
         ///  初始化参数
         /// </summary>
@@ -44,8 +49,8 @@ namespace game
         public void LockScrollView()
         {
             // Vertical scrolling is the only lock, so horizontal movement is not affected.
-            if (ScrollRect.vertical == true) {
-                ScrollRect.vertical = false;
+            if (ActiveScroller.ScrollRect.vertical == true) {
+                ActiveScroller.ScrollRect.vertical = false;
             }
         }
 
@@ -54,8 +59,8 @@ namespace game
         /// </summary>
         public void UnlockScrollView()
         {
-            if (ScrollRect.vertical == false) {
-                ScrollRect.vertical = true;
+            if (ActiveScroller.ScrollRect.vertical == false) {
+                ActiveScroller.ScrollRect.vertical = true;
             }
         }
 
@@ -64,13 +69,13 @@ namespace game
         /// </summary>
         public PotionItem GetOperationPotionItem()
         {
-            if (this.Container == null) {
+            if (ActiveScroller.Container == null) {
                 return null;
             }
 
             // Searches the live cell views, so the operation row is found only while its cell is
             // instantiated and visible.
-            var potionItemList = Container.GetComponentsInChildren<PotionItem>();
+            var potionItemList = ActiveScroller.Container.GetComponentsInChildren<PotionItem>();
 
             if (potionItemList == null || potionItemList.Length < 1) {
                 return null;
