@@ -25,6 +25,9 @@ namespace Game
         private AudioClip BGM_Clip;
         RodSkinData rodData;
         string BGMName;
+        // Sounds that a play method returns itself when the clip ends, keyed to that play's token.
+        private readonly Dictionary<asap.core.Sound, int> timedSounds = new Dictionary<asap.core.Sound, int>();
+        private int timedSoundToken;
         private string[] residentFish =
             {
             SoundType.audio_fishing_waiting.ToString(),
@@ -183,19 +186,18 @@ namespace Game
             rodData = _tables.TbRodSkinData.GetOrDefault(skinID);
 
             AudioClip audioClip1 = await Addressables.LoadAssetAsync<AudioClip>(rodData.ThrowingAudio).Task;
-            // Add throws on a key that is already present. Each of the six names must be distinct
-            // and absent from residentClip at this point.
-            residentClip.Add(rodData.ThrowingAudio, audioClip1);
+            // A name already cached keeps its entry and the extra handle is released.
+            AddRodClip(rodData.ThrowingAudio, audioClip1);
             AudioClip audioClip2 = await Addressables.LoadAssetAsync<AudioClip>(rodData.ReelingAudio).Task;
-            residentClip.Add(rodData.ReelingAudio, audioClip2);
+            AddRodClip(rodData.ReelingAudio, audioClip2);
             AudioClip audioClip3 = await Addressables.LoadAssetAsync<AudioClip>(rodData.LineAudio).Task;
-            residentClip.Add(rodData.LineAudio, audioClip3);
+            AddRodClip(rodData.LineAudio, audioClip3);
             AudioClip audioClip4 = await Addressables.LoadAssetAsync<AudioClip>(rodData.ComboOutAudio).Task;
-            residentClip.Add(rodData.ComboOutAudio, audioClip4);
+            AddRodClip(rodData.ComboOutAudio, audioClip4);
             AudioClip audioClip5 = await Addressables.LoadAssetAsync<AudioClip>(rodData.ComboLoopAudio).Task;
-            residentClip.Add(rodData.ComboLoopAudio, audioClip5);
+            AddRodClip(rodData.ComboLoopAudio, audioClip5);
             AudioClip audioClip6 = await Addressables.LoadAssetAsync<AudioClip>(rodData.ComboIntoAudio).Task;
-            residentClip.Add(rodData.ComboIntoAudio, audioClip6);
+            AddRodClip(rodData.ComboIntoAudio, audioClip6);
         }
         /// <summary>
         /// Keyed by the asset GUID rather than an address. A cached null entry is dropped and the
@@ -310,11 +312,13 @@ namespace Game
             sound.soundMainType = SoundMainType.Voice;
             sound.audioSource.Play();
             eventSound.Sound = sound;
+            var token = ++timedSoundToken;
+            timedSounds[sound] = token;
             await Awaiters.Seconds(audioClip.length);
 
-            // The sound is returned only if it is still typed Voice. The clip handle is released
-            // either way.
-            if (eventSound.Sound.soundMainType == SoundMainType.Voice)
+            // The sound is returned only if it was not faded out and is still typed Voice. The clip
+            // handle is released either way.
+            if (TakeTimedSound(sound, token) && eventSound.Sound.soundMainType == SoundMainType.Voice)
             {
                 SetSoundVolume(onSoundState.type);
                 soundService.ReturnSound(sound);
@@ -367,10 +371,12 @@ namespace Game
             sound.soundMainType = SoundMainType.UI;
             sound.audioSource.Play();
             eventSound.Sound = sound;
+            var token = ++timedSoundToken;
+            timedSounds[sound] = token;
             await Awaiters.Seconds(audioClip.length);
             
-            // Skips the return if the caller retyped the sound during playback.
-            if (SoundMainType.UI == eventSound.Sound.soundMainType)
+            // Skips the return if the sound was faded out or the caller retyped it during playback.
+            if (TakeTimedSound(sound, token) && SoundMainType.UI == eventSound.Sound.soundMainType)
             {
                 soundService.ReturnSound(sound);
             }
@@ -410,10 +416,13 @@ namespace Game
             // stop or fade them.
             if (!isLoop)
             {
+                var token = ++timedSoundToken;
+                timedSounds[sound] = token;
                 await Awaiters.Seconds(audioClip.length);
                 // Sound may have been cleared by a fade-out during the wait; the null check keeps
                 // this from throwing.
-                if (eventSound.Sound != null &&
+                if (TakeTimedSound(sound, token) &&
+                    eventSound.Sound != null &&
                     SoundMainType.Fishing == eventSound.Sound.soundMainType)
                 {
                     soundService.ReturnSound(sound);
@@ -438,6 +447,10 @@ namespace Game
                 return;
             }
             await PlayBGM(nClip, eventSound.time);
+            if (null != nClip && BGM_Clip != nClip)
+            {
+                Addressables.Release(nClip);
+            }
         }
         /// <summary>
         /// 切换背景音乐
@@ -455,6 +468,7 @@ namespace Game
             // 淡出
             if (null != BGM_Clip)
             {
+                var oldClip = BGM_Clip;
                 BGM_Clip = null;
                 var bgm = BGM_Sound;
                 BGM_Sound = null;
@@ -462,6 +476,10 @@ namespace Game
                 // Matches the 0.5 s fade so the old sound is returned only once it is silent.
                 await Task.Delay(500);
                 soundService.ReturnSound(bgm);
+                if (!residentClip.ContainsValue(oldClip))
+                {
+                    Addressables.Release(oldClip);
+                }
             }
 
             if (BGMName != audioClip.name)
@@ -518,12 +536,28 @@ namespace Game
             {
                 return;
             }
+            timedSounds.Remove(sound);
             soundService.FadeOut(sound, timer);
             await Task.Delay((int)(timer * 1000));
             if (!(sound.soundMainType is SoundMainType.BGM))
             {
                 soundService.ReturnSound(sound);
             }
+        }
+        private void AddRodClip(string key, AudioClip clip)
+        {
+            if (residentClip.ContainsKey(key))
+            {
+                Addressables.Release(clip);
+            }
+            else
+            {
+                residentClip.Add(key, clip);
+            }
+        }
+        private bool TakeTimedSound(asap.core.Sound sound, int token)
+        {
+            return timedSounds.TryGetValue(sound, out var current) && current == token && timedSounds.Remove(sound);
         }
         private string GetAudioName(IEventData eventData)
         {
@@ -594,13 +628,16 @@ namespace Game
         {
             disposables?.Dispose();
             disposables = null;
-            residentClip.Clear();
             soundService.Release();
             foreach (var item in residentClip)
             {
                 Addressables.Release(item.Value);
             }
-            Addressables.Release(BGM_Clip);
+            if (!residentClip.ContainsValue(BGM_Clip))
+            {
+                Addressables.Release(BGM_Clip);
+            }
+            residentClip.Clear();
             GameObject.Destroy(BGM_Sound.gameObject);
             BGM_Sound = null;
             BGM_Clip = null;
