@@ -54,7 +54,7 @@ namespace game
 
         public void RestoreMaterial()
         {
-            if (m_Renderers == null)
+            if (m_Renderers == null || m_BackupMaterials.Count < m_Renderers.Length)
             {
                 return;
             }
@@ -66,8 +66,7 @@ namespace game
 
                 var sharesMaterials = renderer.sharedMaterials.ToList();
                 sharesMaterials.Clear();
-                // Restore assumes SwitchUnoccupiedMaterial ran first. Otherwise index i is out of
-                // range.
+                // Restore only runs when SwitchUnoccupiedMaterial saved a backup for each renderer.
                 List<Material> backupMaterials = m_BackupMaterials[i];
                 var backupcount = backupMaterials.Count;
                 for (int j = 0; j < backupcount; j++)
