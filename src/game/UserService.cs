@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading.Tasks;
 using asap.core;
 using asap.playfab.async;
@@ -202,8 +203,8 @@ namespace game
                 // Only the first entry of Locations is read; ContinentCode falls back to "UNKNOW"
                 // when the profile or that entry gives no continent, while CountryCode stays null
                 // in the same case.
-                ContinentCode = loginResult.InfoResultPayload.PlayerProfile?.Locations[0]?.ContinentCode?.ToString() ?? "UNKNOW";
-                CountryCode = loginResult.InfoResultPayload.PlayerProfile?.Locations[0]?.CountryCode?.ToString();
+                ContinentCode = loginResult.InfoResultPayload.PlayerProfile?.Locations?.FirstOrDefault()?.ContinentCode?.ToString() ?? "UNKNOW";
+                CountryCode = loginResult.InfoResultPayload.PlayerProfile?.Locations?.FirstOrDefault()?.CountryCode?.ToString();
             }
             else
             {
@@ -217,8 +218,8 @@ namespace game
                 });
                 // A newly created account gets its locations from a separate GetPlayerProfile
                 // call, since this branch reads no profile from the login payload.
-                ContinentCode = a?.PlayerProfile.Locations[0]?.ContinentCode?.ToString() ?? "UNKNOW";
-                CountryCode = a?.PlayerProfile.Locations[0]?.CountryCode?.ToString();
+                ContinentCode = a?.PlayerProfile?.Locations?.FirstOrDefault()?.ContinentCode?.ToString() ?? "UNKNOW";
+                CountryCode = a?.PlayerProfile?.Locations?.FirstOrDefault()?.CountryCode?.ToString();
                 sw.Stop();
                 
                 Debug.Log($"LoginPlayFab GetPlayerProfile elapsed={sw.Elapsed.TotalSeconds}");
