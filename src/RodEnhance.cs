@@ -291,22 +291,27 @@ public class RodEnhance : MonoBehaviour
             // otherwise levelled up.
             var nextPerkIndex = curRodEnhancement.PerkUnlockOrder[curValueList] - 1;
 
-            text_title_unlock.SetActive(perksLevelList[nextPerkIndex] == 0);
-            text_levelup.SetActive(perksLevelList[nextPerkIndex] > 0);
-            var perkID = curRodEnhancement.PerkIDList[nextPerkIndex];
-            var curRodEnhancePerk = _tables.TbRodEnhancePerk.GetOrDefault(perkID);
-            text_level.text = LocalizationMgr.GetFormatTextValue("UI_PlayerGradePopupPanel_1", perksLevelList[nextPerkIndex] + 1);
-            // PerkDataList rows are indexed by current level, which here is the value after this
-            // upgrade. A value without '|' is a single number shown as a percentage; values with
-            // '|' pass through unchanged.
-            var str = curRodEnhancement.PerkDataList[nextPerkIndex][perksLevelList[nextPerkIndex]];
-            if (!str.Contains("|"))
+            // An unlock-order entry beyond the perk list means this step gains no perk.
+            skill.SetActive(nextPerkIndex < perkCount);
+            if (nextPerkIndex < perkCount)
             {
-                float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value);
-                str = value.ToPercentageString();
+                text_title_unlock.SetActive(perksLevelList[nextPerkIndex] == 0);
+                text_levelup.SetActive(perksLevelList[nextPerkIndex] > 0);
+                var perkID = curRodEnhancement.PerkIDList[nextPerkIndex];
+                var curRodEnhancePerk = _tables.TbRodEnhancePerk.GetOrDefault(perkID);
+                text_level.text = LocalizationMgr.GetFormatTextValue("UI_PlayerGradePopupPanel_1", perksLevelList[nextPerkIndex] + 1);
+                // PerkDataList rows are indexed by current level, which here is the value after this
+                // upgrade. A value without '|' is a single number shown as a percentage; values with
+                // '|' pass through unchanged.
+                var str = curRodEnhancement.PerkDataList[nextPerkIndex][perksLevelList[nextPerkIndex]];
+                if (!str.Contains("|"))
+                {
+                    float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value);
+                    str = value.ToPercentageString();
+                }
+                text_info.text = LocalizationMgr.GetFormatTextValue(curRodEnhancePerk.Desc_l10n_key, str);
+                GContext.container.Resolve<IUIService>().SetImageSprite(perk_icon, curRodEnhancePerk.Icon, BasePanel.PanelName);
             }
-            text_info.text = LocalizationMgr.GetFormatTextValue(curRodEnhancePerk.Desc_l10n_key, str);
-            GContext.container.Resolve<IUIService>().SetImageSprite(perk_icon, curRodEnhancePerk.Icon, BasePanel.PanelName);
 
             text_num_max.gameObject.SetActive(false);
             // On the last step only the next milestone is shown, without a before/after pair.
