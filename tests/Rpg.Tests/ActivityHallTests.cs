@@ -252,10 +252,7 @@ namespace Rpg.Tests
             NoExceptions();
             FeatureWindowTests2.Back(rank);
             // the server's data: the hero leads a guild (22/8), the war takes sign-ups (18/0: notice)
-            HeroId self = GlobalModule.SelfData.HeroId;
-            var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 }, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            FeatureWindowTests2.LeadGuild7(server);
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Notice);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.Notice));
             asked = server.Received.Count;

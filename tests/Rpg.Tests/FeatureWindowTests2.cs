@@ -63,6 +63,17 @@ namespace Rpg.Tests
             return new HeroProfileProto { Id = id, Name = Google.Protobuf.ByteString.CopyFromUtf8("hero" + heroId), Level = 1, Power = new BigIntProto() };
         }
 
+        /// <summary>The server's guild data (22/8): the hero leads guild 7, its one member. Returns the guild's id.</summary>
+        internal static GuildIdProto LeadGuild7(RpgServer server)
+        {
+            HeroId self = GlobalModule.SelfData.HeroId;
+            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
+            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
+            guild.Member.Add(new GuildMemberProto { HeroProfile = Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            return guildId;
+        }
+
         /// <summary>A team of two on team scene 4001, layer 1: another hero, then the hero.</summary>
         internal static TeamClientProto TeamOfTwo()
         {

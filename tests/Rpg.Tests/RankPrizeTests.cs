@@ -61,6 +61,20 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(ring);
         }
 
+        /// <summary>The hero leads guild 7 (22/8), the gods' fight over: the main view's activity icon opens the stronghold war window, its data loaded.</summary>
+        StrongholdMainWindow OpenStrongholdWar(RpgServer server)
+        {
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            FeatureWindowTests2.LeadGuild7(server);
+            RpgStart.RunUntil(() => false, 45);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("6(Clone)");
+            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
+            return main;
+        }
+
         /// <summary>
         /// The stronghold war, the hero leading guild 7 (22/8): the main view's activity icon opens the stronghold war
         /// window, whose last round's rank button opens its guild ranking, which asks for it (100/10); the server's
@@ -73,18 +87,8 @@ namespace Rpg.Tests
         public void TheStrongholdRankingsPrizesShowTheHerosBand()
         {
             RpgServer server = Open();
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
             HeroId self = GlobalModule.SelfData.HeroId;
-            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
-            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
-            RpgStart.RunUntil(() => false, 45);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
-            errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
+            StrongholdMainWindow main = OpenStrongholdWar(server);
             int asked = server.Received.Count;
             FeatureWindowTests2.Press("PerRankBtn", main.Transform);
             StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
@@ -130,18 +134,8 @@ namespace Rpg.Tests
         public void TheStrongholdRankingsPrizesShowNoBandPastTheLast()
         {
             RpgServer server = Open();
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
             HeroId self = GlobalModule.SelfData.HeroId;
-            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
-            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
-            RpgStart.RunUntil(() => false, 45);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
-            errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
+            StrongholdMainWindow main = OpenStrongholdWar(server);
             FeatureWindowTests2.Press("PerRankBtn", main.Transform);
             StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
             rank.Transform.Find("BotIma/BotToggleGroup/GuildToggle").GetComponent<Toggle>().isOn = true;

@@ -16,6 +16,46 @@ namespace Rpg.Tests
     public class StrongholdWarTests : ExceptionWatch
     {
         /// <summary>
+        /// The hero leads guild 7 (22/8), signed up for the war that is on (18/0: started); the main view's activity
+        /// icon opens the stronghold war window, and the server's war data (100/2) holds the guild's home base
+        /// (stronghold 1), an attack team of actor 1 and one garrison team (actors 2, 3, 4) on stronghold 2, which the
+        /// guild holds. The window's button enters the battlefield, whose window is returned.
+        /// </summary>
+        StrongholdWindow EnterWar(RpgServer server)
+        {
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
+            GuildIdProto guildId = FeatureWindowTests2.LeadGuild7(server);
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Start);
+            RpgStart.RunUntil(() => false, 45);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null));
+            errors.Clear();
+            FeatureWindowTests2.Press("6(Clone)");
+            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            StrongpointTeamActorProto Actor(int id) => new StrongpointTeamActorProto { ActorId = id, Power = new BigIntProto(), CurHp = 100 };
+            // round 1, signed up, open; score, wins, guild score, strongholds held; no one injured; the
+            // attack team (actor 1); the garrisons (stronghold 2: three actors); the strongholds
+            // (home base 1 of guild 7: not taken, colour 1, held by guild 7, guard hp 0, nobody on it)
+            server.Send(RpgStart.Account, 100, 2, 1, true, true, 0, 0, 0, 0L, 0, 0,
+                1, Actor(1),
+                1, 2, Actor(2), Actor(3), Actor(4),
+                2, 1, guildId, false, 0L, 0, 1, guildId, "guild", 0L, 0, 0, 0, 0, 0, 0,
+                2, guildId, "guild", 0L, 0, 0, 0, 1, FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), 0, 0);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 1));
+            FeatureWindowTests2.Press("SignUpBtn", main.Transform);
+            return FeatureWindowTests2.Window<StrongholdWindow>();
+        }
+
+        /// <summary>Closes the battlefield and leaves things as the other tests find them: no guild, the war taking sign-ups, its data not open.</summary>
+        static void LeaveWar(RpgServer server, StrongholdWindow war)
+        {
+            FeatureWindowTests2.Back(war);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
+            server.Send(RpgStart.Account, 100, 2, 0, false, false);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
+        }
+
+        /// <summary>
         /// The hero leads guild 7 (22/8), signed up for the war that is on (18/0: started); the server's
         /// war data (100/2) holds the guild's home base (stronghold 1), an attack team of actor 1 and one
         /// garrison team (actors 2, 3, 4) on stronghold 2, which the guild holds. The main view's activity
@@ -27,30 +67,7 @@ namespace Rpg.Tests
         public void TheTeamButtonShowsTheAttackTeamAndTheGarrisons()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
-            HeroId self = GlobalModule.SelfData.HeroId;
-            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
-            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Start);
-            RpgStart.RunUntil(() => false, 45);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null));
-            errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
-            StrongpointTeamActorProto Actor(int id) => new StrongpointTeamActorProto { ActorId = id, Power = new BigIntProto(), CurHp = 100 };
-            // round 1, signed up, open; score, wins, guild score, strongholds held; no one injured; the
-            // attack team (2 actors); the garrisons (stronghold 2: three actors); the strongholds
-            // (home base 1 of guild 7: not taken, colour 1, held by guild 7, guard hp 0, nobody on it)
-            server.Send(RpgStart.Account, 100, 2, 1, true, true, 0, 0, 0, 0L, 0, 0,
-                1, Actor(1),
-                1, 2, Actor(2), Actor(3), Actor(4),
-                2, 1, guildId, false, 0L, 0, 1, guildId, "guild", 0L, 0, 0, 0, 0, 0, 0,
-                2, guildId, "guild", 0L, 0, 0, 0, 1, FeatureWindowTests2.Profile(self.Id), 0, 0);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.OriginalStronghold != null));
-            FeatureWindowTests2.Press("SignUpBtn", main.Transform);
-            StrongholdWindow war = FeatureWindowTests2.Window<StrongholdWindow>();
+            StrongholdWindow war = EnterWar(server);
             NoExceptions();
             FeatureWindowTests2.Press("TeamBtn", war.Transform);
             StrongholdTeamManageWindow team = FeatureWindowTests2.Window<StrongholdTeamManageWindow>();
@@ -65,12 +82,7 @@ namespace Rpg.Tests
             Assert.Equal(Lang.Ins.DBGet("point"), garrison.Transform.Find("NameBg/NameTxt").GetComponent<Text>().text);
             Assert.All(garrison.Transform.Find("Group").Cast<Transform>(), slot => Assert.True(slot.Find("Info").gameObject.activeSelf));
             FeatureWindowTests2.Back(team);
-            FeatureWindowTests2.Back(war);
-            // as the other tests find it: no guild, the war taking sign-ups, its data not open
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
-            server.Send(RpgStart.Account, 100, 2, 0, false, false);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
+            LeaveWar(server, war);
         }
 
         /// <summary>
@@ -82,28 +94,7 @@ namespace Rpg.Tests
         public void EmptyAttackSlotsTakeHpPushesAndTheTeamSelectOpens()
         {
             RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
-            HeroId self = GlobalModule.SelfData.HeroId;
-            var guildId = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 };
-            var guild = new GuildProto { Id = guildId, Name = Google.Protobuf.ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Start);
-            RpgStart.RunUntil(() => false, 45);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null));
-            errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
-            StrongpointTeamActorProto Actor(int id) => new StrongpointTeamActorProto { ActorId = id, Power = new BigIntProto(), CurHp = 100 };
-            // the war data of the test above
-            server.Send(RpgStart.Account, 100, 2, 1, true, true, 0, 0, 0, 0L, 0, 0,
-                1, Actor(1),
-                1, 2, Actor(2), Actor(3), Actor(4),
-                2, 1, guildId, false, 0L, 0, 1, guildId, "guild", 0L, 0, 0, 0, 0, 0, 0,
-                2, guildId, "guild", 0L, 0, 0, 0, 1, FeatureWindowTests2.Profile(self.Id), 0, 0);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 1));
-            FeatureWindowTests2.Press("SignUpBtn", main.Transform);
-            StrongholdWindow war = FeatureWindowTests2.Window<StrongholdWindow>();
+            StrongholdWindow war = EnterWar(server);
             FeatureWindowTests2.Press("TeamBtn", war.Transform);
             StrongholdTeamManageWindow team = FeatureWindowTests2.Window<StrongholdTeamManageWindow>();
             server.Send(RpgStart.Account, 100, 21, new StrongpointInjuredActorProto { ActorId = 1, HurtHpPer = 30 });
@@ -116,11 +107,7 @@ namespace Rpg.Tests
             NoExceptions();
             FeatureWindowTests2.Back(select);
             FeatureWindowTests2.Back(team);
-            FeatureWindowTests2.Back(war);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
-            server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
-            server.Send(RpgStart.Account, 100, 2, 0, false, false);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
+            LeaveWar(server, war);
         }
     }
 }
