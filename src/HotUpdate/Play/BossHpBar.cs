@@ -128,8 +128,6 @@ namespace HotUpdate.Play
                         currentValue.Subtract(currentValueInOneBar);
                         hpText.text = currentValue.ToString(2, false) + "/" + maxValue.ToString(2, false);
 
-                        currentValueInOneBar = remainBarCount == 1 ? lastBarValue.Clone() : oneBarValue.Clone();
-
                         SubBar();
 
                         isPlayingAnim = false;
@@ -153,7 +151,6 @@ namespace HotUpdate.Play
                         // An exact drain to zero also moves on to the next bar.
                         if (currentValueInOneBar <= 0)
                         {
-                            currentValueInOneBar = remainBarCount == 1 ? lastBarValue.Clone() : oneBarValue.Clone();
                             SubBar();
                         }
 
@@ -169,6 +166,8 @@ namespace HotUpdate.Play
         {
             // Goes below zero after the last bar, which triggers the death branch.
             remainBarCount--;
+            // The next bar starts full; the last bar holds the split's remainder as well.
+            currentValueInOneBar = remainBarCount == 0 ? lastBarValue.Clone() : oneBarValue.Clone();
             UpdateBarImgAndCountTxt();
             nowBar.fillAmount = 1;
             transBar.fillAmount = 1;
