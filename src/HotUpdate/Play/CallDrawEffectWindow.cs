@@ -643,12 +643,9 @@ namespace HotUpdate.Play
         #region Clear
         void Clear()
         {
-            int count = selectEffects.Count;
-            for (int i = 0; i < count; i++) selectEffects[i].Release();
-            selectEffects.Clear();
-            if (selectStateEffects != null) Array.Clear(selectStateEffects, 0, selectStateEffects.Length);
+            ClearStateEffect();
 
-            count = loopEffects.Count;
+            int count = loopEffects.Count;
             for (int i = 0; i < count; i++) loopEffects[i].Release();
             loopEffects.Clear();
 
