@@ -659,12 +659,8 @@ namespace HotUpdate.Play
                 foreach (KeyValuePair<Transform, Effect> item in ballGlowEffect) item.Value.Release();
                 ballGlowEffect.Clear();
 
-                if (selectStateEffects != null)
-                {
-                    count = selectStateEffects.Length;
-                    for (int i = 0; i < count; i++) selectStateEffects[i]?.Release();
-                    selectStateEffects = null;
-                }
+                // Its effects were released through selectEffects by ClearStateEffect above.
+                selectStateEffects = null;
 
                 // Line slots that were never loaded are null and are skipped; the list keeps its
                 // size until it is cleared here.
