@@ -505,13 +505,13 @@ namespace HotUpdate.Play
 
         void HotChangeTabData()
         {
+            var item = ManagedSingleton<CallData>.Ins.GetCallClientDataByType(curCallType);
             // Closes the open panel while the old positions are still known, if its type lost its proto.
-            if (curCallType != -1 && ManagedSingleton<CallData>.Ins.GetCallClientDataByType(curCallType).proto == null)
+            if (curCallType != -1 && item.proto == null)
             {
                 OnChildSwitch(curCallType, false);
             }
             LoadTabData();
-            var item = ManagedSingleton<CallData>.Ins.GetCallClientDataByType(curCallType);
             // If the current type no longer has a proto, chooses a tab again with a 3000 scroll
             // speed.
             if (item.proto == null)
