@@ -152,9 +152,7 @@ namespace HotUpdate.Play
             if (buyCount > str.Length - ConquerData.Ins.HasBuyCount) return;
 
             buyCount = Mathf.Clamp(buyCount + 1, 1, str.Length - ConquerData.Ins.HasBuyCount);
-            // Also caps the count at the stamina still missing (maxEnergy - Energy), so buying
-            // does not push past the maximum.
-            buyCount = Mathf.Max(1, ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy);
+            buyCount = CapAtMissingEnergy(buyCount);
             costNum = CalculateCost();
             Refresh();
         }
@@ -175,10 +173,20 @@ namespace HotUpdate.Play
             
             // Maximum is the smaller of the purchases left today and the missing stamina.
             buyCount = str.Length - ConquerData.Ins.HasBuyCount;
-            buyCount = Mathf.Max(1, ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy > buyCount ? buyCount : ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy);
+            buyCount = CapAtMissingEnergy(buyCount);
             
             costNum = CalculateCost();
             Refresh();
+        }
+
+        /// <summary>
+        /// Caps the count at the stamina still missing (maxEnergy - Energy), so buying does not
+        /// push past the maximum, and keeps it at 1 or more.
+        /// </summary>
+        private int CapAtMissingEnergy(int count)
+        {
+            int missing = ConquerData.Ins.db.maxEnergy - ConquerData.Ins.Energy;
+            return Mathf.Max(1, missing > count ? count : missing);
         }
         
         /// <summary>
