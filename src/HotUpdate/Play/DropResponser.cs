@@ -194,10 +194,10 @@ namespace HotUpdate.Play
                     if (item.Unit != null)
                     {
                         Singleton<RewardFlyEffectMgr>.Ins.PlayEffectFor3dObject(item.itemId, item.Unit.Body.Position3D, Vector2.zero, 2, Container.GetCanvas(UIRootType.MainUI));
-                    }
-                    if (item.Unit != null && item.Unit.InCamera)
-                    {
-                        DropItemPickEffectUtil.Start(item.Unit.Body.Position3D);
+                        if (item.Unit.InCamera)
+                        {
+                            DropItemPickEffectUtil.Start(item.Unit.Body.Position3D);
+                        }
                     }
                 }
                 Singleton<UnitManager>.Ins.RemoveUnit(id, (int)UnitType.DROP_ITEM);
