@@ -58,12 +58,12 @@ namespace HotUpdate.Play
             base.OnHide();
             // Any pending hide is cancelled when the window is hidden, so a timer that is still
             // waiting will not close it later.
-            Timer.Clear(DoHide);
             CancelHide();
         }
 
         private void CancelHide()
         {
+            Timer.Clear(DoHide);
             hideToken++;
             if (hideSeq != null)
             {
@@ -95,7 +95,6 @@ namespace HotUpdate.Play
 
             // A hide still pending from an earlier notice is cancelled, so it cannot cut this one
             // short.
-            Timer.Clear(DoHide);
             CancelHide();
             this.DoShow();  
 
