@@ -560,6 +560,9 @@ namespace HotUpdate.Play
         
         void PlayUpLevelEffGreenTextFly()
         {
+            // startValue is null when the bead was at level 0 before the upgrade, so the whole
+            // next-level value is the gain. Otherwise the gain is the difference, e.g. 120 → 150
+            // floats "+30".
             flyValue = startValue == null ? new BigInt(endValue.ToLong()) : endValue - startValue;
             if (UpFlyStageSequence == null)
             {
@@ -567,11 +570,7 @@ namespace HotUpdate.Play
                 UpFlyStageSequence.InsertCallback(0, () =>
                 {
                     GameObjectUtil.SetActive(component.attr3_value_txt, true);
-                    // startValue is null when the bead was at level 0 before the upgrade, so the
-                    // whole next-level value is the gain. Otherwise the gain is the difference,
-                    // e.g. 120 → 150 floats "+30".
-                    var value = flyValue;
-                    component.attr3_value_txt.text = "+" + AttrUtils.GetAttrValueStr(attKey, value);
+                    component.attr3_value_txt.text = "+" + AttrUtils.GetAttrValueStr(attKey, flyValue);
                     component.attr3_value_txt.transform.localPosition = new Vector3(component.attr3_value_txt.transform.localPosition.x,StartPos,0);
                     component.attr3_value_txt.DOFade(1,0f);
                 });
