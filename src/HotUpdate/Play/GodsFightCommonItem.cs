@@ -12,8 +12,6 @@ namespace HotUpdate.Play
         private GodsFightCommonItemComponent component;
         private HotUpdate.UI.BaseView win;
         private GodsWarScoreData info;
-        private static bool roleInfoWatched;
-        private static bool roleInfoPending;
 
         public GodsFightCommonItem(HotUpdate.UI.BaseView win)
         {
@@ -80,13 +78,8 @@ namespace HotUpdate.Play
         /// <summary>
         /// 打开玩家详细信息界面
         /// </summary>
-        private void OpenPopRoleInfoWindow(object data)
+        private static void OpenPopRoleInfoWindow(object data)
         {
-            if (!roleInfoPending)
-            {
-                return;
-            }
-            roleInfoPending = false;
             RankingBaseInfo rankingBaseInfo = data as RankingBaseInfo;
             if (rankingBaseInfo != null)
             {
@@ -102,13 +95,9 @@ namespace HotUpdate.Play
         private void OnClickItem()
         {
             // The listener is registered before the request is sent, so the reply for the
-            // requested hero can reach OpenPopRoleInfoWindow.
-            if (!roleInfoWatched)
-            {
-                roleInfoWatched = true;
-                AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow);
-            }
-            roleInfoPending = true;
+            // requested hero can reach OpenPopRoleInfoWindow. It runs once; the handler is static,
+            // so clicks on several cells share one pending listener.
+            AOT.Singleton<HotUpdate.Event.EventModule>.Ins.WatchEvent(EventId.RoleBaseInfo, OpenPopRoleInfoWindow, 1);
             BaseRequester<MiscRequester>.Ins.GetOtherBriefInfo(info.heroId);
         }
 
