@@ -136,10 +136,7 @@ namespace HotUpdate.Play
             // Re-selecting the tab that is already current does not reload the list. Switch-off
             // events are ignored.
             if (!isOn || id == curSystemId) return;
-            if (isOn)
-            {
-                curSystemId = id;
-            }
+            curSystemId = id;
             
             if (id == 0)
             {
