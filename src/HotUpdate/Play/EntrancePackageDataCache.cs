@@ -72,11 +72,12 @@ namespace HotUpdate.Play
             {
                 return;
             }
-            if (Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID(HDConstId.SaleGift,id)) != null)
+            HDNode node = Singleton<HDManager>.Ins.GetHDNode(HDManager.GetHDID(HDConstId.SaleGift,id));
+            if (node != null)
             {
                 HDInit.Clear();
+                Singleton<HDManager>.Ins.RemoveNode(node);
             }
-            Singleton<HDManager>.Ins.RemoveNode(HDManager.GetHDID(HDConstId.SaleGift,id));
             foreach (var info in saleInfoLists)
             {
                 RegisterHD(info);
