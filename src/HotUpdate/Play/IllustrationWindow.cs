@@ -110,6 +110,17 @@ namespace HotUpdate.Play
             base.SetData(data);
 
             illustrationInfo = data as IllustrationInfo;
+            RefreshConditionLv();
+
+            // CheckHD decides both the button state and whether a level-0 card is shown unlocked,
+            // so it must be computed before RefreshCom runs.
+            canUpgrade = ManagedSingleton<IllustrationData>.Ins.CheckHD(illustrationInfo);
+            LoadData();
+            RefreshCom();
+        }
+
+        private void RefreshConditionLv()
+        {
             if (illustrationInfo.nextDb != null)
             {
                 // The condition string is read as "<level>_<id>=<id>=...": the part before the
@@ -124,12 +135,6 @@ namespace HotUpdate.Play
                 // instead.
                 conditionLv = Convert.ToInt32(illustrationInfo.db.condition.Split('_')[0]);
             }
-
-            // CheckHD decides both the button state and whether a level-0 card is shown unlocked,
-            // so it must be computed before RefreshCom runs.
-            canUpgrade = ManagedSingleton<IllustrationData>.Ins.CheckHD(illustrationInfo);
-            LoadData();
-            RefreshCom();
         }
 
         void RefreshCom()
@@ -261,7 +266,7 @@ namespace HotUpdate.Play
                 lvTxt.text = String.Format("{0}", illustrationInfo.level);
                 itemNameTxt.text = Lang.Ins.DBGet(illustrationInfo.db.name);  
                 canUpgrade = ManagedSingleton<IllustrationData>.Ins.CheckHD(illustrationInfo);
-                conditionLv = Convert.ToInt32((illustrationInfo.nextDb != null ? illustrationInfo.nextDb.condition : illustrationInfo.db.condition).Split('_')[0]);
+                RefreshConditionLv();
                 RefreshCom();
                 LoadData();
             }
