@@ -45,11 +45,11 @@ namespace HotUpdate.Play{
 			RefreshBotPopState();
 		}
 		
+		/// <summary>
+		/// Rebinds the whole list, which redraws every visible cell, so the new mail is listed and
+		/// the empty background follows the count.
+		/// </summary>
 		private void OnNewMail(){
-			var grp = mailItemGrp.GetAllChildCellItemDelegate();
-			foreach(var s in grp){
-				mailItemGrp.RefreshItem(s);
-			}
 			mailItemGrp.SetDataList<MailInfo>(ManagedSingleton<MailData>.Ins.GetMailDateInfos());
 			GameObjectUtil.SetActive(component.mailBackGround_Iam.gameObject, ManagedSingleton<MailData>.Ins.GetMailDateInfos().Count == 0);
 		}
