@@ -11,7 +11,6 @@ namespace HotUpdate.Play
         public ContentSizeFitter content;
         public ChatEnums.ChatChannelType chatType;
         public S3Button chatBtn;
-        ChatWindow chatwin = null;
 
         /// <summary>
         /// Geometry is only rebuilt when the caller passes true. The item's size is copied from the
@@ -20,10 +19,6 @@ namespace HotUpdate.Play
         public void SetTxt(ChatEnums.ChatChannelType mType, string str, ChatItemData cd, bool updateGeometry)
         {
             chatType = mType;
-
-            // Cached here; it may be null if ChatWindow has never been created, so the button handler
-            // below switches channels through the open callback instead.
-            chatwin = AOT.Singleton<WindowManager>.Ins.Get<ChatWindow>();
 
             if (!txt.gameObject.activeSelf)
             {
@@ -41,6 +36,8 @@ namespace HotUpdate.Play
         }
         private void OnOpenChatWindow()
         {
+            // ChatWindow may not exist before it is opened, so the channel is switched in the
+            // open callback.
             AOT.Singleton<WindowManager>.Ins.Open<ChatWindow>(UIRootType.MainTopUI, null,
                 view => (view as ChatWindow).switchChannelView(chatType, null));
         }
