@@ -61,14 +61,7 @@ namespace HotUpdate.Play
 
             // Every rank shows the frame sent with the entry.
             win.LoadTex2d(UIConfigure.GetHeadIcon(info.HeadId), component.headPhoto);
-            if (info.Rank <= 3)
-            {
-                UIConfigure.SetHeadFrameIcon(info.FrameId, win, component.kuang);
-            }
-            else
-            {
-                UIConfigure.SetHeadFrameIcon(info.FrameId, win, component.kuang);
-            }
+            UIConfigure.SetHeadFrameIcon(info.FrameId, win, component.kuang);
 
             // A title id of 0 means no title; the badge is hidden so a reused cell does not keep
             // the previous title.
