@@ -88,7 +88,7 @@ namespace HotUpdate.Play
             }
             else if (curCdTime > 0)
             {
-                Timer.Clear(OnCdTimer);
+                // OnStartCD clears the timer or restarts it in place.
                 OnStartCD();
             }
         }
