@@ -831,10 +831,12 @@ namespace HotUpdate.Play
             }
             List<PortalDB> end = all[db.toSceneID];
             bool useOriginalPath = true;//使用原来的路径工具
-            int prefixCount = path.Count;
+            // The first branch's recursion extends path, so the cycle check and the other
+            // branches' copies read the path as it stood on entry.
+            List<PortalDB> prefix = new List<PortalDB>(path);
             for (int i = 0, len = end.Count; i < len; i++)
             {
-                if (CheckInPath(path.GetRange(0, prefixCount), end[i]))
+                if (CheckInPath(prefix, end[i]))
                 {
                     continue;
                 }
@@ -845,11 +847,7 @@ namespace HotUpdate.Play
                 }
                 else
                 {
-                    List<PortalDB> newPath = new List<PortalDB>();
-                    for (int j = 0, len2 = prefixCount; j < len2; j++)
-                    {
-                        newPath.Add(path[j]);
-                    }
+                    List<PortalDB> newPath = new List<PortalDB>(prefix);
                     storage.Add(newPath);
                     AnalyseSingle(all, end[i], storage, newPath);
                 }
