@@ -101,10 +101,8 @@ namespace HotUpdate.Play
                 i++;
             }
 
-            while (ManagedSingleton<EntrancePackageData>.Ins.Data.Count > i)
-            {
-                ManagedSingleton<EntrancePackageData>.Ins.Data.RemoveAt(ManagedSingleton<EntrancePackageData>.Ins.Data.Count - 1);
-            }
+            var cache = ManagedSingleton<EntrancePackageData>.Ins.Data;
+            cache.RemoveRange(i, cache.Count - i);
 
             // Listeners are notified before the sale module initializes from the refreshed cache.
             EventModule.Ins.TriggerEvent(EventId.SALE_GETDATAOK);
