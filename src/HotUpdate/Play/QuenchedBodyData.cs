@@ -399,8 +399,8 @@ namespace HotUpdate.Play
                 }
                 
                 // Limited to the remaining cap, e.g. cap 5, eaten 3, stock 10 gives 2.
-                var num = ManagedSingleton<BagData>.Ins.GetBagItemCount(pill.CostId)/pill.CostNum+pill.count > maxcount ? 
-                    maxcount- pill.count :ManagedSingleton<BagData>.Ins.GetBagItemCount(pill.CostId)/pill.CostNum;
+                var affordable = ManagedSingleton<BagData>.Ins.GetBagItemCount(pill.CostId)/pill.CostNum;
+                var num = affordable+pill.count > maxcount ? maxcount- pill.count : affordable;
 
                 if (num == 0)//当前这个丹药无法吞噬
                 {
