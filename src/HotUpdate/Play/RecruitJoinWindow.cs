@@ -145,10 +145,8 @@ namespace HotUpdate.Play
             Component.title.text = "";
             // Only a MapDB gets a title; any other MapBaseDB, or a missing row, leaves the title
             // empty.
-            var db = DB.Get<MapBaseDB>(teamClientProto.SceneCfgID) as MapDB;
-            if (db != null)
+            if (DB.Get<MapBaseDB>(teamClientProto.SceneCfgID) is MapDB tmpDB)
             {
-                MapDB tmpDB = db as MapDB;
                 // Title example: "Name  Lv.30 以上[2/4]" when the map's minimum level is 30 and two
                 // members are present.
                 var str = Singleton<Lang>.Ins.DBGet(tmpDB.BaseName) + "  " + string.Format(Singleton<Lang>.Ins.Get("Lv.{0}"), tmpDB.BaseMinLevel) + Singleton<Lang>.Ins.Get("以上") + string.Format("<color=#38e375>[{0}/{1}]</color>", teamClientProto.Member.Count, 4);
