@@ -19,7 +19,6 @@ namespace HotUpdate.Play
         private Dictionary<int, List<Skill>> masterSkills;  // 精通
         private ToggleGroupEX raceToggleGroup;
         private List<SkillGrowItem> skillItems = new List<SkillGrowItem>();
-        private List<GameObject> skillItemObjs = new List<GameObject>();
         private GameObject skillItemObj;
         /// <summary>
         /// -1 means no race is selected, so the first toggle switch always refreshes.
@@ -173,15 +172,14 @@ namespace HotUpdate.Play
                 {
                     GameObject SkillItemObj = GameObject.Instantiate(skillItemObj, component.skill_Grp.transform);
                     skillItems.Add(new SkillGrowItem(SkillItemObj.transform));
-                    skillItemObjs.Add(SkillItemObj);
                 }
 
-                GameObjectUtil.SetActive(skillItemObjs[i], true);
+                skillItems[i].SetActive(true);
                 skillItems[i].SetData(i, skills[i]);
             }
-            for (int i = skills.Count; i < skillItemObjs.Count; i++)
+            for (int i = skills.Count; i < skillItems.Count; i++)
             {
-                GameObjectUtil.SetActive(skillItemObjs[i], false);
+                skillItems[i].SetActive(false);
             }
         }
         // 心法点数
