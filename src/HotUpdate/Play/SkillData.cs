@@ -431,40 +431,25 @@ namespace HotUpdate.Play
 
         private void InitSkills()
         {
-            var inited = new Dictionary<int, long>();
-
             foreach (var item in DB.GetAll<SkillInfoDB>())
             {
-                InitSkill(inited, item.Value.race, item.Value.type);
+                InitSkill(item.Value.race, item.Value.type);
             }
 
-            // The mask is cleared between the two tables, and the duplicate check matches on the
-            // skill kind, so a passive skill sharing a type number with an active one still gets built.
-            inited.Clear();
+            // The duplicate check matches on the skill kind, so a passive skill sharing a type
+            // number with an active one still gets built.
             foreach (var item in DB.GetAll<PassiveSkillInfoDB>())
             {
-                InitSkill(inited, item.Value.race, item.Value.type, true);
+                InitSkill(item.Value.race, item.Value.type, true);
             }
         }
 
-        private void InitSkill(Dictionary<int, long> inited, int race, int type, bool isPassive = false)
+        private void InitSkill(int race, int type, bool isPassive = false)
         {
             // A type appears only once per race even when the table has one row for each level;
-            // the race's skill list is checked for it. Each race also keeps a 64-bit mask of the
-            // types built, whose shift count uses only the low 6 bits of the type.
-            var skillFlag = 1L << type;
+            // the race's skill list is checked for it.
             if (IsSkillBuilt(race, isPassive ? PassiveSkill.GetType(type) : type, isPassive))
                 return;
-            if (inited.TryGetValue(race, out var flag))
-            {
-                // OR-ing keeps the mask valid even when two types share a bit.
-                inited[race] = flag | skillFlag;
-            }
-            else
-            {
-                inited.Add(race, skillFlag);
-            }
-
 
             Skill skill;
             if (!isPassive)
