@@ -107,11 +107,8 @@ namespace HotUpdate.Play
                         cdata = npc.Value as CollectionData;
                         // Undoes what InitCollection registered, under the same test, so the
                         // CollectHelper type counts stay balanced.
-                        if (WuXing.IsCorrect(cdata.Db.wuXing) && cdata.Db.type > 0)
-                        {
-                            if (cdata.ShowInTaskIdGroups == null && cdata.ShowInTaskIds == null)
-                                Singleton<CollectHelper>.Ins.RemoveCollectType(cdata.Db.type);
-                        }
+                        if (CountsAsCollectType(cdata))
+                            Singleton<CollectHelper>.Ins.RemoveCollectType(cdata.Db.type);
                     }
                     // Drops the scene focus before release so it does not point at a freed unit.
                     if (npc.Value.Focused) scene.FocusedUnit = null;
@@ -358,11 +355,8 @@ namespace HotUpdate.Play
             // An asset from the table wins over the one passed in.
             if (db.asset > 0) asset = db.asset;//优先使用面板添加的主见
             data.SetDB(db, collectionId, name, x, y, asset);
-            if (WuXing.IsCorrect(db.wuXing) && db.type > 0)
-            {
-                if (data.ShowInTaskIdGroups == null && data.ShowInTaskIds == null)
-                    Singleton<CollectHelper>.Ins.AddCollectType(db.type);
-            }
+            if (CountsAsCollectType(data))
+                Singleton<CollectHelper>.Ins.AddCollectType(db.type);
             // Only units that depend on tasks and go through the visibility check take part in
             // later display checks.
             if (!data.IgnoreVisibleCheck && !string.IsNullOrEmpty(db.showInTask))
@@ -448,8 +442,7 @@ namespace HotUpdate.Play
                     displayInTaskCollection.Remove(cdata);
                     // Undoes the CollectHelper type that InitCollection or CreateCollection
                     // registered, under the same test as Clear.
-                    if (WuXing.IsCorrect(cdata.Db.wuXing) && cdata.Db.type > 0
-                        && cdata.ShowInTaskIdGroups == null && cdata.ShowInTaskIds == null)
+                    if (CountsAsCollectType(cdata))
                         Singleton<CollectHelper>.Ins.RemoveCollectType(cdata.Db.type);
                 }
 
@@ -604,15 +597,21 @@ namespace HotUpdate.Play
                 {
                     displayInTaskCollection.Add(data);
                 }
-                // Only collections with a valid wuXing and a type above 0, and no task condition,
-                // count toward CollectHelper; Clear removes them under the same test.
-                if (WuXing.IsCorrect(db.wuXing) && db.type > 0)
-                {
-                    if (data.ShowInTaskIdGroups == null && data.ShowInTaskIds == null)
-                        Singleton<CollectHelper>.Ins.AddCollectType(db.type);
-                }
+                // Counted toward CollectHelper; Clear removes it under the same test.
+                if (CountsAsCollectType(data))
+                    Singleton<CollectHelper>.Ins.AddCollectType(db.type);
                 collectionId = Mathf.Max(collectionId, db.id);
             }
+        }
+
+        /// <summary>
+        /// Only collections with a valid wuXing and a type above 0, and no task condition, count
+        /// toward CollectHelper.
+        /// </summary>
+        private static bool CountsAsCollectType(CollectionData data)
+        {
+            return WuXing.IsCorrect(data.Db.wuXing) && data.Db.type > 0
+                && data.ShowInTaskIdGroups == null && data.ShowInTaskIds == null;
         }
         private void InitJumpPoint()
         {
