@@ -45,6 +45,11 @@ namespace HotUpdate.Play
             loopList = component.scrollView.GetComponent<SuperScrollView.LoopListView2>();
             loopList.InitListView(0, OnGetItemByIndex);
             // Lists are split at init and split again when the shop config updates.
+            SplitShop();
+        }
+
+        private void SplitShop()
+        {
             shop = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Daily);
             dailyDayInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 1).ToList();
             dailyMonthInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 2).ToList();
@@ -107,9 +112,7 @@ namespace HotUpdate.Play
 
         private void RefreshShop()
         {
-            shop = ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Daily);
-            dailyDayInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 1).ToList();
-            dailyMonthInfo = shop.Where(x => x.config.limitType != 0 && x.config.limitType == 2).ToList();
+            SplitShop();
             var count = dailyDayInfo.Count + dailyMonthInfo.Count + 4;
             if (loopList.ItemTotalCount != count)
                 loopList.SetListItemCount(count, false);
