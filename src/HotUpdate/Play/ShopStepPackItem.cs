@@ -284,24 +284,12 @@ namespace HotUpdate.Play
                 item.freeTxt.text = string.Format("{0} {1}/{2}", Lang.Ins.Get("免费"), count, curCommodity.config.proto.FreeCount);
                 item.btn.OnClickEvent = () =>
                 {
-                    if (stepCommodityInfo.stepIdx > buyCount)
+                    if (!CheckStepAndChoice())
                     {
-                        TipsUtils.OpenLangTips("请先购买前置礼包");
                         return;
                     }
 
-                    if (curCommodity.config.chooseItems != null && curCommodity.config.chooseItems.Count > 1 && curCommodity.chooseItem == null)
-                    {
-                        TipsUtils.OpenLangTips("请先在自选礼包中选择一个道具");
-                        return;
-                    }
-
-                    int itemId = 0;
-                    if (curCommodity.config.chooseItems != null)
-                    {
-                        itemId = curCommodity.config.chooseItems.Count > 1 ? curCommodity.chooseItem.Id : curCommodity.config.chooseItems[0].Id;
-                    }
-
+                    int itemId = GetChooseItemId();
                     BaseRequester<ShopRequester>.Ins.ShopBuy(curCommodity.config.proto.Id, 1, curCommodity.config.costTypes[0][0], itemId);
                 };
                 if (buyStep < stepCommodityInfo.stepIdx)
@@ -510,27 +498,34 @@ namespace HotUpdate.Play
             }    
         }
 
-        private void OnBtnBuy(CostType type, int count)
+        /// <summary>
+        /// Shows a tip and returns false when an earlier step is still unbought or a choice pack
+        /// has no item chosen.
+        /// </summary>
+        private bool CheckStepAndChoice()
         {
             // A step can only be bought once every earlier step is bought.
             if (stepCommodityInfo.stepIdx > buyCount)
             {
                 TipsUtils.OpenLangTips("请先购买前置礼包");
-                return;
+                return false;
             }
 
             if (curCommodity.config.chooseItems != null && curCommodity.config.chooseItems.Count > 1 && curCommodity.chooseItem == null)
             {
                 TipsUtils.OpenLangTips("请先在自选礼包中选择一个道具");
-                return;
+                return false;
             }
 
-            if (curCommodity.historyProto != null)
-            {
-                TipsUtils.OpenLangTips("购买数量已达上限");
-                return;
-            }
+            return true;
+        }
 
+        /// <summary>
+        /// The chosen item of a choice pack, its only item when there is one, and 0 without a
+        /// choice list.
+        /// </summary>
+        private int GetChooseItemId()
+        {
             int itemId = 0;
             if (curCommodity.config.chooseItems!=null)
             {
@@ -543,6 +538,23 @@ namespace HotUpdate.Play
                     itemId = curCommodity.config.chooseItems[0].Id;
                 }
             }
+            return itemId;
+        }
+
+        private void OnBtnBuy(CostType type, int count)
+        {
+            if (!CheckStepAndChoice())
+            {
+                return;
+            }
+
+            if (curCommodity.historyProto != null)
+            {
+                TipsUtils.OpenLangTips("购买数量已达上限");
+                return;
+            }
+
+            int itemId = GetChooseItemId();
 
             // Real-money packs go through the voucher popup and SDK payment; if Pay returns false,
             // the debug request buys directly instead.
