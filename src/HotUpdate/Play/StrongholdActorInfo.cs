@@ -37,15 +37,14 @@ namespace HotUpdate.Play
                 // Waits only the remainder of the interval since the last health change;
                 // recoverInterval is in seconds, the times in milliseconds.
                 long timeDiff = System.Math.Max(0, (recoverInterval * 1000) - (AOT.Singleton<ServerTime>.Ins.Time - updateHpTime));
+                isRecovering = true;
                 // If the interval has already fully elapsed, recovery begins at once.
                 if (timeDiff > 0)
                 {
-                    isRecovering = true;
                     Timer.Once(timeDiff * 0.001f, InitialHealthRecovery);
                 }
                 else
                 {
-                    isRecovering = true;
                     InitialHealthRecovery();
                 }
             }

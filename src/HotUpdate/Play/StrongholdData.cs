@@ -843,14 +843,13 @@ namespace HotUpdate.Play
                 long remainTime = Math.Max(0,
                     ManagedSingleton<StrongholdData>.Ins.GuardHpTime * 1000 -
                     (ServerTime.Ins.Time - updateGuardHpTime));
+                isRecovering = true;
                 if (remainTime > 0)
                 {
-                    isRecovering = true;
                     Timer.Once(remainTime * 0.001f, InitialHealthRecovery);
                 }
                 else
                 {
-                    isRecovering = true;
                     InitialHealthRecovery();
                 }
             }
