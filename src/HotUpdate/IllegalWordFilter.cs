@@ -62,49 +62,31 @@ namespace HotUpdate
 				List<string> lastWords;
 				// Words are indexed by first then last character; full strings are compared only
 				// when both ends line up.
-				if (!sensitiveWordMap.ContainsKey(first))
+				if (!sensitiveWordMap.TryGetValue(first, out word))
 				{
 					word = new SensitiveWord();
 					sensitiveWordMap.Add(first, word);
-					// A later one-character word with a first character already present also gains
-					// the '￥' marker.
-					if (blockWord.Length == 1)
+				}
+				// A one-character word, also a later one with a first character already present,
+				// is marked by the '￥' key so a lone first character counts as a match.
+				if (blockWord.Length == 1)
+				{
+					if (!word.LastWords.ContainsKey('￥'))
 					{
-						// A one-character word is marked by the '￥' key so a lone first character
-						// counts as a match.
-						if (!word.LastWords.ContainsKey('￥'))
-						{
-							word.LastWords.Add('￥', new List<string>());
-						}
+						word.LastWords.Add('￥', new List<string>());
 					}
-					else
+				}
+				else if (word.LastWords.TryGetValue(last, out lastWords))
+				{
+					if (!lastWords.Contains(blockWord))
 					{
-						lastWords = new List<string>() { blockWord };
-						word.LastWords.Add(last, lastWords);
+						lastWords.Add(blockWord);
 					}
 				}
 				else
 				{
-					word = sensitiveWordMap[first];
-					if (blockWord.Length == 1)
-					{
-						if (!word.LastWords.ContainsKey('￥'))
-						{
-							word.LastWords.Add('￥', new List<string>());
-						}
-					}
-					else if (word.LastWords.TryGetValue(last, out lastWords))
-					{
-						if (!lastWords.Contains(blockWord))
-						{
-							lastWords.Add(blockWord);
-						}
-					}
-					else
-					{
-						lastWords = new List<string>() { blockWord };
-						word.LastWords.Add(last, lastWords);
-					}
+					lastWords = new List<string>() { blockWord };
+					word.LastWords.Add(last, lastWords);
 				}
 			}
 		}
