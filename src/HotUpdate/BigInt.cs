@@ -406,12 +406,7 @@ namespace HotUpdate
                 return a;
             }
 
-            if (rhs.A == 0)
-            {
-                LogUtil.LogError($"BigInt除法错误，出现除数为0");
-                return 0;
-            }
-
+            LogUtil.LogError($"BigInt除法错误，出现除数为0");
             return 0;
         }
 #region 传递相关接口
