@@ -643,6 +643,21 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server's festival sign-in (89/0: seven days of 100 to 700 of item 1, on the signed day, the
+        /// days signed a bit each in prizeStatus), which opens the sign-in window itself.
+        /// </summary>
+        private static FestiveSignMainWindow FestivalSignIn(RpgServer server, int signedDay, byte prizeStatus)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var sign = new FestivalSigninProto { Id = 1, SignedDay = signedDay, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[] { prizeStatus }), OpenTime = now - 3600000 };
+            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
+            for (int day = 1; day <= 7; day++)
+                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
+            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
+            return Window<FestiveSignMainWindow>();
+        }
+
+        /// <summary>
         /// The festival sign-in: the server's sign-in (89/0: seven days of 100 to 700 of item 1, day 1
         /// not signed) opens the sign-in window itself, as the game does once it is entered; its get
         /// button sends the sign-in (89/1), and the server's answer (89/2) closes it and shows the
@@ -652,13 +667,7 @@ namespace Rpg.Tests
         public void TheServersFestivalSignInOpensItsWindowAndSigns()
         {
             RpgServer server = Open();
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            var sign = new FestivalSigninProto { Id = 1, SignedDay = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]), OpenTime = now - 3600000 };
-            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
-            for (int day = 1; day <= 7; day++)
-                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
-            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
-            FestiveSignMainWindow window = Window<FestiveSignMainWindow>();
+            FestiveSignMainWindow window = FestivalSignIn(server, 1, 0);
             NoExceptions();
             int asked = server.Received.Count;
             Press("Get_Btn", window.Transform);
@@ -677,13 +686,7 @@ namespace Rpg.Tests
         public void TheFestivalSignInSignsItsLastDay()
         {
             RpgServer server = Open();
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            var sign = new FestivalSigninProto { Id = 1, SignedDay = 7, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[] { 0x3F }), OpenTime = now - 3600000 };
-            var fields = new List<object> { sign, now - 3600000, now + 7 * 86400000L, 7 };
-            for (int day = 1; day <= 7; day++)
-                fields.AddRange(new object[] { day, day, Prize(1, 100 * day), 4, "节日签到", "签到", "bg", "item" });
-            server.Send(RpgStart.Account, 89, 0, fields.ToArray());
-            FestiveSignMainWindow window = Window<FestiveSignMainWindow>();
+            FestiveSignMainWindow window = FestivalSignIn(server, 7, 0x3F);
             int asked = server.Received.Count;
             Press("Get_Btn", window.Transform);
             Assert.True(Sent(server, asked, 89, 1));
