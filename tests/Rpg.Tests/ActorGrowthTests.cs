@@ -334,6 +334,15 @@ namespace Rpg.Tests
             FeatureWindowTests2.Back(window);
             FeatureWindowTests2.Back(actors);
         }
+        /// <summary>The main view's growth button opens the growth window, whose talent tab shows the talent view.</summary>
+        private static Transform TalentTab(out GrowUpMainWindow window)
+        {
+            Press("成长");
+            window = Window<GrowUpMainWindow>();
+            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
+            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
+            return Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+        }
         /// <summary>
         /// The stand-in answers the talent module's start (50/0: no point); the server's talents
         /// (50/0: one point, none learnt) and the growth window's talent tab, which selects talent 1
@@ -347,11 +356,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
             server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1);
             Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
-            Press("成长");
-            GrowUpMainWindow window = Window<GrowUpMainWindow>();
-            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
-            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
-            Transform talents = Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+            Transform talents = TalentTab(out GrowUpMainWindow window);
             Text level = Cells(talents.Find("TalentPack")).Single().Transform.GetComponentsInChildren<Text>(true).First(t => t.name == "LevelTxt");
             Assert.False(level.gameObject.activeSelf);
             int asked = server.Received.Count;
@@ -374,11 +379,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1, 1, 0);
             Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
             Assert.True(TalentData.Ins.CheckHD(TalentData.Ins.GetTalentInfoByType(1)));
-            Press("成长");
-            GrowUpMainWindow window = Window<GrowUpMainWindow>();
-            window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle2").isOn = true;
-            Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<TalentView>()?.State == ViewState.Showed));
-            Transform talents = Singleton<ViewManager>.Ins.Get<TalentView>().Transform;
+            Transform talents = TalentTab(out GrowUpMainWindow window);
             Assert.Equal("1", talents.Find("BotContainer/Tip_Des/NeedPoint/NeedPointTxt").GetComponent<Text>().text);
             FeatureWindowTests2.Back(window);
         }
