@@ -20,10 +20,7 @@ namespace Fishing.Tests
             var rods = GContext.container.Resolve<PlayerFishData>();
             int rod = player.equipRodID, level = rods.GetRodLevel(rod);
             player.SetPearl(25);
-            Home.Press(home, "safearea/DownPanel/btn_rod", () => UnityEngine.Object.FindObjectOfType<FishingRodPanel>() != null);
-            var panel = UnityEngine.Object.FindObjectOfType<FishingRodPanel>();
-            Session.RunUntil(() => false, 30);
-            panel.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
+            var panel = LevelUpTab(home);
 
             Home.Press(panel, "root/level_up/btn_levelup/btn_green");
             Assert.Equal(level + 1, rods.GetRodLevel(rod));
@@ -52,10 +49,7 @@ namespace Fishing.Tests
                 .GetField("rodLevelData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(rods);
             levels[2] = 599 - rods.GetRodAllScore();
             player.SetPearl(100);
-            Home.Press(home, "safearea/DownPanel/btn_rod", () => UnityEngine.Object.FindObjectOfType<FishingRodPanel>() != null);
-            var panel = UnityEngine.Object.FindObjectOfType<FishingRodPanel>();
-            Session.RunUntil(() => false, 30);
-            panel.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
+            var panel = LevelUpTab(home);
 
             Home.Press(panel, "root/level_up/btn_levelup/btn_green", () => UnityEngine.Object.FindObjectOfType<FishingRodRewardSettlementPopupPanel>() != null);
             var popup = UnityEngine.Object.FindObjectOfType<FishingRodRewardSettlementPopupPanel>();
@@ -70,6 +64,16 @@ namespace Fishing.Tests
             // The other tests meet the player's own rods again.
             levels.Remove(2);
             Assert.Equal(level + 1, rods.GetRodLevel(rod));
+        }
+
+        /// <summary>The rod panel opened by the home panel's rod button, on its level-up tab.</summary>
+        private static FishingRodPanel LevelUpTab(HomePanel home)
+        {
+            Home.Press(home, "safearea/DownPanel/btn_rod", () => UnityEngine.Object.FindObjectOfType<FishingRodPanel>() != null);
+            var panel = UnityEngine.Object.FindObjectOfType<FishingRodPanel>();
+            Session.RunUntil(() => false, 30);
+            panel.transform.Find("root/tab/text_tab2").GetComponent<Toggle>().isOn = true;
+            return panel;
         }
     }
 }
