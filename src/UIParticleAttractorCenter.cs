@@ -74,7 +74,6 @@ public class UIParticleAttractorCenter : MonoBehaviour
         // The attractor is handed out disabled, so the caller sets particleSystem before enabling
         // it.
         uiParticleAttractor.enabled = false;
-        if (uiParticleAttractorTemplate == null) uiParticleAttractor.destinationRadius = 1;
         if (uiParticleAttractorTemplate != null)
         {
             uiParticleAttractor.destinationRadius = uiParticleAttractorTemplate.destinationRadius;
@@ -87,6 +86,10 @@ public class UIParticleAttractorCenter : MonoBehaviour
                 uiParticleAttractor.onAttractedStart = uiParticleAttractorTemplate.onAttractedStart;
                 uiParticleAttractor.onAttractedEnd = uiParticleAttractorTemplate.onAttractedEnd;
             }
+        }
+        else
+        {
+            uiParticleAttractor.destinationRadius = 1;
         }
 
         return uiParticleAttractor;
