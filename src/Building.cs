@@ -159,7 +159,6 @@ public class Building : MonoBehaviour
         if (fix)
         {
             fix.Play();
-            // If fix is missing, the task completes at once and onFixed is still called.
             await Awaiters.Seconds((float)fix.duration);
           
             // Checked again because the building can be destroyed during the wait.
@@ -168,15 +167,11 @@ public class Building : MonoBehaviour
                 fix.Stop();
                 fix.gameObject.SetActive(false);
             }
+        }
 
-            onUpgradeBuildingFix.ts.SetResult(true);
-            onFixed?.Invoke();
-        }
-        else
-        {
-            onUpgradeBuildingFix.ts.SetResult(true);
-            onFixed?.Invoke();
-        }
+        // If fix is missing, the task completes at once and onFixed is still called.
+        onUpgradeBuildingFix.ts.SetResult(true);
+        onFixed?.Invoke();
     }
   
     public double Fade()
