@@ -200,24 +200,19 @@ namespace game
                 }
                 var retry = new TaskCompletionSource<ELoginStep>();
                 var started = false;
+                // OK and close both retry. Only the first press in each dialog starts an attempt.
+                Action retryOnce = async () =>
+                {
+                    if (started) return;
+                    started = true;
+                    retry.SetResult(await func(OnLoginStep));
+                };
                 dialog.Config(new SimpleDialog.Context()
                 {
                     message = title,
                     message2 = message,
-                    okAction = async () =>
-                    {
-                        // OK and close both retry. Only the first press in each dialog starts an
-                        // attempt.
-                        if (started) return;
-                        started = true;
-                        retry.SetResult(await func(OnLoginStep));
-                    },
-                    closeAction = async () =>
-                    {
-                        if (started) return;
-                        started = true;
-                        retry.SetResult(await func(OnLoginStep));
-                    }
+                    okAction = retryOnce,
+                    closeAction = retryOnce
                 });
                 step = await retry.Task;
                 // One second pause between a failed attempt and the next dialog.
