@@ -94,13 +94,22 @@ public class BattlePassData
     }
 
     /// <summary>
+    /// The record's event mapped to its pass config through RedirectID, as
+    /// BattlePassDataProvider.curPassMain does; null if either lookup fails.
+    /// </summary>
+    private BattlePassMain GetCurPassMain()
+    {
+        FishingEvent fishingEvent = _tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID);
+        return fishingEvent != null ? _tables.TbBattlePassMain.GetOrDefault(fishingEvent.RedirectID) : null;
+    }
+
+    /// <summary>
     /// 刷新战斗通行证每日任务
     /// </summary>
     public void RefreshDaiyTask()
     {
         // An event ID missing from the tables returns null here and leads to the fallback below.
-        FishingEvent fishingEvent = _tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID);
-        BattlePassMain data = fishingEvent != null ? _tables.TbBattlePassMain.GetOrDefault(fishingEvent.RedirectID) : null;
+        BattlePassMain data = GetCurPassMain();
         if (data != null)
         {
             // Daily tasks end at the next day boundary of the offset UTC time.
@@ -126,8 +135,7 @@ public class BattlePassData
     /// </summary>
     public void RefreshWeeklyTask()
     {
-        FishingEvent fishingEvent = _tables.TbFishingEvent.GetOrDefault(BattlePassRecord.ID);
-        BattlePassMain data = fishingEvent != null ? _tables.TbBattlePassMain.GetOrDefault(fishingEvent.RedirectID) : null;
+        BattlePassMain data = GetCurPassMain();
         if (data != null)
         {
             var tempWeeklyList = data.WeeklyTaskList;
