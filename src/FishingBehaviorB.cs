@@ -2118,20 +2118,20 @@ public class FishingBehaviorB : MonoBehaviour
     public async void PlayJump()
     {
         FishData curFishData = fishingData.curFishData;
+        FishJump jump = fishingData.FishJump;
         isJumping = true;
         // The jump state number and the show animation number are each written after a single 0,
         // as in "_jumping01".
-        if (fishingData.FishJump != null)
-            fishAnimator.SetTrigger(string.Format("_jumping0{0}", fishingData.FishJump.AnimatorState));
+        if (jump != null)
+            fishAnimator.SetTrigger(string.Format("_jumping0{0}", jump.AnimatorState));
         fishAnimator.SetTrigger("_jumping");
         fishAnimator.SetTrigger(string.Format("_drawing0{0}", curFishData.ShowAnimation));
-        if (FishBehaviour != null && fishingData.FishJump != null)
+        if (FishBehaviour != null && jump != null)
         {
-            FishBehaviour.SetSkillInt(fishingData.FishJump.SkillIndex);
+            FishBehaviour.SetSkillInt(jump.SkillIndex);
             FishBehaviour.SetTrigger("Skill");
         }
 
-        FishJump jump = fishingData.FishJump;
         if (jump != null)
         {
             StartCoroutine(PlayerJumpOutDelay(jump.FxJumpOutDelay, jump.JumpDistance));
