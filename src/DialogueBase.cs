@@ -120,7 +120,7 @@ public class DialogueBase : MonoBehaviour
         }
     }
 
-    protected void OnDestroy()
+    protected virtual void OnDestroy()
     {
         disposable?.Dispose();
         disposable = null;

@@ -165,7 +165,7 @@ public class DialogueEnergyHelp : DialogueBase
         }
     }
     
-    private new void OnDestroy()
+    protected override void OnDestroy()
     {
         isEnable = false;
         base.OnDestroy();
