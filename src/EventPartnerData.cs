@@ -225,11 +225,7 @@ public class EventPartnerData
         if (s == "")
         {
             // if player preference not found, use default values
-            Cache = new PlayerPreferenceCache();
-            Cache.Recommend = null;
-            Cache.DisplayScore = new Dictionary<int, (int, int)>();
-            Cache.ListInvitedBy = new List<EventPartnerScrollViewItem.ScrollViewItemInfo>();
-            Cache.ActionQ = new Dictionary<int, Queue<EventBuildBotAddScoreAction>>();
+            Cache = NewDefaultCache();
         }
         else
         {
@@ -243,13 +239,7 @@ public class EventPartnerData
             catch (Exception exception)
             {
                 Debug.Log($"<color=#ffc700>[EventPartner]Cache Deserialize Error: {exception.Message}</color>");
-                Cache = new PlayerPreferenceCache
-                {
-                    Recommend = null,
-                    DisplayScore = new Dictionary<int, (int, int)>(),
-                    ListInvitedBy = new List<EventPartnerScrollViewItem.ScrollViewItemInfo>(),
-                    ActionQ = new Dictionary<int, Queue<EventBuildBotAddScoreAction>>(),
-                };
+                Cache = NewDefaultCache();
             }
             Debug.Log("Cache Done");
         }
@@ -286,6 +276,21 @@ public class EventPartnerData
         
         Debug.Log($"<color=#2d7cee>[EventPartner]Load Data Event Thrown</color>");
         GContext.Publish(new EventPartnerDataLoaded());
+    }
+
+    /// <summary>
+    /// The cache used when the device holds none or holds one that cannot be read: no
+    /// recommendations and empty scores, invitations and queued actions.
+    /// </summary>
+    private static PlayerPreferenceCache NewDefaultCache()
+    {
+        return new PlayerPreferenceCache
+        {
+            Recommend = null,
+            DisplayScore = new Dictionary<int, (int, int)>(),
+            ListInvitedBy = new List<EventPartnerScrollViewItem.ScrollViewItemInfo>(),
+            ActionQ = new Dictionary<int, Queue<EventBuildBotAddScoreAction>>(),
+        };
     }
 
     /// <summary>
