@@ -317,13 +317,12 @@ namespace game
         }
 
         /// <summary>
-        /// Disposing a CompositeDisposable drops current subscriptions, and anything added to it
-        /// afterwards is disposed at once. Subscriptions made after a disable and re-enable
-        /// therefore do not persist.
+        /// Clearing the CompositeDisposable drops current subscriptions and keeps it usable.
+        /// Subscriptions made after a disable and re-enable therefore persist.
         /// </summary>
         protected virtual void OnDisable()
         {
-            disposables.Dispose();
+            disposables.Clear();
         }
         
         protected virtual void OnDestroy()
@@ -355,7 +354,7 @@ namespace game
             // Iterates backwards because entries are removed inside the loop. The Callback can
             // also append new sets, and these sit past the start index, so they are not run in
             // this frame.
-            for (int index = count - 1; index >= 0; index--)
+            for (int index = count - 1; index >= 0 && index < m_UpdateOperationSets.Count; index--)
             {
                 var operation = m_UpdateOperationSets[index];
                 if (operation != null)
