@@ -112,9 +112,10 @@ namespace game
                 return;
             }
             
-            // The pool is destroyed but the cached service is kept. Because of that, a later
-            // OnEnable returns early in GetObjectPoolService and does not create the pool again.
+            // The pool is destroyed and the cached service is cleared, so a later OnEnable
+            // resolves the service and creates the pool again in GetObjectPoolService.
             m_ObjectPoolService.DestroyPool<SplashAnimation>();
+            m_ObjectPoolService = null;
         }
 
         /// <summary>
