@@ -388,8 +388,8 @@ namespace game
             {
                 m_OperatedItems[i].SetOver();
             }
-            // The time is passed through unchanged to the item.
-            m_OperatedItems[index].SetHaveExecutedTime(time);
+            // The fraction is scaled by the item's consume time to give seconds executed.
+            m_OperatedItems[index].SetHaveExecutedTime(time * m_OperatedItems[index].ConsumeTime);
 
             for (int i = index + 1; i < length; i++)
             {
