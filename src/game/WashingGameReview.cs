@@ -118,8 +118,8 @@ namespace game
 
         public override void GameOver()
         {
-            // Assumes ResetAndInitData set a controller; with none this throws.
-            if (m_CameraMoveController.Path.Looped)
+            // ResetAndInitData may not have set a controller; skip the camera step when none exists.
+            if (m_CameraMoveController != null && m_CameraMoveController.Path.Looped)
             {
                 m_CameraMoveController.IsAlwaysMoving = false;
             }
