@@ -70,7 +70,6 @@ namespace HotUpdate.Play
         private bool internalMove;
         private bool pollingTryDo;
         private bool pollingSkill;
-        private Skill skipRevive;
         /// <summary>
         /// Set while the player drags; Start returns early during a drag, so auto combat cannot
         /// resume under the player's finger.
@@ -457,7 +456,7 @@ namespace HotUpdate.Play
         private void Do()
         {
             UnitData target;
-            skipRevive = null;
+            Skill skipRevive = null;
             // Repeats only when a revive skill finds no target: that skill is dropped and a new
             // one is chosen.
             do
@@ -473,7 +472,7 @@ namespace HotUpdate.Play
                     return;
                 }
 
-                SearchSkill();
+                SearchSkill(skipRevive);
 
                 // No usable skill: poll every 0.1 s until one becomes available.
                 if (skill == null)
@@ -549,7 +548,7 @@ namespace HotUpdate.Play
             ManagedSingleton<GodProtectModule>.Ins.UseCallGodProtect();
         }
 
-        private void SearchSkill()
+        private void SearchSkill(Skill skipRevive)
         {
             // Keeps the current skill if it is still usable and affordable, so a skill set by
             // SetNextSkill is not replaced.
