@@ -92,13 +92,11 @@ namespace HotUpdate.Play
 
                 string attrName = AttrUtils.GetAttrName(attrs[i]);
 
-                // This checks both MainTeam and MainTeamAttr, like the header check above.
-                // A member whose attribute entry is null shows an empty value.
-                string actorValueStr = ManagedSingleton<ActorData>.Ins.MainTeam[0] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[0] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[0].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                string actorValueStr = SlotAttrValueStr(0, attrs[i]);
 
-                string petValue1Str = ManagedSingleton<ActorData>.Ins.MainTeam[1] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[1] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[1].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                string petValue1Str = SlotAttrValueStr(1, attrs[i]);
 
-                string petValue2Str = ManagedSingleton<ActorData>.Ins.MainTeam[2] != null && ManagedSingleton<ActorData>.Ins.MainTeamAttr[2] != null ? $"{ManagedSingleton<ActorData>.Ins.MainTeamAttr[2].attrData.GetAttrValueStr(attrs[i], true)}" : "";
+                string petValue2Str = SlotAttrValueStr(2, attrs[i]);
                 attrInfoItem[i].SetActive(true);
                 attrInfoItem[i].SetData(attrName, actorValueStr, petValue1Str, petValue2Str);
             }
@@ -109,6 +107,17 @@ namespace HotUpdate.Play
             {
                 (component.content.transform as RectTransform).anchoredPosition = Vector2.zero;
             });
+        }
+
+        /// <summary>
+        /// One slot's value for the attribute row. This checks both MainTeam and MainTeamAttr,
+        /// like the header check in OnShow; a member whose attribute entry is null shows an
+        /// empty value.
+        /// </summary>
+        private static string SlotAttrValueStr(int slot, int attr)
+        {
+            ActorData actorData = ManagedSingleton<ActorData>.Ins;
+            return actorData.MainTeam[slot] != null && actorData.MainTeamAttr[slot] != null ? $"{actorData.MainTeamAttr[slot].attrData.GetAttrValueStr(attr, true)}" : "";
         }
 
         public override void OnInitArea(Dictionary<AreaType, RectTransform> areas)
