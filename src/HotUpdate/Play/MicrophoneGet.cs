@@ -60,11 +60,10 @@ namespace HotUpdate.Play
             {
                 return null;
             }
-            if (!Microphone.IsRecording(null))
+            if (Microphone.IsRecording(null))
             {
-                return clip;
+                Microphone.End(null);
             }
-            Microphone.End(null);
 
             return clip;
         }
