@@ -102,11 +102,12 @@ namespace HotUpdate.Play
             {
                 //策划配置不合法
                 LogUtil.LogError("DB里找不到id=" + itemId + "的物品啊");
-                component.midRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
-                return;
             }
-            win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.midRewardIcon);
-            win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.midRewardItem.image);
+            else
+            {
+                win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.midRewardIcon);
+                win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.midRewardItem.image);
+            }
             component.midRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
         }
 
@@ -119,11 +120,12 @@ namespace HotUpdate.Play
             {
                 //策划配置不合法
                 LogUtil.LogError("DB里找不到id=" + itemId + "的物品啊");
-                component.rightRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
-                return;
             }
-            win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.rightRewardIcon_Ima);
-            win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.rightRewardQua_Ima);
+            else
+            {
+                win.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, component.rightRewardIcon_Ima);
+                win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemBaseDB.quality), component.rightRewardQua_Ima);
+            }
             component.rightRewardCount_Txt.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(itemId, itemCount);
         }
 
