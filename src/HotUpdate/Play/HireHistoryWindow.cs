@@ -251,13 +251,12 @@ namespace HotUpdate.Play
                     unit.LoadHeroModel(actorInfo.db.asset);
                     unit.doShow = true;
                     unit.Body.SetPostion(new Vector3(0, -300, -600));
-                    unit.Body.SetActive(true);
                 }
                 else
                 {
                     unit.LoadHeroModel(actorInfo.db.asset);
-                    unit.Body.SetActive(true);
                 }
+                unit.Body.SetActive(true);
             }
         }
 
