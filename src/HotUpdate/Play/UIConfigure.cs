@@ -138,23 +138,11 @@ namespace HotUpdate.Play
                     }
                 }
             }
-            string dic = "";
+            // A key missing from the table is shown in White.
+            int quality = attColorDic.TryGetValue(ukey, out string qualityStr) ? qualityStr.ToInt() : (int)ItemQuality.White;
             // The normal path returns a "#rrggbb" string from GetFontColor. The special path adds
             // the '#' itself, because GetSpecialFontColor returns bare hex.
-            if (attColorDic.ContainsKey(ukey) && IsNormal)
-            {
-                dic = GetFontColor(attColorDic[ukey].ToInt());
-            }
-            else if (attColorDic.ContainsKey(ukey))
-            {
-                dic = "#" + GetSpecialFontColor(attColorDic[ukey].ToInt());
-            }
-            else
-            {
-                dic = IsNormal ? GetFontColor((int)ItemQuality.White) : "#" + GetSpecialFontColor((int)ItemQuality.White);
-            }
-
-            return dic;
+            return IsNormal ? GetFontColor(quality) : "#" + GetSpecialFontColor(quality);
         }
 
         /// <summary>根据秘文读取属性颜色9/-1</summary>
