@@ -60,13 +60,7 @@ namespace HotUpdate.Play
             base.OnShow();
             RectTransform.offsetMax = Vector2.zero;
             RectTransform.offsetMin = Vector2.zero;
-            // The 4 extra rows are the two titles and two timer rows. For example, 3 daily and 2
-            // weekly goods give 9 rows.
-            var count = dailyDayInfo.Count + dailyMonthInfo.Count + 4;
-            if (loopList.ItemTotalCount != count) //设置列表项数目
-                loopList.SetListItemCount(count, true);
-            else //列表项数目没有变化，则刷新当前可见项
-                loopList.RefreshAllShownItem();
+            RefreshList(true);
 
             // Logs every good that has not hit its limit to the backend each time the view is
             // shown.
@@ -113,10 +107,17 @@ namespace HotUpdate.Play
         private void RefreshShop()
         {
             SplitShop();
+            RefreshList(false);
+        }
+
+        private void RefreshList(bool resetPos)
+        {
+            // The 4 extra rows are the two titles and two timer rows. For example, 3 daily and 2
+            // weekly goods give 9 rows.
             var count = dailyDayInfo.Count + dailyMonthInfo.Count + 4;
-            if (loopList.ItemTotalCount != count)
-                loopList.SetListItemCount(count, false);
-            else
+            if (loopList.ItemTotalCount != count) //设置列表项数目
+                loopList.SetListItemCount(count, resetPos);
+            else //列表项数目没有变化，则刷新当前可见项
                 loopList.RefreshAllShownItem();
         }
 
