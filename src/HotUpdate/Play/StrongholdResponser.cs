@@ -743,20 +743,24 @@ namespace HotUpdate.Play
             }
 
             fightInfo.fightEndTime = SocketByteUtil.ReadInt64(buf);
-            // A missing attacker is only logged, and the fight is not recorded: no result could
-            // close it, and every reader of the fight lists reads its attacker.
+            RecordFight(info, fightInfo);
+            Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdFight, null, strongholdId);
+        }
+
+        /// <summary>
+        /// A missing attacker is only logged, and the fight is not recorded: no result could
+        /// close it, and every reader of the fight lists reads its attacker. The fight is kept
+        /// both on the stronghold and in the global list. The result handler removes it from both.
+        /// </summary>
+        private void RecordFight(StrongholdInfo info, StrongholdFightInfo fightInfo)
+        {
             if (fightInfo.attackInfo == null)
             {
                 LogUtil.LogError("据点战数据出错！");
+                return;
             }
-            else
-            {
-                // The fight is kept both on the stronghold and in the global list. The result
-                // handler removes it from both.
-                info.fightList.Add(fightInfo);
-                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
-            }
-            Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdFight, null, strongholdId);
+            info.fightList.Add(fightInfo);
+            ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
         }
 
         private void OnStrongholdResistErr(ByteBuf buf)
@@ -832,15 +836,7 @@ namespace HotUpdate.Play
 
             fightInfo.guardInfo = guardHero;
             fightInfo.fightEndTime = SocketByteUtil.ReadInt64(buf);
-            if (fightInfo.attackInfo == null)
-            {
-                LogUtil.LogError("据点战数据出错！");
-            }
-            else
-            {
-                info.fightList.Add(fightInfo);
-                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
-            }
+            RecordFight(info, fightInfo);
             Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdResist, null, strongholdId);
         }
         
@@ -922,15 +918,7 @@ namespace HotUpdate.Play
             fightInfo.attackInfo = guardHero;
             
             fightInfo.fightEndTime = SocketByteUtil.ReadInt64(buf);
-            if (fightInfo.attackInfo == null)
-            {
-                LogUtil.LogError("据点战数据出错！");
-            }
-            else
-            {
-                info.fightList.Add(fightInfo);
-                ManagedSingleton<StrongholdData>.Ins.FightInfoList.Add(fightInfo);
-            }
+            RecordFight(info, fightInfo);
             Singleton<EventModule>.Ins.TriggerEvent(EventId.StrongholdStrikeAttack, null, strongholdId);
         }
 
