@@ -156,25 +156,22 @@ namespace HotUpdate
 			Singleton<WindowManager>.Ins.Close<GodProtectCallTipWindow>(true);
 
 			// 删除事件监听
-			if (runningStage >= 0)
+			// Only the listeners left at the current stage are removed, which mirrors the
+			// handler swaps. From stage 5 on none remain.
+			if (runningStage < 2)
 			{
-				// Only the listeners left at the current stage are removed, which mirrors the
-				// handler swaps. From stage 5 on none remain.
-				if (runningStage < 2)
-				{
-					Singleton<EventModule>.Ins.RemoveEvent(Events.GodProtect_Add, OnGodProtectAdd);
-				}
-				else if (runningStage < 3)
-				{
-					Singleton<EventModule>.Ins.RemoveEvent(Events.GodProtect_Remove, OnGodProtectRemove);
-					Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver1);
-				}
-                else if (runningStage < 5)
-				{
-					Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver1);
-					Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver2);
-				}
-            }
+				Singleton<EventModule>.Ins.RemoveEvent(Events.GodProtect_Add, OnGodProtectAdd);
+			}
+			else if (runningStage < 3)
+			{
+				Singleton<EventModule>.Ins.RemoveEvent(Events.GodProtect_Remove, OnGodProtectRemove);
+				Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver1);
+			}
+			else if (runningStage < 5)
+			{
+				Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver1);
+				Singleton<EventModule>.Ins.RemoveEvent(Events.Scene_PoseActionOver, OnScenePoseActionOver2);
+			}
 
 			runningStage = 0;
 			unit = null;
