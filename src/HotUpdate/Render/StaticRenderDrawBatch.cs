@@ -15,11 +15,6 @@ namespace HotUpdate.Render
         private static readonly int CUTOFF_ID = Shader.PropertyToID("_Cutoff");
         private static readonly int MAIN_TEX = Shader.PropertyToID("_MainTex");
         /// <summary>
-        /// Reset at the start of each Draw call. The lightmap textures are rebound only when the index
-        /// changes.
-        /// </summary>
-        private int lastLightmapIndex = -1;
-        /// <summary>
         /// Scratch buffer sized to the 1023 batch cap. Each draw reads only the first instanceCount
         /// entries.
         /// </summary>
@@ -69,7 +64,9 @@ namespace HotUpdate.Render
                 cb.EnableShaderKeyword("SHADOWS_SHADOWMASK");
             }
 
-            lastLightmapIndex = -1;
+            // Starts afresh on each Draw call. The lightmap textures are rebound only when the
+            // index changes.
+            var lastLightmapIndex = -1;
             foreach (var item in list)
             {
                 helpMpb.Clear();
