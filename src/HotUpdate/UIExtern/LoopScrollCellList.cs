@@ -112,10 +112,6 @@ namespace HotUpdate.UIExtern
                 return;
             }
 
-            // Starts an empty list if no list was set first; count is not used afterwards.
-            if (DataList == null) DataList = new List<object>();
-            var count = DataList.Count;
-
             // The incoming list replaces the old data without a refill, so the scroll position
             // stays; the caller redraws the cells (RefreshAllItem), as MainLayerReward does.
             DataList = dataList.ConvertAll<object>(x => x);
