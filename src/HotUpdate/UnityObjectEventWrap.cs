@@ -13,6 +13,11 @@ namespace HotUpdate
 		/// </summary>
 		private List<IUnityObjectEvent> list = new List<IUnityObjectEvent>();
 
+		/// <summary>
+		/// Update's copy of list, reused every frame.
+		/// </summary>
+		private readonly List<IUnityObjectEvent> snapshot = new List<IUnityObjectEvent>();
+
 		private void OnEnable()
 		{
 			// The count is read once, so registering during the loop does not call the new
@@ -41,8 +46,9 @@ namespace HotUpdate
 
 		private void Update()
 		{
-			IUnityObjectEvent[] snapshot = list.ToArray();
-			for (int i = 0, n = snapshot.Length; i < n; i++)
+			snapshot.Clear();
+			snapshot.AddRange(list);
+			for (int i = 0, n = snapshot.Count; i < n; i++)
 			{
 				if (list.Contains(snapshot[i]))
 				{
