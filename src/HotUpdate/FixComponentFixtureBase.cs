@@ -56,12 +56,6 @@ namespace HotUpdate
 			{
 				var newArray = CreateArray(info, array);
 				FullArray(array, newArray, info, forInspector);
-				var listField = GetType().GetField(info.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (listField != null && listField.FieldType.IsGenericType && listField.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-				{
-					SetObject(info, Activator.CreateInstance(listField.FieldType, new object[] { newArray }));
-					return;
-				}
 				SetObject(info, newArray);
 				return;
 			}
@@ -121,8 +115,8 @@ namespace HotUpdate
 
 		protected virtual Array CreateArray(ComponentFiledInfo info, Array array)
 		{
-			// Always builds a plain array. For a List<> field, SetValueArray builds the list
-			// from this array.
+			// Always builds a plain array. For a List<> field, SetObject builds the list from
+			// this array.
 			return Array.CreateInstance(info.ElementType ?? throw new InvalidOperationException(), array.Length);
 		}
 
@@ -133,6 +127,11 @@ namespace HotUpdate
 			{
 				LogUtil.LogError("ItemInfo Filed " + info.Name + " is not found!");
 				return;
+			}
+
+			if (obj is Array array && field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				obj = Activator.CreateInstance(field.FieldType, new object[] { array });
 			}
 
 			field.SetValue(this, obj);
