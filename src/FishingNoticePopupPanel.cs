@@ -33,12 +33,7 @@ public class FishingNoticePopupPanel : MonoBehaviour
     {
         _pendingType = type;
         ShowInit();
-        if (_instance != null)
-        {
-            _pendingType = null;
-            _instance.transform.SetAsLastSibling();
-            _instance.ShowNotice(type);
-        }
+        ShowPending();
 
         return _instance;
     }
@@ -51,13 +46,21 @@ public class FishingNoticePopupPanel : MonoBehaviour
             if (panel != null)
             {
                 _instance = panel.GetComponent<FishingNoticePopupPanel>();
-                if (_instance != null && _pendingType.HasValue)
-                {
-                    _instance.transform.SetAsLastSibling();
-                    _instance.ShowNotice(_pendingType.Value);
-                    _pendingType = null;
-                }
+                ShowPending();
             }
+        }
+    }
+
+    /// <summary>
+    /// Shows the notice last asked for, once the panel is loaded, and clears the request.
+    /// </summary>
+    static void ShowPending()
+    {
+        if (_instance != null && _pendingType.HasValue)
+        {
+            _instance.transform.SetAsLastSibling();
+            _instance.ShowNotice(_pendingType.Value);
+            _pendingType = null;
         }
     }
 
