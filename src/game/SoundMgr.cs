@@ -312,8 +312,7 @@ namespace Game
             sound.soundMainType = SoundMainType.Voice;
             sound.audioSource.Play();
             eventSound.Sound = sound;
-            var token = ++timedSoundToken;
-            timedSounds[sound] = token;
+            var token = TrackTimedSound(sound);
             await Awaiters.Seconds(audioClip.length);
 
             // The sound is returned only if it was not faded out and is still typed Voice. The clip
@@ -371,8 +370,7 @@ namespace Game
             sound.soundMainType = SoundMainType.UI;
             sound.audioSource.Play();
             eventSound.Sound = sound;
-            var token = ++timedSoundToken;
-            timedSounds[sound] = token;
+            var token = TrackTimedSound(sound);
             await Awaiters.Seconds(audioClip.length);
             
             // Skips the return if the sound was faded out or the caller retyped it during playback.
@@ -416,8 +414,7 @@ namespace Game
             // stop or fade them.
             if (!isLoop)
             {
-                var token = ++timedSoundToken;
-                timedSounds[sound] = token;
+                var token = TrackTimedSound(sound);
                 await Awaiters.Seconds(audioClip.length);
                 // Sound may have been cleared by a fade-out during the wait; the null check keeps
                 // this from throwing.
@@ -554,6 +551,12 @@ namespace Game
             {
                 residentClip.Add(key, clip);
             }
+        }
+        private int TrackTimedSound(asap.core.Sound sound)
+        {
+            var token = ++timedSoundToken;
+            timedSounds[sound] = token;
+            return token;
         }
         private bool TakeTimedSound(asap.core.Sound sound, int token)
         {
