@@ -279,9 +279,9 @@ public class AquariumReportPopupPanel : MonoBehaviour
 
                     //将粒子吸附到 UIParticleAttractorCenter
                     var target = UIParticleAttractorCenter.GetUIParticleAttractor();
-                    target?.Clear();
                     if (target != null)
                     {
+                        target.Clear();
                         target.particleSystem = null;
                     }
                     var value = texture;
