@@ -40,7 +40,8 @@ public class UIResourceBar : MonoBehaviour
     {
         // The bar's own tween id stops its running count-up before a new one starts, so quick changes
         // don't compete.
-        DOTween.Kill("UIResourceBar" + ItemId + "_" + GetInstanceID());
+        var tweenId = "UIResourceBar" + ItemId + "_" + GetInstanceID();
+        DOTween.Kill(tweenId);
         text_resource.text = ConvertTools.GetNumberString2(curResource);
         var count =(int) GContext.container.Resolve<PlayerItemData>().GetItemCount(item);
         // Counts curResource up or down to the new total over one second, updating the text each
@@ -48,7 +49,7 @@ public class UIResourceBar : MonoBehaviour
         DOTween.To(() => curResource, x => curResource = x, count, 1f).OnUpdate(() =>
         {
             text_resource.text = ConvertTools.GetNumberString2(curResource);
-        }).SetId("UIResourceBar" + ItemId + "_" + GetInstanceID());
+        }).SetId(tweenId);
     }
 
     private void OnDisable()
