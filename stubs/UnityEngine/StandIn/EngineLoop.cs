@@ -399,8 +399,7 @@ namespace UnityEngine.StandIn
                 var start = Messages.Of(mb.GetType()).Start;
                 if (start == null)
                     continue;
-                var result = Call(mb, start, null);
-                if (result is IEnumerator routine && !mb.destroyed)
+                if (Call(mb, start, null) is IEnumerator routine && !mb.destroyed)
                     Coroutines.Start(mb, routine, null);
             }
         }
