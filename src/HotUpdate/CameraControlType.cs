@@ -1,7 +1,7 @@
 namespace HotUpdate
 {
     /// <summary>
-    /// 辅助相机的类型编号（CameraBase.Type）。其余辅助相机直接写编号：10 面向单位、12 同步、
+    /// 辅助相机的类型编号（CameraBase.Type）。其余辅助相机直接写编号：10 面向单位、
     /// 13 移到位置、14 Boss 击杀，这里的编号避开它们。
     /// </summary>
     public enum CameraControlType

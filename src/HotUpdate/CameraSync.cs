@@ -13,7 +13,7 @@ namespace HotUpdate {
         private float startFieldOfView;
         private bool syncCullingMask;
 
-        public override int Type => 12;
+        public override int Type => (int)CameraControlType.Sync;
 
         public void Initialize(Camera syncCamera, bool syncCullingMask) {
             this.syncCamera = syncCamera;
