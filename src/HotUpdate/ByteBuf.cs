@@ -221,38 +221,32 @@ namespace HotUpdate
 		{
 			// Reads the bytes through the loop indexer, so a value straddling the end of the
 			// array, or a ReadIndex at or past Length, is decoded from the wrapped slots.
-			int value = ByteUtility.ToInt32(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToInt32(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
 		}
 
 		public long ReadLong()
 		{
-			long value = ByteUtility.ToInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 		}
 
 		public ulong ReadULong()
 		{
-			ulong value = ByteUtility.ToUInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToUInt64(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 		}
 
 		public short ReadShort()
 		{
-			short value = ByteUtility.ToInt16(ReadBytes(2), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToInt16(ReadBytes(2), 0, IS_LITTLE_ENDIAN);
 		}
 
 		public double ReadDouble()
 		{
-			double value = ByteUtility.ToDouble(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToDouble(ReadBytes(8), 0, IS_LITTLE_ENDIAN);
 		}
 
 		public float ReadFloat()
 		{
-			float value = ByteUtility.ToSingle(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
-			return value;
+			return ByteUtility.ToSingle(ReadBytes(4), 0, IS_LITTLE_ENDIAN);
 		}
 
 		/// <summary>
