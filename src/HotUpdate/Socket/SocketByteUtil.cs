@@ -93,7 +93,7 @@ namespace HotUpdate.Socket
                 }
 
                 // The int cast keeps only the low 7 bits needed for this byte.
-                buf.WriteByte(ByteUtility.GetBytes((int)(((int)val & 0x7F) | 0x80), true)[0]);
+                buf.WriteByte(ByteUtility.GetBytes(((int)val & 0x7F) | 0x80, true)[0]);
                 UnsignedRightMove(ref val, 7);
             }
         }
