@@ -566,9 +566,9 @@ namespace HotUpdate
             go.transform.eulerAngles = info.rot.ToVector3();
             go.transform.localScale = info.scale.ToVector3();
 
-            // Only parentLayer values above 1 change the Unity layer, and then on every child
+            // Only parentLayer values above MapRoot change the Unity layer, and then on every child
             // transform, since the layer does not pass to children.
-            if ((int)info.parentLayer > 1)
+            if (info.parentLayer > OriginLayer.MapRoot)
             {
                 int layerValue = LayerUtils.GetLayerByOriginLayer(info.parentLayer);
                 if (layerValue != -1)
