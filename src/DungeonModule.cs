@@ -94,7 +94,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
 
     public void DungeonFinished(bool failed)
     {
-        if (Singleton<SceneModule>.Ins.MapType == 1)
+        if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON)
         {
             OnMainDungeonFinished(failed);
         }
@@ -102,7 +102,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
 
     public void DungeonTaskNew()
     {
-        if (Singleton<SceneModule>.Ins.MapType == 1)
+        if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON)
         {
             OnMainDungeonTaskNew();
         }
@@ -110,7 +110,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
 
     public void DungeonTaskProgress()
     {
-        if (Singleton<SceneModule>.Ins.MapType == 1)
+        if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON)
         {
             OnMainDungeonTaskProgress();
         }
@@ -300,7 +300,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
         // marks a boss.
         if (monsterData.Db.type == 2)
         {
-            if (Singleton<SceneModule>.Ins.MapType == 1) // 主线关卡
+            if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON) // 主线关卡
             {
                 OnMainDungeonBossDead();
             }
@@ -315,7 +315,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
             return;
         }
 
-        if (Singleton<SceneModule>.Ins.MapType == 1) // 主线关卡
+        if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON) // 主线关卡
         {
             if (Singleton<UIController>.Ins.FullScreenCount > 0)
             {
