@@ -298,7 +298,7 @@ public class DungeonModule : SystemSingleton<DungeonModule>
         var monsterData = data as MonsterData;
         // Assumes the event data is a MonsterData; any other type fails on the cast result. Type 2
         // marks a boss.
-        if (monsterData.Db.type == 2)
+        if (monsterData.Db.type == MonsterType.BOSS)
         {
             if (Singleton<SceneModule>.Ins.MapType == MapType.MAIN_DUNGEON) // 主线关卡
             {
