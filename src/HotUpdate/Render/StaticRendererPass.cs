@@ -103,8 +103,8 @@ namespace HotUpdate.Render
             // The starting level is cached so that RefreshShadowQuality can disable the right
             // shadow path before switching.
             lastShadowLevel = SYShadowQuality.Level;
-            if (lastShadowLevel == 2) distanceShadow.Enable();
-            else if (lastShadowLevel == 3) cascadedShadow.Enable();
+            if (lastShadowLevel == SYShadowQuality.HIGH) distanceShadow.Enable();
+            else if (lastShadowLevel == SYShadowQuality.VERY_HIGH) cascadedShadow.Enable();
             SYShadowQuality.Register(RefreshShadowQuality);
             this.initialized = true;
             Instance = this;
@@ -131,11 +131,11 @@ namespace HotUpdate.Render
             // cached level changes, because the level decides which path gets disabled.
             if (SYShadowQuality.Level != lastShadowLevel)
             {
-                if (lastShadowLevel == 2) distanceShadow.Disable();
-                else if (lastShadowLevel == 3) cascadedShadow.Disable();
+                if (lastShadowLevel == SYShadowQuality.HIGH) distanceShadow.Disable();
+                else if (lastShadowLevel == SYShadowQuality.VERY_HIGH) cascadedShadow.Disable();
                 lastShadowLevel = SYShadowQuality.Level;
-                if (lastShadowLevel == 2) { distanceShadow.Enable(); }
-                else if (lastShadowLevel == 3) { cascadedShadow.Enable(); }
+                if (lastShadowLevel == SYShadowQuality.HIGH) { distanceShadow.Enable(); }
+                else if (lastShadowLevel == SYShadowQuality.VERY_HIGH) { cascadedShadow.Enable(); }
             }
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace HotUpdate.Render
             if (!initialized) { return; }
             // The level read here is the cached one, which always matches the shadow path
             // currently enabled.
-            if (lastShadowLevel == 2)
+            if (lastShadowLevel == SYShadowQuality.HIGH)
             {
                 distanceShadow.RefreshCullingMask();
                 distanceShadow.RefreshShadowSliceData();
@@ -155,7 +155,7 @@ namespace HotUpdate.Render
                 cullResult.Cull(mainCamera, distanceShadow.ShadowmapCamera);
                 cullResult.Do(cullResultAction, eyeRangeScale);
             }
-            else if (lastShadowLevel == 3)
+            else if (lastShadowLevel == SYShadowQuality.VERY_HIGH)
             {
                 cascadedShadow.RefreshCullingMask();
                 cascadedShadow.RefreshShadowSliceData();
@@ -203,7 +203,7 @@ namespace HotUpdate.Render
         public void Render()
         {
             if (!initialized) { return; }
-            if (lastShadowLevel == 2)
+            if (lastShadowLevel == SYShadowQuality.HIGH)
             {
                 CommandBuffer shadowCB = distanceShadow.CommandBuffer;
                 List<int> cullResultList = cameraCullResultDic[distanceShadow.ShadowmapCamera];
@@ -213,7 +213,7 @@ namespace HotUpdate.Render
                 shadowCB.Clear();
                 staticRenderDrawBatch.DrawShadowmap(combine.CombineBeforeOpaqueList, combine.CombineAfterOpaqueList, shadowCB, distanceShadow.ShadowBias);
             }
-            else if (lastShadowLevel == 3)
+            else if (lastShadowLevel == SYShadowQuality.VERY_HIGH)
             {
                 int count = cascadedShadow.ShadowCameraObject.Count;
                 for (int i = 0; i < count; i++)
