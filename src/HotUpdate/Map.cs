@@ -804,7 +804,7 @@ namespace HotUpdate
 
                 this.mapCull.UpdateItemRangeOfVisibility(this.openedCells, this.lastCameraPosition, this.eyeRangeScale * this.eyeRangeScale, this.rangeOfVisibilityAction);
 
-                if (SYShadowQuality.Level == 2)
+                if (SYShadowQuality.Level == SYShadowQuality.HIGH)
                 {
                     // Only at shadow quality level 2 is the shadow distance driven by how far the
                     // camera sits from the focused point; the distance is clamped to 1.6..10

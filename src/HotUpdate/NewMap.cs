@@ -636,7 +636,7 @@ namespace HotUpdate
             // The callback runs for each item of each opened cell and decides show, hide or
             // destroy by distance.
             mapCull.UpdateItemRangeOfVisibility(openedCells, lastCameraPosition, 4, RangeOfVisibilityCallBack);
-            if (SYShadowQuality.Level == 2)
+            if (SYShadowQuality.Level == SYShadowQuality.HIGH)
             {
                 // The camera-to-focus distance is clamped to 1.6–10 before the polynomial is
                 // applied, so the curve is only evaluated inside the range it was fitted to.
