@@ -47,9 +47,9 @@ namespace SimpleJSON
         {
             if (aIndex < 0 || aIndex >= m_List.Count)
                 return null;
-            JSONNode tmp = m_List[aIndex];
+            JSONNode removed = m_List[aIndex];
             m_List.RemoveAt(aIndex);
-            return tmp;
+            return removed;
         }
 
         public override JSONNode Remove(JSONNode aNode)
