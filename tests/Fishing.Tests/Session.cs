@@ -43,7 +43,7 @@ namespace Fishing.Tests
 
         public static AStage Stage(string id) => GContext.container.Resolve<IStageService>()?.GetStage(id);
 
-        /// <summary>The game, started once; returns its login stage's act once it waits for a choice or has run.</summary>
+        /// <summary>The game, started once, with its server's stand-in on a free port and the settings pointing at it.</summary>
         public static void Started()
         {
             if (GContext.container.Resolve<IStageService>() == null)
