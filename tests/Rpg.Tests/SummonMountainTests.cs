@@ -315,8 +315,8 @@ namespace Rpg.Tests
             Assert.Equal(("0%", "+10.00"), Values(attrs));
             int asked = server.Received.Count;
             Press("AutoBtn", page.Transform);
-            Assert.True(Asked(server, asked, MeridianCMD.MOD_ID, 1));
-            server.Send(RpgStart.Account, MeridianCMD.MOD_ID, 2, 1, 1);
+            Assert.True(Asked(server, asked, MeridianCMD.MOD_ID, MeridianCMD.C2S_MERIDIAN_LEVEL_UPGRADE));
+            server.Send(RpgStart.Account, MeridianCMD.MOD_ID, MeridianCMD.S2C_MERIDIAN_LEVEL_UPGRADE_OK, 1, 1);
             Assert.True(RpgStart.RunUntil(() => Values(attrs).Item1 == "+10.00"));
             window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
             View<MeridianStoneView>();
@@ -333,7 +333,7 @@ namespace Rpg.Tests
         [Fact]
         public void AStoneInlaidShowsInItsSlot()
         {
-            RpgServer server = Open(MeridianCMD.MOD_ID, 94);
+            RpgServer server = Open(MeridianCMD.MOD_ID, ImmortalStoneCMD.MOD_ID);
             var stones = new InventoryProto { Size = 100 };
             stones.Idx.Add(0);
             stones.Item.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
@@ -369,7 +369,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheStonesForgeShowsAWornStonesAttack()
         {
-            RpgServer server = Open(MeridianCMD.MOD_ID, 94);
+            RpgServer server = Open(MeridianCMD.MOD_ID, ImmortalStoneCMD.MOD_ID);
             var worn = new ImmortalStonesProto();
             worn.Idx.Add(0);
             worn.Stone.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
@@ -632,7 +632,7 @@ namespace Rpg.Tests
             view.Transform.Find("Container/Name/NameInput").GetComponent<InputField>().text = "青云门";
             int asked = server.Received.Count;
             Press("CreateBtn", view.Transform);
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 2));
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, GuildCMD.C2S_GUILD_CREATE));
             GuildMainWindow window = Window<GuildMainWindow>();
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.MenberCount == 1));
             Assert.Equal("青云门", ManagedSingleton<GuildInfoData>.Ins.Name);
@@ -644,7 +644,7 @@ namespace Rpg.Tests
         internal static void LeaveGuild(RpgServer server)
         {
             server.HeroOf(RpgStart.Account).Guild = null;
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
 
@@ -662,12 +662,12 @@ namespace Rpg.Tests
             Press("GuildDailyBtn", guild.Transform);
             GuildDailyMainWindow window = Window<GuildDailyMainWindow>();
             // the window asks for the guild (22/1) and shows the server's, where nobody has signed in
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, GuildCMD.C2S_GUILD_GET));
             RpgStart.RunUntil(() => false, 10);
             asked = server.Received.Count;
             Press("SignInBtn", window.Transform);
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 23));
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 66, 1);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, GuildCMD.C2S_GUILD_SIGN_IN));
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_SIGN_IN_OK, 1);
             Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"), string.Join("\n", errors));
             // the prize waits in the pop-up queue until the windows are closed
@@ -707,7 +707,7 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             GuildInfoMainWindow window = InGuild<GuildInfoMainWindow>(server, "GuildInfoBtn");
             GuildInfoView view = View<GuildInfoView>();
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 1));
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, GuildCMD.C2S_GUILD_GET));
             Text members = view.Transform.Find("TopContainer/Info/Member/MemberCount").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => members.text == "1/30"));
             var list = view.Transform.Find("MemberGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
@@ -782,7 +782,7 @@ namespace Rpg.Tests
             if (ManagedSingleton<ShopData>.Ins.GetShopList(ShopType.Guild) == null)
                 server.Send(RpgStart.Account, 6, 4, true, offer);
             GuildShopWindow window = InGuild<GuildShopWindow>(server, "GuildShopBtn");
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 43, 100);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_HERO_CONTRIBUTE_UPDATE, 100);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.GuildCost == 100));
             int asked = server.Received.Count;
             Button item = null;
@@ -810,7 +810,7 @@ namespace Rpg.Tests
             RpgServer server = Open(GuildCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorsByTeam(0)[0] != null));
             GuildMainWindow guild = Guild(server);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, server.HeroOf(RpgStart.Account).Guild, 0L, 0, false, 0, 0, 1, 0, 0L, 0, 0, 0, 0);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_GET_OK, server.HeroOf(RpgStart.Account).Guild, 0L, 0, false, 0, 0, 1, 0, 0L, 0, 0, 0, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildPracticeData>.Ins.PracticeInfo.Times == 1));
             Press("GuildPracticeBtn", guild.Transform);
             GuildPracticeWindow window = Window<GuildPracticeWindow>();
@@ -837,11 +837,11 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             GuildMainWindow guild = Guild(server);
             // the guild's gets (22/1) of its entry and creation are answered
-            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Count(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 1) == 2));
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Count(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_GET) == 2));
             RpgStart.RunUntil(() => false, 10);
             GuildProto withGuardian = server.HeroOf(RpgStart.Account).Guild.Clone();
             withGuardian.Pet.Add(new GuildPetProto { Type = 0, Level = 1 });
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, withGuardian, 0L, 0, false, 0, 0, 0, 0, 0L, 0, 0, 0, 1, 1, 4, 0);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_GET_OK, withGuardian, 0L, 0, false, 0, 0, 0, 0, 0L, 0, 0, 0, 1, 1, 4, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildGuardianData>.Ins.GetAllGuardianInfo().Count == 1));
             Bag(server, 1001, 10);
             Press("GuildGuardianBtn", guild.Transform);
@@ -851,9 +851,9 @@ namespace Rpg.Tests
             Assert.Equal("0/100", exp.text);
             asked = server.Received.Count;
             Press("do_btn", view.Transform);
-            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, 27));
-            Assert.Equal(new byte[] { 0, 1 }, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 27).Body);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 74, 0, 1, 10);
+            Assert.True(Asked(server, asked, GuildCMD.MOD_ID, GuildCMD.C2S_GUILD_PET_UPGRADE));
+            Assert.Equal(new byte[] { 0, 1 }, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_PET_UPGRADE).Body);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_PET_UPGRADE_OK, 0, 1, 10);
             Assert.True(RpgStart.RunUntil(() => exp.text == "10/100"));
             // the training's prize (one of item 1001) waits in the pop-up queue until the windows are closed
             FeatureWindowTests2.Back(window);
