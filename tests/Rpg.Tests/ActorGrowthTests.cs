@@ -407,7 +407,7 @@ namespace Rpg.Tests
             Touchscreen.Press(training.Find("Trans/UpgradBtn").gameObject, new Vector2(540, 300));
             Assert.True(RpgStart.RunUntil(() => level.text != "0"));
             Touchscreen.Release();
-            byte[] body = Sent(server, asked, TrainCMD.MOD_ID, 1).Body;
+            byte[] body = Sent(server, asked, TrainCMD.MOD_ID, TrainCMD.C2S_TRAIN_UPGRADE).Body;
             Assert.Equal(0, body[0]);
             Assert.Equal(level.text, body[1].ToString());
             server.Send(RpgStart.Account, TrainCMD.MOD_ID, TrainCMD.S2C_TRAIN_UPGRADE_OK, 0, (int)body[1]);
@@ -548,7 +548,7 @@ namespace Rpg.Tests
             free.onClick.Invoke();
             Assert.Equal(new byte[] { 1 }, Sent(server, asked, 57, 1).Body);
             long month = System.DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
-            server.Send(RpgStart.Account, 57, CardMonthCMD.S2C_CARD_MONTH_ACTIVE_OK, new CardMonthBuyTimeProto { Id = 1, ExpireTime = month });
+            server.Send(RpgStart.Account, CardMonthCMD.MOD_ID, CardMonthCMD.S2C_CARD_MONTH_ACTIVE_OK, new CardMonthBuyTimeProto { Id = 1, ExpireTime = month });
             Assert.True(RpgStart.RunUntil(() => free.IsGray));
             FeatureWindowTests2.Back(shop);
             if (role.State == ViewState.Showed)
