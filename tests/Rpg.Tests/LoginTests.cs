@@ -61,8 +61,8 @@ namespace Rpg.Tests
             object revived = null;
             System.Action<object> seen = data => revived = data;
             EventModule.Ins.WatchEvent(Events.Hero_Revive, seen);
-            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, 0, 5000L, false, true, 0, 0, 0);
-            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, 2, self.HeroId.Id, self.HeroId.PlatformId, self.HeroId.ServerId,
+            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, ReviveCMD.S2C_YOU_WERE_KILLED, 5000L, false, true, 0, 0, 0);
+            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, ReviveCMD.S2C_HERO_REVIVED, self.HeroId.Id, self.HeroId.PlatformId, self.HeroId.ServerId,
                 hero.X, hero.Y, 100L, 0, 100L, 0);
             bool done = RpgStart.RunUntil(() => revived != null);
             EventModule.Ins.RemoveEvent(Events.Hero_Revive, seen);
