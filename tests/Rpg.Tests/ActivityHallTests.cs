@@ -263,7 +263,7 @@ namespace Rpg.Tests
             NoExceptions();
             FeatureWindowTests2.Back(signUp);
             FeatureWindowTests2.Back(stronghold);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.SignUp));
         }
@@ -549,7 +549,7 @@ namespace Rpg.Tests
             NoExceptions();
             int asked = server.Received.Count;
             Press("ChallengeBtn", stage.Transform);
-            Assert.True(Sent(server, asked, TeamCMD.MOD_ID, 0));
+            Assert.True(Sent(server, asked, TeamCMD.MOD_ID, TeamCMD.C2S_TEAM_CREATE));
             var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
             team.Member.Add(new TeamMemberClientProto { Member = FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), TeamUp = new TeamUpClientProto() });
             server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, team);
