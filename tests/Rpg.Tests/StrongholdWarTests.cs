@@ -49,7 +49,7 @@ namespace Rpg.Tests
         static void LeaveWar(RpgServer server, StrongholdWindow war)
         {
             FeatureWindowTests2.Back(war);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
             server.Send(RpgStart.Account, 100, 2, 0, false, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 0));
