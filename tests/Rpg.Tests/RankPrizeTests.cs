@@ -122,7 +122,7 @@ namespace Rpg.Tests
             NoExceptions();
             FeatureWindowTests2.Back(rank);
             FeatureWindowTests2.Back(main);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
 
@@ -148,7 +148,7 @@ namespace Rpg.Tests
             NoExceptions();
             FeatureWindowTests2.Back(rank);
             FeatureWindowTests2.Back(main);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
 
