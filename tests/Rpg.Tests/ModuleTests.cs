@@ -49,12 +49,12 @@ namespace Rpg.Tests
             guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id + 1), TrainRoomDailyHurt = new BigIntProto() });
             // the snapshot, then the lottery (pool money, draws, prize, no boxes, no draws' info), practice
             // (times, challenges, best hurt), wine (drinks, one slot), no guardian stats
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 8, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_GET_OK, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
             GuildInfoData guildData = ManagedSingleton<GuildInfoData>.Ins;
             Assert.True(RpgStart.RunUntil(() => guildData.ID != null));
             Assert.True(guildData.Name == "guild" && guildData.MenberCount == 2 && guildData.Leader == guildData.MGuildMemberInfo
                 && ManagedSingleton<GuildWineData>.Ins.GuildWineArr[0].attr == 10);
-            server.Send(RpgStart.Account, GuildCMD.MOD_ID, 26, "leader");
+            server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => guildData.ID == null && guildData.MGuildMemberInfo == null));
         }
 
