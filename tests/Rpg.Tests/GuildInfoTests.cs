@@ -69,8 +69,8 @@ namespace Rpg.Tests
             Assert.Equal("任命副门主", appoint.Find("TransferDeputyTxt").GetComponent<Text>().text);
             int asked = server.Received.Count;
             FeatureWindowTests2.Press("TransferDeputyBtn", pop.Transform);
-            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 13)));
-            Assert.Equal(2, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == 13).Body.Last());
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_APPOINT)));
+            Assert.Equal(2, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_APPOINT).Body.Last());
             Assert.True(RpgStart.RunUntil(() => pop.State == ViewState.Hidden || pop.State == ViewState.Desotryed));
             SummonMountainTests.CloseGuild(server, window);
             NoExceptions();
