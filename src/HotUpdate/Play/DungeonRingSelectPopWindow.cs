@@ -237,8 +237,8 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(component.blessBg, true);
 
                 GodProtectInfo info = GodProtectAbsData.Ins.GetInfo(teamInfo.TogetherId);
-                LoadTex2d(UIAssetDefine.AtLoadGodProtect + UIConfigure.GetGodProtectWuXingBg((int)info.GodProtectDB.wuxing), component.blessBg, null, false);
-                UIConfigure.SetWuXingIcon((int)info.GodProtectDB.wuxing, this, component.blessAttr, false);
+                LoadTex2d(UIAssetDefine.AtLoadGodProtect + UIConfigure.GetGodProtectWuXingBg(info.GodProtectDB.wuxing), component.blessBg, null, false);
+                UIConfigure.SetWuXingIcon(info.GodProtectDB.wuxing, this, component.blessAttr, false);
                 LoadTex2d(UIAssetDefine.AtLoadGodProtect+info.GodProtectDB.itemicon, component.blessIma);
             }
             else
@@ -266,7 +266,7 @@ namespace HotUpdate.Play
             EquipInfo[] equips = EquipData.Ins.GetEquipByTeamId(teamId);
             for (int i = 0; i < equipItems.Length; i++)
             {
-                equipItems[i].SetData(equips[i], teamId, i, dungeonInfo.GetForBidRace(), (int)dungeonInfo.db.BaseForbidWuxing);
+                equipItems[i].SetData(equips[i], teamId, i, dungeonInfo.GetForBidRace(), dungeonInfo.db.BaseForbidWuxing);
             }
         }
 
@@ -279,7 +279,7 @@ namespace HotUpdate.Play
         {
             component.autoWearBtn.SetDefault();
             GameObjectUtil.SetActive(component.hD, true);
-            if (EquipData.Ins.CheckIsMaxTeamGroup(teamId, (int)dungeonInfo.db.BaseWuXing, dungeonInfo.db.BaseForbidRace, 0))
+            if (EquipData.Ins.CheckIsMaxTeamGroup(teamId, dungeonInfo.db.BaseWuXing, dungeonInfo.db.BaseForbidRace, 0))
             {
                 GodProtectTeamInfo teamInfo = GodProtectAbsData.Ins.GetTeamInfo(teamId);
                 GodProtectInfo godProtectInfo = GodProtectAbsData.Ins.GetMaxGodProtectInfo(this.dungeonInfo.Type);
@@ -307,7 +307,7 @@ namespace HotUpdate.Play
                     EquipInfo maxEquipInfo;
                     ActorInfo maxActorInfo;
                     BigInt hurt;
-                    EquipData.Ins.GetMaxGroupByCell(i, out maxActorInfo, out maxEquipInfo, out hurt, this.dungeonInfo.db.BaseWuXing, this.dungeonInfo.GetForBidRace(), (int)this.dungeonInfo.db.BaseForbidWuxing);
+                    EquipData.Ins.GetMaxGroupByCell(i, out maxActorInfo, out maxEquipInfo, out hurt, this.dungeonInfo.db.BaseWuXing, this.dungeonInfo.GetForBidRace(), this.dungeonInfo.db.BaseForbidWuxing);
                     // Asks for a change only when a best candidate exists and differs from what is
                     // in the cell. This includes an empty cell.
                     if (maxActorInfo != null && actors[i] == null || maxActorInfo != null && maxActorInfo != actors[i])
@@ -331,7 +331,7 @@ namespace HotUpdate.Play
 
         private bool Filter(ActorInfo actor)
         {
-            if (dungeonInfo.GetForBidRace().Contains((int)actor.db.race)) { return false; }
+            if (dungeonInfo.GetForBidRace().Contains(actor.db.race)) { return false; }
             if (actor.db.wuxing == this.dungeonInfo.db.BaseForbidWuxing) { return false; }
             return true;
         }
@@ -440,7 +440,7 @@ namespace HotUpdate.Play
                 teamId = this.teamId,
                 exaltWuxing = 0,
                 limitRace = this.dungeonInfo.GetForBidRace(),
-                limitWuxing = (int)this.dungeonInfo.db.BaseForbidWuxing
+                limitWuxing = this.dungeonInfo.db.BaseForbidWuxing
             });
         }
 
