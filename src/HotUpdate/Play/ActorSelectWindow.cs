@@ -148,12 +148,12 @@ namespace HotUpdate.Play
             // exactly the same IDs to release them.
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, (int)(i + 1)), component.careerHd.transform.GetChild(i).gameObject);
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, i + 1), component.careerHd.transform.GetChild(i).gameObject);
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
             {
-                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, (int)(i + 1)), component.wuXingHd.transform.GetChild(i).gameObject);
+                HDManager.Ins.RegisterHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, i + 1), component.wuXingHd.transform.GetChild(i).gameObject);
             }
         }
 
@@ -162,12 +162,12 @@ namespace HotUpdate.Play
             base.OnUnRegisterHD();
             for (int i = 0; i < component.careerHd.transform.childCount; i++)
             {
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, (int)(i + 1)));
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.actorRole, i + 1));
             }
 
             for (int i = 0; i < component.wuXingHd.transform.childCount; i++)
             {
-                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, (int)(i + 1)));
+                HDManager.Ins.ReleaseHD(HDManager.GetHDID((int)SystemId.ACTOR, (int)ActorSelectMoudleHD.wuXing, i + 1));
             }
         }
 
