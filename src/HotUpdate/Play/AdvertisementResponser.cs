@@ -37,18 +37,18 @@ namespace HotUpdate.Play {
             // Codes 1, 2 and 3 are an invalid id, the daily count used up and a cooldown in
             // progress; other codes get the generic text.
             var err = buf.ReadInt32();
-            switch ((int)err) {
+            switch (err) {
                 case 1:
-                    TipsUtils.ServerErrorCodeOpenTips("id非法", (int)err);
+                    TipsUtils.ServerErrorCodeOpenTips("id非法", err);
                     break;
                 case 2:
-                    TipsUtils.ServerErrorCodeOpenTips("今日次数已用完", (int)err);
+                    TipsUtils.ServerErrorCodeOpenTips("今日次数已用完", err);
                     break;
                 case 3:
-                    TipsUtils.ServerErrorCodeOpenTips("cd中", (int)err);
+                    TipsUtils.ServerErrorCodeOpenTips("cd中", err);
                     break;
                 default:
-                    TipsUtils.ServerErrorCodeOpenTips("看完广告失败未知错误ID", (int)err);
+                    TipsUtils.ServerErrorCodeOpenTips("看完广告失败未知错误ID", err);
                     break;
             }
         }
