@@ -95,7 +95,7 @@ namespace HotUpdate.Play
             DebugData.ItemType = (int)item.itemType;
             // Cancel button shows only when the caller passed a cancel action.
             GameObjectUtil.SetActive(component.cancel, cancleCallback != null);
-            BagEquipInfo((StashType)itemdata.stashType);
+            BagEquipInfo(itemdata.stashType);
         }
 
         public class Data 
