@@ -571,7 +571,7 @@ namespace HotUpdate.Play
             {
                 component.timerTxt.text = timer.ToString("F1") + "s";
             }
-            component.timerLightBar.fillAmount = (float)timer / timeLimit;
+            component.timerLightBar.fillAmount = timer / timeLimit;
         }
 
         public class Data
