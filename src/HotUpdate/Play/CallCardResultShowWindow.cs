@@ -312,7 +312,7 @@ namespace HotUpdate.Play
                 return;
             }
             // The cost is widened to long so the costNum times count product cannot overflow int.
-            long needMount = (long)clientData.costNum ;
+            long needMount = clientData.costNum ;
             if (!TipsUtils.CheckItemEnough(clientData.costId, needMount * callCount, true, Lang.Ins.Get("{0}数量不足，无法召唤"))) {
                 if (ManagedSingleton<CallData>.Ins.IsAutoCall) {
                     SwitchCallState();
