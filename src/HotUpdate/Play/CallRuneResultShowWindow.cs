@@ -152,9 +152,9 @@ namespace HotUpdate.Play
             // currency.
             component.currencyNum.text = BigInt.ToNumberStr(ManagedSingleton<BagData>.Ins.GetBagItemCount(clientData.costId), 0, 3);
 
-            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB((int)clientData.costId).icon, component.cost1Icon);
-            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB((int)clientData.costId).icon, component.cost2Icon);
-            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB((int)clientData.costId).icon, component.currencyIcon);
+            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(clientData.costId).icon, component.cost1Icon);
+            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(clientData.costId).icon, component.cost2Icon);
+            LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(clientData.costId).icon, component.currencyIcon);
 
             GameObjectUtil.SetActive(component.buttons, !ManagedSingleton<CallData>.Ins.IsAutoCall);
             GameObjectUtil.SetActive(component.autoGroup, ManagedSingleton<CallData>.Ins.IsAutoCall);
