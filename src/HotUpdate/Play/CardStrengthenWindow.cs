@@ -1052,7 +1052,7 @@ namespace HotUpdate.Play
             int count = (int)cardItem.ItemData.count;
             if (selectedIndex.ContainsKey(cardItem.Index))
             {
-                count = (int)(count - selectedIndex[itemIndex]);
+                count = count - selectedIndex[itemIndex];
             }
             // With a single copy left, it is added directly without opening the popup.
             if (count == 1)
