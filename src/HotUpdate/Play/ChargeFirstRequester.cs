@@ -29,7 +29,7 @@ namespace HotUpdate.Play
 		public void Buy(int id)
 		{
 			var buf = InitSendBuf(1, 41); //协议号
-			buf.WriteInt32((int)id);
+			buf.WriteInt32(id);
 			DoSend();
 		}
 
