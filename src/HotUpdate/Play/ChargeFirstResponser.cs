@@ -140,7 +140,7 @@ namespace HotUpdate.Play
 				ManagedSingleton<ChargeFirstData>.Ins.GetInfo(id).SetPrizeInfo(i,
 					new ChargeFirstRecordProto()
 					{
-						ItemId = (int)itemId,
+						ItemId = itemId,
 						Status = true
 					});
 			}
