@@ -182,7 +182,7 @@ namespace HotUpdate.Play
             // hold so the panels leave around the server start time, minus 0.7 s. For example, a
             // start 3000 ms ahead gives 3.0 - 0.7 = 2.3 s. Max clamps the wait to zero when the
             // start has already passed.
-            float waitTime = Mathf.Max(0, (float)((ManagedSingleton<ConquerData>.Ins.StartTimer - (long)ServerTime.Ins.Time) * 0.001f - 0.7f));
+            float waitTime = Mathf.Max(0, (ManagedSingleton<ConquerData>.Ins.StartTimer - ServerTime.Ins.Time) * 0.001f - 0.7f);
             sequence.AppendInterval(waitTime);
             sequence.Append(DOTween.To(() => lRectTransform.anchoredPosition, value => lRectTransform.anchoredPosition = value, new Vector2(0, -20), 0.25f));
             sequence.Join(DOTween.To(() => rRectTransform.anchoredPosition, value => rRectTransform.anchoredPosition = value, new Vector2(0, 24), 0.25f));
@@ -223,7 +223,7 @@ namespace HotUpdate.Play
 
             double temp = BigInt.DividerToDouble(heroData.Hp, heroData.MaxHp);
             float percent = (float)temp;
-            component.rLightBar.fillAmount = (float)percent;
+            component.rLightBar.fillAmount = percent;
             // Rounds to two decimals to match the "100.00%" format used in InitValue.
             component.rBarTxt.text = Math.Round(temp * 100, 2).ToString("F2") + "%";
         }
