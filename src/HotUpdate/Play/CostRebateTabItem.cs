@@ -493,7 +493,7 @@ namespace HotUpdate.Play
                 {
                     // The item's AwakenEquipDB type is used as an index into the group's child
                     // list, so each group's childs must list one id per equip type in type order.
-                    var child = DB.Get<AwakenEquipDB>(SuitGroups[item.Value.group][(int)((itemId.itemBaseDB as AwakenEquipDB).type)]);
+                    var child = DB.Get<AwakenEquipDB>(SuitGroups[item.Value.group][(itemId.itemBaseDB as AwakenEquipDB).type]);
                     if (child != null)
                     {
                         if (child.id == itemId.itemId)
