@@ -575,19 +575,19 @@ namespace HotUpdate.Play
                         // The first missing material opens its item tip as well as the general
                         // message.
                         TipsUtils.OpenCommonItemPop(mid);
-                        TipsUtils.OpenTips(((Lang)Lang.Ins).Get("炼制材料不足"));
+                        TipsUtils.OpenTips(Lang.Ins.Get("炼制材料不足"));
                         return;
                     }
                 }
 
                 if (ManagedSingleton<BagData>.Ins.GetValues((int)CurrencyType.Silver) < data.COST_silver)
                 {
-                    TipsUtils.OpenTips(((Lang)Lang.Ins).Get("炼制材料不足"));
+                    TipsUtils.OpenTips(Lang.Ins.Get("炼制材料不足"));
                     return;
                 }
                 if (data.costEquip != 0 && ManagedSingleton<BagData>.Ins.GetBagItemCount(data.costEquip) < 1)
                 {
-                    TipsUtils.OpenTips(((Lang)Lang.Ins).Get("炼制材料不足"));
+                    TipsUtils.OpenTips(Lang.Ins.Get("炼制材料不足"));
                     return;
                 }
                 BaseRequester<ItemRequester>.Ins.ReqCompound(CreatId, LZNUM);
@@ -600,7 +600,7 @@ namespace HotUpdate.Play
                     BaseRequester<ItemRequester>.Ins.ReqCompound(CreatId, LZNUM);
                     return;
                 }
-                TipsUtils.OpenTips(((Lang)Lang.Ins).Get("炼制材料不足"));
+                TipsUtils.OpenTips(Lang.Ins.Get("炼制材料不足"));
             }
         }
         void OnRefreshCost()
@@ -670,7 +670,7 @@ namespace HotUpdate.Play
             if (this.LZNUM > maxNum)
             {
                 this.LZNUM--;
-                TipsUtils.OpenTips(((Lang)Lang.Ins).Get("已达最大所需数量"));
+                TipsUtils.OpenTips(Lang.Ins.Get("已达最大所需数量"));
                 (component.costAdd_btn as S3PressButton).ForcePressUp();
             }
             else
