@@ -233,7 +233,7 @@ namespace HotUpdate.Play
             component.skipBtn.OnClickEvent = OnClickSkip;
             component.searchBtn.OnClickEvent = OnOpenAttributeOverview;
 
-            component.point.OnClickEvent = () => { OnOpenItemPop((int)ManagedSingleton<CultivateData>.Ins.COST_ID); };
+            component.point.OnClickEvent = () => { OnOpenItemPop(ManagedSingleton<CultivateData>.Ins.COST_ID); };
             component.currency.OnClickEvent = () => { OnOpenItemPop(1); };
         }
 
@@ -526,9 +526,9 @@ namespace HotUpdate.Play
 
         private void RefreCultivateCost()
         {
-            var itemDB = ManagedSingleton<BagData>.Ins.GetItemBaseDB((int)ManagedSingleton<CultivateData>.Ins.COST_ID);
+            var itemDB = ManagedSingleton<BagData>.Ins.GetItemBaseDB(ManagedSingleton<CultivateData>.Ins.COST_ID);
             LoadTex2d(UIAssetDefine.AtLoadItem + itemDB.icon, component.point_Ima);
-            component.num_Txt.text = ManagedSingleton<BagData>.Ins.GetBagItemCount((int)ManagedSingleton<CultivateData>.Ins.COST_ID).ToString();
+            component.num_Txt.text = ManagedSingleton<BagData>.Ins.GetBagItemCount(ManagedSingleton<CultivateData>.Ins.COST_ID).ToString();
             // A storeCount of 0 means the item has no storage cap, so neither the bar nor the full
             // mark is shown.
             if (itemDB.storeCount == 0)
@@ -536,7 +536,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(component.progressBarlv, false);
                 GameObjectUtil.SetActive(component.progressFinish, false);
             }
-            else if (itemDB.storeCount <= ManagedSingleton<BagData>.Ins.GetBagItemCount((int)ManagedSingleton<CultivateData>.Ins.COST_ID))
+            else if (itemDB.storeCount <= ManagedSingleton<BagData>.Ins.GetBagItemCount(ManagedSingleton<CultivateData>.Ins.COST_ID))
             {
                 GameObjectUtil.SetActive(component.progressBarlv, false);
                 GameObjectUtil.SetActive(component.progressFinish, true);
@@ -547,7 +547,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(component.progressFinish, false);
                 // The bar shows how full the store is. With 30 held and a cap of 120 it fills to
                 // 0.25.
-                component.progressBarlv.fillAmount = (float)ManagedSingleton<BagData>.Ins.GetBagItemCount((int)ManagedSingleton<CultivateData>.Ins.COST_ID) / itemDB.storeCount;
+                component.progressBarlv.fillAmount = (float)ManagedSingleton<BagData>.Ins.GetBagItemCount(ManagedSingleton<CultivateData>.Ins.COST_ID) / itemDB.storeCount;
             }
 
             LoadTex2d(UIAssetDefine.AtLoadItem + ManagedSingleton<BagData>.Ins.GetItemBaseDB(1).icon, component.currency_Ima);
@@ -684,9 +684,9 @@ namespace HotUpdate.Play
         {
             // data is expected to be the list of changed item ids. Only a change to the training
             // cost item redraws the screen.
-            if ((data as List<int>).Contains((int)ManagedSingleton<CultivateData>.Ins.COST_ID))
+            if ((data as List<int>).Contains(ManagedSingleton<CultivateData>.Ins.COST_ID))
             {
-                component.num_Txt.text = ManagedSingleton<BagData>.Ins.GetBagItemCount((int)ManagedSingleton<CultivateData>.Ins.COST_ID).ToString();
+                component.num_Txt.text = ManagedSingleton<BagData>.Ins.GetBagItemCount(ManagedSingleton<CultivateData>.Ins.COST_ID).ToString();
                 RefreshCultivate();
                 RefreCultivateCost();
             }
