@@ -183,9 +183,9 @@ namespace HotUpdate.Play
         
         private void RefreshPresent()
         {
-            if (ManagedSingleton<EntranceData>.Ins.GetBottomDataFromTimeID((int)Data.id)!=null)
+            if (ManagedSingleton<EntranceData>.Ins.GetBottomDataFromTimeID(Data.id)!=null)
             {
-                activityGroup.SetDataList(ManagedSingleton<EntranceData>.Ins.GetBottomDataFromTimeID((int)Data.id));
+                activityGroup.SetDataList(ManagedSingleton<EntranceData>.Ins.GetBottomDataFromTimeID(Data.id));
             }
         }
 
