@@ -703,7 +703,7 @@ namespace HotUpdate.Play
             Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(10), HDManager.GetHDID((int)SubSystemDefine.sub30));
             for (int i = 0; i < 7; i++)
             {
-                Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)SubSystemDefine.sub30), HDManager.GetHDID((int)SubSystemDefine.sub30, (int)i));
+                Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)SubSystemDefine.sub30), HDManager.GetHDID((int)SubSystemDefine.sub30, i));
                 // cellIndex is copied so each closure keeps its own cell and does not share the
                 // loop variable.
                 int cellIndex = i;
@@ -736,7 +736,7 @@ namespace HotUpdate.Play
         void RegisterHD(EquipInfo equip)
         {
             // Each equipment hint is a child of its cell node, keyed by cell and then by db id.
-            var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)SubSystemDefine.sub30, (int)equip.cell), HDManager.GetHDID((int)SubSystemDefine.sub30, (int)equip.cell, (int)equip.db.id), () =>
+            var node = Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID((int)SubSystemDefine.sub30, equip.cell), HDManager.GetHDID((int)SubSystemDefine.sub30, equip.cell, equip.db.id), () =>
             {
                 return CheckEquipHD(equip);
             });
