@@ -41,12 +41,12 @@ namespace HotUpdate.Play {
             base.OnRegister();
             // Registers under systemId and CostID; both come from SetData, so data must be set
             // before registration.
-            HDManager.Ins.RegisterMultHD(HDManager.GetHDID((int)systemId, CostID), hdImage.transform.gameObject);
+            HDManager.Ins.RegisterMultHD(HDManager.GetHDID(systemId, CostID), hdImage.transform.gameObject);
         }
         public override void OnUnRegister()
         {
             base.OnUnRegister();
-            HDManager.Ins.ReleaseMultHD(HDManager.GetHDID((int)systemId, CostID), hdImage.transform.gameObject);
+            HDManager.Ins.ReleaseMultHD(HDManager.GetHDID(systemId, CostID), hdImage.transform.gameObject);
         }
         void OnSelectUpClick() {
             // Clicking the tab that is already selected does nothing, which avoids a redundant
