@@ -99,7 +99,7 @@ namespace HotUpdate.Play
                 }
                 // The gift's cooldown is copied from its ad row, so every gift needs a matching ad
                 // entry.
-                AdvertInfo avdert = ManagedSingleton<AdvertData>.Ins.GetAdvertInfoById((int)item2.Db.adId);
+                AdvertInfo avdert = ManagedSingleton<AdvertData>.Ins.GetAdvertInfoById(item2.Db.adId);
                 item2.cd = avdert.db.cd;
                 dicItem.Add(id, item2);
             }
@@ -188,7 +188,7 @@ namespace HotUpdate.Play
             }
             else
             {
-                int advertId = (int)temp.Db.adId;
+                int advertId = temp.Db.adId;
                 AdvertInfo info = ManagedSingleton<AdvertData>.Ins.GetAdvertInfoById(advertId);
                 ManagedSingleton<AdvertModule>.Ins.WatchAdvert(advertId, -1, -1);
             }
@@ -279,7 +279,7 @@ namespace HotUpdate.Play
             FreeGiftItemInfo itemInfo = GetInfo(info.db.businessId);
             // Cooldown end in milliseconds: the ad's cd in seconds times 1000 plus the ad's time.
             // Example: cd 600 and time 1,000,000 give 1,600,000.
-            itemInfo.ServerCd = itemInfo.cd * 1000 + (long)info.time;
+            itemInfo.ServerCd = itemInfo.cd * 1000 + info.time;
             if (itemInfo.ServerCd > 0)
             {
                 // Whole seconds from now to the cooldown end; starting a new loop for another gift
