@@ -32,11 +32,11 @@ namespace HotUpdate.Play
         /// </summary>
         protected void DungeonGetOk(ByteBuf buf)
         {
-            info.Set(SocketByteUtil.ReadInt64(buf), (int)SocketByteUtil.ReadInt32(buf), (int)SocketByteUtil.ReadInt32(buf));
+            info.Set(SocketByteUtil.ReadInt64(buf), SocketByteUtil.ReadInt32(buf), SocketByteUtil.ReadInt32(buf));
             info.HurtDict.Clear();
             while (buf.ReadableCount > 0)
             {
-                int index = (int)SocketByteUtil.ReadInt32(buf);
+                int index = SocketByteUtil.ReadInt32(buf);
                 BigInt hurt = BigInt.Decode(buf);
                 info.HurtDict.Add(index, hurt);
             }
@@ -49,7 +49,7 @@ namespace HotUpdate.Play
         /// </summary>
         protected void DungeonGetErr(ByteBuf buf)
         {
-            var errorCode = (int)SocketByteUtil.ReadInt32(buf);
+            var errorCode = SocketByteUtil.ReadInt32(buf);
             switch (errorCode)
             {
                 case 104:
@@ -87,7 +87,7 @@ namespace HotUpdate.Play
         /// </summary>
         protected void DungeonSweepErr(ByteBuf buf)
         {
-            var errorCode = (int)SocketByteUtil.ReadInt32(buf);
+            var errorCode = SocketByteUtil.ReadInt32(buf);
             switch (errorCode)
             {
                 case 101:
