@@ -162,7 +162,7 @@ namespace HotUpdate.Play
 
             // Interval is in seconds and time is in milliseconds. A shrink that is already due
             // gives a negative delay.
-            long time = (long)(startTime + safeRangeShrinks[0].interval * 1000) - Singleton<ServerTime>.Ins.Time;
+            long time = (startTime + safeRangeShrinks[0].interval * 1000) - Singleton<ServerTime>.Ins.Time;
             // The warning is set 10 s before the shrink, matching the 10 s in the message text.
             Timer.Once((time - 10000) * 0.001f, OnShrinkPrompt);
             Timer.Once(time * 0.001f, OnShrink);
