@@ -112,14 +112,14 @@ namespace HotUpdate.Play
                 // Each int holds 32 ids and id n goes to word (n-1)/32, bit (n-1)%32. For example
                 // id 1 is word 0 bit 0, id 32 is word 0 bit 31 (the sign bit), and id 33 is word 1
                 // bit 0.
-                int pre = (int)UnityEngine.Mathf.CeilToInt((id - 1) / 32);
+                int pre = UnityEngine.Mathf.CeilToInt((id - 1) / 32);
                 // Pad the array with zero words so the target word exists even when ids are saved
                 // out of order.
                 while (arr.Count <= pre)
                 {
                     arr.Add(0);
                 }
-                arr[pre] |= (int)(1 << (id - pre * 32 - 1));
+                arr[pre] |= 1 << (id - pre * 32 - 1);
             }
             // The whole set is rewritten from doneIdList each time, so the list must already hold
             // every finished id.
