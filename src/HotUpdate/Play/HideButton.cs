@@ -16,7 +16,7 @@ namespace HotUpdate.Play
         protected override void OnInited()
         {
             base.OnInited();
-            ((Transform)Transform.Find("Button")).GetComponent<HotUpdate.UIExtern.S3Button>().OnClickEvent = OnClick;
+            Transform.Find("Button").GetComponent<HotUpdate.UIExtern.S3Button>().OnClickEvent = OnClick;
         }
 
         private void OnClick()
