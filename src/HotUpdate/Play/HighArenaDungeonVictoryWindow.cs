@@ -51,7 +51,7 @@ namespace HotUpdate.Play
             }
             // userData is null whenever data is null or is not a Data. In that case reading IsWin
             // throws, so a Data instance with IsWin set must always be passed.
-            ShowMySelf((bool)userData.IsWin);
+            ShowMySelf(userData.IsWin);
             SetRank();
             GameObjectUtil.SetActive(component.victory, false);
             GameObjectUtil.SetActive(component.rank, false);
