@@ -59,7 +59,7 @@ namespace HotUpdate.Play
                 buyCount = 0;
                 if (info.historyProto != null)
                 {
-                    buyCount = (int)info.historyProto.Count;
+                    buyCount = info.historyProto.Count;
                 }
 
                 component.limitTxt.text = $"{info.config.limitCount - buyCount}/{info.config.limitCount}";
@@ -128,7 +128,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            ShopRequester.Ins.ShopBuy((int)info.config.proto.Id, 1, (int)ShopType.Panacea);
+            ShopRequester.Ins.ShopBuy(info.config.proto.Id, 1, (int)ShopType.Panacea);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace HotUpdate.Play
 
         private void OnBtnOpenItemPop()
         {
-            TipsUtils.OpenCommonItemPop((int)info.config.prizeItemDatas[0].Id);
+            TipsUtils.OpenCommonItemPop(info.config.prizeItemDatas[0].Id);
         }
     }
 }
