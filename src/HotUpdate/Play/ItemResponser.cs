@@ -1029,7 +1029,7 @@ namespace HotUpdate.Play
         private void OnStoreMaxBroadcast(ByteBuf buf)
         {
             int res = SocketByteUtil.ReadInt32(buf);
-            BagData.Ins.GetItemBaseDB((int)res);
+            BagData.Ins.GetItemBaseDB(res);
         }
         #endregion
         #region 背包整理
