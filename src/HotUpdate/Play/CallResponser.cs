@@ -162,8 +162,7 @@ namespace HotUpdate.Play
             
             // The repeat and extra-diamond ints are present only when this bool is true; reading
             // them unconditionally would overrun the message.
-            bool flag = SocketByteUtil.ReadBool(buf);
-            if (flag)
+            if (SocketByteUtil.ReadBool(buf))
             {
                 //重复道具数量
                 repeatCount = SocketByteUtil.ReadInt32(buf);
