@@ -381,8 +381,7 @@ namespace HotUpdate.Play
         {
             if (func != null)
             {
-                var flag = func();
-                SetState(flag);
+                SetState(func());
             }
         }
 
