@@ -31,7 +31,7 @@ namespace HotUpdate.Play
                     string oStr = "";
                     // oStr is filled by IsOpened with the reason text, and that text is shown when
                     // the system is still locked.
-                    if (!Singleton<SystemOpener>.Ins.IsOpened(140, ref oStr))
+                    if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.GODSFIGHT, ref oStr))
                     {
                         TipsUtils.OpenTips(oStr);
                         return;
@@ -47,10 +47,10 @@ namespace HotUpdate.Play
                     BaseRequester<GodsWarRequester>.Ins.ReqEnterGodsWarScene();
                     break;
                 case FunctionType.STRONGHOLD:
-                    SystemId.Open(144);
+                    SystemId.Open(SystemId.STRONGHOLD);
                     break;
                 case FunctionType.HIGHARENA:
-                    SystemId.Open(149);
+                    SystemId.Open(SystemId.HIGHARENA);
                     break;
             }
         }
