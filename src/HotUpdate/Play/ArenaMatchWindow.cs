@@ -136,7 +136,7 @@ namespace HotUpdate.Play
             GameObjectUtil.SetActive(component.my_title_icon_img, false);
             LoadTex2d(UIConfigure.GetHeadIcon(GlobalModule.SelfData.headId), component.my_head_icon_img);
             UIConfigure.SetHeadFrameIcon(GlobalModule.SelfData.frameId, this, component.my_kuang_img);
-            if (SystemOpener.Ins.IsOpened(19) && ManagedSingleton<AwakenData>.Ins.AwakenStageDB != null)
+            if (SystemOpener.Ins.IsOpened(SystemId.AWAKEN) && ManagedSingleton<AwakenData>.Ins.AwakenStageDB != null)
             {
                 component.my_name_txt.text = "[" + Lang.Ins.DBGet(ManagedSingleton<AwakenData>.Ins.AwakenStageDB.titleColorName) + "]" + GlobalModule.SelfData.Name;
             }
