@@ -139,7 +139,7 @@ namespace HotUpdate.Play
 
 		private bool OnCheckHD(int subid)
 		{
-			if (!Singleton<SystemOpener>.Ins.IsOpened(133))
+			if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.ASSIST))
 			{
 				return false;
 			}
