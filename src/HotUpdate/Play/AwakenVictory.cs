@@ -99,7 +99,7 @@ namespace HotUpdate.Play
                 {
                     if (!Singleton<GuideMgr>.Ins.IsForceGuideing)
                     {
-                        SystemId.Open(19, 19, null);
+                        SystemId.Open(SystemId.AWAKEN, 19, null);
                     }
                 }, 1);
             }
