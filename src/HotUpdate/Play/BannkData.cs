@@ -62,7 +62,7 @@ namespace HotUpdate.Play
     /// </summary>
     private bool OnCheckHD()
     {
-      if (!SystemOpener.Ins.IsOpened(132))
+      if (!SystemOpener.Ins.IsOpened(SystemId.Bannk))
       {
         return false;
       }
