@@ -172,7 +172,7 @@ namespace HotUpdate.Play
             }
             
             //展示入口开启的返还信息 
-            if (Singleton<SystemOpener>.Ins.IsOpened(152))
+            if (Singleton<SystemOpener>.Ins.IsOpened(SystemId.COST_REBATE))
             {
                 ManagedSingleton<CostRebateData>.Ins.UpdateCallCount(type, itemCount);
             }
