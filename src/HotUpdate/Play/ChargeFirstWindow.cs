@@ -596,7 +596,7 @@ namespace HotUpdate.Play
 
         private void GotoShop()
         {
-            SystemId.Open(14,4);
+            SystemId.Open(SystemId.SHOP,4);
         }
 
         private void Buy()
