@@ -89,7 +89,7 @@ namespace HotUpdate.Play
             Component.photoFrameLoopList.GetComponent<NormalLoopScrollCellList>().SetItemLogicDelegate(() => { return new PhotoFrameLoopItem(); });
             Component.moreBubble.OnClickEvent = () =>
             {
-                SystemId.Open(1007);
+                SystemId.Open(SystemId.BUBBLE_MAIN);
             };
             // 进入游戏可以安卓导航条有50左右高度
             panelPos = new Vector2(Component.panel.transform.localPosition.x, Component.panel.transform.localPosition.y + Device.NotchBotHeight);
