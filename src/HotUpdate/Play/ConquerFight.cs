@@ -305,10 +305,10 @@ namespace HotUpdate.Play
                 default:
                     break;
                 case 2:
-                    SystemId.Open(98, null, null);
+                    SystemId.Open(SystemId.FRIEND, null, null);
                     break;
                 case 3:
-                    SystemId.Open(78, null, null);
+                    SystemId.Open(SystemId.GUILD_CREATE, null, null);
                     break;
             }
         }
