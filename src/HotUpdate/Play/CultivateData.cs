@@ -220,7 +220,7 @@ namespace HotUpdate.Play
 
         public bool CheckHD(CultivateInfo info)
         {
-            if (!SystemOpener.Ins.IsOpened(91, false))
+            if (!SystemOpener.Ins.IsOpened(SystemId.CULTIVATE, false))
             {
                 return false;
             }
