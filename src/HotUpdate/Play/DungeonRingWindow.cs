@@ -129,12 +129,12 @@ namespace HotUpdate.Play
         /// </summary>
         private void OnOpenShopWin()
         {
-            if (Singleton<SystemOpener>.Ins.IsOpened(14, false))
+            if (Singleton<SystemOpener>.Ins.IsOpened(SystemId.SHOP, false))
             {
                 Singleton<WindowManager>.Ins.Open<DungeonRingShopWindow>();
                 return;
             }
-            TipsUtils.OpenTips(Singleton<SystemOpener>.Ins.GetUnSystemOpenTip(14));
+            TipsUtils.OpenTips(Singleton<SystemOpener>.Ins.GetUnSystemOpenTip(SystemId.SHOP));
         }
 
         /// <summary>
