@@ -123,7 +123,7 @@ namespace HotUpdate.Play
 
         bool ChechHD(int type)
         {
-            if (!Singleton<SystemOpener>.Ins.IsOpened(96, false)) return false;
+            if (!Singleton<SystemOpener>.Ins.IsOpened(SystemId.GODDESS_BLESS, false)) return false;
             // A type shows a red dot while its blessing is not active.
             return !GetInfo(type).Opened;
         }
