@@ -197,9 +197,9 @@ namespace HotUpdate.Play
 
         private void OnBtnAuto()
         {
-            if (SystemOpener.Ins.IsOpened(14) == false)
+            if (SystemOpener.Ins.IsOpened(SystemId.SHOP) == false)
             {
-                TipsUtils.OpenTips(SystemOpener.Ins.GetUnSystemOpenTip(14));
+                TipsUtils.OpenTips(SystemOpener.Ins.GetUnSystemOpenTip(SystemId.SHOP));
                 return;
             }
             // The info field is passed here but is never assigned in this class.
