@@ -582,11 +582,11 @@ namespace HotUpdate.Play
             {
                 case 1:
                     //前往好友
-                    SystemId.Open(98);
+                    SystemId.Open(SystemId.FRIEND);
                     break;
                 case 2:
                     //门派页面
-                    SystemId.Open(78);
+                    SystemId.Open(SystemId.GUILD_CREATE);
                     break;
             }
 
