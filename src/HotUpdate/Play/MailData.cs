@@ -150,7 +150,7 @@ namespace HotUpdate.Play
         /// </summary>
         public int MailCompare(MailInfo mailInfo1, MailInfo mailInfo2)
         {
-            bool boolean = (bool)mailInfo1.proto.Received;
+            bool boolean = mailInfo1.proto.Received;
             bool boolean1 = mailInfo2.proto.Received;
             int num = boolean.CompareTo(boolean1);
             if (num != 0)
