@@ -60,8 +60,8 @@ namespace HotUpdate.Play {
             // The lane count comes from a config entry, and both lane lists get one slot per lane;
             // they are cleared again on hide, so show and hide must stay paired or the lanes would
             // double.
-            int heng = (int)DB.Get<SundryClientDB>(99).intValue;
-            speed = (int)DB.Get<SundryClientDB>(100).intValue;
+            int heng = DB.Get<SundryClientDB>(99).intValue;
+            speed = DB.Get<SundryClientDB>(100).intValue;
             for (int i = 0; i < heng; i++) {
                 isCanUse.Add(0);
                 itemCount.Add(0);
