@@ -560,7 +560,7 @@ namespace HotUpdate.Play
                 // exists, that task is started.
                 if (!AOT.Singleton<SceneModule>.Ins.IsInstanceZones && ManagedSingleton<TaskData>.Ins.DungeonTask != null)
                 {
-                    ManagedSingleton<TaskModule>.Ins.DoTask((int)TaskType.DUNGEON, ManagedSingleton<TaskData>.Ins.DungeonTask.Id);
+                    ManagedSingleton<TaskModule>.Ins.DoTask(TaskType.DUNGEON, ManagedSingleton<TaskData>.Ins.DungeonTask.Id);
                 }
             }
             else
