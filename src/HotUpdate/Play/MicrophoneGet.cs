@@ -112,8 +112,8 @@ namespace HotUpdate.Play
             float[] floatData = new float[bts.Length / 2];
             for (int i = 0; i < floatData.Length; i++)
             {
-                byteArr[0] = (byte)bts[i * 2];
-                byteArr[1] = (byte)bts[i * 2 + 1];
+                byteArr[0] = bts[i * 2];
+                byteArr[1] = bts[i * 2 + 1];
                 float res = BytesToFloat(byteArr[0], byteArr[1]);
                 floatData[i] = res;
             }
