@@ -302,7 +302,7 @@ namespace HotUpdate.Play
 
             if (IsDeapthCollection)
                 LeaderUtils.MoveToCollect(this);
-            else if (Db.type != (int)MonsterType.MECHANISM && !Selected)
+            else if (Db.type != MonsterType.MECHANISM && !Selected)
                 SceneController.Ins.SelectedUnit = this;
 
             return true;
