@@ -1088,7 +1088,7 @@ namespace HotUpdate.Play
 					// values2 is reassigned here rather than filled, so the Clear above only
 					// empties the dictionary used when there is no upgrade level. With QhLevel 0
 					// or no proto it stays empty and every row gets a blank upgrade cell.
-					values2 = AttrUtils.ShowNewAttr(equipDb, (int)itemEntity.equipClientProto.QhLevel);
+					values2 = AttrUtils.ShowNewAttr(equipDb, itemEntity.equipClientProto.QhLevel);
 				}
 
 			}
