@@ -34,7 +34,7 @@ namespace HotUpdate.Play
 
         public NpcDB Db { get; private set; }
 
-        public override int Type => (int)UnitType.NPC;
+        public override int Type => UnitType.NPC;
 
         public bool HasIdleDlg
         {
