@@ -95,10 +95,10 @@ namespace HotUpdate.Play
                 component.Toggle2TxtT.text = Lang.Ins.Get("关卡增益卡");
                 component.Toggle3TxtT.text = Lang.Ins.Get("等级增益卡");
                 component.Toggle4TxtT.text = Lang.Ins.Get("召唤增益卡");
-                labelToggleGroup.childs[0].data = (int)SystemId.PERMIT_HUNT;
-                labelToggleGroup.childs[1].data = (int)SystemId.PERMIT_DUNGEON;
-                labelToggleGroup.childs[2].data = (int)SystemId.PERMIT_LEVEL;
-                labelToggleGroup.childs[3].data = (int)SystemId.PERMIT_CALL;
+                labelToggleGroup.childs[0].data = SystemId.PERMIT_HUNT;
+                labelToggleGroup.childs[1].data = SystemId.PERMIT_DUNGEON;
+                labelToggleGroup.childs[2].data = SystemId.PERMIT_LEVEL;
+                labelToggleGroup.childs[3].data = SystemId.PERMIT_CALL;
             }
             else if (curWinType == 155)
             {
@@ -107,10 +107,10 @@ namespace HotUpdate.Play
                 component.Toggle2TxtT.text = Lang.Ins.Get("装备战令");
                 component.Toggle3TxtT.text = Lang.Ins.Get("宠物战令");
                 component.Toggle4TxtT.text = Lang.Ins.Get("神契战令");
-                labelToggleGroup.childs[0].data = (int)SystemId.ACTOR_BATTLE_PASS;
-                labelToggleGroup.childs[1].data = (int)SystemId.EQUIP_BATTLE_PASS;
-                labelToggleGroup.childs[2].data = (int)SystemId.PET_BATTLE_PASS;
-                labelToggleGroup.childs[3].data = (int)SystemId.CARD_BATTLE_PASS;
+                labelToggleGroup.childs[0].data = SystemId.ACTOR_BATTLE_PASS;
+                labelToggleGroup.childs[1].data = SystemId.EQUIP_BATTLE_PASS;
+                labelToggleGroup.childs[2].data = SystemId.PET_BATTLE_PASS;
+                labelToggleGroup.childs[3].data = SystemId.CARD_BATTLE_PASS;
             }
             // Tab data may have just changed, so old red-dot bindings are released before new ones
             // are made.
@@ -303,21 +303,21 @@ namespace HotUpdate.Play
         {
             switch (curSystemId)
             {
-                case (int)SystemId.PERMIT_HUNT:
+                case SystemId.PERMIT_HUNT:
                     return PermitType.Hunt;
-                case (int)SystemId.PERMIT_DUNGEON:
+                case SystemId.PERMIT_DUNGEON:
                     return PermitType.Dungeon;
-                case (int)SystemId.PERMIT_LEVEL:
+                case SystemId.PERMIT_LEVEL:
                     return PermitType.Level;
-                case (int)SystemId.PERMIT_CALL:
+                case SystemId.PERMIT_CALL:
                     return PermitType.Call;
-                case (int)SystemId.ACTOR_BATTLE_PASS:
+                case SystemId.ACTOR_BATTLE_PASS:
                     return PermitType.Actor;
-                case (int)SystemId.EQUIP_BATTLE_PASS:
+                case SystemId.EQUIP_BATTLE_PASS:
                     return PermitType.Equip;
-                case (int)SystemId.PET_BATTLE_PASS:
+                case SystemId.PET_BATTLE_PASS:
                     return PermitType.Pet;
-                case (int)SystemId.CARD_BATTLE_PASS:
+                case SystemId.CARD_BATTLE_PASS:
                     return PermitType.Card;
                 default:
                     return PermitType.None;
