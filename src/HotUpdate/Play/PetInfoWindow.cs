@@ -165,7 +165,7 @@ namespace HotUpdate.Play
 			{
 				// Removes the pet using the team member stored for the selected team, then closes
 				// without waiting for a reply.
-				BaseRequester<PetRequester>.Ins.TeamRemoveMember((int)petInfo.selectedTeam, petInfo.TeamInfo[(int)petInfo.selectedTeam]);
+				BaseRequester<PetRequester>.Ins.TeamRemoveMember(petInfo.selectedTeam, petInfo.TeamInfo[petInfo.selectedTeam]);
 				Close();
 			}
 		}
@@ -205,7 +205,7 @@ namespace HotUpdate.Play
 			{
 				// With one open cell the pet is always sent to cell 0, even if that cell is
 				// filled.
-				BaseRequester<PetRequester>.Ins.TeamAddMember(petInfo.DB.id, (int)petInfo.selectedTeam, 0);
+				BaseRequester<PetRequester>.Ins.TeamAddMember(petInfo.DB.id, petInfo.selectedTeam, 0);
 			}
 			else
 			{
@@ -219,7 +219,7 @@ namespace HotUpdate.Play
 					{
 						isMach = true;
 						//当前格子为空
-						BaseRequester<PetRequester>.Ins.TeamAddMember(petInfo.DB.id, (int)petInfo.selectedTeam, i);
+						BaseRequester<PetRequester>.Ins.TeamAddMember(petInfo.DB.id, petInfo.selectedTeam, i);
 						break;
 					}
 				}
