@@ -12,7 +12,7 @@ namespace HotUpdate.Play
         {
             base.Initialize();
           
-            systemId = (int) SystemId.QUENCHED_BODY;
+            systemId = SystemId.QUENCHED_BODY;
             InitSystem();
         }
 
