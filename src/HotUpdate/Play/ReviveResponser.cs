@@ -140,7 +140,7 @@ namespace HotUpdate.Play
             if (guid == GlobalModule.SelfData.Guid) {
                 hero = GlobalModule.SelfData;
             } else {
-                hero = UnitManager.Ins.GetUnit(guid, (int) UnitType.HERO) as HeroData;
+                hero = UnitManager.Ins.GetUnit(guid, UnitType.HERO) as HeroData;
                 if (hero == null) {
                     LogUtil.LogError($"英雄复活成功：未找到角色，角色Guid={guid}");
                     return;
@@ -161,7 +161,7 @@ namespace HotUpdate.Play
             // Only for the local hero: the camera refocuses and the escrower restarts after two
             // frames.
             if (hero.IsSelf) {
-                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(GlobalModule.SelfData.Unit.Guid, (int)UnitType.HERO);
+                SceneController.Ins.FocusedUnit = UnitManager.Ins.GetUnit(GlobalModule.SelfData.Unit.Guid, UnitType.HERO);
                 SceneController.Ins.SelectedUnit = null;
                 Timer.FrameOnce(2, StartEscrower);
             }
