@@ -99,7 +99,7 @@ namespace HotUpdate.Play
                 Dictionary<int, TitleDB> configs = DB.GetAll<TitleDB>();
                 foreach (var kv in configs)
                 {
-                    TitleDB child = (TitleDB)kv.Value;
+                    TitleDB child = kv.Value;
 
                     // Titles with no package name apply to every build; others only to the build
                     // whose identifier matches.
