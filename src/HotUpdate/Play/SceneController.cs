@@ -520,7 +520,7 @@ namespace HotUpdate.Play
             if (doOpen == null || !doOpen(MapDB, focuseCoordX, focuseCoordY))
             {
                 this.isMapMontage = isMapMontage;
-                Map.OpenMap(MapId, MapDB.BaseMap, (int)MapDB.type, MapDB.BaseMapCull, focuseCoordX, focuseCoordY, showLoadingView, isMapMontage);
+                Map.OpenMap(MapId, MapDB.BaseMap, MapDB.type, MapDB.BaseMapCull, focuseCoordX, focuseCoordY, showLoadingView, isMapMontage);
             }
             else
             {
