@@ -14,7 +14,7 @@ namespace HotUpdate.Play
 		public override void Initialize()
 		{
 			base.Initialize();
-			systemId = (int)SystemId.SEASON_PASS;
+			systemId = SystemId.SEASON_PASS;
 			InitSystem();
 		}
 
