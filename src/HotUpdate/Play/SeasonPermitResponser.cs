@@ -107,7 +107,7 @@ namespace HotUpdate.Play
 				// Zero start and end times mark the pass as having no running season.
 				ManagedSingleton<SeasonPermitData>.Ins.StartTime = 0;
 				ManagedSingleton<SeasonPermitData>.Ins.EndTime = 0;
-				Singleton<EventModule>.Ins.TriggerEvent(EventId.System_Function_Entrance_Hide, null, (int) SystemId.SEASON_PASS);
+				Singleton<EventModule>.Ins.TriggerEvent(EventId.System_Function_Entrance_Hide, null, SystemId.SEASON_PASS);
 				ManagedSingleton<SeasonPermitModule>.Ins.OnInitialize();
 				return;
 			}
@@ -162,7 +162,7 @@ namespace HotUpdate.Play
 			}
 			Singleton<EventModule>.Ins.TriggerEvent(EventId.Season_Buy_Cfg_Update);
 			ManagedSingleton<SeasonPermitModule>.Ins.OnInitialize();
-			Singleton<EventModule>.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ModuleInitializedEventKey, (int)SystemId.SEASON_PASS));
+			Singleton<EventModule>.Ins.TriggerEvent(DynamicEvents.GetDynamicEvent(DynamicEvents.ModuleInitializedEventKey, SystemId.SEASON_PASS));
 		}
 
 		private void OnLivenessTaskProgressUpgrade(ByteBuf buf)
