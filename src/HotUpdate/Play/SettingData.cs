@@ -394,7 +394,7 @@ namespace HotUpdate.Play
         private void DoSet(SettingType type, object val, bool save = false)
         {
             int k = (int)type;
-            if (setting.TryGetValue((int)k, out var v))
+            if (setting.TryGetValue(k, out var v))
             {
                 // This compares boxed references, so any newly boxed value counts as different and
                 // marks the data as changed.
