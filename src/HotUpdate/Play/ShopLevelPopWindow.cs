@@ -234,7 +234,7 @@ namespace HotUpdate.Play
                 }
                 currencyItems[curIdx].SetActive(true);
                 currencyItems[curIdx].SetAsLastSibling();
-                currencyItems[curIdx].SetData((int)commodity.config.proto.Prize.Type[i], commodity.config.proto.Prize.Value[i], 0, "");
+                currencyItems[curIdx].SetData(commodity.config.proto.Prize.Type[i], commodity.config.proto.Prize.Value[i], 0, "");
                 LoadAddIma(addIdx++);
                 curIdx++;
             }
