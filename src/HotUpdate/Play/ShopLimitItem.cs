@@ -68,7 +68,7 @@ namespace HotUpdate.Play
         public  void SetData(CommodityInfo info)
         {
             this.info = info;
-            if (info.config.shopPopType == (int)ShopPopType.VipPop)
+            if (info.config.shopPopType == ShopPopType.VipPop)
             {
                 view.LoadTex2d(UIAssetDefine.AtLoadHead + DB.Get<ActorDB>(GetActorId(this.info.config)).headIcon, component.icon);
             }
