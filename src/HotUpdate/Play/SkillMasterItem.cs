@@ -217,11 +217,11 @@ namespace HotUpdate.Play
                             GameObjectUtil.SetActive(component.rowLeftOn.gameObject, isOn);
 
                             (component.rowLeft.transform.GetComponent<RectTransform>()).sizeDelta = new Vector2(12, dis);
-                            ((RectTransform)component.rowLeft.transform.GetComponent<RectTransform>()).localEulerAngles = new Vector3(0, 0, angle);
+                            component.rowLeft.transform.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, angle);
                             if (isOn)
                             {
                                 (component.rowLeftOn.transform.GetComponent<RectTransform>()).sizeDelta = new Vector2(12, dis);
-                                ((RectTransform)component.rowLeftOn.transform.GetComponent<RectTransform>()).localEulerAngles = new Vector3(0, 0, angle);
+                                component.rowLeftOn.transform.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, angle);
                             }
                         }
                         else
@@ -232,11 +232,11 @@ namespace HotUpdate.Play
                             GameObjectUtil.SetActive(component.rowRightOn.gameObject, isOn);
 
                             (component.rowRight.transform.GetComponent<RectTransform>()).sizeDelta = new Vector2(12, dis);
-                            ((RectTransform)component.rowRight.transform.GetComponent<RectTransform>()).localEulerAngles = new Vector3(0, 0, angle);
+                            component.rowRight.transform.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, angle);
                             if (isOn)
                             {
                                 (component.rowRightOn.transform.GetComponent<RectTransform>()).sizeDelta = new Vector2(12, dis);
-                                ((RectTransform)component.rowRightOn.transform.GetComponent<RectTransform>()).localEulerAngles = new Vector3(0, 0, angle);
+                                component.rowRightOn.transform.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, angle);
                             }
                         }
                     }
