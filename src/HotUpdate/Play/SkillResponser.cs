@@ -499,7 +499,7 @@ namespace HotUpdate.Play
                         // rounding gap cannot leave a dead unit with HP.
                         target.Hp = new BigInt(0L);
                         target.IsDead = true;
-                        if (target.Type == (int)UnitType.Self)
+                        if (target.Type == UnitType.Self)
                         {
                             Singleton<EventModule>.Ins.TriggerEvent(Events.Self_HpChange, null, -target.MaxHp, true);
                         }
@@ -518,8 +518,8 @@ namespace HotUpdate.Play
                         hurt.hurter.Hp.Subtract(hurt.hurt);
                     }
                     // HP UI updates only for self, mates, or a selected Supreme enemy monster.
-                    if (target.IsOurSelf || target.Type == (int)UnitType.Mate || (target.Selected && target.Type == (int)UnitType.Enemy &&
-                        (target as MonsterData).Db.type == (int)MonsterType.BOSS))
+                    if (target.IsOurSelf || target.Type == UnitType.Mate || (target.Selected && target.Type == UnitType.Enemy &&
+                        (target as MonsterData).Db.type == MonsterType.BOSS))
                     {
                         Singleton<EventModule>.Ins.TriggerEvent(Events.Scene_UpdateHp, null, target);
                     }
@@ -562,7 +562,7 @@ namespace HotUpdate.Play
             // The hero id is read first; if the unit is not a known mate, the force flag is never
             // read.
             var heroId = HeroId.ToLong(buf);
-            var target = Singleton<UnitManager>.Ins.GetUnit(heroId, (int)UnitType.Mate);
+            var target = Singleton<UnitManager>.Ins.GetUnit(heroId, UnitType.Mate);
             if (target != null)
             {
                 var force = SocketByteUtil.ReadBool(buf);
