@@ -174,7 +174,7 @@ namespace HotUpdate.Play
                 var actor = ManagedSingleton<StrongholdData>.Ins.GetStrongholdActorInfo(data.ActorId);
                 // HurtHpPer is the percent of health lost, so health is stored as the remainder;
                 // for example, HurtHpPer 30 gives SetHealth(70).
-                actor.SetHealth(100 - (int) data.HurtHpPer);
+                actor.SetHealth(100 - data.HurtHpPer);
                 // The revive and recover times are set before StartHealthRecovery so the recovery
                 // starts from the server's timestamps.
                 actor.reviveTime = data.ReviveTime;
@@ -1101,7 +1101,7 @@ namespace HotUpdate.Play
                 actor.updateHpTime = proto.RecoverTime;
                 // Health is 100 minus the percent lost, as in the initial load; for example, 45
                 // lost gives 55.
-                actor.SetHealth(100-(int)proto.HurtHpPer);
+                actor.SetHealth(100-proto.HurtHpPer);
                 actor.StartHealthRecovery();
                 if (actor.isDead)
                 {
