@@ -209,7 +209,7 @@ namespace HotUpdate.Play
             {
                 // Empty slots are sent as id 0, keeping the array three long and aligned with the
                 // slots.
-                BaseRequester<StrongholdRequester>.Ins.OnStrongholdBattleActorPowerGet(teamInfo.Team.Select(c => c == null ? 0 : (int)c.ActorId).ToArray());
+                BaseRequester<StrongholdRequester>.Ins.OnStrongholdBattleActorPowerGet(teamInfo.Team.Select(c => c == null ? 0 : c.ActorId).ToArray());
             }
         }
 
@@ -236,7 +236,7 @@ namespace HotUpdate.Play
                 teamInfo.Team[cell].ActorId = actor.db.id;
             }
             actorTeam[cell].SetData(teamInfo.Team[cell], true);
-            BaseRequester<StrongholdRequester>.Ins.OnStrongholdBattleActorPowerGet(teamInfo.Team.Select(c => c == null ? 0 : (int)c.ActorId).ToArray());
+            BaseRequester<StrongholdRequester>.Ins.OnStrongholdBattleActorPowerGet(teamInfo.Team.Select(c => c == null ? 0 : c.ActorId).ToArray());
         }
 
         private void OnClickGarrison()
@@ -254,7 +254,7 @@ namespace HotUpdate.Play
                 // Attack, strike and set-attack save to the attack team; resist and set-garrison
                 // save the garrison for this stronghold.
                 var isAttack = type == TeamType.AttackTeam || type == TeamType.StrikeTeam || type == TeamType.SetAttackTeam;
-                BaseRequester<StrongholdRequester>.Ins.OnStrongholdTeamSet(teamInfo.Team.Select(x => (int)x.ActorId).ToArray(), strongholdId, isAttack);
+                BaseRequester<StrongholdRequester>.Ins.OnStrongholdTeamSet(teamInfo.Team.Select(x => x.ActorId).ToArray(), strongholdId, isAttack);
             }
 
             if(type == TeamType.AttackTeam)
@@ -338,7 +338,7 @@ namespace HotUpdate.Play
                 return;
             }
 
-            BaseRequester<StrongholdRequester>.Ins.OnStrongholdTeamSet(teamInfo.Team.Select(x => (int)x.ActorId).ToArray(), strongholdId, false);
+            BaseRequester<StrongholdRequester>.Ins.OnStrongholdTeamSet(teamInfo.Team.Select(x => x.ActorId).ToArray(), strongholdId, false);
             Close();
         }
 
