@@ -289,7 +289,7 @@ namespace HotUpdate.Play
         /// </summary>
         public bool CheckHD(TalentInfo talentInfo)
         {
-            if (Singleton<SystemOpener>.Ins.IsOpened((int)SystemId.TALENT) == false)
+            if (Singleton<SystemOpener>.Ins.IsOpened(SystemId.TALENT) == false)
                 return false;
             var point = TalentPoint;
 
