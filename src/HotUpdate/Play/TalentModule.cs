@@ -12,7 +12,7 @@ namespace HotUpdate.Play
         public override void Initialize()
         {
             base.Initialize();
-            systemId = (int)SystemId.TALENT;  
+            systemId = SystemId.TALENT;  
             InitSystem();
 
         }
