@@ -69,10 +69,10 @@ namespace HotUpdate.Play
             {
                 switch (taskType)
                 {
-                    case (int)TaskType.MAIN:
+                    case TaskType.MAIN:
                         taskId = ManagedSingleton<TaskData>.Ins.MainTask.Id;
                         break;
-                    case (int)TaskType.DUNGEON:
+                    case TaskType.DUNGEON:
                         if(ManagedSingleton<TaskData>.Ins.DungeonTask == null) { return; }
                         taskId = ManagedSingleton<TaskData>.Ins.DungeonTask.Id;
                         break;
@@ -121,12 +121,12 @@ namespace HotUpdate.Play
         {
             switch (taskType)
             {
-                case (int)TaskType.MAIN:
+                case TaskType.MAIN:
                     // A main task has a single target, taken from its table row rather than from
                     // TaskTargetInfo.
-                    DoTaskTarget((int)TaskType.MAIN, taskId, ManagedSingleton<TaskData>.Ins.MainTask.Db.type, ManagedSingleton<TaskData>.Ins.MainTask.Db.targetID, ManagedSingleton<TaskData>.Ins.MainTask.Db.extraArg);
+                    DoTaskTarget(TaskType.MAIN, taskId, ManagedSingleton<TaskData>.Ins.MainTask.Db.type, ManagedSingleton<TaskData>.Ins.MainTask.Db.targetID, ManagedSingleton<TaskData>.Ins.MainTask.Db.extraArg);
                     break;
-                case (int)TaskType.DUNGEON:
+                case TaskType.DUNGEON:
                     DoTaskInfo(taskType, taskId);
                     break;
             }
@@ -138,7 +138,7 @@ namespace HotUpdate.Play
         void DoTaskInfo(int taskType, int taskId)
         {
             TaskInfo info = null;
-            if (taskType == (int)TaskType.DUNGEON)
+            if (taskType == TaskType.DUNGEON)
             {
                 info = ManagedSingleton<TaskData>.Ins.DungeonTask;
             }
@@ -182,7 +182,7 @@ namespace HotUpdate.Play
         {
             // After a forced guide, only a waiting dungeon task whose first target is reach-point
             // is resumed. Other waiting tasks stay queued.
-            if(ManagedSingleton<TaskData>.Ins.WaitDoTaskType == (int)TaskType.DUNGEON)
+            if(ManagedSingleton<TaskData>.Ins.WaitDoTaskType == TaskType.DUNGEON)
             {
                 // DungeonTask is read without a null check, so a dungeon task must still exist
                 // while one is waiting.
@@ -327,7 +327,7 @@ namespace HotUpdate.Play
         bool CanDoTaskWithLogicWait(int taskType, int taskId)
         {
             // Main tasks are never held by logic wait; only other task types are queued.
-            if (logicWait && taskType != (int)TaskType.MAIN)
+            if (logicWait && taskType != TaskType.MAIN)
             {
                 // A different id of the same type replaces the queued one; a different type
                 // already queued is kept.
@@ -347,7 +347,7 @@ namespace HotUpdate.Play
         {
             // Non-main tasks wait until the map is initialized. The Scene_Finished watch with
             // count 1 fires once and then retries.
-            if (taskType != (int)TaskType.MAIN && !Singleton<SceneModule>.Ins.MapInited)
+            if (taskType != TaskType.MAIN && !Singleton<SceneModule>.Ins.MapInited)
             {
                 // The scene watch is added only when the queue is written, so repeated calls with
                 // the same task do not stack listeners.
@@ -554,9 +554,9 @@ namespace HotUpdate.Play
             switch (taskType)
             {
                 //主线任务
-                case (int)TaskType.MAIN: TipsUtils.OpenTips(Singleton<Lang>.Ins.DBGet(ManagedSingleton<TaskData>.Ins.MainTask.Db.des)); break;
+                case TaskType.MAIN: TipsUtils.OpenTips(Singleton<Lang>.Ins.DBGet(ManagedSingleton<TaskData>.Ins.MainTask.Db.des)); break;
                 //地下城任务
-                case (int)TaskType.DUNGEON: Singleton<Escrower>.Ins.Start(); break;
+                case TaskType.DUNGEON: Singleton<Escrower>.Ins.Start(); break;
             }
 
             return true;
@@ -724,7 +724,7 @@ namespace HotUpdate.Play
             }
             int x, y;
             float stopDistance;
-            if (taskType == (int)TaskType.MAIN)
+            if (taskType == TaskType.MAIN)
             {
                 // The target x comes from targetCount and y from extraArg[0]. extraArg needs at
                 // least two entries because [1] is the stop range.
@@ -1030,7 +1030,7 @@ namespace HotUpdate.Play
             }
             // The dungeon task is rerun from the corrected position, which usually requests
             // arrival again.
-            DoTask((int)TaskType.DUNGEON);
+            DoTask(TaskType.DUNGEON);
         }
 
         /// <summary>
