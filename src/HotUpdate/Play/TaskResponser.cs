@@ -155,7 +155,7 @@ namespace HotUpdate.Play {
 
             // Passing the id explicitly skips the lookup in DoTask, which would return early if no
             // dungeon task were stored yet.
-            ManagedSingleton<TaskModule>.Ins.DoTask((int)TaskType.DUNGEON, proto.TaskID);
+            ManagedSingleton<TaskModule>.Ins.DoTask(TaskType.DUNGEON, proto.TaskID);
             ManagedSingleton<DungeonModule>.Ins.DungeonTaskNew();
         }
 
