@@ -15,7 +15,7 @@ namespace HotUpdate.Play
         {
             base.Initialize();
             systemId = SystemId.TEAM;
-            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(12), HDManager.GetHDID((int)SystemId.TEAM));
+            Singleton<HDManager>.Ins.AddNode(HDManager.GetHDID(12), HDManager.GetHDID(SystemId.TEAM));
             InitSystem();
         }
 
@@ -82,7 +82,7 @@ namespace HotUpdate.Play
         /// </summary>
         public void EnterScene()
         {
-             BaseRequester<TeamUpRequester>.Ins.OnTeamUpDungeonEnter((int)ManagedSingleton<TeamData>.Ins.SceneCfgID);
+             BaseRequester<TeamUpRequester>.Ins.OnTeamUpDungeonEnter(ManagedSingleton<TeamData>.Ins.SceneCfgID);
         }
         protected override void OnInitSystem()
         {
