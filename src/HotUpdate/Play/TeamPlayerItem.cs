@@ -159,7 +159,7 @@ namespace HotUpdate.Play
                 heroId = heroId,
                 frameId = proto.FrameID,
                 headId = proto.HeadID,
-                level = (int)proto.Level,
+                level = proto.Level,
                 name = proto.Name.ToStringUtf8(),
                 guildName = proto.GuildName.ToStringUtf8(),
                 vip = proto.VipLevel,
