@@ -57,7 +57,7 @@ namespace HotUpdate.Play
             // reached its count.
             bool isBuyMax = true;
             //限购类型
-            if ((int)info.config.limitType != 0)
+            if (info.config.limitType != 0)
             {
                 GameObjectUtil.SetActive(component.limitTxt, true);
                 buyCount = 0;
@@ -67,7 +67,7 @@ namespace HotUpdate.Play
                 }
                 // limitType 1 shows the daily text; any other non-zero value shows the weekly
                 // text.
-                string langKey = (int)info.config.limitType == 1 ? Lang.Ins.Get("每日：{0}/{1}") : Lang.Ins.Get("每周：{0}/{1}");
+                string langKey = info.config.limitType == 1 ? Lang.Ins.Get("每日：{0}/{1}") : Lang.Ins.Get("每周：{0}/{1}");
                 // Shows remaining over total: a limit of 5 with 2 bought reads 3/5.
                 component.limitTxt.text = string.Format(langKey,
                     info.config.limitCount - buyCount, info.config.limitCount);
