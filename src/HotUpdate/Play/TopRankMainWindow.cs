@@ -570,7 +570,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(component.pet_Lv_Txt, false);
                 GameObjectUtil.SetActive(component.propCount, false);
                 GameObjectUtil.SetActive(component.otherCount, false);
-                switch ((RankingType)myRank.info.Type)
+                switch (myRank.info.Type)
                 {
                     case RankingType.TopRankProp:
                         {
@@ -611,7 +611,7 @@ namespace HotUpdate.Play
 
                         // Call-count types get a label that depends on whether they are history or
                         // current counts. Other types keep the previous label text.
-                        switch ((RankingType)myRank.info.Type)
+                        switch (myRank.info.Type)
                         {
                             case RankingType.TopRankGodCallHistory:
                             case RankingType.TopRankEquipCallHistory:
