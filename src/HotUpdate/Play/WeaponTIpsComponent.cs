@@ -354,11 +354,11 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
         private void RefreshTop()
         {
             //品质底框
-            win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg((int)actor.db.quality), component.roleinfo.image);
+            win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(actor.db.quality), component.roleinfo.image);
             //设置种族
-            UIConfigure.SetRaceIcon((int)actor.db.race, win, component.ele_Ima);
+            UIConfigure.SetRaceIcon(actor.db.race, win, component.ele_Ima);
             //品质
-            component.quaTxt.text = UIConfigure.GetSpriteByQua((int)actor.db.quality);
+            component.quaTxt.text = UIConfigure.GetSpriteByQua(actor.db.quality);
             //人物
             win.LoadTex2d(UIAssetDefine.AtLoadCallShowIcon + actor.db.callshowicon, component.role_Ima);
             //人物名字
@@ -766,7 +766,7 @@ attrItem = mTransform.Find("Mid/AttrItem").gameObject;
             else
             {
                 component.qua_Txt.fontSize = quaSize;
-                component.qua_Txt.text = UIConfigure.GetSpriteByQua((int)card.itemBaseDB.quality);
+                component.qua_Txt.text = UIConfigure.GetSpriteByQua(card.itemBaseDB.quality);
 
                 GameObjectUtil.SetActive(component.rbIcon_Ima, true);
                 win.LoadTex2d(UIAssetDefine.AtLoadCard + cardSuits[0].suitIcon,component.rbIcon_Ima);
