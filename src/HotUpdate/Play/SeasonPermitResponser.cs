@@ -101,8 +101,8 @@ namespace HotUpdate.Play
 
 			// The buffer holds more after the protobuf message; a false flag means no active
 			// season, and the times are zeroed and the entrance hidden.
-			bool flag = SocketByteUtil.ReadBool(buf);
-			if (!flag)
+			bool hasSeason = SocketByteUtil.ReadBool(buf);
+			if (!hasSeason)
 			{
 				// Zero start and end times mark the pass as having no running season.
 				ManagedSingleton<SeasonPermitData>.Ins.StartTime = 0;
@@ -186,9 +186,9 @@ namespace HotUpdate.Play
 		{
 			// The prize is only present when the flag is true; task ids and exp follow in both
 			// cases.
-			bool flag = SocketByteUtil.ReadBool(buf);
+			bool hasPrize = SocketByteUtil.ReadBool(buf);
 			PrizeProto prizeProto = null;
-			if (flag)
+			if (hasPrize)
 			{
 				prizeProto = MessageUtils.DeSerialize<PrizeProto>(buf);
 			}
@@ -200,7 +200,7 @@ namespace HotUpdate.Play
 			}
 			int exp = SocketByteUtil.ReadInt32(buf);
 			ManagedSingleton<SeasonPermitData>.Ins.UpdateExp(exp);
-			if (flag)
+			if (hasPrize)
 			{
 				Singleton<EventModule>.Ins.TriggerEvent(EventId.Season_Get_Reward, null, prizeProto);
 				TipsUtils.OpenCommonPrizeWindow(TipsUtils.TipRewardTitleString, prizeProto);
@@ -283,8 +283,8 @@ namespace HotUpdate.Play
 			ManagedSingleton<SeasonPermitData>.Ins.UpdateLevel(level);
 			// The extra prize block is read only when the flag is set; the black crystal flag is
 			// read just to advance the buffer.
-			bool flag = SocketByteUtil.ReadBool(buf);
-			if (flag)
+			bool hasPrize = SocketByteUtil.ReadBool(buf);
+			if (hasPrize)
 			{
 				bool isPayBlackCrystal = SocketByteUtil.ReadBool(buf);
 				var prize = MessageUtils.DeSerialize<PrizeProto>(buf);
