@@ -58,12 +58,12 @@ namespace HotUpdate.Play
         /// </summary>
         void Refresh(object d)
         {
-            bool flag = false;
+            bool claimed = false;
             // 只刷新指定ID任务信息
             if (d != null && (int)d == info.Id)
             {
                 info = ManagedSingleton<SevenDayData>.Ins.GetDayTask((int)d);
-                flag = true;
+                claimed = true;
             }
             else if (d != null && (int)d != info.Id)
             {
@@ -115,7 +115,7 @@ namespace HotUpdate.Play
             win.LoadTex2d(UIAssetDefine.AtLoadItem + itemDB.icon, component.icon_Ima);
             win.LoadTex2d(UIAssetDefine.AtLoadCommon + UIConfigure.GetQuaSquareImg(itemDB.quality), component.itemBg_Btn.image);
 
-            if (flag)
+            if (claimed)
             {
                 // 播放奖励飞出效果
                 AOT.Singleton<RewardFlyEffectMgr>.Ins.PlayEffect(info.ShowPrizeId, GetRewardBtn().transform.position, Vector2.zero, info.ShowPrizeCount.ToInt(), Transform);
