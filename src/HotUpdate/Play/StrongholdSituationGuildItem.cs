@@ -37,8 +37,8 @@ namespace HotUpdate.Play
             // stronghold config.
             component.record.text = string.Format(Singleton<Lang>.Ins.Get("持续：+{0}战绩/{1}分钟"), ManagedSingleton<StrongholdData>.Ins.ScorePrize[strongholdInfo.db.type], ManagedSingleton<StrongholdData>.Ins.Db.unit_time);
             component.diamond.text = string.Format(Singleton<Lang>.Ins.Get("钻石：+{0}/{1}分钟"), ManagedSingleton<StrongholdData>.Ins.DiamondPrize[strongholdInfo.db.type], ManagedSingleton<StrongholdData>.Ins.Db.unit_time);
-            bool flag = strongholdInfo.garrisonList.Exists((x) => GlobalModule.SelfData.HeroId.IsSame(x.Id));
-            if (flag)
+            bool selfGarrisoned = strongholdInfo.garrisonList.Exists((x) => GlobalModule.SelfData.HeroId.IsSame(x.Id));
+            if (selfGarrisoned)
             {
                 component.tips.text = Singleton<Lang>.Ins.Get("本人正在驻守...");
             }
