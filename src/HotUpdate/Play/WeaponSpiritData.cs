@@ -313,16 +313,16 @@ namespace HotUpdate.Play
             if (db != null)
             {
                 // 判断强化的条件
-                var flag = true;
+                var enough = true;
                 foreach (var costC in db.COST_ItemStruct)
                 {
                     if (ManagedSingleton<BagData>.Ins.GetBagItemCount(costC.Key) < costC.Value)
                     {
-                        flag = false;
+                        enough = false;
                         break;
                     }
                 }
-                if (flag)
+                if (enough)
                 {
                     return true;
                 }
