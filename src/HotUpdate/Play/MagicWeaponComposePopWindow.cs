@@ -200,21 +200,21 @@ namespace HotUpdate.Play
             List<int> dataList = data as List<int>;
             if (composeInfo == null)
                 return;
-            bool flag = false;
+            bool affected = false;
            if (dataList.Contains(composeInfo.TargetId))
             {
-                flag = true;
+                affected = true;
             }
 
            foreach (int sourceId in composeInfo.SourceIdList)
            {
                 if (dataList.Contains(sourceId))
                 {
-                    flag = true;
+                    affected = true;
                     break;
                 }
            }
-            if (flag)
+            if (affected)
             {
                 RefreshCom();
                 // RefreshCom keeps the current count, so after materials drop the count may exceed
