@@ -204,10 +204,10 @@ namespace HotUpdate.Play
         {
             // The upgrade block is prefixed by a count. The compose block runs to the end of the
             // buffer, so its order after the upgrades matters.
-            int num1 = SocketByteUtil.ReadInt32(buf);
+            int upgradeCount = SocketByteUtil.ReadInt32(buf);
             Dictionary<int, int> upgrades = new Dictionary<int, int>();
             Dictionary<int, int> composes = new Dictionary<int, int>();
-            for (int i = 0; i < num1; ++i)
+            for (int i = 0; i < upgradeCount; ++i)
             {
                 int id = SocketByteUtil.ReadInt32(buf);
                 int count = SocketByteUtil.ReadInt32(buf);
