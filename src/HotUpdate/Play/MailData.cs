@@ -150,9 +150,7 @@ namespace HotUpdate.Play
         /// </summary>
         public int MailCompare(MailInfo mailInfo1, MailInfo mailInfo2)
         {
-            bool boolean = mailInfo1.proto.Received;
-            bool boolean1 = mailInfo2.proto.Received;
-            int num = boolean.CompareTo(boolean1);
+            int num = mailInfo1.proto.Received.CompareTo(mailInfo2.proto.Received);
             if (num != 0)
             {
                 return num;
