@@ -150,14 +150,14 @@ namespace HotUpdate.Play
         /// </summary>
         public int MailCompare(MailInfo mailInfo1, MailInfo mailInfo2)
         {
-            int num = mailInfo1.proto.Received.CompareTo(mailInfo2.proto.Received);
-            if (num != 0)
+            int receivedOrder = mailInfo1.proto.Received.CompareTo(mailInfo2.proto.Received);
+            if (receivedOrder != 0)
             {
-                return num;
+                return receivedOrder;
             }
 
-            int num1 = mailInfo2.proto.Time.CompareTo(mailInfo1.proto.Time);
-            return num1 == 0 ? mailInfo1.id.CompareTo(mailInfo2.id) : num1;
+            int timeOrder = mailInfo2.proto.Time.CompareTo(mailInfo1.proto.Time);
+            return timeOrder == 0 ? mailInfo1.id.CompareTo(mailInfo2.id) : timeOrder;
         }
 
         /// <summary>
