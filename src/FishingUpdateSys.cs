@@ -1935,14 +1935,14 @@ public class FishingUpdateSys : MonoBehaviour
             return _tables.TbFishJump.GetOrDefault(AnimationTypeList[0]);
         }
         List<FishJump> fishJumpArray = new List<FishJump>();
-        int num2 = 0;
+        int totalWeight = 0;
         foreach (var id in AnimationTypeList)
         {
             var fishJump = _tables.TbFishJump.GetOrDefault(id);
             if (fishJump != null)
             {
                 fishJumpArray.Add(fishJump);
-                num2 += fishJump.Weight;
+                totalWeight += fishJump.Weight;
             }
         }
         if (fishJumpArray.Count == 1)
@@ -1951,11 +1951,11 @@ public class FishingUpdateSys : MonoBehaviour
         }
         // Weighted pick. With weights 3 and 1, Range(0, 4) gives 0..3, and since this uses <=,
         // values 0..3 map to the first entry. The struggle version uses < instead.
-        int num3 = UnityEngine.Random.Range(0, num2);
+        int roll = UnityEngine.Random.Range(0, totalWeight);
         foreach (var fishJump in fishJumpArray)
         {
-            num3 -= fishJump.Weight;
-            if (num3 <= 0)
+            roll -= fishJump.Weight;
+            if (roll <= 0)
             {
                 return fishJump;
             }
@@ -1973,14 +1973,14 @@ public class FishingUpdateSys : MonoBehaviour
             return _tables.TbFishStruggle.GetOrDefault(AnimationTypeList[0]);
         }
         List<FishStruggle> _earray = new List<FishStruggle>();
-        int num2 = 0;
+        int totalWeight = 0;
         foreach (var id in AnimationTypeList)
         {
             var e2 = _tables.TbFishStruggle.GetOrDefault(id);
             if (e2 != null)
             {
                 _earray.Add(e2);
-                num2 += e2.Weight;
+                totalWeight += e2.Weight;
             }
         }
         if (_earray.Count == 1)
@@ -1988,11 +1988,11 @@ public class FishingUpdateSys : MonoBehaviour
             return _earray[0];
         }
 
-        int num3 = UnityEngine.Random.Range(0, num2);
+        int roll = UnityEngine.Random.Range(0, totalWeight);
         foreach (var e2 in _earray)
         {
-            num3 -= e2.Weight;
-            if (num3 < 0)
+            roll -= e2.Weight;
+            if (roll < 0)
             {
                 return e2;
             }
