@@ -202,18 +202,18 @@ public class EventRankPopupPanel : MonoBehaviour
 	{
 		// A non-empty rankItemDatas means the event has ended and rewards are waiting; the panel
 		// then shows the claim view instead of the live countdown.
-		bool flag = _leadboardData.rankItemDatas != null && _leadboardData.rankItemDatas.Count > 0;
-		text_time.gameObject.SetActive(!flag);
-		btn_close.gameObject.SetActive(!flag);
-		text_end.SetActive(flag);
-		rewardPanel.SetActive(flag);
+		bool hasEnded = _leadboardData.rankItemDatas != null && _leadboardData.rankItemDatas.Count > 0;
+		text_time.gameObject.SetActive(!hasEnded);
+		btn_close.gameObject.SetActive(!hasEnded);
+		text_end.SetActive(hasEnded);
+		rewardPanel.SetActive(hasEnded);
 		// The claim view always shows the ranking, even when the rank is not yet unlocked for the
 		// live event.
-		isOpenRank = _fishingEventData.IsOpenRank() || flag;
+		isOpenRank = _fishingEventData.IsOpenRank() || hasEnded;
 		IsRank();
 		// The reward-tip listeners are only added in the live view; the claim view returns before
 		// them.
-		if (flag)
+		if (hasEnded)
 		{
 			InitReward();
 			return;
@@ -385,8 +385,8 @@ public class EventRankPopupPanel : MonoBehaviour
 		List<int> targetList = rankInit.TargetList;
 		// Position of the current target in the list, used as the number of finished milestones;
 		// it is -1 if the task is not in the list.
-		int num = targetList.IndexOf(rankTarget.TaskID);
-		text_info.text = LocalizationMgr.GetFormatTextValue("UI_EventRankPopupPanel_2", num, targetList.Count);
+		int targetIndex = targetList.IndexOf(rankTarget.TaskID);
+		text_info.text = LocalizationMgr.GetFormatTextValue("UI_EventRankPopupPanel_2", targetIndex, targetList.Count);
 		if (rankTarget.NextTarget <= 0)
 		{
 			if (curCount >= rankTarget.TokenRequired)
@@ -415,7 +415,7 @@ public class EventRankPopupPanel : MonoBehaviour
 		}
 		else
 		{
-			targetReward1 = _tables.TbRankTargets.GetOrDefault(targetList[num - 1]);
+			targetReward1 = _tables.TbRankTargets.GetOrDefault(targetList[targetIndex - 1]);
 			targetReward2 = rankTarget;
 			// Middle milestone: one third is already filled and the current target adds up to
 			// another third.
@@ -425,9 +425,9 @@ public class EventRankPopupPanel : MonoBehaviour
 		reward1.SetData(itemData1);
 		itemData2 = playerItemData.GetItemDataOne(targetReward2.DropID);
 		reward2.SetData(itemData2);
-		RankTargets orDefault = _tables.TbRankTargets.GetOrDefault(targetList[targetList.Count - 1]);
-		targetReward3 = orDefault;
-		itemData3 = playerItemData.GetItemDataOne(orDefault.DropID);
+		RankTargets lastTarget = _tables.TbRankTargets.GetOrDefault(targetList[targetList.Count - 1]);
+		targetReward3 = lastTarget;
+		itemData3 = playerItemData.GetItemDataOne(lastTarget.DropID);
 		reward.SetData(itemData3);
 		// Any target after the first means the first slot's reward was already earned.
 		if (rankTarget.TaskID != targetList[0])
@@ -443,27 +443,27 @@ public class EventRankPopupPanel : MonoBehaviour
 		// Running total of TokenRequired along the list, so each targetCountN holds the cumulative
 		// tokens needed to reach that milestone. Example: requirements 100, 200, 300 give 100,
 		// 300, 600.
-		int num2 = 0;
+		int tokenTotal = 0;
 		for (int i = 0; i < targetList.Count; i++)
 		{
-			RankTargets orDefault2 = _tables.TbRankTargets.GetOrDefault(targetList[i]);
-			if (orDefault2 != null)
+			RankTargets listTarget = _tables.TbRankTargets.GetOrDefault(targetList[i]);
+			if (listTarget != null)
 			{
-				num2 += orDefault2.TokenRequired;
+				tokenTotal += listTarget.TokenRequired;
 			}
-			// orDefault2 is read even when the lookup returned null, so every id in TargetList is
+			// listTarget is read even when the lookup returned null, so every id in TargetList is
 			// expected to exist in TbRankTargets.
-			if (orDefault2.TaskID == targetReward1.TaskID)
+			if (listTarget.TaskID == targetReward1.TaskID)
 			{
-				targetCount1 = num2;
+				targetCount1 = tokenTotal;
 			}
-			if (orDefault2.TaskID == targetReward2.TaskID)
+			if (listTarget.TaskID == targetReward2.TaskID)
 			{
-				targetCount2 = num2;
+				targetCount2 = tokenTotal;
 			}
-			if (orDefault2.TaskID == targetReward3.TaskID)
+			if (listTarget.TaskID == targetReward3.TaskID)
 			{
-				targetCount3 = num2;
+				targetCount3 = tokenTotal;
 			}
 		}
 		reward1.id = 0;
@@ -515,10 +515,10 @@ public class EventRankPopupPanel : MonoBehaviour
 				// Only the first RewardList.Count rows get rewards, matched to rows by position.
 				if (count > j)
 				{
-					RankReward orDefault = _tables.TbRankReward.GetOrDefault(list[j]);
-					if (orDefault != null)
+					RankReward rankReward = _tables.TbRankReward.GetOrDefault(list[j]);
+					if (rankReward != null)
 					{
-						eventLeadboardItemData.itemDatas = GContext.container.Resolve<PlayerItemData>().GetItemDataByDropId(orDefault.DropID);
+						eventLeadboardItemData.itemDatas = GContext.container.Resolve<PlayerItemData>().GetItemDataByDropId(rankReward.DropID);
 					}
 				}
 				if (eventRankReward.ranks[j].isMe)
@@ -577,10 +577,10 @@ public class EventRankPopupPanel : MonoBehaviour
 			eventLeadboardItemData.rank = curEventRank.data[j].rank;
 			if (count > j)
 			{
-				RankReward orDefault = _tables.TbRankReward.GetOrDefault(list[j]);
-				if (orDefault != null)
+				RankReward rankReward = _tables.TbRankReward.GetOrDefault(list[j]);
+				if (rankReward != null)
 				{
-					eventLeadboardItemData.itemDatas = GContext.container.Resolve<PlayerItemData>().GetItemDataByDropId(orDefault.DropID);
+					eventLeadboardItemData.itemDatas = GContext.container.Resolve<PlayerItemData>().GetItemDataByDropId(rankReward.DropID);
 				}
 			}
 			if (curEventRank.data[j].isMe)
