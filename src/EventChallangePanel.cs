@@ -198,8 +198,8 @@ public class EventChallangePanel : MonoBehaviour
                      // Remaining time is recomputed from the end time on every tick rather than
                      // counted down, so a late or skipped tick cannot drift the display.
                      var re = (endTime - DateTimeExtensions.UtcNowOffset(ZZTimeHelper.UtcNow()));
-                     text_time.text = ConvertTools.ConvertTime2((int) re.Days, (int) re.Hours, (int) re.Minutes,
-                         (int) re.Seconds);
+                     text_time.text = ConvertTools.ConvertTime2(re.Days, re.Hours, re.Minutes,
+                         re.Seconds);
                      // blocksRaycasts doubles as a guard: it is cleared before the first await, so
                      // later ticks that also see negative time skip settling again.
                      if (re.TotalMilliseconds < 0 && canvasGroup.blocksRaycasts)
