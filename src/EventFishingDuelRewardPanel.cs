@@ -228,7 +228,7 @@ public class EventFishingDuelRewardPanel : BasePanel
             level = rod_level + 1,
             isBuffDuel = player_fish.GetIsRodBuff(player_data.equipRodID, rodData.Quality),
         };
-        int rodSkin = player_fish.GetRodSkin((int)rodData.ID);
+        int rodSkin = player_fish.GetRodSkin(rodData.ID);
         if (rodSkin > 0)
         {
             var skin = tables.TbRodSkinData.GetOrDefault(rodSkin);
