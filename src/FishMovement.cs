@@ -55,7 +55,7 @@ public class FishMovement : AquariumFishBase
         rb.velocity = rb.rotation * Vector3.forward;
 
         // Quality is 1-based in the data, while the placeholder table is keyed from 0.
-        LoadFishUnDownloadAlter((int)fishData.Quality - 1);
+        LoadFishUnDownloadAlter(fishData.Quality - 1);
         startLoadTime = Time.time;
     }
 
