@@ -353,7 +353,7 @@ public class FishingPanel_Advanced : MonoBehaviour
         _rank_info.gameObject.SetActive(false);
         _rank_info1.gameObject.SetActive(false);
         _rank_info2.gameObject.SetActive(false);
-        drawButton.durationThreshold = (float)fishingData.fishRodData.HoldThreshold;
+        drawButton.durationThreshold = fishingData.fishRodData.HoldThreshold;
         // The panel stays invisible, with alpha 0, until HideUI or the debug panel makes it
         // visible.
         _canvasGroup.alpha = DeBugPanel.isShow ? 1 : 0;
