@@ -683,7 +683,7 @@ public class FishingRewardPanel : BasePanel
                     .OnUpdate(() =>
                     {
                         curCash = (int)(newCash + addCash * progress);
-                        text_gold_num.text = ConvertTools.GetNumberString2((int)(curCash));
+                        text_gold_num.text = ConvertTools.GetNumberString2(curCash);
                         text_num_buff.text = text_gold_num.text;
                     }).SetId("AddCash");
         }
