@@ -1034,8 +1034,8 @@ public class FishingRodPanel : BasePanel
                 {
                     // The loaded prefab is kept so OnDestroy can release every asset this panel
                     // added to the cache.
-                    rodPrefab.Add(go as GameObject);
-                    var value = Instantiate(go as GameObject, avatar);
+                    rodPrefab.Add(go);
+                    var value = Instantiate(go, avatar);
                     rodAvatar.Add(fbx, value);
                     value.SetActive(false);
                     // The CCDIK solver on the preview instance is disabled as soon as it is
