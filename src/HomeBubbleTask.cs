@@ -186,7 +186,7 @@ public class HomeBubbleTask : MonoBehaviour
                 collectingTarget = _fishingEventData.preCollectingTarget.Dequeue();
                 // A queued target is already complete, so the counter runs from 0 up to its own
                 // TokenRequired.
-                int count = (int) collectingTarget.TokenRequired;
+                int count = collectingTarget.TokenRequired;
                 bar.DOFillAmount(1, time);
                 curValue = 0;
                 DOTween.To(() => curValue, x => curValue = x, count, time).OnUpdate(() =>
