@@ -140,7 +140,7 @@ public class BattlePassBuyGradePopupPanel : BasePanel
 
         // Integer division drops the leftover diamonds before scaling: a cost of 250 at price 100
         // gives 2 * 100 = 200 exp.
-        expGet = (int)(diamondCost / _dataProvider.curPassMain.ExpPrice) * 100;
+        expGet = (diamondCost / _dataProvider.curPassMain.ExpPrice) * 100;
 
         txt_diamondCost.text = diamondCost.ToString();
 
