@@ -165,7 +165,7 @@ namespace game
             retryTime++;
             // The delay is 2000 ms times the attempt, capped at 6 attempts: 2 s, 4 s, and so on up
             // to 12 s from the sixth retry on.
-            int delayMillis = (int)Math.Min(6, retryTime) * 2000;
+            int delayMillis = Math.Min(6, retryTime) * 2000;
 
             Debug.LogWarning(string.Format("[AggAdsService] OnRewardedAdLoadFailedEvent retry {0}, {1}, {2}", delayMillis, adUnitId, errorInfo));
 
