@@ -105,7 +105,7 @@ namespace game
             // just while this login loads user data.
             OnInitData += InitData;
 
-            var playfabResult = await base.Login(step => { progress?.Invoke((int)step+1); });
+            var playfabResult = await base.Login(step => { progress?.Invoke(step+1); });
             if (playfabResult!= ELoginStep.Done)
             {
                 OnInitData -= InitData;
