@@ -182,9 +182,9 @@ public class EventRankPopupPanel : MonoBehaviour
 		btn_mask.onClick.AddListener(OnClose);
 		btn_questionmark.OnClickAsObservable().Subscribe(async delegate
 		{
-			((Behaviour)btn_questionmark).enabled = false;
+			btn_questionmark.enabled = false;
 			await UIManager.Instance.ShowUI(UITypes.EventRankInfoPopupPanel);
-			((Behaviour)btn_questionmark).enabled = true;
+			btn_questionmark.enabled = true;
 		}).AddTo(disposables);
 		item.SetActive(false);
 		itemHigh = item.GetComponent<RectTransform>().rect.height;
@@ -267,12 +267,12 @@ public class EventRankPopupPanel : MonoBehaviour
 		{
 			if (i < itemDatas.Count)
 			{
-				((Component)top_reward1[i]).gameObject.SetActive(true);
+				top_reward1[i].gameObject.SetActive(true);
 				top_reward1[i].SetData(itemDatas[i]);
 			}
 			else
 			{
-				((Component)top_reward1[i]).gameObject.SetActive(false);
+				top_reward1[i].gameObject.SetActive(false);
 			}
 		}
 		get_reward.onClick.AddListener(OnCloseToprank);
@@ -326,7 +326,7 @@ public class EventRankPopupPanel : MonoBehaviour
 
 	private void Init()
 	{
-		((Component)selfItem).gameObject.SetActive(false);
+		selfItem.gameObject.SetActive(false);
 		RankTargets rankTarget = _fishingEventData.rankTarget;
 		if (rankTarget != null)
 		{
@@ -364,11 +364,11 @@ public class EventRankPopupPanel : MonoBehaviour
 
 	private async void ShowLoad()
 	{
-		((Component)bgDownload).gameObject.SetActive(value: false);
+		bgDownload.gameObject.SetActive(value: false);
 		await Awaiters.Seconds(1f);
 		if (isLoading)
 		{
-			((Component)bgDownload).gameObject.SetActive(value: true);
+			bgDownload.gameObject.SetActive(value: true);
 		}
 	}
 
@@ -381,7 +381,7 @@ public class EventRankPopupPanel : MonoBehaviour
 		PlayerItemData playerItemData = GContext.container.Resolve<PlayerItemData>();
 		text_title.text = LocalizationMgr.GetText(rankInit.Title_l10n_key);
 		require.SetData(item, 1f, true);
-		((Component)require.text_num).gameObject.SetActive(false);
+		require.text_num.gameObject.SetActive(false);
 		List<int> targetList = rankInit.TargetList;
 		// Position of the current target in the list, used as the number of finished milestones;
 		// it is -1 if the task is not in the list.
@@ -433,12 +433,12 @@ public class EventRankPopupPanel : MonoBehaviour
 		if (rankTarget.TaskID != targetList[0])
 		{
 			reward1.SetReceived(true);
-			((Behaviour)reward1.btn_click).enabled = false;
+			reward1.btn_click.enabled = false;
 		}
 		if (rankTarget.NextTarget <= 0)
 		{
 			reward2.SetReceived(true);
-			((Behaviour)reward2.btn_click).enabled = false;
+			reward2.btn_click.enabled = false;
 		}
 		// Running total of TokenRequired along the list, so each targetCountN holds the cumulative
 		// tokens needed to reach that milestone. Example: requirements 100, 200, 300 give 100,
@@ -477,7 +477,7 @@ public class EventRankPopupPanel : MonoBehaviour
 
 	private void InitReward()
 	{
-		((Component)selfItem).gameObject.SetActive(false);
+		selfItem.gameObject.SetActive(false);
 		RankTargets rankTarget = _leadboardData.rankTarget;
 		if (rankTarget != null)
 		{
@@ -602,14 +602,14 @@ public class EventRankPopupPanel : MonoBehaviour
 		// Content offset beyond which the player's row is out of view below the viewport. Example:
 		// item height 100, row index 10, viewport 400: 1000 - 400 + 100 = 700.
 		float selfPos = itemHigh * (float)curSelfRank - scrollRect.viewport.rect.height + itemHigh;
-		((Component)selfItem).gameObject.SetActive(scrollRect.content.anchoredPosition.y < selfPos && curSelfRank >= 0);
+		selfItem.gameObject.SetActive(scrollRect.content.anchoredPosition.y < selfPos && curSelfRank >= 0);
 		if (curSelfRank >= 0)
 		{
 			// A new listener is added each time this runs, so repeated rank updates add more
 			// listeners.
 			scrollRect.onValueChanged.AddListener(delegate
 			{
-				((Component)selfItem).gameObject.SetActive(scrollRect.content.anchoredPosition.y < selfPos);
+				selfItem.gameObject.SetActive(scrollRect.content.anchoredPosition.y < selfPos);
 			});
 		}
 	}
