@@ -302,8 +302,8 @@ public class CrossbowCameraMove : MonoBehaviour
 
     async void AddLinePos()
     {
-        var Diagic = 1f;
-        float Acc = Diagic;
+        var duration = 1f;
+        float Acc = duration;
         float elapsed = 0f;
         vector3s.Clear();
         var frame = 0.02f;
@@ -318,7 +318,7 @@ public class CrossbowCameraMove : MonoBehaviour
             parabolaHarmonicSimulation.startPos = crossbowArrow.EndLine.position;
             parabolaHarmonicSimulation.starTime = elapsed;
             parabolaHarmonicSimulation.curTime = elapsed;
-            parabolaHarmonicSimulation.allTime = Diagic;
+            parabolaHarmonicSimulation.allTime = duration;
             vector3s.Add(parabolaHarmonicSimulation);
         }
     }
