@@ -65,10 +65,10 @@ public class HomeBtnWashing : MonoBehaviour
         // The end time string is parsed with DateTime.Parse. A null or malformed string, including
         // a non-LimitedTime definition, throws here.
         endDateTime = System.DateTime.Parse((eventData.TimeDefinition as LimitedTime)?.EndTime);
-        var remilte = GetRemainingTime(endDateTime);
+        var remaining = GetRemainingTime(endDateTime);
         // One second is taken off and under one second left hides at once, so the coroutine's
         // delay stays positive, e.g. 10.4 s remaining waits 9.4 s.
-        var time = remilte.TotalSeconds - 1;
+        var time = remaining.TotalSeconds - 1;
         if (time < 1)
         {
             gameObject.SetActive(false);
@@ -78,7 +78,7 @@ public class HomeBtnWashing : MonoBehaviour
         // The coroutine hides the button at expiry as well as the per-second check; either one
         // disabling the object first is enough.
         StartCoroutine(AttachTimer((float)time));
-        textTimer.text = ConvertTools.ConvertTime2(remilte);
+        textTimer.text = ConvertTools.ConvertTime2(remaining);
         Observable.Interval(System.TimeSpan.FromSeconds(1)).Subscribe(_ =>
         {
             var ts = GetRemainingTime(endDateTime);
