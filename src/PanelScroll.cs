@@ -381,7 +381,7 @@ public class PanelScroll : ScrollRect
             onValueChanged.AddListener((arg0) =>
             {
                 float width = GetComponent<RectTransform>().rect.width;
-                float raymentW = width / 2;
+                float maxPosW = width / 2;
                 float minPosW = -width / 2;
                 foreach (var item in items)
                 {
@@ -400,12 +400,12 @@ public class PanelScroll : ScrollRect
                         //当前显示的最大ID
                         CurDownIndex = Mathf.Clamp(item.index - 1, 0, _ItemData.Count - 1);
                     }
-                    if (minPos < raymentW && FirstIndex > item.index)
+                    if (minPos < maxPosW && FirstIndex > item.index)
                     {
                         //当前显示的最小ID，当前item在中间左
                         FirstIndex = item.index;
                     }
-                    if (minPos > raymentW && FirstIndex <= item.index)
+                    if (minPos > maxPosW && FirstIndex <= item.index)
                     {
                         //当前显示的最小ID，当前item在中间右
                         FirstIndex = Mathf.Clamp(item.index + 1, 0, _ItemData.Count - 1);
@@ -441,7 +441,7 @@ public class PanelScroll : ScrollRect
             onValueChanged.AddListener((arg0) =>
             {
                 float height = GetComponent<RectTransform>().rect.height;
-                float raymentW = height / 2;
+                float maxPosW = height / 2;
                 float minPosW = -height / 2;
 
                 foreach (var item in items)
@@ -460,12 +460,12 @@ public class PanelScroll : ScrollRect
                         //当前显示的最大ID
                         CurDownIndex = Mathf.Clamp(item.index - 1, 0, _ItemData.Count - 1);
                     }
-                    if (minPos < raymentW && FirstIndex > item.index)
+                    if (minPos < maxPosW && FirstIndex > item.index)
                     {
                         //当前显示的最小ID，当前item在中间左
                         FirstIndex = item.index;
                     }
-                    if (minPos > raymentW && FirstIndex <= item.index)
+                    if (minPos > maxPosW && FirstIndex <= item.index)
                     {
                         //当前显示的最小ID，当前item在中间右
                         FirstIndex = Mathf.Clamp(item.index + 1, 0, _ItemData.Count - 1);
