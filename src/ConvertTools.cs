@@ -215,8 +215,7 @@ public class ConvertTools
 			return temp1;
 		}
 
-		var temp2 = UIManager.Instance.RectTrans.transform.TransformPoint(temp1);
-		return temp2;
+		return UIManager.Instance.RectTrans.transform.TransformPoint(temp1);
 	}
 
 	public static Vector2 WorldToUiLocalPosition(Vector3 worldPosition, RectTransform uiRectTransform = null)
