@@ -97,8 +97,7 @@ public class GiftOneAddTwoItem : MonoBehaviour
         var shopBuyType = new ShopBuyTypeData();
         shopBuyType.type = ShopBuyType.EventPack;
         shopBuyType.ID = fishingEventData.Pack1A2Data.lastID;
-        bool res = await GContext.container.Resolve<PlayerShopData>().OnBuy(dropID, shopBuyType, iAPItemList, itemDatas, RewardType.Normal);
-        if (res)
+        if (await GContext.container.Resolve<PlayerShopData>().OnBuy(dropID, shopBuyType, iAPItemList, itemDatas, RewardType.Normal))
         {
             onBuySuccess?.Invoke();
         }
