@@ -240,7 +240,7 @@ public class FishingAct : AGameAct
         if (GContext.container.Resolve<FishingDuelManager>() == null)
         {
             SetMapShow(true);
-            var homeUI = (await GameCore.UIManager.Instance.RestartShowUI(UITypes.HomePanel)) as GameObject;
+            var homeUI = await GameCore.UIManager.Instance.RestartShowUI(UITypes.HomePanel);
             HomePanel homePanel = homeUI.GetComponent<HomePanel>();
             if (isPopupStore)
             {
