@@ -21,11 +21,11 @@ namespace Rpg.Tests
     public class ActivityHallTests : ExceptionWatch
     {
         /// <summary>Every system open; exceptions are counted from here.</summary>
-        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(300);
+        private RpgServer Open() => MainViewEntryTests.AllSystemsOpen(300);
 
         private static void Press(string name, Transform under = null)
         {
-            Button button = FeatureWindowTests2.Entry(name, under);
+            Button button = MainViewEntryTests.Entry(name, under);
             Assert.NotNull(button);
             button.onClick.Invoke();
         }
@@ -36,7 +36,7 @@ namespace Rpg.Tests
             return Singleton<ViewManager>.Ins.Get<T>();
         }
 
-        private static T Window<T>() where T : Window, new() => FeatureWindowTests2.Window<T>();
+        private static T Window<T>() where T : Window, new() => MainViewEntryTests.Window<T>();
 
         private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
 
@@ -78,7 +78,7 @@ namespace Rpg.Tests
             var entrances = new EntrancesProto();
             entrances.EntranceProto.Add(entrance);
             server.Send(RpgStart.Account, 74, 0, entrances);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") != null && EntranceData.Ins.GetTrancePanel(systemId) != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("入口活动界面") != null && EntranceData.Ins.GetTrancePanel(systemId) != null));
             Press("入口活动界面");
             Press("info", Window<EntranceWindow>().Transform);
         }
@@ -92,7 +92,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 103, 0, new EntranceIconsProto());
             server.Send(RpgStart.Account, 74, 0, new EntrancesProto());
             EntranceWindow entrance = Singleton<WindowManager>.Ins.Get<EntranceWindow>();
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("入口活动界面") == null
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("入口活动界面") == null
                 && (entrance.State == ViewState.Hidden || entrance.State == ViewState.Desotryed)));
         }
 
@@ -119,11 +119,11 @@ namespace Rpg.Tests
             HighArenaEveryDayReward reward = Window<HighArenaEveryDayReward>();
             Press("Ok_Btn", reward.Transform);
             Assert.True(Sent(server, asked, 33, 1));
-            FeatureWindowTests2.Back(reward);
-            FeatureWindowTests2.Back(arena);
-            FeatureWindowTests2.Back(hall);
+            MainViewEntryTests.Back(reward);
+            MainViewEntryTests.Back(arena);
+            MainViewEntryTests.Back(hall);
             server.Send(RpgStart.Account, 33, 3, Prize(1, 100));
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(PrizeShown("100"));
             NoExceptions();
         }
 
@@ -161,10 +161,10 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 6, 0));
             server.Send(RpgStart.Account, 6, 1, 701, 0, 1, new BuyHistoryProto { ShopItemID = 701, Count = 1 });
             Assert.True(RpgStart.RunUntil(() => shop.Transform.Find("MainArea/TopContainer/TopBtn/OverTxt").gameObject.activeSelf));
-            FeatureWindowTests2.Back(shop);
-            FeatureWindowTests2.Back(arena);
-            FeatureWindowTests2.Back(hall);
-            FeatureWindowTests2.Back(PrizeShown("1"));
+            MainViewEntryTests.Back(shop);
+            MainViewEntryTests.Back(arena);
+            MainViewEntryTests.Back(hall);
+            MainViewEntryTests.Back(PrizeShown("1"));
             NoExceptions();
         }
 
@@ -183,15 +183,15 @@ namespace Rpg.Tests
             Press("ChallentPrize", arena.Transform);
             CommonPrizePopWindow challenge = Window<CommonPrizePopWindow>();
             Assert.True(RpgStart.RunUntil(() => challenge.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == "100")));
-            FeatureWindowTests2.Back(challenge);
+            MainViewEntryTests.Back(challenge);
             Press("PrizeBtn", arena.Transform);
             ArenaRankPrizeWindow prizes = Window<ArenaRankPrizeWindow>();
             var list = prizes.Transform.Find("RankPrizeGroup").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
             Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count > 0));
             NoExceptions();
-            FeatureWindowTests2.Back(prizes);
-            FeatureWindowTests2.Back(arena);
-            FeatureWindowTests2.Back(hall);
+            MainViewEntryTests.Back(prizes);
+            MainViewEntryTests.Back(arena);
+            MainViewEntryTests.Back(hall);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => gods.State == ViewState.Hidden || gods.State == ViewState.Desotryed));
             server.Send(RpgStart.Account, ChickenWarCMD.MOD_ID, ChickenWarCMD.S2C_CHICKEN_WAR_SCENE_ENTER_ERR, 4);
             View<PopStrView>();
-            FeatureWindowTests2.Back(hall);
+            MainViewEntryTests.Back(hall);
             NoExceptions();
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
             Assert.True(RpgStart.RunUntil(() => !ActivityData.Ins.IsActivityStart((int)ActivityEnum.GodsFight)));
@@ -250,9 +250,9 @@ namespace Rpg.Tests
             Press("PerRankBtn", stronghold.Transform);
             StrongholdRankWindow rank = Window<StrongholdRankWindow>();
             NoExceptions();
-            FeatureWindowTests2.Back(rank);
+            MainViewEntryTests.Back(rank);
             // the server's data: the hero leads a guild (22/8), the war takes sign-ups (18/0: notice)
-            FeatureWindowTests2.LeadGuild7(server);
+            MainViewEntryTests.LeadGuild7(server);
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Notice);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.Notice));
             asked = server.Received.Count;
@@ -261,8 +261,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 100, 3, 500);
             StrongholdSignUpWindow signUp = Window<StrongholdSignUpWindow>();
             NoExceptions();
-            FeatureWindowTests2.Back(signUp);
-            FeatureWindowTests2.Back(stronghold);
+            MainViewEntryTests.Back(signUp);
+            MainViewEntryTests.Back(stronghold);
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null && ActivityData.Ins.GetLimitActivityItem(12).State == EActivityState.SignUp));
@@ -293,10 +293,10 @@ namespace Rpg.Tests
             int asked = server.Received.Count;
             row.GetComponent<Button>().onClick.Invoke();
             Assert.True(Sent(server, asked, 6, 0));
-            FeatureWindowTests2.Back(teamShop);
-            FeatureWindowTests2.Back(dungeon);
+            MainViewEntryTests.Back(teamShop);
+            MainViewEntryTests.Back(dungeon);
             server.Send(RpgStart.Account, 6, 1, 1101, 0, 1, new BuyHistoryProto { ShopItemID = 1101, Count = 1 });
-            FeatureWindowTests2.Back(PrizeShown("1"));
+            MainViewEntryTests.Back(PrizeShown("1"));
             NoExceptions();
         }
 
@@ -311,12 +311,12 @@ namespace Rpg.Tests
         public void TheDailyRechargeIconShowsWithTheServersPackage()
         {
             RpgServer server = Open();
-            Assert.Null(FeatureWindowTests2.Entry("测试-每日充值"));
+            Assert.Null(MainViewEntryTests.Entry("测试-每日充值"));
             long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             var day = new DailyChargeProto { Id = 1 };
             day.States.Add(1);
             server.Send(RpgStart.Account, 97, 1, now - 2 * 86400000L, day, now - 3600000, now + 3600000, 1, 1, "礼包", 6, Prize(1, 100), 4, "每日充值", "", "", "每日礼包");
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("测试-每日充值") != null));
             Press("测试-每日充值");
             DailyRechargeWindow window = Window<DailyRechargeWindow>();
             NoExceptions();
@@ -324,11 +324,11 @@ namespace Rpg.Tests
             Press("BuyBtn", window.Transform);
             Assert.True(Sent(server, asked, 97, 6));
             server.Send(RpgStart.Account, 97, 2, 1, 2, Prize(1, 100));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             NoExceptions();
             server.Send(RpgStart.Account, 97, 1, 0L);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("测试-每日充值") == null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("测试-每日充值") == null));
         }
 
         /// <summary>
@@ -363,8 +363,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => buy.State == ViewState.Hidden || buy.State == ViewState.Desotryed));
             server.Send(RpgStart.Account, 104, 2, 1, 11, 1);
             Assert.True(RpgStart.RunUntil(() => ExchangeData.Ins.counts[0] == 1));
-            FeatureWindowTests2.Back(shop);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(shop);
+            MainViewEntryTests.Back(PrizeShown("100"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -379,9 +379,9 @@ namespace Rpg.Tests
         public void ThePassPrizeIconClaimsTheServersLayerPrize()
         {
             RpgServer server = Open();
-            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            Assert.Null(MainViewEntryTests.Entry("PASS_PRIZE"));
             server.Send(RpgStart.Account, 20, 16, Prize(1, 100), new PrizeProto(), 1, 2, 1, 2);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("PASS_PRIZE") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("PASS_PRIZE") != null));
             int asked = server.Received.Count;
             Press("PASS_PRIZE");
             MainLayerReward window = Window<MainLayerReward>();
@@ -395,8 +395,8 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 20, 8));
             server.Send(RpgStart.Account, 20, 18);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
-            FeatureWindowTests2.Back(PrizeShown("100"));
-            Assert.Null(FeatureWindowTests2.Entry("PASS_PRIZE"));
+            MainViewEntryTests.Back(PrizeShown("100"));
+            Assert.Null(MainViewEntryTests.Entry("PASS_PRIZE"));
             NoExceptions();
         }
 
@@ -410,13 +410,13 @@ namespace Rpg.Tests
         public void TheSingleChargeRebateIconClaimsTheServersTier()
         {
             RpgServer server = Open();
-            Assert.Null(FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE"));
+            Assert.Null(MainViewEntryTests.Entry("SINGLE_CHARGE_REBATE"));
             long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             var rebate = new SingleChargeRebateProto { Id = 1 };
             rebate.Times.Add(1);
             rebate.Got.Add(0);
             server.Send(RpgStart.Account, 102, 0, rebate, now - 3600000, now + 86400000, Prize(1, 100), 1, 1, 6, 1, Prize(1, 50), 2, "一档", "单笔充值");
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("SINGLE_CHARGE_REBATE") != null));
             Press("SINGLE_CHARGE_REBATE");
             SingleChargeRebateWindow window = Window<SingleChargeRebateWindow>();
             NoExceptions();
@@ -424,8 +424,8 @@ namespace Rpg.Tests
             Press("GetBtn", window.Transform);
             Assert.True(Sent(server, asked, 102, 1));
             server.Send(RpgStart.Account, 102, 2, 1, 1);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("50"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("50"));
             NoExceptions();
         }
 
@@ -450,8 +450,8 @@ namespace Rpg.Tests
             Press("GetBtn", window.Transform);
             Assert.True(Sent(server, asked, 101, 1));
             server.Send(RpgStart.Account, 101, 2, 1, 1);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("50"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("50"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -481,8 +481,8 @@ namespace Rpg.Tests
             Press("MysteriousShopItem", window.Transform);
             Assert.True(Sent(server, asked, 76, 3));
             server.Send(RpgStart.Account, 76, 5, (int)MysteriousShopType.MysteriousShop, 21, 1);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -526,7 +526,7 @@ namespace Rpg.Tests
             Assert.Equal("250", TextAt(window.Transform, "MainArea/Cost/Num"));
             Assert.Equal("25/100", TextAt(window.Transform, "MainArea/progressbar/BarTxt"));
             NoExceptions();
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             EntranceOver(server);
         }
 
@@ -551,7 +551,7 @@ namespace Rpg.Tests
             Press("ChallengeBtn", stage.Transform);
             Assert.True(Sent(server, asked, TeamCMD.MOD_ID, TeamCMD.C2S_TEAM_CREATE));
             var team = new TeamClientProto { TeamID = 5, SceneCfgID = 4001, Layer = 1 };
-            team.Member.Add(new TeamMemberClientProto { Member = FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), TeamUp = new TeamUpClientProto() });
+            team.Member.Add(new TeamMemberClientProto { Member = MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id), TeamUp = new TeamUpClientProto() });
             server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, team);
             Assert.True(RpgStart.RunUntil(() => TeamData.Ins.HasTeam && TeamData.Ins.IsLeader));
             asked = server.Received.Count;
@@ -563,7 +563,7 @@ namespace Rpg.Tests
             NoExceptions();
             server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
             Assert.True(RpgStart.RunUntil(() => !TeamData.Ins.HasTeam));
-            FeatureWindowTests2.Back(dungeon);
+            MainViewEntryTests.Back(dungeon);
         }
 
         /// <summary>
@@ -595,8 +595,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 99, 2, 1, 1, Prize(1, 100));
             Assert.True(Sent(server, asked, 99, 2));
             server.Send(RpgStart.Account, 99, 4, 1);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -636,8 +636,8 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 42, 1));
             server.Send(RpgStart.Account, 42, 2, 1, 0, 1);
             Assert.True(RpgStart.RunUntil(() => LuckDrawData.Ins.GetCellPrize(0) == 1));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -674,7 +674,7 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 89, 1));
             server.Send(RpgStart.Account, 89, 2, 1);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(PrizeShown("100"));
             NoExceptions();
         }
 
@@ -691,7 +691,7 @@ namespace Rpg.Tests
             Press("Get_Btn", window.Transform);
             Assert.True(Sent(server, asked, 89, 1));
             server.Send(RpgStart.Account, 89, 2, 1);
-            FeatureWindowTests2.Back(PrizeShown("700"));
+            MainViewEntryTests.Back(PrizeShown("700"));
             NoExceptions();
         }
 
@@ -728,7 +728,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 90, 2, 1, 10, 1);
             Assert.True(RpgStart.RunUntil(claimed));
             Assert.Equal(10, FestiveTaskData.Ins.CurScore);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             EntranceOver(server);
             NoExceptions();
         }
@@ -758,8 +758,8 @@ namespace Rpg.Tests
             Press("buyBtn", window.Transform);
             Assert.True(Sent(server, asked, 40, 1));
             server.Send(RpgStart.Account, 40, 2, 3, 31);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             EntranceOver(server);
             NoExceptions();
         }
@@ -787,7 +787,7 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, ItemCMD.MOD_ID, ItemCMD.C2S_EQUIP_TARGET_ACTIVE));
             server.Send(RpgStart.Account, ItemCMD.MOD_ID, ItemCMD.S2C_EQUIP_TARGET_ACTIVE_OK, 1, 0);
             Assert.True(RpgStart.RunUntil(() => !slots.Find("Item/mash").gameObject.activeSelf));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             EntranceOver(server);
             NoExceptions();
         }
@@ -818,8 +818,8 @@ namespace Rpg.Tests
             Press("BuyBtn", window.Transform);
             Assert.True(Sent(server, asked, 35, 1));
             server.Send(RpgStart.Account, 35, 2, 1, Prize(1, 100), 1, 0);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(PrizeShown("100"));
             NoExceptions();
         }
     }

@@ -18,12 +18,12 @@ namespace Rpg.Tests
     {
         private static void Press(string name, Transform under = null)
         {
-            Button button = FeatureWindowTests2.Entry(name, under);
+            Button button = MainViewEntryTests.Entry(name, under);
             Assert.NotNull(button);
             button.onClick.Invoke();
         }
 
-        private static T Window<T>() where T : Window, new() => FeatureWindowTests2.Window<T>();
+        private static T Window<T>() where T : Window, new() => MainViewEntryTests.Window<T>();
 
         /// <summary>The requests of this module and message sent since `from` (waits for one).</summary>
         private static RpgServer.Request Sent(RpgServer server, int from, int modId, int messageId)
@@ -78,7 +78,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheWeaponSpiritWindowWearsASpiritOnAnActor()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 88);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 88);
             Bag(server, BagType.weaponSpirit, new ItemProto { Id = 3001, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.WeaponSpiritCount == 1));
             Press("古神");
@@ -96,8 +96,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 88, 5, 0, 1);
             Assert.True(RpgStart.RunUntil(() => Closed(choice)));
             Assert.True(RpgStart.RunUntil(() => cell.Transform.Find("actor_bg_img").gameObject.activeSelf));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>
         /// The weapon spirit window's currency is its level-up cost, item 1001 (weapon spirit level 1's
@@ -106,15 +106,15 @@ namespace Rpg.Tests
         [Fact]
         public void TheWeaponSpiritWindowsCurrencyOpensItsCostsTip()
         {
-            FeatureWindowTests2.AllSystemsOpen(300);
+            MainViewEntryTests.AllSystemsOpen(300);
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
             Press("WeaponSpirit_Btn", actors.Transform);
             WeaponSpiritWindow window = Window<WeaponSpiritWindow>();
             Press("currency_bg_img", window.Transform);
-            FeatureWindowTests2.Back(Window<ItemPopWindow>());
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(Window<ItemPopWindow>());
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>
         /// The actor window's magic weapon button opens the magic weapon window on its owned tab, which
@@ -125,7 +125,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheMagicWeaponWindowComposesAWeapon()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
             Press("MagicWeapon_Btn", actors.Transform);
@@ -143,8 +143,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 85, 2, 1);
             Assert.True(RpgStart.RunUntil(() => Closed(details)));
             Assert.True(RpgStart.RunUntil(() => !weapon().Find("compose_bg_img").gameObject.activeSelf));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>
         /// The actor window's first team slot opens the lineup on the hero's actor 1, of race 1 (the
@@ -154,7 +154,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheLineupShowsTheActorAndItsSkillsTip()
         {
-            FeatureWindowTests2.AllSystemsOpen(300);
+            MainViewEntryTests.AllSystemsOpen(300);
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
             Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
@@ -165,9 +165,9 @@ namespace Rpg.Tests
             Press("Skill_Item1", lineup.Transform);
             SkillInfoPopWindow tip = Window<SkillInfoPopWindow>();
             Assert.Equal("斩击", tip.Transform.Find("ContentPanel/Title/NameTxt").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(tip);
-            FeatureWindowTests2.Back(lineup);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(tip);
+            MainViewEntryTests.Back(lineup);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>
         /// The server's actor 3 (46/1: race 3, in no team); the actor window's second team cell (cell 1:
@@ -178,7 +178,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheLineupPutsAnActorInTheTeam()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_ACTIVE_BROADCAST,
                 new ActorCardProto { Id = 3, Level = 1, Star = 1, Team = new ActorTeamProto(), AssistTeam = new ActorTeamProto() });
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(3).proto != null));
@@ -198,8 +198,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { (byte)team, 1, 3, 0 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_TEAM_ADD_MEMBER).Body);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_TEAM_ADD_MEMBER_OK, team, 1, 3);
             Assert.True(RpgStart.RunUntil(() => inTeam.activeSelf));
-            FeatureWindowTests2.Back(lineup);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(lineup);
+            MainViewEntryTests.Back(actors);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_TEAM_REMOVE_MEMBER_OK, team, 1, 3);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.MainTeam[1] == null));
         }
@@ -211,7 +211,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheLineupsStarUpShowsTheServersStar()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 10 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 10));
             Press("古神");
@@ -225,9 +225,9 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1 }, Sent(server, asked, ActorCMD.MOD_ID, ActorCMD.C2S_ACTOR_STAR_UPGRADE).Body);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 2);
             Assert.True(RpgStart.RunUntil(() => star.text == "2"));
-            FeatureWindowTests2.Back(Window<ActorStarUpWindow>());
-            FeatureWindowTests2.Back(lineup);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(Window<ActorStarUpWindow>());
+            MainViewEntryTests.Back(lineup);
+            MainViewEntryTests.Back(actors);
             server.Send(RpgStart.Account, ActorCMD.MOD_ID, ActorCMD.S2C_ACTOR_STAR_UPGRADE_OK, 1, 1);
             Assert.True(RpgStart.RunUntil(() => ActorData.Ins.GetActorByActorId(1).proto.Star == 1));
         }
@@ -240,7 +240,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheAwakeningWindowUpgradesABead()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 73);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 73);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.AWAKEN).Initialized));
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1 && AwakenData.Ins.GetInitData() == 1));
@@ -254,7 +254,7 @@ namespace Rpg.Tests
             Touchscreen.Release();
             server.Send(RpgStart.Account, 73, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => level.text == "1"));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// The stand-in answers the card module's start (66/0: the main team's six cells empty), so the
@@ -266,7 +266,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheCardWindowWearsACardInTheFirstEmptyCell()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, PokerCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, PokerCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(29).Initialized));
             Bag(server, BagType.card, new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetCardByIndex(0) != null));
@@ -283,8 +283,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 0, 0, 0 }, Sent(server, asked, PokerCMD.MOD_ID, PokerCMD.C2S_POKER_PUT_ON).Body);
             server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_PUT_ON_OK, 0, 0, 0);
             Assert.True(RpgStart.RunUntil(() => !cell.Find("AddGroup").gameObject.activeSelf && Closed(info)));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
             server.Send(RpgStart.Account, PokerCMD.MOD_ID, PokerCMD.S2C_POKER_TAKE_OFF_OK, 0, 0);
             Assert.True(RpgStart.RunUntil(() => CardData.Ins.GetIndex(0) == -1));
         }
@@ -297,7 +297,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheQuenchingWindowEatsAPill()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 98);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 98);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(145).Initialized));
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
@@ -312,8 +312,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1, 0, 1 }, Sent(server, asked, 98, 1).Body);
             server.Send(RpgStart.Account, 98, 2, 1, 0, 1);
             Assert.True(RpgStart.RunUntil(() => attack.text != "+10.00A"));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>
         /// The stand-in answers the rune module's start (59/0: layer 0, no rune) and the encyclopedia's
@@ -324,15 +324,15 @@ namespace Rpg.Tests
         [Fact]
         public void TheRuneAndEncyclopediaModulesStartOnTheServersAnswers()
         {
-            FeatureWindowTests2.AllSystemsOpen(300, RuneCMD.MOD_ID, 49);
+            MainViewEntryTests.AllSystemsOpen(300, RuneCMD.MOD_ID, 49);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(56).Initialized
                 && SystemOpener.Ins.GetSystemEnterBySystemId(7).Initialized));
             Press("古神");
             ActorMainWindow actors = Window<ActorMainWindow>();
             Press("IllustationBtn", actors.Transform);
             IllustrationMainWindow window = Window<IllustrationMainWindow>();
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
         }
         /// <summary>The main view's growth button opens the growth window, whose talent tab shows the talent view.</summary>
         private static Transform TalentTab(out GrowUpMainWindow window)
@@ -352,7 +352,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheTalentTabLevelsATalent()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TalentCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, TalentCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
             server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1);
             Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
@@ -365,7 +365,7 @@ namespace Rpg.Tests
             Touchscreen.Release();
             server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_UPGRADE_OK, 1, 1, 0);
             Assert.True(RpgStart.RunUntil(() => level.gameObject.activeSelf && level.text == "1/2"));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// The server's talents naming talent 1 unlearnt (50/0: one point, talent 1 at level 0) leave it
@@ -374,14 +374,14 @@ namespace Rpg.Tests
         [Fact]
         public void ATalentTheServerNamesAtLevel0StaysLearnable()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TalentCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, TalentCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(16).Initialized));
             server.Send(RpgStart.Account, TalentCMD.MOD_ID, TalentCMD.S2C_TALENT_GET_ALL_OK, 1, 1, 0);
             Assert.True(RpgStart.RunUntil(() => TalentData.Ins.TalentPoint == 1));
             Assert.True(TalentData.Ins.CheckHD(TalentData.Ins.GetTalentInfoByType(1)));
             Transform talents = TalentTab(out GrowUpMainWindow window);
             Assert.Equal("1", talents.Find("BotContainer/Tip_Des/NeedPoint/NeedPointTxt").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// The stand-in answers the training module's start (47/0: none trained); the server's
@@ -393,7 +393,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheTrainingTabTrainsOnHold()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TrainCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, TrainCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(15).Initialized));
             server.Send(RpgStart.Account, MiscCMD.MOD_ID, MiscCMD.S2C_VALUE_CHANGED, 2, 1000L, 0);
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetValues(2) >= 1000));
@@ -412,7 +412,7 @@ namespace Rpg.Tests
             Assert.Equal(level.text, body[1].ToString());
             server.Send(RpgStart.Account, TrainCMD.MOD_ID, TrainCMD.S2C_TRAIN_UPGRADE_OK, 0, (int)body[1]);
             Assert.True(RpgStart.RunUntil(() => TrainData.Ins.GetTrainInfoById(0).level == body[1]));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// The growth window's skill tab shows skill 2's cost, one of item 1001 a level; the cost
@@ -421,7 +421,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheSkillTabsCostOpensTheItemsTip()
         {
-            FeatureWindowTests2.AllSystemsOpen(300);
+            MainViewEntryTests.AllSystemsOpen(300);
             Press("成长");
             GrowUpMainWindow window = Window<GrowUpMainWindow>();
             window.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle4").isOn = true;
@@ -429,8 +429,8 @@ namespace Rpg.Tests
             Transform skill = Singleton<ViewManager>.Ins.Get<SkillGrowView>().Transform.Find("Skill_Grp").GetChild(0);
             Assert.Equal("1", skill.Find("UpgradGroup/Cost/Coin_Txt").GetComponent<Text>().text);
             Press("Cost", skill);
-            FeatureWindowTests2.Back(Window<ItemPopWindow>());
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(Window<ItemPopWindow>());
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// The server's cosmetics (17/0: heads 1 and 2 owned, head 1 in use); the main menu's settings
@@ -441,7 +441,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheHeadWindowPutsOnAHead()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             var cosmetics = new CosmeticProto { Heads = new HeadProto { Use = 1 }, Frames = new FrameProto(), Bubbles = new BubbleProto() };
             cosmetics.Heads.Level.Add(new[] { 1, 1 });
             server.Send(RpgStart.Account, CosmeticCMD.MOD_ID, CosmeticCMD.S2C_COSMETIC_GET_ALL_OK, cosmetics);
@@ -456,7 +456,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => Closed(window)));
             Assert.Equal(2, GlobalModule.SelfData.headId);
             Assert.Equal(0, PhotoFrameData.Ins.GetInfo(DecorationType.Head, 2).ActState);
-            FeatureWindowTests2.Back(settings);
+            MainViewEntryTests.Back(settings);
         }
         /// <summary>
         /// The server's bag (5/1: one of item 1001, title 1's cost); the head window's title tab
@@ -467,7 +467,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheHeadWindowsTitleTabActivatesATitle()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             Bag(server, BagType.bag, new ItemProto { Id = 1001, Count = 1 });
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetBagItemCount(1001) == 1));
             RoleHeadWindow window = HeadWindowOn("RoleTab3", out SettingMainWindow settings);
@@ -478,8 +478,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1 }, Sent(server, asked, 31, 1).Body);
             server.Send(RpgStart.Account, 31, 2, new TitleProto { Id = 1 });
             Assert.True(RpgStart.RunUntil(() => action.text == "升级"));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(settings);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(settings);
             server.Send(RpgStart.Account, 31, 10, 1);
             Assert.True(RpgStart.RunUntil(() => !RoleTitleData.Ins.GetTitleData(1).IsActive));
         }
@@ -494,7 +494,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheVipTabClaimsTheLevelsPrize()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, VipCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, VipCMD.MOD_ID);
             var vip = new VipLevelProto { Level = 1, Exp = 100, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
             server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_INFO_GET_OK, new VipDataProto { LevelData = vip, DailyTaskData = new VipDailyTaskProto() });
             Assert.True(RpgStart.RunUntil(() => GlobalModule.SelfData.Vip == 1));
@@ -504,7 +504,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>()?.State == ViewState.Showed));
             Transform view = Singleton<ViewManager>.Ins.Get<VIPPrivilegeView>().Transform;
             Press("checkBtn", view);
-            FeatureWindowTests2.Back(Window<VIPPrivilegeDesWindow>());
+            MainViewEntryTests.Back(Window<VIPPrivilegeDesWindow>());
             Transform prize = Cells(view.Find("Container/Info_Grp/Reward_Grp/Goods_Grp/RewardList")).Single().Transform;
             Assert.Equal("100", prize.Find("text").GetComponent<Text>().text);
             Assert.False(prize.Find("GouImg").gameObject.activeSelf);
@@ -516,9 +516,9 @@ namespace Rpg.Tests
             won.Value.Add(100);
             server.Send(RpgStart.Account, VipCMD.MOD_ID, VipCMD.S2C_VIP_LEVEL_PRIZE_GET_OK, won, 1);
             Assert.True(RpgStart.RunUntil(() => prize.Find("GouImg").gameObject.activeSelf));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             Press("Task_Btn");
-            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+            MainViewEntryTests.Back(Window<CommonPrizeWindow>());
         }
         /// <summary>
         /// The main view's player icon opens the role window, whose stats list Db/roleBase's three rows (the
@@ -532,7 +532,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheMonthCardsFreeCardIsClaimed()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             Press("PlayerIcon");
             RoleBaseMainWindow role = Window<RoleBaseMainWindow>();
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<RoleBaseView>()?.State == ViewState.Showed));
@@ -550,13 +550,13 @@ namespace Rpg.Tests
             long month = System.DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
             server.Send(RpgStart.Account, CardMonthCMD.MOD_ID, CardMonthCMD.S2C_CARD_MONTH_ACTIVE_OK, new CardMonthBuyTimeProto { Id = 1, ExpireTime = month });
             Assert.True(RpgStart.RunUntil(() => free.IsGray));
-            FeatureWindowTests2.Back(shop);
+            MainViewEntryTests.Back(shop);
             if (role.State == ViewState.Showed)
             {
-                FeatureWindowTests2.Back(role);
+                MainViewEntryTests.Back(role);
             }
             Press("Task_Btn");
-            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+            MainViewEntryTests.Back(Window<CommonPrizeWindow>());
         }
         /// <summary>
         /// The server's main dungeon record (20/15: yesterday's best layer 1, its prize not claimed); the
@@ -567,7 +567,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheRankRewardTabClaimsYesterdaysPrize()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_LAST_INFO_GET_OK, 1, false);
             Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.MainDungeon.LastDayLayer == 1));
             Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
@@ -584,9 +584,9 @@ namespace Rpg.Tests
             Sent(server, asked, DungeonCMD.MOD_ID, DungeonCMD.C2S_MAIN_DUNGEON_DAILY_PRIZE_GET);
             server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_DAILY_PRIZE_GET_OK);
             Assert.True(RpgStart.RunUntil(() => get.IsGray));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             Press("Task_Btn");
-            FeatureWindowTests2.Back(Window<CommonPrizeWindow>());
+            MainViewEntryTests.Back(Window<CommonPrizeWindow>());
         }
         /// <summary>
         /// The chat window's emoji button opens the emoji list on the three emojis; the first emoji's
@@ -596,7 +596,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheChatsEmojiListPutsAnEmojiInTheMessage()
         {
-            FeatureWindowTests2.Started();
+            MainViewEntryTests.Started();
             Press("ChatBg_Btn");
             ChatWindow window = Window<ChatWindow>();
             window.inputField.text = "";
@@ -609,8 +609,8 @@ namespace Rpg.Tests
             Tap(emojis[0]);
             Assert.Equal("[表情1]", window.inputField.text);
             window.inputField.text = "";
-            FeatureWindowTests2.Back(faces);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(faces);
+            MainViewEntryTests.Back(window);
         }
         /// <summary>
         /// Auto-fight (system 31) is open, so the main view's auto-fight button turns the hero's own
@@ -621,7 +621,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheAutoFightButtonTurnsTheHerosFightingOnAndOff()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            RpgServer server = MainViewEntryTests.Started();
             Assert.True(RpgStart.RunUntil(() => Escrower.Ins.OpenedAutoFight));
             Assert.False(Escrower.Ins.RunningSkillsShow);
             int asked = server.Received.Count;

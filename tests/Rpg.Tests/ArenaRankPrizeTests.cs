@@ -8,7 +8,7 @@ using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Rpg.Tests.FeatureWindowTests2;
+using static Rpg.Tests.MainViewEntryTests;
 
 namespace Rpg.Tests
 {

@@ -20,7 +20,7 @@ namespace Rpg.Tests
         /// <summary>Every system open, the module's start answered by the stand-in (none on); exceptions counted from here.</summary>
         private RpgServer Open(int modId)
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, modId);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, modId);
             Assert.True(RpgStart.RunUntil(() => server.Received.Any(r => r.ModId == modId && r.MessageId == 0)));
             errors.Clear();
             return server;
@@ -44,14 +44,14 @@ namespace Rpg.Tests
                 6, 1, ActivityHallTests.Prize(1, 100), 3, "连续充值", "108", "top=bg=bottom");
             Assert.True(RpgStart.RunUntil(() => ContinuteChargeData.Ins.RMB == 6));
             ActivityHallTests.Enter(server, SystemId.CONTINUTECHARGE);
-            ContinuteChargeWindow window = FeatureWindowTests2.Window<ContinuteChargeWindow>();
+            ContinuteChargeWindow window = MainViewEntryTests.Window<ContinuteChargeWindow>();
             NoExceptions();
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("GetImaBg", window.Transform);
+            MainViewEntryTests.Press("GetImaBg", window.Transform);
             Assert.True(ActivityHallTests.Sent(server, asked, 43, 1));
             server.Send(RpgStart.Account, 43, 2, 0, 0, 1, ActivityHallTests.Prize(1, 100));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(ActivityHallTests.PrizeShown("100"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(ActivityHallTests.PrizeShown("100"));
             ActivityHallTests.EntranceOver(server);
             NoExceptions();
         }
@@ -71,14 +71,14 @@ namespace Rpg.Tests
                 1, 6, ActivityHallTests.Prize(1, 50), 3, "累计充值", "109", "top=bg=bottom");
             Assert.True(RpgStart.RunUntil(() => AccumulativeRebateData.Ins.GetFirstInfo()?.TotalRMB == 6));
             ActivityHallTests.Enter(server, SystemId.ACCUMULATEDCHARGE);
-            AccumulativeRebateWindow window = FeatureWindowTests2.Window<AccumulativeRebateWindow>();
+            AccumulativeRebateWindow window = MainViewEntryTests.Window<AccumulativeRebateWindow>();
             NoExceptions();
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("GetBtn", window.Transform);
+            MainViewEntryTests.Press("GetBtn", window.Transform);
             Assert.True(ActivityHallTests.Sent(server, asked, 37, 1));
             server.Send(RpgStart.Account, 37, 2, 1, 1, ActivityHallTests.Prize(1, 50));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(ActivityHallTests.PrizeShown("50"));
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(ActivityHallTests.PrizeShown("50"));
             ActivityHallTests.EntranceOver(server);
             NoExceptions();
         }

@@ -26,7 +26,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheRebatesChargeButtonListsThePricedPacks()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             server.Send(RpgStart.Account, 6, 4, true, new ShopClientProto { Id = 2, ShopType = (int)ShopType.Currency, PackName = "银两", CostTypes = "1=10", Prize = ActivityHallTests.Prize(2, 10000) });
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(2) != null));
             errors.Clear();
@@ -35,13 +35,13 @@ namespace Rpg.Tests
             rebate.Times.Add(0);
             rebate.Got.Add(0);
             server.Send(RpgStart.Account, 102, 0, rebate, now - 3600000, now + 86400000, ActivityHallTests.Prize(1, 100), 1, 1, 6, 1, ActivityHallTests.Prize(1, 50), 2, "一档", "单笔充值");
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("SINGLE_CHARGE_REBATE") != null));
-            FeatureWindowTests2.Press("SINGLE_CHARGE_REBATE");
-            SingleChargeRebateWindow window = FeatureWindowTests2.Window<SingleChargeRebateWindow>();
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ChargeBtn", window.Transform) != null));
-            FeatureWindowTests2.Press("ChargeBtn", window.Transform);
-            ShopMainWindow shop = FeatureWindowTests2.Window<ShopMainWindow>();
-            Transform group = FeatureWindowTests2.View<ShopCurrencyView>().Transform.Find("ScrollView/Viewport/Content/Group1");
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("SINGLE_CHARGE_REBATE") != null));
+            MainViewEntryTests.Press("SINGLE_CHARGE_REBATE");
+            SingleChargeRebateWindow window = MainViewEntryTests.Window<SingleChargeRebateWindow>();
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("ChargeBtn", window.Transform) != null));
+            MainViewEntryTests.Press("ChargeBtn", window.Transform);
+            ShopMainWindow shop = MainViewEntryTests.Window<ShopMainWindow>();
+            Transform group = MainViewEntryTests.View<ShopCurrencyView>().Transform.Find("ScrollView/Viewport/Content/Group1");
             Transform[] packs = Enumerable.Range(0, group.childCount).Select(group.GetChild).Where(t => t.gameObject.activeSelf).Take(3).ToArray();
             Assert.Equal(new[] { "60", "300", "680" }, packs.Select(t => t.Find("CountTxt").GetComponent<Text>().text));
             Assert.Equal(new[] { "￥6", "￥30", "￥68" }, packs.Select(t => t.Find("PriceTxt").GetComponent<Text>().text));
@@ -49,9 +49,9 @@ namespace Rpg.Tests
             packs[0].GetComponent<Button>().onClick.Invoke();
             Assert.False(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 2 && r.MessageId == 24), 60));
             Assert.Equal(ViewState.Showed, shop.State);
-            FeatureWindowTests2.Back(shop);
+            MainViewEntryTests.Back(shop);
             if (window.State == ViewState.Showed)
-                FeatureWindowTests2.Back(window);
+                MainViewEntryTests.Back(window);
             NoExceptions();
         }
     }

@@ -19,11 +19,11 @@ namespace Rpg.Tests
     /// </summary>
     public class ConquerEncounterTopRankTests : ExceptionWatch
     {
-        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(300);
+        private RpgServer Open() => MainViewEntryTests.AllSystemsOpen(300);
 
-        private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
+        private static void Press(string name, Transform under = null) => MainViewEntryTests.Press(name, under);
 
-        private static T Window<T>() where T : Window, new() => FeatureWindowTests2.Window<T>();
+        private static T Window<T>() where T : Window, new() => MainViewEntryTests.Window<T>();
 
         private static string TextAt(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
 
@@ -42,7 +42,7 @@ namespace Rpg.Tests
         /// </summary>
         internal static ConquerFight Challenge(RpgServer server, ConquerMainWindow conquer)
         {
-            server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, FeatureWindowTests2.Profile(7001), false, 0);
+            server.Send(RpgStart.Account, 83, 1, 2, 0, 1, 1, MainViewEntryTests.Profile(7001), false, 0);
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "2"));
             Press("ToBtn", conquer.Transform);
             ConquerFight targets = Window<ConquerFight>();
@@ -88,7 +88,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "1"));
             Press("close", targets.Transform);
             Assert.True(RpgStart.RunUntil(() => targets.State == ViewState.Hidden || targets.State == ViewState.Desotryed));
-            FeatureWindowTests2.Back(conquer);
+            MainViewEntryTests.Back(conquer);
             NoExceptions();
         }
 
@@ -101,12 +101,12 @@ namespace Rpg.Tests
         {
             RpgServer server = Open();
             ConquerMainWindow conquer = OpenConquest(server);
-            server.Send(RpgStart.Account, 83, 1, 3, 0, 0, 0, true, FeatureWindowTests2.Profile(7002), Now - 2 * 86400000L - 60000, new PrizeProto(), 0);
+            server.Send(RpgStart.Account, 83, 1, 3, 0, 0, 0, true, MainViewEntryTests.Profile(7002), Now - 2 * 86400000L - 60000, new PrizeProto(), 0);
             Assert.True(RpgStart.RunUntil(() => TextAt(conquer.Transform, Energy) == "3"));
             Assert.Equal("<color=#84817f>2天前</color>", TextAt(conquer.Transform, Online));
-            server.Send(RpgStart.Account, 83, 16, 0, FeatureWindowTests2.Profile(7002));
+            server.Send(RpgStart.Account, 83, 16, 0, MainViewEntryTests.Profile(7002));
             Assert.True(RpgStart.RunUntil(() => ConquerData.Ins.GetBoss() == null));
-            FeatureWindowTests2.Back(conquer);
+            MainViewEntryTests.Back(conquer);
             NoExceptions();
         }
 
@@ -120,9 +120,9 @@ namespace Rpg.Tests
         public void TheEncounterIconOpensTheEncounterAndItsGoButtonStartsIt()
         {
             RpgServer server = Open();
-            Assert.Null(FeatureWindowTests2.Entry("ENCOUNTER"));
+            Assert.Null(MainViewEntryTests.Entry("ENCOUNTER"));
             server.Send(RpgStart.Account, 84, 0, 1, 1, Now + 3600000);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ENCOUNTER") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("ENCOUNTER") != null));
             Press("ENCOUNTER");
             EncounterWindow encounter = Window<EncounterWindow>();
             Assert.Equal("jiuli", TextAt(encounter.Transform, "MainArea/titleTxt"));
@@ -133,7 +133,7 @@ namespace Rpg.Tests
             Assert.True(Sent(server, asked, 84, 1));
             server.Send(RpgStart.Account, 84, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => (encounter.State == ViewState.Hidden || encounter.State == ViewState.Desotryed)
-                && FeatureWindowTests2.Entry("ENCOUNTER") == null));
+                && MainViewEntryTests.Entry("ENCOUNTER") == null));
             NoExceptions();
         }
 
@@ -159,9 +159,9 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => rank.Transform.GetComponentsInChildren<Text>().Any(t => t.text.EndsWith(">1-3</color>"))));
             Assert.True(Sent(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
             NoExceptions();
-            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.TopRankProp, 0, 0, 0, 1, 0, FeatureWindowTests2.Profile(5001), 5);
+            server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 0, (int)RankingType.TopRankProp, 0, 0, 0, 1, 0, MainViewEntryTests.Profile(5001), 5);
             Assert.True(RpgStart.RunUntil(() => TextAt(rank.Transform, "MainArea/TabInfo/TopGroup/No1/Name").EndsWith("hero5001")));
-            FeatureWindowTests2.Back(rank);
+            MainViewEntryTests.Back(rank);
             ActivityHallTests.EntranceOver(server);
             server.Send(RpgStart.Account, 86, 0);
             NoExceptions();

@@ -24,7 +24,7 @@ namespace Rpg.Tests
         [Fact]
         public void ALostRunsWayLeavesTheDungeonAndOpensItsSystem()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 55);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, 55);
             var bag = new InventoryProto { Size = 100 };
             bag.Idx.Add(0);
             bag.Item.Add(new ItemProto { Id = 1001, Count = 10 });
@@ -32,19 +32,19 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetBagItemCount(1001) == 10
                 && (ManagedSingleton<DungeonData>.Ins.GetDungeonInfo(DungeonType.Material) as MaterialDungeonInfo)?.Layer > 0));
             errors.Clear();
-            FeatureWindowTests2.Press("副本");
-            FeatureWindowTests2.Window<DungeonMainWindow>();
-            FeatureWindowTests2.Press("DungeonItem" + DungeonType.Material, FeatureWindowTests2.View<DungeonMaterialVeiw>().Transform);
-            DungeonPageWindow page = FeatureWindowTests2.Window<DungeonPageWindow>();
+            MainViewEntryTests.Press("副本");
+            MainViewEntryTests.Window<DungeonMainWindow>();
+            MainViewEntryTests.Press("DungeonItem" + DungeonType.Material, MainViewEntryTests.View<DungeonMaterialVeiw>().Transform);
+            DungeonPageWindow page = MainViewEntryTests.Window<DungeonPageWindow>();
             Assert.True(RpgStart.RunUntil(() => page.Transform.GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>()
                 .Any(c => c.transform.Find("Trans").localScale.x == 1.5f)));
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("EntranceBtn", page.Transform);
+            MainViewEntryTests.Press("EntranceBtn", page.Transform);
             Assert.True(ActivityHallTests.Sent(server, asked, 55, 1));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10004, 1, 1, 10, 10);
-            FeatureWindowTests2.View<MainDungeon>();
+            MainViewEntryTests.View<MainDungeon>();
             server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_DUNGEON_FINISHED, true);
-            DungeonDefeatWindow defeat = FeatureWindowTests2.Window<DungeonDefeatWindow>();
+            DungeonDefeatWindow defeat = MainViewEntryTests.Window<DungeonDefeatWindow>();
             Transform content = defeat.Transform.Find("Container/DungeonInfo/StrongWay/Content");
             Transform[] ways = Enumerable.Range(0, content.childCount).Select(content.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
             Assert.Equal(new[] { "升级古神", "成长修炼", "召唤古神" }, ways.Select(t => t.Find("Name").GetComponent<Text>().text));
@@ -52,13 +52,13 @@ namespace Rpg.Tests
             ways[0].GetComponent<Button>().onClick.Invoke();
             Assert.True(ActivityHallTests.Sent(server, asked, DungeonCMD.MOD_ID, DungeonCMD.C2S_LEAVE_DUNGEON));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            ActorMainWindow actors = FeatureWindowTests2.Window<ActorMainWindow>();
+            ActorMainWindow actors = MainViewEntryTests.Window<ActorMainWindow>();
             // the first charge's pop-up, which a lost run lets show once back in the city (unless one showed
             // in the last minutes)
             ChargeFirstWindow pop = Singleton<WindowManager>.Ins.Get<ChargeFirstWindow>();
             if (pop != null && pop.State == ViewState.Showed)
-                FeatureWindowTests2.Back(pop);
-            FeatureWindowTests2.Back(actors);
+                MainViewEntryTests.Back(pop);
+            MainViewEntryTests.Back(actors);
             NoExceptions();
         }
     }

@@ -24,12 +24,12 @@ namespace Rpg.Tests
         [Fact]
         public void TheEncyclopediaUpgradesAnActorGroup()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 49);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 49);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(7).Initialized));
-            FeatureWindowTests2.Press("古神");
-            ActorMainWindow actors = FeatureWindowTests2.Window<ActorMainWindow>();
-            FeatureWindowTests2.Press("IllustationBtn", actors.Transform);
-            IllustrationMainWindow window = FeatureWindowTests2.Window<IllustrationMainWindow>();
+            MainViewEntryTests.Press("古神");
+            ActorMainWindow actors = MainViewEntryTests.Window<ActorMainWindow>();
+            MainViewEntryTests.Press("IllustationBtn", actors.Transform);
+            IllustrationMainWindow window = MainViewEntryTests.Window<IllustrationMainWindow>();
             Transform cell = Cell(window);
             Assert.Equal("古神初识", cell.Find("Top/ItemNameTxt").GetComponent<Text>().text);
             Assert.Equal("0", cell.Find("Top/Lv/LvTxt").GetComponent<Text>().text);
@@ -51,18 +51,18 @@ namespace Rpg.Tests
             Assert.Equal("20.00", layout.Find("NextTxt").GetComponent<Text>().text);
             // level 2 asks for actor 1 at star 2: the button turns gray
             Assert.True(upgrade.IsGray);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(actors);
-            FeatureWindowTests2.Press("成长");
-            GrowUpMainWindow growth = FeatureWindowTests2.Window<GrowUpMainWindow>();
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(actors);
+            MainViewEntryTests.Press("成长");
+            GrowUpMainWindow growth = MainViewEntryTests.Window<GrowUpMainWindow>();
             growth.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle3").isOn = true;
-            FeatureWindowTests2.Press("Guide_Btn", FeatureWindowTests2.View<PetView>().Transform);
-            window = FeatureWindowTests2.Window<IllustrationMainWindow>();
+            MainViewEntryTests.Press("Guide_Btn", MainViewEntryTests.View<PetView>().Transform);
+            window = MainViewEntryTests.Window<IllustrationMainWindow>();
             Assert.True(RpgStart.RunUntil(() => Cell(window).Find("Top/ItemNameTxt").GetComponent<Text>().text == "神兽初识"));
             Assert.True(Cell(window).Find("Content/ItemBot/LockIma").gameObject.activeSelf);
             Assert.Equal(2, SubItems(Cell(window)).Length);
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(growth);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(growth);
             NoExceptions();
         }
 

@@ -33,7 +33,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheStonesWayOpensTheShopWhichMakesASword()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.Creat_Equip).Initialized));
             errors.Clear();
             server.Send(RpgStart.Account, MiscCMD.MOD_ID, MiscCMD.S2C_VALUE_CHANGED, 2, 1000L, 0);
@@ -49,29 +49,29 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
             Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetValues(2) >= 1000 && BagData.Ins.GetBagItemCount(1001) == 3
                 && BagData.Ins.GetEquipWearItemByIdx(0)?.itemId == 4001));
-            FeatureWindowTests2.Press("成长");
-            GrowUpMainWindow growth = FeatureWindowTests2.Window<GrowUpMainWindow>();
+            MainViewEntryTests.Press("成长");
+            GrowUpMainWindow growth = MainViewEntryTests.Window<GrowUpMainWindow>();
             growth.Transform.GetComponentsInChildren<ToggleEX>().First(t => t.name == "Toggle4").isOn = true;
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<SkillGrowView>()?.State == ViewState.Showed));
-            FeatureWindowTests2.Press("Cost", Singleton<ViewManager>.Ins.Get<SkillGrowView>().Transform.Find("Skill_Grp").GetChild(0));
-            var items = FeatureWindowTests2.Window<ItemPopWindow>().Transform.Find("Container/ContentPanel/Item_Grp").GetComponent<LoopScrollCellList>();
+            MainViewEntryTests.Press("Cost", Singleton<ViewManager>.Ins.Get<SkillGrowView>().Transform.Find("Skill_Grp").GetChild(0));
+            var items = MainViewEntryTests.Window<ItemPopWindow>().Transform.Find("Container/ContentPanel/Item_Grp").GetComponent<LoopScrollCellList>();
             Assert.True(RpgStart.RunUntil(() => items.GetAllCellItemDelegate().Any(c => (c.Data as ItemBaseDB)?.id == 1001)));
-            FeatureWindowTests2.Press("GetBtn", items.GetAllCellItemDelegate().First(c => (c.Data as ItemBaseDB)?.id == 1001).Transform);
-            Transform ways = FeatureWindowTests2.Window<ItemWaysPopWindow>().Transform.Find("Container/ItemWayScroller");
+            MainViewEntryTests.Press("GetBtn", items.GetAllCellItemDelegate().First(c => (c.Data as ItemBaseDB)?.id == 1001).Transform);
+            Transform ways = MainViewEntryTests.Window<ItemWaysPopWindow>().Transform.Find("Container/ItemWayScroller");
             Assert.True(RpgStart.RunUntil(() => ways.GetComponentsInChildren<Button>().Any(b => b.gameObject.activeInHierarchy)));
             ways.GetComponentsInChildren<Button>().First(b => b.gameObject.activeInHierarchy).onClick.Invoke();
-            CreatEquipMainWindow shop = FeatureWindowTests2.Window<CreatEquipMainWindow>();
+            CreatEquipMainWindow shop = MainViewEntryTests.Window<CreatEquipMainWindow>();
             Assert.True(shop.Transform.Find("TabInfo/Equip/Item/HD").gameObject.activeSelf);
             NoExceptions();
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("LZBtn", shop.Transform);
+            MainViewEntryTests.Press("LZBtn", shop.Transform);
             Assert.True(ActivityHallTests.Sent(server, asked, 5, 15));
             server.Send(RpgStart.Account, 5, 33, true, 1, 1, 0, 0, 1, new ItemProto { Id = 4009, Count = 1, Equip = new EquipProto() });
-            CreatPropVictypop made = FeatureWindowTests2.Window<CreatPropVictypop>();
+            CreatPropVictypop made = MainViewEntryTests.Window<CreatPropVictypop>();
             Assert.Equal("钢剑", made.Transform.Find("Content/equip/name").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(made);
-            FeatureWindowTests2.Press("PrizeIcon", shop.Transform.Find("TabInfo/Cost/CostList"));
-            FeatureWindowTests2.Back(FeatureWindowTests2.Window<NewEquipTipWindow>());
+            MainViewEntryTests.Back(made);
+            MainViewEntryTests.Press("PrizeIcon", shop.Transform.Find("TabInfo/Cost/CostList"));
+            MainViewEntryTests.Back(MainViewEntryTests.Window<NewEquipTipWindow>());
             ToggleEX[] tabs = shop.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup").GetComponentsInChildren<ToggleEX>();
             tabs[1].isOn = true;
             Assert.Equal("神话套装", shop.Transform.Find("TopContainer/Group_Txt").GetComponent<Text>().text);
@@ -80,13 +80,13 @@ namespace Rpg.Tests
             Assert.False(shop.Transform.Find("TabInfo/Equip").gameObject.activeSelf);
             Assert.Equal("3", shop.Transform.Find("Di/EquipBg/role/usenum/Input_txt").GetComponent<InputField>().text);
             asked = server.Received.Count;
-            FeatureWindowTests2.Press("LZBtn", shop.Transform);
+            MainViewEntryTests.Press("LZBtn", shop.Transform);
             Assert.True(ActivityHallTests.Sent(server, asked, 5, 15));
             server.Send(RpgStart.Account, 5, 33, true, 17, 3, -1, -1, 3, new ItemProto { Id = 501, Count = 3 });
-            made = FeatureWindowTests2.Window<CreatPropVictypop>();
+            made = MainViewEntryTests.Window<CreatPropVictypop>();
             Assert.Equal("心法点", made.Transform.Find("Content/equip/name").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(made);
-            FeatureWindowTests2.Back(shop);
+            MainViewEntryTests.Back(made);
+            MainViewEntryTests.Back(shop);
             NoExceptions();
         }
     }

@@ -29,25 +29,25 @@ namespace Rpg.Tests
         [Fact]
         public void TheEquipWindowSortsAndWearsAnActivatedEquip()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 48);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, 48);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.EQUIP).Initialized
-                && FeatureWindowTests2.Entry("武器") != null));
+                && MainViewEntryTests.Entry("武器") != null));
             errors.Clear();
-            FeatureWindowTests2.Press("武器");
-            EquipWindow window = FeatureWindowTests2.Window<EquipWindow>();
+            MainViewEntryTests.Press("武器");
+            EquipWindow window = MainViewEntryTests.Window<EquipWindow>();
             Assert.True(RpgStart.RunUntil(() => FirstRow(window).SequenceEqual(new[] { 0, 1, 2, 3, 4, 5 })));
             server.Send(RpgStart.Account, 48, 1, 2);
             Assert.True(RpgStart.RunUntil(() => EquipData.Ins.GetEquipById(2).lv == 1));
-            FeatureWindowTests2.Press("SortBtn", window.Transform);
+            MainViewEntryTests.Press("SortBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => FirstRow(window).SequenceEqual(new[] { 2, 1, 0, 5, 4, 3 })));
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("Wear_Btn", window.Transform);
+            MainViewEntryTests.Press("Wear_Btn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 48 && r.MessageId == 4 && r.Body.SequenceEqual(new byte[] { 2, 0 }))));
             server.Send(RpgStart.Account, 48, 9, 2, 0);
             Assert.True(RpgStart.RunUntil(() => window.Transform.Find("MainArea/wearTxt").gameObject.activeSelf
                 && !window.Transform.Find("MainArea/TopBotGrp/BtnGrp/Wear_Btn").gameObject.activeSelf));
             NoExceptions();
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
     }
 }

@@ -21,21 +21,21 @@ namespace Rpg.Tests
         /// </summary>
         private void EntersWithItsPanel<T>(int modId, int map, string rule, System.Action<RpgServer> before = null, System.Action<T> reads = null) where T : UIView, new()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, modId);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, modId);
             before?.Invoke(server);
             int asked = server.Received.Count;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, map, 1, 1, 10, 10);
-            MainDungeon dungeon = FeatureWindowTests2.View<MainDungeon>();
+            MainDungeon dungeon = MainViewEntryTests.View<MainDungeon>();
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
             Assert.Equal(map, Singleton<SceneModule>.Ins.MapId);
-            reads?.Invoke(FeatureWindowTests2.View<T>());
+            reads?.Invoke(MainViewEntryTests.View<T>());
             Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10001, 1, 1, 10, 10);
             Assert.True(RpgStart.RunUntil(() => Singleton<SceneModule>.Ins.MapId == 10001 && dungeon.State == ViewState.Showed));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
             NoExceptions();
         }
 
@@ -46,7 +46,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheArenasMapShowsTheArenasPanel()
         {
-            var opponent = new ArenaProto { HeroProfile = FeatureWindowTests2.Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
+            var opponent = new ArenaProto { HeroProfile = MainViewEntryTests.Profile(5001), Score = 1500, FightActors = new ArenaFightActorsProto { Power = new BigIntProto() } };
             EntersWithItsPanel<MainArenaDungeonView>(ArenaCMD.MOD_ID, 10011, "击败对手赢得积分",
                 server => server.Send(RpgStart.Account, ArenaCMD.MOD_ID, ArenaCMD.S2C_ARENA_MATCH_REFRESH_SUC, opponent),
                 panel => Assert.Equal("hero5001", panel.Transform.Find("MidContainer/Right/RNameTxt").GetComponent<Text>().text));
@@ -58,7 +58,7 @@ namespace Rpg.Tests
         /// </summary>
         [Fact]
         public void TheHighArenasMapShowsTheHighArenasPanel() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分",
-            server => server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 10, 1, FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), 1, 0, FeatureWindowTests2.Profile(5001), 1, 0));
+            server => server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 10, 1, MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id), 1, 0, MainViewEntryTests.Profile(5001), 1, 0));
 
         /// <summary>The gods fight's map (godsWarMap 10013, type 7): the gods fight's panel and rule 93.</summary>
         [Fact]
@@ -80,18 +80,18 @@ namespace Rpg.Tests
         [Fact]
         public void TheTeamDungeonsMapShowsTheTeammate()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, TeamCMD.MOD_ID);
-            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, FeatureWindowTests2.TeamOfTwo());
-            TeamStageWindow stage = FeatureWindowTests2.Window<TeamStageWindow>();
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, TeamCMD.MOD_ID);
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, MainViewEntryTests.TeamOfTwo());
+            TeamStageWindow stage = MainViewEntryTests.Window<TeamStageWindow>();
             int asked = server.Received.Count;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 4001, 1, 1, 10, 10);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
-            MainTeamUpDungeonView panel = FeatureWindowTests2.View<MainTeamUpDungeonView>();
+            MainTeamUpDungeonView panel = MainViewEntryTests.View<MainTeamUpDungeonView>();
             Assert.Equal("hero" + (GlobalModule.SelfData.HeroId.Id + 1), panel.Transform.Find("TeamGroup/Player/Name").GetComponent<Text>().text);
-            Assert.Equal("击败奇遇中的首领", FeatureWindowTests2.View<MainDungeon>().Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
+            Assert.Equal("击败奇遇中的首领", MainViewEntryTests.View<MainDungeon>().Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_LEFT, false);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && stage.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && stage.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
             NoExceptions();
         }
 
@@ -102,16 +102,16 @@ namespace Rpg.Tests
         [Fact]
         public void TheServersLevelTenOpensTheWildLand()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            RpgServer server = MainViewEntryTests.Started();
             HeroId self = GlobalModule.SelfData.HeroId;
             errors.Clear();
             server.Send(RpgStart.Account, 2, 2, self.Id, self.PlatformId, self.ServerId, 10, 0L);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("御神宠") != null && ManagedSingleton<SavageLandData>.Ins.GetAllChapter().Count == 2));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("御神宠") != null && ManagedSingleton<SavageLandData>.Ins.GetAllChapter().Count == 2));
             NoExceptions();
-            FeatureWindowTests2.Press("御神宠");
-            SavageLandWindow window = FeatureWindowTests2.Window<SavageLandWindow>();
+            MainViewEntryTests.Press("御神宠");
+            SavageLandWindow window = MainViewEntryTests.Window<SavageLandWindow>();
             Assert.Equal("迷雾林", window.Transform.Find("MainArea/map/areas/SavageLandChapter1/name_bg/name_txt").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -121,7 +121,7 @@ namespace Rpg.Tests
         /// </summary>
         [Fact]
         public void TheConquestsMapShowsTheConquestsPanel() => EntersWithItsPanel<ConquerDungeonView>(ConquerCMD.MOD_ID, 150002, "",
-            server => { FeatureWindowTests2.Press("CONQUER"); ConquerEncounterTopRankTests.Challenge(server, FeatureWindowTests2.Window<ConquerMainWindow>()); },
+            server => { MainViewEntryTests.Press("CONQUER"); ConquerEncounterTopRankTests.Challenge(server, MainViewEntryTests.Window<ConquerMainWindow>()); },
             panel => Assert.Equal("hero7001", panel.Transform.Find("MidContainer/Right/RNameTxt").GetComponent<Text>().text));
 
         /// <summary>
@@ -133,19 +133,19 @@ namespace Rpg.Tests
         [Fact]
         public void TheWildLandsMapShowsTheWildLandsPanel()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 87);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, 87);
             SummonMountainTests.Bag(server, 1001, 7);
             server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto { TaskID = 1 }, 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.TaskInfo != null));
             int asked = server.Received.Count;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 12001, 1, 1, 10, 10);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == SceneCMD.MOD_ID && r.MessageId == SceneCMD.C2S_ENTER_SCENE_READY)));
-            MainSavageLand panel = FeatureWindowTests2.View<MainSavageLand>();
+            MainSavageLand panel = MainViewEntryTests.View<MainSavageLand>();
             Assert.NotEqual(ViewState.Showed, Singleton<ViewManager>.Ins.Get<MainDungeon>()?.State);
-            Text wood = FeatureWindowTests2.View<MainView>().Transform.Find("TopContainer/Player_Group/Cost/Wood/WoodNum").GetComponent<Text>();
+            Text wood = MainViewEntryTests.View<MainView>().Transform.Find("TopContainer/Player_Group/Cost/Wood/WoodNum").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => wood.text == "7"));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
             NoExceptions();
         }
     }

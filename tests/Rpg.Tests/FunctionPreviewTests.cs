@@ -24,11 +24,11 @@ namespace Rpg.Tests
         [Fact]
         public void TheFunctionPreviewClaimsAPreviewsPrize()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, 80);
-            Transform widget = FeatureWindowTests2.View<MainFunctionPreview>().Transform;
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 80);
+            Transform widget = MainViewEntryTests.View<MainFunctionPreview>().Transform;
             Assert.True(RpgStart.RunUntil(() => widget.Find("MainArea/task_des_text").GetComponent<Text>().text == "等级10级开启"));
-            FeatureWindowTests2.Press(widget.name);
-            FunctionPreviewWindow window = FeatureWindowTests2.Window<FunctionPreviewWindow>();
+            MainViewEntryTests.Press(widget.name);
+            FunctionPreviewWindow window = MainViewEntryTests.Window<FunctionPreviewWindow>();
             Text title = window.Transform.Find("MainArea/PopArea/title_txt").GetComponent<Text>();
             Assert.Equal("图鉴", title.text);
             Assert.Equal("收集古神与宠物，提升属性", window.Transform.Find("MainArea/PopArea/tips_txt").GetComponent<Text>().text);
@@ -40,9 +40,9 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 80 && r.MessageId == 1)));
             Assert.Equal(new byte[] { 1 }, server.Received.Skip(asked).Last(r => r.ModId == 80 && r.MessageId == 1).Body);
             Assert.True(RpgStart.RunUntil(() => title.text == "低阶挂机"));
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Press("Task_Btn");
-            FeatureWindowTests2.Back(FeatureWindowTests2.Window<CommonPrizeWindow>());
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Press("Task_Btn");
+            MainViewEntryTests.Back(MainViewEntryTests.Window<CommonPrizeWindow>());
             NoExceptions();
         }
     }

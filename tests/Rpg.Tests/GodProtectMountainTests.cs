@@ -22,27 +22,27 @@ namespace Rpg.Tests
         [Fact]
         public void TheBossMountainsEntranceEntersTodaysMap()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, 78);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, 78);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.GOD_PROTECT_MOUNTAIN).Initialized
-                && FeatureWindowTests2.Entry("协战御神图鉴") != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
+                && MainViewEntryTests.Entry("协战御神图鉴") != null && ActorData.Ins.GetActorsByTeam(0)[0] != null));
             server.Send(RpgStart.Account, 78, 0, 0L, 1, 0);
             var info = DungeonData.Ins.GetDungeonInfo<GodProtectDungeonInfo>(DungeonType.GodProtect);
             Assert.True(RpgStart.RunUntil(() => info.times == 1));
             errors.Clear();
-            FeatureWindowTests2.Press("协战御神图鉴");
-            DungeonRingWindow window = FeatureWindowTests2.Window<DungeonRingWindow>();
-            FeatureWindowTests2.Press("AskBtn", window.Transform);
-            DungeonRingHurtRewardWindow prizes = FeatureWindowTests2.Window<DungeonRingHurtRewardWindow>();
+            MainViewEntryTests.Press("协战御神图鉴");
+            DungeonRingWindow window = MainViewEntryTests.Window<DungeonRingWindow>();
+            MainViewEntryTests.Press("AskBtn", window.Transform);
+            DungeonRingHurtRewardWindow prizes = MainViewEntryTests.Window<DungeonRingHurtRewardWindow>();
             Assert.True(RpgStart.RunUntil(() => prizes.Transform.Find("MainArea/Container/RewardList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
-            FeatureWindowTests2.Back(prizes);
+            MainViewEntryTests.Back(prizes);
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("EntranceBtn", window.Transform);
+            MainViewEntryTests.Press("EntranceBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 78 && r.MessageId == 1)));
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, 10010, 1, 1, 10, 10);
-            MainDungeon dungeon = FeatureWindowTests2.View<MainDungeon>();
+            MainDungeon dungeon = MainViewEntryTests.View<MainDungeon>();
             Assert.Equal("挑战协战御神的首领", dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<UnityEngine.UI.Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("协战御神图鉴") != null));
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && MainViewEntryTests.Entry("协战御神图鉴") != null));
             NoExceptions();
         }
     }

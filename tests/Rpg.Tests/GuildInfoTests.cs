@@ -15,14 +15,14 @@ namespace Rpg.Tests
     /// <summary>The cult's information window (70): its rank prizes tab and a member's pop-up, in the guild the guild job made.</summary>
     public class GuildInfoTests : ExceptionWatch
     {
-        private RpgServer Open() => FeatureWindowTests2.AllSystemsOpen(600, GuildCMD.MOD_ID);
+        private RpgServer Open() => MainViewEntryTests.AllSystemsOpen(600, GuildCMD.MOD_ID);
 
         /// <summary>The guild window's information button opens the information window.</summary>
         private static GuildInfoMainWindow Information(GuildMainWindow guild)
         {
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("GuildInfoBtn", guild.Transform) != null));
-            FeatureWindowTests2.Press("GuildInfoBtn", guild.Transform);
-            return FeatureWindowTests2.Window<GuildInfoMainWindow>();
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("GuildInfoBtn", guild.Transform) != null));
+            MainViewEntryTests.Press("GuildInfoBtn", guild.Transform);
+            return MainViewEntryTests.Window<GuildInfoMainWindow>();
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Rpg.Tests
             RpgServer server = Open();
             GuildInfoMainWindow window = Information(SummonMountainTests.Guild(server));
             window.Transform.Find("MainArea/BotContainer/Bot/Tab/LabelBtn_ToggleGroup/ToggleEX3").GetComponent<ToggleEX>().isOn = true;
-            GuildRankPrizeView view = FeatureWindowTests2.View<GuildRankPrizeView>();
+            GuildRankPrizeView view = MainViewEntryTests.View<GuildRankPrizeView>();
             var list = view.Transform.Find("GuildRankPrizeGroup").GetComponent<LoopScrollCellList>();
             Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count(c => c.Data != null) == 4));
             Transform[] rows = list.GetAllCellItemDelegate().Where(c => c.Data != null).Select(c => c.Transform).ToArray();
@@ -57,18 +57,18 @@ namespace Rpg.Tests
         {
             RpgServer server = Open();
             GuildMainWindow guild = SummonMountainTests.Guild(server);
-            var member = new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id + 1), Position = 0, TrainRoomDailyHurt = new BigIntProto() };
+            var member = new GuildMemberProto { HeroProfile = MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id + 1), Position = 0, TrainRoomDailyHurt = new BigIntProto() };
             server.HeroOf(RpgStart.Account).Guild.Member.Add(member);
             GuildInfoMainWindow window = Information(guild);
-            var list = FeatureWindowTests2.View<GuildInfoView>().Transform.Find("MemberGroup").GetComponent<LoopScrollCellList>();
+            var list = MainViewEntryTests.View<GuildInfoView>().Transform.Find("MemberGroup").GetComponent<LoopScrollCellList>();
             Assert.True(RpgStart.RunUntil(() => list.GetAllCellItemDelegate().Count(c => c.Data != null) == 2));
             Transform other = list.GetAllCellItemDelegate().First(c => ((GuildMemberInfo)c.Data).name == "hero" + member.HeroProfile.Id.HeroID).Transform;
-            FeatureWindowTests2.Press("InfoBtn", other);
-            GuildMemberInfoPopWindow pop = FeatureWindowTests2.Window<GuildMemberInfoPopWindow>();
+            MainViewEntryTests.Press("InfoBtn", other);
+            GuildMemberInfoPopWindow pop = MainViewEntryTests.Window<GuildMemberInfoPopWindow>();
             Transform appoint = pop.Transform.Find("ContentPanel/TransferDeputyBtn");
             Assert.Equal("任命副门主", appoint.Find("TransferDeputyTxt").GetComponent<Text>().text);
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("TransferDeputyBtn", pop.Transform);
+            MainViewEntryTests.Press("TransferDeputyBtn", pop.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_APPOINT)));
             Assert.Equal(2, server.Received.Last(r => r.ModId == GuildCMD.MOD_ID && r.MessageId == GuildCMD.C2S_GUILD_APPOINT).Body.Last());
             Assert.True(RpgStart.RunUntil(() => pop.State == ViewState.Hidden || pop.State == ViewState.Desotryed));

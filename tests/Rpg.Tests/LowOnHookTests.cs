@@ -23,13 +23,13 @@ namespace Rpg.Tests
         [Fact]
         public void TheIdleScreenTalliesItsGains()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600);
             Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
-            FeatureWindowTests2.Press("MenuBtn", menu);
+            MainViewEntryTests.Press("MenuBtn", menu);
             Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.LOWONHOOK).Initialized
-                && FeatureWindowTests2.Entry("LowOnHook_btn", menu) != null));
-            FeatureWindowTests2.Press("LowOnHook_btn", menu);
-            LowOnHookWindow window = FeatureWindowTests2.View<LowOnHookWindow>();
+                && MainViewEntryTests.Entry("LowOnHook_btn", menu) != null));
+            MainViewEntryTests.Press("LowOnHook_btn", menu);
+            LowOnHookWindow window = MainViewEntryTests.View<LowOnHookWindow>();
             var list = window.Transform.Find("mask_img/info_group/info_scroll").GetComponent<LoopScrollCellList>();
             // the five rows, the first four in the list's view
             Assert.True(RpgStart.RunUntil(() => list.DataList?.Count == 5 && list.GetAllCellItemDelegate().Count(c => c.Data != null) == 4));

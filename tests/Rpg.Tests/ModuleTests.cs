@@ -20,7 +20,7 @@ namespace Rpg.Tests
         [Fact]
         public void AfterLoginBothModuleListsStart()
         {
-            FeatureWindowTests2.Started();
+            MainViewEntryTests.Started();
             Assert.True(RpgStart.RunUntil(() => Singleton<ModuleInitManager>.Ins.IsLoadFinished, 600));
             Assert.True(ManagedSingleton<ActivityModule>.Ins.Inited && ManagedSingleton<ChatModule>.Ins.Inited);
             Assert.True(ManagedSingleton<ActivityData>.Ins.Inited);
@@ -35,9 +35,9 @@ namespace Rpg.Tests
         [Fact]
         public void ATeamAndAGuildTheServerSendsReachTheirData()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TeamCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, TeamCMD.MOD_ID);
             HeroId self = GlobalModule.SelfData.HeroId;
-            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_INFO_OK, FeatureWindowTests2.TeamOfTwo());
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_INFO_OK, MainViewEntryTests.TeamOfTwo());
             TeamData teamData = ManagedSingleton<TeamData>.Ins;
             Assert.True(RpgStart.RunUntil(() => teamData.TeamID == 5));
             Assert.True(!teamData.IsLeader && teamData.SceneCfgID == 4001 && teamData.GetMember(self) != null);
@@ -45,8 +45,8 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => teamData.MemberList[0] == null && !teamData.HasTeam));
 
             var guild = new GuildProto { Id = new GuildIdProto { PlatformID = self.PlatformId, ServerID = self.ServerId, GuildID = 7 }, Name = ByteString.CopyFromUtf8("guild"), Level = 1, TrainRoomHurt = new BigIntProto() };
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
-            guild.Member.Add(new GuildMemberProto { HeroProfile = FeatureWindowTests2.Profile(self.Id + 1), TrainRoomDailyHurt = new BigIntProto() });
+            guild.Member.Add(new GuildMemberProto { HeroProfile = MainViewEntryTests.Profile(self.Id), Position = 1, TrainRoomDailyHurt = new BigIntProto() });
+            guild.Member.Add(new GuildMemberProto { HeroProfile = MainViewEntryTests.Profile(self.Id + 1), TrainRoomDailyHurt = new BigIntProto() });
             // the snapshot, then the lottery (pool money, draws, prize, no boxes, no draws' info), practice
             // (times, challenges, best hurt), wine (drinks, one slot), no guardian stats
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_GET_OK, guild, 0L, 0, false, 0, 0, 3, 1, 100L, 0, 0, 1, 1, 10L, false, 0);
@@ -66,7 +66,7 @@ namespace Rpg.Tests
         [Fact]
         public void ProperServerMessagesReachTheDungeonAndMeridianData()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(600, RuneDungeonCMD.MOD_ID, MeridianCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, RuneDungeonCMD.MOD_ID, MeridianCMD.MOD_ID);
             server.Send(RpgStart.Account, RuneDungeonCMD.MOD_ID, RuneDungeonCMD.S2C_RUNE_DUNGEON_GET_OK, 2, 3, 0);
             var meridian = new MeridianProto { Stage = 1 };
             meridian.Level.Add(0);

@@ -19,7 +19,7 @@ namespace Rpg.Tests
     public class RankPrizeTests : ExceptionWatch
     {
         /// <summary>Every system open, the modules of these ids started; exceptions are counted from here.</summary>
-        private RpgServer Open(params int[] modIds) => FeatureWindowTests2.AllSystemsOpen(600, modIds);
+        private RpgServer Open(params int[] modIds) => MainViewEntryTests.AllSystemsOpen(600, modIds);
 
         private static bool Asked(RpgServer server, int asked, int modId, int messageId) => SummonMountainTests.Asked(server, asked, modId, messageId);
 
@@ -36,41 +36,41 @@ namespace Rpg.Tests
         {
             RpgServer server = Open(64);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<DungeonData>.Ins.GetDungeonInfo<RingDungeonInfo>(DungeonType.Ring) != null));
-            FeatureWindowTests2.Press("副本");
-            FeatureWindowTests2.Window<DungeonMainWindow>();
-            FeatureWindowTests2.Press("DungeonItem" + DungeonType.Ring, FeatureWindowTests2.View<DungeonMaterialVeiw>().Transform);
-            DungeonRingWindow ring = FeatureWindowTests2.Window<DungeonRingWindow>();
+            MainViewEntryTests.Press("副本");
+            MainViewEntryTests.Window<DungeonMainWindow>();
+            MainViewEntryTests.Press("DungeonItem" + DungeonType.Ring, MainViewEntryTests.View<DungeonMaterialVeiw>().Transform);
+            DungeonRingWindow ring = MainViewEntryTests.Window<DungeonRingWindow>();
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("RankBtn", ring.Transform);
-            DungeonRingRankWindow ranking = FeatureWindowTests2.Window<DungeonRingRankWindow>();
+            MainViewEntryTests.Press("RankBtn", ring.Transform);
+            DungeonRingRankWindow ranking = MainViewEntryTests.Window<DungeonRingRankWindow>();
             Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
             int self = GlobalModule.SelfData.HeroId.Id;
             // each: rank, likes, profile, damage (BigInt: long, int)
             server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 2, (int)RankingType.Ring, 1, 50, 0,
-                2, 0, FeatureWindowTests2.Profile(self), 900L, 0, 1, 0, FeatureWindowTests2.Profile(self + 1), 1000L, 0, 2, 0, FeatureWindowTests2.Profile(self), 900L, 0);
+                2, 0, MainViewEntryTests.Profile(self), 900L, 0, 1, 0, MainViewEntryTests.Profile(self + 1), 1000L, 0, 2, 0, MainViewEntryTests.Profile(self), 900L, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<RankingData>.Ins.CurRankingInfo?.Rank == 2));
             NoExceptions();
-            FeatureWindowTests2.Press("RankBtn", ranking.Transform);
-            DungeonRingRankRewardWindow prizes = FeatureWindowTests2.Window<DungeonRingRankRewardWindow>();
+            MainViewEntryTests.Press("RankBtn", ranking.Transform);
+            DungeonRingRankRewardWindow prizes = MainViewEntryTests.Window<DungeonRingRankRewardWindow>();
             LoopScrollCellItemDelegate band = Cells(prizes.Transform.Find("MainArea/Container/RewardList")).Single(c => ((RingRankAwardDB)c.Data).ranks == "2=2");
             Assert.True(band.Transform.Find("RankTxt2").gameObject.activeSelf);
             Assert.Equal(new[] { "400", "80", "8" }, new[] { "NumTxt0", "NumTxt1", "NumTxt2" }.Select(n => band.Transform.Find(n).GetComponent<Text>().text));
             NoExceptions();
-            FeatureWindowTests2.Back(prizes);
-            FeatureWindowTests2.Back(ranking);
-            FeatureWindowTests2.Back(ring);
+            MainViewEntryTests.Back(prizes);
+            MainViewEntryTests.Back(ranking);
+            MainViewEntryTests.Back(ring);
         }
 
         /// <summary>The hero leads guild 7 (22/8), the gods' fight over: the main view's activity icon opens the stronghold war window, its data loaded.</summary>
         StrongholdMainWindow OpenStrongholdWar(RpgServer server)
         {
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
-            FeatureWindowTests2.LeadGuild7(server);
+            MainViewEntryTests.LeadGuild7(server);
             RpgStart.RunUntil(() => false, 45);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.Leader != null));
             errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            MainViewEntryTests.Press("6(Clone)");
+            StrongholdMainWindow main = MainViewEntryTests.Window<StrongholdMainWindow>();
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.InitedData));
             return main;
         }
@@ -90,14 +90,14 @@ namespace Rpg.Tests
             HeroId self = GlobalModule.SelfData.HeroId;
             StrongholdMainWindow main = OpenStrongholdWar(server);
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("PerRankBtn", main.Transform);
-            StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
+            MainViewEntryTests.Press("PerRankBtn", main.Transform);
+            StrongholdRankWindow rank = MainViewEntryTests.Window<StrongholdRankWindow>();
             Assert.True(Asked(server, asked, 100, 10));
             // last round; count, page, page size; each: rank, hero id, profile, guild id (platform, server, id), totem,
             // guild name, level, strongholds held, score
             server.Send(RpgStart.Account, 100, 23, false, 2, 1, 100,
-                2, self.Id, FeatureWindowTests2.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 3, 900L,
-                1, self.Id + 1, FeatureWindowTests2.Profile(self.Id + 1), self.PlatformId, self.ServerId, 8, 1, "other", 1, 4, 1000L);
+                2, self.Id, MainViewEntryTests.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 3, 900L,
+                1, self.Id + 1, MainViewEntryTests.Profile(self.Id + 1), self.PlatformId, self.ServerId, 8, 1, "other", 1, 4, 1000L);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.LastRankInfo.selfRank?.Rank == 2));
             ToggleGroupEX tabs = rank.Transform.Find("Tab/ToggleGroup").GetComponent<ToggleGroupEX>();
             tabs.childs[1].isOn = true;
@@ -112,16 +112,16 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_LAST_RANK));
             // each: rank, likes, profile, server, guild name, strongholds taken, score
             server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_LAST_RANK_OK, 2, (int)RankingType.StrongholdPerson, 1, 100, 0,
-                5, 0, FeatureWindowTests2.Profile(self.Id), self.ServerId, "guild", 2, 300,
-                1, 0, FeatureWindowTests2.Profile(self.Id + 1), self.ServerId, "other", 6, 900);
+                5, 0, MainViewEntryTests.Profile(self.Id), self.ServerId, "guild", 2, 300,
+                1, 0, MainViewEntryTests.Profile(self.Id + 1), self.ServerId, "other", 6, 900);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<RankingData>.Ins.LastRankDict.TryGetValue(RankingType.StrongholdPerson, out var person) && person.selfRank?.Rank == 5));
             tabs.childs[1].isOn = true;
             Assert.Contains(Cells(prizes), c => c.Data is StrongpointPersonalRankAwardDB db && db.ranks == "4=10");
             Assert.Equal(new[] { "200", "2" }, own.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("PrizeTxt").GetComponent<Text>().text));
             Assert.Equal("第4-10名", rank.Transform.Find("Container/TabInfo3/SelfPrizeRank/PrizeRankTxt").GetComponent<Text>().text);
             NoExceptions();
-            FeatureWindowTests2.Back(rank);
-            FeatureWindowTests2.Back(main);
+            MainViewEntryTests.Back(rank);
+            MainViewEntryTests.Back(main);
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
@@ -136,18 +136,18 @@ namespace Rpg.Tests
             RpgServer server = Open();
             HeroId self = GlobalModule.SelfData.HeroId;
             StrongholdMainWindow main = OpenStrongholdWar(server);
-            FeatureWindowTests2.Press("PerRankBtn", main.Transform);
-            StrongholdRankWindow rank = FeatureWindowTests2.Window<StrongholdRankWindow>();
+            MainViewEntryTests.Press("PerRankBtn", main.Transform);
+            StrongholdRankWindow rank = MainViewEntryTests.Window<StrongholdRankWindow>();
             rank.Transform.Find("BotIma/BotToggleGroup/GuildToggle").GetComponent<Toggle>().isOn = true;
             server.Send(RpgStart.Account, 100, 23, false, 1, 1, 100,
-                60, self.Id, FeatureWindowTests2.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 0, 10L);
+                60, self.Id, MainViewEntryTests.Profile(self.Id), self.PlatformId, self.ServerId, 7, 1, "guild", 1, 0, 10L);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.LastRankInfo.selfRank?.Rank == 60));
             rank.Transform.Find("Tab/ToggleGroup").GetComponent<ToggleGroupEX>().childs[1].isOn = true;
             Assert.Contains(Cells(rank.Transform.Find("Container/TabInfo3/PrizeRankGroup")), c => c.Data is StrongpointGuildRankAwardDB db && db.ranks == "1=1");
             Assert.True(rank.Transform.Find("Container/SelfBg/SelfDi/EmptyTxt").gameObject.activeSelf);
             NoExceptions();
-            FeatureWindowTests2.Back(rank);
-            FeatureWindowTests2.Back(main);
+            MainViewEntryTests.Back(rank);
+            MainViewEntryTests.Back(main);
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID == null));
         }
@@ -164,33 +164,33 @@ namespace Rpg.Tests
         {
             RpgServer server = Open(GuildCMD.MOD_ID);
             GuildMainWindow guild = SummonMountainTests.Guild(server);
-            FeatureWindowTests2.Press("GuildPracticeBtn", guild.Transform);
-            GuildPracticeWindow practice = FeatureWindowTests2.Window<GuildPracticeWindow>();
+            MainViewEntryTests.Press("GuildPracticeBtn", guild.Transform);
+            GuildPracticeWindow practice = MainViewEntryTests.Window<GuildPracticeWindow>();
             int asked = server.Received.Count;
-            FeatureWindowTests2.Press("guild_rank_btn", practice.Transform);
-            GuildPracticeRankWindow ranking = FeatureWindowTests2.Window<GuildPracticeRankWindow>();
+            MainViewEntryTests.Press("guild_rank_btn", practice.Transform);
+            GuildPracticeRankWindow ranking = MainViewEntryTests.Window<GuildPracticeRankWindow>();
             Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
             HeroId self = GlobalModule.SelfData.HeroId;
             GuildId ours = ManagedSingleton<GuildInfoData>.Ins.ID;
             // each: rank, likes, profile (the guild's leader), guild id (platform, server, id), totem, name, level,
             // damage (BigInt: long, int)
             server.Send(RpgStart.Account, RankCMD.MOD_ID, RankCMD.S2C_RANK_OK, 2, (int)RankingType.GuildPractice, 1, 100, 0,
-                2, 0, FeatureWindowTests2.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0,
-                1, 0, FeatureWindowTests2.Profile(self.Id + 1), ours.PlatformId, ours.ServerId, ours.Id + 1, 1, "other", 1, 1000L, 0,
-                2, 0, FeatureWindowTests2.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0);
+                2, 0, MainViewEntryTests.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0,
+                1, 0, MainViewEntryTests.Profile(self.Id + 1), ours.PlatformId, ours.ServerId, ours.Id + 1, 1, "other", 1, 1000L, 0,
+                2, 0, MainViewEntryTests.Profile(self.Id), ours.PlatformId, ours.ServerId, ours.Id, 1, "青云门", 1, 900L, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<RankingData>.Ins.CurRankingInfo?.Rank == 2));
             Assert.Equal(new[] { "other", "青云门" }, Cells(ranking.Transform.Find("GuildRankGroup")).Select(c => ((RankingGuildPracticeInfo)c.Data).name));
             Assert.Equal("青云门", ranking.Transform.Find("SelfRank/SelfGuildRank/SelfGuildInfo/Name").GetComponent<Text>().text);
             NoExceptions();
-            FeatureWindowTests2.Press("reward_btn", ranking.Transform);
-            GuildPracticeCumulativeHurtRankPrizePop prizes = FeatureWindowTests2.Window<GuildPracticeCumulativeHurtRankPrizePop>();
+            MainViewEntryTests.Press("reward_btn", ranking.Transform);
+            GuildPracticeCumulativeHurtRankPrizePop prizes = MainViewEntryTests.Window<GuildPracticeCumulativeHurtRankPrizePop>();
             LoopScrollCellItemDelegate band = Cells(prizes.Transform.Find("Container/PrizeGrp/PrizePack")).Single(c => ((TrainRoomRankPrizeDB)c.Data).section == "2=2");
             Assert.Equal(new[] { "400", "8" }, band.Transform.Find("PrizeGroup").Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("PrizeTxt").GetComponent<Text>().text));
             NoExceptions();
-            FeatureWindowTests2.Back(prizes);
-            FeatureWindowTests2.Back(ranking);
-            FeatureWindowTests2.Back(practice);
-            FeatureWindowTests2.Back(guild);
+            MainViewEntryTests.Back(prizes);
+            MainViewEntryTests.Back(ranking);
+            MainViewEntryTests.Back(practice);
+            MainViewEntryTests.Back(guild);
             SummonMountainTests.LeaveGuild(server);
         }
     }

@@ -22,9 +22,9 @@ namespace Rpg.Tests
         [Fact]
         public void EnteringATeamOpensTheStageWindowWithItsMembers()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300, TeamCMD.MOD_ID);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, TeamCMD.MOD_ID);
             HeroId self = GlobalModule.SelfData.HeroId;
-            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, FeatureWindowTests2.TeamOfTwo());
+            server.Send(RpgStart.Account, TeamCMD.MOD_ID, TeamCMD.S2C_TEAM_ENTERED, MainViewEntryTests.TeamOfTwo());
             TeamStageWindow window = null;
             Assert.True(RpgStart.RunUntil(() => (window = Singleton<WindowManager>.Ins.Get<TeamStageWindow>())?.State == ViewState.Showed));
             string[] names = window.Transform.Find("Container/Team").GetComponentsInChildren<Text>().Where(t => t.name == "Name").Select(t => t.text).ToArray();

@@ -14,7 +14,7 @@ namespace Rpg.Tests
     /// <summary>The shop and chat windows, opened after the login from the main view's own buttons.</summary>
     public class ShopChatTests : ExceptionWatch
     {
-        private static Button Entry(string name) => FeatureWindowTests2.Entry(name);
+        private static Button Entry(string name) => MainViewEntryTests.Entry(name);
 
         /// <summary>Each shown item of that name under the root: the texts at these paths, joined by '='.</summary>
         private static string[] Rows(Transform root, string item, params string[] paths) => root.GetComponentsInChildren<Transform>()
@@ -31,41 +31,41 @@ namespace Rpg.Tests
         [Fact]
         public void TheShopsListTheStandInsOffers()
         {
-            FeatureWindowTests2.AllSystemsOpen(300);
-            FeatureWindowTests2.Press("商店");
-            ShopMainWindow shop = FeatureWindowTests2.Window<ShopMainWindow>();
+            MainViewEntryTests.AllSystemsOpen(300);
+            MainViewEntryTests.Press("商店");
+            ShopMainWindow shop = MainViewEntryTests.Window<ShopMainWindow>();
             shop.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX1").isOn = true;
-            Transform recommended = FeatureWindowTests2.View<ShopRecommendView>().Transform;
+            Transform recommended = MainViewEntryTests.View<ShopRecommendView>().Transform;
             Assert.True(RpgStart.RunUntil(() => Rows(recommended, "ShopPackItem(Clone)", "Name").Contains("绑金礼包")));
             Assert.Subset(Rows(recommended, "ShopPackItem(Clone)", "Name", "CostBtnGroup/CostBtn/Cost/CostNum").ToHashSet(), new[] { "银两礼包=60", "绑金礼包=100" }.ToHashSet());
             shop.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>().First(t => t.name == "ToggleEX5").isOn = true;
-            Assert.Subset(Rows(FeatureWindowTests2.View<ShopCurrencyView>().Transform, "shopcurrencyitem(Clone)", "CountTxt", "Cost/CostTxt").ToHashSet(), new[] { "10,000=10", "100=100" }.ToHashSet());
-            FeatureWindowTests2.Back(shop);
-            FeatureWindowTests2.Press("活动大厅");
-            EventHallWindow hall = FeatureWindowTests2.Window<EventHallWindow>();
-            FeatureWindowTests2.Press("ArenaItem3", FeatureWindowTests2.View<ArenaMainWindow>().Transform);
-            ArenaRankWindow arena = FeatureWindowTests2.Window<ArenaRankWindow>();
-            FeatureWindowTests2.Press("ShopBtn", arena.Transform);
-            ArenaShopWindow arenaShop = FeatureWindowTests2.Window<ArenaShopWindow>();
+            Assert.Subset(Rows(MainViewEntryTests.View<ShopCurrencyView>().Transform, "shopcurrencyitem(Clone)", "CountTxt", "Cost/CostTxt").ToHashSet(), new[] { "10,000=10", "100=100" }.ToHashSet());
+            MainViewEntryTests.Back(shop);
+            MainViewEntryTests.Press("活动大厅");
+            EventHallWindow hall = MainViewEntryTests.Window<EventHallWindow>();
+            MainViewEntryTests.Press("ArenaItem3", MainViewEntryTests.View<ArenaMainWindow>().Transform);
+            ArenaRankWindow arena = MainViewEntryTests.Window<ArenaRankWindow>();
+            MainViewEntryTests.Press("ShopBtn", arena.Transform);
+            ArenaShopWindow arenaShop = MainViewEntryTests.Window<ArenaShopWindow>();
             Assert.Equal("10", arenaShop.Transform.Find("MainArea/TopContainer/TopBtn/Cost/CostNum").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(arenaShop);
-            FeatureWindowTests2.Back(arena);
-            FeatureWindowTests2.Press("ArenaItem2", FeatureWindowTests2.View<ArenaMainWindow>().Transform);
-            HighArenaEntranceWindow highArena = FeatureWindowTests2.Window<HighArenaEntranceWindow>();
-            FeatureWindowTests2.Press("ShopBtn", highArena.Transform);
-            HighArenaShopWindow highArenaShop = FeatureWindowTests2.Window<HighArenaShopWindow>();
+            MainViewEntryTests.Back(arenaShop);
+            MainViewEntryTests.Back(arena);
+            MainViewEntryTests.Press("ArenaItem2", MainViewEntryTests.View<ArenaMainWindow>().Transform);
+            HighArenaEntranceWindow highArena = MainViewEntryTests.Window<HighArenaEntranceWindow>();
+            MainViewEntryTests.Press("ShopBtn", highArena.Transform);
+            HighArenaShopWindow highArenaShop = MainViewEntryTests.Window<HighArenaShopWindow>();
             Assert.Equal(new[] { "10", "20" }, Rows(highArenaShop.Transform, "guildshopitem(Clone)", "CostNum"));
-            FeatureWindowTests2.Back(highArenaShop);
-            FeatureWindowTests2.Back(highArena);
-            FeatureWindowTests2.Back(hall);
-            FeatureWindowTests2.Press("副本");
-            DungeonMainWindow dungeon = FeatureWindowTests2.Window<DungeonMainWindow>();
+            MainViewEntryTests.Back(highArenaShop);
+            MainViewEntryTests.Back(highArena);
+            MainViewEntryTests.Back(hall);
+            MainViewEntryTests.Press("副本");
+            DungeonMainWindow dungeon = MainViewEntryTests.Window<DungeonMainWindow>();
             dungeon.Transform.GetComponentsInChildren<HotUpdate.UIExtern.ToggleEX>()[1].isOn = true;
-            FeatureWindowTests2.Press("TreasureBtn", FeatureWindowTests2.View<TeamDungeonVeiw>().Transform);
-            TeamShopWindow teamShop = FeatureWindowTests2.Window<TeamShopWindow>();
+            MainViewEntryTests.Press("TreasureBtn", MainViewEntryTests.View<TeamDungeonVeiw>().Transform);
+            TeamShopWindow teamShop = MainViewEntryTests.Window<TeamShopWindow>();
             Assert.Subset(Rows(teamShop.Transform, "guildshopitem(Clone)", "CostNum").ToHashSet(), new[] { "5", "10" }.ToHashSet());
-            FeatureWindowTests2.Back(teamShop);
-            FeatureWindowTests2.Back(dungeon);
+            MainViewEntryTests.Back(teamShop);
+            MainViewEntryTests.Back(dungeon);
             NoExceptions();
         }
 
@@ -79,7 +79,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheShopShowsItsTabsAndAnOfferAndItsBuyIsAnswered()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            RpgServer server = MainViewEntryTests.Started();
             server.Send(RpgStart.Account, 6, 4, true, new Proto.ShopClientProto { Id = 1, ShopType = (int)ShopType.Recommend, PackName = "新手礼包", FreeCount = 1, CostTypes = "1=10", Prize = new Proto.PrizeProto() });
             server.Send(RpgStart.Account, 6, 2, new Proto.ShopDataProto());
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1) != null && Entry("商店") != null));
@@ -100,9 +100,9 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ShopData>.Ins.GetCommodityInfoById(1).historyProto?.Count == 1));
             Assert.True(RpgStart.RunUntil(() => offer.GetComponentsInChildren<Text>().Any(t => t.name == "CostNum" && t.text == "10")));
             Assert.DoesNotContain(offer.GetComponentsInChildren<Text>(), t => t.name == "FreeTxt");
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             // the offer's prize, queued while the shop was shown
-            FeatureWindowTests2.Back(FeatureWindowTests2.Window<CommonPrizeWindow>());
+            MainViewEntryTests.Back(MainViewEntryTests.Window<CommonPrizeWindow>());
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheChatSendsATypedMessageAndShowsOneReceived()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            RpgServer server = MainViewEntryTests.Started();
             Entry("ChatBg_Btn").onClick.Invoke();
             var windows = Singleton<WindowManager>.Ins;
             Assert.True(RpgStart.RunUntil(() => windows.Get<ChatWindow>()?.State == ViewState.Showed));
@@ -127,7 +127,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 15, 3, 1, "大家好", sender, false);
             Assert.True(RpgStart.RunUntil(() => window.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "cback" && t.text == "大家好")));
             Assert.Contains(window.Transform.GetComponentsInChildren<Text>(), t => t.name == "name" && t.text == "路人");
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Rpg.Tests
         [Fact]
         public void TheServersGuildHistoryIsKeptInTheGuildChannel()
         {
-            RpgServer server = FeatureWindowTests2.Started();
+            RpgServer server = MainViewEntryTests.Started();
             var sender = new Proto.ChatHeroProfileProto { TargetID = new Proto.HeroIDProto { PlatformID = 1, ServerID = 1, HeroID = 78 }, TargetName = Google.Protobuf.ByteString.CopyFromUtf8("帮友"), Level = 5 };
             server.Send(RpgStart.Account, 15, 1, (int)ChatEnums.ChatChannelType.bangpai, 1, "帮会集合", sender, false);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<ChatData>.Ins.GetChannelList(ChatEnums.ChatChannelType.bangpai).Any(c => c.content == "帮会集合")));

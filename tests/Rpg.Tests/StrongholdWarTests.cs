@@ -24,13 +24,13 @@ namespace Rpg.Tests
         StrongholdWindow EnterWar(RpgServer server)
         {
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, (int)ActivityEnum.GodsFight, (int)EActivityState.End);
-            GuildIdProto guildId = FeatureWindowTests2.LeadGuild7(server);
+            GuildIdProto guildId = MainViewEntryTests.LeadGuild7(server);
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.Start);
             RpgStart.RunUntil(() => false, 45);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GuildInfoData>.Ins.ID != null));
             errors.Clear();
-            FeatureWindowTests2.Press("6(Clone)");
-            StrongholdMainWindow main = FeatureWindowTests2.Window<StrongholdMainWindow>();
+            MainViewEntryTests.Press("6(Clone)");
+            StrongholdMainWindow main = MainViewEntryTests.Window<StrongholdMainWindow>();
             StrongpointTeamActorProto Actor(int id) => new StrongpointTeamActorProto { ActorId = id, Power = new BigIntProto(), CurHp = 100 };
             // round 1, signed up, open; score, wins, guild score, strongholds held; no one injured; the
             // attack team (actor 1); the garrisons (stronghold 2: three actors); the strongholds
@@ -39,16 +39,16 @@ namespace Rpg.Tests
                 1, Actor(1),
                 1, 2, Actor(2), Actor(3), Actor(4),
                 2, 1, guildId, false, 0L, 0, 1, guildId, "guild", 0L, 0, 0, 0, 0, 0, 0,
-                2, guildId, "guild", 0L, 0, 0, 0, 1, FeatureWindowTests2.Profile(GlobalModule.SelfData.HeroId.Id), 0, 0);
+                2, guildId, "guild", 0L, 0, 0, 0, 1, MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id), 0, 0);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GarrisonTeam.Count == 1));
-            FeatureWindowTests2.Press("SignUpBtn", main.Transform);
-            return FeatureWindowTests2.Window<StrongholdWindow>();
+            MainViewEntryTests.Press("SignUpBtn", main.Transform);
+            return MainViewEntryTests.Window<StrongholdWindow>();
         }
 
         /// <summary>Closes the battlefield and leaves things as the other tests find them: no guild, the war taking sign-ups, its data not open.</summary>
         static void LeaveWar(RpgServer server, StrongholdWindow war)
         {
-            FeatureWindowTests2.Back(war);
+            MainViewEntryTests.Back(war);
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_BE_KICKED_OUT, "leader");
             server.Send(RpgStart.Account, ActivityCMD.MOD_ID, ActivityCMD.S2C_LIMIT_ACTIVITY_STATUS_PUSH, 1, 12, (int)EActivityState.SignUp);
             server.Send(RpgStart.Account, 100, 2, 0, false, false);
@@ -66,11 +66,11 @@ namespace Rpg.Tests
         [Fact]
         public void TheTeamButtonShowsTheAttackTeamAndTheGarrisons()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             StrongholdWindow war = EnterWar(server);
             NoExceptions();
-            FeatureWindowTests2.Press("TeamBtn", war.Transform);
-            StrongholdTeamManageWindow team = FeatureWindowTests2.Window<StrongholdTeamManageWindow>();
+            MainViewEntryTests.Press("TeamBtn", war.Transform);
+            StrongholdTeamManageWindow team = MainViewEntryTests.Window<StrongholdTeamManageWindow>();
             NoExceptions();
             Transform slots = team.Transform.Find("Container/AttackTeamItem/Group");
             Assert.Equal(new[] { true, false, false }, slots.Cast<Transform>().Select(slot => slot.Find("Info").gameObject.activeSelf));
@@ -81,7 +81,7 @@ namespace Rpg.Tests
             Assert.Equal(2, ((StrongholdTeamInfo)garrison.Data).strongholdId);
             Assert.Equal(Lang.Ins.DBGet("point"), garrison.Transform.Find("NameBg/NameTxt").GetComponent<Text>().text);
             Assert.All(garrison.Transform.Find("Group").Cast<Transform>(), slot => Assert.True(slot.Find("Info").gameObject.activeSelf));
-            FeatureWindowTests2.Back(team);
+            MainViewEntryTests.Back(team);
             LeaveWar(server, war);
         }
 
@@ -93,20 +93,20 @@ namespace Rpg.Tests
         [Fact]
         public void EmptyAttackSlotsTakeHpPushesAndTheTeamSelectOpens()
         {
-            RpgServer server = FeatureWindowTests2.AllSystemsOpen(300);
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
             StrongholdWindow war = EnterWar(server);
-            FeatureWindowTests2.Press("TeamBtn", war.Transform);
-            StrongholdTeamManageWindow team = FeatureWindowTests2.Window<StrongholdTeamManageWindow>();
+            MainViewEntryTests.Press("TeamBtn", war.Transform);
+            StrongholdTeamManageWindow team = MainViewEntryTests.Window<StrongholdTeamManageWindow>();
             server.Send(RpgStart.Account, 100, 21, new StrongpointInjuredActorProto { ActorId = 1, HurtHpPer = 30 });
             RpgStart.RunUntil(() => false, 10);
             NoExceptions();
-            FeatureWindowTests2.Press("SettingBtn", team.Transform);
-            StrongholdTeamSelectWindow select = FeatureWindowTests2.Window<StrongholdTeamSelectWindow>();
+            MainViewEntryTests.Press("SettingBtn", team.Transform);
+            StrongholdTeamSelectWindow select = MainViewEntryTests.Window<StrongholdTeamSelectWindow>();
             Transform slots = select.Transform.Find("Container/ActorTeam");
             Assert.Equal(new[] { true, false, false }, slots.Cast<Transform>().Select(slot => slot.Find("Info").gameObject.activeSelf));
             NoExceptions();
-            FeatureWindowTests2.Back(select);
-            FeatureWindowTests2.Back(team);
+            MainViewEntryTests.Back(select);
+            MainViewEntryTests.Back(team);
             LeaveWar(server, war);
         }
     }

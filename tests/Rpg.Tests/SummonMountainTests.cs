@@ -19,13 +19,13 @@ namespace Rpg.Tests
     public class SummonMountainTests : ExceptionWatch
     {
         /// <summary>Every system open, the modules of these ids started.</summary>
-        private RpgServer Open(params int[] modIds) => FeatureWindowTests2.AllSystemsOpen(600, modIds);
+        private RpgServer Open(params int[] modIds) => MainViewEntryTests.AllSystemsOpen(600, modIds);
 
-        private static void Press(string name, Transform under = null) => FeatureWindowTests2.Press(name, under);
+        private static void Press(string name, Transform under = null) => MainViewEntryTests.Press(name, under);
 
-        private static T Window<T>() where T : HotUpdate.Play.Window, new() => FeatureWindowTests2.Window<T>();
+        private static T Window<T>() where T : HotUpdate.Play.Window, new() => MainViewEntryTests.Window<T>();
 
-        private static T View<T>() where T : UIView, new() => FeatureWindowTests2.View<T>();
+        private static T View<T>() where T : UIView, new() => MainViewEntryTests.View<T>();
 
         /// <summary>A request of that module and message seen after the first asked ones (false after a while).</summary>
         internal static bool Asked(RpgServer server, int asked, int modId, int messageId)
@@ -38,7 +38,7 @@ namespace Rpg.Tests
         {
             CommonPrizeWindow prize = Window<CommonPrizeWindow>();
             Assert.True(RpgStart.RunUntil(() => prize.Transform.GetComponentsInChildren<Text>().Any(t => t.name == "PrizeNum" && t.text == number)));
-            FeatureWindowTests2.Back(prize);
+            MainViewEntryTests.Back(prize);
         }
 
         /// <summary>A bag of that many of the item, as the server sends it (5/1).</summary>
@@ -58,7 +58,7 @@ namespace Rpg.Tests
         private T Heaven<T>(string button) where T : HotUpdate.Play.Window, new()
         {
             Open(53, 70, 75, 63, 58);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("天道法则") != null
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("天道法则") != null
                 && new[] { 33, 34, 54, 90, 91 }.All(id => SystemOpener.Ins.GetSystemEnterBySystemId(id).Initialized)));
             Press("天道法则");
             HeavenWindow heaven = Window<HeavenWindow>();
@@ -69,8 +69,8 @@ namespace Rpg.Tests
         /// <summary>The back key closes the window of 天道's part, then the 天道 window.</summary>
         private static void LeaveHeaven(BaseView window)
         {
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<HeavenWindow>());
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(Singleton<WindowManager>.Ins.Get<HeavenWindow>());
         }
 
         private static readonly int[] Kinds = { CallType.CallActor, CallType.CallEquip, CallType.CallPet, CallType.CallCard, CallType.CallRune };
@@ -85,7 +85,7 @@ namespace Rpg.Tests
             RpgServer server = Open(CallCMD.MOD_ID);
             Assert.True(RpgStart.RunUntil(() => Kinds.All(k => ManagedSingleton<CallData>.Ins.GetCallClientDataByType(k)?.proto != null)));
             Bag(server, 1001, 10);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("召唤") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("召唤") != null));
             return server;
         }
 
@@ -122,16 +122,16 @@ namespace Rpg.Tests
             CallActorResultShowWindow result = Window<CallActorResultShowWindow>();
             var cells = result.Transform.Find("Container").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate();
             Assert.Equal(1001, ((ItemProto)Assert.Single(cells).Data).Id);
-            FeatureWindowTests2.Back(result);
+            MainViewEntryTests.Back(result);
             Press("SearchBtn", page.Transform);
-            FeatureWindowTests2.Back(Window<CallActorInfoPopWindow>());
+            MainViewEntryTests.Back(Window<CallActorInfoPopWindow>());
             NoExceptions();
             // each other kind's tab centres its kind and opens its page
             var pages = new System.Collections.Generic.Dictionary<int, System.Func<BaseView>> {
                 [CallType.CallEquip] = () => Singleton<ViewManager>.Ins.Get<CallEquipView>(), [CallType.CallPet] = () => Singleton<ViewManager>.Ins.Get<CallPetView>(),
                 [CallType.CallCard] = () => Singleton<ViewManager>.Ins.Get<CallCardView>(), [CallType.CallRune] = () => Singleton<ViewManager>.Ins.Get<CallRuneView>() };
             ToRuneKind(window, kind => Assert.True(RpgStart.RunUntil(() => pages[kind]()?.State == ViewState.Showed), "kind " + kind));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -154,11 +154,11 @@ namespace Rpg.Tests
             Press("ActiveBtn", window.Transform);
             Assert.True(Asked(server, asked, RuneCMD.MOD_ID, RuneCMD.C2S_RUNE_UPGRADE));
             server.Send(RpgStart.Account, RuneCMD.MOD_ID, RuneCMD.S2C_RUNE_UPGRADE_OK, 0, 1, true);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("ActiveBtn", window.Transform) == null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("ActiveBtn", window.Transform) == null));
             // closed, the rune window opens the summon window again on its rune kind (system 62)
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             Assert.True(RpgStart.RunUntil(() => Singleton<ViewManager>.Ins.Get<CallRuneView>()?.State == ViewState.Showed));
-            FeatureWindowTests2.Back(Window<CallMainWindow>());
+            MainViewEntryTests.Back(Window<CallMainWindow>());
             NoExceptions();
         }
 
@@ -181,7 +181,7 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 53 && r.MessageId == 1).Body);
             server.Send(RpgStart.Account, 53, 2, 1, 1);
             Text level = window.Transform.Find("MainArea/show_group/level_bg_img/level_txt").GetComponent<Text>();
-            Assert.True(RpgStart.RunUntil(() => level.text == "1" && FeatureWindowTests2.Entry("upgrade_btn", window.Transform) != null));
+            Assert.True(RpgStart.RunUntil(() => level.text == "1" && MainViewEntryTests.Entry("upgrade_btn", window.Transform) != null));
             LeaveHeaven(window);
             NoExceptions();
         }
@@ -289,8 +289,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1, 1 }, server.Received.Last(r => r.ModId == 58 && r.MessageId == 1).Body);
             server.Send(RpgStart.Account, 58, 2, 1, 1, ServerTime.Ins.Time, 0, 0, 0L);
             Assert.True(RpgStart.RunUntil(() => !building.Find("Info/AddIma").gameObject.activeSelf && building.Find("Info/Icon").gameObject.activeSelf));
-            FeatureWindowTests2.Back(select);
-            FeatureWindowTests2.Back(history);
+            MainViewEntryTests.Back(select);
+            MainViewEntryTests.Back(history);
             LeaveHeaven(window);
             NoExceptions();
         }
@@ -306,7 +306,7 @@ namespace Rpg.Tests
         {
             RpgServer server = Open(MeridianCMD.MOD_ID);
             Bag(server, 1001, 10);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("经脉-洗炼") != null));
             Press("经脉-洗炼");
             MeridianMainWindow window = Window<MeridianMainWindow>();
             MerdianView page = View<MerdianView>();
@@ -320,7 +320,7 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => Values(attrs).Item1 == "+10.00"));
             window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
             View<MeridianStoneView>();
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -338,7 +338,7 @@ namespace Rpg.Tests
             stones.Idx.Add(0);
             stones.Item.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
             server.Send(RpgStart.Account, 5, 1, (int)BagType.immortalStone, stones, 100, 1, true);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetAllImmortalStoneList().Count == 1 && FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetAllImmortalStoneList().Count == 1 && MainViewEntryTests.Entry("经脉-洗炼") != null));
             Press("经脉-洗炼");
             MeridianMainWindow window = Window<MeridianMainWindow>();
             window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle2").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
@@ -356,7 +356,7 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 0 }, server.Received.Last(r => r.ModId == 94 && r.MessageId == 1).Body);
             server.Send(RpgStart.Account, 94, 2, 0);
             Assert.True(RpgStart.RunUntil(() => slot.Find("icon").gameObject.activeSelf && ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0)?.itemId == 6001));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -374,7 +374,7 @@ namespace Rpg.Tests
             worn.Idx.Add(0);
             worn.Stone.Add(new ItemProto { Id = 6001, Count = 1, ImmortalStone = new ImmortalStoneProto() });
             server.Send(RpgStart.Account, 94, 0, worn);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0) != null && FeatureWindowTests2.Entry("经脉-洗炼") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.GetStoneItemByIdx(0) != null && MainViewEntryTests.Entry("经脉-洗炼") != null));
             Press("经脉-洗炼");
             MeridianMainWindow window = Window<MeridianMainWindow>();
             window.Transform.Find("BotContainer/Tab/LabelBtn_ToggleGroup/Toggle3").GetComponent<HotUpdate.UIExtern.ToggleEX>().isOn = true;
@@ -387,8 +387,8 @@ namespace Rpg.Tests
             Press("jiaicon", forge.Transform);
             NewStoneTipWindow tip = Window<NewStoneTipWindow>();
             Assert.Equal("10.00%", tip.Transform.Find("Info_Group/BagEquipInfoGroup/BagTipsBg_Ima/bagContainer/BagScroll/bagScrollMask/BagBaseAttrTitle_Txt/BagBaseAttr_Txt").GetComponent<Text>().text);
-            FeatureWindowTests2.Back(tip);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(tip);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -408,7 +408,7 @@ namespace Rpg.Tests
         public void AGoddessBlessingStartedShowsItActive()
         {
             RpgServer server = Open(202);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GoddessBlessData>.Ins.MaxTypeCount == 2 && FeatureWindowTests2.Entry("女娲") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<GoddessBlessData>.Ins.MaxTypeCount == 2 && MainViewEntryTests.Entry("女娲") != null));
             Press("女娲");
             GoddessBlessWindow window = Window<GoddessBlessWindow>();
             Transform attack = window.Transform.Find("MainArea/buff_group/attack");
@@ -420,7 +420,7 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 1 }, server.Received.Last(r => r.ModId == 202 && r.MessageId == 2).Body);
             server.Send(RpgStart.Account, 202, 3, 1, 1, ServerTime.Ins.Time + 60000, 0);
             Assert.True(RpgStart.RunUntil(() => attack.Find("active_img").gameObject.activeSelf && window.Transform.Find("MainArea/normal_img/attack").gameObject.activeSelf));
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             NoExceptions();
         }
 
@@ -436,7 +436,7 @@ namespace Rpg.Tests
         {
             RpgServer server = Open(87);
             server.Send(RpgStart.Account, 87, 0, 0, new SavageLandTasksProto(), 0, 0, 12001, new byte[0], new byte[] { 1 }, new byte[0]);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.GetChapterBySceneId(12001).IsOpen && FeatureWindowTests2.Entry("御神宠") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SavageLandData>.Ins.GetChapterBySceneId(12001).IsOpen && MainViewEntryTests.Entry("御神宠") != null));
             Press("御神宠");
             SavageLandWindow window = Window<SavageLandWindow>();
             Transform chapter = window.Transform.Find("MainArea/map/areas/SavageLandChapter1");
@@ -452,8 +452,8 @@ namespace Rpg.Tests
             Assert.Equal(new byte[] { 0xE1, 0x5D, 0 }, server.Received.Last(r => r.ModId == 87 && r.MessageId == 3).Body);
             server.Send(RpgStart.Account, 87, 6, 12001, 0);
             Assert.True(RpgStart.RunUntil(() => post.Find("prize/prize_mask").gameObject.activeSelf));
-            FeatureWindowTests2.Back(posts);
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(posts);
+            MainViewEntryTests.Back(window);
             PrizeShown("5");
             NoExceptions();
         }
@@ -468,7 +468,7 @@ namespace Rpg.Tests
         public void AnAssistGiftClaimedShowsItClaimed()
         {
             RpgServer server = Open(92);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && FeatureWindowTests2.Entry("ASSIST") != null));
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AssistData>.Ins.GetActiveData(1) != null && MainViewEntryTests.Entry("ASSIST") != null));
             Press("ASSIST");
             AssistMainWindow window = Window<AssistMainWindow>();
             Transform first = window.Transform.Find("MainArea/Content/AssistGiftItem1");
@@ -481,7 +481,7 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, 92, 2, 1, 1);
             Assert.True(RpgStart.RunUntil(() => first.Find("mash").gameObject.activeSelf));
             // the gift's prize waits in the pop-up queue until the window is closed
-            FeatureWindowTests2.Back(window);
+            MainViewEntryTests.Back(window);
             PrizeShown("100");
             NoExceptions();
         }
@@ -507,7 +507,7 @@ namespace Rpg.Tests
             if (rule != null)
                 Assert.Equal(rule, dungeon.Transform.Find("BotContainer/TipsBg/TipsTxt").GetComponent<Text>().text);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_ENTER_SCENE_PREPARE, RpgServer.MainCity, 2, 2, 10, 10);
-            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && FeatureWindowTests2.Entry("副本") != null));
+            Assert.True(RpgStart.RunUntil(() => dungeon.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
         }
 
         /// <summary>
@@ -557,7 +557,7 @@ namespace Rpg.Tests
             Press("Actor1", window.Transform);
             DungeonActorPopWindow actors = Window<DungeonActorPopWindow>();
             Assert.True(RpgStart.RunUntil(() => actors.Transform.Find("MainArea/Container/ActorPack1").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
-            FeatureWindowTests2.Back(actors);
+            MainViewEntryTests.Back(actors);
             int asked = server.Received.Count;
             Press("ChallengeBtn", window.Transform);
             Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 26 && r.MessageId == 1 && r.Body.SequenceEqual(new byte[] { 1 }))));
@@ -583,7 +583,7 @@ namespace Rpg.Tests
             Press("AskBtn", window.Transform);
             DungeonRingHurtRewardWindow prizes = Window<DungeonRingHurtRewardWindow>();
             Assert.True(RpgStart.RunUntil(() => prizes.Transform.Find("MainArea/Container/RewardList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate().Count == 1));
-            FeatureWindowTests2.Back(prizes);
+            MainViewEntryTests.Back(prizes);
             Press("EntranceBtn", window.Transform);
             DungeonRingSelectPopWindow team = Window<DungeonRingSelectPopWindow>();
             int asked = server.Received.Count;
@@ -671,8 +671,8 @@ namespace Rpg.Tests
             Text signedIn = window.Transform.Find("MainArea/Container/TopContainer/Info/SignInCount/SignInTxt/SignInCountTxt").GetComponent<Text>();
             Assert.True(RpgStart.RunUntil(() => signedIn.text == "<color=#4C991A>1</color>/1"), string.Join("\n", errors));
             // the prize waits in the pop-up queue until the windows are closed
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(guild);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(guild);
             PrizeShown("100");
             LeaveGuild(server);
             NoExceptions();
@@ -682,7 +682,7 @@ namespace Rpg.Tests
         private static T InGuild<T>(RpgServer server, string button) where T : HotUpdate.Play.Window, new()
         {
             GuildMainWindow guild = Guild(server);
-            Assert.True(RpgStart.RunUntil(() => FeatureWindowTests2.Entry(button, guild.Transform) != null), button);
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry(button, guild.Transform) != null), button);
             Press(button, guild.Transform);
             return Window<T>();
         }
@@ -690,8 +690,8 @@ namespace Rpg.Tests
         /// <summary>The windows closed down to the guild window, then it, and the hero put out of its guild.</summary>
         internal static void CloseGuild(RpgServer server, BaseView window)
         {
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
             LeaveGuild(server);
         }
 
@@ -791,8 +791,8 @@ namespace Rpg.Tests
             Assert.True(Asked(server, asked, 6, 0));
             server.Send(RpgStart.Account, 6, 1, 7201, 1, 4, new BuyHistoryProto());
             // the prize waits in the pop-up queue until the windows are closed
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(Singleton<WindowManager>.Ins.Get<GuildMainWindow>());
             PrizeShown("100");
             LeaveGuild(server);
             NoExceptions();
@@ -856,8 +856,8 @@ namespace Rpg.Tests
             server.Send(RpgStart.Account, GuildCMD.MOD_ID, GuildCMD.S2C_GUILD_PET_UPGRADE_OK, 0, 1, 10);
             Assert.True(RpgStart.RunUntil(() => exp.text == "10/100"));
             // the training's prize (one of item 1001) waits in the pop-up queue until the windows are closed
-            FeatureWindowTests2.Back(window);
-            FeatureWindowTests2.Back(guild);
+            MainViewEntryTests.Back(window);
+            MainViewEntryTests.Back(guild);
             PrizeShown("1");
             LeaveGuild(server);
             NoExceptions();

@@ -13,7 +13,7 @@ using Xunit;
 namespace Rpg.Tests
 {
     /// <summary>The guild, pet, actor, arena and dungeon windows, opened from the main view's own buttons after a login.</summary>
-    public class FeatureWindowTests2
+    public class MainViewEntryTests
     {
         /// <summary>
         /// Logged in, and the module start queue run to its end on the stand-in's answers (the guild
