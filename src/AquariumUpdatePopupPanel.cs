@@ -4,8 +4,8 @@ using cfg;
 using UnityEngine;
 
 /// <summary>
-/// Shows up to five opened reward boxes and, when closed, moves their counts into the new-box
-/// store.
+/// Shows up to five opened reward boxes and, when closed, moves the counts of all opened boxes
+/// into the new-box store.
 /// </summary>
 public class AquariumUpdatePopupPanel : MonoBehaviour
 {
@@ -59,7 +59,7 @@ public class AquariumUpdatePopupPanel : MonoBehaviour
 
     /// <summary>
     /// Runs on any disable, including destruction via OnBtnSure. The merge happens only when a box
-    /// was shown, and it stops after the same first five entries used in OpenBox.
+    /// was shown, and it takes every entry, also those beyond the five shown in OpenBox.
     /// </summary>
     private void OnDisable()
     {
@@ -68,7 +68,6 @@ public class AquariumUpdatePopupPanel : MonoBehaviour
             var fishingBoxDataProvier = GContext.container.Resolve<FishingBoxDataProvier>();
             var fishingBoxs = fishingBoxDataProvier.Data.FishingBoxs;
             var fishingNewBoxs = fishingBoxDataProvier.Data.FishingNewBoxs;
-            int idx = 0;
             foreach (var item in fishingBoxs)
             {
                 var value = item.Value;
@@ -86,11 +85,8 @@ public class AquariumUpdatePopupPanel : MonoBehaviour
                         fishingNewBoxs.Add(key, value);
                     }
                 }
-                idx++;
-                if (idx >= 5) break;
             }
-            // Clears all opened boxes, including any beyond the first five that were never merged,
-            // and then saves.
+            // Clears all opened boxes, now merged, and then saves.
             fishingBoxDataProvier.Data.FishingBoxs.Clear();
             fishingBoxDataProvier.Data.Save();
             GContext.Publish(new game.ShowData(null, game.RewardType.FishBoxOpen, 1));

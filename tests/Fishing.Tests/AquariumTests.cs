@@ -46,5 +46,39 @@ namespace Fishing.Tests
             Home.Press(tank, "btn_close", () => UIManager.Instance.IsShowingUI(UITypes.HomePanel));
             PlayFabMgr.Instance.UpdateUserDataValue(AquariumManager.AquariumEventDataKey, saved);
         }
+
+        /// <summary>
+        /// The boxes the aquarium brought in are opened when the update pop-up's button closes it, a kind behind five
+        /// others too (box 2002 behind 2001 and four kinds of none): each box's drop (50 of item 1005) is the player's.
+        /// </summary>
+        [Fact]
+        public void TheUpdatePopupOpensEveryBroughtInBox()
+        {
+            Home.Panel();
+            var data = GContext.container.Resolve<FishingBoxDataProvier>().Data;
+            var items = GContext.container.Resolve<PlayerItemData>();
+            double coins = items.GetItemCount(1005);
+            data.FishingBoxs[2001] = 1;
+            for (int id = 2003; id <= 2006; id++)
+                data.FishingBoxs[id] = 0;
+            data.FishingBoxs[2002] = 1;
+            Session.Run(async () => await UIManager.Instance.GetUIAsync(UITypes.AquariumUpdatePopupPanel));
+            Home.Press(Home.Shown<AquariumUpdatePopupPanel>(), "root/bg/btn_sure/btn_green", () => UnityEngine.Object.FindObjectOfType<RewardFishBoxOpen>() != null);
+            TapThroughTheOpenedBoxes();
+            Assert.Equal(coins + 100, items.GetItemCount(1005));
+        }
+
+        /// <summary>The reward pop-up's opening of the boxes: once each kind's drops are listed, the player taps on until it closes.</summary>
+        private static void TapThroughTheOpenedBoxes()
+        {
+            var open = UnityEngine.Object.FindObjectOfType<RewardFishBoxOpen>();
+            var listed = open.transform.Find("fishingBoxRewardPanel").gameObject;
+            var skip = open.transform.Find("btn_skip").gameObject;
+            while (UIManager.Instance.IsShowingUI(UITypes.RewardPopupPanel))
+            {
+                Assert.True(Session.RunUntil(() => listed.activeSelf && !skip.activeSelf), "the opened boxes' drops are not listed");
+                Home.Press(open, open.transform.Find("btn_next").gameObject.activeSelf ? "btn_next" : "btn_close");
+            }
+        }
     }
 }
