@@ -47,10 +47,9 @@ public class AquariumUpdatePopupPanel : MonoBehaviour
                 isShowBox = true;
                 rewards[idx].SetData(new GameCore.ItemData(key, value));
             }
-            // Entries with a zero count still use up one of the five display positions, shown
-            // hidden.
+            // Entries with a zero count hide the next display position but do not use it up.
             rewards[idx].gameObject.SetActive(value > 0);
-            idx++;
+            if (value > 0) idx++;
             if (idx >= 5) break;
         }
         map.gameObject.SetActive(isShowBox);

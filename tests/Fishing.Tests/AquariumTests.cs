@@ -68,6 +68,27 @@ namespace Fishing.Tests
             Assert.Equal(coins + 100, items.GetItemCount(1005));
         }
 
+        /// <summary>
+        /// Kinds of none take no place of the update pop-up's five: a box behind five of them (2001 behind 2003 to 2007) is
+        /// shown and opened when the pop-up's button closes it, and the pop-up does not come back.
+        /// </summary>
+        [Fact]
+        public void TheUpdatePopupOpensABoxBehindKindsOfNone()
+        {
+            Home.Panel();
+            var data = GContext.container.Resolve<FishingBoxDataProvier>().Data;
+            var items = GContext.container.Resolve<PlayerItemData>();
+            double coins = items.GetItemCount(1005);
+            for (int id = 2003; id <= 2007; id++)
+                data.FishingBoxs[id] = 0;
+            data.FishingBoxs[2001] = 1;
+            Session.Run(async () => await UIManager.Instance.GetUIAsync(UITypes.AquariumUpdatePopupPanel));
+            Home.Press(Home.Shown<AquariumUpdatePopupPanel>(), "root/bg/btn_sure/btn_green", () => UnityEngine.Object.FindObjectOfType<RewardFishBoxOpen>() != null);
+            TapThroughTheOpenedBoxes();
+            Assert.Equal(coins + 50, items.GetItemCount(1005));
+            Assert.False(UIManager.Instance.IsShowingUI(UITypes.AquariumUpdatePopupPanel), "the update pop-up came back");
+        }
+
         /// <summary>The reward pop-up's opening of the boxes: once each kind's drops are listed, the player taps on until it closes.</summary>
         private static void TapThroughTheOpenedBoxes()
         {
