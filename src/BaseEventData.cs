@@ -14,6 +14,11 @@ public abstract class BaseEventData<T> where T : BaseEventRawData
     private T _rawData;
     private string _key;
 
+    protected BaseEventData(string key)
+    {
+        _key = key;
+    }
+
     public abstract void UpdateData(FishingEvent e);
 
     /// <summary>
