@@ -14,17 +14,20 @@ using UnityEngine.UI;
         public UnityEvent<bool> onToggle;
 
         private bool isOn;
+        private bool hasListener;
 
         private void Awake()
         {
             btn_on = transform.Find("Scrollbar").GetComponent<Button>();
         }
         /// <summary>
-        /// The listener is added on each OnEnable and never removed on disable, so every re-enable
-        /// adds another flip.
+        /// The listener is added on the first OnEnable only and never removed on disable, so a
+        /// re-enable adds no second flip and keeps an override.
         /// </summary>
         private void OnEnable() 
         {
+            if (hasListener) return;
+            hasListener = true;
             btn_on.onClick.AddListener(() => 
             { 
                 OnToggle(!isOn);
