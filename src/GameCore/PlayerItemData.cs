@@ -858,8 +858,8 @@ namespace GameCore
                     {
                         case 2:
                         {
-                            // This is not null-checked, unlike the grant path for the same item.
-                            return GContext.container.Resolve<EventShootingRangeData>().AmmoCount;
+                            // Resolve gives null when the event is not running, as on the grant path.
+                            return GContext.container.Resolve<EventShootingRangeData>()?.AmmoCount ?? defaultCount;
                         }
                         case 3:
                         {
