@@ -161,11 +161,11 @@ public class FishingAquariumAct : AGameAct
             CloudType = 5;
             await GameCore.UIManager.Instance.ShowUINotLoading(UITypes.AquariumCloudPanel);
             await Awaiters.Seconds(0.75f);
-            await EnterStartScene();
-            GameCore.UIManager.Instance.DestroyUI(UITypes.AquariumReportPopupPanel);
-            // Cleared before the panel is destroyed so the growth coroutine stops on its next
+            // Cleared before the tank is released so the growth coroutine stops on its next
             // tick.
             aquariumPanel = null;
+            await EnterStartScene();
+            GameCore.UIManager.Instance.DestroyUI(UITypes.AquariumReportPopupPanel);
             GameCore.UIManager.Instance.DestroyUI(UITypes.AquariumPanel);
             GContext.Publish(new EndTransition());
         }
