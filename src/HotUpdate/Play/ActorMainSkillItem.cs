@@ -27,8 +27,8 @@ namespace HotUpdate.Play
             component.level_Txt.text = "Lv." + skill.Level.ToString();
             component.name_Txt.text = Lang.Ins.DBGet(skill.Describe.name);
             string text = Lang.Ins.DBGet(skill.Describe.describe);
-            // The description text is only replaced when the skill has parameters; otherwise
-            // des_Txt keeps whatever it showed before.
+            // The skill's parameters are filled into the description when it has any; otherwise
+            // the plain description is shown.
             if (!string.IsNullOrEmpty(skill.Info.describeParam))
             {
                 var tempStrArr = skill.GetDescribeParam(skill.Level);
@@ -42,9 +42,9 @@ namespace HotUpdate.Play
                     text = TipsUtils.DescribeChange(tempStrArr, Lang.Ins.DBGet(skill.Describe.describe),
                     skill.Describe.id);
                 }
-                component.des_Txt.text = text;
 
             }
+            component.des_Txt.text = text;
 
             // addition is in hundredths of a percent, so 1250 shows as "12.5%".
             component.rateTxt.text = string.Format("{0}%",skill.Info.addition * 0.01f);
