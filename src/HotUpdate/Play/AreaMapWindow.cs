@@ -33,7 +33,7 @@ namespace HotUpdate.Play {
 
         /// <summary>
         /// Fog icons are drawn at 2.2 times their native size; an icon hidden by fog is one whose
-        /// box covers more than 15% of a fog box.
+        /// box is more than 15% covered by a fog box.
         /// </summary>
         float fogScale = 2.2f;
         float maxOverlapRatio = 0.15f;
@@ -364,9 +364,9 @@ namespace HotUpdate.Play {
                     var ir = GetIntersection(rect0, rect);
                     float Area = ir.width * ir.height;
 
-                    float Area0 = rect0.width * rect0.height;
-                    // The ratio uses the fog area. Example: a 10x10 overlap on a 100x100 fog is
-                    // 0.01, which stays under 0.15 and keeps the icon visible.
+                    float Area0 = rect.width * rect.height;
+                    // The ratio uses the icon's own area. Example: a 10x10 overlap on a 20x20 icon
+                    // is 0.25, which is over 0.15 and hides the icon.
                     if (Area / Area0 > maxOverlapRatio) {
                         OverLaps = true;
                         break;
