@@ -287,8 +287,8 @@ namespace HotUpdate.Play
                 {
                     dropitems[i].Dropping(position);
                     yield return new WaitForSeconds(0.08f);
-                    i++;
                 }
+                i++;
             }
             dropitems = null;
             dropitemIds = null;
