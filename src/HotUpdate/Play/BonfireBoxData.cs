@@ -31,9 +31,6 @@ namespace HotUpdate.Play
             {
                 return false;
             }
-            // The per-instance pick delay is written onto the shared DB row, so all items using
-            // this row see the last value set.
-            Db.delay = pickDelay;
             Unit = UnitFactory.Ins.Take<UnitItem>(this);
             var unit = (UnitItem)Unit;
             unit.InitAnimator();

@@ -377,9 +377,10 @@ namespace HotUpdate.Play
 
                 if (db != null)
                 {
-                    // The delay is stored in milliseconds; for example 1500 gives 1.5 seconds.
+                    // The delay is stored in milliseconds; for example 1500 gives 1.5 seconds. A
+                    // bonfire box uses its own pick delay, as items of one row may differ.
                     OpenView(
-                        id, unit, false, db.delay * 0.001f, db.tip,
+                        id, unit, false, (unit is BonfireBoxData ? (unit as BonfireBoxData).pickDelay : db.delay) * 0.001f, db.tip,
                         string.Format(Singleton<Lang>.Ins.Get("正在{0}{1}"), db.tip, db.name),
                         // 判断图标美术资源是否存在
                         db.UI == 1 && !string.IsNullOrEmpty(db.icon) ? db.icon : string.Empty
