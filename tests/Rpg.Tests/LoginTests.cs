@@ -95,6 +95,32 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => Made(9001) == null && Made(9002) == null));
         }
 
+        /// <summary>
+        /// A hero entering the view (4/2) with a buff of no states (12/0: buff 1, buff row 0, no expiry)
+        /// dies when the server's hp change (4/13) brings it to 0: Hero_Dead is raised for it.
+        /// </summary>
+        [Fact]
+        public void AHeroUnderABuffOfNoStatesDiesAtNoHp()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9003, self.PlatformId, self.ServerId, "hero9003",
+                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
+            HeroData other = null;
+            Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9003, self.PlatformId, self.ServerId)) as HeroData) != null));
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, 9003, self.PlatformId, self.ServerId, 1, 0, 0L);
+            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            object dead = null;
+            System.Action<object> seen = data => dead = data;
+            EventModule.Ins.WatchEvent(Events.Hero_Dead, seen);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 0, 9003, self.PlatformId, self.ServerId, 0L, 0, 0, false);
+            bool done = RpgStart.RunUntil(() => dead != null);
+            EventModule.Ins.RemoveEvent(Events.Hero_Dead, seen);
+            Assert.True(done);
+            Assert.Same(other, dead);
+        }
+
         /// <summary>The hero's map is open and the hero stands in it.</summary>
         private static bool InMap(RpgServer.Hero hero)
         {

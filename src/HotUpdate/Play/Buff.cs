@@ -279,7 +279,7 @@ namespace HotUpdate.Play
                         return true;
                     // 其他(例如：隐身)
                     default:
-                        if (Array.Exists(data.DB.States, s => s == type))
+                        if (data.DB.States != null && Array.Exists(data.DB.States, s => s == type))
                             return true;
                         break;
                 }
