@@ -131,6 +131,42 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The cross-server channel asks for ascension (chatOpen row 2): with the hero ascended by the server's
+        /// awakening (73/0: stage 1), a message typed there and sent goes out as the chat request (15/1). The
+        /// chat goes back to the world channel and the hero to stage 0.
+        /// </summary>
+        [Fact]
+        public void AnAscendedHeroSpeaksInTheCrossServerChannel()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 73);
+            server.Send(RpgStart.Account, 73, 0, new Proto.AwakenProto { Stage = 1 });
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AwakenData>.Ins.Stage == 1));
+            Entry("ChatBg_Btn").onClick.Invoke();
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<ChatWindow>()?.State == ViewState.Showed));
+            ChatWindow window = windows.Get<ChatWindow>();
+            // the tabs' group keeps one tab on: the one left goes off as the other goes on
+            void Switch(string from, string to)
+            {
+                window.Transform.GetComponentsInChildren<Toggle>(true).First(t => t.name == from).isOn = false;
+                window.Transform.GetComponentsInChildren<Toggle>(true).First(t => t.name == to).isOn = true;
+            }
+            Switch("c_shijie", "c_kuafu");
+            window.inputField.text = "飞升了";
+            int asked = server.Received.Count;
+            window.Transform.GetComponentsInChildren<Button>().First(b => b.name == "Send_Btn" || b.name == "SendBtn").onClick.Invoke();
+            bool sent = RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 15 && r.MessageId == 1
+                && System.Text.Encoding.UTF8.GetString(r.Body).Contains("飞升了")));
+            Switch("c_kuafu", "c_shijie");
+            MainViewEntryTests.Back(window);
+            var awakening = new Proto.AwakenProto();
+            awakening.Level.Add(new int[9]);
+            server.Send(RpgStart.Account, 73, 0, awakening);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<AwakenData>.Ins.Stage == 0));
+            Assert.True(sent);
+        }
+
+        /// <summary>
         /// The guild channel's history that the server sends (15/1: channel 4, one message from another
         /// hero, no red bag) is kept in the guild channel's list, not the world's.
         /// </summary>

@@ -24,7 +24,7 @@ namespace HotUpdate.Play
                 TipsUtils.OpenTips(str);
                 return false;
             }
-            if (openDB.isFeiSheng > 0)
+            if (openDB.isFeiSheng > 0 && ManagedSingleton<AwakenData>.Ins.Stage <= 0)
             {
                 TipsUtils.OpenTips("完成飞升后，可在该频道发言");
                 return false;
