@@ -136,6 +136,41 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// Card summon: with the server's summons and an empty card bag of 100 (5/1), the card kind's page's single
+        /// summon asks for one draw (51/1), and the server's draw (51/2: card 2001) is revealed in the card
+        /// result window, whose list then takes touches; its auto summon started (51/1 unanswered) and stopped
+        /// leaves the list taking touches.
+        /// </summary>
+        [Fact]
+        public void ACardDrawsResultsStillTakeTouchesOnceAnAutoSummonIsStopped()
+        {
+            RpgServer server = Summons();
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.card, new InventoryProto { Size = 100 }, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<BagData>.Ins.CardMaxCount == 100));
+            Press("召唤");
+            CallMainWindow window = Window<CallMainWindow>();
+            ToRuneKind(window);
+            var tabs = window.Transform.Find("BotContainer/Tabs").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            tabs.GetAllCellItemDelegate().First(c => c.Transform.name == "TabItem" + CallType.CallCard).Transform.GetComponentInChildren<Button>().onClick.Invoke();
+            CallCardView page = View<CallCardView>();
+            int asked = server.Received.Count;
+            Press("CallBtn1", page.Transform);
+            Assert.True(Asked(server, asked, CallCMD.MOD_ID, CallCMD.C2S_CALL));
+            server.Send(RpgStart.Account, CallCMD.MOD_ID, CallCMD.S2C_CALL_OK, CallType.CallCard, 1, 2001, new ItemProto { Id = 2001, Count = 1, Poker = new PokerProto { QualityAttr = new AttrsProto() } }, 0, false);
+            CallCardResultShowWindow result = Window<CallCardResultShowWindow>();
+            Image viewport = result.Transform.Find("Container/ListDi/ListPack/Viewport").GetComponent<Image>();
+            Assert.True(RpgStart.RunUntil(() => viewport.raycastTarget));
+            asked = server.Received.Count;
+            Press("AutoBtn", result.Transform);
+            Assert.True(Asked(server, asked, CallCMD.MOD_ID, CallCMD.C2S_CALL));
+            Press("QuitBtn", result.Transform);
+            Assert.True(viewport.raycastTarget);
+            MainViewEntryTests.Back(result);
+            MainViewEntryTests.Back(window);
+            NoExceptions();
+        }
+
+        /// <summary>
         /// Runes: with the server's summons, the summon window's rune page's button opens the rune window on
         /// the hero's layer (59/0: layer 1), whose one rune is locked; with its cost (one of item 1) in the bag
         /// its activate button asks to raise it (59/1: rune 0), and the server's raise (59/2: level 1, done)

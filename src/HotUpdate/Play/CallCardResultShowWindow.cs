@@ -176,9 +176,6 @@ namespace HotUpdate.Play
                 buttonEffect.Release();
                 buttonEffect = null;
             }
-            // The list is not scrollable while the new cards are being revealed. The reveal end or
-            // QuickShow turns scrolling back on.
-            component.viewport.raycastTarget = false;
             component.cost1Count.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(clientData.costId, clientData.costNum * clientData.callCount1) ?? "";
             component.cost2Count.text = ManagedSingleton<BagData>.Ins.GetItemValueStr(clientData.costId, clientData.costNum * clientData.callCount2) ?? "";
             // No upgrade threshold: both buttons are shown, with no upgrade button.
@@ -255,6 +252,9 @@ namespace HotUpdate.Play
         {
             nextIndex = 0;
             loadIng = true;
+            // The list is not scrollable while the new cards are being revealed. The reveal end or
+            // QuickShow turns scrolling back on.
+            component.viewport.raycastTarget = false;
             foreach (var delegate1 in listPack.GetAllCellItemDelegate())
             {
                 (delegate1 as CallCardItem).SetActive(false);
