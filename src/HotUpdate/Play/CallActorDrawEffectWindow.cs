@@ -551,6 +551,8 @@ namespace HotUpdate.Play
                     ballParent.TransformPoint(new Vector3(0, 0, 0.009f));
                 // 世界坐标的z
                 worldZ = localBallPosToScreen.z;
+                screenZ = component.camera.GetComponent<Camera>().WorldToScreenPoint(localBallPosToScreen).z;
+                currentTouchWorldPoint = component.camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
                 currentTouchWorldPoint.z = worldZ;
                 int index = GetCurPoint(pos);
                 if (index > -1)
@@ -562,6 +564,7 @@ namespace HotUpdate.Play
             }
             else
             {
+                currentTouchWorldPoint = component.camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
                 currentTouchWorldPoint.z = worldZ;
                 if (moveLineIndex.Count > 0)
                 {
