@@ -457,6 +457,28 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The cost rebate's tier claimed on the server's rebate (101/0), then unclaimed on its next
+        /// answer for the same time id (101/0, as on a restart): the rebate window's get button shows.
+        /// </summary>
+        [Fact]
+        public void TheCostRebateTakesEachAnswersClaim()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            var claimed = new CallRebateProto { Id = 1, CallCount = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(1) };
+            server.Send(RpgStart.Account, 101, 0, claimed, now - 3600000, now + 86400000, 1, 1, 1, 1, 1, Prize(1, 50), 2, "一档", "消耗返利");
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<CostRebateData>.Ins.GetSubInfo(1, 1)?.prizeStatue == true));
+            var restarted = new CallRebateProto { Id = 1, CallCount = 1, PrizeStatus = Google.Protobuf.ByteString.CopyFrom(new byte[1]) };
+            server.Send(RpgStart.Account, 101, 0, restarted, now - 3600000, now + 86400000, 1, 1, 1, 1, 1, Prize(1, 50), 2, "一档", "消耗返利");
+            Enter(server, SystemId.COST_REBATE);
+            CostRebateWindow window = Window<CostRebateWindow>();
+            Assert.True(RpgStart.RunUntil(() => MainViewEntryTests.Entry("GetBtn", window.Transform) != null));
+            MainViewEntryTests.Back(window);
+            EntranceOver(server);
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The mysterious shop: on the server's mysterious shop (76/0: one free offer of 100 of item 1,
         /// once; 76/1: the offer on the shelf until tomorrow), the entrance's shop item opens the
         /// mysterious shop, whose offer sends its buy (76/3); the server's answer (76/5: bought once)

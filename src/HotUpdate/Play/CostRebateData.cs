@@ -261,15 +261,13 @@ namespace HotUpdate.Play
                 {
                     int subId = SocketByteUtil.ReadInt32(buf);
                     CallRebateSubInfo subInfo = info.GetSubInfo(subId);
-                    // Claim state is only set when a tier is first created; existing tiers keep
-                    // their local prizeStatue.
                     if(subInfo == null)
                     {
                         subInfo = new CallRebateSubInfo(info);
                         subInfo.subId = subId;
-                        subInfo.prizeStatue = status.Length > index ? status[index] : false;
                         info.subInfos.Add(subInfo);
                     }
+                    subInfo.prizeStatue = status.Length > index ? status[index] : false;
 
                     subInfo.maxCount = SocketByteUtil.ReadInt32(buf);
                     subInfo.prize = MessageUtils.DeSerialize<PrizeProto>(buf);
