@@ -52,8 +52,7 @@ namespace HotUpdate.Play
             if (data != null)
             {
                 // Expects a boxed int system id. Note the pet tab sits at index 2 and skill at
-                // index 3, so SkillSystemId here turns on index 2, which InitToggle gives
-                // SpiritSystemId.
+                // index 3.
                 switch ((int)data)
                 {
                     case TrainSystemId:
@@ -63,10 +62,10 @@ namespace HotUpdate.Play
                         labelToggleGroup.childs[1].isOn = true;
                         break;
                     case SkillSystemId:
-                        labelToggleGroup.childs[2].isOn = true;
+                        labelToggleGroup.childs[3].isOn = true;
                         break;
                     case SpiritSystemId:
-                        labelToggleGroup.childs[3].isOn = true;
+                        labelToggleGroup.childs[2].isOn = true;
                         break;
                     case OrnamentSystemId:
                         labelToggleGroup.childs[4].isOn = true;
