@@ -199,15 +199,15 @@ namespace HotUpdate.Play
                 var go = this.labelToggleGroup.childs[i].transform.Find("HD").gameObject;
                 if ((int)labelToggleGroup.childs[i].data == 1017)
                 {
-                    HDManager.Ins.RegisterMultHD(HDManager.GetHDID(122, 1021), go);
+                    HDManager.Ins.ReleaseMultHD(HDManager.GetHDID(122, 1021), go);
                 }
                 else if ((int)labelToggleGroup.childs[i].data == 1018)
                 {
-                    HDManager.Ins.RegisterMultHD(HDManager.GetHDID(122, 1022), go);
+                    HDManager.Ins.ReleaseMultHD(HDManager.GetHDID(122, 1022), go);
                 }
                 else
                 {
-                    HDManager.Ins.RegisterMultHD(HDManager.GetHDID((int)labelToggleGroup.childs[i].data), go);
+                    HDManager.Ins.ReleaseMultHD(HDManager.GetHDID((int)labelToggleGroup.childs[i].data), go);
                 }
             }
         }
