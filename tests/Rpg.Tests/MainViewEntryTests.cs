@@ -365,6 +365,48 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The add window's add button on a recommended player asks to add that hero (201/2); pressed again
+        /// while the invite waits (a second of server time) it asks nothing, once the invite has timed out it
+        /// asks again, and right after that it asks nothing.
+        /// </summary>
+        [Fact]
+        public void AnInviteIsSentAgainOnlyOnceItHasTimedOut()
+        {
+            RpgServer server = AllSystemsOpen(600, (int)EModId.Friend);
+            const int mod = (int)EModId.Friend;
+            Assert.True(RpgStart.RunUntil(() => SystemOpener.Ins.GetSystemEnterBySystemId(SystemId.FRIEND_MAIN).Initialized));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            int asked = server.Received.Count;
+            Press("MenuBtn", menu);
+            Press("friend_btn", menu);
+            FriendWindow window = Window<FriendWindow>();
+            Press("friend_add_btn", window.Transform);
+            FriendAddWindow add = Window<FriendAddWindow>();
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == mod && r.MessageId == 5)));
+            server.Send(RpgStart.Account, mod, (int)EFriendResp.Recommend_Ok, self.Id + 2, self.PlatformId, self.ServerId, "hero" + (self.Id + 2),
+                12, 900L, 0, 0, 0, 0, 1, 1, 0, false, 0, 0, 0, 0, 0);
+            var recommended = add.Transform.Find("PopArea/bg_img/list_scroll").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>();
+            Assert.True(RpgStart.RunUntil(() => recommended.GetAllCellItemDelegate().Count == 1));
+            Transform player = recommended.GetAllCellItemDelegate()[0].Transform;
+            System.Func<int> adds = () => server.Received.Skip(asked).Count(r => r.ModId == mod && r.MessageId == 2);
+            long invited = Singleton<ServerTime>.Ins.Time;
+            Press("add_btn", player);
+            Assert.True(RpgStart.RunUntil(() => adds() == 1));
+            RpgStart.RunUntil(() => false, 20);
+            Press("add_btn", player);
+            Assert.True(RpgStart.RunUntil(() => Singleton<ServerTime>.Ins.Time > invited + 1000, 3000));
+            Press("add_btn", player);
+            Assert.True(RpgStart.RunUntil(() => adds() == 2));
+            Press("add_btn", player);
+            RpgStart.RunUntil(() => false, 10);
+            Assert.Equal(2, adds());
+            Press("close_btn", add.Transform);
+            Press("closeBtn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden || window.State == ViewState.Desotryed));
+        }
+
+        /// <summary>
         /// The server's pets (19/0: pet 1 at level 5 in team 0's first cell); the growth entry opens
         /// the growth window, whose pet tab shows that pet's name and level in the team's first cell,
         /// and a cell a pet of the table (pets 1 and 2) with pet 1's level; pet 1's cell opens its info

@@ -102,18 +102,15 @@ namespace HotUpdate.Play
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("对方已是您的好友"));
                 return;
             }
-            // For a pending invite, the request is sent again only once the previous one has timed
-            // out; otherwise only the local record is updated.
+            // For a pending invite, the request is sent again, and its local record restarted, only
+            // once the previous one has timed out.
             if (ManagedSingleton<FriendData>.Ins.InMyFriendRequest(info.heroId, out bool isOvertime))
             {
                 TipsUtils.OpenTips(Singleton<Lang>.Ins.Get("请等待对方回应"));
                 if (isOvertime)
                 {
-                    BaseRequester<FriendRequester>.Ins.Add(info.heroId);
-                }
-                else
-                {
                     ManagedSingleton<FriendData>.Ins.UpdateMyFriendRequest(info.heroId);
+                    BaseRequester<FriendRequester>.Ins.Add(info.heroId);
                 }
                 return;
             }
