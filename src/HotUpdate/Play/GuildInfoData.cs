@@ -159,8 +159,7 @@ namespace HotUpdate.Play
         data.vipLevel = _member.HeroProfile.VipLevel;
         data.TitleID = _member.HeroProfile.TitleID;
 
-        // Stores the guild name, not the member's position, so GetMemberPositionName returns this
-        // name.
+        // Stores the guild name, not the member's position.
         data.guildName = Name;
         data.pos = _member.Position;
         data.money = _member.Money;
@@ -271,7 +270,7 @@ namespace HotUpdate.Play
       {
         if (GuildMemberList[i].heroId.IsSame(heroId))
         {
-          return GuildMemberList[i].guildName;
+          return Lang.Ins.DBGet(DB.Get<GangpositionDB>(GuildMemberList[i].pos).name);
         }
       }
       return null;
