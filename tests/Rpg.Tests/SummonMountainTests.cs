@@ -860,6 +860,25 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The guild's practice (105): the practice window's record button opens the damage record, whose column heads
+        /// read 日期, 最高伤害 and 阶段 under its title 门派记录.
+        /// </summary>
+        [Fact]
+        public void ThePracticeRecordsHeadsNameTheirColumns()
+        {
+            RpgServer server = Open(GuildCMD.MOD_ID);
+            GuildPracticeWindow practice = InGuild<GuildPracticeWindow>(server, "GuildPracticeBtn");
+            Press("guild_record_btn", practice.Transform);
+            GuildPracticeHurtRecordPop record = Window<GuildPracticeHurtRecordPop>();
+            Transform heads = record.Transform.Find("MainArea/container/middle_container/Title");
+            Assert.Equal(new[] { "日期", "最高伤害", "阶段" }, new[] { "day_txt", "max_txt", "state_txt" }.Select(n => heads.Find(n).GetComponent<Text>().text));
+            Assert.Equal("门派记录", record.Transform.Find("MainArea/container/top_container/title_txt").GetComponent<Text>().text);
+            MainViewEntryTests.Back(record);
+            CloseGuild(server, practice);
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The guild's guardian (102): with the server's guild holding its guardian (22/8: type 0 at level 1, no
         /// exp, its attack untrained) and ten of item 1001 in the bag, the guild window's guardian button opens the
         /// guardian window on it, whose training asks to train it once (22/27: type 0, one), and the server's

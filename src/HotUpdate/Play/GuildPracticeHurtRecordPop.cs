@@ -53,9 +53,9 @@ namespace HotUpdate.Play
         {
             base.OnFixedLanguage();
             component.title_txt.text = Lang.Ins.Get("门派记录");
-            component.day_txt.text = Lang.Ins.Get("门派记录");
-            component.max_txt.text = Lang.Ins.Get("门派记录");
-            component.state_txt.text = Lang.Ins.Get("门派记录");
+            component.day_txt.text = Lang.Ins.Get("日期");
+            component.max_txt.text = Lang.Ins.Get("最高伤害");
+            component.state_txt.text = Lang.Ins.Get("阶段");
         }
 
         protected override void OnHide()
