@@ -430,6 +430,20 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The server's limit prize start (25/0: schedule 3, limit 27, the single-charge rebate's) reaches the
+        /// rebate, which asks for its events (102/0).
+        /// </summary>
+        [Fact]
+        public void ALimitPrizeStartOfTheRebateAsksForItsEvents()
+        {
+            RpgServer server = Open();
+            int asked = server.Received.Count;
+            server.Send(RpgStart.Account, LimitPrizeCMD.MOD_ID, LimitPrizeCMD.S2C_LIMIT_PRIZE_START, 3, (int)LimitPrizeType.SINGLE_CHARGE_REBATE);
+            Assert.True(Sent(server, asked, 102, 0));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The cost rebate: on the server's rebate (101/0: time id 1, one call made, its one tier's
         /// 50 of item 1 for one call, unclaimed), the entrance's rebate item opens the rebate window,
         /// whose tier's get button sends the claim (101/1); the server's answer (101/2) is shown as

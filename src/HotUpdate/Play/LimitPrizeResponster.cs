@@ -30,7 +30,7 @@ namespace HotUpdate.Play
             {
                 var scheduleId = buf.ReadInt32();
                 var limitId = buf.ReadInt32();
-                Singleton<LimitPrizeManager>.Ins.TriggerLimitPrizeStart(scheduleId, limitId);
+                Singleton<LimitPrizeManager>.Ins.TriggerLimitPrizeStart(limitId, scheduleId);
             }
         }
 
@@ -51,7 +51,7 @@ namespace HotUpdate.Play
             {
                 var scheduleId = buf.ReadInt32();
                 var limitId = buf.ReadInt32();
-                Singleton<LimitPrizeManager>.Ins.TriggerLimitPrizeEnd(scheduleId, limitId);
+                Singleton<LimitPrizeManager>.Ins.TriggerLimitPrizeEnd(limitId, scheduleId);
             }
         }
     }
