@@ -23,29 +23,29 @@ namespace HotUpdate.Play
         private Dictionary<long, HDNode> all = new Dictionary<long, HDNode>();
         Dictionary<long, List<long>> bind_Map = new Dictionary<long, List<long>>();
         /// <summary>
-        /// The id packs the key count at bit 18, then keys at bits 40, 30, 20 and 10 with key5 in
-        /// the low bits. Keys must stay below 1024 (key1 excepted) or they overlap, e.g.
-        /// GetHDID(1,2) = (2&lt;&lt;18)+(1&lt;&lt;40)+(2&lt;&lt;30).
+        /// The id packs the key count at bit 60, then keys at bits 40, 30, 20 and 10 with key5 in
+        /// the low bits. Keys must stay below 1024 (key1 below 2^20) or they overlap, e.g.
+        /// GetHDID(1,2) = (2&lt;&lt;60)+(1&lt;&lt;40)+(2&lt;&lt;30).
         /// </summary>
         public static long GetHDID(long key1, long key2, long key3, long key4, long key5)
         {
-            return (5L << 18) + (key1 << 40) + (key2 << 30) + (key3 << 20) + (key4 << 10) + key5;
+            return (5L << 60) + (key1 << 40) + (key2 << 30) + (key3 << 20) + (key4 << 10) + key5;
         }
         public static long GetHDID(long key1, long key2, long key3, long key4)
         {
-            return (4L << 18) + (key1 << 40) + (key2 << 30) + (key3 << 20) + (key4 << 10);
+            return (4L << 60) + (key1 << 40) + (key2 << 30) + (key3 << 20) + (key4 << 10);
         }
         public static long GetHDID(long key1, long key2, long key3)
         {
-            return (3L << 18) + (key1 << 40) + (key2 << 30) + (key3 << 20);
+            return (3L << 60) + (key1 << 40) + (key2 << 30) + (key3 << 20);
         }
         public static long GetHDID(long key1, long key2)
         {
-            return (2L << 18) + (key1 << 40) + (key2 << 30);
+            return (2L << 60) + (key1 << 40) + (key2 << 30);
         }
         public static long GetHDID(long key1)
         {
-            return (1L << 18) + (key1 << 40);
+            return (1L << 60) + (key1 << 40);
         }
         public override void Clean()
         {
