@@ -44,6 +44,7 @@ namespace HotUpdate.Play
 			view.LoadTex2d(UIAssetDefine.AtLoadItem + itemBaseDB.icon, iconImg);
 			// The count is read once here and not updated until the cell is set again.
 			numTxt.text = ManagedSingleton<BagData>.Ins.GetBagItemCount(itemId).ToString();
+			isSelected = view.selectedIdList.Contains(itemId);
 			RefreshStatus();
 		}
 

@@ -18,7 +18,7 @@ namespace HotUpdate.Play
         private MagicWeaponComposeAndTransformItemInfo transformInfo;
         private UIExtern.LoopScrollCellList fragmentScroll;
         private List<int> sourceList = new List<int>();
-        private List<int> selectedIdList;
+        public List<int> selectedIdList;
         private Dictionary<int, int> costdic = new Dictionary<int, int>();
 
         public MagicWeaponTransformPopWindow()
