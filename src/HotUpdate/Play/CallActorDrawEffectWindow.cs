@@ -543,6 +543,7 @@ namespace HotUpdate.Play
 
         void MoveToPoint(Vector3 pos)
         {
+            Camera camera = component.camera.GetComponent<Camera>();
             // 触点开始事件
             if (moveLineIndex.Count <= 0)
             {
@@ -551,8 +552,8 @@ namespace HotUpdate.Play
                     ballParent.TransformPoint(new Vector3(0, 0, 0.009f));
                 // 世界坐标的z
                 worldZ = localBallPosToScreen.z;
-                screenZ = component.camera.GetComponent<Camera>().WorldToScreenPoint(localBallPosToScreen).z;
-                currentTouchWorldPoint = component.camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
+                screenZ = camera.WorldToScreenPoint(localBallPosToScreen).z;
+                currentTouchWorldPoint = camera.ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
                 currentTouchWorldPoint.z = worldZ;
                 int index = GetCurPoint(pos);
                 if (index > -1)
@@ -564,7 +565,7 @@ namespace HotUpdate.Play
             }
             else
             {
-                currentTouchWorldPoint = component.camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
+                currentTouchWorldPoint = camera.ScreenToWorldPoint(new Vector3(pos.x, pos.y, screenZ));
                 currentTouchWorldPoint.z = worldZ;
                 if (moveLineIndex.Count > 0)
                 {
