@@ -497,14 +497,14 @@ namespace Rpg.Tests
             bag.Item.Add(new ItemProto { Id = 4001, Count = 1, Equip = new EquipProto { QhLevel = 2 } });
             server.Send(RpgStart.Account, 5, 3, (int)BagType.equip, true, bag, 100, 1, true);
             Assert.True(RpgStart.RunUntil(() => Entry("古神") != null && BagData.Ins.GetEquipWearItemByIdx(0)?.equipClientProto.QhLevel == 1
-                && BagData.Ins.EquipList.Count(e => e.itemId == 4001) >= 2));
+                && BagData.Ins.GetEquipByIndex(3)?.equipClientProto.QhLevel == 2));
             Press("古神");
             ActorMainWindow window = Window<ActorMainWindow>();
             Text slot = window.Transform.Find("MainArea/TopContainer/EquipTeam").GetChild(0).Find("level").GetComponent<Text>();
             Assert.Equal("+1", slot.text);
             // the bag's spare (a piece worn by an earlier 5/22 stays in the bag data's equip list, listed too)
             var spare = window.Transform.Find("MainArea/Content/EquipList").GetComponent<HotUpdate.UIExtern.LoopScrollCellList>().GetAllCellItemDelegate()
-                .First(c => (c.Data as ItemEntity)?.stashType == StashType.Bag);
+                .First(c => c.Data is ItemEntity { stashType: StashType.Bag, idx: 3 });
             Assert.Equal("+2", spare.Transform.Find("Info/level").GetComponent<Text>().text);
             Press("PrizeIcon", spare.Transform);
             NewEquipTipWindow tip = Window<NewEquipTipWindow>();
