@@ -513,7 +513,7 @@ namespace HotUpdate.Play
                 int[] boards = scorePrizeDB.layout.ToIntArr('=');
                 System.Random random = new System.Random();
                 int randomIndex = random.Next(boards.Length);
-                var meditationLayoutDB = ManagedSingleton<MeditationData>.Ins.GetLayoutDBForId(boards[0]);
+                var meditationLayoutDB = ManagedSingleton<MeditationData>.Ins.GetLayoutDBForId(boards[randomIndex]);
                 foreach (var b in meditationLayoutDB.layout.Split(new char[] { '=', '_' }))
                 {
                     map.Add(int.Parse(b));
