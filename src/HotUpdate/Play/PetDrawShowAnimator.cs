@@ -4,8 +4,7 @@ using UnityEngine.UI;
 namespace HotUpdate.Play
 {
     /// <summary>
-    /// Passes animation events on as zero-based indexes. Events 11 to 13 pass 11, 12 and 13, so 10
-    /// is never sent.
+    /// Passes animation events on as zero-based indexes: event 1 passes 0, up to event 13 passing 12.
     /// </summary>
     public class PetDrawShowAnimator : MonoBehaviour
     {
@@ -59,15 +58,15 @@ namespace HotUpdate.Play
         }
         public void AnimatorEvent11()
         {
-            back?.Invoke(11);
+            back?.Invoke(10);
         }
         public void AnimatorEvent12()
         {
-            back?.Invoke(12);
+            back?.Invoke(11);
         }
         public void AnimatorEvent13()
         {
-            back?.Invoke(13);
+            back?.Invoke(12);
         }
     }
 }
