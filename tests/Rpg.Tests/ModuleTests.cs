@@ -77,5 +77,21 @@ namespace Rpg.Tests
             Assert.Equal(1001, rune.costId);
             Assert.Equal(10, ManagedSingleton<MeridianData>.Ins.MaxLevel);
         }
+
+        /// <summary>
+        /// With every system open, the server's online gift info (81/0: two minutes online, gift 0 claimed)
+        /// lights the online gift's red dot at once for gift 1 (one minute, its table row), which that
+        /// online time has reached; gift 2 (an hour) is not yet due.
+        /// </summary>
+        [Fact]
+        public void TheOnlineGiftInfoLightsTheRedDotOfAGiftItsTimeReached()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600, 81);
+            server.Send(RpgStart.Account, 81, 0, new OnlineGiftDataProto { OnlineTime = 120000, Status = ByteString.CopyFrom(1) });
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<OnLineGiftData>.Ins.PreviousOnLineTime == 120000));
+            Assert.True(Singleton<HDManager>.Ins.GetState(HDManager.GetHDID(107, 107, 1)));
+            Assert.False(Singleton<HDManager>.Ins.GetState(HDManager.GetHDID(107, 107, 2)));
+            Assert.True(Singleton<HDManager>.Ins.GetState(HDManager.GetHDID(107)));
+        }
     }
 }

@@ -49,10 +49,10 @@ namespace HotUpdate.Play
                 ManagedSingleton<OnLineGiftData>.Ins.UpdatePrizeStatus(j, lSta[j]);
             }
 
-            // InfoGetOK is fired before UpdateOnLineTime, so its listeners (red dots, SetCountUp,
-            // cells) run while OnLineTime still holds the earlier value.
-            Singleton<EventModule>.Ins.TriggerEvent(EventId.OnLineGift_InfoGetOK);
+            // InfoGetOK is fired after UpdateOnLineTime, so its listeners (red dots, SetCountUp,
+            // cells) see the online time of this reply.
             ManagedSingleton<OnLineGiftData>.Ins.UpdateOnLineTime(Singleton<ServerTime>.Ins.Time);
+            Singleton<EventModule>.Ins.TriggerEvent(EventId.OnLineGift_InfoGetOK);
             ManagedSingleton<OnLineGiftModule>.Ins.OnInitialize();
         }
 
