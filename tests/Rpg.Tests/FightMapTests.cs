@@ -148,5 +148,32 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => panel.State != ViewState.Showed && MainViewEntryTests.Entry("副本") != null));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The main city's dungeon (map 1, type 1) at its highest task, 2 (20/12; copyTask row 2: wave 2, the
+        /// boss panel's second slot): the dungeon task (8/6) that comes while the hero is dead (4/13: no hp)
+        /// leaves the panel's progress spot unset; after the revive (12/2) the task's switch (8/6 again) puts
+        /// the spot on the second slot.
+        /// </summary>
+        [Fact]
+        public void ATaskSwitchAfterADeathPutsTheBossPanelsSpotOnItsSlot()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600);
+            RpgServer.Hero hero = server.HeroOf(RpgStart.Account);
+            SelfData self = GlobalModule.SelfData;
+            UnityEngine.Transform spot = MainViewEntryTests.View<MainBoss>().Transform.Find("Boss_Group/Bg_Img/Spot_Img");
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_TASK_CHANGE_BROADCAST, 1, 2, 1, 2, false);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.MainDungeon.Wave == 2));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 0, self.HeroId.Id, self.HeroId.PlatformId, self.HeroId.ServerId, 0L, 0, 0, false);
+            Assert.True(RpgStart.RunUntil(() => self.IsDead));
+            server.Send(RpgStart.Account, TaskCMD.MOD_ID, TaskCMD.S2C_DUNGEON_TASK_NEW, new TaskProto { TaskID = 2 });
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<TaskData>.Ins.DungeonTask?.Id == 2));
+            server.Send(RpgStart.Account, ReviveCMD.MOD_ID, ReviveCMD.S2C_HERO_REVIVED, self.HeroId.Id, self.HeroId.PlatformId, self.HeroId.ServerId,
+                hero.X, hero.Y, 100L, 0, 100L, 0);
+            Assert.True(RpgStart.RunUntil(() => !self.IsDead));
+            server.Send(RpgStart.Account, TaskCMD.MOD_ID, TaskCMD.S2C_DUNGEON_TASK_NEW, new TaskProto { TaskID = 2 });
+            Assert.True(RpgStart.RunUntil(() => spot.localPosition.x == -83));
+            NoExceptions();
+        }
     }
 }

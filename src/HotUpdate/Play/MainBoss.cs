@@ -260,15 +260,14 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// Moves the progress spot and fill to the slot for index, animating from the previous slot
-        /// unless notAni is set. curTargetIndex must already be a valid slot when animating,
-        /// because it indexes the tables. After OnHide resets it to -1, the same-slot check cannot
-        /// force notAni on its own, so a non-zero index would read index -1.
+        /// unless notAni is set. With no previous slot yet (curTargetIndex -1, as after OnHide or a
+        /// show that set none), it snaps as well, since the tables have no slot to animate from.
         /// </summary>
         private void SetTarget(int index, bool notAni = true)
         {
             bool same = curTargetIndex == index;
             // Slot 0 starts a new group of five, so jumping back to it is not animated.
-            if (index == 0 || same)
+            if (index == 0 || same || curTargetIndex < 0)
                 notAni = true;
             var ratio = targetRatios[index];
             var localX = targetLocalX[index];
