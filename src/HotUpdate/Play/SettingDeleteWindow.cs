@@ -49,9 +49,7 @@ namespace HotUpdate.Play
             base.OnFixedLanguage();
             component.title_Txt.text = Lang.Ins.Get("删除账号");
             component.des_Txt.text = Lang.Ins.Get("账号一经删除<color=#B12121>无法恢复</color>，如确定删除请在下方聊天框中输入<color=#B12121>角色ID</color>并点击<color=#B12121>确认删除按钮</color>");
-            // This overwrites the description set just above, so des_Txt ends with the confirm
-            // text.
-            component.des_Txt.text = Lang.Ins.Get("确认删除");
+            component.DeleteBtnTxtT.text = Lang.Ins.Get("确认删除");
             component.canBtnTxtT.text = Lang.Ins.Get("取消");
             component.placeholder.text = Lang.Ins.Get("输入角色UID");
         }
