@@ -121,6 +121,27 @@ namespace Rpg.Tests
             Assert.Same(other, dead);
         }
 
+        /// <summary>
+        /// Another hero in view (4/2) changes its title: the server's title broadcast (31/9: its hero
+        /// id, title 7) leaves the hero's own title as it was; the hero then leaves the view (4/3).
+        /// </summary>
+        [Fact]
+        public void AnotherHerosTitleBroadcastLeavesTheHerosOwnTitle()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            int title = GlobalModule.SelfData.title;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9004, self.PlatformId, self.ServerId, "hero9004",
+                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
+            HeroData Other() => Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9004, self.PlatformId, self.ServerId)) as HeroData;
+            Assert.True(RpgStart.RunUntil(() => Other() != null));
+            server.Send(RpgStart.Account, 31, 9, 9004, self.PlatformId, self.ServerId, title + 7);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW, 0, 9004, self.PlatformId, self.ServerId);
+            Assert.True(RpgStart.RunUntil(() => Other() == null));
+            Assert.Equal(title, GlobalModule.SelfData.title);
+        }
+
         /// <summary>The hero's map is open and the hero stands in it.</summary>
         private static bool InMap(RpgServer.Hero hero)
         {

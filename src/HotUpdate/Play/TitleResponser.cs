@@ -106,8 +106,7 @@ namespace HotUpdate.Play
             HeroId heroId = new HeroId();
             heroId.Decode(buf);
             int diyId = SocketByteUtil.ReadInt32(buf);
-            // heroId was just created, so this check is always true and the title always updates.
-            if (heroId != null)
+            if (GlobalModule.SelfData.HeroId.IsSame(heroId))
             {
                 GlobalModule.SelfData.UpdateTitle(diyId, string.Empty);
             }
