@@ -59,9 +59,9 @@ namespace HotUpdate.Play
         bool isUI;
 
         /// <summary>
-        /// Returns true when there is no dissolve behaviour, despite its name.
+        /// Returns true when the model has a dissolve behaviour.
         /// </summary>
-        public bool HasDissolve => dissolve == null;
+        public bool HasDissolve => dissolve != null;
 
         public bool Enabled
         {
