@@ -430,6 +430,32 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The single-charge rebate's data (102/0: a past rebate 32, its free prize and its one tier,
+        /// charged once, both unclaimed) lights the tier's and the free prize's red dots; the same
+        /// rebate synced again, ending later, keeps both lit.
+        /// </summary>
+        [Fact]
+        public void ASecondRebateSyncKeepsItsTiersRedDots()
+        {
+            RpgServer server = Open();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            void Sync(long end)
+            {
+                var rebate = new SingleChargeRebateProto { Id = 32 };
+                rebate.Times.Add(1);
+                rebate.Got.Add(0);
+                server.Send(RpgStart.Account, 102, 0, rebate, now - 7200000, end, Prize(1, 100), 1, 1, 6, 1, Prize(1, 50), 2, "一档", "单笔充值");
+                Assert.True(RpgStart.RunUntil(() => ManagedSingleton<SingleChargeRebateData>.Ins.GetInfo(32)?.endTime == end));
+            }
+            Sync(now - 3600000);
+            Assert.True(HDManager.Ins.GetState(HDManager.GetHDID(153, 32, 1)));
+            Sync(now - 1800000);
+            Assert.True(HDManager.Ins.GetState(HDManager.GetHDID(153, 32, 1)));
+            Assert.True(HDManager.Ins.GetState(HDManager.GetHDID(153, 32, 999)));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The server's limit prize start (25/0: schedule 3, limit 27, the single-charge rebate's) reaches the
         /// rebate, which asks for its events (102/0).
         /// </summary>

@@ -160,7 +160,7 @@ namespace HotUpdate.Play
         /// 999. That id must not clash with a real tier subId, because tier nodes use the same key
         /// shape.
         /// </summary>
-        private void AddHd(SingleChargeRebateInfo info)
+        public void AddHd(SingleChargeRebateInfo info)
         {
             HDManager.Ins.AddNode(HDManager.GetHDID(153), HDManager.GetHDID(153, info.proto.Id));
             

@@ -43,6 +43,7 @@ namespace HotUpdate.Play
                 else
                 {
                     info.proto = proto;
+                    ManagedSingleton<SingleChargeRebateData>.Ins.AddHd(info);
                 }
 
                 info.startTime = buf.ReadInt64();
@@ -61,8 +62,8 @@ namespace HotUpdate.Play
                         subInfo = new SingleChargeRebateSubInfo(info);
                         subInfo.subId = subId;
                         info.subInfos.Add(subInfo);
-                        ManagedSingleton<SingleChargeRebateData>.Ins.AddSubHd(subInfo);
                     }
+                    ManagedSingleton<SingleChargeRebateData>.Ins.AddSubHd(subInfo);
                     
                     subInfo.rmb = buf.ReadInt32();
                     subInfo.maxTimes = buf.ReadInt32();
