@@ -57,8 +57,9 @@ namespace HotUpdate
             base.SetData(data);
 
             actorInfo = data as StrongholdActorInfo;
-            // Each rebind starts unpicked: the countdown shows and the check mark is hidden.
-            selected = false;
+            // Each rebind takes its pick from the window's selection: a picked unit shows the
+            // check mark, else the countdown.
+            selected = (view as StrongholdReviveWindow).actors.Contains(actorInfo.actor.db.id);
 
             GameObjectUtil.SetActive(component.time, !selected);
             GameObjectUtil.SetActive(component.gou, selected);

@@ -86,6 +86,46 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The same war, with the six actors of the actor table dead (100/21: ids 1 to 6, all hp lost) and thirty of
+        /// item 1001 in the bag (5/1: the revive's cost, five a unit): the battlefield's revive button opens the revive
+        /// window, whose list draws fewer cells than that; its select-all button selects all six (the label turns to
+        /// "取消全选", the cost to 30), the last one's cell, scrolled to, shows its check mark, and the revive button
+        /// sends all six (100/9). The actors are then healed again (100/21).
+        /// </summary>
+        [Fact]
+        public void SelectAllPicksEveryDeadActorForTheRevive()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300);
+            StrongholdWindow war = EnterWar(server);
+            var bag = new InventoryProto { Size = 100 };
+            bag.Idx.Add(0);
+            bag.Item.Add(new ItemProto { Id = 1001, Count = 30 });
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.bag, bag, 100, 1, true);
+            int[] ids = Enumerable.Range(1, 6).ToArray();
+            server.Send(RpgStart.Account, 100, 21, ids.Select(id => (object)new StrongpointInjuredActorProto { ActorId = id, HurtHpPer = 100 }).ToArray());
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GetDeadActor().Count == 6 && BagData.Ins.GetBagItemCount(1001) == 30));
+            MainViewEntryTests.Press("ReviveBtn", war.Transform);
+            StrongholdReviveWindow revive = MainViewEntryTests.Window<StrongholdReviveWindow>();
+            var list = revive.Transform.Find("Container/ContentPanel/Group").GetComponent<LoopScrollCellList>();
+            Assert.InRange(list.GetAllCellItemDelegate().Count, 1, 5);
+            MainViewEntryTests.Press("AllSelectBtn", revive.Transform);
+            Transform panel = revive.Transform.Find("Container/ContentPanel");
+            Assert.Equal("取消全选", panel.Find("AllSelectBtn/AllSelectBtnTxt").GetComponent<Text>().text);
+            Assert.Equal("<color=white>30</color>", panel.Find("Cost/CostTxt").GetComponent<Text>().text);
+            list.MoveToCell(5, Alignment.Bottom);
+            Assert.True(list.GetCellItemDelegate(5).Transform.Find("Info/Gou").gameObject.activeSelf);
+            int asked = server.Received.Count;
+            MainViewEntryTests.Press("ReviveBtn", revive.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 100 && r.MessageId == 9)));
+            Assert.Equal(ids.Select(id => (byte)id), server.Received.Skip(asked).Last(r => r.ModId == 100 && r.MessageId == 9).Body.OrderBy(b => b));
+            NoExceptions();
+            MainViewEntryTests.Back(revive);
+            server.Send(RpgStart.Account, 100, 21, ids.Select(id => (object)new StrongpointInjuredActorProto { ActorId = id }).ToArray());
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<StrongholdData>.Ins.GetDeadActor().Count == 0));
+            LeaveWar(server, war);
+        }
+
+        /// <summary>
         /// The same war data (an attack team of actor 1 alone): a hurt hero's hp push (100/21) while the team
         /// window shows the two empty attack slots changes nothing there, and the window's setting button
         /// opens the team select with actor 1 and two slots to add.

@@ -15,7 +15,7 @@ namespace HotUpdate.Play
         /// The ids of the selected dead units. The Contains checks below keep each id in the list
         /// only once.
         /// </summary>
-        private List<int> actors = new List<int>();
+        public List<int> actors = new List<int>();
         private LoopScrollCellList group;
         public StrongholdReviveWindow()
         {
@@ -118,8 +118,9 @@ namespace HotUpdate.Play
         }
         private void OnClickSeletAll()
         {
-            // Only the cells the scroll list has created get selected. Each one reports back
-            // through OnClickAction, which keeps the selection and the cost in step.
+            // The cells the scroll list has created show the change, and every dead unit, with a
+            // cell or not, goes through OnClickAction, which keeps the selection and the cost in
+            // step.
             var items = group.GetAllCellItemDelegate();
             if (actors.Count < ManagedSingleton<StrongholdData>.Ins.GetDeadActor().Count)
             {
@@ -127,12 +128,20 @@ namespace HotUpdate.Play
                 {
                     (item as StrongholdReviveItem).OnSelect();
                 }
+                foreach (var dead in ManagedSingleton<StrongholdData>.Ins.GetDeadActor())
+                {
+                    OnClickAction(dead.actor.db.id, true);
+                }
             }
             else
             {
                 foreach (var item in items)
                 {
                     (item as StrongholdReviveItem).OnUnSelect();
+                }
+                foreach (var dead in ManagedSingleton<StrongholdData>.Ins.GetDeadActor())
+                {
+                    OnClickAction(dead.actor.db.id, false);
                 }
             }
         }
