@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
 using AOT;
 using HotUpdate;
 using HotUpdate.Event;
 using HotUpdate.Play;
 using HotUpdate.Socket;
+using HotUpdate.UI;
 using StandIns;
 using UnityEngine.StandIn;
 using Xunit;
@@ -90,6 +93,37 @@ namespace Rpg.Tests
                 Singleton<EventModule>.Ins.RemoveEvent(EventUnityType.FixedUpdate, countStep);
                 Singleton<EventModule>.Ins.RemoveEvent(EventId.Actor_StarUpgrade_OK, record);
             }
+        }
+
+        /// <summary>
+        /// A socket worker whose host name resolves to nothing: the lookup's error goes back to the caller,
+        /// and three seconds on the connect watchdog gives up: Status Error and ConnectError (on which the
+        /// game's connecter opens its broken-connection pop-up, closed here again).
+        /// </summary>
+        [Fact]
+        public void AHostNameThatResolvesToNothingEndsInAConnectError()
+        {
+            RpgStart.LoggedIn();
+            int errors = 0;
+            Action onError = () => errors++;
+            Singleton<EventModule>.Ins.WatchEvent(SocketEvent.ConnectError, onError);
+            try
+            {
+                var worker = new SocketWorker();
+                Assert.ThrowsAny<SocketException>(() => worker.Connect("no-such-host.invalid", 7000));
+                // The frame loop stands still while the watchdog's thread raises the error.
+                Assert.True(SpinWait.SpinUntil(() => errors > 0, 8000));
+                Assert.Equal(SocketStatus.Error, worker.Status);
+                Assert.Equal(1, errors);
+            }
+            finally
+            {
+                Singleton<EventModule>.Ins.RemoveEvent(SocketEvent.ConnectError, onError);
+            }
+            var pop = Singleton<WindowManager>.Ins.Get<PopConfirmWindow>();
+            Assert.True(RpgStart.RunUntil(() => pop?.State == ViewState.Showed));
+            Singleton<UIController>.Ins.CloseWindow(pop);
+            Assert.True(RpgStart.RunUntil(() => pop.State == ViewState.Hidden));
         }
     }
 }

@@ -139,7 +139,8 @@ namespace HotUpdate.Socket
                 //大于3秒就等于超时了
                 if (((DateTime.Now.Ticks - start) / (float)TimeSpan.TicksPerSecond) > 3f)
                 {
-                    socket.Close();
+                    // No socket yet while the lookup is slow or after it failed.
+                    socket?.Close();
                     socket = null;
                     Status = SocketStatus.Error;
                     Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.ConnectError);
