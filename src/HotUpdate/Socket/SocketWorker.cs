@@ -139,10 +139,11 @@ namespace HotUpdate.Socket
                 //大于3秒就等于超时了
                 if (((DateTime.Now.Ticks - start) / (float)TimeSpan.TicksPerSecond) > 3f)
                 {
+                    // Error first, so the connect callback that the close sets off ignores it.
+                    Status = SocketStatus.Error;
                     // No socket yet while the lookup is slow or after it failed.
                     socket?.Close();
                     socket = null;
-                    Status = SocketStatus.Error;
                     Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.ConnectError);
                     return;
                 }
@@ -190,6 +191,8 @@ namespace HotUpdate.Socket
         {
             // Connect finished either way, so the watchdog is detached here.
             connectThread = null;
+            // A connect that the watchdog has already given up on is not reported a second time.
+            if (Status != SocketStatus.Connecting) { return; }
 
             try
             {
