@@ -525,19 +525,22 @@ namespace HotUpdate
                 var lightSpaceFrunsum = LIGHT_SPACE_FRUSTUMS[i];
                 var splitSphereCenter = Vector3.zero;
                 var splitSphereRadius = 0f;
+                // The cascade's centre, halfway between the averages of its near and far corners.
+                for (var j = 0; j < 4; j++)
+                {
+                    splitSphereCenter += (shadowSliceFrunsum[i].NearCorners[j] + shadowSliceFrunsum[i].FarCorners[j]) * 0.125f;
+                }
                 
-                // splitSphereCenter is still zero here, so this value is measured from the world
-                // origin, and the next line overwrites it anyway. The radius that is kept is the
-                // distance from the camera to this cascade's first far corner.
+                // The next line overwrites this value: the radius that is kept is the distance
+                // from the camera to this cascade's first far corner.
                 splitSphereRadius = Mathf.Max(Vector3.Distance(shadowSliceFrunsum[i].NearCorners[0], splitSphereCenter), Vector3.Distance(shadowSliceFrunsum[i].FarCorners[0], splitSphereCenter));
                 splitSphereRadius = Vector3.Distance(shadowSliceFrunsum[i].FarCorners[0], camera.transform.position);
-                // Because splitSphereCenter is the world origin at this point, lightSpaceCenter is
-                // the world origin expressed in the light's local space.
+                // The extents below are taken from this centre in the light's local space.
                 var lightSpaceCenter = light.transform.InverseTransformPoint(splitSphereCenter);
                 for (var j = 0; j < 4; j++)
                 {
-                    lightSpaceFrunsum.NearCorners[j] = light.transform.InverseTransformPoint(shadowSliceFrunsum[i].NearCorners[j]);
-                    lightSpaceFrunsum.FarCorners[j] = light.transform.InverseTransformPoint(shadowSliceFrunsum[i].FarCorners[j]);
+                    lightSpaceFrunsum.NearCorners[j] = light.transform.InverseTransformPoint(shadowSliceFrunsum[i].NearCorners[j]) - lightSpaceCenter;
+                    lightSpaceFrunsum.FarCorners[j] = light.transform.InverseTransformPoint(shadowSliceFrunsum[i].FarCorners[j]) - lightSpaceCenter;
                 }
                 var fLAS_LIGHT_SPACE_FRUSTUMSx = new[]
                 {
@@ -779,8 +782,8 @@ namespace HotUpdate
                     NearCorners = new Vector3[4],
                 };
                 // These corners are built from the raw light-space extents without
-                // lightSpaceCenter added. ComputeShadowSliceDataBake3 adds lightSpaceCenter, so
-                // the two bake variants store boxes in different frames.
+                // lightSpaceCenter added. ComputeShadowSliceDataBake3 takes its extents from the
+                // cascade's centre, so it adds lightSpaceCenter back.
                 lightCameaFrunsum.NearCorners[0] = light.transform.TransformPoint(new Vector3(minX, minY, minZ));
                 lightCameaFrunsum.NearCorners[1] = light.transform.TransformPoint(new Vector3(maxX, minY, minZ));
                 lightCameaFrunsum.NearCorners[2] = light.transform.TransformPoint(new Vector3(maxX, maxY, minZ));
