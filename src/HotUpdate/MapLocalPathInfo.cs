@@ -106,6 +106,7 @@ namespace HotUpdate
         public int useCount;
         public int priority;
         public string originPath;
+        [SerializeField]
         private string path;
 
         public string GetPath()
