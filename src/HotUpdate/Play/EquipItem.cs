@@ -89,6 +89,8 @@ namespace HotUpdate.Play
 
         public override void OnRegister()
         {
+            // An empty slot of a row (null) watches nothing, and OnUnRegister releases nothing.
+            if (equipInfo == null) return;
             Singleton<EventModule>.Ins.WatchEvent(EventId.Equip_Compose_OK, OnEquipComposeOk);
             Singleton<EventModule>.Ins.WatchEvent(EventId.Equip_LvUp_OK, OnRefresh);
             Singleton<EventModule>.Ins.WatchEvent(EventId.Equip_Strength_OK, OnRefresh);
@@ -104,6 +106,7 @@ namespace HotUpdate.Play
 
         public override void OnUnRegister()
         {
+            if (equipInfo == null) return;
             Singleton<EventModule>.Ins.RemoveEvent(EventId.Equip_Compose_OK, OnEquipComposeOk);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.Equip_LvUp_OK, OnRefresh);
             Singleton<EventModule>.Ins.RemoveEvent(EventId.Equip_Strength_OK, OnRefresh);
@@ -116,7 +119,7 @@ namespace HotUpdate.Play
         private void Refresh()
         {
             
-            if (equipInfo.db == null)
+            if (equipInfo?.db == null)
             {
                 GameObjectUtil.SetActive(transform.gameObject, false);
                 return;
