@@ -127,30 +127,27 @@ public class RedPointManager
         {
             redPointDic[key].SetRedPointState(GetRedPointState(key));
         }
-        // "A.B.C" splits into three parts, so the loop visits the ancestors "A" and "A.B". The key
-        // itself was already handled above.
+        // "A.B.C" splits into three parts, so the loop visits the ancestors "A.B" and then "A",
+        // each after its child. The key itself was already handled above.
         string[] keyArr = key.Split('.');
         if (keyArr.Length > 1)
         {
-            string rootKey = keyArr[0];
-
-            for (int i = 0; i < keyArr.Length - 1; i++)
+            for (int i = keyArr.Length - 2; i >= 0; i--)
             {
+                string rootKey = string.Join(".", keyArr, 0, i + 1);
                 if (!redPointStateDic.ContainsKey(rootKey))
                 {
                     redPointStateDic[rootKey] = new Dictionary<string, bool>();
                 }
                 redPointStateDic[rootKey][rootKey] = state;  
-                // Each ancestor keeps one entry per direct child. GetRedPointState is true while
-                // any entry is true. For example, after A.B=true, A.C=true, then A.C=false, the
-                // entries for A are {A:false, A.B:true, A.C:false}, so A still shows.
-                redPointStateDic[rootKey][rootKey+"."+keyArr[i + 1]] = state;
+                // Each ancestor keeps one entry per direct child: the child's own state, true while
+                // any of its entries is true. For example, after A.B.C=true, A.B.D=true, then
+                // A.B.C=false, A.B still shows through A.B.D, so A keeps {A:false, A.B:true} and shows.
+                redPointStateDic[rootKey][rootKey+"."+keyArr[i + 1]] = GetRedPointState(rootKey+"."+keyArr[i + 1]);
                 if (redPointDic.ContainsKey(rootKey))
                 {
                     redPointDic[rootKey].SetRedPointState(GetRedPointState(rootKey));
                 }
-                // Extends the prefix to the next ancestor, e.g. "A" becomes "A.B".
-                rootKey = rootKey + "." + keyArr[i + 1];
             }
         }
     }
