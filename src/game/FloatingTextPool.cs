@@ -36,7 +36,11 @@ namespace game
             m_MultiplePool.Clear();
             m_MultiplePool = null;
 
-            Instance = null;
+            // A duplicate destroyed in Awake leaves the surviving pool as Instance.
+            if (Instance == this)
+            {
+                Instance = null;
+            }
         }
         
         private void InitializePool()
