@@ -184,7 +184,7 @@ public class TurntableAdPopupPanel : MonoBehaviour
             if (remainingTime.TotalSeconds <= 1)
             {
                 Init();
-                ResetPanel(false);
+                ResetPanel(true);
             }
         });
     }

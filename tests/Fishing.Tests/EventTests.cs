@@ -129,6 +129,36 @@ namespace Fishing.Tests
         }
 
         /// <summary>
+        /// The wheel's ad offer, opened while its next ad is some seconds off, shows the countdown and
+        /// no watch button; when the countdown runs out it shows the watch button.
+        /// </summary>
+        [Fact]
+        public void TheWheelsAdOfferShowsTheWatchButtonWhenItsCountdownRunsOut()
+        {
+            var panel = Wheel(1);
+            var shop = GContext.container.Resolve<PlayerShopData>();
+            shop.GetTurntableAdCofig();
+            string next = shop.TurntableAdData.time;
+            shop.TurntableAdData.time = ZZTimeHelper.UtcNow().UtcNowOffset().AddSeconds(4).ToString();
+            try
+            {
+                Home.Press(panel, "root/turntable/btn_advert", () => UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>() != null);
+                var offer = UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>();
+                Session.RunUntil(() => false, 5);
+                var watch = offer.transform.Find("goWatch").gameObject;
+                Assert.False(watch.activeSelf);
+                Assert.True(Session.RunUntil(() => watch.activeSelf, 1000));
+                Assert.False(offer.transform.Find("goRefresh").gameObject.activeSelf);
+                Home.Press(offer, "btnClose", () => UnityEngine.Object.FindObjectOfType<TurntableAdPopupPanel>() == null);
+            }
+            finally
+            {
+                shop.TurntableAdData.time = next;
+            }
+            Home.Press(panel, "root/btn_close", () => !UIManager.Instance.IsShowingUI(UITypes.FishingTurntablePanel));
+        }
+
+        /// <summary>
         /// The battle pass's activate button offers its two paid tiers at their store prices
         /// (tbiapitemlist rows 3 and 4); a buy comes back from the store unpaid, and the pass stays
         /// locked.
