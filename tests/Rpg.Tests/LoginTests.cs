@@ -142,6 +142,29 @@ namespace Rpg.Tests
             Assert.Equal(title, GlobalModule.SelfData.title);
         }
 
+        /// <summary>
+        /// A hero entering the view (4/2) gets a card-frame buff of no states (12/0: buff 1, buff row 2,
+        /// no expiry), which freezes it in the card frame; the buff's removal (12/1) takes the card
+        /// frame off again.
+        /// </summary>
+        [Fact]
+        public void ACardFrameBuffOfNoStatesTakesItsFrameOffWhenRemoved()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9004, self.PlatformId, self.ServerId, "hero9004",
+                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
+            HeroData other = null;
+            Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9004, self.PlatformId, self.ServerId)) as HeroData) != null));
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, 9004, self.PlatformId, self.ServerId, 1, 2, 0L);
+            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            Assert.True(other.Unit.State.HasEffective(StateType.CARD_FRAME));
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_REMOVED, 0, 9004, self.PlatformId, self.ServerId, 1);
+            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 0));
+            Assert.False(other.Unit.State.HasEffective(StateType.CARD_FRAME));
+        }
+
         /// <summary>The hero's map is open and the hero stands in it.</summary>
         private static bool InMap(RpgServer.Hero hero)
         {
