@@ -466,6 +466,30 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
         }
 
+        /// <summary>
+        /// Pet 1's info window (level 5), closed; the server's upgrade of pet 1 after that (19/2: level 6)
+        /// no longer refreshes the closed window, which still reads level 5.
+        /// </summary>
+        [Fact]
+        public void APetsInfoWindowOnceClosedNoLongerFollowsItsPetsUpgrades()
+        {
+            RpgServer server = Started();
+            GrowUpMainWindow window = OpenPetTab(server);
+            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            pets.First(p => p.name == "PetItem1").GetComponent<Button>().onClick.Invoke();
+            PetInfoWindow info = View<PetInfoWindow>();
+            Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
+            Assert.Equal("Lv.5", level.text);
+            Press("CloseInfo_Btn", info.Transform);
+            Assert.True(RpgStart.RunUntil(() => info.State == ViewState.Hidden || info.State == ViewState.Desotryed));
+            server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 6));
+            RpgStart.RunUntil(() => false, 10);
+            Assert.Equal("Lv.5", level.text);
+            Singleton<UIController>.Ins.CloseWindow(true);
+            Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
         /// <summary>The server's pets (19/0: pet 1 at level 5 in team 0's first cell), then the growth window on its pet tab.</summary>
         static GrowUpMainWindow OpenPetTab(RpgServer server)
         {

@@ -109,7 +109,7 @@ namespace HotUpdate.Play
 		protected override void OnUnRegister()
 		{
 			base.OnUnRegister();
-			Singleton<EventModule>.Ins.WatchEvent(EventId.Pet_Level_Update, OnPetLevelUpdate);
+			Singleton<EventModule>.Ins.RemoveEvent(EventId.Pet_Level_Update, OnPetLevelUpdate);
 		}
 
 		protected override void OnFixedLanguage()
