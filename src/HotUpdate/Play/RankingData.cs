@@ -61,7 +61,10 @@ namespace HotUpdate.Play
         }
 
         private void UnRegister()
-        { }
+        {
+            EventModule.Ins.RemoveEvent(EventId.DailyReset_Hero,Refresh);
+            EventModule.Ins.RemoveEvent(EventId.MainDungeon_Daily_Prize_Get_Ok,OnDungenPrizeGetOk);
+        }
 
         public override void Clean()
         {
