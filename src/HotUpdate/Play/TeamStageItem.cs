@@ -32,7 +32,7 @@ namespace HotUpdate.Play
         }
         public override void OnUnRegister()
         {
-            AOT.Singleton<HDManager>.Ins.RegisterMultHD(HDManager.GetHDID(139, db.stage), component.hD.gameObject);
+            AOT.Singleton<HDManager>.Ins.ReleaseMultHD(HDManager.GetHDID(139, db.stage), component.hD.gameObject);
         }
 
         public override void SetData(object data)
