@@ -137,7 +137,6 @@ namespace HotUpdate.Play
             // Stays -1 when the key is not recorded or its start position has no item, and the
             // caller then treats the link as new.
             int value = -1;
-            var match = regex.Matches(oldStr);
             if (keyPosDic.TryGetValue(key, out var keyValue))//如果旧字符串有这段网络信息，则刷新那段信息
             {
                 //这个if进集合是因为addBagItemInputStr这个操作，有网络信息增加就必然有新增ID唯一的信息，也只有可能是从addBagItemInputStr操作增加的
@@ -147,9 +146,8 @@ namespace HotUpdate.Play
                 }
                 else
                 {
-                    //这里的match.Count <= 0是保险机制，因为point只可能在1，5,6,9,10这5个位置（[1]XXXXX），不可能在大于10的位置，
-                    //如果大于10，match.Count肯定为0，那么在posKeyDic取值就会报错，而这种情况几乎不可能，所以不用管，然后删除信息
-                    if (match.Count <= 0 || value >= posKeyDic.Count)
+                    //这里是保险机制：记录的位置超出旧字符串时，位置信息已与输入框不符，删除信息
+                    if (keyValue.Item2 >= oldStr.Length || value >= posKeyDic.Count)
                     {
                         keyPosDic.Clear();
                         posKeyDic.Clear();
@@ -157,9 +155,8 @@ namespace HotUpdate.Play
                         // empty maps.
                         throw new System.Exception("重大错误,请截图发送给阿木");
                     }
-                    // The tag match is picked by the stored item's index. A result of -1 means the
-                    // key text is not in that match.
-                    value = match[posKeyDic[keyValue.Item1].index].Groups[1].ToString().IndexOf(key.ToString());
+                    // The link's recorded start position in the input text.
+                    value = keyValue.Item1;
                 }
             }
 
