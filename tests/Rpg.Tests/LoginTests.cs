@@ -103,14 +103,8 @@ namespace Rpg.Tests
         public void AHeroUnderABuffOfNoStatesDiesAtNoHp()
         {
             RpgServer server = RpgStart.LoggedIn();
-            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
             HeroId self = GlobalModule.SelfData.HeroId;
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9003, self.PlatformId, self.ServerId, "hero9003",
-                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
-            HeroData other = null;
-            Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9003, self.PlatformId, self.ServerId)) as HeroData) != null));
-            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, 9003, self.PlatformId, self.ServerId, 1, 0, 0L);
-            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            HeroData other = EnteredUnderBuff(server, 9003, 0);
             object dead = null;
             System.Action<object> seen = data => dead = data;
             EventModule.Ins.WatchEvent(Events.Hero_Dead, seen);
@@ -151,18 +145,29 @@ namespace Rpg.Tests
         public void ACardFrameBuffOfNoStatesTakesItsFrameOffWhenRemoved()
         {
             RpgServer server = RpgStart.LoggedIn();
-            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
             HeroId self = GlobalModule.SelfData.HeroId;
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9004, self.PlatformId, self.ServerId, "hero9004",
-                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
-            HeroData other = null;
-            Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9004, self.PlatformId, self.ServerId)) as HeroData) != null));
-            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, 9004, self.PlatformId, self.ServerId, 1, 2, 0L);
-            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            HeroData other = EnteredUnderBuff(server, 9004, 2);
             Assert.True(other.Unit.State.HasEffective(StateType.CARD_FRAME));
             server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_REMOVED, 0, 9004, self.PlatformId, self.ServerId, 1);
             Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 0));
             Assert.False(other.Unit.State.HasEffective(StateType.CARD_FRAME));
+        }
+
+        /// <summary>
+        /// In the hero's map, another hero (the given id) entering the view (4/2) and getting buff 1 of
+        /// the given buff row (12/0, no expiry); that hero once the buff is on it.
+        /// </summary>
+        private static HeroData EnteredUnderBuff(RpgServer server, int id, int buffRow)
+        {
+            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            HeroId self = GlobalModule.SelfData.HeroId;
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, id, self.PlatformId, self.ServerId, "hero" + id,
+                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
+            HeroData other = null;
+            Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(id, self.PlatformId, self.ServerId)) as HeroData) != null));
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, id, self.PlatformId, self.ServerId, 1, buffRow, 0L);
+            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            return other;
         }
 
         /// <summary>The hero's map is open and the hero stands in it.</summary>

@@ -449,16 +449,12 @@ namespace Rpg.Tests
         {
             RpgServer server = Started();
             GrowUpMainWindow window = OpenPetTab(server);
-            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
-            pets.First(p => p.name == "PetItem1").GetComponent<Button>().onClick.Invoke();
-            PetInfoWindow info = View<PetInfoWindow>();
+            PetInfoWindow info = PetInfo("PetItem1");
             Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
             server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
             Assert.True(RpgStart.RunUntil(() => level.text == "Lv.6"));
-            Press("CloseInfo_Btn", info.Transform);
-            Assert.True(RpgStart.RunUntil(() => info.State == ViewState.Hidden || info.State == ViewState.Desotryed));
-            pets.First(p => p.name == "PetItem2").GetComponent<Button>().onClick.Invoke();
-            info = View<PetInfoWindow>();
+            CloseInfo(info);
+            info = PetInfo("PetItem2");
             Text attack = info.Transform.Find("MainArea/UpEffectGroup/UpEffectDes_Txt").GetComponent<Text>();
             RpgStart.RunUntil(() => false, 60);
             Assert.Equal("攻击<color=#ff8e32>100.00</color>", attack.text);
@@ -475,19 +471,30 @@ namespace Rpg.Tests
         {
             RpgServer server = Started();
             GrowUpMainWindow window = OpenPetTab(server);
-            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
-            pets.First(p => p.name == "PetItem1").GetComponent<Button>().onClick.Invoke();
-            PetInfoWindow info = View<PetInfoWindow>();
-            Text level = info.Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
+            Text level = PetInfo("PetItem1").Transform.Find("MainArea/LvGrp/Lv_Txt").GetComponent<Text>();
             Assert.Equal("Lv.5", level.text);
-            Press("CloseInfo_Btn", info.Transform);
-            Assert.True(RpgStart.RunUntil(() => info.State == ViewState.Hidden || info.State == ViewState.Desotryed));
+            CloseInfo(Singleton<ViewManager>.Ins.Get<PetInfoWindow>());
             server.Send(RpgStart.Account, PetCMD.MOD_ID, PetCMD.S2C_PET_UPGRADE_OK, 1, 6);
             Assert.True(RpgStart.RunUntil(() => ManagedSingleton<PetAbsData>.Ins.GetTeamInfo(0)[0]?.Level == 6));
             RpgStart.RunUntil(() => false, 10);
             Assert.Equal("Lv.5", level.text);
             Singleton<UIController>.Ins.CloseWindow(true);
             Assert.True(RpgStart.RunUntil(() => window.State == ViewState.Hidden));
+        }
+
+        /// <summary>The pet tab's cell of the given name, pressed; the pet info window it opens.</summary>
+        static PetInfoWindow PetInfo(string cell)
+        {
+            var pets = View<PetView>().Transform.Find("MidBag/MidBagPack").GetComponentsInChildren<HotUpdate.UIExtern.LoopScrollCellItem>();
+            pets.First(p => p.name == cell).GetComponent<Button>().onClick.Invoke();
+            return View<PetInfoWindow>();
+        }
+
+        /// <summary>The pet info window's close button, pressed; the window closed.</summary>
+        static void CloseInfo(PetInfoWindow info)
+        {
+            Press("CloseInfo_Btn", info.Transform);
+            Assert.True(RpgStart.RunUntil(() => info.State == ViewState.Hidden || info.State == ViewState.Desotryed));
         }
 
         /// <summary>The server's pets (19/0: pet 1 at level 5 in team 0's first cell), then the growth window on its pet tab.</summary>
