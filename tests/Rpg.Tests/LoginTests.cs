@@ -146,9 +146,9 @@ namespace Rpg.Tests
         {
             RpgServer server = RpgStart.LoggedIn();
             HeroId self = GlobalModule.SelfData.HeroId;
-            HeroData other = EnteredUnderBuff(server, 9004, 2);
+            HeroData other = EnteredUnderBuff(server, 9005, 2);
             Assert.True(other.Unit.State.HasEffective(StateType.CARD_FRAME));
-            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_REMOVED, 0, 9004, self.PlatformId, self.ServerId, 1);
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_REMOVED, 0, 9005, self.PlatformId, self.ServerId, 1);
             Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 0));
             Assert.False(other.Unit.State.HasEffective(StateType.CARD_FRAME));
         }
