@@ -123,16 +123,12 @@ namespace Rpg.Tests
         public void AnotherHerosTitleBroadcastLeavesTheHerosOwnTitle()
         {
             RpgServer server = RpgStart.LoggedIn();
-            Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
+            EnteredView(server, 9004);
             HeroId self = GlobalModule.SelfData.HeroId;
             int title = GlobalModule.SelfData.title;
-            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, 9004, self.PlatformId, self.ServerId, "hero9004",
-                RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
-            HeroData Other() => Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9004, self.PlatformId, self.ServerId)) as HeroData;
-            Assert.True(RpgStart.RunUntil(() => Other() != null));
             server.Send(RpgStart.Account, 31, 9, 9004, self.PlatformId, self.ServerId, title + 7);
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW, 0, 9004, self.PlatformId, self.ServerId);
-            Assert.True(RpgStart.RunUntil(() => Other() == null));
+            Assert.True(RpgStart.RunUntil(() => Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(9004, self.PlatformId, self.ServerId)) == null));
             Assert.Equal(title, GlobalModule.SelfData.title);
         }
 
@@ -159,14 +155,22 @@ namespace Rpg.Tests
         /// </summary>
         private static HeroData EnteredUnderBuff(RpgServer server, int id, int buffRow)
         {
+            HeroData other = EnteredView(server, id);
+            HeroId self = GlobalModule.SelfData.HeroId;
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, id, self.PlatformId, self.ServerId, 1, buffRow, 0L);
+            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
+            return other;
+        }
+
+        /// <summary>In the hero's map, another hero (the given id) entering the view (4/2); that hero once in view.</summary>
+        private static HeroData EnteredView(RpgServer server, int id)
+        {
             Assert.True(RpgStart.RunUntil(() => InMap(server.HeroOf(RpgStart.Account))));
             HeroId self = GlobalModule.SelfData.HeroId;
             server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 0, id, self.PlatformId, self.ServerId, "hero" + id,
                 RpgServer.FirstActor, 1, false, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, 0, 0, 0, false, 0, 0L, false);
             HeroData other = null;
             Assert.True(RpgStart.RunUntil(() => (other = Singleton<UnitManager>.Ins.GetUnit(HeroId.ToLong(id, self.PlatformId, self.ServerId)) as HeroData) != null));
-            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 0, id, self.PlatformId, self.ServerId, 1, buffRow, 0L);
-            Assert.True(RpgStart.RunUntil(() => other.Buffer.buffs.Count == 1));
             return other;
         }
 
