@@ -1170,10 +1170,9 @@ namespace GameCore
                 {
                     // Rolls each entry independently. The probability is a fraction scaled to a
                     // whole percent and rounded up; Random.Range(0, 100) on ints returns 0..99.
-                    // Example: a prob of 0.25 gives 25, which passes on rolls 0..25, so 26 of 100
-                    // rolls. A prob of 0 still passes on a roll of 0, so it drops about 1 time in
-                    // 100.
-                    if (Mathf.Ceil(dropPackageList.DropProbList[i] * 100f) >= Random.Range(0, 100) - 0.00001f)
+                    // Example: a prob of 0.25 gives 25, which passes on rolls 0..24, so 25 of 100
+                    // rolls. A prob of 0 never passes.
+                    if (Mathf.Ceil(dropPackageList.DropProbList[i] * 100f) > Random.Range(0, 100))
                     {
                         // Equal ids that both pass are summed into one entry, so the result holds
                         // each id at most once.

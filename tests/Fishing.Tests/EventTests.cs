@@ -217,6 +217,19 @@ namespace Fishing.Tests
             pass.Data.BattlePassRecord.Exp = 0;
         }
 
+        /// <summary>
+        /// A drop's entry with no chance never drops: drop 4 (50 gems for sure, 10 cash at a
+        /// probability of 0), rolled a thousand times, gives the gems alone each time.
+        /// </summary>
+        [Fact]
+        public void ADropsEntryWithNoChanceNeverDrops()
+        {
+            Session.LoggedIn();
+            var items = GContext.container.Resolve<PlayerItemData>();
+            for (int i = 0; i < 1000; i++)
+                Assert.Equal(1005, Assert.Single(items.GetItemDataByDropIdAndType(4)).id);
+        }
+
         /// <summary>The wheel opened by the home panel's wheel button, the player holding the given tickets.</summary>
         private static FishingTurntablePanel Wheel(int tickets)
         {
