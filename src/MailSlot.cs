@@ -28,6 +28,7 @@ public class MailSlot : MonoBehaviour
 
     GameMail data;
     Action refreshMailList;
+    IDisposable expireTicker;
 
     /// <summary>
     /// Expiry further off than this is treated as no expiry, so the expiry label is left blank.
@@ -124,10 +125,11 @@ public class MailSlot : MonoBehaviour
         }
 
         // Only rows expiring within one day get a ticking subscription; other rows keep their
-        // first text.
+        // first text. A reused row stops the ticker of the mail it showed before.
+        expireTicker?.Dispose();
         if (leftTime <= _CountDownTime)
         {
-            Observable.Interval(TimeSpan.FromSeconds(1))
+            expireTicker = Observable.Interval(TimeSpan.FromSeconds(1))
                 .TakeWhile(_ => data.ExpireTime >= ZZTimeHelper.UtcNow())
                 .Subscribe(_ =>
             {
