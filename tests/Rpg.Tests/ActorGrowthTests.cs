@@ -100,6 +100,28 @@ namespace Rpg.Tests
             MainViewEntryTests.Back(actors);
         }
         /// <summary>
+        /// The server's weapon spirit bag (5/1: spirit 3002, actor 1's own, worn by none); the actor
+        /// window's first team slot opens the lineup on actor 1, which wears no spirit, and its weapon
+        /// spirit dot shows, as actor 1 can wear it. The server then empties the bag again.
+        /// </summary>
+        [Fact]
+        public void TheLineupMarksAnActorsOwnSpiritToWear()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(300, 88);
+            Bag(server, BagType.weaponSpirit, new ItemProto { Id = 3002, Count = 1, WeaponSoul = new WeaponSoulProto { Star = 1, ActorId = -1 } });
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.GetAllWeaponSpirit().Values.Any(s => s.itemId == 3002)));
+            Press("古神");
+            ActorMainWindow actors = Window<ActorMainWindow>();
+            Press("Actor1", actors.Transform.Find("MainArea/TopContainer/ActorTeam"));
+            ActorSelectWindow lineup = Window<ActorSelectWindow>();
+            Assert.Equal(1, ((ActorInfo)Cells(lineup.Transform.Find("DoMove/BotContainer/FixBot/Role_List")).Single().Data).db.id);
+            Assert.True(lineup.Transform.Find("DoMove/LeftContainer/WeaponSpiritItem/weapon_spirit_hd").gameObject.activeSelf);
+            MainViewEntryTests.Back(lineup);
+            MainViewEntryTests.Back(actors);
+            server.Send(RpgStart.Account, 5, 1, (int)BagType.weaponSpirit, new InventoryProto { Size = 100 }, 100, 1, true);
+            Assert.True(RpgStart.RunUntil(() => BagData.Ins.WeaponSpiritCount == 0));
+        }
+        /// <summary>
         /// The weapon spirit window's currency is its level-up cost, item 1001 (weapon spirit level 1's
         /// cost), whose tip it opens.
         /// </summary>

@@ -200,7 +200,7 @@ namespace HotUpdate.Play
             var idList = new List<int>();
             foreach (var item in itemDic)
             {
-                if (item.Value.weaponSpiritProto.ActorId == actorId && (item.Value.itemBaseDB as WeaponSpiritDB).actorLimit == actorId)
+                if (item.Value.weaponSpiritProto.ActorId <= 0 && (item.Value.itemBaseDB as WeaponSpiritDB).actorLimit == actorId)
                 {
                     idList.Add(item.Value.itemId);
                 }
