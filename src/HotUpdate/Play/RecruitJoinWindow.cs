@@ -70,6 +70,7 @@ namespace HotUpdate.Play
 
             // FreshList reads teamMsg and zhaomu, so both must be set before the view is shown.
             teamMsg = data as TeamClientProto;
+            zhaomu = new TeamZhaoMuData { db = DB.Get<MapBaseDB>(teamMsg.SceneCfgID), teamId = teamMsg.TeamID, sceneId = teamMsg.SceneCfgID, needLevel = teamMsg.RequireLevel, needPower = teamMsg.RequirePower };
             FreshList(teamMsg);
         }
 

@@ -11,6 +11,6 @@ public struct TeamZhaoMuData
     public int teamId;
     public int sceneId;
     public int needLevel;
-    public int needPower;
+    public long needPower;
 }
 }
