@@ -275,6 +275,28 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The meditation paused by its pause button (75/2: paused) stays as that pause left it when its rank
+        /// button, which pauses it on the way to the ranking (its ask, 34/0), is pressed: no second pause is sent.
+        /// </summary>
+        [Fact]
+        public void ARankOpenedWhilePausedKeepsTheMeditationsPause()
+        {
+            RpgServer server = Open(75);
+            server.Send(RpgStart.Account, 75, 9, 3, 0L);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
+            MeditationWindow window = Heaven<MeditationWindow>("Meditation");
+            Press("ResumeBtn", window.Transform);
+            int asked = server.Received.Count;
+            Press("PauseBtn", window.Transform);
+            Press("RankBtn", window.Transform);
+            Assert.True(Asked(server, asked, RankCMD.MOD_ID, RankCMD.C2S_RANK));
+            Assert.Single(server.Received.Skip(asked), r => r.ModId == 75 && r.MessageId == 2 && r.Body.SequenceEqual(new byte[] { 1 }));
+            MainViewEntryTests.Back(Window<MeditationRankWindow>());
+            LeaveHeaven(window);
+            NoExceptions();
+        }
+
+        /// <summary>
         /// The experience (天道's 修炼 button, 历练): it opens the experience window on type 1 at level 0 of 10;
         /// with its cost (one of item 3031) in the bag the train button asks to start it (63/1), and the
         /// server's start (63/2: type 1, a minute to go) shows it going on.

@@ -262,7 +262,7 @@ namespace HotUpdate.Play
 
         public void PauseGame()
         {
-            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.Wait || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver)
+            if (ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.Wait || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.GameOver || ManagedSingleton<MeditationModule>.Ins.GameStatus == MeditationGameState.Pause)
             {
                 return;
             }
