@@ -559,7 +559,7 @@ namespace HotUpdate.Play
 
         /// <summary>
         /// cdArray is parsed once from a table string of the form "a=b". The one-second countdown
-        /// timer starts only if it is not already running.
+        /// timer starts, from cdArray[1] minutes, only if it is not already running.
         /// </summary>
         public void SetCd()
         {
@@ -572,6 +572,7 @@ namespace HotUpdate.Play
             }
             if (!isCD)
             {
+                chargeCD = cdArray[1] * 60;
                 isCD = true;
                 Timer.Loop(1f, ChargeFirstCountDown);
             }
