@@ -295,6 +295,27 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// A plain int setting held above keys not held (the guardians' auto lottery, key 58, which their module's
+        /// start sets to 4, while no key from 53 to 57 is set) is saved when the settings window closes (2/0) where a
+        /// load, which gives the plain ints to keys 50, 51 and on by position, reads it back.
+        /// </summary>
+        [Fact]
+        public void TheSettingsSaveAPlainIntWhereItsKeyIsReadBack()
+        {
+            RpgServer server = AllSystemsOpen(600, 70);
+            Assert.Equal(4, ManagedSingleton<SettingData>.Ins.GetInt(SettingType.GodProtectAutoLottery));
+            Transform menu = Singleton<ViewManager>.Ins.Get<MainMenu>().Transform;
+            Press("MenuBtn", menu);
+            Press("Set_btn", menu);
+            SettingMainWindow window = Window<SettingMainWindow>();
+            int asked = server.Received.Count;
+            Press("Close_Btn", window.Transform);
+            Assert.True(RpgStart.RunUntil(() => server.Received.Skip(asked).Any(r => r.ModId == 2 && r.MessageId == 0)));
+            var saved = ClientsimpleProto.Parser.ParseFrom(new Google.Protobuf.CodedInputStream(server.Received.Skip(asked).Last(r => r.ModId == 2 && r.MessageId == 0).Body).ReadBytes());
+            Assert.Equal(4, saved.IntValue.ElementAtOrDefault(2 + (int)SettingType.GodProtectAutoLottery - 50));
+        }
+
+        /// <summary>
         /// Friends, with every system open and the friend module started (the stand-in answers its first
         /// list, 201/0, with none): the main menu's friend button opens the friend window,
         /// which asks for the list (201/0) and draws the server's one friend (201/1); its add button opens

@@ -138,8 +138,8 @@ namespace HotUpdate.Play
                 }
                 else if (k < 100)//50～90以上
                 {
-                    // Key 48 and key 49 fall into this branch too and are saved among the plain
-                    // ints. On load they come back shifted to other keys.
+                    // Keys 48 and 49 fall into this branch too, but the plain ints are written from
+                    // key 50, so they are not saved.
                     intList.Add(k);
                 }
                 else if (k == 100 && m != null)
@@ -211,14 +211,14 @@ namespace HotUpdate.Play
             enumerator.Dispose();
             proto.IntValue.Add(intV);
             proto.IntValue.Add(intX);
-            // The plain ints are written in key order so that loading can give them back by
-            // position.
+            // The plain ints are written in key order, every key from 50 to the highest one held
+            // (a key not held as its default), so that loading can give them back by position.
             intList.Sort();
-            i = 0;
-            L = intList.Count;
+            i = 50;
+            L = intList.Count > 0 ? intList[intList.Count - 1] + 1 : 50;
             for (; i < L;i++)
             {
-                proto.IntValue.Add((int)setting[intList[i]]);
+                proto.IntValue.Add(GetInt((SettingType)i));
             }
             strList.Sort();
             string str = string.Empty;
