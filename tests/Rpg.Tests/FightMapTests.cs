@@ -60,6 +60,21 @@ namespace Rpg.Tests
         public void TheHighArenasMapShowsTheHighArenasPanel() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分",
             server => server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 10, 1, MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id), 1, 0, MainViewEntryTests.Profile(5001), 1, 0));
 
+        /// <summary>
+        /// The 3v3's map, as above, where the server's result (33/11: a win outside a promotion series, from the first
+        /// section, row 0, to arena3V3Section row 2, 段位二) opens the result window, whose tier shows the new section.
+        /// </summary>
+        [Fact]
+        public void TheHighArenasResultShowsTheSectionPromotedTo() => EntersWithItsPanel<HighArenaDungeonView>(Arena3v3CMD.MOD_ID, 10012, "击败对手赢得积分",
+            server => server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 10, 1, MainViewEntryTests.Profile(GlobalModule.SelfData.HeroId.Id), 1, 0, MainViewEntryTests.Profile(5001), 1, 0),
+            panel =>
+            {
+                RpgStart.Server.Send(RpgStart.Account, Arena3v3CMD.MOD_ID, 11, true, 0, false, 0, 0, 0, 2, 0, 0, false, 1, 0, 0);
+                HighArenaDungeonVictoryWindow result = MainViewEntryTests.Window<HighArenaDungeonVictoryWindow>();
+                Text tier = result.Transform.Find("victory/content/name").GetComponent<Text>();
+                Assert.True(RpgStart.RunUntil(() => tier.text == "段位二"));
+            });
+
         /// <summary>The gods fight's map (godsWarMap 10013, type 7): the gods fight's panel and rule 93.</summary>
         [Fact]
         public void TheGodsFightsMapShowsTheGodsFightsPanel() => EntersWithItsPanel<GodsFightDungeonView>(ChickenWarCMD.MOD_ID, 10013, "击败其他阵营的对手，坚持到最后");

@@ -364,9 +364,10 @@ namespace HotUpdate.Play
         }
 
         /// <summary>
-        /// Shows the tier. After a promotion (old section lower than new), the old tier's art is
-        /// shown first, and SetVictory swaps in the new tier at 0.7s. The top section has no level
-        /// badge or stars and shows win points instead.
+        /// Shows the tier. After a promotion (old section lower than new) in a series with games
+        /// recorded, the old tier's art is shown first, and SetVictory, which runs only then, swaps
+        /// in the new tier at 0.7s. The top section has no level badge or stars and shows win
+        /// points instead.
         /// </summary>
         public void ShowMySelf(bool iswin)
         {
@@ -384,7 +385,7 @@ namespace HotUpdate.Play
                 GameObjectUtil.SetActive(component.stars, true);
             }
             Arena3V3SectionDB old = DB.Get<Arena3V3SectionDB>(ManagedSingleton<Arena3V3Data>.Ins.oldSectionId);
-            if (old.section < mySevtionDB.section)
+            if (old.section < mySevtionDB.section && ManagedSingleton<Arena3V3Data>.Ins.isJinJi && ManagedSingleton<Arena3V3Data>.Ins.mySectionData.winCount + ManagedSingleton<Arena3V3Data>.Ins.mySectionData.loseCount > 0)
             {
                 LoadTex2d(UIAssetDefine.AtLoadHighArena + old.imageName, component.icon);
                 LoadTex2d(UIAssetDefine.AtLoadHighArena + UIConfigure.GetLevelBg(old.section), component.levelbg);
