@@ -125,5 +125,46 @@ namespace Rpg.Tests
             Singleton<UIController>.Ins.CloseWindow(pop);
             Assert.True(RpgStart.RunUntil(() => pop.State == ViewState.Hidden));
         }
+
+        /// <summary>
+        /// A socket worker on the stand-in's address: a plain HTTP/1.0 request sent on it is answered and
+        /// the connection closed by the server, and the worker's read of that close ends its connection:
+        /// Status leaves Connected and Closed is raised. The game's connecter neither logs in again on the
+        /// worker's Connected nor reconnects or shows its pop-up on the Closed (as after its own Close).
+        /// </summary>
+        [Fact]
+        public void AConnectionTheServerClosesEndsInAClosed()
+        {
+            RpgServer server = RpgStart.LoggedIn();
+            var connecter = Singleton<SocketConnecter>.Ins;
+            var onConnected = (Action)Delegate.CreateDelegate(typeof(Action), connecter, "OnConnected");
+            bool canReconnect = connecter.CanReconnect, showTip = connecter.ShowSocketCloseTip;
+            int closed = 0;
+            Action onClosed = () => closed++;
+            Singleton<EventModule>.Ins.RemoveEvent(SocketEvent.Connected, onConnected);
+            Singleton<EventModule>.Ins.WatchEvent(SocketEvent.Closed, onClosed);
+            var worker = new SocketWorker();
+            try
+            {
+                var url = new Uri(server.Url);
+                worker.Connect(url.Host, url.Port);
+                Assert.True(SpinWait.SpinUntil(() => worker.Status == SocketStatus.Connected, 3000));
+                connecter.CanReconnect = false;
+                connecter.ShowSocketCloseTip = false;
+                worker.Send(System.Text.Encoding.ASCII.GetBytes("GET / HTTP/1.0\r\n\r\n"), true);
+                // The frame loop stands still while the worker's receive callback raises Closed.
+                Assert.True(SpinWait.SpinUntil(() => closed > 0, 5000));
+                Assert.NotEqual(SocketStatus.Connected, worker.Status);
+                Assert.Equal(1, closed);
+            }
+            finally
+            {
+                worker.Close();
+                Singleton<EventModule>.Ins.RemoveEvent(SocketEvent.Closed, onClosed);
+                Singleton<EventModule>.Ins.WatchEvent(SocketEvent.Connected, onConnected);
+                connecter.CanReconnect = canReconnect;
+                connecter.ShowSocketCloseTip = showTip;
+            }
+        }
     }
 }

@@ -250,8 +250,21 @@ namespace HotUpdate.Socket
 
                 return;
             }
-            // A zero length read means the peer closed; no new BeginReceive is issued, so
-            // receiving stops.
+            // A zero length read means the peer closed: the connection ends as on a receive error,
+            // and no new BeginReceive is issued.
+            if (length == 0)
+            {
+                Status = SocketStatus.Error;
+                if (Paused)
+                {
+                    needTriggerCloseEvent = true;
+                }
+                else
+                {
+                    Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.Closed);
+                }
+                return;
+            }
             if (length > 0)
             {
                 // On overflow only the first 1000 bytes of the chunk are kept, so the stream after
