@@ -23,6 +23,11 @@ namespace HotUpdate.Socket
         private long waiteForLogic = 0;
         private int length;
         /// <summary>
+        /// Set to 1 by whichever of the watchdog and the connect callback settles a connect first;
+        /// the other then leaves the connect alone.
+        /// </summary>
+        private int connectSettled;
+        /// <summary>
         /// Paused is true while the counter is above zero; WaitForLogic only raises it from zero,
         /// so it stays at 0 or 1 in the shown code.
         /// </summary>
@@ -92,6 +97,7 @@ namespace HotUpdate.Socket
             this.url = url;
             this.port = port;
             Status = SocketStatus.Connecting;
+            connectSettled = 0;
             // The watchdog thread starts before DNS lookup and BeginConnect, so the three second
             // timeout also covers a slow lookup.
             connectThread = new System.Threading.Thread(ThreadConnect) { IsBackground = true };
@@ -128,8 +134,8 @@ namespace HotUpdate.Socket
         }
 
         /// <summary>
-        /// Polls every 400 ms; if Status is still Connecting after more than 3 seconds the socket
-        /// is closed and ConnectError raised.
+        /// Polls every 400 ms; if Status is still Connecting after more than 3 seconds and the
+        /// connect callback has not settled the connect, the socket is closed and ConnectError raised.
         /// </summary>
         private void ThreadConnect()
         {
@@ -139,6 +145,8 @@ namespace HotUpdate.Socket
                 //大于3秒就等于超时了
                 if (((DateTime.Now.Ticks - start) / (float)TimeSpan.TicksPerSecond) > 3f)
                 {
+                    // A connect that the callback has settled meanwhile is left to it.
+                    if (Interlocked.Exchange(ref connectSettled, 1) == 1) { return; }
                     // Error first, so the connect callback that the close sets off ignores it.
                     Status = SocketStatus.Error;
                     // No socket yet while the lookup is slow or after it failed.
@@ -189,10 +197,11 @@ namespace HotUpdate.Socket
         }
         private void ConnectCallback(IAsyncResult ar)
         {
-            // Connect finished either way, so the watchdog is detached here.
+            // Connect finished either way; the watchdog thread ends on its own once Status leaves
+            // Connecting or it finds the connect settled here.
             connectThread = null;
             // A connect that the watchdog has already given up on is not reported a second time.
-            if (Status != SocketStatus.Connecting) { return; }
+            if (Status != SocketStatus.Connecting || Interlocked.Exchange(ref connectSettled, 1) == 1) { return; }
 
             try
             {
