@@ -139,7 +139,9 @@ public class RedPointManager
                 {
                     redPointStateDic[rootKey] = new Dictionary<string, bool>();
                 }
-                redPointStateDic[rootKey][rootKey] = state;  
+                // An ancestor's own entry starts false and changes only with SetRedPointState on its
+                // own key, so a child's state never overwrites it.
+                redPointStateDic[rootKey].TryAdd(rootKey, false);
                 // Each ancestor keeps one entry per direct child: the child's own state, true while
                 // any of its entries is true. For example, after A.B.C=true, A.B.D=true, then
                 // A.B.C=false, A.B still shows through A.B.D, so A keeps {A:false, A.B:true} and shows.
