@@ -27,9 +27,9 @@ public static class StringExtensions
         // characters.
         pattens.Add("[\uD83C-\uDBFF\uDC00-\uDFFF]");
         pattens.Add("[\uD83C] [\uDDE6-\uDDFF] [\uD83C] [\uDDE6-\uDDFF]");
-        // This broad BMP range also covers CJK punctuation and parts of the Korean and Japanese
-        // blocks, so text in those ranges is flagged too.
-        pattens.Add("[\u203C-\u3299]");
+        // BMP symbols from ‼ up to the CJK blocks, and the four emoji inside those blocks (〰 〽 ㊗ ㊙),
+        // so CJK punctuation, kana and the other CJK text there are kept.
+        pattens.Add("[\u203C-\u2E7F\u3030\u303D\u3297\u3299]");
         pattens.Add("[\u24C2]");
         pattens.Add("[\u00A9\u00AE]");
         pattens.Add("[\uD83C] [\uDC04-\uDFFF]");

@@ -131,6 +131,26 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// Japanese typed in the chat's field, kana with the ideographic comma and full stop, is kept whole when
+        /// the field is left; the end-of-edit filter takes out only the emoji 〽 after it. (Not sent: the world
+        /// channel's send cooldown belongs to the send test.)
+        /// </summary>
+        [Fact]
+        public void KanaAndCjkPunctuationTypedInTheChatAreKept()
+        {
+            MainViewEntryTests.Started();
+            Entry("ChatBg_Btn").onClick.Invoke();
+            var windows = Singleton<WindowManager>.Ins;
+            Assert.True(RpgStart.RunUntil(() => windows.Get<ChatWindow>()?.State == ViewState.Showed));
+            ChatWindow window = windows.Get<ChatWindow>();
+            window.inputField.ActivateInputField();
+            window.inputField.text = "こんにちは、世界。〽";
+            window.inputField.DeactivateInputField();
+            Assert.Equal("こんにちは、世界。", window.inputField.text);
+            MainViewEntryTests.Back(window);
+        }
+
+        /// <summary>
         /// The cross-server channel asks for ascension (chatOpen row 2): with the hero ascended by the server's
         /// awakening (73/0: stage 1), a message typed there and sent goes out as the chat request (15/1). The
         /// chat goes back to the world channel and the hero to stage 0.
