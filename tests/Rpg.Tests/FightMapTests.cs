@@ -190,5 +190,39 @@ namespace Rpg.Tests
             Assert.True(RpgStart.RunUntil(() => spot.localPosition.x == -83));
             NoExceptions();
         }
+
+        /// <summary>
+        /// The main city's boss task (8/6: copyTask row 3, a boss task whose target, taskTarget row 3, is monster 2, a
+        /// boss of two hp bars): the boss entering the view (4/2) shows the boss panel; another monster (monster 1) entering
+        /// after it leaves the panel on the boss, whose death (4/13: no hp) hides the panel again.
+        /// </summary>
+        [Fact]
+        public void TheBossesDeathHidesTheBossPanelAfterAnotherMonsterEntered()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600);
+            UnityEngine.GameObject panel = BossEntered(server, 9101);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 1, 9102, 1, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, false, 0, false);
+            Assert.True(RpgStart.RunUntil(() => Singleton<UnitManager>.Ins.GetUnit(9102, UnitTypes.MONSTER) != null));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 1, 9101, 0L, 0, 0, false);
+            Assert.True(RpgStart.RunUntil(() => !panel.activeSelf));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW, 1, 9102);
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// In the main city at the boss task (20/12: its wave, 3; 8/6: copyTask row 3), the boss of the given monster id entering the view
+        /// (4/2: monster 2, 100 of 100 hp); the boss panel, once it shows.
+        /// </summary>
+        private static UnityEngine.GameObject BossEntered(RpgServer server, int id)
+        {
+            UnityEngine.GameObject panel = MainViewEntryTests.View<MainBoss>().Transform.Find("Boss_Group/Boss_Info_Group").gameObject;
+            server.Send(RpgStart.Account, DungeonCMD.MOD_ID, DungeonCMD.S2C_MAIN_DUNGEON_TASK_CHANGE_BROADCAST, 1, 3, 1, 3, false);
+            Assert.True(RpgStart.RunUntil(() => DungeonData.Ins.MainDungeon.Wave == 3));
+            server.Send(RpgStart.Account, TaskCMD.MOD_ID, TaskCMD.S2C_DUNGEON_TASK_NEW, new TaskProto { TaskID = 3 });
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<TaskData>.Ins.DungeonTask?.Id == 3));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 1, id, 2, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, false, 0, false);
+            Assert.True(RpgStart.RunUntil(() => panel.activeSelf));
+            return panel;
+        }
     }
 }

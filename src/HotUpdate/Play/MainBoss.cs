@@ -727,18 +727,18 @@ namespace HotUpdate.Play
                 return;
             if (ManagedSingleton<TaskData>.Ins.DungeonTask.Db is CopyTaskDB copyTaskDB && copyTaskDB.boss)
             {
-                monsterData = data as MonsterData;
-                if (monsterData.Db == null)
+                var added = data as MonsterData;
+                if (added.Db == null)
                 {
-                    LogUtil.LogError($"{monsterData.Name} {monsterData.targetType} {monsterData.Type} {monsterData.Guid} {monsterData.Released}主线关卡monsterData.Db为null");
+                    LogUtil.LogError($"{added.Name} {added.targetType} {added.Type} {added.Guid} {added.Released}主线关卡monsterData.Db为null");
                     return;
                 }
                 var temp = DB.Get<TaskTargetDB>(copyTaskDB.id);
-                // Only the monster matching the task's target id fills the boss panel. Other
-                // spawns during a boss task are ignored, though monsterData still points to the
-                // last one.
-                if (monsterData.Db.id == temp.targetID)
+                // Only the monster matching the task's target id fills the boss panel and is
+                // tracked; other spawns during a boss task are ignored.
+                if (added.Db.id == temp.targetID)
                 {
+                    monsterData = added;
                     var db = DB.Get<MonsterTemplateDB>(temp.targetID);
                     bossId = db.id;
                     component.name_Txt.text = AOT.Singleton<Lang>.Ins.DBGet(db.name);
