@@ -210,6 +210,27 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// The boss of the main city's boss task (copyTask row 3: monster 2, two hp bars of 50) losing 60 of its 100 hp
+        /// (4/13: 40 left) shows 40 on its last bar, and healing 30 (4/13: 70) shows 70 again, with one bar behind the one
+        /// shown; its death (4/13: no hp) hides the panel.
+        /// </summary>
+        [Fact]
+        public void TheBossesHealingRaisesItsHpBar()
+        {
+            RpgServer server = MainViewEntryTests.AllSystemsOpen(600);
+            UnityEngine.GameObject panel = BossEntered(server, 9103);
+            Text hp = panel.transform.Find("Hp_Bg_Img/Hp_Txt").GetComponent<Text>();
+            Text bars = panel.transform.Find("Hp_Bg_Img/Hp_Bar_Txt").GetComponent<Text>();
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 1, 9103, 40L, 0, 0, false);
+            Assert.True(RpgStart.RunUntil(() => hp.text == "40/100" && bars.text == ""));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 1, 9103, 70L, 0, 0, false);
+            Assert.True(RpgStart.RunUntil(() => hp.text == "70/100" && bars.text == "x1"));
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_HP_CHANGED, 1, 9103, 0L, 0, 0, false);
+            Assert.True(RpgStart.RunUntil(() => !panel.activeSelf));
+            NoExceptions();
+        }
+
+        /// <summary>
         /// In the main city at the boss task (20/12: its wave, 3; 8/6: copyTask row 3), the boss of the given monster id entering the view
         /// (4/2: monster 2, 100 of 100 hp); the boss panel, once it shows.
         /// </summary>

@@ -94,7 +94,6 @@ namespace HotUpdate.Play
         private void ChangeValue()
         {
             
-            // Damage only: healing raises targetValue but this path never raises currentValue.
             if (currentValue == targetValue) return;
 
             // A running animation finishes first; its completion calls back here to continue
@@ -159,6 +158,32 @@ namespace HotUpdate.Play
                         ChangeValue();
                     });
                 }
+            }
+            else
+            {
+                //回血
+                BigInt offset = targetValue - currentValue;
+                currentValue.Add(offset);
+                hpText.text = currentValue.ToString(2, false) + "/" + maxValue.ToString(2, false);
+
+                currentValueInOneBar.Add(offset);
+                // Reaching the last bar set oneBarValue to the last bar's size; the bars above it
+                // take the split's size again.
+                oneBarValue = maxValue / maxBarCount;
+                // Healing past the top of this bar fills the bars above it again, each with its
+                // own image in the cycle.
+                while (currentValueInOneBar > (remainBarCount == 0 ? lastBarValue : oneBarValue))
+                {
+                    currentValueInOneBar.Subtract(remainBarCount == 0 ? lastBarValue : oneBarValue);
+                    remainBarCount++;
+                    ImgIndex = (maxBarCount - 1 - remainBarCount) % configImgs.Length;
+                    GameObjectUtil.SetActive(nextBar, true);
+                    UpdateBarImgAndCountTxt();
+                }
+
+                float fill = (float)BigInt.DividerToDouble(currentValueInOneBar, remainBarCount == 0 ? lastBarValue : oneBarValue);
+                nowBar.fillAmount = fill;
+                transBar.fillAmount = fill;
             }
         }
 
