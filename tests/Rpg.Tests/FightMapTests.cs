@@ -231,6 +231,28 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// In the main city, a monster (4/2: monster 1), once its body has loaded, gets a super-armor buff (12/0: buff 1,
+        /// buff row 3, no expiry, whose effect is buffAni row 1, a second long) that the server removes (12/1) before the
+        /// effect has loaded: the effect, once loaded, runs its animation for the buff's 30 seconds on that monster.
+        /// </summary>
+        [Fact]
+        public void ASuperArmorBuffRemovedBeforeItsEffectLoadedStillRunsTheEffect()
+        {
+            RpgServer server = MainViewEntryTests.Started();
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_ENTER_VIEW, 1, 9104, 1, 10, 10, 100L, 0, 100L, 0, 0, 0, 0, false, 0, false);
+            MonsterData monster = null;
+            Assert.True(RpgStart.RunUntil(() => (monster = Singleton<UnitManager>.Ins.GetUnit(9104, UnitTypes.MONSTER) as MonsterData) != null && monster.Unit.Body.IsLoaded));
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_ADDED, 1, 9104, 1, 3, 0L);
+            server.Send(RpgStart.Account, BuffCMD.MOD_ID, BuffCMD.S2C_BUFF_REMOVED, 1, 9104, 1);
+            SliceMaterialAnimation Slice() => monster.Unit.Body.Trans.GetComponentsInChildren<UnityEngine.Transform>()
+                .Select(t => t.TryGetComponent(out SliceMaterialAnimation anim) ? anim : null).FirstOrDefault(anim => anim != null);
+            Assert.True(RpgStart.RunUntil(() => Slice()?.totalTime == 30));
+            Assert.Empty(monster.Buffer.buffs);
+            server.Send(RpgStart.Account, SceneCMD.MOD_ID, SceneCMD.S2C_SCENE_OBJ_LEAVE_VIEW, 1, 9104);
+            NoExceptions();
+        }
+
+        /// <summary>
         /// In the main city at the boss task (20/12: its wave, 3; 8/6: copyTask row 3), the boss of the given monster id entering the view
         /// (4/2: monster 2, 100 of 100 hp); the boss panel, once it shows.
         /// </summary>

@@ -163,12 +163,16 @@ namespace HotUpdate.Play
                 // Super armor effects drive a material animation on the unit's skinned mesh for
                 // the buff duration, or 30 seconds if none.
                 if (DB.superArmor) {
+                    // Read now: a timed effect is not released with the buff, and may finish
+                    // loading after the buff was released and pooled.
+                    float totalTime = DB.duration > 0 ? DB.duration * 0.001f : 30;
+                    Transform body = Unit.Unit.Body.Trans;
                     effect.OnInited = e => {
                         SliceMaterialAnimation anim = e.EffTrans.GetComponent<SliceMaterialAnimation>();
                         if (anim) {
                             anim.AutoRemove = true;
-                            anim.totalTime = (DB.duration > 0 ? DB.duration * 0.001f : 30);
-                            anim.mRenderer = Unit.Unit.Body.Trans.GetComponentInChildren<SkinnedMeshRenderer>();
+                            anim.totalTime = totalTime;
+                            anim.mRenderer = body.GetComponentInChildren<SkinnedMeshRenderer>();
                             anim.Run();
                         }
                         e.OnInited = null;
