@@ -118,7 +118,7 @@ namespace HotUpdate.Play
                 for (int i = states.Length - 1; i >= 0; i--)
                     BuffState.ProcessState(Unit, states[i], false);
             }
-            if (DB.cardFrame && !Unit.Released && Unit.Unit.State != null) {
+            if (DB.cardFrame && !Unit.Released && Unit.Unit?.State != null) {
                 Unit.Unit.State.Ineffective(StateType.CARD_FRAME);
             }
 
