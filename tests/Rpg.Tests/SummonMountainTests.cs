@@ -252,6 +252,16 @@ namespace Rpg.Tests
         }
 
         /// <summary>
+        /// With three plays the server gives (75/9), the 天道 window's meditation button opens the meditation board.
+        /// </summary>
+        private MeditationWindow MeditationOfThreePlays(RpgServer server)
+        {
+            server.Send(RpgStart.Account, 75, 9, 3, 0L);
+            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
+            return Heaven<MeditationWindow>("Meditation");
+        }
+
+        /// <summary>
         /// The meditation (天道's 冥想): with three plays the server gives (75/9), the 天道 window's meditation
         /// button opens the meditation board, paused, showing 3 of 5 plays; its resume button starts a game
         /// (75/1), and the server's start (75/2: two plays left) shows 2 of 5.
@@ -260,9 +270,7 @@ namespace Rpg.Tests
         public void AMeditationStartShowsThePlaysTheServerLeaves()
         {
             RpgServer server = Open(75);
-            server.Send(RpgStart.Account, 75, 9, 3, 0L);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
-            MeditationWindow window = Heaven<MeditationWindow>("Meditation");
+            MeditationWindow window = MeditationOfThreePlays(server);
             Text plays = window.Transform.Find("Top/GameInfo/TimeDesTxt/TimeTxt").GetComponent<Text>();
             Assert.Equal("3/5", plays.text);
             int asked = server.Received.Count;
@@ -282,9 +290,7 @@ namespace Rpg.Tests
         public void ARankOpenedWhilePausedKeepsTheMeditationsPause()
         {
             RpgServer server = Open(75);
-            server.Send(RpgStart.Account, 75, 9, 3, 0L);
-            Assert.True(RpgStart.RunUntil(() => ManagedSingleton<MeditationData>.Ins.Times == 3));
-            MeditationWindow window = Heaven<MeditationWindow>("Meditation");
+            MeditationWindow window = MeditationOfThreePlays(server);
             Press("ResumeBtn", window.Transform);
             int asked = server.Received.Count;
             Press("PauseBtn", window.Transform);
