@@ -241,6 +241,9 @@ namespace HotUpdate.Socket
             try
             {
                 length = socket.EndReceive(ar);
+                // A zero length read means the peer closed: the connection ends as on a receive
+                // error, and no new BeginReceive is issued.
+                if (length == 0) { throw new SocketException((int)SocketError.Disconnecting); }
             }
             catch (System.Exception e)
             {
@@ -257,21 +260,6 @@ namespace HotUpdate.Socket
                     Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.Closed);
                 }
 
-                return;
-            }
-            // A zero length read means the peer closed: the connection ends as on a receive error,
-            // and no new BeginReceive is issued.
-            if (length == 0)
-            {
-                Status = SocketStatus.Error;
-                if (Paused)
-                {
-                    needTriggerCloseEvent = true;
-                }
-                else
-                {
-                    Singleton<Event.EventModule>.Ins.TriggerEvent(SocketEvent.Closed);
-                }
                 return;
             }
             if (length > 0)
